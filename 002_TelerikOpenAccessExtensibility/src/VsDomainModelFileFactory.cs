@@ -1,0 +1,17 @@
+using EnvDTE;
+
+namespace Telerik.OpenAccess.Extensibility
+{
+	/// <summary>
+	/// Creates the domain model item from the DTE item's name only; content is loaded separately.
+	/// </summary>
+	public class VsDomainModelFileFactory : VsProjectFileFactory
+	{
+		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
+		{
+			VsDomainModelFile projectItem = new VsDomainModelFile(dteProjectItem.Name);
+			
+			return projectItem;
+		}
+	}
+}

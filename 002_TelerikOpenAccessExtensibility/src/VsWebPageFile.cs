@@ -1,0 +1,147 @@
+using System;
+using Telerik.OpenAccess.Extensibility.Contracts;
+
+namespace Telerik.OpenAccess.Extensibility
+{
+    /// <summary>
+    /// Encapsulates a visual studio web project page file model object.
+    /// </summary>
+    public class VsWebPageFile : VsProjectFile, IWebPageFile
+    {
+        /// <summary>
+        /// The page model. Null until assigned, or until it is loaded on first read of Model.
+        /// </summary>
+        private WebPageFileModel model;
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="VsWebPageFile"/>.
+        /// </summary>
+        /// <param name="name">The web page file name.</param>
+        public VsWebPageFile(string name)
+            : base(name)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="VsWebPageFile"/>.
+        /// </summary>
+        /// <param name="name">The web page file name.</param>
+        /// <param name="content">The web page content.</param>
+        public VsWebPageFile(string name, string content)
+            : base(name, content)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="VsWebPageFile"/>.
+        /// </summary>
+        /// <param name="name">The web page file name.</param>
+        /// <param name="contentBytes">The web page content as bytes.</param>
+        public VsWebPageFile(string name, byte[] contentBytes)
+            : base(name, contentBytes)
+        {
+        }
+
+        /// <summary>
+        /// Initializes a new instance of <see cref="VsWebPageFile"/>.
+        /// </summary>
+        /// <param name="name">The web page file name.</param>
+        /// <param name="model">The web page file <see cref="WebPageFileModel"/> instance.</param>
+        public VsWebPageFile(string name, WebPageFileModel model)
+            : base(name)
+        {
+            // The source must be Model before the assignment, or the setter throws. A non-null
+            // model marks the new file Modified.
+            DefaultContentSource = DefaultContentSource.Model;
+            Model = model;
+        }
+
+        /// <summary>
+        /// Gets the web page file kind type.
+        /// </summary>
+        public override ProjectItemKind Kind
+        {
+            get { return ProjectItemKind.WebPageFile; }
+        }
+
+        /// <summary>
+        /// Gets the <see cref="WebPageFileModel"/> contained in the web page.
+        /// </summary>
+        public virtual WebPageFileModel Model
+        {
+            get
+            {
+                if (model == null)
+                {
+                    // A null result is not cached, so every read of an unloaded model loads again.
+                    LoadModels();
+                }
+
+                return model;
+            }
+            set
+            {
+                if (value != model)
+                {
+                    // Files created from string or byte content reject a new model.
+                    if (DefaultContentSource != DefaultContentSource.Model)
+                    {
+                        throw new InvalidOperationException(string.Format("You cannot set the model while 'DefaultContentSource' property is set to '{0}'.",
+                            DefaultContentSource.ToString()));
+                    }
+
+                    const string propertyName = "Model";
+                    OnPropertyChanging(propertyName);
+
+                    model = value;
+
+                    OnPropertyChanged(propertyName);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Submits the changes done to web page file model.
+        /// </summary>
+        public virtual void SubmitModelChanges()
+        {
+            // Used after editing the existing page model in place, which the setter would ignore
+            // because the reference is unchanged. Only the changed event is raised, and the file
+            // becomes Modified unless it is Added.
+            if (DefaultContentSource != DefaultContentSource.Model)
+            {
+                throw new InvalidOperationException(string.Format("You cannot submit the model changes while 'DefaultContentSource' property is set to '{0}'.",
+                    DefaultContentSource.ToString()));
+            }
+
+            OnPropertyChanged("Model");
+        }
+
+        /// <summary>
+        /// Disposes the model object.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+
+            if (disposing)
+            {
+                model = null;
+            }
+        }
+
+        #region internal methods
+
+        /// <summary>
+        /// Sets internally the given model to the related property.
+        /// </summary>
+        internal void InternalSetModel(WebPageFileModel model)
+        {
+            // Bypasses the source check, the events and the state change, for use by loaders.
+            if (model != this.model)
+                this.model = model;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,24 @@
+#region Using Directives
+
+using System.ComponentModel.Design;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Telerik.OpenAccess.Converters.Common;
+using Telerik.OpenAccess.Metadata;
+
+#endregion
+
+namespace Telerik.Data.Dsl.DslPackage
+{
+	internal static class DefaultMappingHelper
+	{
+		/// <summary>
+		/// Forwards the model metadata, backend configuration and bridge worker to the shared
+		/// default-mapping routine.
+		/// </summary>
+		internal static void ProccessDefaultMapModel(EntityDiagramsDocData docData)
+		{
+			Telerik.OpenAccess.Common.UI.DefaultMappingHelper.ProccessDefaultMapModel(docData.Model.OpenAccessMetadata, docData.Model.Settings.BackendConfigurationSettings.BackendConfiguration, docData.DslBridge.Worker);
+		}
+	}
+}

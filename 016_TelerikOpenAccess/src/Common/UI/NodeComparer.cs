@@ -1,0 +1,59 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Common.UI
+{
+    /// <summary>
+    /// Sorts tree nodes so that groups appear in a fixed order: tables, views, stored procedures,
+    /// then constraints. Within the same rank, nodes sort by Name.
+    /// </summary>
+    class NodeComparer : IComparer
+    {
+        public int Compare(object x, object y)
+        {
+            // Ranks are small, so subtracting them cannot overflow. For example, views (2) minus
+            // tables (1) gives 1, so tables come first.
+            int comparer = GetAlphabeticalIndex(x) - GetAlphabeticalIndex(y);
+            if (comparer != 0)
+            {
+                return comparer;
+            }
+            
+            // Both casts assume tree nodes. A non-node argument of rank 0 would make x1 or y1 null
+            // here.
+            MetaItemTreeNode x1 = x as MetaItemTreeNode;
+            MetaItemTreeNode y1 = y as MetaItemTreeNode;
+
+            return x1.Name.CompareTo(y1.Name);
+        }
+
+        /// <summary>
+        /// Nodes that are not groups get rank 0 and so sort before all groups.
+        /// </summary>
+        private int GetAlphabeticalIndex(object o)
+        {
+            if (o is GroupTablesTreeNode)
+            {
+                return 1;
+            }
+
+            if (o is GroupViewsTreeNode)
+            {
+                return 2;
+            }
+
+            if (o is GroupStoredProceduresTreeNode)
+            {
+                return 4;
+            }
+
+            if (o is GroupConstraintsTreeNode)
+            {
+                return 5;
+            }
+
+            return 0;
+        }
+    }
+}

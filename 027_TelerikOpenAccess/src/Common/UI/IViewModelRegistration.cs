@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Common.UI
+{
+	/// <summary>
+	/// Provides hierarhical list of view models.
+	/// </summary>
+	public interface IViewModelRegistration
+	{
+		/// <summary>
+		/// Gets the view model title.
+		/// </summary>
+        string Title { get; }
+
+		/// <summary>
+		/// Gets the view model.
+		/// </summary>
+		IPartViewModel ViewModelInstance { get; }
+
+		/// <summary>
+		/// Gets the child view models relative to this view model.
+		/// </summary>
+		IList<IViewModelRegistration> ChildRegistrations { get; }
+	}
+}

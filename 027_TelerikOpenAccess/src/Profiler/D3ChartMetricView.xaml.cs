@@ -1,0 +1,11 @@
+namespace Telerik.OpenAccess.Profiler
+{
+    using System.Windows.Controls;
+
+    /// <summary>
+    /// Interaction logic for D3ChartMetricView.xaml
+    /// </summary>
+    public partial class D3ChartMetricView : UserControl
+    {
+    }
+}

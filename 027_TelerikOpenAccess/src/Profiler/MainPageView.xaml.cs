@@ -1,0 +1,21 @@
+#region using directives
+
+using System.Windows;
+using System.Windows.Controls;
+using Telerik.OpenAccess.Common.UI;
+
+#endregion
+
+namespace Telerik.OpenAccess.Profiler
+{
+	public partial class MainPageView : UserControl, IMainPageView
+	{
+		/// <summary>
+		/// Main page whose content and behaviour are defined entirely by its XAML.
+		/// </summary>
+		public MainPageView()
+		{
+			InitializeComponent();
+		}
+	}
+}
