@@ -635,8 +635,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                                 // They are neither matched nor reported.
                                 if (configReferenceAssembly != null && assemblyName.Value != "")
                                 {
-                                    Design.CheckSettings.References.ReferenceData projReference = null;
-                                    foreach (Design.CheckSettings.References.ReferenceData item in projectReferencesData)
+                                    Sdk.Design.CheckSettings.References.ReferenceData projReference = null;
+                                    foreach (Sdk.Design.CheckSettings.References.ReferenceData item in projectReferencesData)
                                     {
                                         // The names are compared with case-sensitive Equals, so
                                         // "Foo" and "foo" do not match.
@@ -711,7 +711,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                                 }
                             }
                         }
-                        foreach (Design.CheckSettings.References.ReferenceData item in projectReferencesData)
+                        foreach (Sdk.Design.CheckSettings.References.ReferenceData item in projectReferencesData)
                         {
                             if (!processedReferences.Contains(item.AssemblyName))
                             {
@@ -739,7 +739,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                     }
                     else if (projectReferencesData.Count > 0)
                     {
-                        foreach (Design.CheckSettings.References.ReferenceData item in projectReferencesData)
+                        foreach (Sdk.Design.CheckSettings.References.ReferenceData item in projectReferencesData)
                         {
                             comments = new ArrayList();
                             comments.Add("Can be fixed automatically by clicking on the Fix Button. The " + AddinValidator.STARTNEWLINE +
@@ -854,7 +854,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                 ArrayList projectReferences = refVal.ProjectReferencesData;
                 if (projectReferences == null || projectReferences.Count <= 0)
                     projectReferences = vaProj.GetProjectReferencesData(true);
-                foreach (Design.CheckSettings.References.ReferenceData item in projectReferences)
+                foreach (Sdk.Design.CheckSettings.References.ReferenceData item in projectReferences)
                 {
                     XmlElement referenceElement = null;
 

@@ -16,7 +16,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
     /// Drives the validators of each project in the solution: builds them, runs checks, applies
     /// fixes and counts invalid results.
     /// </summary>
-    internal class ProjectControllerBase : Design.CheckSettings.ProjectControllerBase
+    internal class ProjectControllerBase : Sdk.Design.CheckSettings.ProjectControllerBase
     {
         #region Fields (4)
 
@@ -129,19 +129,19 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                     {
                         backupConfigFile = p.GetProjectDir() + backupConfigFile;
                     }
-                    val = new ProjectEmbeddedResourceValidator(logger, new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectEmbeddedResourceCheck), null, p);
+                    val = new ProjectEmbeddedResourceValidator(logger, new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectEmbeddedResourceCheck), null, p);
                     val.ConfigFileFullName = backupConfigFile;
                     val.IsConfigCheck = true; //we have to point it to the real config file
                     list.Add(val);
 
 
-                    val = new ProjectReferenceValidator(logger, new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectReferenceCheck), new Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectReferenceFix), p);
+                    val = new ProjectReferenceValidator(logger, new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectReferenceCheck), new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectReferenceFix), p);
                     val.ConfigFileFullName = backupConfigFile;
                     list.Add(val);
 
                     // The upgrade validator takes the DTE project rather than the VAProject
                     // wrapper.
-                    val = new UpgradeProjectValidator(logger, new Design.CheckSettings.Validator.CheckDel(AddinValidator.UpgradeProjectCheck), new Design.CheckSettings.Validator.FixDel(AddinValidator.UpgradeProjectFix), p.DteProject);
+                    val = new UpgradeProjectValidator(logger, new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.UpgradeProjectCheck), new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.UpgradeProjectFix), p.DteProject);
                     val.ConfigFileFullName = backupConfigFile;
                     val.IsConfigCheck = false; //technically we could validate the archived config file, but it does not make sense, because it is outdated anyways
                     list.Add(val);
@@ -377,7 +377,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
         /// The validator type must have a constructor taking logger, check delegate, fix delegate
         /// and project, in that order; Activator throws if none matches.
         /// </summary>
-        public Validator generateValidator(Type vtype, Design.VisualStudio.IProject project)
+        public Validator generateValidator(Type vtype, Sdk.Design.VisualStudio.IProject project)
         {
             object checkDel = null;
             object fixDel = null;
@@ -418,34 +418,34 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
         {
             if (validatorType == typeof(OAReferenceValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.OADLLReferenceCheck);
-                fixDel = new Design.CheckSettings.Validator.FixDel(AddinValidator.OADLLReferenceFix);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.OADLLReferenceCheck);
+                fixDel = new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.OADLLReferenceFix);
             }
             else if (validatorType == typeof(ProjectReferenceValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectReferenceCheck);
-                fixDel = new Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectReferenceFix);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectReferenceCheck);
+                fixDel = new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectReferenceFix);
             }
             else if (validatorType == typeof(ProjectEmbeddedResourceValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectEmbeddedResourceCheck);
-                fixDel = new Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectEmbeddedResourceFix);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectEmbeddedResourceCheck);
+                fixDel = new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectEmbeddedResourceFix);
             }
             else if (validatorType == typeof(ProjectPropertiesValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectPropertiesCheck);
-                fixDel = new Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectPropertiesFix);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectPropertiesCheck);
+                fixDel = new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.ProjectPropertiesFix);
             }
             else if (validatorType == typeof(ProjectConfigConnectionValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectConfigConnectionCheck);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.ProjectConfigConnectionCheck);
                 // This validator has no automatic fix.
                 fixDel = null;
             }
             else if (validatorType == typeof(UpgradeProjectValidator))
             {
-                checkDel = new Design.CheckSettings.Validator.CheckDel(AddinValidator.UpgradeProjectCheck);
-                fixDel = new Design.CheckSettings.Validator.FixDel(AddinValidator.UpgradeProjectFix);
+                checkDel = new Sdk.Design.CheckSettings.Validator.CheckDel(AddinValidator.UpgradeProjectCheck);
+                fixDel = new Sdk.Design.CheckSettings.Validator.FixDel(AddinValidator.UpgradeProjectFix);
             }
             else
             {

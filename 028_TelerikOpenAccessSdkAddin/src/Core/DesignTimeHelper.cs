@@ -103,7 +103,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
         /// </summary>
         private static void Initialize()
         {
-            if (VS.OpenAccessAddin80.GetDTE() == null)
+            if (VSAddin.OpenAccessAddin80.GetDTE() == null)
                 return;
             AppDomainSetup setup = new AppDomainSetup();
             // SingleDomain keeps the scan domain from sharing loaded assemblies across domains.
@@ -139,8 +139,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
                 // into the new domain. Fields set after that call never reach the copy that does
                 // the scanning.
                 myself = new DesignTimeHelper();
-                myself.myDTE = VS.OpenAccessAddin80.GetDTE();
-                myself.propertyEnhancing = VS.OpenAccessAddin80.TheAddin.GetProjectExtenderPropertyFullname("Enhancing");
+                myself.myDTE = VSAddin.OpenAccessAddin80.GetDTE();
+                myself.propertyEnhancing = VSAddin.OpenAccessAddin80.TheAddin.GetProjectExtenderPropertyFullname("Enhancing");
                 // The assembly map has to be built here, because the solution object model is only
                 // reachable through the DTE in the host domain.
                 myself.assMap = myself.GetAssemblyUsageInSolution();
@@ -170,9 +170,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
         /// </summary>
         private static bool TryCache()
         {
-            if (VS.OpenAccessAddin80.GetDTE() == null)
+            if (VSAddin.OpenAccessAddin80.GetDTE() == null)
                 return false;
-            VASolution solution = VASolution.GetSolution(VS.OpenAccessAddin80.GetDTE());
+            VASolution solution = VASolution.GetSolution(VSAddin.OpenAccessAddin80.GetDTE());
 
             Hashtable currentTimestamps = new Hashtable();
             foreach (VAProject proj in solution.GetProjects())

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Runtime.InteropServices;
 using Telerik.OpenAccess.Sdk.Addin.AttributeGenerator.AttributeRW;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using System;
 using System.Collections.Generic;
 using EnvDTE;

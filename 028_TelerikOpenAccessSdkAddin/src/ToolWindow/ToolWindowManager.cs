@@ -6,7 +6,7 @@ using Telerik.OpenAccess.Sdk.CodeModelWrapper;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
 using Telerik.OpenAccess.Sdk.Addin.UserControls;
-using Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
+using static Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
 
 
 

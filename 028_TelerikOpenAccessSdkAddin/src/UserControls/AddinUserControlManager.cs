@@ -1,7 +1,7 @@
 using System;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
+using static Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.ToolWindow;
 using Telerik.OpenAccess.Sdk.CodeModelWrapper;

@@ -3,7 +3,7 @@ using System.Collections;
 using Telerik.OpenAccess.Config;
 using Telerik.OpenAccess.Config.Xml;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
+using static Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
 using System.Xml;
 using Telerik.OpenAccess.Exceptions;
 using VsWebSite;

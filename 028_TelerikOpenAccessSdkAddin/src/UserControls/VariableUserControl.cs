@@ -6,7 +6,7 @@ using Telerik.OpenAccess.Sdk.Addin.UserControls.VerticalTabbedUserControl;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.StructMerge;
 using Telerik.OpenAccess.Sdk.Addin.AttributeGenerator.AttributeRW;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.ItemTypeDialog;
 using Telerik.OpenAccess.Sdk.DifferenceInspector;
 using Telerik.OpenAccess.Sdk.Addin.AttributeGenerator;
@@ -498,7 +498,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
                 ShowItemType(false);
             }
         }
-        private bool isValidType(Design.Core.AddinDefs.ItemTypeKind itemTypeKind, string type1, string type2)
+        private bool isValidType(Sdk.Design.Core.AddinDefs.ItemTypeKind itemTypeKind, string type1, string type2)
         {                  
             if (itemTypeKind == ItemTypeKind.ItemTypeAttribute || itemTypeKind == ItemTypeKind.ItemTypeWithComplex)
             {

@@ -1,7 +1,7 @@
 using System;
 using EnvDTE;
 using EnvDTE80;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 
 namespace Telerik.OpenAccess.Sdk.Addin.AttributeGenerator.AttributeRW

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Text;
 using EnvDTE;
 using EnvDTE80;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.Core;
 

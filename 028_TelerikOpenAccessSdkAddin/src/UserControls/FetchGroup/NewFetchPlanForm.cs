@@ -48,7 +48,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
         public NewFetchPlanForm(ArrayList _fetchPlanList)
         {
             InitializeComponent();
-            this.Icon = Design.Images.ProductImages.Icon;
+            this.Icon = Sdk.Design.Images.ProductImages.Icon;
             ActivateNewFetchPlanForm(_fetchPlanList);
         }
 

@@ -41,7 +41,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
         {
             try
             {
-                System.IO.Stream logo = System.Reflection.Assembly.GetAssembly(typeof(Telerik.OpenAccess.Sdk.Design.Wizards.IWizardPage)).GetManifestResourceStream("Telerik.OpenAccess.Sdk.Design.Wizards.Images.dataform addcontent datasource wizards header.bmp");
+                System.IO.Stream logo = System.Reflection.Assembly.GetAssembly(typeof(InsideVSNet.WizardLibrary.IWizardPage)).GetManifestResourceStream("Telerik.OpenAccess.Sdk.Design.Wizards.Images.dataform addcontent datasource wizards header.bmp");
                 if (logo != null)
                 {
                     topImage = new Bitmap(logo);

@@ -60,7 +60,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 			// built without a header image.
 			try
 			{ 
-				Stream st = System.Reflection.Assembly.GetAssembly(typeof(Telerik.OpenAccess.Sdk.Design.Wizards.IWizardPage)).GetManifestResourceStream("Telerik.OpenAccess.Sdk.Design.Wizards.Images.dataform addcontent datasource wizards header.bmp");
+				Stream st = System.Reflection.Assembly.GetAssembly(typeof(InsideVSNet.WizardLibrary.IWizardPage)).GetManifestResourceStream("Telerik.OpenAccess.Sdk.Design.Wizards.Images.dataform addcontent datasource wizards header.bmp");
 				
 				if(null != st)
 				{

@@ -15,6 +15,7 @@ using Telerik.OpenAccess.Hosting;
 using Telerik.OpenAccess.Exceptions;
 
 using Telerik.OpenAccess.Sdk.Design.Wizards; 
+using InsideVSNet.WizardLibrary;
 using Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject;
 using Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject.Expert;
 using Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionSettingsDialog;

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Design.Core.ProviderTypes;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field

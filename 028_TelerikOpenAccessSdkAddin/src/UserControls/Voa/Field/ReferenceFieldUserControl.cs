@@ -5,7 +5,7 @@ using System.ComponentModel;
 
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.UpdateTool;
 

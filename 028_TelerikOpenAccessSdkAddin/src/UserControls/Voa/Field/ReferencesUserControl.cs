@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.CommandBars;
 using Telerik.OpenAccess.Sdk.Core.Metadata;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.Core.BusinessLogic;

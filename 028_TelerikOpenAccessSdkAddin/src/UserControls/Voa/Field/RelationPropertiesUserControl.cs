@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Core.Metadata;
 using Telerik.OpenAccess.Sdk.IDEMetaData;

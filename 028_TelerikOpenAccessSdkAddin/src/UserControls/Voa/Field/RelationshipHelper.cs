@@ -1,5 +1,5 @@
 using Telerik.OpenAccess.Sdk.Core.Metadata;
-using Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.Core.BusinessLogic;

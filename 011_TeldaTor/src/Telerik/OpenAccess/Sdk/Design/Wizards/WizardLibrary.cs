@@ -8,7 +8,7 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Design.Helper;
 
 
-namespace Telerik.OpenAccess.Sdk.Design.Wizards
+namespace InsideVSNet.WizardLibrary
 {
 	/// <summary>
 	/// wizardResultCancel is the starting value; wizardResultBackOut is set only when the expert

@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Security;
 
 using TeldaTor.Relational.metadata;
-using Telerik.TalmeZo.Sdk.Dom;
-using Telerik.TalmeZo.Sdk.Tree;
+using Telerik.OpenAccess.Sdk.Dom;
+using Telerik.OpenAccess.Sdk.Tree;
 using TeldaTor.DataObjects.tools.util;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree.merge;

@@ -12,6 +12,7 @@ using Microsoft.VisualStudio;
 using System.Drawing;
 using System.Text;
 using Telerik.OpenAccess.Sdk.Design.Wizards;
+using InsideVSNet.WizardLibrary;
 using Telerik.OpenAccess.Tools.Utilities;
 using Microsoft.VisualStudio.Data;
 using System.ComponentModel.Design;

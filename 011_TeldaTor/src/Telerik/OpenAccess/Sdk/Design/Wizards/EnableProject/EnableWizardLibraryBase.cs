@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Telerik.OpenAccess.Sdk.Design.Wizards;
+using InsideVSNet.WizardLibrary;
 using Telerik.OpenAccess.Sdk.Design.Helper;
 
 namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Design.EF.Licensing;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Sdk.Design.Core;
+using InsideVSNet.WizardLibrary;
 
 namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 {

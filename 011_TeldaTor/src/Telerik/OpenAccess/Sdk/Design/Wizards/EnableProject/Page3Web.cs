@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Design.Core;
+using InsideVSNet.WizardLibrary;
 using Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionSettingsDialog;
 
 namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject

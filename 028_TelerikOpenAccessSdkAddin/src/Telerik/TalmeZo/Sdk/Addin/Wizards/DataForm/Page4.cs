@@ -5,9 +5,9 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms;
 using InsideVSNet.WizardLibrary;
-using Telerik.TalmeZo.Sdk.Addin.Design;
+using Telerik.OpenAccess.Sdk.Addin.Design;
 
-namespace Telerik.TalmeZo.Sdk.Addin.Wizards.DataForm
+namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 {
 	/// <summary>
 	/// Wizard page that generates an ObjectView for the selected persistent class.

@@ -4,9 +4,9 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using InsideVSNet.WizardLibrary;
-using Telerik.TalmeZo.RT;
+using Telerik.OpenAccess.RT;
 
-namespace Telerik.TalmeZo.Sdk.Addin.Wizards.DataForm
+namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 {
 	/// <summary>
 	/// Wizard page to choose the data form layout and the displayed members.

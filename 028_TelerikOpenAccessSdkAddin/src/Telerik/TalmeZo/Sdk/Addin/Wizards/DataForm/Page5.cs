@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using InsideVSNet.WizardLibrary;
 
-namespace Telerik.TalmeZo.Sdk.Addin.Wizards.DataForm
+namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 {
 	/// <summary>
 	/// Final wizard page that summarizes and runs the data form generation.
