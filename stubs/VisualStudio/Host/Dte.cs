@@ -1,0 +1,419 @@
+// Stand-in for Visual Studio's automation object (DTE2) with its commands, command bars, status
+// bar, output window, windows and add-in object, as far as the add-in and the designer call them.
+// What they receive is kept, so a run can show it (see host/).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using EnvDTE;
+using EnvDTE80;
+using Microsoft.VisualStudio.CommandBars;
+
+namespace VisualStudioStandIn
+{
+    public class Dte
+    {
+        private readonly SolutionStandIn solution;
+        private readonly CommandsStandIn commands;
+
+        public Dte(string solutionFolder)
+        {
+            this.Proxy = StandIn.Of<DTE2>(this, typeof(DTE));
+            this.solution = new SolutionStandIn(this, solutionFolder);
+            this.commands = new CommandsStandIn(this);
+            this.Commands = StandIn.Of<Commands2>(this.commands);
+            this.CommandBarsObject = new CommandBarsStandIn();
+            this.StatusBarObject = new StatusBarStandIn();
+            this.OutputWindowObject = new OutputWindowStandIn();
+            this.Windows = StandIn.Of<Windows2>(new WindowsStandIn(this));
+        }
+
+        public DTE2 Proxy { get; }
+        public string Version { get { return "12.0"; } }
+        public string Name { get { return "Visual Studio stand-in"; } }
+        public string RegistryRoot { get { return @"Software\Microsoft\VisualStudio\12.0"; } }
+        public SolutionStandIn SolutionObject { get { return this.solution; } }
+        public Solution Solution { get { return this.solution.Proxy; } }
+        public Commands Commands { get; }
+        public CommandsStandIn CommandsObject { get { return this.commands; } }
+        public CommandBarsStandIn CommandBarsObject { get; }
+        public object CommandBars { get { return this.CommandBarsObject.Proxy; } }
+        public StatusBarStandIn StatusBarObject { get; }
+        public StatusBar StatusBar { get { return this.StatusBarObject.Proxy; } }
+        public OutputWindowStandIn OutputWindowObject { get; }
+        public Windows Windows { get; }
+        public ToolWindows ToolWindows { get { return StandIn.Of<ToolWindows>(this); } }
+        public OutputWindow OutputWindow { get { return this.OutputWindowObject.Proxy; } }
+        public Window MainWindow { get { return StandIn.Of<Window>(new WindowStandIn("Main", null)); } }
+        public ItemOperations ItemOperations { get { return StandIn.Of<ItemOperations>(new ItemOperationsStandIn()); } }
+        public ObjectExtenders ObjectExtenders { get { return StandIn.Of<ObjectExtenders>(new ObjectExtendersStandIn()); } }
+        public object ActiveSolutionProjects { get { return this.solution.Projects.Cast<object>().Take(1).ToArray(); } }
+        public DTE DTE { get { return (DTE)(object)this.Proxy; } }
+
+        public void ExecuteCommand(string commandName, string commandArgs)
+        {
+            this.commands.Raise(commandName);
+        }
+
+        /// <summary>The add-in object that Visual Studio hands to OnConnection.</summary>
+        public AddIn CreateAddIn(object addinObject, string progId)
+        {
+            return StandIn.Of<AddIn>(new AddInStandIn(this, addinObject, progId));
+        }
+    }
+
+    public class AddInStandIn
+    {
+        private readonly Dte dte;
+
+        public AddInStandIn(Dte dte, object addinObject, string progId)
+        {
+            this.dte = dte;
+            this.Object = addinObject;
+            this.ProgID = progId;
+        }
+
+        public object Object { get; set; }
+        public string ProgID { get; }
+        public string Name { get { return this.ProgID; } }
+        public bool Connected { get { return true; } }
+        public DTE DTE { get { return this.dte.DTE; } }
+    }
+
+    public class StatusBarStandIn
+    {
+        public StatusBarStandIn()
+        {
+            this.Proxy = StandIn.Of<StatusBar>(this);
+            this.Texts = new List<string>();
+        }
+
+        public StatusBar Proxy { get; }
+        public List<string> Texts { get; }
+        public string Text
+        {
+            get { return this.Texts.LastOrDefault() ?? ""; }
+            set { this.Texts.Add(value); }
+        }
+
+        public void Clear() { this.Texts.Add(""); }
+        public void Animate(bool on, object animationType) { }
+        public void Progress(bool inProgress, string label, int amountCompleted, int total) { }
+    }
+
+    public class OutputWindowStandIn
+    {
+        private readonly List<OutputWindowPane> panes = new List<OutputWindowPane>();
+
+        public OutputWindowStandIn()
+        {
+            this.Proxy = StandIn.Of<OutputWindow>(this);
+        }
+
+        public OutputWindow Proxy { get; }
+        public OutputWindowPanes OutputWindowPanes { get { return StandIn.Of<OutputWindowPanes>(this); } }
+        public IEnumerable<PaneStandIn> Panes { get { return this.panes.Select(p => (PaneStandIn)StandIn.Target(p)); } }
+        public int Count { get { return this.panes.Count; } }
+
+        public OutputWindowPane Add(string name)
+        {
+            OutputWindowPane pane = StandIn.Of<OutputWindowPane>(new PaneStandIn(name));
+            this.panes.Add(pane);
+            return pane;
+        }
+
+        public OutputWindowPane Item(object index)
+        {
+            return index is string ? this.panes.First(p => p.Name == (string)index) : this.panes[(int)index - 1];
+        }
+
+        public IEnumerator GetEnumerator() { return this.panes.GetEnumerator(); }
+    }
+
+    public class PaneStandIn
+    {
+        private readonly System.Text.StringBuilder text = new System.Text.StringBuilder();
+
+        public PaneStandIn(string name) { this.Name = name; }
+
+        public string Name { get; }
+        public string Text { get { return this.text.ToString(); } }
+        public void OutputString(string text) { this.text.Append(text); }
+        public void Clear() { this.text.Clear(); }
+        public void Activate() { }
+        public void OutputTaskItemString(string text, vsTaskPriority priority, string subCategory, vsTaskIcon icon, string fileName, int line, string description, bool force)
+        {
+            this.text.Append(text);
+        }
+    }
+
+    public class WindowsStandIn
+    {
+        private readonly Dte dte;
+        private readonly Dictionary<string, Window> windows = new Dictionary<string, Window>();
+
+        public WindowsStandIn(Dte dte) { this.dte = dte; }
+
+        public int Count { get { return this.windows.Count; } }
+
+        public Window Item(object index)
+        {
+            string key = index.ToString().ToUpperInvariant();
+            Window window;
+            if (!this.windows.TryGetValue(key, out window))
+            {
+                // vsWindowKindOutput: the output window; other kinds are empty windows.
+                object content = key == "{34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3}" ? (object)this.dte.OutputWindow : null;
+                window = StandIn.Of<Window>(new WindowStandIn(key, content));
+                this.windows.Add(key, window);
+            }
+            return window;
+        }
+
+        public Window CreateToolWindow2(AddIn addin, string assemblyLocation, string progId, string caption, string guidPosition, ref object controlObject)
+        {
+            controlObject = Activator.CreateInstance(Type.GetType(progId + ", " + System.Reflection.AssemblyName.GetAssemblyName(assemblyLocation).FullName));
+            Window window = StandIn.Of<Window>(new WindowStandIn(caption, controlObject));
+            this.windows[guidPosition.ToUpperInvariant()] = window;
+            return window;
+        }
+
+        public IEnumerator GetEnumerator() { return this.windows.Values.GetEnumerator(); }
+    }
+
+    public class WindowStandIn
+    {
+        public WindowStandIn(string caption, object content)
+        {
+            this.Caption = caption;
+            this.Object = content;
+        }
+
+        public string Caption { get; set; }
+        public object Object { get; }
+        public bool Visible { get; set; }
+        public int HWnd { get { return 0; } }
+        public bool IsFloating { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+        public void Activate() { this.Visible = true; }
+        public void Close(vsSaveChanges saveChanges) { this.Visible = false; }
+    }
+
+    public class ItemOperationsStandIn
+    {
+        public vsPromptResult PromptToSave { get { return vsPromptResult.vsPromptResultYes; } }
+        public void Navigate(string url, vsNavigateOptions options) { Console.WriteLine("navigate: " + url); }
+        public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(fileName, null)); }
+    }
+
+    public class ObjectExtendersStandIn
+    {
+        private readonly List<object> providers = new List<object>();
+
+        public int RegisterExtenderProvider(string catId, string extenderName, IExtenderProvider provider, string localizedName)
+        {
+            this.providers.Add(provider);
+            return this.providers.Count;
+        }
+
+        public void UnregisterExtenderProvider(int cookie) { this.providers[cookie - 1] = null; }
+    }
+
+    /// <summary>The host's command table: named commands that the add-in adds and the package offers.</summary>
+    public class CommandsStandIn
+    {
+        private readonly Dte dte;
+        private readonly List<Command> commands = new List<Command>();
+
+        public CommandsStandIn(Dte dte) { this.dte = dte; }
+
+        public int Count { get { return this.commands.Count; } }
+        public IEnumerable<string> Names { get { return this.commands.Select(c => c.Name); } }
+
+        public IEnumerator GetEnumerator() { return this.commands.ToList().GetEnumerator(); }
+
+        public Command Item(object index, int id)
+        {
+            return index is string ? this.commands.FirstOrDefault(c => c.Name == (string)index) : this.commands[(int)index - 1];
+        }
+
+        public Command AddNamedCommand2(AddIn addin, string name, string buttonText, string tooltip, bool msoButton, object bitmap, ref object[] contextUIGuids, int vsCommandStatusValue, int commandStyleFlags, vsCommandControlType controlType)
+        {
+            string fullName = addin.Object.GetType().FullName + "." + name;
+            if (this.commands.Any(c => c.Name == fullName))
+            {
+                throw new ArgumentException("A command named " + fullName + " exists already.");
+            }
+            Command command = StandIn.Of<Command>(new CommandStandIn(this, fullName, buttonText, this.commands.Count + 1));
+            this.commands.Add(command);
+            return command;
+        }
+
+        /// <summary>A command of a package, reached by its numeric id.</summary>
+        public void AddPackageCommand(string name, int id, Action exec)
+        {
+            this.commands.Add(StandIn.Of<Command>(new CommandStandIn(this, name, name, id) { Exec = exec }));
+        }
+
+        public object AddCommandBar(string name, vsCommandBarType type, CommandBar commandBarParent, int position)
+        {
+            CommandBarStandIn parent = (CommandBarStandIn)StandIn.Target(commandBarParent);
+            return parent.AddPopup(name, position).CommandBar;
+        }
+
+        public void Raise(string name)
+        {
+            CommandStandIn command = this.commands.Select(c => (CommandStandIn)StandIn.Target(c)).FirstOrDefault(c => c.Name == name);
+            if (command == null)
+            {
+                throw new ArgumentException("Command \"" + name + "\" is not available.");
+            }
+            command.Exec?.Invoke();
+        }
+
+        internal void Remove(string name) { this.commands.RemoveAll(c => c.Name == name); }
+    }
+
+    public class CommandStandIn
+    {
+        private readonly CommandsStandIn owner;
+
+        public CommandStandIn(CommandsStandIn owner, string name, string caption, int id)
+        {
+            this.owner = owner;
+            this.Name = name;
+            this.Caption = caption;
+            this.ID = id;
+        }
+
+        public string Name { get; }
+        public string Caption { get; }
+        public int ID { get; }
+        public string Guid { get { return "{00000000-0000-0000-0000-000000000000}"; } }
+        public bool IsAvailable { get { return true; } }
+        public object Bindings { get; set; }
+        public Action Exec { get; set; }
+
+        public object AddControl(object owner, int position)
+        {
+            CommandBarStandIn bar = (CommandBarStandIn)StandIn.Target(owner);
+            return bar.AddButton(this.Caption, this.Name, position);
+        }
+
+        public void Delete()
+        {
+            this.owner.Remove(this.Name);
+        }
+    }
+
+    /// <summary>The menus and tool bars: the top-level bars that the add-in looks for, created on demand.</summary>
+    public class CommandBarsStandIn
+    {
+        private readonly List<CommandBar> bars = new List<CommandBar>();
+
+        public CommandBarsStandIn()
+        {
+            this.Proxy = StandIn.Of<_CommandBars>(this, typeof(CommandBars));
+        }
+
+        public object Proxy { get; }
+        public int Count { get { return this.bars.Count; } }
+
+        public CommandBar get_Item(object index)
+        {
+            if (!(index is string))
+            {
+                return this.bars[(int)index - 1];
+            }
+            CommandBar bar = this.bars.FirstOrDefault(b => b.Name == (string)index);
+            if (bar == null)
+            {
+                bar = new CommandBarStandIn((string)index).Proxy;
+                this.bars.Add(bar);
+            }
+            return bar;
+        }
+
+        public IEnumerator GetEnumerator() { return this.bars.GetEnumerator(); }
+    }
+
+    public class CommandBarStandIn
+    {
+        private readonly List<CommandBarControl> controls = new List<CommandBarControl>();
+
+        public CommandBarStandIn(string name)
+        {
+            this.Name = name;
+            this.Proxy = StandIn.Of<CommandBar>(this);
+        }
+
+        public CommandBar Proxy { get; }
+        public string Name { get; set; }
+        public bool Visible { get; set; }
+        public bool Enabled { get; set; }
+        public CommandBarControls Controls { get { return StandIn.Of<CommandBarControls>(this); } }
+        public IEnumerable<ControlStandIn> AllControls { get { return this.controls.Select(c => (ControlStandIn)StandIn.Target(c)); } }
+        public int Count { get { return this.controls.Count; } }
+
+        public CommandBarControl get_Item(object index)
+        {
+            return index is string ? this.controls.FirstOrDefault(c => c.Caption == (string)index) : this.controls[(int)index - 1];
+        }
+
+        public IEnumerator GetEnumerator() { return this.controls.ToList().GetEnumerator(); }
+
+        public CommandBarControl AddButton(string caption, string commandName, int position)
+        {
+            return this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, commandName, null), typeof(CommandBarButton)), position);
+        }
+
+        public CommandBarPopup AddPopup(string caption, int position)
+        {
+            CommandBarStandIn sub = new CommandBarStandIn(caption);
+            return (CommandBarPopup)this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, null, sub), typeof(CommandBarPopup)), position);
+        }
+
+        private CommandBarControl Insert(CommandBarControl control, int position)
+        {
+            this.controls.Insert(Math.Max(0, Math.Min(position <= 0 ? this.controls.Count : position - 1, this.controls.Count)), control);
+            return control;
+        }
+
+        internal void Remove(ControlStandIn control)
+        {
+            this.controls.RemoveAll(c => StandIn.Target(c) == control);
+        }
+
+        public void Delete() { this.controls.Clear(); }
+    }
+
+    public class ControlStandIn
+    {
+        private readonly CommandBarStandIn parent;
+        private readonly CommandBarStandIn subBar;
+
+        public ControlStandIn(CommandBarStandIn parent, string caption, string commandName, CommandBarStandIn subBar)
+        {
+            this.parent = parent;
+            this.Caption = caption;
+            this.CommandName = commandName;
+            this.subBar = subBar;
+            this.Enabled = true;
+        }
+
+        public string Caption { get; set; }
+        public string CommandName { get; }
+        public string TooltipText { get; set; }
+        public bool BeginGroup { get; set; }
+        public bool Visible { get; set; }
+        public bool Enabled { get; set; }
+        public object Picture { get; set; }
+        public object Mask { get; set; }
+        public CommandBarStandIn SubBar { get { return this.subBar; } }
+        public CommandBar CommandBar { get { return this.subBar.Proxy; } }
+        public CommandBarControls Controls { get { return this.subBar.Controls; } }
+
+        public void Delete(object temporary) { this.parent.Remove(this); }
+    }
+}
