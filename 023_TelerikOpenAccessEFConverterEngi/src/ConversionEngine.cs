@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.Metadata.Edm;
+using EntityType = System.Data.Metadata.Edm.EntityType;
 using System.Linq;
 using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.EFConverter.Engine.Edmx.CSMapping;

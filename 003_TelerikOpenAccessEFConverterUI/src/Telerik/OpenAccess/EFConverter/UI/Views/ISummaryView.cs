@@ -1,0 +1,8 @@
+namespace Telerik.OpenAccess.EFConverter.UI.Views
+{
+    using Telerik.OpenAccess.Common.UI;
+
+    public interface ISummaryView : IView
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using Telerik.OpenAccess.Common.UI;
+
+namespace Telerik.OpenAccess.L2SConverter.UI.Views
+{
+    public interface ISummaryView : IView
+    {
+    }
+}
