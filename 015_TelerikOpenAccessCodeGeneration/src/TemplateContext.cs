@@ -5,6 +5,7 @@ using System.Linq;
 using System.Text;
 using Microsoft.VisualStudio.TextTemplating;
 using Telerik.OpenAccess.CodeGeneration;
+using Telerik.VS.Data.Design.CommonHelpers;
 using System.Diagnostics;
 
 namespace Telerik.OpenAccess.CodeGeneration

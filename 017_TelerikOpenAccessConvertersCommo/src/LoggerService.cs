@@ -9,7 +9,7 @@ namespace Telerik.OpenAccess.Converters.Common
     /// Collects upgrade events, properties, manual actions and errors in memory. Nothing reaches
     /// disk until SaveLog is called.
     /// </summary>
-    public abstract class LoggerService : ILoggerService
+    public abstract partial class LoggerService : ILoggerService
     {
         private const string EventTypeAttribute = "EventType";
 

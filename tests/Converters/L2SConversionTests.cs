@@ -1,0 +1,115 @@
+using System.Collections.Generic;
+using System.Data.Linq;
+using System.Data.Linq.Mapping;
+using System.IO;
+using System.Linq;
+using Telerik.OpenAccess.Converters.Common;
+using Telerik.OpenAccess.L2SConverter.Engine;
+using Telerik.OpenAccess.Metadata;
+using Xunit;
+
+namespace Tests.Converters
+{
+    public class L2SConversionTests
+    {
+        private const string Dbml = @"<?xml version=""1.0"" encoding=""utf-8""?>
+<Database Name=""Shop"" Class=""ShopDataContext"" ContextNamespace=""Tests.Converters"" xmlns=""http://schemas.microsoft.com/linqtosql/dbml/2007"">
+  <Table Name=""dbo.Category"" Member=""Categories"">
+    <Type Name=""Category"">
+      <Column Name=""Id"" Type=""System.Int32"" DbType=""Int NOT NULL"" IsPrimaryKey=""true"" CanBeNull=""false"" />
+      <Column Name=""Name"" Type=""System.String"" DbType=""NVarChar(50)"" CanBeNull=""true"" />
+      <Association Name=""Category_Product"" Member=""Products"" ThisKey=""Id"" OtherKey=""CategoryId"" Type=""Product"" />
+    </Type>
+  </Table>
+  <Table Name=""dbo.Product"" Member=""Products"">
+    <Type Name=""Product"">
+      <Column Name=""Id"" Type=""System.Int32"" DbType=""Int NOT NULL"" IsPrimaryKey=""true"" CanBeNull=""false"" />
+      <Column Name=""CategoryId"" Type=""System.Int32"" DbType=""Int NOT NULL"" CanBeNull=""false"" />
+      <Association Name=""Category_Product"" Member=""Category"" ThisKey=""CategoryId"" OtherKey=""Id"" Type=""Category"" IsForeignKey=""true"" />
+    </Type>
+  </Table>
+</Database>";
+
+        private static string WriteFile(string name, string content)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            string file = Path.Combine(dir, name);
+            File.WriteAllText(file, content);
+            return file;
+        }
+
+        [Fact]
+        public void DbmlIsConvertedToTypesMembersTablesAndAssociations()
+        {
+            var builder = new ConversionSettingsBuilder();
+            builder.BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, WriteFile("Shop.dbml", Dbml), "C#");
+            var manager = new ConversionEngineManager(new L2SLoggerService(), new ConversionEngine(new SchemaParser()));
+
+            MetadataContainer model = manager.Convert(builder.ConversionSettings).OAMetaModel;
+
+            Assert.Equal(new[] { "Category", "Product" }, model.PersistentTypes.Select(t => t.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "Category", "Product" }, model.Tables.Select(t => t.Name).OrderBy(n => n));
+            MetaPersistentType product = model.PersistentTypes.Single(t => t.Name == "Product");
+            Assert.Equal("Product", product.Table.Name);
+            Assert.Contains(product.Members, m => m.PropertyName == "CategoryId");
+            var toCategory = product.Members.OfType<MetaNavigationMember>().Single();
+            var toProducts = model.PersistentTypes.Single(t => t.Name == "Category").Members.OfType<MetaNavigationMember>().Single();
+            Assert.Same(toCategory.Association, toProducts.Association);
+        }
+
+        [Fact]
+        public void MalformedDbmlIsReportedAsConversionError()
+        {
+            string file = WriteFile("Broken.dbml", "<Database Name=\"Shop\"><Table>");
+
+            var error = Assert.Throws<ConversionException>(() => new ConversionSettingsBuilder().BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, file, "C#"));
+
+            Assert.Contains("Cannot deserialize", error.Message);
+        }
+    }
+
+    [Database(Name = "Shop")]
+    public class ShopDataContext : DataContext
+    {
+        public ShopDataContext(string connection) : base(connection) { }
+
+        public Table<Category> Categories { get { return this.GetTable<Category>(); } }
+
+        public Table<Product> Products { get { return this.GetTable<Product>(); } }
+    }
+
+    [Table(Name = "dbo.Category")]
+    public class Category
+    {
+        private int id;
+        private string name;
+        private EntitySet<Product> products = new EntitySet<Product>();
+
+        [Column(Storage = "id", DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Id { get { return this.id; } set { this.id = value; } }
+
+        [Column(Storage = "name", DbType = "NVarChar(50)")]
+        public string Name { get { return this.name; } set { this.name = value; } }
+
+        [Association(Name = "Category_Product", Storage = "products", ThisKey = "Id", OtherKey = "CategoryId")]
+        public EntitySet<Product> Products { get { return this.products; } set { this.products.Assign(value); } }
+    }
+
+    [Table(Name = "dbo.Product")]
+    public class Product
+    {
+        private int id;
+        private int categoryId;
+        private EntityRef<Category> category;
+
+        [Column(Storage = "id", DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        public int Id { get { return this.id; } set { this.id = value; } }
+
+        [Column(Storage = "categoryId", DbType = "Int NOT NULL")]
+        public int CategoryId { get { return this.categoryId; } set { this.categoryId = value; } }
+
+        [Association(Name = "Category_Product", Storage = "category", ThisKey = "CategoryId", OtherKey = "Id", IsForeignKey = true)]
+        public Category Category { get { return this.category.Entity; } set { this.category.Entity = value; } }
+    }
+}
