@@ -23,6 +23,8 @@ namespace Telerik.OpenAccess.Converters.Common
     {
         None,
         Project,
-        ConversionFile
+        ConversionFile,
+        Code,
+        Updater
     }
 }

@@ -125,6 +125,11 @@ namespace Telerik.OpenAccess.Converters.Common
         Unknown,
         Success,
         Warning,
-        Error
+        Error,
+        Created,
+        Converted,
+        Skipped,
+        Information,
+        Info = Information
     }
 }
