@@ -62,7 +62,8 @@ namespace Microsoft.VisualStudio.Modeling
 		public string PropertyDisplayNameKey { get; set; }
 		public bool PropagatesDelete { get; set; }
 		public PropagatesCopyOption PropagatesCopy { get; set; }
-		public Multiplicity Multiplicity { get; set; }
+		// callers pass the framework's or their own enum of the same names
+		public object Multiplicity { get; set; }
 		public bool IsPropertyGenerator { get; set; }
 		public bool IsPropertyBrowsable { get; set; }
 		public bool IsPropertyUIReadOnly { get; set; }
@@ -574,7 +575,7 @@ namespace Microsoft.VisualStudio.Modeling
 				role.LinkPropertyInfo = pi;
 				role.IsSource = ra.Order == DomainRoleOrder.Source;
 				role.PropertyName = ra.PropertyName;
-				role.Multiplicity = ra.Multiplicity;
+				role.Multiplicity = ra.Multiplicity == null ? Multiplicity.ZeroMany : (Multiplicity)Enum.Parse(typeof(Multiplicity), ra.Multiplicity.ToString());
 				role.PropagatesDelete = ra.PropagatesDelete;
 				role.PropagatesCopy = ra.PropagatesCopy;
 				role.IsPropertyGenerator = ra.IsPropertyGenerator;

@@ -198,6 +198,13 @@ namespace Microsoft.VisualStudio.Modeling
 			return (TCollection)Activator.CreateInstance(typeof(TCollection), element, domainRoleId);
 		}
 
+		protected TCollection GetRoleCollection<TCollection, TElement>(Guid domainRoleId)
+			where TCollection : LinkedElementCollection<TElement>
+			where TElement : ModelElement
+		{
+			return GetRoleCollection<TCollection, TElement>(this, domainRoleId);
+		}
+
 		protected virtual bool CanMerge(ProtoElementBase rootElement, ElementGroupPrototype elementGroupPrototype) { return false; }
 		protected virtual void MergeRelate(ModelElement sourceElement, ElementGroup elementGroup) { }
 		protected virtual void MergeDisconnect(ModelElement sourceElement) { }
@@ -223,6 +230,8 @@ namespace Microsoft.VisualStudio.Modeling
 	public abstract class ElementLink : ModelElement
 	{
 		private readonly Dictionary<Guid, ModelElement> players = new Dictionary<Guid, ModelElement>();
+
+		protected ElementLink(Partition partition, params RoleAssignment[] roleAssignments) : this(partition, roleAssignments, null) { }
 
 		protected ElementLink(Partition partition, RoleAssignment[] roleAssignments, PropertyAssignment[] propertyAssignments)
 			: base(partition, propertyAssignments)

@@ -282,8 +282,17 @@ namespace Microsoft.VisualStudio.Modeling
 	}
 
 	/// <summary>Handlers of one kind of element event, by domain class (and property).</summary>
-	public class ElementEventManager<TArgs> where TArgs : ElementEventArgs
+	public abstract class ElementEventManager
 	{
+		public abstract void Add(DomainClassInfo domainClass, Delegate handler);
+		public abstract void Remove(DomainClassInfo domainClass, Delegate handler);
+	}
+
+	public class ElementEventManager<TArgs> : ElementEventManager where TArgs : ElementEventArgs
+	{
+		public override void Add(DomainClassInfo domainClass, Delegate handler) { this.Add(domainClass, (EventHandler<TArgs>)handler); }
+		public override void Remove(DomainClassInfo domainClass, Delegate handler) { this.Remove(domainClass, (EventHandler<TArgs>)handler); }
+
 		private readonly List<KeyValuePair<object, EventHandler<TArgs>>> handlers = new List<KeyValuePair<object, EventHandler<TArgs>>>();
 
 		public void Add(EventHandler<TArgs> handler) { this.handlers.Add(new KeyValuePair<object, EventHandler<TArgs>>(null, handler)); }

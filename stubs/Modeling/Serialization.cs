@@ -462,6 +462,17 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public virtual ElementLink TryCreateDerivedInstance(SerializationContext serializationContext, XmlReader reader, Partition partition) { return null; }
 		public virtual bool SerializesId { get { return false; } }
+
+		public virtual Moniker MonikerizeReference(SerializationContext serializationContext, ModelElement sourceElement, Guid domainClassId, string monikerString, Store store)
+		{
+			return new Moniker(new MonikerKey(monikerString, Guid.Empty, domainClassId, store), store);
+		}
+
+		public virtual string SerializeReference(SerializationContext serializationContext, ModelElement sourceElement, ModelElement targetElement)
+		{
+			DomainClassXmlSerializer s = serializationContext.Directory.GetSerializer(targetElement.GetDomainClass().Id);
+			return s == null ? string.Empty : s.CalculateQualifiedName(serializationContext.Directory, targetElement);
+		}
 		public virtual bool UsesFullForm { get { return false; } }
 	}
 

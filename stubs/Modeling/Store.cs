@@ -300,6 +300,8 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		private readonly Dictionary<object, object> values = new Dictionary<object, object>();
 
+		public Dictionary<object, object> ContextInfo { get { return this.values; } }
+
 		public void Add(object key, object value) { this.values[key] = value; }
 		public bool ContainsKey(object key) { return this.values.ContainsKey(key); }
 		public bool TryGetValue(object key, out object value) { return this.values.TryGetValue(key, out value); }

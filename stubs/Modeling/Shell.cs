@@ -1,0 +1,497 @@
+// Stand-in for the VS DSL modeling framework, shell part: the package, editor factory, document
+// data and views, tool windows, command helpers and registration attributes, running over the
+// VS shell package types without a real IDE behind them.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Windows.Forms;
+using Microsoft.VisualStudio.Modeling.Design;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Microsoft.VisualStudio.Modeling.Validation;
+using Microsoft.VisualStudio.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace Microsoft.VisualStudio.Modeling.Shell
+{
+	public enum RelatedFileType { DiagramFile, ModelFile }
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class ProvideRelatedFileAttribute : RegistrationAttribute
+	{
+		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, ProjectSystem projectSystem, FileOptions fileOptions) { }
+		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, RelatedFileType fileType) { }
+		public override void Register(RegistrationContext context) { }
+		public override void Unregister(RegistrationContext context) { }
+
+		public enum ProjectSystem { Any, CSharp, VisualBasic }
+		[Flags]
+		public enum FileOptions { None = 0, Nestable = 1, Relationship = 2 }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class RegisterAsDslToolsEditorAttribute : RegistrationAttribute
+	{
+		public override void Register(RegistrationContext context) { }
+		public override void Unregister(RegistrationContext context) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class ProvideBindingPathAttribute : RegistrationAttribute
+	{
+		public string SubPath { get; set; }
+		public override void Register(RegistrationContext context) { }
+		public override void Unregister(RegistrationContext context) { }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
+	public sealed class ProvideXmlEditorChooserBlockSxSWithXmlEditorAttribute : RegistrationAttribute
+	{
+		public ProvideXmlEditorChooserBlockSxSWithXmlEditorAttribute(string name, Type editorFactoryType) { }
+		public override void Register(RegistrationContext context) { }
+		public override void Unregister(RegistrationContext context) { }
+	}
+
+	public static class PackageUtility
+	{
+		public static DialogResult ShowMessageBox(IServiceProvider serviceProvider, string message, OLEMSGBUTTON buttons, OLEMSGDEFBUTTON defaultButton, OLEMSGICON icon)
+		{
+			return MessageBox.Show(message, string.Empty, buttons == OLEMSGBUTTON.OLEMSGBUTTON_YESNO ? MessageBoxButtons.YesNo : buttons == OLEMSGBUTTON.OLEMSGBUTTON_YESNOCANCEL ? MessageBoxButtons.YesNoCancel : buttons == OLEMSGBUTTON.OLEMSGBUTTON_OKCANCEL ? MessageBoxButtons.OKCancel : MessageBoxButtons.OK);
+		}
+	}
+
+	public static class CommonModelingCommands
+	{
+		public static readonly Guid CommonModelingGuid = new Guid("2b7a2a3c-7a3b-4f1e-9d7c-1b7f8e9a0c01");
+		public static readonly CommandID ModelExplorerDelete = new CommandID(CommonModelingGuid, 0x100);
+		public static readonly CommandID ValidateModel = new CommandID(CommonModelingGuid, 0x101);
+		public static readonly CommandID ViewModelExplorer = new CommandID(CommonModelingGuid, 0x102);
+	}
+
+	/// <summary>A menu command whose status handler decides visibility and enabled state.</summary>
+	public class DynamicStatusMenuCommand : OleMenuCommand
+	{
+		public DynamicStatusMenuCommand(EventHandler statusHandler, EventHandler invokeHandler, CommandID id)
+			: base(invokeHandler, null, statusHandler, id)
+		{
+		}
+	}
+
+	/// <summary>The package of a DSL designer: creates the tool windows and holds the toolbox items.</summary>
+	public abstract class ModelingPackage : Package
+	{
+		private readonly Dictionary<Type, ToolWindow> toolWindows = new Dictionary<Type, ToolWindow>();
+
+		protected override void Initialize()
+		{
+			base.Initialize();
+		}
+
+		protected virtual IList<ModelingToolboxItem> CreateToolboxItems() { return new List<ModelingToolboxItem>(); }
+		protected virtual object GetToolboxItemData(string itemId, DataFormats.Format format) { return null; }
+
+		public new object GetService(Type serviceType) { return base.GetService(serviceType); }
+
+		protected void AddToolWindow(Type toolWindowType)
+		{
+			if (!this.toolWindows.ContainsKey(toolWindowType))
+			{
+				this.toolWindows[toolWindowType] = null;
+			}
+		}
+
+		public ToolWindow GetToolWindow(Type toolWindowType, bool create)
+		{
+			ToolWindow w;
+			if (this.toolWindows.TryGetValue(toolWindowType, out w) && w != null)
+			{
+				return w;
+			}
+			if (!create)
+			{
+				return null;
+			}
+			w = (ToolWindow)Activator.CreateInstance(toolWindowType, new object[] { (IServiceProvider)this });
+			this.toolWindows[toolWindowType] = w;
+			return w;
+		}
+
+		protected void AddEditorFactory(IVsEditorFactory factory) { }
+	}
+
+	public abstract class ToolWindow : ToolWindowPane
+	{
+		protected ToolWindow(IServiceProvider serviceProvider) : base(serviceProvider) { }
+		protected ToolWindow() : base(null) { }
+
+		public virtual string WindowTitle { get { return string.Empty; } }
+		protected virtual int BitmapResource { get { return 0; } }
+		protected virtual int BitmapIndex { get { return 0; } }
+		protected virtual CommandID ContextMenuId { get { return null; } }
+		public IVsWindowFrame Frame0 { get { return this.Frame as IVsWindowFrame; } }
+		public virtual Control ContainerControl { get { return this.Window as Control; } }
+		public bool Zombied { get; private set; }
+		protected virtual void OnToolWindowCreate() { }
+		protected virtual void OnDocumentWindowChanged(ModelingDocView oldView, ModelingDocView newView) { }
+		protected virtual void OnSelectionChanged(EventArgs e) { }
+		public IMenuCommandService MenuService { get { return this.GetService(typeof(IMenuCommandService)) as IMenuCommandService; } }
+
+		public void Show()
+		{
+			IVsWindowFrame frame = this.Frame as IVsWindowFrame;
+			if (frame != null)
+			{
+				frame.Show();
+			}
+		}
+	}
+
+	/// <summary>The tree of model elements shown in a model explorer tool window.</summary>
+	public class ModelExplorerTreeContainer : UserControl
+	{
+		public ModelExplorerTreeContainer(IServiceProvider serviceProvider)
+		{
+			this.ServiceProvider = serviceProvider;
+			this.ObjectModelBrowser = new TreeView();
+		}
+
+		public IServiceProvider ServiceProvider { get; private set; }
+		public TreeView ObjectModelBrowser { get; private set; }
+		public ModelElement RootElement { get; set; }
+		public ModelingDocData ModelingDocData { get; set; }
+		public virtual void RefreshBrowserView() { }
+		public virtual void Clear() { this.ObjectModelBrowser.Nodes.Clear(); }
+		public object SelectedNode { get { return this.ObjectModelBrowser.SelectedNode; } }
+	}
+
+	public class ModelExplorerContainerBase : ModelExplorerTreeContainer
+	{
+		public ModelExplorerContainerBase(IServiceProvider serviceProvider) : base(serviceProvider) { }
+	}
+
+	/// <summary>Document data of a model file: its store, file name, root element and views.</summary>
+	public abstract class DocData : IDisposable
+	{
+		private readonly List<ModelingDocView> views = new List<ModelingDocView>();
+
+		protected DocData(IServiceProvider serviceProvider, Guid editorFactoryId)
+		{
+			this.ServiceProvider = serviceProvider;
+			this.EditorFactoryId = editorFactoryId;
+		}
+
+		public IServiceProvider ServiceProvider { get; private set; }
+		public Guid EditorFactoryId { get; private set; }
+		public string FileName { get; protected set; }
+		public IVsHierarchy Hierarchy { get; set; }
+		public uint ItemId { get; set; }
+		public bool IsDirty { get; protected set; }
+		public bool IsReadOnly { get; set; }
+		public bool IsDocumentReloading { get; private set; }
+		public Encoding Encoding { get; set; }
+		public IList<ModelingDocView> DocViews { get { return this.views; } }
+		internal void AddView(ModelingDocView view) { this.views.Add(view); }
+
+		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
+
+		public int SetDocDataDirty(int dirty)
+		{
+			this.IsDirty = dirty != 0;
+			return 0;
+		}
+
+		public virtual void Load(string fileName, bool isReload)
+		{
+			this.FileName = fileName;
+			this.IsDocumentReloading = isReload;
+			this.OnDocumentLoading(EventArgs.Empty);
+			this.OnDocumentLoaded(EventArgs.Empty);
+			if (isReload)
+			{
+				this.OnDocumentReloaded(EventArgs.Empty);
+			}
+			this.IsDocumentReloading = false;
+		}
+
+		public void SaveAs(string fileName)
+		{
+			this.OnDocumentSaving(EventArgs.Empty);
+			string old = this.FileName;
+			this.Save(fileName);
+			this.FileName = fileName;
+			this.IsDirty = false;
+			this.OnDocumentSaved(new DocumentSavedEventArgs(old, fileName));
+		}
+
+		protected virtual void Save(string fileName) { }
+		protected virtual void OnDocumentLoading(EventArgs e) { }
+		protected virtual void OnDocumentLoaded(EventArgs e) { }
+		protected virtual void OnDocumentReloaded(EventArgs e) { }
+		protected virtual void OnDocumentSaving(EventArgs e) { }
+		protected virtual void OnDocumentSaved(EventArgs e) { }
+		protected virtual void OnDocumentClosing(EventArgs e) { }
+		protected virtual bool CanSave(bool allowUserInterface) { return true; }
+		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
+		public virtual void MarkDocumentChangedForBackup() { }
+		protected virtual string FormatList { get { return string.Empty; } }
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing) { }
+	}
+
+	/// <summary>Keeps a store's encoding for saving.</summary>
+	public class ModelingDocStore
+	{
+		public ModelingDocStore(Store store) { this.Store = store; }
+		public Store Store { get; private set; }
+		public Encoding Encoding { get; private set; }
+		public void SetEncoding(Encoding encoding) { this.Encoding = encoding; }
+	}
+
+	public abstract class ModelingDocData : DocData
+	{
+		private Store store;
+		private ModelElement rootElement;
+		private VsValidationController validationController;
+
+		protected ModelingDocData(IServiceProvider serviceProvider, Guid editorFactoryId) : base(serviceProvider, editorFactoryId) { }
+
+		public Store Store
+		{
+			get
+			{
+				if (this.store == null)
+				{
+					this.store = this.CreateStore();
+					this.ModelingDocStore = new ModelingDocStore(this.store);
+				}
+				return this.store;
+			}
+		}
+
+		public ModelingDocStore ModelingDocStore { get; private set; }
+		public ModelElement RootElement { get { return this.rootElement; } }
+		protected void SetRootElement(ModelElement element) { this.rootElement = element; }
+		protected virtual bool EnableUndo { get { return true; } }
+		protected virtual string SerializedModel { get { return string.Empty; } set { } }
+		protected virtual IList<Type> GetDomainModels() { return new List<Type>(); }
+
+		protected virtual Store CreateStore()
+		{
+			return new Store(this.ServiceProvider, this.GetDomainModels().ToArray());
+		}
+
+		public VsValidationController ValidationController
+		{
+			get
+			{
+				if (this.validationController == null)
+				{
+					this.validationController = this.CreateValidationController();
+				}
+				return this.validationController;
+			}
+		}
+
+		protected virtual VsValidationController CreateValidationController() { return new VsValidationController(this.ServiceProvider); }
+		protected virtual void OnDocumentLoaded() { }
+
+		protected override void OnDocumentLoaded(EventArgs e)
+		{
+			base.OnDocumentLoaded(e);
+			this.OnDocumentLoaded();
+		}
+
+		public virtual void OpenView(Guid logicalView, object viewContext) { }
+		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
+
+		public void AddErrorListItem(object item) { }
+		public void SuspendErrorListRefresh() { }
+		public void ResumeErrorListRefresh() { }
+		public void SuspendFileChangeNotification() { }
+		public void ResumeFileChangeNotification() { }
+	}
+
+	public abstract class ModelingDocView : IDisposable
+	{
+		protected ModelingDocView(ModelingDocData docData, IServiceProvider serviceProvider)
+		{
+			this.DocData = docData;
+			this.ServiceProvider = serviceProvider;
+			if (docData != null)
+			{
+				docData.AddView(this);
+			}
+		}
+
+		public ModelingDocData DocData { get; private set; }
+		public IServiceProvider ServiceProvider { get; private set; }
+		public virtual IWin32Window Window { get { return null; } }
+		public IVsWindowFrame Frame { get; set; }
+		public object PrimarySelection { get { return this.GetSelectedComponents().OfType<object>().FirstOrDefault(); } }
+		public int SelectionCount { get { return this.GetSelectedComponents().Count; } }
+		private System.Collections.ICollection selection = new object[0];
+		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
+		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
+		protected virtual void OnSelectionChanged(EventArgs e) { }
+		protected virtual bool LoadView() { return true; }
+		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
+		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }
+		public IHelpService SelectionHelpService { get { return this.GetService(typeof(IHelpService)) as IHelpService; } }
+
+		public void Dispose()
+		{
+			this.Dispose(true);
+			GC.SuppressFinalize(this);
+		}
+
+		protected virtual void Dispose(bool disposing) { }
+	}
+
+	public abstract class DiagramDocView : ModelingDocView
+	{
+		protected DiagramDocView(ModelingDocData docData, IServiceProvider serviceProvider) : base(docData, serviceProvider) { }
+		public virtual Diagram CurrentDiagram { get { return null; } }
+		public virtual DiagramView CurrentDesigner { get { return null; } }
+	}
+
+	public abstract class SingleDiagramDocView : DiagramDocView
+	{
+		private DiagramView designer;
+
+		protected SingleDiagramDocView(ModelingDocData docData, IServiceProvider serviceProvider) : base(docData, serviceProvider) { }
+
+		public Diagram Diagram
+		{
+			get { return this.designer == null ? null : this.designer.Diagram; }
+			set { if (this.designer == null) this.designer = new DiagramView(); this.designer.Diagram = value; }
+		}
+
+		public override Diagram CurrentDiagram { get { return this.Diagram; } }
+		public override DiagramView CurrentDesigner { get { return this.designer; } }
+		public override IWin32Window Window { get { return this.designer; } }
+	}
+
+	public abstract class ModelingEditorFactory : IVsEditorFactory
+	{
+		protected ModelingEditorFactory(IServiceProvider serviceProvider)
+		{
+			this.ServiceProvider = serviceProvider;
+		}
+
+		public IServiceProvider ServiceProvider { get; private set; }
+		protected virtual ModelingDocData CreateDocData(string fileName, IVsHierarchy hierarchy, uint itemId) { return null; }
+		protected abstract ModelingDocView CreateDocView(ModelingDocData docData, string physicalView, out string editorCaption);
+		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return null; }
+		public virtual void Initialize(Store sharedStore) { }
+
+		public int CreateEditorInstance(uint grfCreateDoc, string pszMkDocument, string pszPhysicalView, IVsHierarchy pvHier, uint itemid, IntPtr punkDocDataExisting, out IntPtr ppunkDocView, out IntPtr ppunkDocData, out string pbstrEditorCaption, out Guid pguidCmdUI, out int pgrfCDW)
+		{
+			ppunkDocView = IntPtr.Zero;
+			ppunkDocData = IntPtr.Zero;
+			pbstrEditorCaption = null;
+			pguidCmdUI = Guid.Empty;
+			pgrfCDW = 0;
+			return VSConstants.E_NOTIMPL;
+		}
+
+		public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp) { return 0; }
+		public int Close() { return 0; }
+
+		public int MapLogicalView(ref Guid rguidLogicalView, out string pbstrPhysicalView)
+		{
+			pbstrPhysicalView = this.MapLogicalView(rguidLogicalView, null);
+			return 0;
+		}
+	}
+
+	public class VsValidationController : ValidationController
+	{
+		public VsValidationController(IServiceProvider serviceProvider) { this.ServiceProvider = serviceProvider; }
+		public IServiceProvider ServiceProvider { get; private set; }
+	}
+
+	public class ErrorListObserver : ValidationMessageObserver, IDisposable
+	{
+		public ErrorListObserver(IServiceProvider serviceProvider) { this.ServiceProvider = serviceProvider; }
+		public IServiceProvider ServiceProvider { get; private set; }
+		public void Dispose() { }
+	}
+
+	public class ModelingSchemaResolver : ISchemaResolver
+	{
+		public ModelingSchemaResolver(IServiceProvider serviceProvider) { }
+
+		public IList<string> ResolveSchema(string targetNamespace)
+		{
+			return new List<string>();
+		}
+	}
+
+	public static class ModelingCompositionContainer
+	{
+		private static System.ComponentModel.Composition.Hosting.CompositionContainer container;
+
+		private static System.ComponentModel.Composition.Hosting.CompositionContainer Container
+		{
+			get { return container ?? (container = new System.ComponentModel.Composition.Hosting.CompositionContainer()); }
+		}
+
+		public static System.ComponentModel.Composition.ICompositionService CompositionService { get { return Container; } }
+		public static System.ComponentModel.Composition.Hosting.ExportProvider ExportProvider { get { return Container; } }
+	}
+
+	/// <summary>Keeps a subordinate document (the diagram file) open while the model is open.</summary>
+	public class SubordinateDocumentLockHolder : IDisposable
+	{
+		public SubordinateDocumentLockHolder(string fileName) { this.FileName = fileName; }
+		public string FileName { get; private set; }
+		public void UnlockSubordinateDocument() { }
+		public void Dispose() { }
+	}
+
+	public static class SubordinateFileHelper
+	{
+		public static uint GetChildProjectItemId(IVsHierarchy hierarchy, uint parentItemId, string extension)
+		{
+			return VSConstants.VSITEMID_NIL;
+		}
+
+		public static SubordinateDocumentLockHolder LockSubordinateDocument(IServiceProvider serviceProvider, DocData parentDocument, string fileName, uint itemId)
+		{
+			return new SubordinateDocumentLockHolder(fileName);
+		}
+	}
+
+	public class TypeResolver
+	{
+	}
+}
+
+namespace Microsoft.VisualStudio.Modeling.Validation
+{
+	/// <summary>Finds the serializers of extension domain models; none are installed here.</summary>
+	public class StandardSerializerLocator : ISerializerLocator
+	{
+		public StandardSerializerLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
+		public IDomainModelSerializer LocateSerializer(Guid domainModelId) { return null; }
+	}
+
+	public class StandardExtensionLocator : IExtensionLocator
+	{
+		public StandardExtensionLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
+		public IEnumerable<Type> GetExtensionTypes() { return new Type[0]; }
+	}
+}
+
+namespace Microsoft.VisualStudio.TextTemplating.VSHost.ModelingExtension
+{
+	public enum ModelNamespaceOption { UseProjectNamespace, UseCustomDefinedNamespace }
+}
