@@ -1,0 +1,22 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Config.Connection (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Config.Connection
+{
+    public class ConnectionData
+    {
+    }
+
+    public interface IMovableEnumerator
+    {
+    }
+
+    public interface IObjectScope
+    {
+    }
+
+    public interface IQuery
+    {
+    }
+}

@@ -1,0 +1,18 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Config (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Config
+{
+    public class Backends
+    {
+    }
+
+    public class ConfigDefs
+    {
+    }
+
+    public class ConfigManager
+    {
+    }
+}

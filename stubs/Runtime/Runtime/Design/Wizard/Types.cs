@@ -1,0 +1,17 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Design.Wizard (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Design.Wizard
+{
+    public class MessageControl
+    {
+    }
+
+    public enum WizardTaskStatus
+    {
+        WTS_Completed,
+        WTS_CancelledByUser,
+        WTS_CancelledByError,
+    }
+}

@@ -1,0 +1,15 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Dsl (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Dsl
+{
+    public enum DomainServiceMetadataSource
+    {
+        Database,
+    }
+
+    public class WizardProperties
+    {
+    }
+}

@@ -1,0 +1,472 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Metadata (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Metadata
+{
+    public class ApplyChangeSetEntryVisitor
+    {
+    }
+
+    public enum AssociationPartType
+    {
+        ForeignKeyPart,
+        SourcePart,
+        TargetPart,
+        FromKey,
+        ToKey,
+        ForeignKey,
+        M,
+        N,
+    }
+
+    public enum AssociationType
+    {
+        OneToOne,
+        ManyOneSource,
+        OneToMany,
+        Association,
+        ManyToMany,
+        Unidirectional,
+        OneToOneSource,
+        OneToOneTarget,
+        Parent,
+        OneWayManyToMany,
+        ManyToOne,
+        Join,
+    }
+
+    public enum Backend
+    {
+        MsSql,
+        Oracle,
+        VISTADB,
+        MySql,
+        SqlAnywhere,
+        Ads,
+        SQLite,
+        VistaDB,
+        Azure,
+        NONE,
+        RuntimeData,
+        ModelFirst,
+        OpenAccess,
+        Firebird,
+        PostgreSql,
+        SqlAzure,
+        SqlCe,
+        Default,
+        MsSql9,
+        UNDEFINED,
+        MSSQL,
+        ORACLE,
+        MYSQL,
+        ADS,
+        SQLANYWHERE,
+        FIREBIRD,
+        AZURE,
+        SQLCE,
+        SQLITE,
+        POSTGRE,
+        FireBird,
+        SqlCE,
+        PgSql,
+        Portable,
+    }
+
+    public enum CascadeDeleteOption
+    {
+    }
+
+    public class ChangeAccessModifierOperation
+    {
+    }
+
+    public class ChangeCacheStrategyOperation
+    {
+    }
+
+    public class ChangeClrTypeOperation
+    {
+    }
+
+    public class ChangeDataAccessKindOperation
+    {
+    }
+
+    public class ChangeIdentityTypeOperation
+    {
+    }
+
+    public class ChangeInheritanceStrategyOperation
+    {
+    }
+
+    public class ChangeIsBackendCalculatedOperation
+    {
+    }
+
+    public class ChangeIsBackendVersionOperation
+    {
+    }
+
+    public class ChangeKeyGeneratorOperation
+    {
+    }
+
+    public class ChangeMemberAccessModifierOperation
+    {
+    }
+
+    public class ChangeProcedureMappingOperation
+    {
+    }
+
+    public class ChangeSetDetail
+    {
+    }
+
+    public class ChangeSetEntry
+    {
+    }
+
+    public class ChangeSetEntryItemWorker
+    {
+    }
+
+    public class ChangeSetItem
+    {
+    }
+
+    public class ChangeSetWorker
+    {
+    }
+
+    public class ChangeSqlTypeOperation
+    {
+    }
+
+    public enum ChangeType
+    {
+        Delete,
+        Added,
+        modified,
+        deleted,
+        Add,
+        NotSet,
+        Deleted,
+        Updated,
+        added,
+        Remove,
+        Changed,
+        Create,
+        ChangedAndMoved,
+    }
+
+    public class DefaultBatchOperationProvider
+    {
+    }
+
+    public class DefaultNamingStrategy
+    {
+    }
+
+    public class DefaultValidationRuleProvider
+    {
+    }
+
+    public class DeflateMetaItemVisitor
+    {
+    }
+
+    public class EnumerableHelper
+    {
+    }
+
+    public class ForeignKeyAssociationValidationRule
+    {
+    }
+
+    public interface IBatchOperationProvider
+    {
+    }
+
+    public interface IChangeSetEntryVisitor
+    {
+    }
+
+    public interface IMetaItemAttribute
+    {
+    }
+
+    public interface INamingStrategy
+    {
+    }
+
+    public interface IPersistentTypeDescriptor
+    {
+    }
+
+    public interface IStoreDataContainer
+    {
+    }
+
+    public interface ITypeResolver
+    {
+    }
+
+    public interface IValidationDetail
+    {
+    }
+
+    public interface IValidationResult
+    {
+    }
+
+    public interface IValidationRule
+    {
+    }
+
+    public enum IdentityType
+    {
+        Sequential,
+        Compound,
+        ApplicationDefined,
+        Simple,
+        Surrogate,
+        Int,
+        LongInt,
+        None,
+        Single,
+        Default,
+        SingleField,
+        MultipleField,
+    }
+
+    public class Inflector
+    {
+    }
+
+    public enum KeyGenerator
+    {
+        None,
+        Default,
+        Guid,
+        Autoinc,
+        IdentityColumn,
+        Assigned,
+        Increment,
+        NoGenerator,
+        Numeric,
+        Variable,
+    }
+
+    [Flags]
+    public enum MappingDefinitionType
+    {
+        XML,
+        Fluent,
+        LogicalMapping,
+        Attributes,
+        FluentAPI,
+        AttributeBased,
+        Xml,
+    }
+
+    public enum MappingType
+    {
+        Fluent,
+    }
+
+    public enum MemberAccessModifier
+    {
+        Public,
+        Private,
+        Assembly,
+        Protected,
+        Family,
+        FamilyOrAssembly,
+        ProtectedInternal,
+        Internal,
+        Friend,
+        ProtectedFriend,
+    }
+
+    public enum MemberInheritanceModifier
+    {
+        None,
+        Abstract,
+        Final,
+        Normal,
+    }
+
+    public class MetaAssociation
+    {
+    }
+
+    public class MetaConstraintComparer
+    {
+    }
+
+    public class MetaForeignKeyAssociation
+    {
+    }
+
+    public class MetaIndexComparer
+    {
+    }
+
+    public class MetaItem
+    {
+    }
+
+    public class MetaItemComparer
+    {
+    }
+
+    public class MetaJoinTableAssociation
+    {
+    }
+
+    public class MetaMember
+    {
+    }
+
+    public class MetaModelValidation
+    {
+    }
+
+    public class MetaNameGenerator
+    {
+    }
+
+    public class MetaNavigationMember
+    {
+    }
+
+    public class MetaPersistentType
+    {
+    }
+
+    public class MetaPersistentTypeComparer
+    {
+    }
+
+    public class MetaPrimitiveMember
+    {
+    }
+
+    public class MetaPrimitiveType
+    {
+    }
+
+    public class MetaResultSet
+    {
+    }
+
+    public class MetaStoredProcedureComparer
+    {
+    }
+
+    public class MetaTableComparer
+    {
+    }
+
+    public class MetaType
+    {
+    }
+
+    public class MetaWorkerContext
+    {
+    }
+
+    public class MetadataConstants
+    {
+    }
+
+    public class MetadataContainer
+    {
+    }
+
+    public class MetadataSource
+    {
+    }
+
+    public class MetadataWorker
+    {
+    }
+
+    public class ModelNamingSettings
+    {
+    }
+
+    public class ModelStringHelper
+    {
+    }
+
+    public enum Multiplicity
+    {
+        Many,
+        ZeroOne,
+        One,
+        ZeroOrOne,
+        ExactlyOne,
+        ZeroOrMore,
+        None,
+    }
+
+    public class NamingSettingsAttribute : Attribute
+    {
+    }
+
+    public enum NamingSourceStrategy
+    {
+        Properties,
+        ModelProperty,
+        Fields,
+        Both,
+    }
+
+    public class NamingStrategyUtilities
+    {
+    }
+
+    public class SetBackendTypeAction
+    {
+    }
+
+    public class ShowHintChangeSetEntryVisitor
+    {
+    }
+
+    public class StoreDataContainer
+    {
+    }
+
+    public enum TypeAccessModifier
+    {
+        Public,
+        Assembly,
+        Internal,
+        None,
+    }
+
+    public enum TypeInheritanceModifier
+    {
+        Abstract,
+        Normal,
+        Final,
+        None,
+        Sealed,
+    }
+
+    public class ValidationDataKeys
+    {
+    }
+
+    public enum ValidationDetailType
+    {
+        Error,
+        Warning,
+    }
+}

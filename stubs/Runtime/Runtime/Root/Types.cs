@@ -1,0 +1,201 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess
+{
+    public class BackendConfiguration
+    {
+    }
+
+    public class BinaryStream
+    {
+    }
+
+    public class Blob
+    {
+    }
+
+    public enum CacheReferenceType
+    {
+    }
+
+    public enum CacheStrategy
+    {
+        Default,
+        NoCaching,
+    }
+
+    public enum ConnectionPoolType
+    {
+        Integrated,
+        ADOManaged,
+        ADONet2,
+    }
+
+    public enum DataAccessKind
+    {
+        ReadOnly,
+        ReadWrite,
+        Property,
+        PropertyReadOnly,
+        PropertyWriteOnly,
+        Default,
+        Field,
+        InsertOnly,
+        Read,
+        Write,
+        WriteOnly,
+        ManagedObject,
+        ManagedStruct,
+        ValueObject,
+        NotAccessible,
+    }
+
+    public class Database
+    {
+    }
+
+    public enum ExecutionMode
+    {
+        Interactive,
+    }
+
+    public class FetchFieldAttribute : Attribute
+    {
+    }
+
+    public class FetchPlan
+    {
+    }
+
+    public interface IObjectId
+    {
+    }
+
+    public interface IObjectScope
+    {
+    }
+
+    public interface ISchemaHandler
+    {
+    }
+
+    public enum InheritanceStrategy
+    {
+        Horizontal,
+        Flat,
+        Default,
+        Vertical,
+        TablePerClassHierarchy,
+    }
+
+    public class InheritanceWorker
+    {
+    }
+
+    public class ItemTypeAttribute : Attribute
+    {
+    }
+
+    public enum LoadBehavior
+    {
+        Default,
+        Eager,
+        Lazy,
+        Demand,
+    }
+
+    public enum LoggingLevel
+    {
+        None,
+    }
+
+    public enum NullValueBehavior
+    {
+        DefaultAndUpdate,
+        Allow,
+        ThrowException,
+        Exception,
+    }
+
+    public class OpenAccessContext
+    {
+    }
+
+    public class OpenAccessContextBase
+    {
+    }
+
+    public class OpenAccessException : Exception
+    {
+    }
+
+    public enum OpenAccessType
+    {
+        Char,
+        Decimal,
+        LongVarChar,
+        LongVarBinary,
+        DateTime,
+        BigInt,
+        Integer,
+        Date,
+        Binary,
+        VarChar,
+        TinyInt,
+        SmallInt,
+        Time,
+        Text,
+        Double,
+        TimeStamp,
+        Bit,
+        Real,
+        VarBinary,
+        NVarChar,
+        Image,
+        Boolean,
+        Guid,
+        Clob,
+        Other,
+        UniqueIdentifier,
+        Int,
+        Float,
+        NText,
+        Variant,
+        Money,
+        String,
+        WString,
+        ALString,
+        ALBinary,
+        Wchar,
+        Cursor,
+        Int64,
+    }
+
+    public enum ParameterMode
+    {
+        In,
+        InOut,
+        Input,
+        Out,
+        IN,
+        Default,
+    }
+
+    public class PersistentAttribute : Attribute
+    {
+    }
+
+    public enum TransactionMode
+    {
+        Optimistic,
+        PessimisticExplicit,
+        PessimisticLockAll,
+        PessimisticLockFirst,
+    }
+
+    public class TransientAttribute : Attribute
+    {
+    }
+}
