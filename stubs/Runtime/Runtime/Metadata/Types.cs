@@ -195,9 +195,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public interface IMetaItemAttribute
-    {
-    }
 
     public interface INamingStrategy
     {
@@ -300,37 +297,22 @@ namespace Telerik.OpenAccess.Metadata
         Normal,
     }
 
-    public class MetaAssociation
-    {
-    }
 
     public class MetaConstraintComparer
     {
     }
 
-    public class MetaForeignKeyAssociation
-    {
-    }
 
     public class MetaIndexComparer
     {
     }
 
-    public class MetaItem
-    {
-    }
 
     public class MetaItemComparer
     {
     }
 
-    public class MetaJoinTableAssociation
-    {
-    }
 
-    public class MetaMember
-    {
-    }
 
     public class MetaModelValidation
     {
@@ -340,29 +322,14 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class MetaNavigationMember
-    {
-    }
 
-    public class MetaPersistentType
-    {
-    }
 
     public class MetaPersistentTypeComparer
     {
     }
 
-    public class MetaPrimitiveMember
-    {
-    }
 
-    public class MetaPrimitiveType
-    {
-    }
 
-    public class MetaResultSet
-    {
-    }
 
     public class MetaStoredProcedureComparer
     {
@@ -372,9 +339,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class MetaType
-    {
-    }
 
     public class MetaWorkerContext
     {
@@ -384,9 +348,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class MetadataContainer
-    {
-    }
 
     public class MetadataSource
     {

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Metadata.Relational
 {
-    public class MetaView
-    {
-    }
 
     public class MetaParameterInvalidPrecisionAction
     {
@@ -24,58 +21,22 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
     }
 
-    public interface ICustomAttributable
-    {
-    }
 
-    public class MetaAssociationPart
-    {
-    }
 
-    public class MetaColumn
-    {
-    }
 
     public class MetaColumnComparer
     {
     }
 
-    public class MetaConstraint
-    {
-    }
-
-    public class MetaCustomAttribute : Attribute
-    {
-    }
-
-    public class MetaIndex
-    {
-    }
-
-    public class MetaItemFullName
-    {
-    }
 
 
-    public class MetaParameterMapping
-    {
-    }
 
-    public class MetaStoredProcedure
-    {
-    }
 
-    public class MetaStoredProcedureMapping
-    {
-    }
 
-    public class MetaStoredProcedureParameter
-    {
-    }
 
-    public class MetaTable
-    {
-    }
+
+
+
 
 
     public class MetaViewComparer

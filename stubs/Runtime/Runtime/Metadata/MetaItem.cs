@@ -1,0 +1,131 @@
+// Stands in for the data-access runtime's metadata model: the base of every model item, its
+// key/value attributes and the owned collections that keep parent/child links both ways.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+
+namespace Telerik.OpenAccess.Metadata
+{
+    public enum MetaAttributeKind
+    {
+        Simple,
+        MetaItem,
+        Collection,
+        Hidden,
+    }
+
+    public interface IMetaItemAttribute
+    {
+        string Key { get; }
+        object Value { get; set; }
+        MetaAttributeKind Kind { get; }
+    }
+
+    public class MetaItemAttribute : IMetaItemAttribute
+    {
+        public MetaItemAttribute(string key, object value, MetaAttributeKind kind)
+        {
+            this.Key = key;
+            this.Value = value;
+            this.Kind = kind;
+        }
+
+        public string Key { get; private set; }
+
+        public object Value { get; set; }
+
+        public MetaAttributeKind Kind { get; private set; }
+    }
+
+    public abstract class MetaItem
+    {
+        public const string TablesMetadataFolder = "Tables";
+
+        private readonly List<IMetaItemAttribute> metaDataProperties = new List<IMetaItemAttribute>();
+        private MetaItem parent;
+
+        protected MetaItem()
+        {
+            this.Id = Guid.NewGuid();
+        }
+
+        public Guid Id { get; set; }
+
+        public virtual string Name { get; set; }
+
+        public string Description { get; set; }
+
+        public bool UseDefaultMapping { get; set; }
+
+        public IList<IMetaItemAttribute> MetaDataProperties
+        {
+            get { return this.metaDataProperties; }
+        }
+
+        public IMetaItemAttribute FindAttributeByKey(string key)
+        {
+            return this.metaDataProperties.Find(a => a.Key == key);
+        }
+
+        public MetaItem GetParent()
+        {
+            return this.parent;
+        }
+
+        internal virtual void SetParent(MetaItem owner)
+        {
+            this.parent = owner;
+        }
+
+        public override string ToString()
+        {
+            return this.Name;
+        }
+    }
+
+    /// <summary>A list of items owned by one item: adding sets the child's owner, removing clears it.</summary>
+    public class MetaItemCollection<T> : Collection<T>
+    {
+        private readonly Action<T, bool> link;
+
+        public MetaItemCollection(Action<T, bool> link)
+        {
+            this.link = link;
+        }
+
+        public void AddRange(IEnumerable<T> items)
+        {
+            foreach (T item in new List<T>(items))
+            {
+                this.Add(item);
+            }
+        }
+
+        protected override void InsertItem(int index, T item)
+        {
+            base.InsertItem(index, item);
+            this.link(item, true);
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            this.link(this[index], false);
+            base.SetItem(index, item);
+            this.link(item, true);
+        }
+
+        protected override void RemoveItem(int index)
+        {
+            T item = this[index];
+            base.RemoveItem(index);
+            this.link(item, false);
+        }
+
+        protected override void ClearItems()
+        {
+            List<T> items = new List<T>(this);
+            base.ClearItems();
+            items.ForEach(i => this.link(i, false));
+        }
+    }
+}

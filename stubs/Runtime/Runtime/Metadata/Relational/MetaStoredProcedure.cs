@@ -1,0 +1,218 @@
+// Stands in for the data-access runtime's relational metadata: stored procedures, their
+// parameters and result sets, and the mappings of a type's CUD operations onto procedures.
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Metadata.Relational
+{
+    public class MetaStoredProcedure : MetaSchemaItem
+    {
+        private readonly MetaItemCollection<MetaStoredProcedureParameter> parameters;
+        private readonly List<MetaResultSet> resultSets = new List<MetaResultSet>();
+
+        public MetaStoredProcedure()
+        {
+            this.parameters = new MetaItemCollection<MetaStoredProcedureParameter>((p, added) => p.SetParent(added ? this : null));
+            this.UseDefaultMapping = true;
+        }
+
+        public MetaStoredProcedure(string name, string schemaName, string fullName, bool shouldUpdateSchema, string description)
+            : this()
+        {
+            this.Name = name;
+            this.SchemaName = schemaName;
+            this.FullName = fullName;
+            this.ShouldUpdateSchema = shouldUpdateSchema;
+            this.Description = description;
+        }
+
+        public IList<MetaStoredProcedureParameter> Parameters
+        {
+            get { return this.parameters; }
+        }
+
+        public IList<MetaResultSet> ResultSets
+        {
+            get { return this.resultSets; }
+        }
+
+        public bool HasMultipleResultSet
+        {
+            get { return this.resultSets.Count > 1; }
+        }
+
+        public bool IsFunction { get; set; }
+
+        public bool IsDeterministic { get; set; }
+
+        public string ReturnType { get; set; }
+    }
+
+    public class MetaStoredProcedureParameter : MetaItem
+    {
+        public MetaStoredProcedureParameter()
+        {
+        }
+
+        public MetaStoredProcedureParameter(string name, ParameterMode mode, string sqlType)
+        {
+            this.Name = name;
+            this.Mode = mode;
+            this.SqlType = sqlType;
+        }
+
+        public MetaStoredProcedureParameter(string name, ParameterMode mode, int? adoType, string sqlType, int? length, int? scale, bool? isNullable, string description)
+            : this(name, mode, sqlType)
+        {
+            this.AdoType = adoType;
+            this.Length = length;
+            this.Scale = scale;
+            this.IsNullable = isNullable;
+            this.Description = description;
+        }
+
+        /// <summary>The procedure the parameter belongs to; setting it moves the parameter into that procedure's Parameters.</summary>
+        public MetaStoredProcedure DeclaringProcedure
+        {
+            get { return this.GetParent() as MetaStoredProcedure; }
+            set
+            {
+                MetaStoredProcedure old = this.DeclaringProcedure;
+                if (old == value)
+                {
+                    return;
+                }
+                if (old != null)
+                {
+                    old.Parameters.Remove(this);
+                }
+                if (value != null)
+                {
+                    value.Parameters.Add(this);
+                }
+            }
+        }
+
+        public ParameterMode Mode { get; set; }
+
+        public string SqlType { get; set; }
+
+        public int? AdoType { get; set; }
+
+        public string Type { get; set; }
+
+        public int? Length { get; set; }
+
+        public int? Scale { get; set; }
+
+        public bool? IsNullable { get; set; }
+    }
+
+    public class MetaResultSetColumn : MetaItem
+    {
+        public string SqlType { get; set; }
+
+        public string Type { get; set; }
+    }
+
+    public class MetaResultSet : MetaItem
+    {
+        private readonly List<MetaResultSetColumn> columns = new List<MetaResultSetColumn>();
+
+        public IList<MetaResultSetColumn> Columns
+        {
+            get { return this.columns; }
+        }
+    }
+
+    public class MetaParameterMapping
+    {
+        public MetaParameterMapping(string requiredParameter, string mappedParameter, ParameterMappingTarget mappingTarget)
+        {
+            this.RequiredParameter = requiredParameter;
+            this.MappedParameter = mappedParameter;
+            this.MappingTarget = mappingTarget;
+        }
+
+        public string RequiredParameter { get; set; }
+
+        public string MappedParameter { get; set; }
+
+        public ParameterMappingTarget MappingTarget { get; set; }
+    }
+
+    public class MetaStoredProcedureMapping
+    {
+        private readonly List<MetaParameterMapping> parameterDefinition = new List<MetaParameterMapping>();
+
+        public MetaStoredProcedureMapping(MetaStoredProcedure procedure)
+        {
+            this.Procedure = procedure;
+        }
+
+        public MetaStoredProcedure Procedure { get; set; }
+
+        public bool UseDefaultMapping { get; set; }
+
+        public IList<MetaParameterMapping> ParameterDefinition
+        {
+            get { return this.parameterDefinition; }
+        }
+    }
+
+    public class MetaAssociationPart
+    {
+        public MetaAssociationPart(AssociationPartType partType, MetaColumn foreignKeyColumn, MetaColumn identityColumn)
+        {
+            this.AssociationPartType = partType;
+            this.ForeignKeyColumn = foreignKeyColumn;
+            this.IdentityColumn = identityColumn;
+        }
+
+        public AssociationPartType AssociationPartType { get; set; }
+
+        public MetaColumn ForeignKeyColumn { get; set; }
+
+        public MetaColumn IdentityColumn { get; set; }
+
+        public MetaPrimitiveMember ForeignKeyMember { get; set; }
+
+        public MetaPrimitiveMember IdentityMember { get; set; }
+    }
+
+    public interface ICustomAttributable
+    {
+        IList<MetaCustomAttribute> CustomAttributes { get; }
+    }
+
+    public class MetaCustomAttributeParameter
+    {
+        public string Name { get; set; }
+
+        public object Value { get; set; }
+    }
+
+    public class MetaCustomAttribute
+    {
+        private readonly List<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
+
+        public MetaCustomAttribute()
+        {
+        }
+
+        public MetaCustomAttribute(string name, string @namespace)
+        {
+            this.Name = name;
+            this.Namespace = @namespace;
+        }
+
+        public string Name { get; set; }
+
+        public string Namespace { get; set; }
+
+        public IList<MetaCustomAttributeParameter> Parameters
+        {
+            get { return this.parameters; }
+        }
+    }
+}
