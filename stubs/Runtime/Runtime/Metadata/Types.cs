@@ -196,9 +196,6 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public interface INamingStrategy
-    {
-    }
 
     public interface IPersistentTypeDescriptor
     {
@@ -340,9 +337,6 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class MetaWorkerContext
-    {
-    }
 
     public class MetadataConstants
     {
@@ -353,9 +347,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class MetadataWorker
-    {
-    }
 
     public class ModelNamingSettings
     {
