@@ -122,21 +122,12 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class ChangeSetDetail
-    {
-    }
 
-    public class ChangeSetEntry
-    {
-    }
 
     public class ChangeSetEntryItemWorker
     {
     }
 
-    public class ChangeSetItem
-    {
-    }
 
     public class ChangeSetWorker
     {
@@ -167,9 +158,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class DefaultNamingStrategy
-    {
-    }
 
     public class DefaultValidationRuleProvider
     {
@@ -205,9 +193,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public interface ITypeResolver
-    {
-    }
 
     public interface IValidationDetail
     {
@@ -237,9 +222,6 @@ namespace Telerik.OpenAccess.Metadata
         MultipleField,
     }
 
-    public class Inflector
-    {
-    }
 
     public enum KeyGenerator
     {
@@ -315,9 +297,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class MetaNameGenerator
-    {
-    }
 
 
 
@@ -338,9 +317,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class MetadataConstants
-    {
-    }
 
 
     public class MetadataSource
@@ -348,9 +324,6 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class ModelNamingSettings
-    {
-    }
 
     public class ModelStringHelper
     {
@@ -379,9 +352,6 @@ namespace Telerik.OpenAccess.Metadata
         Both,
     }
 
-    public class NamingStrategyUtilities
-    {
-    }
 
     public class SetBackendTypeAction
     {
