@@ -189,9 +189,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public interface IStoreDataContainer
-    {
-    }
 
 
     public interface IValidationDetail
@@ -361,9 +358,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class StoreDataContainer
-    {
-    }
 
     public enum TypeAccessModifier
     {

@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess
 {
-    public class BackendConfiguration
-    {
-    }
 
     public class BinaryStream
     {
