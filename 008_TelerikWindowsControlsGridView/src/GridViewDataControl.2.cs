@@ -16,7 +16,7 @@ namespace Telerik.Windows.Controls.GridView
     /// Defines a tree-structured hierarchy of <see cref="GridViewGroup"/> objects, <see cref="GridViewCellBase.Header"/> elements and <see cref="GridViewRow"/> elements.
     /// </summary>
     public partial class GridViewDataControl : BaseItemsControl, IScrollingServiceCore, IScrollingInfo, IDataControl,
-        IWeakEventListener<PropertyChangedEventArgs>, IWeakEventListener<DataErrorsChangedEventArgs>
+        IWeakEventListener<PropertyChangedEventArgs>, IWeakEventListener<Telerik.Windows.Data.DataErrorsChangedEventArgs>
     {
         /// <summary>
         /// When overridden in a derived class, is invoked whenever application code or internal processes (such as a rebuilding layout pass) call <see cref="M:System.Windows.Controls.Control.ApplyTemplate"/>. In simplest terms, this means the method is called just before a UI element displays in an application. For more information, see Remarks.
