@@ -147,6 +147,11 @@ namespace Telerik.Windows.Controls.GridView
 
     public class GridViewColumnCollection : ObservableCollection<GridViewColumn>
     {
+        public int IndexOf(object column)
+        {
+            GridViewColumn gridViewColumn = column as GridViewColumn;
+            return gridViewColumn != null ? this.IndexOf(gridViewColumn) : -1;
+        }
     }
 
     public class GridViewCellInfo
@@ -165,6 +170,11 @@ namespace Telerik.Windows.Controls.GridView
         public object Item { get; private set; }
 
         public GridViewColumn Column { get; private set; }
+
+        public bool IsValid
+        {
+            get { return this.Item != null && this.Column != null; }
+        }
     }
 
     public class GridViewCellBase : ContentControl
@@ -218,6 +228,15 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewScrollViewer : ScrollViewer
     {
         public GridViewNewRow NewRow { get; set; }
+
+        // The new row is shown when the grid shows an insert row.
+        internal void AddOrRemoveNewRowIfNeeded()
+        {
+            if (this.NewRow != null && this.NewRow.GridViewDataControl != null)
+            {
+                this.NewRow.Visibility = this.NewRow.GridViewDataControl.ShowInsertRow ? Visibility.Visible : Visibility.Collapsed;
+            }
+        }
     }
 
     public static class GridVisualStates
@@ -271,6 +290,47 @@ namespace Telerik.Windows.Controls.GridView
 
 namespace Telerik.Windows.Controls.GridView.Primitives
 {
+    public class GridViewColumnCollectionInternal : GridViewColumnCollection
+    {
+        public GridViewColumnCollectionInternal(GridViewDataControl owner)
+        {
+            this.Owner = owner;
+        }
+
+        public GridViewDataControl Owner { get; private set; }
+
+        internal bool ColumnWidthsInvalid { get; private set; }
+
+        internal void InvalidateColumnWidthsCalculation()
+        {
+            this.ColumnWidthsInvalid = true;
+        }
+    }
+
+    public static class DataControl
+    {
+        public static readonly object UnsetValue = DependencyProperty.UnsetValue;
+    }
+
+    // Finds the cell of an item and column among the grid's realized rows.
+    public class DefaultCellLocator
+    {
+        public DefaultCellLocator(GridViewDataControl dataControl)
+        {
+            this.DataControl = dataControl;
+        }
+
+        public GridViewDataControl DataControl { get; private set; }
+    }
+
+    public static class GridViewTouchableElement
+    {
+        public static void RegisterTouch(UIElement element)
+        {
+            element.IsManipulationEnabled = false;
+        }
+    }
+
     public enum GridViewNewRowPosition
     {
         None,
@@ -316,6 +376,68 @@ namespace Telerik.Windows.Controls.GridView.Selection
         Unselect = 2,
         Extend = 4,
         Default = Select | Unselect | Extend
+    }
+
+    internal class CellSelectionHandler
+    {
+        public CellSelectionHandler(GridViewDataControl dataControl)
+        {
+            this.DataControl = dataControl;
+        }
+
+        public GridViewDataControl DataControl { get; private set; }
+
+        public List<GridViewCellInfo> SelectedCells { get; } = new List<GridViewCellInfo>();
+    }
+
+    // Routes cell and row input to the grid's selection.
+    internal class CellAndRowSelectionDispatcher : ISelectionDispatcher
+    {
+        private readonly GridViewDataControl dataControl;
+
+        public CellAndRowSelectionDispatcher(GridViewDataControl dataControl)
+        {
+            this.dataControl = dataControl;
+        }
+
+        public bool ShouldToggleSelection
+        {
+            get { return false; }
+        }
+
+        public void HandleSelectionForCellInput(GridViewCell cell, SelectionModificationOptions allowedModifications)
+        {
+            this.dataControl.CellSelection.SelectedCells.Clear();
+            this.dataControl.CellSelection.SelectedCells.Add(new GridViewCellInfo(cell));
+        }
+
+        public void HandleSelectionForRowInput(GridViewRow row, SelectionModificationOptions allowedModifications)
+        {
+            if ((allowedModifications & SelectionModificationOptions.Select) != 0)
+            {
+                this.dataControl.SelectedItem = row.Item;
+            }
+        }
+    }
+
+    internal class SelectionDrag
+    {
+        public SelectionDrag(GridViewDataControl dataControl)
+        {
+            this.DataControl = dataControl;
+        }
+
+        public GridViewDataControl DataControl { get; private set; }
+    }
+
+    internal class CompositeSelectionHandler
+    {
+        public CompositeSelectionHandler(GridViewDataControl dataControl)
+        {
+            this.DataControl = dataControl;
+        }
+
+        public GridViewDataControl DataControl { get; private set; }
     }
 
     internal class NotifyCellInfoCollectionChangedEventArgs : EventArgs

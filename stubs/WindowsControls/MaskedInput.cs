@@ -8,8 +8,13 @@ namespace Telerik.Windows.Controls
 {
     public abstract class RadMaskedInputBase : Control
     {
-        public static readonly DependencyProperty BindableValueProperty =
+        internal static readonly DependencyProperty BindableValue =
             DependencyProperty.Register("BindableValue", typeof(object), typeof(RadMaskedInputBase));
+
+        public DependencyProperty BindableValueProperty
+        {
+            get { return BindableValue; }
+        }
 
         public bool IsReadOnly { get; set; }
 
@@ -34,7 +39,7 @@ namespace Telerik.Windows.Controls
             set
             {
                 this.value = value;
-                this.SetValue(BindableValueProperty, value);
+                this.SetValue(BindableValue, value);
                 this.Text = value == null ? string.Empty : value.ToString();
             }
         }

@@ -25,6 +25,7 @@ namespace Telerik.Windows
 
     public interface IControlPanelItem
     {
+        object Content { get; }
     }
 
     public interface IWeakEventListener<T>
