@@ -88,7 +88,7 @@ namespace Telerik.Windows.Data
         Expression CreateFilterExpression(Expression instance);
     }
 
-    public class FilterDescriptorCollection : ObservableCollection<IFilterDescriptor>
+    public class FilterDescriptorCollection : RadObservableCollection<IFilterDescriptor>
     {
     }
 

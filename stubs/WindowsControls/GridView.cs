@@ -9,12 +9,92 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
+using System.Windows.Media;
+using System.Globalization;
 using Telerik.Windows.Controls.GridView;
+using Telerik.Windows.Data;
 
 namespace Telerik.Windows.Controls
 {
     public class RadGridView : GridViewDataControl
     {
+    }
+
+    // A context menu that can be attached to any element and tells which element it was opened on.
+    public class RadContextMenu : ContextMenu
+    {
+        public static new readonly DependencyProperty ContextMenuProperty = DependencyProperty.RegisterAttached(
+            "ContextMenu", typeof(RadContextMenu), typeof(RadContextMenu), new PropertyMetadata(null, OnContextMenuChanged));
+
+        public static RadContextMenu GetContextMenu(DependencyObject element)
+        {
+            return (RadContextMenu)element.GetValue(ContextMenuProperty);
+        }
+
+        public static void SetContextMenu(DependencyObject element, RadContextMenu value)
+        {
+            element.SetValue(ContextMenuProperty, value);
+        }
+
+        private static void OnContextMenuChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            RadContextMenu menu = e.NewValue as RadContextMenu;
+            if (menu != null)
+            {
+                menu.PlacementTarget = d as UIElement;
+            }
+        }
+
+        // The element under the mouse when the menu opened, else the element it is attached to.
+        public UIElement ClickedElement { get; set; }
+
+        public T GetClickedElement<T>()
+            where T : FrameworkElement
+        {
+            DependencyObject element = this.ClickedElement ?? this.PlacementTarget;
+            return element as T ?? (element as FrameworkElement)?.ParentOfType<T>();
+        }
+    }
+
+    public static class VisualTreeExtensions
+    {
+        public static IEnumerable<T> ChildrenOfType<T>(this DependencyObject element)
+            where T : DependencyObject
+        {
+            int count = VisualTreeHelper.GetChildrenCount(element);
+            for (int i = 0; i < count; i++)
+            {
+                DependencyObject child = VisualTreeHelper.GetChild(element, i);
+                if (child is T)
+                {
+                    yield return (T)child;
+                }
+
+                foreach (T descendant in child.ChildrenOfType<T>())
+                {
+                    yield return descendant;
+                }
+            }
+        }
+
+        public static T ParentOfType<T>(this DependencyObject element)
+            where T : DependencyObject
+        {
+            for (DependencyObject parent = GetParent(element); parent != null; parent = GetParent(parent))
+            {
+                if (parent is T)
+                {
+                    return (T)parent;
+                }
+            }
+
+            return null;
+        }
+
+        private static DependencyObject GetParent(DependencyObject element)
+        {
+            return element is Visual ? VisualTreeHelper.GetParent(element) ?? LogicalTreeHelper.GetParent(element) : LogicalTreeHelper.GetParent(element);
+        }
     }
 
     public class SelectionChangeEventArgs : RadRoutedEventArgs
@@ -55,6 +135,7 @@ namespace Telerik.Windows.Controls.GridView
         Star
     }
 
+    [TypeConverter(typeof(GridViewLengthConverter))]
     public struct GridViewLength
     {
         public GridViewLength(double value)
@@ -98,8 +179,48 @@ namespace Telerik.Windows.Controls.GridView
         }
     }
 
+    // Reads a column width from XAML: "Auto", "SizeToHeader", "SizeToCells", "*", "2*" or pixels.
+    public class GridViewLengthConverter : TypeConverter
+    {
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
+        {
+            return sourceType == typeof(string) || base.CanConvertFrom(context, sourceType);
+        }
+
+        public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
+        {
+            string text = value as string;
+            if (text == null)
+            {
+                return base.ConvertFrom(context, culture, value);
+            }
+
+            text = text.Trim();
+            GridViewLengthUnitType unitType;
+            if (Enum.TryParse(text, true, out unitType) && unitType != GridViewLengthUnitType.Pixel && unitType != GridViewLengthUnitType.Star)
+            {
+                return new GridViewLength(1d, unitType);
+            }
+
+            if (text.EndsWith("*", StringComparison.Ordinal))
+            {
+                string factor = text.Substring(0, text.Length - 1);
+                return new GridViewLength(factor.Length == 0 ? 1d : double.Parse(factor, CultureInfo.InvariantCulture), GridViewLengthUnitType.Star);
+            }
+
+            return new GridViewLength(double.Parse(text, CultureInfo.InvariantCulture));
+        }
+    }
+
     public abstract class GridViewColumn : FrameworkContentElement
     {
+        public FilterDescriptorCollection ColumnFilterDescriptors { get; } = new FilterDescriptorCollection();
+
+        public void ClearFilters()
+        {
+            this.ColumnFilterDescriptors.Clear();
+        }
+
         public object Header { get; set; }
 
         public GridViewLength Width { get; set; }
@@ -285,6 +406,15 @@ namespace Telerik.Windows.Controls.GridView
 
     public class GridViewFilteredEventArgs : EventArgs
     {
+        public GridViewFilteredEventArgs(IEnumerable<IFilterDescriptor> added, IEnumerable<IFilterDescriptor> removed)
+        {
+            this.Added = added;
+            this.Removed = removed;
+        }
+
+        public IEnumerable<IFilterDescriptor> Added { get; private set; }
+
+        public IEnumerable<IFilterDescriptor> Removed { get; private set; }
     }
 }
 

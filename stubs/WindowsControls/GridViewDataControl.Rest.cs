@@ -78,6 +78,34 @@ namespace Telerik.Windows.Controls.GridView
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public event EventHandler<SelectionChangeEventArgs> SelectionChanged
+        {
+            add { this.AddHandler(SelectionChangedEvent, value); }
+            remove { this.RemoveHandler(SelectionChangedEvent, value); }
+        }
+
+        public event EventHandler<RowEventArgs> RowIsExpandedChanged;
+
+        public event EventHandler<GridViewFilteredEventArgs> Filtered;
+
+        public event EventHandler<GridViewDataLoadingEventArgs> DataLoading;
+
+        public bool AutoGenerateColumns { get; set; } = true;
+
+        public bool ShowGroupPanel { get; set; } = true;
+
+        public bool CanUserInsertRows { get; set; } = true;
+
+        public bool CanUserDeleteRows { get; set; } = true;
+
+        public bool CanUserFreezeColumns { get; set; } = true;
+
+        public bool IsReadOnly { get; set; }
+
+        public GridLinesVisibility GridLinesVisibility { get; set; } = GridLinesVisibility.Both;
+
+        public DataTemplate HierarchyChildTemplate { get; set; }
+
         public object SelectedItem
         {
             get { return this.GetValue(SelectedItemProperty); }
