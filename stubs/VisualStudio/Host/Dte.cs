@@ -41,7 +41,7 @@ namespace VisualStudioStandIn
         public StatusBarStandIn StatusBarObject { get; }
         public StatusBar StatusBar { get { return this.StatusBarObject.Proxy; } }
         public OutputWindowStandIn OutputWindowObject { get; }
-        public Windows Windows { get; }
+        public EnvDTE.Windows Windows { get; }
         public ToolWindows ToolWindows { get { return StandIn.Of<ToolWindows>(this); } }
         public OutputWindow OutputWindow { get { return this.OutputWindowObject.Proxy; } }
         public Window MainWindow { get { return StandIn.Of<Window>(new WindowStandIn("Main", null)); } }

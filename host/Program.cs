@@ -1,0 +1,168 @@
+// The host's part, done by a console program: Visual Studio loads the add-in, the designer package
+// and the template wizards, and Windows Installer runs the installer task. Here the Visual Studio
+// stand-in of stubs/VisualStudio is built on a solution folder, the code is called as its host
+// would call it, and what the host received is printed.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Configuration.Install;
+using System.IO;
+using System.Linq;
+using EnvDTE;
+using Extensibility;
+using Microsoft.VisualStudio.TemplateWizard;
+using Telerik.OpenAccess.AddinInstaller;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using VisualStudioStandIn;
+
+namespace Host
+{
+    public static class Program
+    {
+        private const string Usage = @"usage:
+  Host addin <solution folder> <command>             run an add-in command (e.g. Product__Info)
+  Host wizard <solution folder> <wizard class> [$token$=value ...]
+  Host install|uninstall <target folder>            run the installer task
+  Host check                                        show the installer's check form";
+
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.WriteLine(Usage);
+                return 2;
+            }
+            switch (args[0])
+            {
+                case "addin":
+                    return args.Length < 3 ? Fail() : RunAddin(args[1], args[2]);
+                case "wizard":
+                    return args.Length < 3 ? Fail() : RunWizard(args[1], args[2], args.Skip(3));
+                case "install":
+                case "uninstall":
+                    return args.Length < 2 ? Fail() : RunInstaller(args[0] == "install", args[1]);
+                case "check":
+                    System.Windows.Forms.Application.Run(new CheckForm());
+                    return 0;
+                default:
+                    return Fail();
+            }
+        }
+
+        private static int Fail()
+        {
+            Console.WriteLine(Usage);
+            return 2;
+        }
+
+        /// <summary>Loads the add-in as Visual Studio does after start-up, then asks for and runs one command.</summary>
+        private static int RunAddin(string folder, string command)
+        {
+            Dictionary<string, DateTime> before = Snapshot(folder);
+            Dte dte = new Dte(folder);
+            OpenAccessAddin80 addin = new OpenAccessAddin80();
+            AddIn addinObject = dte.CreateAddIn(addin, typeof(OpenAccessAddin80).FullName);
+            Array custom = new object[0];
+            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, addinObject, ref custom);
+            Console.WriteLine("commands registered: " + dte.CommandsObject.Count);
+
+            string longName = typeof(OpenAccessAddin80).FullName + "." + command;
+            vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
+            object text = null;
+            addin.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
+            Console.WriteLine("status of " + command + ": " + status);
+            if ((status & vsCommandStatus.vsCommandStatusEnabled) != 0)
+            {
+                object varIn = null, varOut = null;
+                bool handled = false;
+                addin.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+                Console.WriteLine("handled: " + handled);
+            }
+            Report(dte, folder, before);
+            return 0;
+        }
+
+        /// <summary>Runs a template wizard on the first project of the solution, as a template run would.</summary>
+        private static int RunWizard(string folder, string wizardClass, IEnumerable<string> tokens)
+        {
+            Dictionary<string, DateTime> before = Snapshot(folder);
+            Dte dte = new Dte(folder);
+            Type type = typeof(OpenAccessAddin80).Assembly.GetTypes().First(t => t.Name == wizardClass || t.FullName == wizardClass);
+            IWizard wizard = (IWizard)Activator.CreateInstance(type);
+            Dictionary<string, string> replacements = tokens.Select(t => t.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
+            Project project = dte.SolutionObject.ProjectList.FirstOrDefault();
+            wizard.RunStarted(dte.Proxy, replacements, WizardRunKind.AsNewProject, new object[0]);
+            if (project != null)
+            {
+                wizard.ProjectFinishedGenerating(project);
+            }
+            wizard.RunFinished();
+            foreach (KeyValuePair<string, string> pair in replacements)
+            {
+                Console.WriteLine(pair.Key + " = " + pair.Value);
+            }
+            Report(dte, folder, before);
+            return 0;
+        }
+
+        /// <summary>Runs the installer task as Windows Installer's custom action does, with its target folder.</summary>
+        private static int RunInstaller(bool install, string target)
+        {
+            Directory.CreateDirectory(target);
+            Dictionary<string, DateTime> before = Snapshot(target);
+            AddinMsiInstallerTask task = new AddinMsiInstallerTask();
+            task.Context = new InstallContext(null, new[] { "/TARGETDIR=" + Path.GetFullPath(target) });
+            if (install)
+            {
+                task.Install(new Hashtable());
+            }
+            else
+            {
+                task.Uninstall(new Hashtable());
+            }
+            PrintChanges(target, before);
+            return 0;
+        }
+
+        private static void Report(Dte dte, string folder, Dictionary<string, DateTime> before)
+        {
+            foreach (string text in dte.StatusBarObject.Texts)
+            {
+                Console.WriteLine("status bar: " + text);
+            }
+            foreach (PaneStandIn pane in dte.OutputWindowObject.Panes)
+            {
+                Console.WriteLine("output [" + pane.Name + "]: " + pane.Text);
+            }
+            PrintChanges(folder, before);
+        }
+
+        private static Dictionary<string, DateTime> Snapshot(string folder)
+        {
+            return Directory.Exists(folder)
+                ? Directory.GetFiles(folder, "*", SearchOption.AllDirectories).ToDictionary(f => f, File.GetLastWriteTimeUtc)
+                : new Dictionary<string, DateTime>();
+        }
+
+        private static void PrintChanges(string folder, Dictionary<string, DateTime> before)
+        {
+            foreach (KeyValuePair<string, DateTime> file in Snapshot(folder))
+            {
+                DateTime time;
+                if (!before.TryGetValue(file.Key, out time))
+                {
+                    Console.WriteLine("added: " + file.Key);
+                }
+                else if (time != file.Value)
+                {
+                    Console.WriteLine("changed: " + file.Key);
+                }
+            }
+            foreach (string file in before.Keys.Where(f => !File.Exists(f)))
+            {
+                Console.WriteLine("removed: " + file);
+            }
+        }
+    }
+}
