@@ -111,6 +111,8 @@ namespace Host
         {
             Directory.CreateDirectory(target);
             Dictionary<string, DateTime> before = Snapshot(target);
+            // The setup stores the install folder in the registry before it runs its custom actions.
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath(target));
             AddinMsiInstallerTask task = new AddinMsiInstallerTask();
             task.Context = new InstallContext(null, new[] { "/TARGETDIR=" + Path.GetFullPath(target) });
             if (install)

@@ -47,7 +47,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 					string rootNamespace = container.DefaultNamespace;
 					if (String.IsNullOrEmpty(rootNamespace))
 					{
-						rootNamespace = CodeGeneration.DteHelper2.GetProjectNamespace(this.UpdateContext.UpdatedProject.Project);
+						rootNamespace = Telerik.VS.Data.Design.CommonHelpers.DteHelper2.GetProjectNamespace(this.UpdateContext.UpdatedProject.Project);
 					}
 					domainModel.Namespace = rootNamespace;
 					MetadataWorker.UpdateAssociationsCollection(container);

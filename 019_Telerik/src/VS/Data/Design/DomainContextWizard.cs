@@ -170,7 +170,7 @@ namespace Telerik.VS.Data.Design
             // If the package, locator or editor service is missing, the method returns without
             // showing a dialog and selectedInfo stays null. ProjectItemFinishedGenerating then
             // leaves the generated file unchanged.
-            IDataPackage dataPackage = DataPackageManager.DataPackage;
+            IDataPackage dataPackage = PackageManager.Package;
             if (dataPackage == null)
             {
                 return;

@@ -324,7 +324,7 @@ namespace Telerik.VS.Data.Design
         {
             // If any DSL service is unavailable the wizard UI is skipped without cancelling, and
             // RunStarted then continues.
-            IDataPackage package = DataPackageManager.DataPackage;
+            IDataPackage package = PackageManager.Package;
             if (package == null)
                 return;
 
