@@ -409,7 +409,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
 
         private List<string> GetHelperClassNamesFromWebSite()
         {
-            VASolution solution = Telerik.OpenAccess.Sdk.Addin.Model.VASolution.GetSolution(myDTE);
+            VASolution solution = Telerik.OpenAccess.Sdk.Addin.VASolution.GetSolution(myDTE);
             List<string> retVal = new List<string>();
             List<VAProject> projList = solution.GetProjects();
             foreach (VAProject proj in projList)

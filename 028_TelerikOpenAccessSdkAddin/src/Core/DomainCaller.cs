@@ -132,7 +132,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core {
                          if (dProject != null && dProject.Name != null) {
                             // we will know it is a Oa project by checking for 
                             // our DLL in the references of the OA project
-                             Addin.Model.VASolution solution = Addin.VSAddin.OpenAccessAddin80.TheAddin.Solution;
+                             Addin.VASolution solution = Addin.VSAddin.OpenAccessAddin80.TheAddin.Solution;
                              isOARef = solution.isOpenAccessProject(dProject)? "true" : "false";
 
                          } else {

@@ -25,6 +25,7 @@ using Telerik.OpenAccess.Sdk.Addin.UserOutput;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu;
 using Telerik.OpenAccess.Sdk.Addin.Wizards.WalkThroughs;
 using Telerik.OpenAccess.Sdk.Design.Helper;
+using IHelp = Telerik.OpenAccess.Sdk.Design.Helper.IHelp;
 using Telerik.OpenAccess.Upgrade;
 
 namespace Telerik.OpenAccess.Sdk.Addin.VSAddin

@@ -275,7 +275,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 // site, and a DynamicData\CustomPages folder.
                 if (adIn.IsVs2010() || adIn.IsVs2012() || adIn.IsVs2013())
                 {
-                    if (activeProject.TargetFramework >= VATargetFrameworks.NET_4_0)
+                    if (activeProject.TargetFramework >= TargetFramework.DOTNET40)
                     {
                         if (activeProject.IsWebProject() || activeProject.IsWebSite())
                         {

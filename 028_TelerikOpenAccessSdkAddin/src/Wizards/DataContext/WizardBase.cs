@@ -21,7 +21,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
     {
         internal EnvDTE._DTE Application;
         internal Telerik.OpenAccess.Sdk.Addin.Model.VAProject ActiveProject;
-        internal Telerik.OpenAccess.Sdk.Addin.Model.VASolution Solution;
+        internal Telerik.OpenAccess.Sdk.Addin.VASolution Solution;
         private static System.Drawing.Bitmap topImage;
 
         private WizardContext context;

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings.References;
 using Telerik.OpenAccess.Sdk.Design.Helper;
+using IHelp = Telerik.OpenAccess.Sdk.Design.Helper.IHelp;
 using Telerik.OpenAccess.Sdk.Design.VisualStudio;
 
 namespace Telerik.OpenAccess.Sdk.Design.CheckSettings
