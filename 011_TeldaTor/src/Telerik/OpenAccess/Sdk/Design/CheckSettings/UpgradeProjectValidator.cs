@@ -11,6 +11,8 @@ using Telerik.OpenAccess.Sdk.Design.CheckSettings.References;
 using Telerik.OpenAccess.Sdk.Design.VisualStudio;
 using Telerik.OpenAccess.Tools;
 using Telerik.OpenAccess.Tools.Services.Logging;
+using Telerik.OpenAccess.Tools.MappingMigration;
+using Project = EnvDTE.Project;
 
 namespace Telerik.OpenAccess.Sdk.Design.CheckSettings
 {

@@ -1,0 +1,108 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Xml;
+using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
+using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
+using Telerik.OpenAccess.Sdk.Addin.Config;
+using Telerik.OpenAccess.Sdk.Addin.Core;
+using Telerik.OpenAccess.Sdk.Addin.Model;
+using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse;
+using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
+using Telerik.OpenAccess.Sdk.Addin.VersionInfo;
+
+namespace Telerik.OpenAccess.Sdk.Addin
+{
+    /// <summary>
+    /// Reverse mapping (tables to classes) of a project: gathers the project's connection,
+    /// language, namespace and reversemapping.config into ReverseProperties and opens the reverse
+    /// engineering window on them.
+    /// </summary>
+    internal class ReverseEngineering
+    {
+        internal const string SettingsFileName = "reversemapping.config";
+
+        private readonly VAProject project;
+
+        public ReverseEngineering(VAProject project)
+        {
+            this.project = project;
+        }
+
+        public void ExecuteReverseEngineering()
+        {
+            ReverseProperties props = new ReverseProperties();
+            string settingsFile = project.GetProjectDir() + SettingsFileName;
+            props.Out = settingsFile;
+            props.In = File.Exists(settingsFile) ? settingsFile : null;
+            props.Namespace = project.GetDefaultNamespace();
+            props.Lang = project.IsVB() ? "vb" : "cs";
+            props.TemplateDir = VersionInfoManager.GetAddinPath() + "\\templates";
+            props.Backend = ConfigHelper.GetBackend(project);
+            props.Base = ConfigHelper.GetDatabaseName(project);
+            props.User = ConfigHelper.GetUser(project);
+            props.Password = ConfigHelper.GetPassword(project);
+            props.Url = GetConnectionString(project);
+            using (MainForm form = new MainForm(props, project))
+            {
+                form.ShowDialog();
+            }
+        }
+
+        /// <summary>
+        /// The connection string of the project's connection (the connection element named by the
+        /// ConnectionId property in the project's config file), or null.
+        /// </summary>
+        private static string GetConnectionString(VAProject project)
+        {
+            try
+            {
+                XmlNode connections = ConfigHelper.getConfigFileNode(project.GetFullyQualifiedConfigFileNameNoException(), "connections");
+                XmlNode connection = ProjectEnabler.GetXmlElementById(connections, "connection", project.GetProjectExtenderProperty("ConnectionId"), false, false);
+                XmlNode text = ProjectEnabler.GetXmlElement(connection, "connectionString", false, false);
+                return text == null ? null : text.InnerText;
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// One create action per table or view that the model maps to a class.
+        /// </summary>
+        internal static ArrayList GetActions(TreeGenModel model)
+        {
+            ArrayList actions = new ArrayList();
+            AddActions(actions, model.getTableRootNode());
+            AddActions(actions, model.getViewRootNode());
+            return actions;
+        }
+
+        private static void AddActions(ArrayList actions, TreeLevel1 root)
+        {
+            if (root == null)
+                return;
+            foreach (TreeLevel2 node in root.children())
+            {
+                GenClass genClass = node.getGenClass();
+                if (node.getAction() == TreeLevel2.ACTION_CLASS && genClass != null)
+                {
+                    ReverseAction action = ReverseAction.MakeCreateAction(node.TableNode.Table.getCanonicName(), genClass.getName());
+                    action.GenClass = genClass;
+                    actions.Add(action);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The class's source files from its templates: one file, or the user and designer parts
+        /// when partial classes are generated. A class without a name gives one empty file.
+        /// </summary>
+        internal static string[] GenerateClassCode(GenClass genClass, ReverseProperties props)
+        {
+            string[] code = genClass.getClassCode();
+            return code ?? new string[] { "" };
+        }
+    }
+}
