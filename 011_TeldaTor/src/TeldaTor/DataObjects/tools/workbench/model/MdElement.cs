@@ -1,0 +1,53 @@
+using System;
+using Telerik.OpenAccess.Sdk.Dom;
+
+namespace TeldaTor.DataObjects.tools.workbench.model
+{
+	/// <summary>
+	/// An element of the workbench's metadata documents. An element not yet added to its owner
+	/// (a new extension) keeps a virtual parent, through which a change still reaches the document
+	/// to mark it dirty.
+	/// </summary>
+	public class MdElement : Element
+	{
+		private Element virtualParent;
+		private bool emptyIfExtValue;
+		private int emptyExtValueCount;
+
+		public MdElement(string name)
+			: base(name)
+		{
+		}
+
+		public MdElement(string name, Namespace ns)
+			: base(name, ns)
+		{
+		}
+
+		public virtual Element getVirtualParent()
+		{
+			return virtualParent;
+		}
+
+		public virtual void setVirtualParent(Element virtualParent)
+		{
+			this.virtualParent = virtualParent;
+		}
+
+		/// <summary>
+		/// Marks an extension that counts as empty when only its value is set.
+		/// </summary>
+		public virtual void setEmptyIfExtValue(bool emptyIfExtValue)
+		{
+			this.emptyIfExtValue = emptyIfExtValue;
+		}
+
+		/// <summary>
+		/// The number of extension values below which the element counts as empty.
+		/// </summary>
+		public virtual void setEmptyExtValueCount(int emptyExtValueCount)
+		{
+			this.emptyExtValueCount = emptyExtValueCount;
+		}
+	}
+}

@@ -1,0 +1,57 @@
+using System;
+
+namespace Telerik.OpenAccess.Sdk.Dom
+{
+	/// <summary>
+	/// An XML document: one root element.
+	/// </summary>
+	public class Document : ICloneable
+	{
+		private Element rootElement;
+
+		public Document()
+		{
+		}
+
+		public Document(Element rootElement)
+		{
+			setRootElement(rootElement);
+		}
+
+		public virtual bool hasRootElement()
+		{
+			return rootElement != null;
+		}
+
+		public virtual Element getRootElement()
+		{
+			if (rootElement == null)
+				throw new InvalidOperationException("Root element not set");
+			return rootElement;
+		}
+
+		/// <summary>
+		/// The new root must not have a parent; the old root is detached.
+		/// </summary>
+		public virtual Document setRootElement(Element rootElement)
+		{
+			if (rootElement != null && rootElement.parent != null)
+				throw new IllegalAddException("The element \"" + rootElement.getQualifiedName() + "\" already has a parent");
+			if (this.rootElement != null)
+				this.rootElement.parent = null;
+			this.rootElement = rootElement;
+			if (rootElement != null)
+				rootElement.parent = this;
+			return this;
+		}
+
+		public virtual object Clone()
+		{
+			Document copy = (Document) MemberwiseClone();
+			copy.rootElement = null;
+			if (rootElement != null)
+				copy.setRootElement((Element) rootElement.Clone());
+			return copy;
+		}
+	}
+}
