@@ -23,7 +23,7 @@ namespace Telerik.OpenAccess.Sdk.Dom.output
 
 		public virtual void output(Document doc, Stream stream)
 		{
-			using (StreamWriter writer = new StreamWriter(stream, Encoding.GetEncoding(format.getEncoding()), 1024, true))
+			using (StreamWriter writer = new StreamWriter(stream, GetEncoding(), 1024, true))
 			{
 				output(doc, writer);
 			}
@@ -53,9 +53,18 @@ namespace Telerik.OpenAccess.Sdk.Dom.output
 
 		public virtual string outputString(Document doc)
 		{
-			StringWriter writer = new StringWriter();
-			output(doc, writer);
-			return writer.ToString();
+			MemoryStream stream = new MemoryStream();
+			output(doc, stream);
+			return GetEncoding().GetString(stream.ToArray());
+		}
+
+		/// <summary>
+		/// The format's encoding; UTF-8 is written without byte order mark.
+		/// </summary>
+		private Encoding GetEncoding()
+		{
+			Encoding encoding = Encoding.GetEncoding(format.getEncoding());
+			return encoding is UTF8Encoding ? new UTF8Encoding(false) : encoding;
 		}
 
 		private XmlWriterSettings Settings(bool omitDeclaration)
