@@ -1,0 +1,55 @@
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Metadata.Relational (types the design-time code uses).
+using System;
+using System.Collections.Generic;
+
+namespace Telerik.OpenAccess.Metadata.Relational
+{
+
+    public class MetaParameterInvalidPrecisionAction
+    {
+    }
+
+    public class ComposableType
+    {
+    }
+
+    public class DefaultMapping
+    {
+    }
+
+    public class DefaultTypeMapping
+    {
+    }
+
+
+
+
+    public class MetaColumnComparer
+    {
+    }
+
+
+
+
+
+
+
+
+
+
+
+
+    public class MetaViewComparer
+    {
+    }
+
+    public enum ParameterMappingTarget
+    {
+        Parameter,
+        NewValue,
+    }
+
+    public class StoredProcedureWithNameIssuesAction
+    {
+    }
+}
