@@ -9,6 +9,7 @@ using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 using MetaTable = Telerik.OpenAccess.Metadata.Relational.MetaTable;
 using MetaType = System.Data.Linq.Mapping.MetaType;
+using MetaAssociation = Telerik.OpenAccess.Metadata.MetaAssociation;
 
 namespace Telerik.OpenAccess.L2SConverter.Engine
 {

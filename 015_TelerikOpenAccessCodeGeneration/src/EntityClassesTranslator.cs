@@ -5,6 +5,8 @@ using System.Reflection;
 using Telerik.Data.Dsl;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Metadata;
+using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
+using Multiplicity = Telerik.OpenAccess.Metadata.Multiplicity;
 
 namespace Telerik.OpenAccess.CodeGeneration
 {

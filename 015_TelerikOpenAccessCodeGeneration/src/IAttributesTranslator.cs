@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.Data.Dsl;
+using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
 
 namespace Telerik.OpenAccess.CodeGeneration
 {

@@ -12,6 +12,8 @@ using Telerik.OpenAccess.Helpers;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.Data.Dsl;
+using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
+using Multiplicity = Telerik.OpenAccess.Metadata.Multiplicity;
 
 namespace Telerik.OpenAccess.CodeGeneration
 {

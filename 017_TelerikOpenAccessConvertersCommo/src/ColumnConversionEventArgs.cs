@@ -14,6 +14,11 @@ namespace Telerik.OpenAccess.Converters.Common
 			this.MetaColumn = metaColumn;
 		}
 
+		public ColumnConversionEventArgs(EventType eventType, LogSettings logSettings, string message)
+			: this(eventType, logSettings, message, null)
+		{
+		}
+
 		public MetaColumn MetaColumn
 		{
 			get;

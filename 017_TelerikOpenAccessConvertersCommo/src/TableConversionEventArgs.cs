@@ -15,6 +15,11 @@ namespace Telerik.OpenAccess.Converters.Common
 			this.MetaTable = metaTable;
 		}
 
+		public TableConversionEventArgs(EventType eventType, LogSettings logSettings, string message)
+			: this(eventType, logSettings, message, null)
+		{
+		}
+
 		public MetaTable MetaTable
 		{
 			get;

@@ -11,7 +11,6 @@ using Telerik.OpenAccess.Metadata.Relational;
 namespace Telerik.OpenAccess.EFConverter.Engine
 {
     using Telerik.OpenAccess.Converters.Common.Utils;
-    using Engine = Telerik.OpenAccess.EFConverter.Engine.Engine;
 
     /// <summary>
     /// Provides the conversion logic for Exposing an EF model through OpenAccess.

@@ -56,6 +56,9 @@ namespace Tests.Converters
             var toCategory = product.Members.OfType<MetaNavigationMember>().Single();
             var toProducts = model.PersistentTypes.Single(t => t.Name == "Category").Members.OfType<MetaNavigationMember>().Single();
             Assert.Same(toCategory.Association, toProducts.Association);
+            Assert.Same(product, toCategory.Association.Source);
+            Assert.Same(toCategory, toCategory.Association.SourceEnd);
+            Assert.Same(toProducts, toCategory.Association.TargetEnd);
         }
 
         [Fact]

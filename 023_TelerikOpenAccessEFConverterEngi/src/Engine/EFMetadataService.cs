@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.Metadata.Edm;
 using EntityType = System.Data.Metadata.Edm.EntityType;
+using AssociationType = System.Data.Metadata.Edm.AssociationType;
 using System.Linq;
 using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.Converters.Common.Utils;
