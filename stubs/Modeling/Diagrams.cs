@@ -17,6 +17,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public double X { get; set; }
 		public double Y { get; set; }
 		public bool IsEmpty { get { return this.X == 0 && this.Y == 0; } }
+		public static PointF ToPointF(PointD p) { return new PointF((float)p.X, (float)p.Y); }
 		public static PointD operator +(PointD a, SizeD b) { return new PointD(a.X + b.Width, a.Y + b.Height); }
 		public static bool operator ==(PointD a, PointD b) { return a.X == b.X && a.Y == b.Y; }
 		public static bool operator !=(PointD a, PointD b) { return !(a == b); }
@@ -54,6 +55,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool IntersectsWith(RectangleD r) { return r.Left < this.Right && this.Left < r.Right && r.Top < this.Bottom && this.Top < r.Bottom; }
 		public void Inflate(double x, double y) { this.X -= x; this.Y -= y; this.Width += 2 * x; this.Height += 2 * y; }
 		public void Offset(double x, double y) { this.X += x; this.Y += y; }
+		public void Offset(PointD p) { this.Offset(p.X, p.Y); }
 		public static RectangleD Union(RectangleD a, RectangleD b)
 		{
 			if (a.IsEmpty) return b;
@@ -85,6 +87,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static readonly StyleSetResourceId ShapeBackground = new StyleSetResourceId(string.Empty, "ShapeBackground");
 		public static readonly StyleSetResourceId ShapeBackgroundSelected = new StyleSetResourceId(string.Empty, "ShapeBackgroundSelected");
 		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
+		public static readonly StyleSetResourceId DiagramText = new StyleSetResourceId(string.Empty, "DiagramText");
 		public static readonly StyleSetResourceId ShapeTitleBackground = new StyleSetResourceId(string.Empty, "ShapeTitleBackground");
 		public static readonly StyleSetResourceId DiagramBackground = new StyleSetResourceId(string.Empty, "DiagramBackground");
 		public static readonly StyleSetResourceId ConnectionLineDecorator = new StyleSetResourceId(string.Empty, "ConnectionLineDecorator");
@@ -113,7 +116,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		private BrushSettingsFlags set;
 		private Color color;
+		private System.Drawing.Drawing2D.HatchStyle hatchStyle;
 		public Color Color { get { return this.color; } set { this.color = value; this.set |= BrushSettingsFlags.Color; } }
+		public System.Drawing.Drawing2D.HatchStyle HatchStyle { get { return this.hatchStyle; } set { this.hatchStyle = value; this.set |= BrushSettingsFlags.HatchStyle; } }
+		public Type BrushType { get; set; }
 		public bool IsOverridden(BrushSettingsFlags flags) { return (this.set & flags) == flags; }
 	}
 
@@ -162,6 +168,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public void AddBrush(StyleSetResourceId id, StyleSetResourceId baseId, BrushSettings settings) { this.brushes[id] = settings; }
 		public void AddPen(StyleSetResourceId id, StyleSetResourceId baseId, PenSettings settings) { this.pens[id] = settings; }
 		public void AddFont(StyleSetResourceId id, StyleSetResourceId baseId, FontSettings settings) { this.fonts[id] = settings; }
+		public void ClearBrushOverride(StyleSetResourceId id) { this.brushes.Remove(id); }
+		public void ClearPenOverride(StyleSetResourceId id) { this.pens.Remove(id); }
 		public BrushSettings GetOverriddenBrushSettings(StyleSetResourceId id) { BrushSettings s; return this.brushes.TryGetValue(id, out s) ? s : null; }
 		public PenSettings GetOverriddenPenSettings(StyleSetResourceId id) { PenSettings s; return this.pens.TryGetValue(id, out s) ? s : null; }
 		public FontSettings GetOverriddenFontSettings(StyleSetResourceId id) { FontSettings s; return this.fonts.TryGetValue(id, out s) ? s : null; }
@@ -185,6 +193,15 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class AnchoringBehavior
 	{
+		public enum Edge { Left, Top, Right, Bottom }
+		public void SetLeftAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetRightAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetTopAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetBottomAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetLeftAnchor(Edge edge, double offset) { }
+		public void SetRightAnchor(Edge edge, double offset) { }
+		public void SetTopAnchor(Edge edge, double offset) { }
+		public void SetBottomAnchor(Edge edge, double offset) { }
 		public double MinimumHeightInLines { get; set; }
 		public double MinimumWidthInCharacters { get; set; }
 		public void SetLeftAnchor(double offset) { }
@@ -246,6 +263,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class ListItemSubField
 	{
+		public ListItemSubField() { }
+		public ListItemSubField(int row) { this.Row = row; }
 		public int Row { get; set; }
 	}
 
@@ -253,6 +272,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		protected Decorator(ShapeField field) { this.Field = field; }
 		public ShapeField Field { get; private set; }
+		public Guid AssociatedPropertyId { get; private set; }
+
+		/// <summary>Shows the value of a domain property in this decorator's field.</summary>
+		public void AssociateValueWith(Store store, Guid domainPropertyId) { this.AssociatedPropertyId = domainPropertyId; }
+		public void UpdateDecoratorHostShapes(ModelElement element, Guid domainClassId) { }
 		public virtual bool RequiresHost { get { return false; } }
 		public virtual void ConfigureHostShape(ShapeElement parentShape) { }
 		public virtual ShapeElement GetHostShape(ShapeElement parentShape) { return null; }
@@ -282,6 +306,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public static readonly LinkDecorator DecoratorNone = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorEmptyArrow = new LinkDecorator();
+		public static readonly LinkDecorator DecoratorHollowArrow = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorFilledArrow = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorEmptyTriangle = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorFilledTriangle = new LinkDecorator();
@@ -292,6 +317,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public class DiagramItem
 	{
 		public DiagramItem(ShapeElement shape) { this.Shape = shape; }
+		public RectangleD AbsoluteBoundingBox { get { return this.Shape == null ? RectangleD.Empty : this.Shape.AbsoluteBoundingBox; } }
+		public override bool Equals(object obj) { DiagramItem o = obj as DiagramItem; return o != null && o.Shape == this.Shape && o.Field == this.Field; }
+		public override int GetHashCode() { return this.Shape == null ? 0 : this.Shape.GetHashCode(); }
 		public DiagramItem(ShapeElement shape, ShapeField field) { this.Shape = shape; this.Field = field; }
 		public DiagramItem(ShapeElement shape, ShapeField field, ListItemSubField subField) { this.Shape = shape; this.Field = field; this.SubField = subField; }
 		public ShapeElement Shape { get; private set; }
@@ -326,6 +354,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramClientView DiagramClientView { get; private set; }
 		public bool Handled { get; set; }
 		public DiagramItem HitDiagramItem { get; set; }
+		public DiagramItem TargetItem { get { return this.HitDiagramItem; } }
 	}
 
 	public class DiagramPointEventArgs : DiagramEventArgs
@@ -338,6 +367,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramKeyEventArgs(DiagramClientView view, Keys keyCode) : base(view) { this.KeyCode = keyCode; }
 		public Keys KeyCode { get; private set; }
+		public Keys KeyData { get { return this.KeyCode; } }
 		public bool Control { get; set; }
 		public bool Shift { get; set; }
 		public bool Alt { get; set; }
@@ -357,10 +387,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public string NewFileName { get; private set; }
 	}
 
-	public abstract class MouseAction
+	public abstract class MouseAction : IDisposable
 	{
+		public event EventHandler<DiagramEventArgs> MouseActionDeactivated;
+		protected virtual void OnMouseActionDeactivated(DiagramEventArgs e) { if (this.MouseActionDeactivated != null) this.MouseActionDeactivated(this, e); }
+		public void Dispose() { }
 		protected MouseAction(Diagram diagram) { this.Diagram = diagram; }
 		public Diagram Diagram { get; private set; }
+		protected ShapeElement MouseDownHitShape { get; set; }
 		public virtual Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition) { return currentCursor; }
 	}
 
@@ -416,6 +450,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		[DomainRole(DomainRoleOrder.Target, PropertyName = "Subject", Multiplicity = Multiplicity.ZeroOne, PropagatesDelete = true)]
 		public PresentationElement Presentation { get { return (PresentationElement)DomainRoleInfo.GetRolePlayer(this, PresentationDomainRoleId); } set { DomainRoleInfo.SetRolePlayer(this, PresentationDomainRoleId, value); } }
+
+		public static System.Collections.ObjectModel.ReadOnlyCollection<PresentationViewsSubject> GetLinksToPresentation(ModelElement element)
+		{
+			return DomainRoleInfo.GetElementLinks<PresentationViewsSubject>(element, SubjectDomainRoleId);
+		}
 
 		public static LinkedElementCollection<PresentationElement> GetPresentation(ModelElement element)
 		{
@@ -507,7 +546,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual ShapeGeometry ShapeGeometry { get { return ShapeGeometries.Rectangle; } }
 		public virtual IList<ShapeField> ShapeFields { get { return this.CreateShapeFields(); } }
 		public virtual IList<Decorator> Decorators { get { return this.CreateDecorators(); } }
-		protected virtual StyleSet ClassStyleSet { get { StyleSet s = new StyleSet(); this.InitializeResources(s); return s; } }
+		protected virtual StyleSet ClassStyleSet { get { return this.CreateClassStyleSet(); } }
+
+		protected StyleSet CreateClassStyleSet()
+		{
+			StyleSet s = new StyleSet();
+			this.InitializeResources(s);
+			return s;
+		}
 
 		public StyleSet StyleSet
 		{
@@ -553,20 +599,42 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public virtual void OnInitialize() { }
 		public virtual void OnBoundsFixup(BoundsFixupState fixupState, int iteration, bool createdDuringViewFixup) { }
-		public virtual void OnChildConfiguring(ShapeElement child, bool createdDuringViewFixup) { }
+		protected virtual void OnChildConfiguring(ShapeElement child, bool createdDuringViewFixup) { }
 		public virtual void OnChildConfigured(ShapeElement child, bool childWasPlaced, bool createdDuringViewFixup) { }
 		public virtual void OnDoubleClick(DiagramPointEventArgs e) { }
 		public virtual void OnKeyDown(DiagramKeyEventArgs e) { }
 		public virtual void OnKeyUp(DiagramKeyEventArgs e) { }
 		public virtual void OnViewMouseEnter(DiagramPointEventArgs pointArgs) { }
-		public virtual void OnBeforePaint() { }
+		protected virtual void OnBeforePaint() { }
 		public virtual void OnPaintShape(DiagramPaintEventArgs e) { }
 		public virtual string GetToolTipText(DiagramItem item) { return string.Empty; }
 		public virtual void Invalidate() { }
 		public virtual void Invalidate(bool refreshBitmap) { }
 		public virtual void OnOrphaned(SerializationResult serializationResult) { }
-		public virtual bool ShouldAddShapeForElement(ModelElement element) { return true; }
-		public virtual ShapeElement CreateChildShape(ModelElement element) { return null; }
+		protected virtual bool ShouldAddShapeForElement(ModelElement element) { return true; }
+		protected virtual ShapeElement CreateChildShape(ModelElement element) { return null; }
+		public RectangleD AbsoluteBoundingBox { get { return this.AbsoluteBounds; } }
+		public double GridSize { get { return 0.125; } }
+		public virtual bool HasOutline { get { return true; } }
+		public virtual bool ShouldAutoPlaceChildShapes { get { return true; } }
+		protected virtual int ModifyLuminosity(int currentLuminosity, DiagramClientView view) { return currentLuminosity; }
+		protected virtual void OnAssociatedPropertyChanged(PropertyChangedEventArgs e) { }
+
+		/// <summary>Calls OnAssociatedPropertyChanged when the domain property of the presented element changes.</summary>
+		public void AssociateValueWith(Store store, Guid domainPropertyId)
+		{
+			DomainPropertyInfo property = store.DomainDataDirectory.GetDomainProperty(domainPropertyId);
+			store.EventManagerDirectory.ElementPropertyChanged.Add(property, (sender, e) =>
+			{
+				if (!this.IsDeleted && e.ModelElement == this.ModelElement)
+				{
+					this.OnAssociatedPropertyChanged(new PropertyChangedEventArgs(this, e.DomainProperty.Name, e.OldValue, e.NewValue));
+				}
+			});
+		}
+		public void Show() { this.Hidden = false; }
+		public void Hide() { this.Hidden = true; }
+		protected virtual void Dispose(bool disposing) { }
 
 		public ShapeElement FixUpChildShapes(ModelElement childElement)
 		{
@@ -586,6 +654,22 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 	}
 
+	public class PropertyChangedEventArgs : EventArgs
+	{
+		public PropertyChangedEventArgs(ShapeElement shape, string propertyName, object oldValue, object newValue)
+		{
+			this.ShapeElement = shape;
+			this.PropertyName = propertyName;
+			this.OldValue = oldValue;
+			this.NewValue = newValue;
+		}
+
+		public ShapeElement ShapeElement { get; private set; }
+		public string PropertyName { get; private set; }
+		public object OldValue { get; private set; }
+		public object NewValue { get; private set; }
+	}
+
 	public class DiagramPaintEventArgs : EventArgs
 	{
 		public DiagramPaintEventArgs(Graphics graphics, RectangleD clipRectangle, DiagramClientView view) { this.Graphics = graphics; this.ClipRectangle = clipRectangle; this.View = view; }
@@ -599,6 +683,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected NodeShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual NodeSides ResizableSides { get { return NodeSides.All; } }
 		public virtual bool IsSingleCompartmentHeaderVisible { get { return true; } }
+		public GraphObject.VGNodeFixedStates LayoutObjectFixedFlags { get; set; }
 		public LinkedElementCollection<LinkShape> FromRoleLinkShapes { get { return new LinkedElementCollection<LinkShape>(this, LinkConnectsToNode.NodesDomainRoleId); } }
 		public LinkedElementCollection<LinkShape> ToRoleLinkShapes { get { return this.FromRoleLinkShapes; } }
 	}
@@ -618,13 +703,25 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public abstract class BinaryLinkShape : LinkShape
 	{
 		protected BinaryLinkShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-		public NodeShape FromShape { get; set; }
-		public NodeShape ToShape { get; set; }
+		public NodeShape FromShape { get { return this.FromLinkConnectsToNode == null ? null : this.FromLinkConnectsToNode.Nodes; } }
+		public NodeShape ToShape { get { return this.ToLinkConnectsToNode == null ? null : this.ToLinkConnectsToNode.Nodes; } }
+		public LinkConnectsToNode FromLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).FirstOrDefault(); } }
+		public LinkConnectsToNode ToLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).Skip(1).FirstOrDefault(); } }
+
+		public void SetDecorators(LinkDecorator decoratorFrom, SizeD fromSize, LinkDecorator decoratorTo, SizeD toSize, bool setCurrent)
+		{
+			this.DecoratorFrom = decoratorFrom;
+			this.DecoratorTo = decoratorTo;
+		}
 
 		public void Connect(NodeShape fromShape, NodeShape toShape)
 		{
-			this.FromShape = fromShape;
-			this.ToShape = toShape;
+			foreach (LinkConnectsToNode l in DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).ToList())
+			{
+				l.Delete();
+			}
+			new LinkConnectsToNode(this.Partition, new[] { new RoleAssignment(LinkConnectsToNode.LinkDomainRoleId, this), new RoleAssignment(LinkConnectsToNode.NodesDomainRoleId, fromShape) }, null);
+			new LinkConnectsToNode(this.Partition, new[] { new RoleAssignment(LinkConnectsToNode.LinkDomainRoleId, this), new RoleAssignment(LinkConnectsToNode.NodesDomainRoleId, toShape) }, null);
 		}
 	}
 
@@ -637,11 +734,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	}
 
 	public delegate IList ElementListGetter(ModelElement element);
-	public delegate string DisplayImageGetter(ModelElement element);
+	public delegate Image DisplayImageGetter(ModelElement element);
 
 	public class ElementListCompartmentDescription : CompartmentDescription
 	{
-		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor, bool allowCustomCompartmentFillColor, Font titleFont, Font itemFont, bool isDefaultCollapsed)
+		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor, bool allowCustomCompartmentFillColor, FontSettings titleFont, FontSettings itemFont, bool isDefaultCollapsed)
 			: base(name, title)
 		{
 			this.IsDefaultCollapsed = isDefaultCollapsed;
@@ -652,13 +749,30 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		protected CompartmentMapping(string compartmentId) { this.CompartmentId = compartmentId; }
 		public string CompartmentId { get; private set; }
+
+		public virtual void InitializeCompartmentShape(ShapeElement parentShape)
+		{
+			ElementListCompartmentMapping m = this as ElementListCompartmentMapping;
+			CompartmentShape shape = parentShape as CompartmentShape;
+			ElementListCompartment c = shape == null ? null : shape.FindCompartment(this.CompartmentId);
+			if (c != null && m != null && m.ElementListGetter != null && shape.ModelElement != null)
+			{
+				c.Items = m.ElementListGetter(shape.ModelElement);
+			}
+		}
 	}
 
 	public class ElementListCompartmentMapping : CompartmentMapping
 	{
 		public ElementListCompartmentMapping(string compartmentId, Guid displayPropertyId, Guid domainClassId, ElementListGetter elementListGetter)
+			: this(compartmentId, displayPropertyId, domainClassId, elementListGetter, null, null, null)
+		{
+		}
+
+		public ElementListCompartmentMapping(string compartmentId, Guid displayPropertyId, Guid domainClassId, ElementListGetter elementListGetter, Delegate elementFilter, DisplayImageGetter imageGetter, Delegate stringGetter)
 			: base(compartmentId)
 		{
+			this.ImageGetter = imageGetter;
 			this.DisplayPropertyId = displayPropertyId;
 			this.DomainClassId = domainClassId;
 			this.ElementListGetter = elementListGetter;
@@ -667,6 +781,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public Guid DisplayPropertyId { get; private set; }
 		public Guid DomainClassId { get; private set; }
 		public ElementListGetter ElementListGetter { get; private set; }
+		public DisplayImageGetter ImageGetter { get; set; }
 	}
 
 	public abstract class Compartment : NodeShape
@@ -679,6 +794,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public ElementListCompartment(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public IList Items { get; set; }
+		public DomainClassInfo DefaultCreationDomainClass { get; set; }
+		public void SetShowHideState(bool hidden) { this.Hidden = hidden; }
 	}
 
 	public abstract class CompartmentShape : NodeShape
@@ -686,6 +803,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected CompartmentShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual CompartmentDescription[] GetCompartmentDescriptions() { return new CompartmentDescription[0]; }
 		protected virtual CompartmentMapping[] GetCompartmentMappings(Type melType) { return new CompartmentMapping[0]; }
+		public CompartmentMapping[] GetCompartmentMappings() { return this.GetCompartmentMappings(this.ModelElement == null ? null : this.ModelElement.GetType()); }
+		public void SetShowHideState(bool hidden) { foreach (ElementListCompartment c in this.NestedChildShapes.OfType<ElementListCompartment>()) c.SetShowHideState(hidden); }
 		public ReadOnlyCollection<Compartment> Compartments { get { return this.NestedChildShapes.OfType<Compartment>().ToList().AsReadOnly(); } }
 		public ElementListCompartment FindCompartment(string name) { return this.NestedChildShapes.OfType<ElementListCompartment>().FirstOrDefault(c => c.Name == name); }
 	}
@@ -693,6 +812,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public abstract class SwimlaneShape : NodeShape
 	{
 		protected SwimlaneShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
+		public virtual bool ForwardDragDropToParent { get { return false; } }
 	}
 
 	/// <summary>A diagram: the top shape; its child shapes present the model's elements.</summary>
@@ -726,6 +846,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public virtual void PostDeserialization(bool successfulLoad) { }
+		public void Reroute() { }
+		public virtual ICollection TargetToolboxItemFilterAttributes { get { return new object[0]; } }
+		public DesignSurfaceElementOperations ElementOperations { get { return new DesignSurfaceElementOperations(this); } }
+		protected virtual ModelElement GetSourceRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.FromShape == null ? null : connector.FromShape.ModelElement; }
+		protected virtual ModelElement GetTargetRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.ToShape == null ? null : connector.ToShape.ModelElement; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo) { return false; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo, bool includeTolerance) { return false; }
 		public virtual void OnDragOver(GraphObject.DiagramDragEventArgs e) { }
@@ -737,6 +862,21 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild) { }
 	}
 
+	/// <summary>Merges dropped prototypes into a diagram's model.</summary>
+	public class DesignSurfaceElementOperations
+	{
+		public DesignSurfaceElementOperations(Diagram diagram) { this.Diagram = diagram; }
+		public Diagram Diagram { get; private set; }
+		public bool CanMerge(ModelElement targetElement, IDataObject data) { return data != null && data.GetDataPresent(ElementGroupPrototype.DefaultDataFormatName); }
+
+		/// <summary>Creates the elements of the dropped prototype in the target's partition.</summary>
+		public ElementGroup Merge(ModelElement targetElement, IDataObject data, PointF point)
+		{
+			ElementGroupPrototype prototype = data == null ? null : data.GetData(ElementGroupPrototype.DefaultDataFormatName) as ElementGroupPrototype;
+			return prototype == null ? null : prototype.CreateElementGroup(targetElement.Partition);
+		}
+	}
+
 	/// <summary>The control that shows a diagram; a plain control here.</summary>
 	public class DiagramView : UserControl
 	{
@@ -745,6 +885,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramClientView DiagramClientView { get; private set; }
 		public virtual bool HasWatermark { get; set; }
 		public string Watermark { get; set; }
+		public System.Drawing.Design.IToolboxService Toolbox { get { return null; } }
+		public bool SelectedToolboxItemSupportsFilterString(string filter) { return false; }
 		public Diagram0Selection Selection { get { return this.DiagramClientView.Selection; } }
 	}
 
@@ -767,6 +909,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public float ZoomFactor { get; set; }
 		public RectangleD ViewBounds { get; set; }
 		public MouseAction ActiveMouseAction { get; set; }
+		public Diagram0Selection HighlightedShapes { get; private set; } = new Diagram0Selection();
 		public void ZoomToFit() { this.ZoomFactor = 1; }
 		public void ZoomIn() { this.ZoomFactor *= 1.25f; }
 		public void ZoomOut() { this.ZoomFactor /= 1.25f; }
@@ -808,6 +951,41 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 	}
 
+	/// <summary>Writes a shape's bounds and expanded state as attributes and reads them back.</summary>
+	public abstract class ShapeElementXmlSerializer : DomainClassXmlSerializer
+	{
+		protected override void ReadPropertiesFromAttributes(SerializationContext serializationContext, ModelElement element, System.Xml.XmlReader reader)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			string bounds = reader.GetAttribute("absoluteBounds");
+			if (!string.IsNullOrEmpty(bounds))
+			{
+				double[] v = bounds.Split(',').Select(p => double.Parse(p.Trim(), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+				if (v.Length == 4)
+				{
+					shape.AbsoluteBounds = new RectangleD(v[0], v[1], v[2], v[3]);
+				}
+			}
+			string expanded = reader.GetAttribute("isExpanded");
+			if (!string.IsNullOrEmpty(expanded))
+			{
+				shape.IsExpanded = System.Xml.XmlConvert.ToBoolean(expanded);
+			}
+		}
+
+		protected override void WritePropertiesAsAttributes(SerializationContext serializationContext, ModelElement element, System.Xml.XmlWriter writer)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			RectangleD r = shape.AbsoluteBounds;
+			writer.WriteAttributeString("absoluteBounds", string.Join(", ", new[] { r.X, r.Y, r.Width, r.Height }.Select(d => d.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+			writer.WriteAttributeString("isExpanded", System.Xml.XmlConvert.ToString(shape.IsExpanded));
+		}
+	}
+
+	public class NodeShapeSerializer : ShapeElementXmlSerializer { }
+	public class CompartmentShapeSerializer : NodeShapeSerializer { }
+	public class DiagramSerializer : NodeShapeSerializer { }
+
 	public class CoreDesignSurfaceCopyClosure : CopyClosureFilter { }
 	public class CoreDesignSurfaceDeleteClosure : CoreDeleteClosure { }
 }
@@ -824,5 +1002,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams.GraphObject
 		public DiagramDragEventArgs(DiagramClientView view, PointD point, IDataObject data) : base(view, point) { this.Data = data; }
 		public IDataObject Data { get; private set; }
 		public DragDropEffects Effect { get; set; }
+		public DragDropEffects AllowedEffect { get; set; }
 	}
 }

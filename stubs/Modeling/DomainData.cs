@@ -11,7 +11,7 @@ namespace Microsoft.VisualStudio.Modeling
 {
 	public enum DomainRoleOrder { Source, Target }
 	public enum Multiplicity { ZeroOne, One, ZeroMany, OneMany }
-	public enum PropagatesCopyOption { DoNotPropagateCopy, PropagateCopyToLinkOnly, PropagateCopyToLinkAndOppositeRolePlayer }
+	public enum PropagatesCopyOption { DoNotPropagateCopy, PropagatesCopyToLinkOnly, PropagatesCopyToLinkAndOppositeRolePlayer, PropagateCopyToLinkOnly = PropagatesCopyToLinkOnly, PropagateCopyToLinkAndOppositeRolePlayer = PropagatesCopyToLinkAndOppositeRolePlayer }
 	public enum DomainPropertyKind { Normal, Calculated, CustomStorage, Custom }
 	public enum ClosureType { CopyClosure, DeleteClosure }
 	public enum VisitorFilterResult { Yes, No, DoNotCare, Never }
@@ -373,6 +373,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public PropertyInfo LinkPropertyInfo { get; internal set; }
 
 		public ModelElement GetRolePlayer(ElementLink link) { return link.GetRolePlayer(this.Id); }
+		public ModelElement GetLinkedElement(ModelElement rolePlayer) { return this.OppositeDomainRole.GetLinkedElements(rolePlayer).FirstOrDefault(); }
 		public void SetRolePlayer(ElementLink link, ModelElement rolePlayer) { SetRolePlayer(link, this.Id, rolePlayer); }
 
 		public ReadOnlyCollection<ElementLink> GetElementLinks(ModelElement rolePlayer)

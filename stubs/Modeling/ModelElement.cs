@@ -198,7 +198,7 @@ namespace Microsoft.VisualStudio.Modeling
 			return (TCollection)Activator.CreateInstance(typeof(TCollection), element, domainRoleId);
 		}
 
-		protected TCollection GetRoleCollection<TCollection, TElement>(Guid domainRoleId)
+		public TCollection GetRoleCollection<TCollection, TElement>(Guid domainRoleId)
 			where TCollection : LinkedElementCollection<TElement>
 			where TElement : ModelElement
 		{
@@ -406,6 +406,18 @@ namespace Microsoft.VisualStudio.Modeling
 			Transaction t = ModelElement.Transaction0(this.sourceElement.Store);
 			t.AddUndo(() => { links.Remove(link); links.Insert(oldIndex, link); });
 			this.sourceElement.Store.RuleManager.RolePlayerPositionChanged(t, link, this.sourceRole, this.sourceElement, this[newIndex], oldIndex, newIndex);
+		}
+
+		/// <summary>Reorders the links so that the elements follow the comparer.</summary>
+		public void Sort(IComparer<T> comparer)
+		{
+			Guid opposite = this.sourceRole.OppositeDomainRole.Id;
+			List<ElementLink> links = this.Links;
+			List<ElementLink> before = links.ToList();
+			List<ElementLink> sorted = links.OrderBy(l => (T)l.GetRolePlayer(opposite), comparer).ToList();
+			links.Clear();
+			links.AddRange(sorted);
+			ModelElement.Transaction0(this.sourceElement.Store).AddUndo(() => { links.Clear(); links.AddRange(before); });
 		}
 
 		public void Move(T item, int newIndex)

@@ -273,6 +273,8 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public ElementLink ElementLink { get { return (ElementLink)this.ModelElement; } }
+		public ElementLink Link { get { return (ElementLink)this.ModelElement; } }
+		public DomainRelationshipInfo DomainRelationship { get { return this.SourceDomainRole.DomainRelationship; } }
 		public DomainRoleInfo SourceDomainRole { get; private set; }
 		public DomainRoleInfo CounterpartDomainRole { get { return this.SourceDomainRole.OppositeDomainRole; } }
 		public ModelElement SourceElement { get; private set; }

@@ -107,14 +107,12 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public interface ISerializerLocator
 	{
-		IDomainModelSerializer LocateSerializer(Guid domainModelId);
+		DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType);
 	}
-
-	public interface IDomainModelSerializer { }
 
 	public interface IExtensionLocator
 	{
-		IEnumerable<Type> GetExtensionTypes();
+		IEnumerable<Type> GetExtendingDomainModels(Type domainModelType);
 	}
 
 	public static class SerializationUtilities
@@ -458,6 +456,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public virtual string GetMonikerQualifier(DomainXmlSerializerDirectory directory, ModelElement element) { return string.Empty; }
 	}
 
+	public class DomainElementSerializer : DomainClassXmlSerializer
+	{
+		public DomainElementSerializer() { }
+	}
+
 	public abstract class DomainRelationshipXmlSerializer : DomainClassXmlSerializer
 	{
 		public virtual ElementLink TryCreateDerivedInstance(SerializationContext serializationContext, XmlReader reader, Partition partition) { return null; }
@@ -670,5 +673,29 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			this.IsDisposed = true;
 		}
+	}
+}
+
+namespace Microsoft.VisualStudio.Modeling.DiagramDesign
+{
+	public interface IDomainModelSerializer
+	{
+		string DomainModelNamespace { get; }
+		Type DomainModelType { get; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+	public sealed class DomainModelSerializerAttribute : Attribute
+	{
+		public DomainModelSerializerAttribute(Type domainModelType, string xmlNamespace, string fileExtension)
+		{
+			this.DomainModelType = domainModelType;
+			this.XmlNamespace = xmlNamespace;
+			this.FileExtension = fileExtension;
+		}
+
+		public Type DomainModelType { get; private set; }
+		public string XmlNamespace { get; private set; }
+		public string FileExtension { get; private set; }
 	}
 }

@@ -16,19 +16,18 @@ using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
-	public enum RelatedFileType { DiagramFile, ModelFile }
+	[Flags]
+	public enum RelatedFileType { None = 0, FileName = 1, Nestable = 2, Relationship = 4 }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class ProvideRelatedFileAttribute : RegistrationAttribute
 	{
-		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, ProjectSystem projectSystem, FileOptions fileOptions) { }
-		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, RelatedFileType fileType) { }
+		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension) { }
+		public string ProjectSystem { get; set; }
+		public RelatedFileType FileOptions { get; set; }
 		public override void Register(RegistrationContext context) { }
 		public override void Unregister(RegistrationContext context) { }
 
-		public enum ProjectSystem { Any, CSharp, VisualBasic }
-		[Flags]
-		public enum FileOptions { None = 0, Nestable = 1, Relationship = 2 }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -130,7 +129,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual int BitmapResource { get { return 0; } }
 		protected virtual int BitmapIndex { get { return 0; } }
 		protected virtual CommandID ContextMenuId { get { return null; } }
-		public IVsWindowFrame Frame0 { get { return this.Frame as IVsWindowFrame; } }
+		public new IVsWindowFrame Frame { get { return base.Frame as IVsWindowFrame; } }
+		public IServiceProvider ServiceProvider { get { return (IServiceProvider)this; } }
+		public ModelingDocData DocData { get; private set; }
+		protected virtual bool EnableUndo { get { return false; } }
+		private System.Collections.ICollection selection = new object[0];
+		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
+		public object PrimarySelection { get { return this.selection.OfType<object>().FirstOrDefault(); } }
 		public virtual Control ContainerControl { get { return this.Window as Control; } }
 		public bool Zombied { get; private set; }
 		protected virtual void OnToolWindowCreate() { }
@@ -161,6 +166,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public TreeView ObjectModelBrowser { get; private set; }
 		public ModelElement RootElement { get; set; }
 		public ModelingDocData ModelingDocData { get; set; }
+		public void RefreshTheTreeView() { this.RefreshBrowserView(); }
 		public virtual void RefreshBrowserView() { }
 		public virtual void Clear() { this.ObjectModelBrowser.Nodes.Clear(); }
 		public object SelectedNode { get { return this.ObjectModelBrowser.SelectedNode; } }
@@ -184,6 +190,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public IServiceProvider ServiceProvider { get; private set; }
 		public Guid EditorFactoryId { get; private set; }
+		public uint Cookie { get; set; }
 		public string FileName { get; protected set; }
 		public IVsHierarchy Hierarchy { get; set; }
 		public uint ItemId { get; set; }
@@ -202,7 +209,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return 0;
 		}
 
-		public virtual void Load(string fileName, bool isReload)
+		public event EventHandler DocumentClosing;
+		public event EventHandler DocumentLoaded;
+
+		protected virtual void Load(string fileName, bool isReload)
 		{
 			this.FileName = fileName;
 			this.IsDocumentReloading = isReload;
@@ -227,11 +237,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected virtual void Save(string fileName) { }
 		protected virtual void OnDocumentLoading(EventArgs e) { }
-		protected virtual void OnDocumentLoaded(EventArgs e) { }
+		protected virtual void OnDocumentLoaded(EventArgs e) { if (this.DocumentLoaded != null) this.DocumentLoaded(this, e); }
 		protected virtual void OnDocumentReloaded(EventArgs e) { }
 		protected virtual void OnDocumentSaving(EventArgs e) { }
 		protected virtual void OnDocumentSaved(EventArgs e) { }
-		protected virtual void OnDocumentClosing(EventArgs e) { }
+		protected virtual void OnDocumentClosing(EventArgs e) { if (this.DocumentClosing != null) this.DocumentClosing(this, e); }
+		public void Close() { this.OnDocumentClosing(EventArgs.Empty); }
+		public void LoadFile(string fileName) { this.Load(fileName, false); }
 		protected virtual bool CanSave(bool allowUserInterface) { return true; }
 		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
 		public virtual void MarkDocumentChangedForBackup() { }
@@ -315,8 +327,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public void AddErrorListItem(object item) { }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
-		public void SuspendFileChangeNotification() { }
-		public void ResumeFileChangeNotification() { }
+		public void SuspendFileChangeNotification(string fileName) { }
+		public void ResumeFileChangeNotification(string fileName) { }
+		public virtual void Initialize(Store sharedStore) { }
 	}
 
 	public abstract class ModelingDocView : IDisposable
@@ -335,12 +348,16 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public IServiceProvider ServiceProvider { get; private set; }
 		public virtual IWin32Window Window { get { return null; } }
 		public IVsWindowFrame Frame { get; set; }
+		public event EventHandler SelectionChanged;
+		protected virtual string DefaultToolboxTabName { get { return string.Empty; } }
+		protected virtual int DefaultToolboxTabToolboxItemsCount { get { return 0; } }
+		protected virtual CommandID ContextMenuId { get { return null; } }
 		public object PrimarySelection { get { return this.GetSelectedComponents().OfType<object>().FirstOrDefault(); } }
 		public int SelectionCount { get { return this.GetSelectedComponents().Count; } }
 		private System.Collections.ICollection selection = new object[0];
 		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
 		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
-		protected virtual void OnSelectionChanged(EventArgs e) { }
+		protected virtual void OnSelectionChanged(EventArgs e) { if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
 		protected virtual bool LoadView() { return true; }
 		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
 		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }
@@ -387,7 +404,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		public IServiceProvider ServiceProvider { get; private set; }
-		protected virtual ModelingDocData CreateDocData(string fileName, IVsHierarchy hierarchy, uint itemId) { return null; }
+		public virtual ModelingDocData CreateDocData(string fileName, IVsHierarchy hierarchy, uint itemId) { return null; }
 		protected abstract ModelingDocView CreateDocView(ModelingDocData docData, string physicalView, out string editorCaption);
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return null; }
 		public virtual void Initialize(Store sharedStore) { }
@@ -452,6 +469,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	public class SubordinateDocumentLockHolder : IDisposable
 	{
 		public SubordinateDocumentLockHolder(string fileName) { this.FileName = fileName; }
+		public DocData SubordinateDocData { get; set; }
 		public string FileName { get; private set; }
 		public void UnlockSubordinateDocument() { }
 		public void Dispose() { }
@@ -481,13 +499,13 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public class StandardSerializerLocator : ISerializerLocator
 	{
 		public StandardSerializerLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
-		public IDomainModelSerializer LocateSerializer(Guid domainModelId) { return null; }
+		public Microsoft.VisualStudio.Modeling.DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType) { return null; }
 	}
 
 	public class StandardExtensionLocator : IExtensionLocator
 	{
 		public StandardExtensionLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
-		public IEnumerable<Type> GetExtensionTypes() { return new Type[0]; }
+		public IEnumerable<Type> GetExtendingDomainModels(Type domainModelType) { return new Type[0]; }
 	}
 }
 

@@ -50,6 +50,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public Dictionary<object, object> PropertyBag { get; private set; }
 		public bool Disposed { get; private set; }
 		public bool ShuttingDown { get; private set; }
+		public DomainModel DomainModel { get { return this.domainModels.LastOrDefault(); } }
 		public ReadOnlyCollection<DomainModel> DomainModels { get { return this.domainModels.AsReadOnly(); } }
 		public bool TransactionActive { get { return this.TransactionManager.InTransaction; } }
 		public bool InUndoRedoOrRollback { get { return this.TransactionManager.InRollback; } }
@@ -241,6 +242,8 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			return e;
 		}
+
+		public ElementLink FindElementLink(Guid id) { return this.FindElement(id) as ElementLink; }
 
 		public ModelElement FindElement(Guid id)
 		{
@@ -491,6 +494,16 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool CanUndo { get { return false; } }
 		public bool CanRedo { get { return false; } }
 		public UndoState UndoState { get; set; }
+		public void AddCanUndoRedoCallback(CanUndoRedoCallback callback) { }
+		public void RemoveCanUndoRedoCallback(CanUndoRedoCallback callback) { }
+	}
+
+	public delegate bool CanUndoRedoCallback(bool isUndo, TransactionItem transactionItem);
+
+	public class TransactionItem
+	{
+		public string Name { get; set; }
+		public TransactionContext Context { get; set; }
 	}
 
 	public enum UndoState
