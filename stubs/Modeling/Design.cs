@@ -136,6 +136,13 @@ namespace Microsoft.VisualStudio.Modeling.Design
 			this.ModelElement = selectedElement;
 		}
 
+		public ElementTypeDescriptor(ICustomTypeDescriptor parent, Type modelElementType) : base(parent)
+		{
+			this.ModelElementType = modelElementType;
+		}
+
+		public Type ModelElementType { get; private set; }
+
 		public ModelElement ModelElement { get; private set; }
 
 		internal bool ReadOnly(ElementPropertyDescriptor d) { return this.IsPropertyDescriptorReadOnly(d); }
@@ -149,13 +156,17 @@ namespace Microsoft.VisualStudio.Modeling.Design
 
 		protected virtual string GetDescription(ElementPropertyDescriptor propertyDescriptor) { return propertyDescriptor.Description; }
 
-		public override string GetClassName() { return this.ModelElement.GetDomainClass().DisplayName; }
-		public override string GetComponentName() { string name; return DomainClassInfo.TryGetName(this.ModelElement, out name) ? name : null; }
+		public override string GetClassName() { return this.ModelElement == null ? base.GetClassName() : this.ModelElement.GetDomainClass().DisplayName; }
+		public override string GetComponentName() { string name; return this.ModelElement != null && DomainClassInfo.TryGetName(this.ModelElement, out name) ? name : null; }
 
 		public override PropertyDescriptorCollection GetProperties() { return this.GetProperties(null); }
 
 		public override PropertyDescriptorCollection GetProperties(Attribute[] attributes)
 		{
+			if (this.ModelElement == null)
+			{
+				return base.GetProperties(attributes);
+			}
 			List<PropertyDescriptor> list = new List<PropertyDescriptor>();
 			foreach (DomainPropertyInfo p in this.ModelElement.GetDomainClass().AllDomainProperties)
 			{

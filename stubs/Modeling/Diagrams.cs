@@ -268,6 +268,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public int Row { get; set; }
 	}
 
+	public class AssociatedPropertyInfo
+	{
+		public AssociatedPropertyInfo(Guid propertyId) { this.PropertyId = propertyId; }
+		public Guid PropertyId { get; private set; }
+	}
+
 	public abstract class Decorator
 	{
 		protected Decorator(ShapeField field) { this.Field = field; }
@@ -276,6 +282,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		/// <summary>Shows the value of a domain property in this decorator's field.</summary>
 		public void AssociateValueWith(Store store, Guid domainPropertyId) { this.AssociatedPropertyId = domainPropertyId; }
+		public void AssociateValueWith(Store store, AssociatedPropertyInfo propertyInfo) { this.AssociatedPropertyId = propertyInfo.PropertyId; }
 		public void UpdateDecoratorHostShapes(ModelElement element, Guid domainClassId) { }
 		public virtual bool RequiresHost { get { return false; } }
 		public virtual void ConfigureHostShape(ShapeElement parentShape) { }
@@ -696,7 +703,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected LinkShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual LinkDecorator DecoratorFrom { get; set; }
 		public virtual LinkDecorator DecoratorTo { get; set; }
-		protected virtual GraphObject.VGRoutingStyle DefaultRoutingStyle { get { return GraphObject.VGRoutingStyle.VGRouteStraight; } }
+		protected virtual Modeling.GraphObject.VGRoutingStyle DefaultRoutingStyle { get { return Modeling.GraphObject.VGRoutingStyle.VGRouteStraight; } }
 		public GraphObject.VGRoutingStyle RoutingStyle { get; set; }
 	}
 
@@ -1003,5 +1010,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams.GraphObject
 		public IDataObject Data { get; private set; }
 		public DragDropEffects Effect { get; set; }
 		public DragDropEffects AllowedEffect { get; set; }
+	}
+}
+
+namespace Microsoft.VisualStudio.Modeling
+{
+	/// <summary>Holds the routing style that connectors name as GraphObject.VGRoutingStyle.</summary>
+	public static class GraphObject
+	{
+		public enum VGRoutingStyle { VGRouteNone, VGRouteStraight, VGRouteRightAngle, VGRouteCenterToCenter, VGRouteOrgChartNS, VGRouteTreeNS, VGRouteNetwork }
 	}
 }

@@ -481,7 +481,8 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal static Guid IdOf(MemberInfo member)
 		{
-			DomainObjectIdAttribute a = (DomainObjectIdAttribute)Attribute.GetCustomAttribute(member, typeof(DomainObjectIdAttribute), false);
+			// a class of the double-derived pattern takes the id of its generated base
+			DomainObjectIdAttribute a = (DomainObjectIdAttribute)Attribute.GetCustomAttribute(member, typeof(DomainObjectIdAttribute), true);
 			if (a != null)
 			{
 				return a.Id;
@@ -505,7 +506,7 @@ namespace Microsoft.VisualStudio.Modeling
 			foreach (Type t in types.Where(t => typeof(ModelElement).IsAssignableFrom(t)))
 			{
 				Guid id = IdOf(t);
-				if (id == Guid.Empty || this.classesByType.ContainsKey(t))
+				if (id == Guid.Empty || this.classesByType.ContainsKey(t) || this.classes.ContainsKey(id))
 				{
 					continue;
 				}

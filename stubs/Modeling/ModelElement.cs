@@ -78,7 +78,7 @@ namespace Microsoft.VisualStudio.Modeling
 			this.Id = id;
 			partition.ElementDirectory.Add(this);
 			t.AddUndo(() => { partition.ElementDirectory.Remove(this); this.State = ElementState.Deleted; });
-			if (propertyAssignments != null)
+			if (propertyAssignments != null && propertyAssignments.Length > 0)
 			{
 				DomainClassInfo info = this.GetDomainClass();
 				foreach (PropertyAssignment a in propertyAssignments)

@@ -461,6 +461,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainElementSerializer() { }
 	}
 
+	public class DomainTypeSerializer : DomainElementSerializer
+	{
+		public DomainTypeSerializer() { }
+	}
+
 	public abstract class DomainRelationshipXmlSerializer : DomainClassXmlSerializer
 	{
 		public virtual ElementLink TryCreateDerivedInstance(SerializationContext serializationContext, XmlReader reader, Partition partition) { return null; }

@@ -488,8 +488,16 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 	}
 
-	public class TypeResolver
+	/// <summary>Finds the diagram shape of a model element; there is no editor window to show it in.</summary>
+	public class ModelElementLocator
 	{
+		public ModelElementLocator(IServiceProvider serviceProvider) { this.ServiceProvider = serviceProvider; }
+		public IServiceProvider ServiceProvider { get; private set; }
+
+		public bool NavigateTo(Guid logicalView, ModelElement element)
+		{
+			return element != null && !element.IsDeleted && (element is PresentationElement || PresentationViewsSubject.GetPresentation(element).Count > 0);
+		}
 	}
 }
 
