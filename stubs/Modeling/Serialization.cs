@@ -568,7 +568,11 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		protected virtual bool CanBeMonikerized(DomainClassInfo domainClassInfo) { return true; }
-		protected virtual string CalculateQualifiedName(ModelElement mel) { return SerializationUtilities.GetElementName(mel); }
+		protected virtual string CalculateQualifiedName(ModelElement mel)
+		{
+			DomainClassXmlSerializer s = this.Store.SerializerDirectory.GetSerializer(mel.GetDomainClass().Id);
+			return s == null ? SerializationUtilities.GetElementName(mel) : s.CalculateQualifiedName(this.Store.SerializerDirectory, mel);
+		}
 		protected virtual void OnUnresolvedMoniker(SerializationResult serializationResult, Moniker moniker) { }
 		protected virtual void OnMonikerResolvedToDuplicateLink(SerializationResult serializationResult, Moniker moniker) { }
 		protected virtual void OnAmbiguousMoniker(SerializationContext context, string moniker, ModelElement element1, ModelElement element2) { }
