@@ -222,11 +222,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 	}
 
-	public abstract class DomainElement : ModelElement
-	{
-		protected DomainElement(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-	}
-
 	public abstract class ElementLink : ModelElement
 	{
 		private readonly Dictionary<Guid, ModelElement> players = new Dictionary<Guid, ModelElement>();

@@ -456,16 +456,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public virtual string GetMonikerQualifier(DomainXmlSerializerDirectory directory, ModelElement element) { return string.Empty; }
 	}
 
-	public class DomainElementSerializer : DomainClassXmlSerializer
-	{
-		public DomainElementSerializer() { }
-	}
-
-	public class DomainTypeSerializer : DomainElementSerializer
-	{
-		public DomainTypeSerializer() { }
-	}
-
 	public abstract class DomainRelationshipXmlSerializer : DomainClassXmlSerializer
 	{
 		public virtual ElementLink TryCreateDerivedInstance(SerializationContext serializationContext, XmlReader reader, Partition partition) { return null; }
