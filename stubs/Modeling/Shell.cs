@@ -78,6 +78,81 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 	}
 
+	/// <summary>Base of a designer's command set: the commands it adds to the menu service and
+	/// the document view and selection they act on.</summary>
+	public abstract class CommandSet
+	{
+		protected CommandSet(IServiceProvider serviceProvider)
+		{
+			this.ServiceProvider = serviceProvider;
+		}
+
+		public IServiceProvider ServiceProvider { get; private set; }
+		protected IMenuCommandService MenuService { get { return this.ServiceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService; } }
+		protected ModelingDocView CurrentDocView { get { return ModelingDocView.Active; } }
+		protected ModelingDocData CurrentDocData { get { return this.CurrentDocView == null ? null : this.CurrentDocView.DocData; } }
+		protected System.Collections.ICollection CurrentSelection { get { return this.CurrentDocView == null ? new object[0] : this.CurrentDocView.GetSelectedComponents(); } }
+		protected bool SingleSelection { get { return this.CurrentSelection.Count == 1; } }
+
+		public void Initialize()
+		{
+			IMenuCommandService service = this.MenuService;
+			if (service != null)
+			{
+				foreach (MenuCommand command in this.GetMenuCommands())
+				{
+					service.AddCommand(command);
+				}
+			}
+		}
+
+		protected virtual IList<MenuCommand> GetMenuCommands() { return new List<MenuCommand>(); }
+
+		protected bool IsDiagramSelected()
+		{
+			return this.CurrentSelection.OfType<object>().Any(o => o is Diagram);
+		}
+
+		/// <summary>Deletes the model elements selected (or presented by the selected shapes).</summary>
+		protected virtual void ProcessOnMenuDeleteCommand()
+		{
+			List<ModelElement> elements = this.CurrentSelection.OfType<ModelElement>().Where(e => !(e is Diagram)).Select(e => e is PresentationElement && ((PresentationElement)e).Subject != null ? ((PresentationElement)e).Subject : e).Distinct().ToList();
+			if (elements.Count == 0)
+			{
+				return;
+			}
+			using (Transaction t = elements[0].Store.TransactionManager.BeginTransaction("Delete"))
+			{
+				foreach (ModelElement e in elements)
+				{
+					e.Delete();
+				}
+				t.Commit();
+			}
+		}
+
+		protected virtual void ProcessOnStatusDeleteCommand(MenuCommand command)
+		{
+			command.Enabled = command.Visible = this.CurrentSelection.OfType<ModelElement>().Any(e => !(e is Diagram));
+		}
+
+		protected virtual void ProcessOnStatusEditCompartmentItemCommand(MenuCommand command)
+		{
+			command.Enabled = command.Visible = this.SingleSelection;
+		}
+
+		protected virtual void ProcessOnMenuSelectAllCommand()
+		{
+			SingleDiagramDocView view = this.CurrentDocView as SingleDiagramDocView;
+			if (view != null && view.Diagram != null)
+			{
+				view.SetSelectedComponents(view.Diagram.NestedChildShapes.ToList());
+			}
+		}
+
+		protected virtual void ProcessOnMenuPrintPreviewCommand() { }
+	}
+
 	/// <summary>The package of a DSL designer: creates the tool windows and holds the toolbox items.</summary>
 	public abstract class ModelingPackage : Package
 	{
@@ -166,15 +241,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public TreeView ObjectModelBrowser { get; private set; }
 		public ModelElement RootElement { get; set; }
 		public ModelingDocData ModelingDocData { get; set; }
-		public void RefreshTheTreeView() { this.RefreshBrowserView(); }
 		public virtual void RefreshBrowserView() { }
 		public virtual void Clear() { this.ObjectModelBrowser.Nodes.Clear(); }
 		public object SelectedNode { get { return this.ObjectModelBrowser.SelectedNode; } }
-	}
-
-	public class ModelExplorerContainerBase : ModelExplorerTreeContainer
-	{
-		public ModelExplorerContainerBase(IServiceProvider serviceProvider) : base(serviceProvider) { }
 	}
 
 	/// <summary>Document data of a model file: its store, file name, root element and views.</summary>
@@ -342,10 +411,12 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			{
 				docData.AddView(this);
 			}
+			Active = this;
 		}
 
 		public ModelingDocData DocData { get; private set; }
 		public IServiceProvider ServiceProvider { get; private set; }
+		internal static ModelingDocView Active { get; private set; }
 		public virtual IWin32Window Window { get { return null; } }
 		public IVsWindowFrame Frame { get; set; }
 		public event EventHandler SelectionChanged;
@@ -357,7 +428,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		private System.Collections.ICollection selection = new object[0];
 		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
 		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
-		protected virtual void OnSelectionChanged(EventArgs e) { if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
+		protected virtual void OnSelectionChanged(EventArgs e) { Active = this; if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
 		protected virtual bool LoadView() { return true; }
 		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
 		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }
@@ -369,7 +440,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			GC.SuppressFinalize(this);
 		}
 
-		protected virtual void Dispose(bool disposing) { }
+		protected virtual void Dispose(bool disposing)
+		{
+			if (Active == this)
+			{
+				Active = null;
+			}
+		}
 	}
 
 	public abstract class DiagramDocView : ModelingDocView
