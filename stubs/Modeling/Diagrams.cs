@@ -643,6 +643,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public void Hide() { this.Hidden = true; }
 		protected virtual void Dispose(bool disposing) { }
 
+		private NodeShape ShapeOf(ModelElement element)
+		{
+			Diagram diagram = this.Diagram;
+			return element == null ? null : PresentationViewsSubject.GetPresentation(element).OfType<NodeShape>().FirstOrDefault(s => s.Diagram == diagram);
+		}
+
 		public ShapeElement FixUpChildShapes(ModelElement childElement)
 		{
 			ShapeElement existing = this.NestedChildShapes.FirstOrDefault(s => s.ModelElement == childElement);
@@ -655,6 +661,17 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				shape.ModelElement = childElement;
 				this.NestedChildShapes.Add(shape);
+				ElementLink link = childElement as ElementLink;
+				BinaryLinkShape connector = shape as BinaryLinkShape;
+				if (link != null && connector != null && link.LinkedElements.Count == 2)
+				{
+					NodeShape from = this.ShapeOf(link.LinkedElements[0]);
+					NodeShape to = this.ShapeOf(link.LinkedElements[1]);
+					if (from != null && to != null)
+					{
+						connector.Connect(from, to);
+					}
+				}
 				shape.OnInitialize();
 			}
 			return shape;
@@ -866,7 +883,18 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection, GraphObject.VGRoutingStyle routingStyle, GraphObject.PlacementValueStyle placementStyle, bool route) { }
 		public Bitmap CreateBitmap(ICollection selection, DiagramClientView.BitmapPreference preference) { return new Bitmap(1, 1); }
 		public Type CreateBitmapPreference { get { return typeof(DiagramClientView.BitmapPreference); } }
-		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild) { }
+		/// <summary>Gives newChild a shape (or connector) in every diagram shape that presents existingParent.</summary>
+		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild)
+		{
+			if (existingParent == null || newChild == null || newChild.IsDeleted)
+			{
+				return;
+			}
+			foreach (ShapeElement parentShape in PresentationViewsSubject.GetPresentation(existingParent).OfType<ShapeElement>().ToList())
+			{
+				parentShape.FixUpChildShapes(newChild);
+			}
+		}
 	}
 
 	/// <summary>Merges dropped prototypes into a diagram's model.</summary>
