@@ -424,12 +424,13 @@ namespace Microsoft.VisualStudio.Modeling
 		public void Commit()
 		{
 			this.CheckCurrent();
-			// rules that fire on commit may change the model again; run until none is left
-			this.Store.RuleManager.FireCommitRules(this);
+			// references read in this transaction are resolved before the rules see the links
 			if (this.Context.ContainsKey(SerializationContext.TransactionContextKey))
 			{
 				SimpleMonikerResolver.ResolvePending(this.Store, this.Context[SerializationContext.TransactionContextKey] as SerializationContext);
 			}
+			// rules that fire on commit may change the model again; run until none is left
+			this.Store.RuleManager.FireCommitRules(this);
 			this.IsActive = false;
 			this.manager.CurrentTransaction = this.Parent;
 			if (this.Parent != null)
