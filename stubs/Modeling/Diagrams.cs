@@ -52,8 +52,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public PointD Center { get { return new PointD(this.X + this.Width / 2, this.Y + this.Height / 2); } }
 		public bool IsEmpty { get { return this.Width == 0 && this.Height == 0; } }
 		public bool Contains(PointD p) { return p.X >= this.Left && p.X <= this.Right && p.Y >= this.Top && p.Y <= this.Bottom; }
-		public bool IntersectsWith(RectangleD r) { return r.Left < this.Right && this.Left < r.Right && r.Top < this.Bottom && this.Top < r.Bottom; }
-		public void Inflate(double x, double y) { this.X -= x; this.Y -= y; this.Width += 2 * x; this.Height += 2 * y; }
 		public void Offset(double x, double y) { this.X += x; this.Y += y; }
 		public void Offset(PointD p) { this.Offset(p.X, p.Y); }
 		public static RectangleD Union(RectangleD a, RectangleD b)
@@ -72,7 +70,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public enum BoundsFixupState { ViewFixup, Interactive, NewShape, InitialFixup }
 	public enum ShapeDecoratorPosition { InnerTopLeft, InnerTopCenter, InnerTopRight, InnerMiddleLeft, Center, InnerMiddleRight, InnerBottomLeft, InnerBottomCenter, InnerBottomRight, OuterTopLeft, OuterTopCenter, OuterTopRight, OuterMiddleLeft, OuterMiddleRight, OuterBottomLeft, OuterBottomCenter, OuterBottomRight }
 	public enum ConnectorDecoratorPosition { SourceTop, SourceBottom, CenterTop, CenterBottom, TargetTop, TargetBottom }
-	public enum LinkDecoratorKind { None, EmptyArrow, FilledArrow, EmptyTriangle, FilledTriangle, EmptyDiamond, FilledDiamond, Circle }
 
 	public class StyleSetResourceId
 	{
@@ -119,7 +116,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		private System.Drawing.Drawing2D.HatchStyle hatchStyle;
 		public Color Color { get { return this.color; } set { this.color = value; this.set |= BrushSettingsFlags.Color; } }
 		public System.Drawing.Drawing2D.HatchStyle HatchStyle { get { return this.hatchStyle; } set { this.hatchStyle = value; this.set |= BrushSettingsFlags.HatchStyle; } }
-		public Type BrushType { get; set; }
 		public bool IsOverridden(BrushSettingsFlags flags) { return (this.set & flags) == flags; }
 	}
 
@@ -164,31 +160,22 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public void OverrideBrush(StyleSetResourceId id, BrushSettings settings) { this.brushes[id] = settings; }
 		public void OverridePen(StyleSetResourceId id, PenSettings settings) { this.pens[id] = settings; }
-		public void OverrideFont(StyleSetResourceId id, FontSettings settings) { this.fonts[id] = settings; }
 		public void AddBrush(StyleSetResourceId id, StyleSetResourceId baseId, BrushSettings settings) { this.brushes[id] = settings; }
-		public void AddPen(StyleSetResourceId id, StyleSetResourceId baseId, PenSettings settings) { this.pens[id] = settings; }
 		public void AddFont(StyleSetResourceId id, StyleSetResourceId baseId, FontSettings settings) { this.fonts[id] = settings; }
 		public void ClearBrushOverride(StyleSetResourceId id) { this.brushes.Remove(id); }
-		public void ClearPenOverride(StyleSetResourceId id) { this.pens.Remove(id); }
 		public BrushSettings GetOverriddenBrushSettings(StyleSetResourceId id) { BrushSettings s; return this.brushes.TryGetValue(id, out s) ? s : null; }
 		public PenSettings GetOverriddenPenSettings(StyleSetResourceId id) { PenSettings s; return this.pens.TryGetValue(id, out s) ? s : null; }
-		public FontSettings GetOverriddenFontSettings(StyleSetResourceId id) { FontSettings s; return this.fonts.TryGetValue(id, out s) ? s : null; }
 		public Brush GetBrush(StyleSetResourceId id) { BrushSettings s = this.GetOverriddenBrushSettings(id); return new SolidBrush(s == null ? Color.Black : s.Color); }
-		public Pen GetPen(StyleSetResourceId id) { PenSettings s = this.GetOverriddenPenSettings(id); return new Pen(s == null ? Color.Black : s.Color); }
-		public Font GetFont(StyleSetResourceId id) { return SystemFonts.DefaultFont; }
 	}
 
 	public class ShapeGeometry
 	{
-		public virtual RectangleD GetPerimeterBoundingBox(RectangleD bounds) { return bounds; }
 	}
 
 	public static class ShapeGeometries
 	{
 		public static readonly ShapeGeometry Rectangle = new ShapeGeometry();
 		public static readonly ShapeGeometry RoundedRectangle = new ShapeGeometry();
-		public static readonly ShapeGeometry Circle = new ShapeGeometry();
-		public static readonly ShapeGeometry Ellipse = new ShapeGeometry();
 	}
 
 	public class AnchoringBehavior
@@ -226,7 +213,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool DefaultSelectable { get; set; }
 		public bool DefaultVisibility { get; set; }
 		public AccessibleStates DefaultAccessibleState { get; set; }
-		public virtual bool GetVisible(ShapeElement parentShape) { return this.DefaultVisibility; }
 		public virtual object GetValue(ShapeElement parentShape) { return null; }
 		public virtual void SetValue(ShapeElement parentShape, object value) { }
 	}
@@ -238,8 +224,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool DefaultAutoSize { get; set; }
 		public bool DefaultMultipleLine { get; set; }
 		public StyleSetResourceId DefaultFontId { get; set; }
-		public StyleSetResourceId DefaultTextBrushId { get; set; }
-		public StringFormat DefaultStringFormat { get; set; }
 		public override object GetValue(ShapeElement parentShape) { return this.DefaultText; }
 	}
 
@@ -311,14 +295,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class LinkDecorator
 	{
-		public static readonly LinkDecorator DecoratorNone = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorEmptyArrow = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorHollowArrow = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledArrow = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorEmptyTriangle = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledTriangle = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorEmptyDiamond = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledDiamond = new LinkDecorator();
 	}
 
 	public class DiagramItem
@@ -352,7 +330,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramHitTestInfo(DiagramClientView view) { this.View = view; }
 		public DiagramClientView View { get; private set; }
 		public DiagramItem HitDiagramItem { get; set; }
-		public ShapeElement HitShape { get { return this.HitDiagramItem == null ? null : this.HitDiagramItem.Shape; } }
 	}
 
 	public class DiagramEventArgs : EventArgs
@@ -539,15 +516,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public RectangleD AbsoluteBounds { get; set; }
-		public RectangleD BoundingBox { get { return this.AbsoluteBounds; } }
 		public PointD Location { get { return this.AbsoluteBounds.Location; } set { RectangleD r = this.AbsoluteBounds; r.Location = value; this.AbsoluteBounds = r; } }
 		public SizeD Size { get { return this.AbsoluteBounds.Size; } set { RectangleD r = this.AbsoluteBounds; r.Size = value; this.AbsoluteBounds = r; } }
 		public virtual SizeD DefaultSize { get { return new SizeD(1, 1); } }
 		public virtual bool IsExpanded { get; set; }
 		public bool IsVisible { get { return !this.Hidden; } }
 		public bool Hidden { get; set; }
-		public virtual bool CanFocus { get { return true; } }
-		public virtual bool CanSelect { get { return true; } }
 		public virtual bool HasToolTip { get { return false; } }
 		public virtual bool HasBackgroundGradient { get { return false; } }
 		public virtual ShapeGeometry ShapeGeometry { get { return ShapeGeometries.Rectangle; } }
@@ -607,13 +581,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual void OnInitialize() { }
 		public virtual void OnBoundsFixup(BoundsFixupState fixupState, int iteration, bool createdDuringViewFixup) { }
 		protected virtual void OnChildConfiguring(ShapeElement child, bool createdDuringViewFixup) { }
-		public virtual void OnChildConfigured(ShapeElement child, bool childWasPlaced, bool createdDuringViewFixup) { }
 		public virtual void OnDoubleClick(DiagramPointEventArgs e) { }
 		public virtual void OnKeyDown(DiagramKeyEventArgs e) { }
 		public virtual void OnKeyUp(DiagramKeyEventArgs e) { }
 		public virtual void OnViewMouseEnter(DiagramPointEventArgs pointArgs) { }
 		protected virtual void OnBeforePaint() { }
-		public virtual void OnPaintShape(DiagramPaintEventArgs e) { }
 		public virtual string GetToolTipText(DiagramItem item) { return string.Empty; }
 		public virtual void Invalidate() { }
 		public virtual void Invalidate(bool refreshBitmap) { }
@@ -694,26 +666,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public object NewValue { get; private set; }
 	}
 
-	public class DiagramPaintEventArgs : EventArgs
-	{
-		public DiagramPaintEventArgs(Graphics graphics, RectangleD clipRectangle, DiagramClientView view) { this.Graphics = graphics; this.ClipRectangle = clipRectangle; this.View = view; }
-		public Graphics Graphics { get; private set; }
-		public RectangleD ClipRectangle { get; private set; }
-		public DiagramClientView View { get; private set; }
-	}
-
 	public abstract class NodeShape : ShapeElement
 	{
 		protected NodeShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-		public virtual NodeSides ResizableSides { get { return NodeSides.All; } }
 		public virtual bool IsSingleCompartmentHeaderVisible { get { return true; } }
 		public GraphObject.VGNodeFixedStates LayoutObjectFixedFlags { get; set; }
 		public LinkedElementCollection<LinkShape> FromRoleLinkShapes { get { return new LinkedElementCollection<LinkShape>(this, LinkConnectsToNode.NodesDomainRoleId); } }
 		public LinkedElementCollection<LinkShape> ToRoleLinkShapes { get { return this.FromRoleLinkShapes; } }
 	}
-
-	[Flags]
-	public enum NodeSides { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
 
 	public abstract class LinkShape : ShapeElement
 	{
@@ -721,7 +681,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual LinkDecorator DecoratorFrom { get; set; }
 		public virtual LinkDecorator DecoratorTo { get; set; }
 		protected virtual Modeling.GraphObject.VGRoutingStyle DefaultRoutingStyle { get { return Modeling.GraphObject.VGRoutingStyle.VGRouteStraight; } }
-		public GraphObject.VGRoutingStyle RoutingStyle { get; set; }
 	}
 
 	public abstract class BinaryLinkShape : LinkShape
@@ -881,8 +840,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual void OnDragDrop(GraphObject.DiagramDragEventArgs e) { }
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection) { }
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection, GraphObject.VGRoutingStyle routingStyle, GraphObject.PlacementValueStyle placementStyle, bool route) { }
-		public Bitmap CreateBitmap(ICollection selection, DiagramClientView.BitmapPreference preference) { return new Bitmap(1, 1); }
-		public Type CreateBitmapPreference { get { return typeof(DiagramClientView.BitmapPreference); } }
+		public enum CreateBitmapPreference { FavorClarityOverSmallSize, FavorSmallSizeOverClarity }
+
+		/// <summary>A blank picture of the shapes' extent: nothing is painted here.</summary>
+		public Bitmap CreateBitmap(ICollection shapes, CreateBitmapPreference preference)
+		{
+			RectangleD r = shapes.OfType<ShapeElement>().Aggregate(RectangleD.Empty, (a, e) => RectangleD.Union(a, e.AbsoluteBounds));
+			return new Bitmap(Math.Max(1, (int)(r.Width * 96)), Math.Max(1, (int)(r.Height * 96)));
+		}
 		/// <summary>Gives newChild a shape (or connector) in every diagram shape that presents existingParent.</summary>
 		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild)
 		{
@@ -918,8 +883,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramView() { this.DiagramClientView = new DiagramClientView(this); }
 		public Diagram Diagram { get; set; }
 		public DiagramClientView DiagramClientView { get; private set; }
-		public virtual bool HasWatermark { get; set; }
-		public string Watermark { get; set; }
 		public System.Drawing.Design.IToolboxService Toolbox { get { return null; } }
 		public bool SelectedToolboxItemSupportsFilterString(string filter) { return false; }
 		public Diagram0Selection Selection { get { return this.DiagramClientView.Selection; } }
@@ -928,15 +891,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public class Diagram0Selection : List<DiagramItem>
 	{
 		public DiagramItem PrimaryItem { get { return this.Count == 0 ? null : this[0]; } }
-		public DiagramItem FocusedItem { get { return this.PrimaryItem; } }
 		public void Set(DiagramItem item) { this.Clear(); this.Add(item); }
-		public DiagramItem[] TopLevelItems { get { return this.ToArray(); } }
 	}
 
 	public class DiagramClientView : Control
 	{
-		public enum BitmapPreference { Default, Bitmap, Metafile }
-
 		public DiagramClientView(DiagramView view) { this.DiagramView = view; this.Selection = new Diagram0Selection(); this.ZoomFactor = 1; }
 		public DiagramView DiagramView { get; private set; }
 		public Diagram Diagram { get { return this.DiagramView.Diagram; } }

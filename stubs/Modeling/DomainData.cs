@@ -42,8 +42,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public DomainPropertyKind Kind { get; set; }
 		public bool IsElementName { get; set; }
-		public bool IsBrowsable { get; set; }
-		public bool IsUIReadOnly { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
@@ -65,8 +63,6 @@ namespace Microsoft.VisualStudio.Modeling
 		// callers pass the framework's or their own enum of the same names
 		public object Multiplicity { get; set; }
 		public bool IsPropertyGenerator { get; set; }
-		public bool IsPropertyBrowsable { get; set; }
-		public bool IsPropertyUIReadOnly { get; set; }
 	}
 
 	public sealed class DomainMemberInfo
@@ -368,7 +364,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool IsEmbedding { get { return this.DomainRelationship.IsEmbedding && this.IsSource; } }
 		public bool IsEmbedded { get { return this.DomainRelationship.IsEmbedding && !this.IsSource; } }
 		public bool IsMany { get { return this.Multiplicity == Multiplicity.ZeroMany || this.Multiplicity == Multiplicity.OneMany; } }
-		public bool IsOne { get { return !this.IsMany; } }
 		public bool IsPropertyGenerator { get; internal set; }
 		public PropertyInfo LinkPropertyInfo { get; internal set; }
 

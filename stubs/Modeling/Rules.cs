@@ -87,11 +87,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public void EnableRule(Type ruleType) { this.SetEnabled(ruleType, true); }
 		public void DisableRule(Type ruleType) { this.SetEnabled(ruleType, false); }
 
-		public bool IsRuleEnabled(Type ruleType)
-		{
-			return this.rules.Any(r => r.GetType() == ruleType && r.IsEnabled);
-		}
-
 		private void SetEnabled(Type ruleType, bool enabled)
 		{
 			foreach (Rule r in this.rules.Where(r => r.GetType() == ruleType))

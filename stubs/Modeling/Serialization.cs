@@ -381,11 +381,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.namespaces.AddRange(behavior.AllNamespaces);
 		}
 
-		public void AddSerializer(Guid domainClassId, DomainClassXmlSerializer serializer)
-		{
-			this.serializers[domainClassId] = serializer;
-		}
-
 		public ReadOnlyCollection<DomainXmlSerializerNamespaceEntry> Namespaces { get { return this.namespaces.AsReadOnly(); } }
 
 		public DomainClassXmlSerializer GetSerializer(Guid domainClassId)

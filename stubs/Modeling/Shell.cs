@@ -40,7 +40,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class ProvideBindingPathAttribute : RegistrationAttribute
 	{
-		public string SubPath { get; set; }
 		public override void Register(RegistrationContext context) { }
 		public override void Unregister(RegistrationContext context) { }
 	}
@@ -64,9 +63,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	public static class CommonModelingCommands
 	{
 		public static readonly Guid CommonModelingGuid = new Guid("2b7a2a3c-7a3b-4f1e-9d7c-1b7f8e9a0c01");
-		public static readonly CommandID ModelExplorerDelete = new CommandID(CommonModelingGuid, 0x100);
 		public static readonly CommandID ValidateModel = new CommandID(CommonModelingGuid, 0x101);
-		public static readonly CommandID ViewModelExplorer = new CommandID(CommonModelingGuid, 0x102);
 	}
 
 	/// <summary>A menu command whose status handler decides visibility and enabled state.</summary>
@@ -192,7 +189,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return w;
 		}
 
-		protected void AddEditorFactory(IVsEditorFactory factory) { }
 	}
 
 	public abstract class ToolWindow : ToolWindowPane
@@ -548,7 +544,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public SubordinateDocumentLockHolder(string fileName) { this.FileName = fileName; }
 		public DocData SubordinateDocData { get; set; }
 		public string FileName { get; private set; }
-		public void UnlockSubordinateDocument() { }
 		public void Dispose() { }
 	}
 

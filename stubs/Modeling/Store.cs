@@ -54,8 +54,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ReadOnlyCollection<DomainModel> DomainModels { get { return this.domainModels.AsReadOnly(); } }
 		public bool TransactionActive { get { return this.TransactionManager.InTransaction; } }
 		public bool InUndoRedoOrRollback { get { return this.TransactionManager.InRollback; } }
-		public bool InUndo { get { return false; } }
-		public bool InRedo { get { return false; } }
 		public bool InSerializationTransaction
 		{
 			get { Transaction t = this.TransactionManager.CurrentTransaction; return t != null && t.TopLevelTransaction.IsSerializing; }
@@ -394,8 +392,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Transaction Parent { get; private set; }
 		public Store Store { get { return this.manager.Store; } }
 		public bool IsNested { get { return this.Parent != null; } }
-		public bool HasPendingChanges { get { return this.undo.Count > 0; } }
-		public int SequenceNumber { get { return this.undo.Count; } }
 		public Transaction TopLevelTransaction
 		{
 			get { Transaction t = this; while (t.Parent != null) t = t.Parent; return t; }
@@ -492,8 +488,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		internal UndoManager(Store store) { this.Store = store; }
 		public Store Store { get; private set; }
-		public bool CanUndo { get { return false; } }
-		public bool CanRedo { get { return false; } }
 		public UndoState UndoState { get; set; }
 		public void AddCanUndoRedoCallback(CanUndoRedoCallback callback) { }
 		public void RemoveCanUndoRedoCallback(CanUndoRedoCallback callback) { }

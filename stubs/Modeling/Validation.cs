@@ -62,7 +62,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public class ValidationMessageObserver
 	{
 		protected virtual void OnValidationMessageAdded(ValidationMessage addedMessage) { }
-		protected virtual void OnValidationMessagesChanged() { }
 		internal void Added(ValidationMessage m) { this.OnValidationMessageAdded(m); }
 	}
 
