@@ -5,7 +5,6 @@ using System;
 using System.Linq;
 using System.Collections;
 using System.Collections.ObjectModel;
-using Telerik.OpenAccess.ProfilerDataAdapter.MetricData;
 using Telerik.OpenAccess.ProfilerClient;
 using Telerik.Windows.Data;
 

@@ -13,6 +13,7 @@ namespace Telerik.OpenAccess.Common.UI
     {
         private ICommand finishCommand;
         private ICommand cancelCommand;
+        private ICommand testCommand;
         private IStoreDataContainer session;
 
         public ContainerViewModelBase(TView view)
@@ -31,6 +32,21 @@ namespace Telerik.OpenAccess.Common.UI
         public virtual string CancelButtonText
         {
             get { return "Cancel"; }
+        }
+
+        public virtual string TestButtonText
+        {
+            get { return "Test"; }
+        }
+
+        public virtual bool IsTestButtonVisible
+        {
+            get { return false; }
+        }
+
+        public virtual bool IsCancelButtonVisible
+        {
+            get { return true; }
         }
 
         public abstract string Title { get; }
@@ -66,6 +82,11 @@ namespace Telerik.OpenAccess.Common.UI
                     foreach (var pageRegistration in this.RegisteredViewModels)
                     {
                         partViewModels.Add(pageRegistration.ViewModelInstance);
+
+                        foreach (var childRegistration in pageRegistration.ChildRegistrations)
+                        {
+                            partViewModels.Add(childRegistration.ViewModelInstance);
+                        }
                     }
                 }
 
@@ -89,6 +110,15 @@ namespace Telerik.OpenAccess.Common.UI
             {
                 return cancelCommand ??
                     (cancelCommand = new RelayCommand(o => this.Cancel(), p => this.CanExecuteCancelAction));
+            }
+        }
+
+        public ICommand TestCommand
+        {
+            get
+            {
+                return testCommand ??
+                    (testCommand = new RelayCommand(this.TestCommandHandler, this.CanExecuteTestCommand));
             }
         }
 
@@ -179,6 +209,15 @@ namespace Telerik.OpenAccess.Common.UI
         internal virtual void ShowError(string message)
         {
             MessageBox.Show(message, "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+        }
+
+        public virtual void TestCommandHandler(object p)
+        {
+        }
+
+        public virtual bool CanExecuteTestCommand(object p)
+        {
+            return true;
         }
 
         public abstract IList<IViewModelRegistration> RegisterViews();

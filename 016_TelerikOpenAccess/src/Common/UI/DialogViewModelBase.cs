@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 
 namespace Telerik.OpenAccess.Common.UI
@@ -36,6 +38,55 @@ namespace Telerik.OpenAccess.Common.UI
         }
 
         public IPartViewModel HeaderViewModel { get; set; }
+
+        private ViewModelElement selectedItem;
+        /// <summary>
+        /// The selected node of the pages tree of the dialog view.
+        /// </summary>
+        public ViewModelElement SelectedItem
+        {
+            get
+            {
+                return this.selectedItem;
+            }
+            set
+            {
+                if (this.selectedItem != value)
+                {
+                    this.selectedItem = value;
+                    this.OnPropertyChanged("SelectedItem");
+                }
+            }
+        }
+
+        private ObservableCollection<ViewModelElement> viewModelItems;
+        /// <summary>
+        /// The pages as a tree, built once on the first read.
+        /// </summary>
+        public ObservableCollection<ViewModelElement> ViewModelItems
+        {
+            get
+            {
+                if (this.viewModelItems == null)
+                {
+                    this.viewModelItems = new ObservableCollection<ViewModelElement>();
+
+                    foreach (var registration in this.RegisteredViewModels)
+                    {
+                        var element = new ViewModelElement(registration);
+
+                        foreach (var childRegistration in registration.ChildRegistrations)
+                        {
+                            element.SubItems.Add(new ViewModelElement(childRegistration));
+                        }
+
+                        this.viewModelItems.Add(element);
+                    }
+                }
+
+                return this.viewModelItems;
+            }
+        }
 
         public bool SingleView
         {
@@ -135,12 +186,36 @@ namespace Telerik.OpenAccess.Common.UI
             {
                 // Switches to the first invalid part and focuses its bad field.
                 this.SelectedViewModel = invalidPart;
+                this.SelectedItem = this.GetInnerElementForViewModel(this.ViewModelItems, invalidPart);
                 SelectedViewModel.FocusInvalidChildView();
 
                 return false;
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Depth-first search that checks children before their parent.
+        /// </summary>
+        private ViewModelElement GetInnerElementForViewModel(IList<ViewModelElement> elements, IPartViewModel viewModel)
+        {
+            foreach (var element in elements)
+            {
+                var innerPage = this.GetInnerElementForViewModel(element.SubItems, viewModel);
+
+                if (innerPage != null)
+                {
+                    return innerPage;
+                }
+
+                if (element.ViewModel == viewModel)
+                {
+                    return element;
+                }
+            }
+
+            return null;
         }
 
         public virtual IViewModelRegistration RegisterHeaderView()
@@ -196,6 +271,8 @@ namespace Telerik.OpenAccess.Common.UI
 
             // Selects the first registered part as the starting page, after all parts are
             // initialized.
+            this.SelectedItem = this.ViewModelItems.FirstOrDefault();
+
             IViewModelRegistration registration = this.RegisteredViewModels.FirstOrDefault();
             if (registration == null)
             {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Common.UI
 {
@@ -7,19 +8,26 @@ namespace Telerik.OpenAccess.Common.UI
     /// the wizard moves forward past this page.
     /// </summary>
     public class ViewModelRegistration<T> : IViewModelRegistration
-        where T : IPartViewModel, new()
+        where T : class, IPartViewModel, new()
     {
         #region Fields
         private T viewModelInstance;
         private Action sequenceTransitionAction;
+        private string title = string.Empty;
+        private IList<IViewModelRegistration> childRegistrations = new List<IViewModelRegistration>();
 		#endregion
 
 		#region Constructors
-		public ViewModelRegistration() : this(null) { }
+		public ViewModelRegistration() : this(string.Empty) { }
 
         public ViewModelRegistration(Action sequenceTransitionAction)
         {
             this.sequenceTransitionAction = sequenceTransitionAction;
+        }
+
+        public ViewModelRegistration(string title)
+        {
+            this.title = title;
         }
 		#endregion
 
@@ -30,8 +38,10 @@ namespace Telerik.OpenAccess.Common.UI
             {
                 // The view model is created on first access and then reused, so the page keeps its
                 // state when revisited.
+                // A parent with children reuses its first child's instance instead of creating
+                // its own; if that is not a T, the next read tries again.
                 if (viewModelInstance == null)
-                    viewModelInstance = new T();
+                    viewModelInstance = childRegistrations.Count > 0 ? childRegistrations[0].ViewModelInstance as T : new T();
                 return viewModelInstance;
             }
         }
@@ -45,6 +55,16 @@ namespace Telerik.OpenAccess.Common.UI
         {
             get { return sequenceTransitionAction; }
             set { sequenceTransitionAction = value; }
+        }
+
+        public IList<IViewModelRegistration> ChildRegistrations
+        {
+            get { return childRegistrations; }
+        }
+
+        public string Title
+        {
+            get { return title; }
         }
         #endregion
     }

@@ -7,14 +7,14 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Threading;
-using Telerik.TalmeZo.Diagnostics;
-using Telerik.TalmeZo.ProfilerDataAdapter.Adapter;
+using Telerik.OpenAccess.Diagnostics;
+using Telerik.OpenAccess.ProfilerDataAdapter.Adapter;
 using TeldaTor.logging;
 using TeldaTor.Relational.logging;
 using TeldaTor.storagemanager.logging;
-using Telerik.TalmeZo.ProfilerDataAdapter.LogEvents;
+using Telerik.OpenAccess.ProfilerDataAdapter.LogEvents;
 
-namespace Telerik.TalmeZo.ProfilerDataAdapter
+namespace Telerik.OpenAccess.ProfilerDataAdapter
 {
 	internal class EventLogAnalyzer : DataAdapter<SqlEventEntry>
 	{

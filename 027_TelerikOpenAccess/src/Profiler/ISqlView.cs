@@ -1,0 +1,6 @@
+namespace Telerik.OpenAccess.Profiler
+{
+    public interface ISqlView : IDataGridView
+    {
+    }
+}
