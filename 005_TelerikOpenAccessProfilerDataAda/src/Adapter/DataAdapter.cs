@@ -3,12 +3,11 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter.Adapter
     using System;
     using System.IO;
     using System.Threading;
-    using Telerik.OpenAccess.Diagnostics;
 
     /// <summary>
     /// Fills <see cref="Queue"/> on a worker thread from log files or from a live profiler service.
     /// </summary>
-    public abstract class DataAdapter<T>
+    public abstract partial class DataAdapter<T>
     {
         public const string LogFileExtension = ".oalog";
         public const string MetricsFileExtension = ".oametrics";
@@ -34,25 +33,6 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter.Adapter
         }
 
         public DateTime? StartTime { get; set; }
-
-        public static DataAdapter<ITraceEvent> CreateLogEventAdapter(DirectoryInfo directory, OnlineSourceConfiguration sourceInfo, ILogDataConfiguration configuration, ProfilerInformation information)
-        {
-            Action<bool> running = value => information.EventLoaderRunning = value;
-            if (directory != null)
-            {
-                return new FileDataAdapter<ITraceEvent>(directory, LogFileExtension, running, configuration, information);
-            }
-
-            return new OnlineDataAdapter<ITraceEvent>(sourceInfo, LogFileExtension, running, configuration.EventsPollInterval, (client, last) =>
-            {
-                var events = new System.Collections.Generic.List<ITraceEvent>();
-                foreach (ITraceEvent traceEvent in (System.Collections.IEnumerable)client.GetEvents(sourceInfo.DatabaseName, last == null ? 0 : last.EventId + 1))
-                {
-                    events.Add(traceEvent);
-                }
-                return events;
-            }, configuration, information);
-        }
 
         public static DataAdapter<DatabaseMetrics> CreateDatabaseTrafficAdapter(DirectoryInfo directory, OnlineSourceConfiguration sourceInfo, ILogDataConfiguration configuration, ProfilerInformation information)
         {

@@ -45,6 +45,8 @@ namespace Telerik.OpenAccess.Common.UI
 		/// Called the active part when the wizard is finished
         /// </summary>
         void Finish();
+        void Cancel();
+        bool CanNavigateForward();
         /// <summary>
         /// Called the validate a part; this is typically called by the synchronizer in code model, user and schema settings.
         /// </summary>

@@ -23,8 +23,14 @@ namespace Telerik.OpenAccess.Common.UI
         {
         }
 
-        public RelayCommand(Action<object> execute, Predicate<object> canExecute)
+        public RelayCommand(Action<object> execute, string name)
+            : this(execute, null, name)
         {
+        }
+
+        public RelayCommand(Action<object> execute, Predicate<object> canExecute, string name = null)
+        {
+            this.Name = name;
             // Fails at construction rather than on the first Execute.
             if (execute == null)
                 throw new ArgumentNullException("execute");
@@ -32,6 +38,16 @@ namespace Telerik.OpenAccess.Common.UI
             _canExecute = canExecute;
         }
         #endregion
+
+        /// <summary>
+        /// The text a menu shows for the command.
+        /// </summary>
+        public string Name { get; set; }
+
+        public override string ToString()
+        {
+            return string.IsNullOrEmpty(this.Name) ? base.ToString() : this.Name;
+        }
 
         #region ICommand Members
 
