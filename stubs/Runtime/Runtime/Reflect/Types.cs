@@ -4,23 +4,8 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Reflect
 {
-    public class Class
-    {
-    }
 
-    public class Constructor
-    {
-    }
 
-    public class Field
-    {
-    }
 
-    public class Method
-    {
-    }
 
-    public class Modifier
-    {
-    }
 }

@@ -1,0 +1,152 @@
+// Stands in for the data-access runtime's RT helpers: class lookup, persistent-class discovery,
+// type-name resolution, property/field alias helpers and a plain set.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Reflection;
+using Telerik.OpenAccess.Reflect;
+
+namespace Telerik.OpenAccess.RT
+{
+    public class ClassHelper
+    {
+        public static Class forName(string name)
+        {
+            Type type = TypeResolver.ResolveTypeName(name, true);
+            return new Class(type);
+        }
+
+        public static Class FromClass(Type type)
+        {
+            return new Class(type);
+        }
+    }
+
+    public static class TypeResolver
+    {
+        /// <summary>Finds a type by name in the loaded assemblies; throws when asked to and none is found.</summary>
+        public static Type ResolveTypeName(string name, bool throwOnError)
+        {
+            Type type = Type.GetType(name, false);
+            if (type == null)
+            {
+                foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+                {
+                    type = assembly.GetType(name, false);
+                    if (type != null)
+                    {
+                        break;
+                    }
+                }
+            }
+            if (type == null && throwOnError)
+            {
+                throw new TypeLoadException("Unable to find/load class '" + name + "'.");
+            }
+            return type;
+        }
+    }
+
+    public static class PersistentClassesProvider
+    {
+        /// <summary>The persistent classes ([Persistent]) of the loaded assemblies, sorted by full name.</summary>
+        public static IList GetClassesSorted()
+        {
+            List<Type> types = new List<Type>();
+            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type[] assemblyTypes;
+                try
+                {
+                    assemblyTypes = assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    assemblyTypes = e.Types.Where(t => t != null).ToArray();
+                }
+                types.AddRange(assemblyTypes.Where(t => t.IsDefined(typeof(PersistentAttribute), false)));
+            }
+            return types.OrderBy(t => t.FullName, StringComparer.Ordinal).ToList();
+        }
+
+        public static object Value(object item)
+        {
+            return item;
+        }
+
+        public static int IndexOf(string fullName, IList classes)
+        {
+            for (int i = 0; i < classes.Count; i++)
+            {
+                Type type = Value(classes[i]) as Type;
+                if (type != null && type.FullName == fullName)
+                {
+                    return i;
+                }
+            }
+            return -1;
+        }
+    }
+
+    public static class PropertyDescriptorHelper
+    {
+        /// <summary>The field a property stands for, named by its [FieldAlias].</summary>
+        public static FieldInfo GetAliasedField(PropertyInfo property, bool throwOnError)
+        {
+            FieldAliasAttribute alias = Attribute.GetCustomAttribute(property, typeof(FieldAliasAttribute), true) as FieldAliasAttribute;
+            FieldInfo field = alias == null ? null : property.DeclaringType.GetField(alias.FieldName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field == null && throwOnError)
+            {
+                throw new MissingFieldException(property.DeclaringType.FullName, alias == null ? property.Name : alias.FieldName);
+            }
+            return field;
+        }
+
+        public static Type DeductItemTypeFromGeneric(Type collectionType)
+        {
+            if (collectionType.IsArray)
+            {
+                return collectionType.GetElementType();
+            }
+            Type enumerable = collectionType.IsGenericType && collectionType.GetGenericTypeDefinition() == typeof(IEnumerable<>)
+                ? collectionType
+                : collectionType.GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+            return enumerable == null ? null : enumerable.GetGenericArguments()[0];
+        }
+
+        /// <summary>A reference to another persistent class (not a primitive, string or collection).</summary>
+        public static bool IsReference(Type type)
+        {
+            return type.IsDefined(typeof(PersistentAttribute), false);
+        }
+    }
+
+    public class PureSet<T> : HashSet<T>
+    {
+        public PureSet()
+        {
+        }
+
+        public PureSet(int capacity)
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Property)]
+    public class FieldAliasAttribute : Attribute
+    {
+        public FieldAliasAttribute(string fieldName)
+        {
+            this.FieldName = fieldName;
+        }
+
+        public string FieldName { get; private set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class EnhancedExAttribute : Attribute
+    {
+    }
+}
