@@ -4,15 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config
 {
-    public class Backends
-    {
-    }
 
-    public class ConfigDefs
-    {
-    }
 
-    public class ConfigManager
-    {
-    }
 }

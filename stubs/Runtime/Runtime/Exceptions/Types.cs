@@ -8,17 +8,8 @@ namespace Telerik.OpenAccess.Exceptions
     {
     }
 
-    public class AuthorizationException : Exception
-    {
-    }
 
-    public class ConfigurationException : Exception
-    {
-    }
 
-    public class DataStoreException : Exception
-    {
-    }
 
     public class DatabaseEventsCollection
     {
@@ -28,19 +19,7 @@ namespace Telerik.OpenAccess.Exceptions
     {
     }
 
-    public class DatabaseNotFoundException : Exception
-    {
-    }
 
-    public class LicensingException : Exception
-    {
-    }
 
-    public class MetadataException : Exception
-    {
-    }
 
-    public class SQLException : Exception
-    {
-    }
 }

@@ -124,9 +124,6 @@ namespace Telerik.OpenAccess
     {
     }
 
-    public class OpenAccessException : Exception
-    {
-    }
 
     public enum OpenAccessType
     {

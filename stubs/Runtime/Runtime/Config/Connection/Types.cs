@@ -4,17 +4,11 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config.Connection
 {
-    public class ConnectionData
-    {
-    }
 
     public interface IMovableEnumerator
     {
     }
 
-    public interface IObjectScope
-    {
-    }
 
     public interface IQuery
     {

@@ -4,7 +4,4 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config.Xml
 {
-    public class XPathQueries
-    {
-    }
 }

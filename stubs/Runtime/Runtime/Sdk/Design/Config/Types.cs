@@ -4,7 +4,4 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Sdk.Design.Config
 {
-    public class ConfigManager
-    {
-    }
 }

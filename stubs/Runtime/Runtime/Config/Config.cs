@@ -1,0 +1,267 @@
+// Stands in for the data-access runtime's configuration: the backends it knows with their
+// ADO.NET provider names, and the reader of the "openaccess" section of a config file.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Xml;
+using Telerik.OpenAccess.Config.Connection;
+using Telerik.OpenAccess.Config.Xml;
+using Telerik.OpenAccess.Exceptions;
+
+namespace Telerik.OpenAccess.Config
+{
+    public static class ConfigDefs
+    {
+        public enum BackendType
+        {
+            SQL,
+        }
+
+        private static readonly Dictionary<string, List<string>> providerNamesForBackend = new Dictionary<string, List<string>>
+        {
+            { "mssql", new List<string> { "System.Data.SqlClient" } },
+            { "azure", new List<string> { "System.Data.SqlClient" } },
+            { "sqlce", new List<string> { "System.Data.SqlServerCe.4.0", "System.Data.SqlServerCe.3.5" } },
+            { "mysql", new List<string> { "MySql.Data.MySqlClient", "MySqlConnector" } },
+            { "postgresql", new List<string> { "Npgsql" } },
+            { "oracle", new List<string> { "Oracle.ManagedDataAccess.Client", "Oracle.DataAccess.Client", "System.Data.OracleClient" } },
+            { "sqlite", new List<string> { "System.Data.SQLite" } },
+            { "firebird", new List<string> { "FirebirdSql.Data.FirebirdClient" } },
+            { "sqlanywhere", new List<string> { "iAnywhere.Data.SQLAnywhere" } },
+            { "ads", new List<string> { "Advantage.Data.Provider" } },
+            { "vistadb", new List<string> { "System.Data.VistaDB5", "System.Data.VistaDB" } },
+        };
+
+        /// <summary>Backend name (lower case) to the ADO.NET provider invariant names that serve it, preferred first.</summary>
+        public static Dictionary<string, List<string>> ProviderNamesForBackendMap
+        {
+            get { return providerNamesForBackend; }
+        }
+
+        /// <summary>Provider invariant name to the first backend it serves.</summary>
+        public static Dictionary<string, string> BackendNameForProviderMap
+        {
+            get
+            {
+                Dictionary<string, string> map = new Dictionary<string, string>();
+                foreach (KeyValuePair<string, List<string>> pair in providerNamesForBackend)
+                {
+                    foreach (string provider in pair.Value.Where(p => !map.ContainsKey(p)))
+                    {
+                        map.Add(provider, pair.Key);
+                    }
+                }
+                return map;
+            }
+        }
+    }
+
+    public static class Backends
+    {
+        public static bool HasBackend(ConfigDefs.BackendType type)
+        {
+            return type == ConfigDefs.BackendType.SQL;
+        }
+    }
+
+    /// <summary>Reads the "openaccess" section of a config file: connections, backend configurations and mappings.</summary>
+    public class ConfigManager
+    {
+        private readonly string configFileName;
+        private readonly string connectionId;
+        private XmlElement root;
+
+        public ConfigManager(string configFileName, bool includeReferences, Assembly assembly, object assemblyProvider, string connectionId)
+        {
+            this.configFileName = configFileName;
+            this.connectionId = connectionId;
+        }
+
+        public static string[] SupportedProviderNames
+        {
+            get { return ConfigDefs.ProviderNamesForBackendMap.Values.SelectMany(v => v).Distinct().ToArray(); }
+        }
+
+        public XmlElement GetOpenAccessRootElement()
+        {
+            if (this.root == null)
+            {
+                if (!File.Exists(this.configFileName))
+                {
+                    throw new ConfigurationException("Config file not found: " + this.configFileName, null, ConfigurationException.ConfigErrorType.CONFIG_FILE_NOT_FOUND);
+                }
+                XmlDocument document = new XmlDocument();
+                try
+                {
+                    document.Load(this.configFileName);
+                }
+                catch (XmlException e)
+                {
+                    throw new ConfigurationException("Error parsing config file " + this.configFileName + ": " + e.Message, e, ConfigurationException.ConfigErrorType.PARSING_CONFIG_FILE);
+                }
+                this.root = document.DocumentElement != null && document.DocumentElement.Name == "openaccess"
+                    ? document.DocumentElement
+                    : document.GetElementsByTagName("openaccess").OfType<XmlElement>().FirstOrDefault();
+                if (this.root == null)
+                {
+                    this.root = document.CreateElement("openaccess");
+                    (document.DocumentElement ?? (XmlNode)document).AppendChild(this.root);
+                }
+            }
+            return this.root;
+        }
+
+        /// <summary>The connection named by the connection id, read from its element; null when it is missing and <paramref name="partial"/> allows it.</summary>
+        public ConnectionData GetConnectionData(string id, string backendConfigurationName, bool partial)
+        {
+            string connection = id ?? this.connectionId;
+            if (string.IsNullOrEmpty(connection))
+            {
+                throw new ConfigurationException("No connection id is set.", null, ConfigurationException.ConfigErrorType.CONNECTION_ID_NOT_SET);
+            }
+            XmlElement element = XPathQueries.GetConnection(this.GetOpenAccessRootElement(), connection);
+            if (element == null)
+            {
+                if (partial)
+                {
+                    return null;
+                }
+                throw new ConfigurationException("Connection '" + connection + "' not found.", null, ConfigurationException.ConfigErrorType.NO_DATASOURCE_NAME);
+            }
+            ConnectionData data = ConnectionData.FromElement(element);
+            if (!string.IsNullOrEmpty(backendConfigurationName))
+            {
+                data.BackendConfigurationName = backendConfigurationName;
+            }
+            return data;
+        }
+
+        public XmlNode GetBackendConfigurationNode()
+        {
+            ConnectionData data = this.GetConnectionData(null, null, true);
+            string name = data == null ? null : data.BackendConfigurationName;
+            return string.IsNullOrEmpty(name) ? null : XPathQueries.GetBackendConfiguration(this.GetOpenAccessRootElement(), name);
+        }
+
+        /// <summary>The mapping elements the backend configuration refers to by its "mappingname" children.</summary>
+        public XmlNode[] GetMappingNodesFromBackendConfiguration(XmlNode backendConfigurationNode, bool includeDefault)
+        {
+            List<XmlNode> nodes = new List<XmlNode>();
+            if (backendConfigurationNode != null)
+            {
+                foreach (XmlNode name in backendConfigurationNode.SelectNodes("mappingname"))
+                {
+                    XmlNode mapping = XPathQueries.GetMapping(this.GetOpenAccessRootElement(), name.InnerText);
+                    if (mapping != null)
+                    {
+                        nodes.Add(mapping);
+                    }
+                }
+            }
+            if (includeDefault && nodes.Count == 0)
+            {
+                XmlNode mapping = this.GetOpenAccessRootElement().SelectSingleNode("mappings/mapping[not(@id)]");
+                if (mapping != null)
+                {
+                    nodes.Add(mapping);
+                }
+            }
+            return nodes.ToArray();
+        }
+    }
+}
+
+namespace Telerik.OpenAccess.Config.Xml
+{
+    public static class XPathQueries
+    {
+        public static XmlElement GetConnection(XmlNode root, string connectionId)
+        {
+            return Find(root, "connections/connection", connectionId);
+        }
+
+        public static XmlElement GetBackendConfiguration(XmlNode root, string name)
+        {
+            return Find(root, "backendconfigurations/backendconfiguration", name);
+        }
+
+        public static XmlNode GetMapping(XmlNode root, string name)
+        {
+            return Find(root, "mappings/mapping", name);
+        }
+
+        private static XmlElement Find(XmlNode root, string path, string id)
+        {
+            foreach (XmlElement element in root.SelectNodes(path).OfType<XmlElement>())
+            {
+                if (element.GetAttribute("id") == id)
+                {
+                    return element;
+                }
+            }
+            return null;
+        }
+    }
+}
+
+namespace Telerik.OpenAccess.Config.Connection
+{
+    /// <summary>One connection of the config: its id, backend, driver and connection settings.</summary>
+    public class ConnectionData
+    {
+        public string ConnectionId { get; set; }
+
+        public string Backend { get; set; }
+
+        public string Driver { get; set; }
+
+        public string ConnectionString { get; set; }
+
+        public string ConnectionParams { get; set; }
+
+        public string DatabaseName { get; set; }
+
+        public string ServerName { get; set; }
+
+        public string SchemaName { get; set; }
+
+        public string User { get; set; }
+
+        public string Password { get; set; }
+
+        public bool IntegratedSecurity { get; set; }
+
+        public string BackendConfigurationName { get; set; }
+
+        internal static ConnectionData FromElement(XmlElement element)
+        {
+            Func<string, string> read = name =>
+            {
+                if (element.HasAttribute(name))
+                {
+                    return element.GetAttribute(name);
+                }
+                XmlNode child = element.SelectSingleNode(name);
+                return child == null ? null : child.InnerText;
+            };
+            bool integrated;
+            return new ConnectionData
+            {
+                ConnectionId = element.GetAttribute("id"),
+                Backend = read("backend"),
+                Driver = read("driver"),
+                ConnectionString = read("connectionString"),
+                ConnectionParams = read("connectionParams"),
+                DatabaseName = read("databasename"),
+                ServerName = read("servername"),
+                SchemaName = read("schemaname"),
+                User = read("user"),
+                Password = read("password"),
+                IntegratedSecurity = bool.TryParse(read("integratedSecurity"), out integrated) && integrated,
+                BackendConfigurationName = read("backendconfigurationname"),
+            };
+        }
+    }
+}
