@@ -4,7 +4,4 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Helpers
 {
-    public class EnumerationHelper
-    {
-    }
 }

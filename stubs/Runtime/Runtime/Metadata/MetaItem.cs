@@ -16,21 +16,21 @@ namespace Telerik.OpenAccess.Metadata
 
     public interface IMetaItemAttribute
     {
-        string Key { get; }
+        MetadataConstants Key { get; }
         object Value { get; set; }
         MetaAttributeKind Kind { get; }
     }
 
     public class MetaItemAttribute : IMetaItemAttribute
     {
-        public MetaItemAttribute(string key, object value, MetaAttributeKind kind)
+        public MetaItemAttribute(MetadataConstants key, object value, MetaAttributeKind kind)
         {
             this.Key = key;
             this.Value = value;
             this.Kind = kind;
         }
 
-        public string Key { get; private set; }
+        public MetadataConstants Key { get; private set; }
 
         public object Value { get; set; }
 
@@ -39,7 +39,7 @@ namespace Telerik.OpenAccess.Metadata
 
     public abstract class MetaItem
     {
-        public const string TablesMetadataFolder = "Tables";
+        public const MetadataConstants TablesMetadataFolder = MetadataConstants.Table;
 
         private readonly List<IMetaItemAttribute> metaDataProperties = new List<IMetaItemAttribute>();
         private MetaItem parent;
@@ -62,7 +62,7 @@ namespace Telerik.OpenAccess.Metadata
             get { return this.metaDataProperties; }
         }
 
-        public IMetaItemAttribute FindAttributeByKey(string key)
+        public IMetaItemAttribute FindAttributeByKey(MetadataConstants key)
         {
             return this.metaDataProperties.Find(a => a.Key == key);
         }

@@ -129,9 +129,6 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class ChangeSetWorker
-    {
-    }
 
     public class ChangeSqlTypeOperation
     {
@@ -167,9 +164,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class EnumerableHelper
-    {
-    }
 
     public class ForeignKeyAssociationValidationRule
     {
@@ -179,9 +173,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public interface IChangeSetEntryVisitor
-    {
-    }
 
 
 
@@ -274,19 +265,10 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class MetaConstraintComparer
-    {
-    }
 
 
-    public class MetaIndexComparer
-    {
-    }
 
 
-    public class MetaItemComparer
-    {
-    }
 
 
 
@@ -297,20 +279,11 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class MetaPersistentTypeComparer
-    {
-    }
 
 
 
 
-    public class MetaStoredProcedureComparer
-    {
-    }
 
-    public class MetaTableComparer
-    {
-    }
 
 
 
@@ -322,9 +295,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class ModelStringHelper
-    {
-    }
 
     public enum Multiplicity
     {
@@ -337,9 +307,6 @@ namespace Telerik.OpenAccess.Metadata
         None,
     }
 
-    public class NamingSettingsAttribute : Attribute
-    {
-    }
 
     public enum NamingSourceStrategy
     {
@@ -376,9 +343,6 @@ namespace Telerik.OpenAccess.Metadata
         Sealed,
     }
 
-    public class ValidationDataKeys
-    {
-    }
 
     public enum ValidationDetailType
     {

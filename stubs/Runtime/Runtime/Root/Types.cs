@@ -91,9 +91,6 @@ namespace Telerik.OpenAccess
     {
     }
 
-    public class ItemTypeAttribute : Attribute
-    {
-    }
 
     public enum LoadBehavior
     {
@@ -177,9 +174,6 @@ namespace Telerik.OpenAccess
         Default,
     }
 
-    public class PersistentAttribute : Attribute
-    {
-    }
 
     public enum TransactionMode
     {

@@ -13,13 +13,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
     }
 
-    public class DefaultMapping
-    {
-    }
 
-    public class DefaultTypeMapping
-    {
-    }
 
 
 

@@ -1,0 +1,390 @@
+// Stands in for the data-access runtime's schema comparison: builds the change set between two
+// containers (or two tables), walks it with visitors, prunes it, and applies it to a container.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Telerik.OpenAccess.Metadata.Relational;
+
+namespace Telerik.OpenAccess.Metadata
+{
+    public interface IChangeSetEntryVisitor
+    {
+        void Visit(ChangeSetEntry changeSetEntry);
+
+        bool CanProcessChildChangeEntry(ChangeSetEntry childEntry);
+    }
+
+    public class MetaItemComparer : IComparer<MetaItem>
+    {
+        public static readonly MetaItemComparer Instance = new MetaItemComparer();
+
+        public int Compare(MetaItem x, MetaItem y)
+        {
+            return string.Compare(Key(x), Key(y), StringComparison.OrdinalIgnoreCase);
+        }
+
+        internal static string Key(MetaItem item)
+        {
+            MetaSchemaItem schemaItem = item as MetaSchemaItem;
+            MetaType type = item as MetaType;
+            return schemaItem != null ? schemaItem.FullName : type != null ? type.FullName : item == null ? null : item.Name;
+        }
+    }
+
+    public class MetaTableComparer : IComparer<MetaTable>
+    {
+        public int Compare(MetaTable x, MetaTable y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class MetaConstraintComparer : IComparer<MetaConstraint>
+    {
+        public int Compare(MetaConstraint x, MetaConstraint y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class MetaIndexComparer : IComparer<MetaIndex>
+    {
+        public int Compare(MetaIndex x, MetaIndex y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class MetaStoredProcedureComparer : IComparer<MetaStoredProcedure>
+    {
+        public int Compare(MetaStoredProcedure x, MetaStoredProcedure y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class MetaPersistentTypeComparer : IComparer<MetaPersistentType>
+    {
+        public int Compare(MetaPersistentType x, MetaPersistentType y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class ChangeSetWorker
+    {
+        /// <summary>
+        /// The changes that turn <paramref name="from"/> into <paramref name="to"/> (two containers or two tables):
+        /// a tree of entries, one folder entry per kind of child item, each child Added, Deleted or Updated.
+        /// </summary>
+        public ChangeSetEntry Create(MetaItem from, MetaItem to)
+        {
+            ChangeSetEntry root = new ChangeSetEntry(new MetaItemAttribute(KeyOf(to ?? from), to, MetaAttributeKind.MetaItem), to, from, ChangeType.Updated);
+            MetadataContainer fromContainer = from as MetadataContainer;
+            MetadataContainer toContainer = to as MetadataContainer;
+            if (fromContainer != null && toContainer != null)
+            {
+                CompareFolder(root, MetadataConstants.Table, fromContainer.Tables.Concat(fromContainer.Views).ToList(), toContainer.Tables.Concat(toContainer.Views).ToList(), CompareTables);
+                CompareFolder(root, MetadataConstants.Procedure, fromContainer.StoredProcedures, toContainer.StoredProcedures, CompareProcedures);
+            }
+            else
+            {
+                CompareTables(root, (MetaTable)from, (MetaTable)to);
+            }
+            return root;
+        }
+
+        /// <summary>Applies the entry's changes to the container: added items are copied in, deleted ones removed, updated ones brought in line.</summary>
+        public void Apply(ChangeSetEntry entry, MetadataContainer container)
+        {
+            MetadataWorker worker = MetadataWorker.With(container);
+            MetaTable fromTable = entry.FromItem as MetaTable;
+            if (fromTable != null && !(entry.ToItem is MetadataContainer))
+            {
+                MetaTable target = MetadataWorker.FindTableByName(container, fromTable.Name, fromTable.SchemaName) ?? fromTable;
+                ApplyTable(entry, target);
+                return;
+            }
+            foreach (ChangeSetEntry child in FolderChildren(entry, MetadataConstants.Table))
+            {
+                MetaTable to = child.ToItem as MetaTable;
+                MetaTable from = child.FromItem as MetaTable;
+                if (child.ChangeType == ChangeType.Added)
+                {
+                    worker.AddTable(MetadataWorker.CloneMetaTable(to, container));
+                }
+                else if (child.ChangeType == ChangeType.Deleted)
+                {
+                    worker.RemoveTable(MetadataWorker.FindTableByName(container, from.Name, from.SchemaName));
+                }
+                else
+                {
+                    MetaTable target = MetadataWorker.FindTableByName(container, from.Name, from.SchemaName);
+                    if (target != null)
+                    {
+                        ApplyTable(child, target);
+                    }
+                }
+            }
+            foreach (ChangeSetEntry child in FolderChildren(entry, MetadataConstants.Procedure))
+            {
+                if (child.ChangeType == ChangeType.Added)
+                {
+                    worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.ToItem));
+                }
+                else
+                {
+                    MetaStoredProcedure from = (MetaStoredProcedure)child.FromItem;
+                    MetaStoredProcedure target = container.StoredProcedures.FirstOrDefault(p => MetaItemComparer.Instance.Compare(p, from) == 0);
+                    if (target != null)
+                    {
+                        worker.RemoveStoredProcedure(target);
+                        if (child.ChangeType != ChangeType.Deleted)
+                        {
+                            worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.ToItem));
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>Visits the entry, then every child the visitor accepts, depth first.</summary>
+        public static void TraverseChangeSetEntry(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
+        {
+            visitor.Visit(entry);
+            foreach (ChangeSetEntry child in entry.ChildrenChanges.ToList())
+            {
+                if (visitor.CanProcessChildChangeEntry(child))
+                {
+                    TraverseChangeSetEntry(child, visitor);
+                }
+            }
+        }
+
+        public static ChangeSetEntry FindChangeEntryByAttributeKey(ChangeSetEntry parent, MetadataConstants key)
+        {
+            return parent.ChildrenChanges.FirstOrDefault(c => c.Attribute != null && c.Attribute.Key == key);
+        }
+
+        public static void RemoveChangeSetEntry(ChangeSetEntry parent, MetadataConstants key)
+        {
+            foreach (ChangeSetEntry child in parent.ChildrenChanges.Where(c => c.Attribute != null && c.Attribute.Key == key).ToList())
+            {
+                parent.ChildrenChanges.Remove(child);
+            }
+        }
+
+        /// <summary>Removes from the folder of that key the entries of the given change whose item is in <paramref name="items"/>; an emptied folder goes too.</summary>
+        public static void RemoveChangeSetEntry<T>(IEnumerable<T> items, ChangeSetEntry parent, IComparer<T> comparer, ChangeType changeType, MetadataConstants key) where T : MetaItem
+        {
+            ChangeSetEntry folder = FindChangeEntryByAttributeKey(parent, key);
+            if (folder == null)
+            {
+                return;
+            }
+            foreach (ChangeSetEntry child in folder.ChildrenChanges.ToList())
+            {
+                T item = (child.ToItem ?? child.FromItem) as T;
+                if (child.ChangeType == changeType && item != null && items.Any(i => comparer.Compare(i, item) == 0))
+                {
+                    folder.ChildrenChanges.Remove(child);
+                }
+            }
+            RemoveIfEmpty(parent, folder);
+        }
+
+        /// <summary>Hands every entry of the folder of that key to <paramref name="process"/>; the folder is removed once empty.</summary>
+        public static void RemoveChangeSetEntries(ChangeSetEntry parent, MetadataConstants key, Action<ChangeSetEntry> process)
+        {
+            ChangeSetEntry folder = FindChangeEntryByAttributeKey(parent, key);
+            if (folder == null)
+            {
+                return;
+            }
+            foreach (ChangeSetEntry child in folder.ChildrenChanges.ToList())
+            {
+                process(child);
+            }
+            RemoveIfEmpty(parent, folder);
+        }
+
+        public static void RemoveDetailEntry(ChangeSetEntry entry, MetadataConstants key)
+        {
+            foreach (ChangeSetDetail detail in entry.Changes.Where(d => d.Attribute != null && d.Attribute.Key == key).ToList())
+            {
+                entry.Changes.Remove(detail);
+            }
+            RemoveChangeSetEntry(entry, key);
+        }
+
+        public static void RemoveConstraintDifferences(ChangeSetEntry entry)
+        {
+            RemoveChangeSetEntry(entry, MetadataConstants.Constraint);
+            foreach (ChangeSetEntry child in entry.ChildrenChanges)
+            {
+                RemoveConstraintDifferences(child);
+            }
+        }
+
+        public static void RemoveInterfaces(ChangeSetEntry entry)
+        {
+            RemoveChangeSetEntry(entry, MetadataConstants.Interfaces);
+        }
+
+        public static void RemoveConceptualItemChanges(ChangeSetEntry entry)
+        {
+            RemoveChangeSetEntry(entry, MetadataConstants.PersistentTypes);
+            RemoveChangeSetEntry(entry, MetadataConstants.Interfaces);
+            RemoveChangeSetEntry(entry, MetadataConstants.Associations);
+        }
+
+        /// <summary>Drops the changes of the container item itself (its settings), keeping those of its children.</summary>
+        public static void RemoveMetadataContainerChanges(ChangeSetEntry entry)
+        {
+            entry.Changes.Clear();
+        }
+
+        public static void RemoveSettingChanges(ChangeSetEntry entry)
+        {
+            RemoveMetadataContainerChanges(entry);
+        }
+
+        /// <summary>Keeps only the table and procedure entries whose item is in the selected container.</summary>
+        public static void RemoveNotSelectedRelationalItemChanges(ChangeSetEntry entry, MetadataContainer selected)
+        {
+            List<MetaItem> selectedItems = selected.Tables.Cast<MetaItem>().Concat(selected.Views).Concat(selected.StoredProcedures).ToList();
+            foreach (MetadataConstants key in new[] { MetadataConstants.Table, MetadataConstants.Procedure })
+            {
+                ChangeSetEntry folder = FindChangeEntryByAttributeKey(entry, key);
+                if (folder == null)
+                {
+                    continue;
+                }
+                foreach (ChangeSetEntry child in folder.ChildrenChanges.ToList())
+                {
+                    MetaItem item = child.ToItem ?? child.FromItem;
+                    if (!selectedItems.Any(i => MetaItemComparer.Instance.Compare(i, item) == 0))
+                    {
+                        folder.ChildrenChanges.Remove(child);
+                    }
+                }
+                RemoveIfEmpty(entry, folder);
+            }
+        }
+
+        public static IEnumerable<T> GetSelectedItems<T>(ChangeSetEntry entry, MetadataConstants folderKey) where T : MetaItem
+        {
+            return FolderChildren(entry, folderKey).Select(c => (c.ToItem ?? c.FromItem) as T).Where(i => i != null).ToList();
+        }
+
+        private static IEnumerable<ChangeSetEntry> FolderChildren(ChangeSetEntry entry, MetadataConstants key)
+        {
+            ChangeSetEntry folder = FindChangeEntryByAttributeKey(entry, key);
+            return folder == null ? Enumerable.Empty<ChangeSetEntry>() : folder.ChildrenChanges.ToList();
+        }
+
+        private static void RemoveIfEmpty(ChangeSetEntry parent, ChangeSetEntry folder)
+        {
+            if (folder.ChildrenChanges.Count == 0 && folder.Changes.Count == 0)
+            {
+                parent.ChildrenChanges.Remove(folder);
+            }
+        }
+
+        private static MetadataConstants KeyOf(MetaItem item)
+        {
+            return item is MetaView ? MetadataConstants.MetaView
+                : item is MetaTable ? MetadataConstants.MetaTable
+                : item is MetaColumn ? MetadataConstants.Column
+                : item is MetaStoredProcedure ? MetadataConstants.MetaStoredProcedure
+                : item is MetaConstraint ? MetadataConstants.Constraint
+                : item is MetaIndex ? MetadataConstants.Index
+                : MetadataConstants.NoConstant;
+        }
+
+        private static void CompareFolder<T>(ChangeSetEntry parent, MetadataConstants key, IList<T> from, IList<T> to, Action<ChangeSetEntry, T, T> compareItems) where T : MetaItem
+        {
+            ChangeSetEntry folder = new ChangeSetEntry(new MetaItemAttribute(key, null, MetaAttributeKind.Collection), parent.ToItem, parent.FromItem, ChangeType.Updated);
+            foreach (T toItem in to)
+            {
+                T fromItem = from.FirstOrDefault(i => MetaItemComparer.Instance.Compare(i, toItem) == 0);
+                ChangeSetEntry entry = new ChangeSetEntry(new MetaItemAttribute(KeyOf(toItem), toItem, MetaAttributeKind.MetaItem), toItem, fromItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
+                if (fromItem != null)
+                {
+                    compareItems(entry, fromItem, toItem);
+                }
+                if (fromItem == null || entry.Changes.Count > 0 || entry.ChildrenChanges.Count > 0)
+                {
+                    folder.AddChild(entry);
+                }
+            }
+            foreach (T fromItem in from.Where(f => !to.Any(t => MetaItemComparer.Instance.Compare(f, t) == 0)))
+            {
+                folder.AddChild(new ChangeSetEntry(new MetaItemAttribute(KeyOf(fromItem), fromItem, MetaAttributeKind.MetaItem), null, fromItem, ChangeType.Deleted));
+            }
+            if (folder.ChildrenChanges.Count > 0)
+            {
+                parent.AddChild(folder);
+            }
+        }
+
+        private static void CompareTables(ChangeSetEntry entry, MetaTable from, MetaTable to)
+        {
+            CompareFolder(entry, MetadataConstants.RelationalColumns, from.Columns, to.Columns, CompareColumns);
+            CompareFolder(entry, MetadataConstants.Constraint, from.Constraints, to.Constraints, (e, f, t) => { });
+            CompareFolder(entry, MetadataConstants.Index, from.Indexes, to.Indexes, (e, f, t) => { });
+        }
+
+        private static void CompareProcedures(ChangeSetEntry entry, MetaStoredProcedure from, MetaStoredProcedure to)
+        {
+            string fromParameters = string.Join(",", from.Parameters.Select(p => p.Name + " " + p.SqlType + " " + p.Mode));
+            string toParameters = string.Join(",", to.Parameters.Select(p => p.Name + " " + p.SqlType + " " + p.Mode));
+            AddDetail(entry, MetadataConstants.Procedure, fromParameters, toParameters);
+        }
+
+        private static void CompareColumns(ChangeSetEntry entry, MetaColumn from, MetaColumn to)
+        {
+            AddDetail(entry, MetadataConstants.SqlType, from.SqlType, to.SqlType);
+            AddDetail(entry, MetadataConstants.IsNullable, from.IsNullable, to.IsNullable);
+            AddDetail(entry, MetadataConstants.Length, from.Length, to.Length);
+            AddDetail(entry, MetadataConstants.Scale, from.Scale, to.Scale);
+            AddDetail(entry, MetadataConstants.IsPrimaryKey, from.IsPrimaryKey, to.IsPrimaryKey);
+        }
+
+        private static void AddDetail(ChangeSetEntry entry, MetadataConstants key, object from, object to)
+        {
+            if (!object.Equals(from, to))
+            {
+                entry.Changes.Add(new ChangeSetDetail(new MetaItemAttribute(key, to, MetaAttributeKind.Simple), new MetaItemAttribute(key, from, MetaAttributeKind.Simple), ChangeType.Updated));
+            }
+        }
+
+        private static void ApplyTable(ChangeSetEntry entry, MetaTable target)
+        {
+            foreach (ChangeSetEntry child in FolderChildren(entry, MetadataConstants.RelationalColumns))
+            {
+                MetaColumn to = child.ToItem as MetaColumn;
+                MetaColumn from = child.FromItem as MetaColumn;
+                MetaColumn existing = target.Columns.FirstOrDefault(c => c.Name == (from ?? to).Name);
+                if (child.ChangeType == ChangeType.Deleted)
+                {
+                    if (existing != null)
+                    {
+                        existing.Table = null;
+                    }
+                    continue;
+                }
+                if (existing == null)
+                {
+                    existing = new MetaColumn(to.Name, target);
+                }
+                existing.SqlType = to.SqlType;
+                existing.IsNullable = to.IsNullable;
+                existing.Length = to.Length;
+                existing.Scale = to.Scale;
+                existing.IsPrimaryKey = to.IsPrimaryKey;
+                existing.AdoType = to.AdoType;
+            }
+        }
+    }
+}
