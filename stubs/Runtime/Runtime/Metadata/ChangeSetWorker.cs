@@ -388,3 +388,61 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 }
+
+namespace Telerik.OpenAccess.Metadata
+{
+    /// <summary>Walks a change set and tells whether a hint must be shown: when creating a database, for any
+    /// existing item that changes or goes; when migrating, for any item or column that is deleted.</summary>
+    public class ShowHintChangeSetEntryVisitor : IChangeSetEntryVisitor
+    {
+        private bool createDatabase;
+
+        public bool ShouldShowHint { get; set; }
+
+        public void SetupCreateDatabaseRules()
+        {
+            this.createDatabase = true;
+        }
+
+        public void SetupMigrateDatabaseRules()
+        {
+            this.createDatabase = false;
+        }
+
+        public void Visit(ChangeSetEntry changeSetEntry)
+        {
+            if (changeSetEntry.Attribute == null || changeSetEntry.Attribute.Kind != MetaAttributeKind.MetaItem)
+            {
+                return;
+            }
+            if (changeSetEntry.ChangeType == ChangeType.Deleted || (this.createDatabase && changeSetEntry.FromItem != null && changeSetEntry.ChangeType == ChangeType.Updated))
+            {
+                this.ShouldShowHint = true;
+            }
+        }
+
+        public bool CanProcessChildChangeEntry(ChangeSetEntry childEntry)
+        {
+            return !this.ShouldShowHint;
+        }
+    }
+}
+
+namespace Telerik.OpenAccess.Metadata.Relational
+{
+    public class MetaViewComparer : IComparer<MetaView>
+    {
+        public int Compare(MetaView x, MetaView y)
+        {
+            return MetaItemComparer.Instance.Compare(x, y);
+        }
+    }
+
+    public class MetaColumnComparer : IComparer<MetaColumn>
+    {
+        public int Compare(MetaColumn x, MetaColumn y)
+        {
+            return string.Compare(x == null ? null : x.Name, y == null ? null : y.Name, StringComparison.OrdinalIgnoreCase);
+        }
+    }
+}

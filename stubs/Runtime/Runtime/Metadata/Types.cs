@@ -124,9 +124,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class ChangeSetEntryItemWorker
-    {
-    }
 
 
 
@@ -321,9 +318,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class ShowHintChangeSetEntryVisitor
-    {
-    }
 
 
     public enum TypeAccessModifier

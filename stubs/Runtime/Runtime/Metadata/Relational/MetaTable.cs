@@ -277,9 +277,10 @@ namespace Telerik.OpenAccess.Metadata.Relational
             return string.IsNullOrEmpty(schema) ? name : schema + "." + name;
         }
 
-        public static string Get(MetaSchemaItem item)
+        public static string Get(MetaItem item)
         {
-            return item.FullName;
+            MetaSchemaItem schemaItem = item as MetaSchemaItem;
+            return schemaItem != null ? schemaItem.FullName : item == null ? null : item.Name;
         }
     }
 }

@@ -18,9 +18,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
 
 
-    public class MetaColumnComparer
-    {
-    }
 
 
 
@@ -33,9 +30,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
 
 
-    public class MetaViewComparer
-    {
-    }
 
     public enum ParameterMappingTarget
     {
