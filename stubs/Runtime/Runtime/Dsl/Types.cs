@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Dsl
 {
-    public enum DomainServiceMetadataSource
-    {
-        Database,
-    }
 
     public class WizardProperties
     {

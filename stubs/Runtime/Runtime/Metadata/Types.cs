@@ -4,6 +4,28 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Metadata
 {
+    public enum OptimisticConcurrencyControlStrategy
+    {
+        Timestamp,
+        Changed,
+        Unchanged,
+        All,
+        NewValues,
+        NonLazyChanged,
+        NonLazyUnchanged,
+    }
+
+    public enum DomainServiceMetadataSource
+    {
+        Database,
+    }
+
+    public enum CUDOperation
+    {
+        Insert,
+        Update,
+        Delete,
+    }
     public class ApplyChangeSetEntryVisitor
     {
     }

@@ -179,40 +179,4 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public MetaPrimitiveMember IdentityMember { get; set; }
     }
-
-    public interface ICustomAttributable
-    {
-        IList<MetaCustomAttribute> CustomAttributes { get; }
-    }
-
-    public class MetaCustomAttributeParameter
-    {
-        public string Name { get; set; }
-
-        public object Value { get; set; }
-    }
-
-    public class MetaCustomAttribute
-    {
-        private readonly List<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
-
-        public MetaCustomAttribute()
-        {
-        }
-
-        public MetaCustomAttribute(string name, string @namespace)
-        {
-            this.Name = name;
-            this.Namespace = @namespace;
-        }
-
-        public string Name { get; set; }
-
-        public string Namespace { get; set; }
-
-        public IList<MetaCustomAttributeParameter> Parameters
-        {
-            get { return this.parameters; }
-        }
-    }
 }

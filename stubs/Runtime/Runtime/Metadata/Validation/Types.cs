@@ -60,16 +60,6 @@ namespace Telerik.OpenAccess.Metadata.Validation
     {
     }
 
-    public enum OptimisticConcurrencyControlStrategy
-    {
-        Timestamp,
-        Changed,
-        Unchanged,
-        All,
-        NewValues,
-        NonLazyChanged,
-        NonLazyUnchanged,
-    }
 
     public class ReflectionHelper
     {

@@ -8,12 +8,6 @@ namespace Telerik.OpenAccess.RT.sql
     {
     }
 
-    public enum CUDOperation
-    {
-        Insert,
-        Update,
-        Delete,
-    }
 
     public class Connection
     {
