@@ -13,11 +13,21 @@ namespace Telerik.OpenAccess.Metadata
         NewValues,
         NonLazyChanged,
         NonLazyUnchanged,
+        None,
+        Backend,
+        KeepChangesOnRetry,
+        GetVersionFromStore,
+        Version,
+        VersionOnUpdate,
     }
 
     public enum DomainServiceMetadataSource
     {
         Database,
+        OpenAccessContext,
+        RlinqFile,
+        FluentMetadataSource,
+        EdmModel,
     }
 
     public enum CUDOperation
@@ -175,18 +185,12 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class DefaultValidationRuleProvider
-    {
-    }
 
     public class DeflateMetaItemVisitor
     {
     }
 
 
-    public class ForeignKeyAssociationValidationRule
-    {
-    }
 
     public interface IBatchOperationProvider
     {
@@ -201,17 +205,8 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public interface IValidationDetail
-    {
-    }
 
-    public interface IValidationResult
-    {
-    }
 
-    public interface IValidationRule
-    {
-    }
 
     public enum IdentityType
     {
@@ -291,9 +286,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class MetaModelValidation
-    {
-    }
 
 
 
@@ -360,9 +352,4 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public enum ValidationDetailType
-    {
-        Error,
-        Warning,
-    }
 }

@@ -8,66 +8,27 @@ namespace Telerik.OpenAccess.Metadata.Validation
     {
     }
 
-    public class ComboBoxItem
-    {
-    }
 
-    public class EnterDiscriminatorValueAction
-    {
-    }
 
-    public interface IItemRequiresSelectionAction
-    {
-    }
 
-    public interface IItemWithMissingBoolValue
-    {
-    }
 
-    public interface IItemWithMissingNameAction
-    {
-    }
 
-    public class ItemRequiresSelectionAction
-    {
-    }
 
-    public class ItemWithMissingNameAction
-    {
-    }
 
-    public class JoinTableAssociationValidationRule
-    {
-    }
 
     public class MapColumnAction
     {
     }
 
-    public class MetaMemberWithInvalidNameAction
-    {
-    }
 
-    public class MetaMemberWithInvalidPropertyNameAction
-    {
-    }
 
-    public class MetaTypeWithNameIssuesAction
-    {
-    }
 
-    public class MetaTypeWithNamespaceIssuesAction
-    {
-    }
 
 
     public class ReflectionHelper
     {
     }
 
-    public class RenameMetaItemAction
-    {
-    }
 
     public class SelectKeyGeneratorMemberAction
     {
