@@ -110,45 +110,15 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class ChangeAccessModifierOperation
-    {
-    }
 
-    public class ChangeCacheStrategyOperation
-    {
-    }
 
-    public class ChangeClrTypeOperation
-    {
-    }
 
-    public class ChangeDataAccessKindOperation
-    {
-    }
 
-    public class ChangeIdentityTypeOperation
-    {
-    }
 
-    public class ChangeInheritanceStrategyOperation
-    {
-    }
 
-    public class ChangeIsBackendCalculatedOperation
-    {
-    }
 
-    public class ChangeIsBackendVersionOperation
-    {
-    }
 
-    public class ChangeKeyGeneratorOperation
-    {
-    }
 
-    public class ChangeMemberAccessModifierOperation
-    {
-    }
 
     public class ChangeProcedureMappingOperation
     {
@@ -159,9 +129,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class ChangeSqlTypeOperation
-    {
-    }
 
     public enum ChangeType
     {
@@ -180,9 +147,6 @@ namespace Telerik.OpenAccess.Metadata
         ChangedAndMoved,
     }
 
-    public class DefaultBatchOperationProvider
-    {
-    }
 
 
 
@@ -192,9 +156,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public interface IBatchOperationProvider
-    {
-    }
 
 
 

@@ -14,12 +14,24 @@ namespace Telerik.OpenAccess.Metadata
         Warning,
     }
 
+    public enum ResolutionActionKind
+    {
+        Automatic,
+        Manual,
+    }
+
     /// <summary>Something that fixes a validation problem, possibly after the user supplied a value.</summary>
     public interface IResolutionAction
     {
         string Description { get; }
 
+        /// <summary>Manual when the user has to supply something first, else automatic.</summary>
+        ResolutionActionKind Kind { get; }
+
         bool NeedsUserInput { get; }
+
+        /// <summary>What is wrong with the input given so far, or null.</summary>
+        string Error { get; }
 
         bool CanExecute { get; }
 
@@ -333,6 +345,16 @@ namespace Telerik.OpenAccess.Metadata.Validation
             get { return true; }
         }
 
+        public ResolutionActionKind Kind
+        {
+            get { return this.NeedsUserInput ? ResolutionActionKind.Manual : ResolutionActionKind.Automatic; }
+        }
+
+        public virtual string Error
+        {
+            get { return this.CanExecute ? null : "A value is required."; }
+        }
+
         public abstract bool CanExecute { get; }
 
         public abstract void Execute();
@@ -364,6 +386,11 @@ namespace Telerik.OpenAccess.Metadata.Validation
         public string ErrorMessage
         {
             get { return string.IsNullOrEmpty(this.ItemName) ? "A name is required." : null; }
+        }
+
+        public override string Error
+        {
+            get { return this.ErrorMessage; }
         }
 
         public override bool CanExecute
