@@ -4,9 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Exceptions
 {
-    public class AggregateMetadataSource
-    {
-    }
 
 
 

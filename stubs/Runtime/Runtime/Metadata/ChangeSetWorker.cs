@@ -9,6 +9,10 @@ namespace Telerik.OpenAccess.Metadata
 {
     public interface IChangeSetEntryVisitor
     {
+        void StartTraverse();
+
+        void EndTraverse();
+
         void Visit(ChangeSetEntry changeSetEntry);
 
         bool CanProcessChildChangeEntry(ChangeSetEntry childEntry);
@@ -148,15 +152,22 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        /// <summary>Visits the entry, then every child the visitor accepts, depth first.</summary>
+        /// <summary>Visits the entry, then every child the visitor accepts, depth first, between StartTraverse and EndTraverse.</summary>
         public static void TraverseChangeSetEntry(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
+        {
+            visitor.StartTraverse();
+            Traverse(entry, visitor);
+            visitor.EndTraverse();
+        }
+
+        private static void Traverse(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
         {
             visitor.Visit(entry);
             foreach (ChangeSetEntry child in entry.ChildrenChanges.ToList())
             {
                 if (visitor.CanProcessChildChangeEntry(child))
                 {
-                    TraverseChangeSetEntry(child, visitor);
+                    Traverse(child, visitor);
                 }
             }
         }
@@ -407,6 +418,14 @@ namespace Telerik.OpenAccess.Metadata
         public void SetupMigrateDatabaseRules()
         {
             this.createDatabase = false;
+        }
+
+        public void StartTraverse()
+        {
+        }
+
+        public void EndTraverse()
+        {
         }
 
         public void Visit(ChangeSetEntry changeSetEntry)

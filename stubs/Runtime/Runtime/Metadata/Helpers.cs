@@ -34,16 +34,6 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 
-    /// <summary>One row of a type mapping: CLR type name, ADO type and SQL type.</summary>
-    public class DefaultTypeMapping
-    {
-        public string ClrType { get; set; }
-
-        public OpenAccessType AdoType { get; set; }
-
-        public string SqlType { get; set; }
-    }
-
     [AttributeUsage(AttributeTargets.Class)]
     public class NamingSettingsAttribute : Attribute
     {
@@ -92,6 +82,16 @@ namespace Telerik.OpenAccess.Metadata
 
 namespace Telerik.OpenAccess.Metadata.Relational
 {
+    /// <summary>One row of a type mapping: CLR type name, ADO type and SQL type.</summary>
+    public class DefaultTypeMapping
+    {
+        public string ClrType { get; set; }
+
+        public OpenAccessType AdoType { get; set; }
+
+        public string SqlType { get; set; }
+    }
+
     /// <summary>The default mapping of a model: ADO and CLR type maps and SQL options.</summary>
     public class DefaultMapping
     {

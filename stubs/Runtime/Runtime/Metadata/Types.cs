@@ -36,9 +36,6 @@ namespace Telerik.OpenAccess.Metadata
         Update,
         Delete,
     }
-    public class ApplyChangeSetEntryVisitor
-    {
-    }
 
     public enum AssociationPartType
     {
@@ -150,9 +147,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class DeflateMetaItemVisitor
-    {
-    }
 
 
 
@@ -261,9 +255,6 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class MetadataSource
-    {
-    }
 
 
 
