@@ -4,8 +4,37 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Metadata
 {
-    public class ApplyChangeSetEntryVisitor
+    public enum OptimisticConcurrencyControlStrategy
     {
+        Timestamp,
+        Changed,
+        Unchanged,
+        All,
+        NewValues,
+        NonLazyChanged,
+        NonLazyUnchanged,
+        None,
+        Backend,
+        KeepChangesOnRetry,
+        GetVersionFromStore,
+        Version,
+        VersionOnUpdate,
+    }
+
+    public enum DomainServiceMetadataSource
+    {
+        Database,
+        OpenAccessContext,
+        RlinqFile,
+        FluentMetadataSource,
+        EdmModel,
+    }
+
+    public enum CUDOperation
+    {
+        Insert,
+        Update,
+        Delete,
     }
 
     public enum AssociationPartType
@@ -78,45 +107,15 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class ChangeAccessModifierOperation
-    {
-    }
 
-    public class ChangeCacheStrategyOperation
-    {
-    }
 
-    public class ChangeClrTypeOperation
-    {
-    }
 
-    public class ChangeDataAccessKindOperation
-    {
-    }
 
-    public class ChangeIdentityTypeOperation
-    {
-    }
 
-    public class ChangeInheritanceStrategyOperation
-    {
-    }
 
-    public class ChangeIsBackendCalculatedOperation
-    {
-    }
 
-    public class ChangeIsBackendVersionOperation
-    {
-    }
 
-    public class ChangeKeyGeneratorOperation
-    {
-    }
 
-    public class ChangeMemberAccessModifierOperation
-    {
-    }
 
     public class ChangeProcedureMappingOperation
     {
@@ -124,18 +123,9 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public class ChangeSetEntryItemWorker
-    {
-    }
 
 
-    public class ChangeSetWorker
-    {
-    }
 
-    public class ChangeSqlTypeOperation
-    {
-    }
 
     public enum ChangeType
     {
@@ -154,34 +144,13 @@ namespace Telerik.OpenAccess.Metadata
         ChangedAndMoved,
     }
 
-    public class DefaultBatchOperationProvider
-    {
-    }
 
 
-    public class DefaultValidationRuleProvider
-    {
-    }
 
-    public class DeflateMetaItemVisitor
-    {
-    }
 
-    public class EnumerableHelper
-    {
-    }
 
-    public class ForeignKeyAssociationValidationRule
-    {
-    }
 
-    public interface IBatchOperationProvider
-    {
-    }
 
-    public interface IChangeSetEntryVisitor
-    {
-    }
 
 
 
@@ -191,17 +160,8 @@ namespace Telerik.OpenAccess.Metadata
 
 
 
-    public interface IValidationDetail
-    {
-    }
 
-    public interface IValidationResult
-    {
-    }
 
-    public interface IValidationRule
-    {
-    }
 
     public enum IdentityType
     {
@@ -274,57 +234,30 @@ namespace Telerik.OpenAccess.Metadata
     }
 
 
-    public class MetaConstraintComparer
-    {
-    }
-
-
-    public class MetaIndexComparer
-    {
-    }
-
-
-    public class MetaItemComparer
-    {
-    }
-
-
-
-    public class MetaModelValidation
-    {
-    }
-
-
-
-
-    public class MetaPersistentTypeComparer
-    {
-    }
-
-
-
-
-    public class MetaStoredProcedureComparer
-    {
-    }
-
-    public class MetaTableComparer
-    {
-    }
 
 
 
 
 
-    public class MetadataSource
-    {
-    }
 
 
 
-    public class ModelStringHelper
-    {
-    }
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
+
 
     public enum Multiplicity
     {
@@ -337,9 +270,6 @@ namespace Telerik.OpenAccess.Metadata
         None,
     }
 
-    public class NamingSettingsAttribute : Attribute
-    {
-    }
 
     public enum NamingSourceStrategy
     {
@@ -354,9 +284,6 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-    public class ShowHintChangeSetEntryVisitor
-    {
-    }
 
 
     public enum TypeAccessModifier
@@ -376,13 +303,5 @@ namespace Telerik.OpenAccess.Metadata
         Sealed,
     }
 
-    public class ValidationDataKeys
-    {
-    }
 
-    public enum ValidationDetailType
-    {
-        Error,
-        Warning,
-    }
 }

@@ -13,20 +13,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
     }
 
-    public class DefaultMapping
-    {
-    }
-
-    public class DefaultTypeMapping
-    {
-    }
-
-
-
-
-    public class MetaColumnComparer
-    {
-    }
 
 
 
@@ -39,9 +25,11 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
 
 
-    public class MetaViewComparer
-    {
-    }
+
+
+
+
+
 
     public enum ParameterMappingTarget
     {
