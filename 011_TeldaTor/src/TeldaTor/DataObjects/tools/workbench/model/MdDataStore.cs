@@ -710,7 +710,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// persisted state. The last argument to p.add is a default, presumably used to omit values
         /// equal to it.
         /// </summary>
-        public virtual void save(TeldaTor.metadata.parser.PropertySaver p, bool forWorkbench, bool verbose)
+        public virtual void save(PropertySaver p, bool forWorkbench, bool verbose)
         {
             string url = this.getUrl();
             string nameFromURL = null;

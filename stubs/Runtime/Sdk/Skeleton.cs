@@ -1,0 +1,129 @@
+namespace TeldaTor.metadata
+{
+	public class MetaDataUtils { }
+}
+namespace TeldaTor.Relational.metadata
+{
+	public class RelationalMappingResolver { }
+	public class VerifyRelationalKeyGenerator { }
+}
+namespace TeldaTor.util.classhelper
+{
+	public class ClassHelper { }
+	public class DotNetMetaDataHelper { }
+}
+namespace TeldaTor.util
+{
+	public class BeanUtils { }
+}
+namespace TeldaTor.Relational
+{
+	public class MappingHandler { }
+}
+namespace TeldaTor
+{
+	public class PersistenceManagerFactory { }
+}
+namespace TeldaTor.logging
+{
+	public class LogDownloader { }
+	public class LogEventStore { }
+}
+namespace TeldaTor.storagemanager
+{
+	public class StorageManagerFactory { }
+	public class RelationalStorageManagerFactory { }
+	public class StorageManagerFactoryBuilder { }
+	public class PersistenceManagerFactoryImp { }
+	public class OpenAccessPersistenceManagerFactory { }
+}
+namespace TeldaTor.common.config
+{
+	public class ConfigInfo { }
+	public class ConfigParser { }
+}
+namespace TeldaTor.DataObjects.sco
+{
+	public class OpenAccessSCOFactoryRegistry { }
+}
+namespace TeldaTor.preview
+{
+	public class RelationalStorageManagerFactory { }
+}
+namespace PersistentObjects.Extensions
+{
+	public class ResolutionActionKind { }
+	public interface IWizardServiceProvider { }
+}
+namespace TeldaTor.Appl.ltm
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.DataObjects.design
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.DataObjects.tools.datamapper
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.DataObjects.tools.util
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.ExceptionHandling
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Java
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Relational.SqlGen.drivers
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Relational.logging
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Relational.sql.diff
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Util
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Util.process
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.Util.process.task
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.datadictionary.metadata
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.metadata.mapping
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.storagemanager.logging
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.util.config
+{
+	internal class NamespaceMarker { }
+}
+namespace TeldaTor.workbench.types
+{
+	internal class NamespaceMarker { }
+}
+namespace MdHelperForJOT
+{
+	internal class NamespaceMarker { }
+}
