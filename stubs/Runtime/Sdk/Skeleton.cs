@@ -9,7 +9,6 @@ namespace TeldaTor.Relational.metadata
 }
 namespace TeldaTor.util.classhelper
 {
-	public class ClassHelper { }
 	public class DotNetMetaDataHelper { }
 }
 namespace TeldaTor.util
@@ -20,40 +19,17 @@ namespace TeldaTor.Relational
 {
 	public class MappingHandler { }
 }
-namespace TeldaTor
-{
-	public class PersistenceManagerFactory { }
-}
-namespace TeldaTor.logging
-{
-	public class LogDownloader { }
-	public class LogEventStore { }
-}
-namespace TeldaTor.storagemanager
-{
-	public class StorageManagerFactory { }
-	public class RelationalStorageManagerFactory { }
-	public class StorageManagerFactoryBuilder { }
-	public class PersistenceManagerFactoryImp { }
-	public class OpenAccessPersistenceManagerFactory { }
-}
-namespace TeldaTor.common.config
-{
-	public class ConfigInfo { }
-	public class ConfigParser { }
-}
 namespace TeldaTor.DataObjects.sco
 {
 	public class OpenAccessSCOFactoryRegistry { }
 }
 namespace TeldaTor.preview
 {
-	public class RelationalStorageManagerFactory { }
+	internal class NamespaceMarker { }
 }
 namespace PersistentObjects.Extensions
 {
-	public class ResolutionActionKind { }
-	public interface IWizardServiceProvider { }
+	internal class NamespaceMarker { }
 }
 namespace TeldaTor.Appl.ltm
 {

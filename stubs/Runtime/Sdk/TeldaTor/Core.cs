@@ -112,6 +112,14 @@ namespace TeldaTor
 	}
 }
 
+namespace TeldaTor
+{
+	public interface PersistenceManagerFactory
+	{
+		void close(string reason);
+	}
+}
+
 namespace TeldaTor.common
 {
 	/// <summary>

@@ -1,5 +1,5 @@
 // The members of the older SDK metadata stand-in that name the data-access runtime's own types
-// (Telerik.OpenAccess.SPI.PropertySet, ConnectionPoolType, Config.Sql.ConnectionString,
+// (Reflect.Class, Field and Constructor, Telerik.OpenAccess.SPI.PropertySet, ConnectionPoolType, Config.Sql.ConnectionString,
 // RT.sql.Connection, RT.Adonet2Generic.Impl.DBDriver, Upgrade.TypeConverterName), kept apart so
 // that they join the runtime's stand-in in one place; written from the callers. They compile once
 // the runtime's stand-in has these types (define RUNTIME_JOINED, or drop the #if, when merged).
@@ -23,6 +23,80 @@ namespace TeldaTor
 			foreach (DictionaryEntry e in LoadProperties(stream, null))
 				props[(string)e.Key] = (string)e.Value;
 			return props;
+		}
+	}
+}
+
+namespace TeldaTor.util.classhelper
+{
+	public abstract partial class ClassHelper
+	{
+		public abstract Telerik.OpenAccess.Reflect.Class classForName(string clazz, bool validate, object loader);
+
+		public abstract Telerik.OpenAccess.Reflect.Class classForName(string className, bool isPartialClassName);
+
+		public abstract Telerik.OpenAccess.Reflect.Class FromClass(Type cls);
+
+		public abstract Telerik.OpenAccess.Reflect.Class GetGenericTypeDefinition(Telerik.OpenAccess.Reflect.Class cls);
+
+		public abstract void setAccessible(Telerik.OpenAccess.Reflect.Field field, bool value);
+
+		public abstract void setAccessible(Telerik.OpenAccess.Reflect.Constructor ctor, bool value);
+	}
+}
+
+namespace TeldaTor.common.config
+{
+	public class ConfigParser
+	{
+		/// <summary>
+		/// The configuration of a project's properties: its connection URL.
+		/// </summary>
+		public virtual ConfigInfo parse(Telerik.OpenAccess.SPI.PropertySet props)
+		{
+			ConfigInfo info = new ConfigInfo();
+			object url;
+			if (props != null && props.TryGetValue("Telerik.OpenAccess.RT.option.ConnectionURL", out url))
+				info.url = url as string;
+			return info;
+		}
+	}
+}
+
+namespace TeldaTor.storagemanager
+{
+	public interface OpenAccessPersistenceManagerFactory : TeldaTor.PersistenceManagerFactory
+	{
+	}
+
+	/// <summary>
+	/// The engine of a project: its metadata compiled from the properties, until closed.
+	/// </summary>
+	public class PersistenceManagerFactoryImp : OpenAccessPersistenceManagerFactory
+	{
+		private StorageManagerFactory smf;
+
+		public PersistenceManagerFactoryImp(Telerik.OpenAccess.SPI.PropertySet props, object loader)
+		{
+			StorageManagerFactoryBuilder builder = new StorageManagerFactoryBuilder();
+			builder.Config = new TeldaTor.common.config.ConfigParser().parse(props);
+			object roots;
+			if (props.TryGetValue("valvirel.dataObjectsMetaData", out roots) && roots is TeldaTor.metadata.parser.DataObjectsRoot[])
+				builder.Config.dataObjectsMetaData = (TeldaTor.metadata.parser.DataObjectsRoot[])roots;
+			builder.Loader = loader;
+			smf = builder.createStorageManagerFactory();
+		}
+
+		public bool isClosed()
+		{
+			return smf == null;
+		}
+
+		public void close(string reason)
+		{
+			if (smf != null)
+				smf.destroy();
+			smf = null;
 		}
 	}
 }
@@ -89,6 +163,11 @@ namespace TeldaTor.Relational.sql
 		/// Writes the CREATE TABLE script of the tables of the first list into the action. Without
 		/// a connection nothing is executed.
 		/// </summary>
+		public virtual void generateDDL(List<RelationalTable> tables, Connection connection, DDLAction action, bool comments)
+		{
+			generateDDL(new List<RelationalTable>[] { tables, tables }, connection, action, comments);
+		}
+
 		public virtual void generateDDL(List<RelationalTable>[] tables, Connection connection, DDLAction action, bool comments)
 		{
 			foreach (RelationalTable t in tables[0])

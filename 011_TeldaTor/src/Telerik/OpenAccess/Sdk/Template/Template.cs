@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Text;
 using System.Collections;
-using SupportClass;
+using static SupportClass;
 
 namespace Telerik.OpenAccess.Sdk.Template
 {

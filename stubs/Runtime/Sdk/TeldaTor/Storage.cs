@@ -1,0 +1,249 @@
+// Stands in for the older core's metadata compiler and storage manager factories
+// (TeldaTor.storagemanager: StorageManagerFactory, StorageManagerFactoryBuilder;
+// TeldaTor.Relational.sql: RelationalStorageManagerFactory; TeldaTor.common.config: ConfigInfo;
+// TeldaTor.logging: LogEventStore, LogDownloader): the metadata files of a project compiled into
+// classes, fields and tables; written from the callers.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using TeldaTor.metadata;
+using TeldaTor.metadata.parser;
+using TeldaTor.Relational.metadata;
+using TeldaTor.Relational.sql;
+
+namespace TeldaTor.common.config
+{
+	/// <summary>
+	/// The settings a storage manager factory is built from.
+	/// </summary>
+	public class ConfigInfo
+	{
+		public string url;
+		public DataObjectsRoot[] dataObjectsMetaData = new DataObjectsRoot[0];
+	}
+}
+
+namespace TeldaTor.logging
+{
+	/// <summary>
+	/// Keeps the events of a run; LogEvents names the events kept ("none", "errors", "all", ...).
+	/// </summary>
+	public class LogEventStore
+	{
+		public string LogEvents { get; set; }
+	}
+
+	/// <summary>
+	/// The default component that downloads logged events from a running server.
+	/// </summary>
+	public class LogDownloader
+	{
+	}
+}
+
+namespace TeldaTor.storagemanager
+{
+	public class StorageManagerFactory
+	{
+		protected ModelMetaData modelMetaData;
+
+		public virtual ModelMetaData getModelMetaData()
+		{
+			return modelMetaData;
+		}
+
+		/// <summary>
+		/// The factory this one wraps, or null for the innermost.
+		/// </summary>
+		public virtual StorageManagerFactory getInnerStorageManagerFactory()
+		{
+			return null;
+		}
+
+		public virtual void destroy()
+		{
+			modelMetaData = null;
+		}
+	}
+
+	/// <summary>
+	/// Compiles the metadata files of the configuration: each class element of a namespace element
+	/// gives a class with its fields and a relational mapping to its table.
+	/// </summary>
+	public class StorageManagerFactoryBuilder
+	{
+		public TeldaTor.common.config.ConfigInfo Config { get; set; }
+		public TeldaTor.logging.LogEventStore LogEventStore { get; set; }
+		public object Loader { get; set; }
+		public bool OnlyMetaData { get; set; }
+		public bool IgnoreConFactoryProperties { get; set; }
+		public bool ContinueAfterMetaDataError { get; set; }
+
+		public virtual StorageManagerFactory createStorageManagerFactory()
+		{
+			SqlDriver driver = new SqlDriver(SqlDriver.getNameFromURL(Config.url) ?? "mssql");
+			ModelMetaData model = new ModelMetaData();
+			List<ClassMetaData> classes = new List<ClassMetaData>();
+			foreach (DataObjectsRoot root in Config.dataObjectsMetaData)
+			{
+				if (root == null || root.rootNode == null)
+					continue;
+				foreach (object ns in Children(root.rootNode, "namespace"))
+				{
+					string nsName = Attribute(ns, MDStatics.DOM_NAME);
+					foreach (object cls in Children(ns, MDStatics.DOM_CLASS))
+					{
+						string name = Attribute(cls, MDStatics.DOM_NAME);
+						if (string.IsNullOrEmpty(name))
+						{
+							model.addError(new ExceptionWrapper(new DataObjectsFatalUserException("A class in namespace '" + nsName + "' of " + root.sourceName + " has no name")), false);
+							if (!ContinueAfterMetaDataError)
+								break;
+							continue;
+						}
+						classes.Add(CompileClass(cls, string.IsNullOrEmpty(nsName) ? name : nsName + "." + name, driver));
+					}
+				}
+			}
+			model.classes = classes.ToArray();
+			return new RelationalStorageManagerFactory(model, driver);
+		}
+
+		private static ClassMetaData CompileClass(object cls, string qname, SqlDriver driver)
+		{
+			ClassMetaData cmd = new ClassMetaData(qname);
+			RelationalClass rc = new RelationalClass(driver);
+			string tableName = ExtensionValue(cls, MDStatics.JDBC_TABLE_NAME_EXT) ?? cmd.shortName;
+			rc.table = new RelationalTable(tableName, driver);
+			rc.allTables = new RelationalTable[] { rc.table };
+			rc.doNotCreateTable = MDStatics.DOM_TRUE.Equals(ExtensionValue(cls, MDStatics.JDBC_CREATE_TABLE_EXT));
+			cmd.storeClass = rc;
+			List<FieldMetaData> fields = new List<FieldMetaData>();
+			foreach (object f in Children(cls, MDStatics.DOM_FIELD))
+			{
+				FieldMetaData fmd = new FieldMetaData(cmd, Attribute(f, MDStatics.DOM_NAME));
+				if (!MDStatics.DOM_NONE.Equals(Attribute(f, MDStatics.DOM_PERSMOD)))
+				{
+					RelationalSimpleField rf = new RelationalSimpleField();
+					rf.fmd = fmd;
+					rf.col = new RelationalColumn(fmd.name);
+					rf.col.pk = MDStatics.DOM_TRUE.Equals(Attribute(f, MDStatics.DOM_PK));
+					rf.mainTableCols = new RelationalColumn[] { rf.col };
+					rc.table.AddColumn(rf.col);
+					fmd.storeField = rf;
+				}
+				fields.Add(fmd);
+			}
+			cmd.fields = fields.ToArray();
+			List<RelationalColumn> pk = new List<RelationalColumn>();
+			foreach (RelationalColumn c in rc.table.cols)
+				if (c.pk)
+					pk.Add(c);
+			rc.table.pk = pk.ToArray();
+			List<string> dfg = new List<string>();
+			foreach (FieldMetaData f in cmd.fields)
+				dfg.Add(f.name);
+			cmd.fGroups[FetchGroup.DFG_NAME] = new FetchGroup(cmd, FetchGroup.DFG_NAME, dfg.ToArray(), false);
+			return cmd;
+		}
+
+		private static string ExtensionValue(object element, int key)
+		{
+			string keyString = DataObjectsExtension.toKeyString(key);
+			foreach (object ext in Children(element, MDStatics.DOM_EXTENSION))
+				if (keyString.Equals(Attribute(ext, MDStatics.DOM_KEY)) && MetaDataParser.isOurVendorName(Attribute(ext, MDStatics.DOM_VENDORNAME)))
+					return Attribute(ext, MDStatics.DOM_VALUE);
+			return null;
+		}
+
+		// The metadata files arrive as the tools' own XML elements, read through their
+		// getChildren(name) and getAttributeValue(name) methods.
+
+		private static IEnumerable Children(object element, string name)
+		{
+			MethodInfo m = element.GetType().GetMethod("getChildren", new Type[] { typeof(string) });
+			return (IEnumerable)m.Invoke(element, new object[] { name }) ?? new object[0];
+		}
+
+		private static string Attribute(object element, string name)
+		{
+			MethodInfo m = element.GetType().GetMethod("getAttributeValue", new Type[] { typeof(string) });
+			return (string)m.Invoke(element, new object[] { name });
+		}
+	}
+}
+
+namespace TeldaTor.Relational.sql
+{
+	/// <summary>
+	/// The storage manager factory of a relational store: its compiled metadata, its SQL dialect and
+	/// the tables of its classes.
+	/// </summary>
+	public class RelationalStorageManagerFactory : TeldaTor.storagemanager.StorageManagerFactory
+	{
+		/// <summary>
+		/// The schema the classes map to.
+		/// </summary>
+		public class JdbcMetaData
+		{
+			private readonly List<RelationalTable> tables;
+
+			public JdbcMetaData(List<RelationalTable> tables)
+			{
+				this.tables = tables;
+			}
+
+			public virtual List<RelationalTable> getTables()
+			{
+				return getTables(true);
+			}
+
+			/// <summary>
+			/// The tables, sorted by name; without includeDoNotCreate the tables marked not to be
+			/// created are left out.
+			/// </summary>
+			public virtual List<RelationalTable> getTables(bool includeDoNotCreate)
+			{
+				List<RelationalTable> l = new List<RelationalTable>();
+				foreach (RelationalTable t in tables)
+					if (includeDoNotCreate || !doNotCreate.Contains(t))
+						l.Add(t);
+				l.Sort((a, b) => string.Compare(a.getCanonicName(), b.getCanonicName(), StringComparison.OrdinalIgnoreCase));
+				return l;
+			}
+
+			internal readonly List<RelationalTable> doNotCreate = new List<RelationalTable>();
+		}
+
+		private readonly SqlDriver sqlDriver;
+		private readonly JdbcMetaData jdbcMetaData;
+
+		public RelationalStorageManagerFactory(ModelMetaData model, SqlDriver sqlDriver)
+		{
+			this.modelMetaData = model;
+			this.sqlDriver = sqlDriver;
+			List<RelationalTable> tables = new List<RelationalTable>();
+			jdbcMetaData = new JdbcMetaData(tables);
+			foreach (ClassMetaData c in model.classes)
+			{
+				RelationalClass rc = c.storeClass as RelationalClass;
+				if (rc == null || rc.table == null || tables.Contains(rc.table))
+					continue;
+				tables.Add(rc.table);
+				if (rc.doNotCreateTable)
+					jdbcMetaData.doNotCreate.Add(rc.table);
+			}
+		}
+
+		public virtual SqlDriver getSqlDriver()
+		{
+			return sqlDriver;
+		}
+
+		public virtual JdbcMetaData getJdbcMetaData()
+		{
+			return jdbcMetaData;
+		}
+	}
+}
