@@ -89,7 +89,7 @@ namespace TeldaTor.metadata
 		public const string DOM_UPDATE = "update";
 		public const string DOM_VALUE = "value";
 		public const string DOM_VALUETYPE = "valuetype";
-		public const string DOM_VENDORNAME = "vendorname";
+		public const string DOM_VENDORNAME = "vendor-name";
 		public const string DOM_VERSION = "version";
 		public const string DOM_VIEW = "view";
 		public const string IDENTITY_COMPOSITEFIELD = "compositefield";

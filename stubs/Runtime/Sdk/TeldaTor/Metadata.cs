@@ -179,7 +179,7 @@ namespace TeldaTor.metadata
 		}
 	}
 
-	public abstract class MDStaticUtils
+	public abstract partial class MDStaticUtils
 	{
 		public const int PERSISTENT = MdStatics.PM_PERSISTENT;
 

@@ -9,6 +9,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using TeldaTor.Relational.metadata;
+using TeldaTor.Relational.sql;
 using Telerik.OpenAccess.RT.sql;
 
 namespace TeldaTor
@@ -23,6 +24,105 @@ namespace TeldaTor
 			foreach (DictionaryEntry e in LoadProperties(stream, null))
 				props[(string)e.Key] = (string)e.Value;
 			return props;
+		}
+	}
+}
+
+namespace TeldaTor.metadata
+{
+	public partial class MetaDataUtils
+	{
+		private static IList pmPersistentTypes, dfgTypes, embeddedArrayTypes;
+
+		private static IList Classes(params Type[][] types)
+		{
+			ArrayList l = new ArrayList();
+			foreach (Type[] ts in types)
+				foreach (Type t in ts)
+					l.Add(TeldaTor.util.classhelper.ClassHelper.get().FromClass(t));
+			return l;
+		}
+
+		protected static IList DFG_TYPES
+		{
+			get { return dfgTypes ?? (dfgTypes = Classes(DFG_CLR_TYPES)); }
+		}
+
+		protected static IList EMBEDDED_ARRAY_TYPES
+		{
+			get { return embeddedArrayTypes ?? (embeddedArrayTypes = Classes(EMBEDDED_ARRAY_CLR_TYPES)); }
+		}
+
+		protected static IList PM_PERSISTENT_TYPES
+		{
+			get { return pmPersistentTypes ?? (pmPersistentTypes = Classes(DFG_CLR_TYPES, PM_PERSISTENT_CLR_TYPES)); }
+		}
+	}
+
+	public abstract partial class MDStaticUtils
+	{
+		/// <summary>
+		/// The class of a simple type name (see toSimpleType), or null.
+		/// </summary>
+		public static Telerik.OpenAccess.Reflect.Class toSimpleClass(string name)
+		{
+			Type t = toSimpleType(name);
+			return t == null ? null : TeldaTor.util.classhelper.ClassHelper.get().FromClass(t);
+		}
+
+		public static int toTypeCode(Telerik.OpenAccess.Reflect.Class cls)
+		{
+			return toTypeCode(cls.ToType());
+		}
+	}
+}
+
+namespace TeldaTor.util
+{
+	public class BeanUtils
+	{
+		/// <summary>
+		/// Field types a bean property can hold: primitives, strings, decimals, dates and enums.
+		/// </summary>
+		public static bool isSupportedFieldType(Telerik.OpenAccess.Reflect.Class cls)
+		{
+			Type t = cls.ToType();
+			return t.IsPrimitive || t.IsEnum || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime);
+		}
+
+		/// <summary>
+		/// A new instance of the named class, which must be a kind of the expected class.
+		/// </summary>
+		public static object newInstance(string className, object loader, Telerik.OpenAccess.Reflect.Class expected)
+		{
+			Type t = Type.GetType(className, false);
+			if (t == null)
+				foreach (System.Reflection.Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+					if ((t = a.GetType(className, false)) != null)
+						break;
+			if (t == null)
+				throw new TeldaTor.DataObjects.util.DataObjectsUserException("Could not load class '" + className + "'");
+			if (!expected.ToType().IsAssignableFrom(t))
+				throw new TeldaTor.DataObjects.util.DataObjectsUserException("Class '" + className + "' is not a " + expected.ToType().FullName);
+			return Activator.CreateInstance(t);
+		}
+	}
+}
+
+namespace TeldaTor.Relational.metadata
+{
+	/// <summary>
+	/// Resolves the CLR types of columns for a SQL dialect and the project's properties.
+	/// </summary>
+	public class RelationalMappingResolver
+	{
+		public SqlDriver sqlDriver;
+		public Telerik.OpenAccess.SPI.PropertySet props;
+
+		public virtual void init(SqlDriver sqlDriver, Telerik.OpenAccess.SPI.PropertySet props)
+		{
+			this.sqlDriver = sqlDriver;
+			this.props = props;
 		}
 	}
 }
@@ -157,6 +257,36 @@ namespace TeldaTor.Relational.sql
 			if (!driverOnly && dbDriver != null)
 				connection = dbDriver.connect(new Telerik.OpenAccess.Config.Sql.ConnectionString(url), props, poolType, null);
 			return new SqlDriver(name);
+		}
+
+		private static readonly object[][] CLR_TYPES =
+		{
+			new object[] { typeof(bool), JdbcTypes.BIT }, new object[] { typeof(byte), JdbcTypes.TINYINT },
+			new object[] { typeof(short), JdbcTypes.SMALLINT }, new object[] { typeof(int), JdbcTypes.INTEGER },
+			new object[] { typeof(long), JdbcTypes.BIGINT }, new object[] { typeof(float), JdbcTypes.REAL },
+			new object[] { typeof(double), JdbcTypes.DOUBLE }, new object[] { typeof(decimal), JdbcTypes.DECIMAL },
+			new object[] { typeof(char), JdbcTypes.CHAR }, new object[] { typeof(string), JdbcTypes.VARCHAR },
+			new object[] { typeof(DateTime), JdbcTypes.TIMESTAMP }, new object[] { typeof(byte[]), JdbcTypes.VARBINARY }
+		};
+
+		/// <summary>
+		/// The ADO and SQL type of each CLR type this dialect stores; value types and their
+		/// nullable forms both, only the nullable forms (and reference types) allowing nulls.
+		/// </summary>
+		public virtual Dictionary<Telerik.OpenAccess.Reflect.Class, RelationalJavaTypeMapping> CreateClrTypeMapping()
+		{
+			Dictionary<int, RelationalTypeMapping> sql = CreateOpenAccessTypeMapping();
+			Dictionary<Telerik.OpenAccess.Reflect.Class, RelationalJavaTypeMapping> m = new Dictionary<Telerik.OpenAccess.Reflect.Class, RelationalJavaTypeMapping>();
+			TeldaTor.util.classhelper.ClassHelper helper = TeldaTor.util.classhelper.ClassHelper.get();
+			foreach (object[] e in CLR_TYPES)
+			{
+				Type t = (Type)e[0];
+				RelationalTypeMapping s = sql[(int)e[1]];
+				m[helper.FromClass(t)] = new RelationalJavaTypeMapping(s.JdbcType, s.SqlType, s.Length, s.Scale, t.IsValueType ? 1 : 2, 0, 2);
+				if (t.IsValueType)
+					m[helper.FromClass(typeof(Nullable<>).MakeGenericType(t))] = new RelationalJavaTypeMapping(s.JdbcType, s.SqlType, s.Length, s.Scale, 2, 0, 2);
+			}
+			return m;
 		}
 
 		/// <summary>
