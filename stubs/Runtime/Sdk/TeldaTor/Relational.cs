@@ -113,7 +113,10 @@ namespace TeldaTor.Relational.metadata
 		}
 	}
 
-	public class RelationalTable
+	/// <summary>
+	/// A table; tables sort by their canonic names.
+	/// </summary>
+	public class RelationalTable : IComparable
 	{
 		private string plainName;
 		private string schemaName;
@@ -248,6 +251,11 @@ namespace TeldaTor.Relational.metadata
 			List<T> l = new List<T>(items);
 			l.Remove(item);
 			return l.ToArray();
+		}
+
+		public int CompareTo(object o)
+		{
+			return string.Compare(getCanonicName(), ((RelationalTable)o).getCanonicName(), StringComparison.OrdinalIgnoreCase);
 		}
 
 		public override string ToString()

@@ -69,7 +69,8 @@ namespace TeldaTor.storagemanager
 
 	/// <summary>
 	/// Compiles the metadata files of the configuration: each class element of a namespace element
-	/// gives a class with its fields and a relational mapping to its table.
+	/// gives a class with its fields and a relational mapping to its table; a table's comment names
+	/// its class and a column's comment its field.
 	/// </summary>
 	public class StorageManagerFactoryBuilder
 	{
@@ -116,6 +117,7 @@ namespace TeldaTor.storagemanager
 			RelationalClass rc = new RelationalClass(driver);
 			string tableName = ExtensionValue(cls, MDStatics.JDBC_TABLE_NAME_EXT) ?? cmd.shortName;
 			rc.table = new RelationalTable(tableName, driver);
+			rc.table.comment = qname;
 			rc.allTables = new RelationalTable[] { rc.table };
 			rc.doNotCreateTable = MDStatics.DOM_TRUE.Equals(ExtensionValue(cls, MDStatics.JDBC_CREATE_TABLE_EXT));
 			cmd.storeClass = rc;
@@ -128,6 +130,7 @@ namespace TeldaTor.storagemanager
 					RelationalSimpleField rf = new RelationalSimpleField();
 					rf.fmd = fmd;
 					rf.col = new RelationalColumn(fmd.name);
+					rf.col.comment = fmd.name;
 					rf.col.pk = MDStatics.DOM_TRUE.Equals(Attribute(f, MDStatics.DOM_PK));
 					rf.mainTableCols = new RelationalColumn[] { rf.col };
 					rc.table.AddColumn(rf.col);
@@ -209,7 +212,7 @@ namespace TeldaTor.Relational.sql
 				foreach (RelationalTable t in tables)
 					if (includeDoNotCreate || !doNotCreate.Contains(t))
 						l.Add(t);
-				l.Sort((a, b) => string.Compare(a.getCanonicName(), b.getCanonicName(), StringComparison.OrdinalIgnoreCase));
+				l.Sort();
 				return l;
 			}
 
