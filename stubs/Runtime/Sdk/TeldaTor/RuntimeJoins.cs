@@ -155,9 +155,8 @@ namespace TeldaTor.common.config
 		public virtual ConfigInfo parse(Telerik.OpenAccess.SPI.PropertySet props)
 		{
 			ConfigInfo info = new ConfigInfo();
-			object url;
-			if (props != null && props.TryGetValue("Telerik.OpenAccess.RT.option.ConnectionURL", out url))
-				info.url = url as string;
+			if (props != null && props.ContainsKey("Telerik.OpenAccess.RT.option.ConnectionURL"))
+				info.url = props["Telerik.OpenAccess.RT.option.ConnectionURL"] as string;
 			return info;
 		}
 	}
@@ -165,10 +164,6 @@ namespace TeldaTor.common.config
 
 namespace TeldaTor.storagemanager
 {
-	public interface OpenAccessPersistenceManagerFactory : TeldaTor.PersistenceManagerFactory
-	{
-	}
-
 	/// <summary>
 	/// The engine of a project: its metadata compiled from the properties, until closed.
 	/// </summary>
@@ -180,9 +175,8 @@ namespace TeldaTor.storagemanager
 		{
 			StorageManagerFactoryBuilder builder = new StorageManagerFactoryBuilder();
 			builder.Config = new TeldaTor.common.config.ConfigParser().parse(props);
-			object roots;
-			if (props.TryGetValue("valvirel.dataObjectsMetaData", out roots) && roots is TeldaTor.metadata.parser.DataObjectsRoot[])
-				builder.Config.dataObjectsMetaData = (TeldaTor.metadata.parser.DataObjectsRoot[])roots;
+			if (props.ContainsKey("valvirel.dataObjectsMetaData"))
+				builder.Config.dataObjectsMetaData = props["valvirel.dataObjectsMetaData"] as TeldaTor.metadata.parser.DataObjectsRoot[] ?? new TeldaTor.metadata.parser.DataObjectsRoot[0];
 			builder.Loader = loader;
 			smf = builder.createStorageManagerFactory();
 		}

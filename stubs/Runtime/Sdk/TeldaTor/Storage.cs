@@ -44,6 +44,13 @@ namespace TeldaTor.logging
 
 namespace TeldaTor.storagemanager
 {
+	/// <summary>
+	/// A project's running engine.
+	/// </summary>
+	public interface OpenAccessPersistenceManagerFactory : TeldaTor.PersistenceManagerFactory
+	{
+	}
+
 	public class StorageManagerFactory
 	{
 		protected ModelMetaData modelMetaData;
