@@ -5,6 +5,7 @@ using System.Reflection;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell.Interop;
 using Telerik.OpenAccess.Extensibility.Contracts;
+using Language = Telerik.OpenAccess.Extensibility.Contracts.Language;
 using VSLangProj;
 using Telerik.OpenAccess.Common.UI;
 

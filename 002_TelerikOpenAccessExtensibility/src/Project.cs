@@ -9,6 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
     using System.Linq;
     using EnvDTE;
     using Telerik.OpenAccess.Extensibility.Contracts;
+    using Language = Telerik.OpenAccess.Extensibility.Contracts.Language;
 
     /// <summary>
     /// Represents web application project type.

@@ -31,6 +31,10 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         /// The model object has already been saved or the model object has been marked for an add.
         /// The model object has been marked for a delete.
         /// </summary>
-        Deleted = 3
+        Deleted = 3,
+
+        // Names the solution model code of part 002 uses for the same four states.
+        Ready = Unmodified, None = Unmodified, Saved = Unmodified, Opened = Modified,
+        New = Added, PendingAdd = Added, PendingDelete = Deleted, Removed = Deleted
     }
 }

@@ -1,0 +1,9 @@
+namespace Telerik.OpenAccess.Extensibility.Contracts
+{
+    /// <summary>
+    /// Defines the contract for a directory of a project.
+    /// </summary>
+    public interface IProjectDirectory : IProjectItem
+    {
+    }
+}
