@@ -7,6 +7,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
     {
         BytesContent,
         StringContent,
-        Model
+        Model,
+
+        // Names the solution model code of part 002 uses for the same values.
+        Byte = BytesContent, Bytes = BytesContent, String = StringContent, Custom = Model
     }
 }

@@ -8,6 +8,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         YesNoCancel,
         YesNo,
         OKCancel,
-        OK
+        OK,
+
+        // Names the solution model code of part 002 uses for the same values.
+        OkCancel = OKCancel
     }
 }

@@ -9,6 +9,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         No,
         Ok,
         Cancel,
-        None
+        None,
+
+        // Names the solution model code of part 002 uses for the same values.
+        OK = Ok
     }
 }

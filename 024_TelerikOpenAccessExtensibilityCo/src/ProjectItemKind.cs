@@ -64,6 +64,12 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         /// <summary>
         /// Web Page file in the project.
         /// </summary>
-        WebPageFile = 15
+        WebPageFile = 15,
+
+        // Names the solution model code of part 002 uses for the same values.
+        PhysicalDirectory = Directory, PhysicalFolder = Directory, ResourceFile = ResourcesFile,
+        AppBrowsersProjectDirectory = AppBrowsersDirectory, AppCodeProjectDirectory = AppCodeDirectory, AppDataProjectDirectory = AppDataDirectory,
+        AppGlobalResourcesProjectDirectory = AppGlobalResourcesDirectory, AppLocalResourcesProjectDirectory = AppLocalResourcesDirectory,
+        AppThemesProjectDirectory = AppThemesDirectory, AppWebReferencesProjectDirectory = AppWebReferencesDirectory, BinProjectDirectory = BinDirectory
     }
 }

@@ -133,6 +133,11 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         /// <summary>
         /// Silverlight Application Project.
         /// </summary>
-        Silverlight = 25
+        Silverlight = 25,
+
+        // Names the solution model code of part 002 uses for the same values.
+        SolutionDirectory = Directory, WinFormsApplication = Windows, WindowsProject = Windows,
+        WebApplicationProject = WebApplication, WebSiteProject = WebSite, WcfApplication = WCF, WcfProject = WCF,
+        WpfApplication = WPF, WpfProject = WPF, SilverlightApplication = Silverlight, SilverlightApplicationProject = Silverlight
     }
 }
