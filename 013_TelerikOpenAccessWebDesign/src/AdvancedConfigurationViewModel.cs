@@ -6,6 +6,7 @@ namespace Telerik.OpenAccess.Web.Design
 
 	using System;
     using Telerik.OpenAccess.Metadata;
+    using SelectMode = DataSourceSelectMode;
     
 	#endregion using
 

@@ -8,6 +8,9 @@ namespace Telerik.OpenAccess.Web.Design
     {
         SelectProperties,
         GroupByProperty,
-        Custom
+        Custom,
+
+        // The name the advanced options page uses for SelectProperties.
+        PropertySelect = SelectProperties
     }
 }
