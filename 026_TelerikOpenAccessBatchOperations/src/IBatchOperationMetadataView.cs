@@ -1,0 +1,11 @@
+namespace Telerik.OpenAccess.BatchOperationsDialog
+{
+    using Telerik.OpenAccess.Common.UI;
+
+    /// <summary>
+    /// The page that lists the found classes or properties.
+    /// </summary>
+    public interface IBatchOperationMetadataView : IView
+    {
+    }
+}
