@@ -8,7 +8,7 @@ namespace Telerik.OpenAccess.Web.Design
     /// has the form the designer writes: conditions "Member op @Parameter" joined with "&amp;&amp;",
     /// each parameter given.
     /// </summary>
-    internal class OpenAccessLinqDataSourceWhereBuilder
+    public class OpenAccessLinqDataSourceWhereBuilder
     {
         private static readonly Regex ConditionRegex = new Regex(@"^\s*(?<member>[A-Za-z_][\w.]*)\s*(?<op>==|!=|>=|<=|>|<)\s*@(?<parameter>\w+)\s*$");
 
