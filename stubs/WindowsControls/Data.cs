@@ -118,20 +118,6 @@ namespace Telerik.Windows.Data
         }
     }
 
-    public class ColumnSortDescriptor : DependencyObject, ISortDescriptor
-    {
-        public static readonly DependencyProperty ColumnProperty =
-            DependencyProperty.Register("Column", typeof(object), typeof(ColumnSortDescriptor));
-
-        public object Column
-        {
-            get { return this.GetValue(ColumnProperty); }
-            set { this.SetValue(ColumnProperty, value); }
-        }
-
-        public ListSortDirection SortDirection { get; set; }
-    }
-
     public class ColumnGroupDescriptor : DependencyObject, IGroupDescriptor
     {
         public static readonly DependencyProperty ColumnProperty =

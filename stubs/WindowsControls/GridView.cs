@@ -307,12 +307,18 @@ namespace Telerik.Windows.Controls.GridView
     {
         public object Value { get; set; }
 
+        public bool IsCurrent { get; set; }
+
         public GridViewRow ParentRow { get; set; }
     }
 
     public class GridViewRowItem : Control
     {
         public object Item { get; set; }
+
+        public bool IsSelected { get; set; }
+
+        public bool IsCurrent { get; set; }
 
         public GridViewDataControl GridViewDataControl { get; set; }
     }
@@ -321,7 +327,21 @@ namespace Telerik.Windows.Controls.GridView
     {
         public bool IsExpanded { get; set; }
 
-        public bool IsSelected { get; set; }
+        public bool IsExpandable { get; set; }
+    }
+
+    public class ColumnSortDescriptor : DependencyObject, ISortDescriptor
+    {
+        public static readonly DependencyProperty ColumnProperty =
+            DependencyProperty.Register("Column", typeof(object), typeof(ColumnSortDescriptor));
+
+        public object Column
+        {
+            get { return this.GetValue(ColumnProperty); }
+            set { this.SetValue(ColumnProperty, value); }
+        }
+
+        public ListSortDirection SortDirection { get; set; }
     }
 
     public class GridViewNewRow : GridViewRowItem

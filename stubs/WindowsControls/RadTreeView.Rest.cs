@@ -130,6 +130,11 @@ namespace Telerik.Windows.Controls
 
         internal ScrollViewer ScrollViewer { get; set; }
 
+        public void ExpandAll()
+        {
+            ApplyActionToAllRealizedContainersIn(item => item.IsExpanded = true, this);
+        }
+
         internal void SetSelectedItem(RadTreeViewItem container)
         {
             object item = container != null ? container.Item : null;
