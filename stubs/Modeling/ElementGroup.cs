@@ -77,12 +77,14 @@ namespace Microsoft.VisualStudio.Modeling
 		public VisitorFilterResult ShouldVisitRolePlayer(ElementWalker walker, ModelElement sourceElement, ElementLink elementLink, DomainRoleInfo targetDomainRole, ModelElement targetRolePlayer) { return targetDomainRole.PropagatesDelete ? VisitorFilterResult.Yes : VisitorFilterResult.DoNotCare; }
 	}
 
+	[Serializable]
 	public abstract class ProtoElementBase
 	{
 		public Guid DomainClassId { get; protected set; }
 		public Guid ElementId { get; protected set; }
 	}
 
+	[Serializable]
 	public class ProtoElement : ProtoElementBase
 	{
 		internal ProtoElement(ModelElement element)
