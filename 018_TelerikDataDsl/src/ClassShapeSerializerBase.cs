@@ -487,7 +487,7 @@ namespace Telerik.Data.Dsl
 				id = monikerForClass.ToString(@"D", CultureInfo.CurrentCulture);
 				// The key names ClassShapeBase as the target class, so resolution looks among
 				// ClassShape elements and their descendants.
-				Moniker moniker = new Moniker(new MonikerKey(id, relDomainClassId, ClassShapeBase.DomainClassId, partition.Store), partition.Store);
+				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(id, relDomainClassId, ClassShapeBase.DomainClassId, partition.Store), partition.Store);
 				moniker.Location = serializationContext.Location;
 				// Line and column are attached only when the reader tracks them, so a failed
 				// resolution can point at the file position.

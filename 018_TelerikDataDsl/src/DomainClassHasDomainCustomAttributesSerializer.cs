@@ -483,7 +483,7 @@ namespace Telerik.Data.Dsl
 				id = guid.ToString("D", CultureInfo.CurrentCulture);
 				// The moniker key pairs the Id with the relationship class, so resolving it finds
 				// a link of this class with that Id in the store.
-				Moniker moniker = new Moniker(new MonikerKey(id, relDomainClassId, DomainClassHasDomainCustomAttributes.DomainClassId, partition.Store), partition.Store);
+				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(id, relDomainClassId, DomainClassHasDomainCustomAttributes.DomainClassId, partition.Store), partition.Store);
 
 				// Record the file location for moniker resolution error to report file:line
 				moniker.Location = serializationContext.Location;

@@ -503,7 +503,7 @@ namespace Telerik.Data.Dsl
                 // The key combines the normalized Id with the relationship class id passed in and
                 // this relationship's domain class id. It is resolved against the partition's
                 // store.
-                Moniker moniker = new Moniker(new MonikerKey(monikerValue, relDomainClassId, DomainCustomAttributeHasDomainCustomAttributeParameters.DomainClassId, partition.Store), partition.Store);
+                Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerValue, relDomainClassId, DomainCustomAttributeHasDomainCustomAttributeParameters.DomainClassId, partition.Store), partition.Store);
                 moniker.Location = serializationContext.Location;
                 // Line and column are recorded only when the reader tracks positions. Otherwise
                 // the moniker has just a location, and a resolution error cannot point to a spot

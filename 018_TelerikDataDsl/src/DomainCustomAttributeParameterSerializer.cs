@@ -318,7 +318,7 @@ namespace Telerik.Data.Dsl
 				// lowercase hyphenated text without braces. This matches what
 				// CalculateQualifiedName writes.
 				text = guid.ToString("D", CultureInfo.CurrentCulture);
-				Moniker moniker = new Moniker(new MonikerKey(text, relDomainClassId, DomainCustomAttributeParameter.DomainClassId, partition.Store), partition.Store);
+				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(text, relDomainClassId, DomainCustomAttributeParameter.DomainClassId, partition.Store), partition.Store);
 				// Location, line and column let an unresolved reference be reported at its
 				// position in the source file.
 				moniker.Location = serializationContext.Location;

@@ -512,7 +512,7 @@ namespace Telerik.Data.Dsl
 
                 // create the moniker and return it
                 Moniker newMoniker = new Moniker(
-                    new MonikerKey(monikerValue, relDomainClassId, DomainModelHasDomainMethods.DomainClassId, partition.Store),
+                    new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerValue, relDomainClassId, DomainModelHasDomainMethods.DomainClassId, partition.Store),
                     partition.Store);
 
                 // Location, line and column let later resolution errors point to the place of the

@@ -580,7 +580,7 @@ namespace Telerik.Data.Dsl
 							// The key joins the Id text with the relationship id and this link's
 							// class id, so the same Guid under a different relationship gives a
 							// different moniker.
-							Moniker monikerInstance = new Moniker(new MonikerKey(monikerAttributeValue, relDomainClassId, DomainTypeHasMethods.DomainClassId, partition.Store), partition.Store);
+							Moniker monikerInstance = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerAttributeValue, relDomainClassId, DomainTypeHasMethods.DomainClassId, partition.Store), partition.Store);
 							monikerInstance.Location = serializationContext.Location;
 							// Line and column are kept only when the reader can give them, so a
 							// moniker that cannot be resolved later can be reported at its place

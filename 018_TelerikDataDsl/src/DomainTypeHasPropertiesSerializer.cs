@@ -476,7 +476,7 @@ namespace Telerik.Data.Dsl
 				// The moniker is keyed by this relationship's domain class, with relDomainClassId
 				// recording the referring relationship.
 				monikerAttributeValue = id.ToString("D", CultureInfo.CurrentCulture);
-				Moniker moniker = new Moniker(new MonikerKey(monikerAttributeValue, relDomainClassId, DomainTypeHasProperties.DomainClassId, partition.Store), partition.Store);
+				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerAttributeValue, relDomainClassId, DomainTypeHasProperties.DomainClassId, partition.Store), partition.Store);
 				// The file location, line and column are stored on the moniker so that an
 				// unresolved reference can be reported at its source position.
 				moniker.Location = serializationContext.Location;

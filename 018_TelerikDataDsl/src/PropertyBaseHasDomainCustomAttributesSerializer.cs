@@ -517,7 +517,7 @@ namespace Telerik.Data.Dsl
 				// the format before adding it to the target partition. Other parts of the
 				// designer code trust that a known key format has already been verified. 
 				uniqueReference = monikerKeyId.ToString("D", System.Globalization.CultureInfo.CurrentCulture);
-				Moniker monikerInstance = new Moniker(new MonikerKey(uniqueReference, relDomainClassId, PropertyBaseHasDomainCustomAttributes.DomainClassId, partition.Store), partition.Store);
+				Moniker monikerInstance = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(uniqueReference, relDomainClassId, PropertyBaseHasDomainCustomAttributes.DomainClassId, partition.Store), partition.Store);
 
 				// Location, line and column are recorded so a moniker that later fails to resolve
 				// can be reported at its place in the file.
