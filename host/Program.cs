@@ -12,7 +12,6 @@ using EnvDTE;
 using Extensibility;
 using Microsoft.VisualStudio.TemplateWizard;
 using Telerik.OpenAccess.AddinInstaller;
-using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 
 namespace Host
@@ -20,7 +19,6 @@ namespace Host
     public static class Program
     {
         private const string Usage = @"usage:
-  Host addin <solution folder> <command>             run an add-in command (e.g. Product__Info)
   Host wizard <solution folder> <wizard class> [$token$=value ...]
   Host install|uninstall <target folder>            run the installer task
   Host check                                        show the installer's check form";
@@ -35,8 +33,6 @@ namespace Host
             }
             switch (args[0])
             {
-                case "addin":
-                    return args.Length < 3 ? Fail() : RunAddin(args[1], args[2]);
                 case "wizard":
                     return args.Length < 3 ? Fail() : RunWizard(args[1], args[2], args.Skip(3));
                 case "install":
@@ -56,39 +52,22 @@ namespace Host
             return 2;
         }
 
-        /// <summary>Loads the add-in as Visual Studio does after start-up, then asks for and runs one command.</summary>
-        private static int RunAddin(string folder, string command)
-        {
-            Dictionary<string, DateTime> before = Snapshot(folder);
-            Dte dte = new Dte(folder);
-            OpenAccessAddin80 addin = new OpenAccessAddin80();
-            AddIn addinObject = dte.CreateAddIn(addin, typeof(OpenAccessAddin80).FullName);
-            Array custom = new object[0];
-            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, addinObject, ref custom);
-            Console.WriteLine("commands registered: " + dte.CommandsObject.Count);
-
-            string longName = typeof(OpenAccessAddin80).FullName + "." + command;
-            vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
-            object text = null;
-            addin.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
-            Console.WriteLine("status of " + command + ": " + status);
-            if ((status & vsCommandStatus.vsCommandStatusEnabled) != 0)
-            {
-                object varIn = null, varOut = null;
-                bool handled = false;
-                addin.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-                Console.WriteLine("handled: " + handled);
-            }
-            Report(dte, folder, before);
-            return 0;
-        }
-
         /// <summary>Runs a template wizard on the first project of the solution, as a template run would.</summary>
         private static int RunWizard(string folder, string wizardClass, IEnumerable<string> tokens)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
             Dte dte = new Dte(folder);
-            Type type = typeof(OpenAccessAddin80).Assembly.GetTypes().First(t => t.Name == wizardClass || t.FullName == wizardClass);
+            Type[] types;
+            try
+            {
+                types = typeof(AddinMsiInstallerTask).Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                // The WPF views cannot be loaded where WPF is missing; the wizards are among the rest.
+                types = e.Types.Where(t => t != null).ToArray();
+            }
+            Type type = types.First(t => t.Name == wizardClass || t.FullName == wizardClass);
             IWizard wizard = (IWizard)Activator.CreateInstance(type);
             Dictionary<string, string> replacements = tokens.Select(t => t.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
             Project project = dte.SolutionObject.ProjectList.FirstOrDefault();
@@ -106,15 +85,23 @@ namespace Host
             return 0;
         }
 
-        /// <summary>Runs the installer task as Windows Installer's custom action does, with its target folder.</summary>
+        /// <summary>
+        /// Runs the installer task as Windows Installer's custom action does: the setup has laid
+        /// out the product's folders below the target and stored the target in the registry, and
+        /// the Visual Studio stand-in is registered as an installed Visual Studio 12.0.
+        /// </summary>
         private static int RunInstaller(bool install, string target)
         {
-            Directory.CreateDirectory(target);
+            target = Path.GetFullPath(target);
             Dictionary<string, DateTime> before = Snapshot(target);
-            // The setup stores the install folder in the registry before it runs its custom actions.
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath(target));
+            foreach (string folder in new[] { "bin", "sdk", "AddIn", Path.Combine("VisualStudio", "Common7", "IDE", "ItemTemplates", "CSharp"), Path.Combine("VisualStudio", "Xml", "Schemas") })
+            {
+                Directory.CreateDirectory(Path.Combine(target, folder));
+            }
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Microsoft\VisualStudio\12.0", "InstallDir", Path.Combine(target, "VisualStudio", "Common7", "IDE"));
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", target);
             AddinMsiInstallerTask task = new AddinMsiInstallerTask();
-            task.Context = new InstallContext(null, new[] { "/TARGETDIR=" + Path.GetFullPath(target) });
+            task.Context = new InstallContext(null, new[] { "/TARGETDIR=" + target, "/LogToConsole=true" });
             if (install)
             {
                 task.Install(new Hashtable());
