@@ -13,7 +13,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings.MetadataHandler
 {
 	internal class CompileMetadataHandler
 	{		
-		private VSMetadata metadata = new VSMetadata();
+		private Model.VSMetadata metadata = new Model.VSMetadata();
 		private IList mdErrorsList = new ArrayList();
 		public CompileMetadataHandler()
 		{

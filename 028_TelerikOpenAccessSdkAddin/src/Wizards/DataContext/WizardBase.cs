@@ -17,7 +17,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
     /// Base for the wizards. At construction it resolves the DTE, solution and active project, and
     /// seeds the context with web service settings.
     /// </summary>
-    public abstract class WizardBase : InsideVSNet.WizardLibrary.WizardLibrary
+    public abstract partial class WizardBase : InsideVSNet.WizardLibrary.WizardLibrary
     {
         internal EnvDTE._DTE Application;
         internal Telerik.OpenAccess.Sdk.Addin.Model.VAProject ActiveProject;

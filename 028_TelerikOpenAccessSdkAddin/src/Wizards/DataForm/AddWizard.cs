@@ -31,7 +31,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 	/// <summary>
 	/// Base class for the data form and context provider wizards.
 	/// </summary>
-	public abstract class AddWizard : InsideVSNet.WizardLibrary.WizardLibrary{ 
+	public abstract partial class AddWizard : InsideVSNet.WizardLibrary.WizardLibrary{ 
 		internal EnvDTE._DTE				theApplicationObject;
 		internal bool						usesWebservices = false;
 		internal bool						IsWebProject = false;

@@ -9,7 +9,6 @@ namespace Telerik.OpenAccess.Sdk.Tree
 	{
 		TreeNode getChildAt(int childIndex);
 		int getChildCount();
-		TreeNode getParent();
 		int getIndex(TreeNode node);
 		bool getAllowsChildren();
 		bool isLeaf();

@@ -288,7 +288,7 @@ namespace InsideVSNet.WizardLibrary
 		/// The page is hidden and sized to fill hostPanel. Initialize runs here, so it always comes
 		/// before the page's first PageEntered call.
 		/// </summary>
-		internal int AddPage (IWizardPage page)
+		internal virtual int AddPage (IWizardPage page)
 		{
 			Control pageControl = (Control) page;
 			pageControl.Visible = false;
