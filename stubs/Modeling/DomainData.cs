@@ -11,7 +11,7 @@ namespace Microsoft.VisualStudio.Modeling
 {
 	public enum DomainRoleOrder { Source, Target }
 	public enum Multiplicity { ZeroOne, One, ZeroMany, OneMany }
-	public enum PropagatesCopyOption { DoNotPropagateCopy, PropagateCopyToLinkOnly, PropagateCopyToLinkAndOppositeRolePlayer }
+	public enum PropagatesCopyOption { DoNotPropagateCopy, PropagatesCopyToLinkOnly, PropagatesCopyToLinkAndOppositeRolePlayer, PropagateCopyToLinkOnly = PropagatesCopyToLinkOnly, PropagateCopyToLinkAndOppositeRolePlayer = PropagatesCopyToLinkAndOppositeRolePlayer }
 	public enum DomainPropertyKind { Normal, Calculated, CustomStorage, Custom }
 	public enum ClosureType { CopyClosure, DeleteClosure }
 	public enum VisitorFilterResult { Yes, No, DoNotCare, Never }
@@ -42,8 +42,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public DomainPropertyKind Kind { get; set; }
 		public bool IsElementName { get; set; }
-		public bool IsBrowsable { get; set; }
-		public bool IsUIReadOnly { get; set; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
@@ -65,8 +63,6 @@ namespace Microsoft.VisualStudio.Modeling
 		// callers pass the framework's or their own enum of the same names
 		public object Multiplicity { get; set; }
 		public bool IsPropertyGenerator { get; set; }
-		public bool IsPropertyBrowsable { get; set; }
-		public bool IsPropertyUIReadOnly { get; set; }
 	}
 
 	public sealed class DomainMemberInfo
@@ -368,11 +364,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public bool IsEmbedding { get { return this.DomainRelationship.IsEmbedding && this.IsSource; } }
 		public bool IsEmbedded { get { return this.DomainRelationship.IsEmbedding && !this.IsSource; } }
 		public bool IsMany { get { return this.Multiplicity == Multiplicity.ZeroMany || this.Multiplicity == Multiplicity.OneMany; } }
-		public bool IsOne { get { return !this.IsMany; } }
 		public bool IsPropertyGenerator { get; internal set; }
 		public PropertyInfo LinkPropertyInfo { get; internal set; }
 
 		public ModelElement GetRolePlayer(ElementLink link) { return link.GetRolePlayer(this.Id); }
+		public ModelElement GetLinkedElement(ModelElement rolePlayer) { return this.OppositeDomainRole.GetLinkedElements(rolePlayer).FirstOrDefault(); }
 		public void SetRolePlayer(ElementLink link, ModelElement rolePlayer) { SetRolePlayer(link, this.Id, rolePlayer); }
 
 		public ReadOnlyCollection<ElementLink> GetElementLinks(ModelElement rolePlayer)
@@ -480,7 +476,8 @@ namespace Microsoft.VisualStudio.Modeling
 
 		internal static Guid IdOf(MemberInfo member)
 		{
-			DomainObjectIdAttribute a = (DomainObjectIdAttribute)Attribute.GetCustomAttribute(member, typeof(DomainObjectIdAttribute), false);
+			// a class of the double-derived pattern takes the id of its generated base
+			DomainObjectIdAttribute a = (DomainObjectIdAttribute)Attribute.GetCustomAttribute(member, typeof(DomainObjectIdAttribute), true);
 			if (a != null)
 			{
 				return a.Id;
@@ -504,7 +501,7 @@ namespace Microsoft.VisualStudio.Modeling
 			foreach (Type t in types.Where(t => typeof(ModelElement).IsAssignableFrom(t)))
 			{
 				Guid id = IdOf(t);
-				if (id == Guid.Empty || this.classesByType.ContainsKey(t))
+				if (id == Guid.Empty || this.classesByType.ContainsKey(t) || this.classes.ContainsKey(id))
 				{
 					continue;
 				}

@@ -107,14 +107,12 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public interface ISerializerLocator
 	{
-		IDomainModelSerializer LocateSerializer(Guid domainModelId);
+		DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType);
 	}
-
-	public interface IDomainModelSerializer { }
 
 	public interface IExtensionLocator
 	{
-		IEnumerable<Type> GetExtensionTypes();
+		IEnumerable<Type> GetExtendingDomainModels(Type domainModelType);
 	}
 
 	public static class SerializationUtilities
@@ -383,11 +381,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.namespaces.AddRange(behavior.AllNamespaces);
 		}
 
-		public void AddSerializer(Guid domainClassId, DomainClassXmlSerializer serializer)
-		{
-			this.serializers[domainClassId] = serializer;
-		}
-
 		public ReadOnlyCollection<DomainXmlSerializerNamespaceEntry> Namespaces { get { return this.namespaces.AsReadOnly(); } }
 
 		public DomainClassXmlSerializer GetSerializer(Guid domainClassId)
@@ -560,7 +553,11 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		protected virtual bool CanBeMonikerized(DomainClassInfo domainClassInfo) { return true; }
-		protected virtual string CalculateQualifiedName(ModelElement mel) { return SerializationUtilities.GetElementName(mel); }
+		protected virtual string CalculateQualifiedName(ModelElement mel)
+		{
+			DomainClassXmlSerializer s = this.Store.SerializerDirectory.GetSerializer(mel.GetDomainClass().Id);
+			return s == null ? SerializationUtilities.GetElementName(mel) : s.CalculateQualifiedName(this.Store.SerializerDirectory, mel);
+		}
 		protected virtual void OnUnresolvedMoniker(SerializationResult serializationResult, Moniker moniker) { }
 		protected virtual void OnMonikerResolvedToDuplicateLink(SerializationResult serializationResult, Moniker moniker) { }
 		protected virtual void OnAmbiguousMoniker(SerializationContext context, string moniker, ModelElement element1, ModelElement element2) { }
@@ -670,5 +667,29 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			this.IsDisposed = true;
 		}
+	}
+}
+
+namespace Microsoft.VisualStudio.Modeling.DiagramDesign
+{
+	public interface IDomainModelSerializer
+	{
+		string DomainModelNamespace { get; }
+		Type DomainModelType { get; }
+	}
+
+	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+	public sealed class DomainModelSerializerAttribute : Attribute
+	{
+		public DomainModelSerializerAttribute(Type domainModelType, string xmlNamespace, string fileExtension)
+		{
+			this.DomainModelType = domainModelType;
+			this.XmlNamespace = xmlNamespace;
+			this.FileExtension = fileExtension;
+		}
+
+		public Type DomainModelType { get; private set; }
+		public string XmlNamespace { get; private set; }
+		public string FileExtension { get; private set; }
 	}
 }

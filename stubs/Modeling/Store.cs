@@ -50,11 +50,10 @@ namespace Microsoft.VisualStudio.Modeling
 		public Dictionary<object, object> PropertyBag { get; private set; }
 		public bool Disposed { get; private set; }
 		public bool ShuttingDown { get; private set; }
+		public DomainModel DomainModel { get { return this.domainModels.LastOrDefault(); } }
 		public ReadOnlyCollection<DomainModel> DomainModels { get { return this.domainModels.AsReadOnly(); } }
 		public bool TransactionActive { get { return this.TransactionManager.InTransaction; } }
 		public bool InUndoRedoOrRollback { get { return this.TransactionManager.InRollback; } }
-		public bool InUndo { get { return false; } }
-		public bool InRedo { get { return false; } }
 		public bool InSerializationTransaction
 		{
 			get { Transaction t = this.TransactionManager.CurrentTransaction; return t != null && t.TopLevelTransaction.IsSerializing; }
@@ -242,6 +241,8 @@ namespace Microsoft.VisualStudio.Modeling
 			return e;
 		}
 
+		public ElementLink FindElementLink(Guid id) { return this.FindElement(id) as ElementLink; }
+
 		public ModelElement FindElement(Guid id)
 		{
 			if (this.partition != null)
@@ -391,8 +392,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Transaction Parent { get; private set; }
 		public Store Store { get { return this.manager.Store; } }
 		public bool IsNested { get { return this.Parent != null; } }
-		public bool HasPendingChanges { get { return this.undo.Count > 0; } }
-		public int SequenceNumber { get { return this.undo.Count; } }
 		public Transaction TopLevelTransaction
 		{
 			get { Transaction t = this; while (t.Parent != null) t = t.Parent; return t; }
@@ -421,12 +420,13 @@ namespace Microsoft.VisualStudio.Modeling
 		public void Commit()
 		{
 			this.CheckCurrent();
-			// rules that fire on commit may change the model again; run until none is left
-			this.Store.RuleManager.FireCommitRules(this);
+			// references read in this transaction are resolved before the rules see the links
 			if (this.Context.ContainsKey(SerializationContext.TransactionContextKey))
 			{
 				SimpleMonikerResolver.ResolvePending(this.Store, this.Context[SerializationContext.TransactionContextKey] as SerializationContext);
 			}
+			// rules that fire on commit may change the model again; run until none is left
+			this.Store.RuleManager.FireCommitRules(this);
 			this.IsActive = false;
 			this.manager.CurrentTransaction = this.Parent;
 			if (this.Parent != null)
@@ -488,9 +488,17 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		internal UndoManager(Store store) { this.Store = store; }
 		public Store Store { get; private set; }
-		public bool CanUndo { get { return false; } }
-		public bool CanRedo { get { return false; } }
 		public UndoState UndoState { get; set; }
+		public void AddCanUndoRedoCallback(CanUndoRedoCallback callback) { }
+		public void RemoveCanUndoRedoCallback(CanUndoRedoCallback callback) { }
+	}
+
+	public delegate bool CanUndoRedoCallback(bool isUndo, TransactionItem transactionItem);
+
+	public class TransactionItem
+	{
+		public string Name { get; set; }
+		public TransactionContext Context { get; set; }
 	}
 
 	public enum UndoState
