@@ -93,6 +93,28 @@ namespace Telerik.OpenAccess.Metadata
             this.link = link;
         }
 
+        /// <summary>A list whose items have this owner as parent; an item added here leaves the list of its former owner.</summary>
+        internal static MetaItemCollection<T> OwnedBy(MetaItem owner, Func<MetaItem, ICollection<T>> listOf)
+        {
+            return new MetaItemCollection<T>((item, added) =>
+            {
+                MetaItem child = (MetaItem)(object)item;
+                MetaItem former = child.GetParent();
+                if (added)
+                {
+                    if (former != null && former != owner)
+                    {
+                        listOf(former).Remove(item);
+                    }
+                    child.SetParent(owner);
+                }
+                else if (former == owner)
+                {
+                    child.SetParent(null);
+                }
+            });
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (T item in new List<T>(items))

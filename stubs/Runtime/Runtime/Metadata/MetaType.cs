@@ -14,7 +14,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected MetaType()
         {
-            this.members = new MetaItemCollection<MetaMember>((m, added) => m.SetParent(added ? this : null));
+            this.members = MetaItemCollection<MetaMember>.OwnedBy(this, owner => ((MetaType)owner).Members);
         }
 
         public string Namespace { get; set; }

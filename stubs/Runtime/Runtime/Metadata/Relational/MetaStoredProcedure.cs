@@ -12,7 +12,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public MetaStoredProcedure()
         {
-            this.parameters = new MetaItemCollection<MetaStoredProcedureParameter>((p, added) => p.SetParent(added ? this : null));
+            this.parameters = MetaItemCollection<MetaStoredProcedureParameter>.OwnedBy(this, owner => ((MetaStoredProcedure)owner).Parameters);
             this.UseDefaultMapping = true;
         }
 
