@@ -16,6 +16,10 @@ namespace Telerik.OpenAccess.Metadata
 
         string GetAssociationName(MetaPersistentType source, MetaPersistentType target);
 
+        string GetReferencePropertyName(string typeName);
+
+        string GetReferencePropertyCollectionName(string typeName);
+
         void GenerateUniqueNames(MetadataContainer container);
     }
 
@@ -44,7 +48,7 @@ namespace Telerik.OpenAccess.Metadata
         public ITypeResolver TypeResolver { get; private set; }
     }
 
-    public class MetadataWorker
+    public partial class MetadataWorker
     {
         public MetadataWorker(MetaWorkerContext context)
         {

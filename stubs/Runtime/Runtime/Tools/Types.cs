@@ -4,13 +4,7 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Tools
 {
-    public class Enhancer
-    {
-    }
 
-    public class Interfaces
-    {
-    }
 
     public class VisualStudioHelper
     {
