@@ -87,9 +87,6 @@ namespace Telerik.OpenAccess
         TablePerClassHierarchy,
     }
 
-    public class InheritanceWorker
-    {
-    }
 
 
     public enum LoadBehavior
@@ -113,13 +110,7 @@ namespace Telerik.OpenAccess
         Exception,
     }
 
-    public class OpenAccessContext
-    {
-    }
 
-    public class OpenAccessContextBase
-    {
-    }
 
 
     public enum OpenAccessType

@@ -4,7 +4,4 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config.Sql
 {
-    public class ConnectionString
-    {
-    }
 }
