@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Dsl
 {
-
     public class WizardProperties
     {
     }

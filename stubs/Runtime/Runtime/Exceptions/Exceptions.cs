@@ -62,6 +62,12 @@ namespace Telerik.OpenAccess.Exceptions
         {
         }
 
+        public ConfigurationException(string message, ConfigErrorType errorType)
+            : base(message)
+        {
+            this.ErrorOccurred = errorType;
+        }
+
         public ConfigurationException(string message, Exception innerException, ConfigErrorType errorType)
             : base(message, innerException)
         {

@@ -4,10 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Exceptions
 {
-
-
-
-
     public class DatabaseEventsCollection
     {
     }
@@ -15,8 +11,4 @@ namespace Telerik.OpenAccess.Exceptions
     public class DatabaseMetricsCollection
     {
     }
-
-
-
-
 }

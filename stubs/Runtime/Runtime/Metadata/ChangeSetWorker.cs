@@ -449,9 +449,9 @@ namespace Telerik.OpenAccess.Metadata
 
 namespace Telerik.OpenAccess.Metadata.Relational
 {
-    public class MetaViewComparer : IComparer<MetaView>
+    public class MetaViewComparer : IComparer<MetaTable>
     {
-        public int Compare(MetaView x, MetaView y)
+        public int Compare(MetaTable x, MetaTable y)
         {
             return MetaItemComparer.Instance.Compare(x, y);
         }

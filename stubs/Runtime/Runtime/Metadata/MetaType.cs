@@ -167,7 +167,7 @@ namespace Telerik.OpenAccess.Metadata
 
         public MetaColumn DiscriminatorColumn { get; set; }
 
-        public MetaMember KeyGeneratorMember { get; set; }
+        public MetaPrimitiveMember KeyGeneratorMember { get; set; }
 
         public KeyGenerator KeyGeneratorName { get; set; }
 

@@ -41,22 +41,22 @@ namespace Telerik.OpenAccess.Metadata
             type.KeyGeneratorMember = memberType != null && memberType.ClrType != null && (memberType.ClrType == typeof(int) || memberType.ClrType == typeof(long) || memberType.ClrType == typeof(short)) ? identity[0] : null;
         }
 
-        public MetaForeignKeyAssociation CreateMetaForeignKeyAssociation(MetaPersistentType source, MetaPersistentType target, IList<MetaPrimitiveMember> sourceMembers, IList<MetaPrimitiveMember> targetMembers, AssociationType type)
+        public MetaForeignKeyAssociation CreateMetaForeignKeyAssociation(MetaPersistentType source, MetaPersistentType target, IList<MetaColumn> sourceColumns, IList<MetaColumn> targetColumns, AssociationType type)
         {
-            return this.CreateMetaForeignKeyAssociation(source, target, sourceMembers, targetMembers, null, type);
+            return this.CreateMetaForeignKeyAssociation(source, target, sourceColumns, targetColumns, null, type);
         }
 
-        /// <summary>An association whose parts pair each source (foreign-key) member with the target (identity) member at the same place.</summary>
-        public MetaForeignKeyAssociation CreateMetaForeignKeyAssociation(MetaPersistentType source, MetaPersistentType target, IList<MetaPrimitiveMember> sourceMembers, IList<MetaPrimitiveMember> targetMembers, MetaConstraint constraint, AssociationType type)
+        /// <summary>An association whose parts pair each source (foreign-key) column with the target (identity) column at the same place, with the members mapped to them.</summary>
+        public MetaForeignKeyAssociation CreateMetaForeignKeyAssociation(MetaPersistentType source, MetaPersistentType target, IList<MetaColumn> sourceColumns, IList<MetaColumn> targetColumns, MetaConstraint constraint, AssociationType type)
         {
             List<MetaAssociationPart> parts = new List<MetaAssociationPart>();
-            for (int i = 0; sourceMembers != null && i < sourceMembers.Count; i++)
+            for (int i = 0; sourceColumns != null && i < sourceColumns.Count; i++)
             {
-                MetaPrimitiveMember identity = targetMembers != null && i < targetMembers.Count ? targetMembers[i] : null;
-                parts.Add(new MetaAssociationPart(AssociationPartType.ForeignKey, sourceMembers[i].Column, identity == null ? null : identity.Column)
+                MetaColumn identity = targetColumns != null && i < targetColumns.Count ? targetColumns[i] : null;
+                parts.Add(new MetaAssociationPart(AssociationPartType.ForeignKey, sourceColumns[i], identity)
                 {
-                    ForeignKeyMember = sourceMembers[i],
-                    IdentityMember = identity,
+                    ForeignKeyMember = source == null ? null : FindMetaPrimitiveMemberMappedToColumn(sourceColumns[i], source),
+                    IdentityMember = target == null || identity == null ? null : FindMetaPrimitiveMemberMappedToColumn(identity, target),
                 });
             }
             return new MetaForeignKeyAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, constraint, parts);
@@ -85,8 +85,8 @@ namespace Telerik.OpenAccess.Metadata
         /// <summary>The association for a foreign-key constraint between the tables of two types: a reference on the source, a collection on the target.</summary>
         public MetaAssociation AddAssociationFromConstraint(MetaPersistentType source, MetaPersistentType target, MetaConstraint constraint)
         {
-            List<MetaPrimitiveMember> sourceMembers = constraint.SourceColumns.Select(c => FindMetaPrimitiveMemberMappedToColumn(c, source)).Where(m => m != null).ToList();
-            MetaForeignKeyAssociation association = this.CreateMetaForeignKeyAssociation(source, target, sourceMembers, GetIdentityMembers(target), constraint, AssociationType.OneToMany);
+            IList<MetaColumn> targetColumns = constraint.DestinationColumns.Count > 0 ? constraint.DestinationColumns : GetIdentityMembers(target).Select(m => m.Column).ToList();
+            MetaForeignKeyAssociation association = this.CreateMetaForeignKeyAssociation(source, target, constraint.SourceColumns, targetColumns, constraint, AssociationType.OneToMany);
             this.AddNavigationMembers(association, source, target, Multiplicity.ZeroOne, Multiplicity.Many);
             this.AddAssociation(association);
             return association;
@@ -233,7 +233,7 @@ namespace Telerik.OpenAccess.Metadata
                 .Select(t => t.ClrType.Assembly).Distinct().Select(a => a.GetName()).ToList();
         }
 
-        public void SetPropertyType(MetaPrimitiveMember member, Type clrType)
+        public void SetPropertyType(MetaMember member, Type clrType)
         {
             member.MemberType = new MetaPrimitiveType(clrType);
         }
@@ -241,10 +241,10 @@ namespace Telerik.OpenAccess.Metadata
         /// <summary>Gives a parameter without a CLR type the one the type resolver finds for its SQL type.</summary>
         public void SetMetaStoredProcedureParameterClrType(MetaStoredProcedureParameter parameter)
         {
-            if (string.IsNullOrEmpty(parameter.Type) && this.Context.TypeResolver != null)
+            if (parameter.Type == null && this.Context.TypeResolver != null)
             {
                 Type clrType = this.Context.TypeResolver.MetaColumnToClrType(new MetaColumn { SqlType = parameter.SqlType, AdoType = parameter.AdoType, Length = parameter.Length, Scale = parameter.Scale, IsNullable = parameter.IsNullable ?? true });
-                parameter.Type = clrType == null ? null : clrType.FullName;
+                parameter.Type = clrType == null ? null : new MetaPrimitiveType(clrType);
             }
         }
 

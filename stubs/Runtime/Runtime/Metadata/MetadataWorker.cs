@@ -12,7 +12,7 @@ namespace Telerik.OpenAccess.Metadata
     {
         ModelNamingSettings NamingSettings { get; }
 
-        string GetScalarFieldName(string propertyName, string prefix, MetaPersistentType ownerType);
+        string GetScalarFieldName(string propertyName, string prefix, MetaType ownerType);
 
         string GetAssociationName(MetaPersistentType source, MetaPersistentType target);
 
@@ -398,9 +398,9 @@ namespace Telerik.OpenAccess.Metadata
             return type.Members.OfType<MetaPrimitiveMember>().ToList();
         }
 
-        public static IEnumerable<MetaNavigationMember> GetNavigationMembers(MetaPersistentType type)
+        public static IList<MetaNavigationMember> GetNavigationMembers(MetaPersistentType type)
         {
-            return type.Members.OfType<MetaNavigationMember>();
+            return type.Members.OfType<MetaNavigationMember>().ToList();
         }
 
         public static IList<MetaColumn> GetPrimaryKeyColumns(IEnumerable<MetaColumn> columns)
@@ -418,10 +418,16 @@ namespace Telerik.OpenAccess.Metadata
             return identityMembers.All(m => foreignKeys.Contains(m));
         }
 
-        public static bool IsMapped(MetaTable table, MetadataContainer container)
+        /// <summary>A table is mapped when a type or a join-table association uses it, a column when a member does.</summary>
+        public static bool IsMapped(MetaItem item, MetadataContainer container)
         {
-            return container.PersistentTypes.Any(t => t.Table == table)
-                || container.Associations.OfType<MetaJoinTableAssociation>().Any(a => a.JoinTable == table);
+            MetaColumn column = item as MetaColumn;
+            if (column != null)
+            {
+                return container.PersistentTypes.SelectMany(t => t.Members).OfType<MetaPrimitiveMember>().Any(m => m.Column == column);
+            }
+            return container.PersistentTypes.Any(t => t.Table == item)
+                || container.Associations.OfType<MetaJoinTableAssociation>().Any(a => a.JoinTable == item);
         }
 
         public static bool IsMappedToTableColumn(MetaPrimitiveMember member)
@@ -609,9 +615,15 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static void MapPrimitiveMemberToColumn(MetaPersistentType type, MetaPrimitiveMember member, MetaColumn column)
+        /// <summary>Maps the member to the column in place of the member mapped to it so far.</summary>
+        public static void MapPrimitiveMemberToColumn(MetaPrimitiveMember member, MetaPrimitiveMember formerMember, MetaColumn column)
         {
+            if (formerMember != null && formerMember != member && formerMember.Column == column)
+            {
+                formerMember.Column = null;
+            }
             member.Column = column;
+            column.TargetField = member;
         }
 
         public static void UnmapPrimitiveMember(MetaPrimitiveMember member)

@@ -135,7 +135,7 @@ namespace Telerik.OpenAccess.Metadata
             return name + i;
         }
 
-        public string GetScalarFieldName(string propertyName, string prefix, MetaPersistentType ownerType)
+        public string GetScalarFieldName(string propertyName, string prefix, MetaType ownerType)
         {
             string baseName = ApplyNamingRules(this.NamingSettings.FieldRules, prefix + Inflector.Camelize(propertyName));
             return ownerType == null ? baseName : SuggestNameWithANumberSuffix(baseName, ownerType.Members.Select(m => m.Name));

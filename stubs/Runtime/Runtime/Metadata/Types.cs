@@ -107,25 +107,9 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-
-
-
-
-
-
-
-
-
-
     public class ChangeProcedureMappingOperation
     {
     }
-
-
-
-
-
-
 
     public enum ChangeType
     {
@@ -144,24 +128,9 @@ namespace Telerik.OpenAccess.Metadata
         ChangedAndMoved,
     }
 
-
-
-
-
-
-
-
-
-
-
     public interface IPersistentTypeDescriptor
     {
     }
-
-
-
-
-
 
     public enum IdentityType
     {
@@ -178,7 +147,6 @@ namespace Telerik.OpenAccess.Metadata
         SingleField,
         MultipleField,
     }
-
 
     public enum KeyGenerator
     {
@@ -233,32 +201,6 @@ namespace Telerik.OpenAccess.Metadata
         Normal,
     }
 
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
     public enum Multiplicity
     {
         Many,
@@ -270,7 +212,6 @@ namespace Telerik.OpenAccess.Metadata
         None,
     }
 
-
     public enum NamingSourceStrategy
     {
         Properties,
@@ -279,12 +220,9 @@ namespace Telerik.OpenAccess.Metadata
         Both,
     }
 
-
     public class SetBackendTypeAction
     {
     }
-
-
 
     public enum TypeAccessModifier
     {
@@ -302,6 +240,4 @@ namespace Telerik.OpenAccess.Metadata
         None,
         Sealed,
     }
-
-
 }

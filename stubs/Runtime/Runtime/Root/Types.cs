@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess
 {
-
     public class BinaryStream
     {
     }
@@ -87,8 +86,6 @@ namespace Telerik.OpenAccess
         TablePerClassHierarchy,
     }
 
-
-
     public enum LoadBehavior
     {
         Default,
@@ -109,9 +106,6 @@ namespace Telerik.OpenAccess
         ThrowException,
         Exception,
     }
-
-
-
 
     public enum OpenAccessType
     {
@@ -164,7 +158,6 @@ namespace Telerik.OpenAccess
         IN,
         Default,
     }
-
 
     public enum TransactionMode
     {

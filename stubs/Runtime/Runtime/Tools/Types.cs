@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Tools
 {
-
-
     public class VisualStudioHelper
     {
     }

@@ -4,11 +4,9 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config.Connection
 {
-
     public interface IMovableEnumerator
     {
     }
-
 
     public interface IQuery
     {

@@ -99,7 +99,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public int? AdoType { get; set; }
 
-        public string Type { get; set; }
+        public MetaPrimitiveType Type { get; set; }
 
         public int? Length { get; set; }
 

@@ -173,7 +173,8 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public string Converter { get; set; }
 
-        public string TargetField { get; set; }
+        /// <summary>The member mapped to the column.</summary>
+        public MetaPrimitiveMember TargetField { get; set; }
     }
 
     public class MetaConstraint : MetaSchemaItem

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Metadata.Relational
 {
-
     public class MetaParameterInvalidPrecisionAction
     {
     }
@@ -12,24 +11,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
     public class ComposableType
     {
     }
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
 
     public enum ParameterMappingTarget
     {

@@ -8,27 +8,13 @@ namespace Telerik.OpenAccess.Metadata.Validation
     {
     }
 
-
-
-
-
-
-
-
-
     public class MapColumnAction
     {
     }
 
-
-
-
-
-
     public class ReflectionHelper
     {
     }
-
 
     public class SelectKeyGeneratorMemberAction
     {

@@ -8,7 +8,6 @@ namespace Telerik.OpenAccess.RT.sql
     {
     }
 
-
     public class Connection
     {
     }
@@ -34,5 +33,4 @@ namespace Telerik.OpenAccess.RT.sql
     public class RelationalConnectionSource
     {
     }
-
 }

@@ -1,7 +1,0 @@
-// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Config.Sql (types the design-time code uses).
-using System;
-using System.Collections.Generic;
-
-namespace Telerik.OpenAccess.Config.Sql
-{
-}
