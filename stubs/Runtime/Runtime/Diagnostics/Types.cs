@@ -12,10 +12,6 @@ namespace Telerik.OpenAccess.Diagnostics
     {
     }
 
-    public interface ITraceEvent
-    {
-    }
-
     public class RelationalResultSetEvent
     {
     }

@@ -128,10 +128,6 @@ namespace Telerik.OpenAccess.Metadata
         ChangedAndMoved,
     }
 
-    public interface IPersistentTypeDescriptor
-    {
-    }
-
     public enum IdentityType
     {
         Sequential,

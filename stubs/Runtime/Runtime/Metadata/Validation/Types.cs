@@ -12,10 +12,6 @@ namespace Telerik.OpenAccess.Metadata.Validation
     {
     }
 
-    public class ReflectionHelper
-    {
-    }
-
     public class SelectKeyGeneratorMemberAction
     {
     }
