@@ -107,25 +107,9 @@ namespace Telerik.OpenAccess.Metadata
     {
     }
 
-
-
-
-
-
-
-
-
-
-
     public class ChangeProcedureMappingOperation
     {
     }
-
-
-
-
-
-
 
     public enum ChangeType
     {
@@ -144,25 +128,6 @@ namespace Telerik.OpenAccess.Metadata
         ChangedAndMoved,
     }
 
-
-
-
-
-
-
-
-
-
-
-    public interface IPersistentTypeDescriptor
-    {
-    }
-
-
-
-
-
-
     public enum IdentityType
     {
         Sequential,
@@ -178,7 +143,6 @@ namespace Telerik.OpenAccess.Metadata
         SingleField,
         MultipleField,
     }
-
 
     public enum KeyGenerator
     {
@@ -233,32 +197,6 @@ namespace Telerik.OpenAccess.Metadata
         Normal,
     }
 
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
-
     public enum Multiplicity
     {
         Many,
@@ -270,7 +208,6 @@ namespace Telerik.OpenAccess.Metadata
         None,
     }
 
-
     public enum NamingSourceStrategy
     {
         Properties,
@@ -279,12 +216,9 @@ namespace Telerik.OpenAccess.Metadata
         Both,
     }
 
-
     public class SetBackendTypeAction
     {
     }
-
-
 
     public enum TypeAccessModifier
     {
@@ -302,6 +236,4 @@ namespace Telerik.OpenAccess.Metadata
         None,
         Sealed,
     }
-
-
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess
 {
-
     public class BinaryStream
     {
     }
@@ -87,11 +86,6 @@ namespace Telerik.OpenAccess
         TablePerClassHierarchy,
     }
 
-    public class InheritanceWorker
-    {
-    }
-
-
     public enum LoadBehavior
     {
         Default,
@@ -112,15 +106,6 @@ namespace Telerik.OpenAccess
         ThrowException,
         Exception,
     }
-
-    public class OpenAccessContext
-    {
-    }
-
-    public class OpenAccessContextBase
-    {
-    }
-
 
     public enum OpenAccessType
     {
@@ -173,7 +158,6 @@ namespace Telerik.OpenAccess
         IN,
         Default,
     }
-
 
     public enum TransactionMode
     {

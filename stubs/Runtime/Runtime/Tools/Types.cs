@@ -4,14 +4,6 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Tools
 {
-    public class Enhancer
-    {
-    }
-
-    public class Interfaces
-    {
-    }
-
     public class VisualStudioHelper
     {
     }
