@@ -46,7 +46,7 @@ namespace Telerik.OpenAccess.CodeGeneration
 
         public ITextTemplatingEngineHost TemplatingHost => base.Host;
 
-        public CompilerErrorCollection Errors => base.Errors;
+        public CompilerErrorCollection Errors => ((IDirectiveProcessor)this).Errors;
 
         protected override string FriendlyName => "OpenAccessModelDirectiveProcessor";
 
