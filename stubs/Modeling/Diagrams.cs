@@ -17,6 +17,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public double X { get; set; }
 		public double Y { get; set; }
 		public bool IsEmpty { get { return this.X == 0 && this.Y == 0; } }
+		public static PointF ToPointF(PointD p) { return new PointF((float)p.X, (float)p.Y); }
 		public static PointD operator +(PointD a, SizeD b) { return new PointD(a.X + b.Width, a.Y + b.Height); }
 		public static bool operator ==(PointD a, PointD b) { return a.X == b.X && a.Y == b.Y; }
 		public static bool operator !=(PointD a, PointD b) { return !(a == b); }
@@ -51,9 +52,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public PointD Center { get { return new PointD(this.X + this.Width / 2, this.Y + this.Height / 2); } }
 		public bool IsEmpty { get { return this.Width == 0 && this.Height == 0; } }
 		public bool Contains(PointD p) { return p.X >= this.Left && p.X <= this.Right && p.Y >= this.Top && p.Y <= this.Bottom; }
-		public bool IntersectsWith(RectangleD r) { return r.Left < this.Right && this.Left < r.Right && r.Top < this.Bottom && this.Top < r.Bottom; }
-		public void Inflate(double x, double y) { this.X -= x; this.Y -= y; this.Width += 2 * x; this.Height += 2 * y; }
 		public void Offset(double x, double y) { this.X += x; this.Y += y; }
+		public void Offset(PointD p) { this.Offset(p.X, p.Y); }
 		public static RectangleD Union(RectangleD a, RectangleD b)
 		{
 			if (a.IsEmpty) return b;
@@ -70,7 +70,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public enum BoundsFixupState { ViewFixup, Interactive, NewShape, InitialFixup }
 	public enum ShapeDecoratorPosition { InnerTopLeft, InnerTopCenter, InnerTopRight, InnerMiddleLeft, Center, InnerMiddleRight, InnerBottomLeft, InnerBottomCenter, InnerBottomRight, OuterTopLeft, OuterTopCenter, OuterTopRight, OuterMiddleLeft, OuterMiddleRight, OuterBottomLeft, OuterBottomCenter, OuterBottomRight }
 	public enum ConnectorDecoratorPosition { SourceTop, SourceBottom, CenterTop, CenterBottom, TargetTop, TargetBottom }
-	public enum LinkDecoratorKind { None, EmptyArrow, FilledArrow, EmptyTriangle, FilledTriangle, EmptyDiamond, FilledDiamond, Circle }
 
 	public class StyleSetResourceId
 	{
@@ -85,6 +84,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static readonly StyleSetResourceId ShapeBackground = new StyleSetResourceId(string.Empty, "ShapeBackground");
 		public static readonly StyleSetResourceId ShapeBackgroundSelected = new StyleSetResourceId(string.Empty, "ShapeBackgroundSelected");
 		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
+		public static readonly StyleSetResourceId DiagramText = new StyleSetResourceId(string.Empty, "DiagramText");
 		public static readonly StyleSetResourceId ShapeTitleBackground = new StyleSetResourceId(string.Empty, "ShapeTitleBackground");
 		public static readonly StyleSetResourceId DiagramBackground = new StyleSetResourceId(string.Empty, "DiagramBackground");
 		public static readonly StyleSetResourceId ConnectionLineDecorator = new StyleSetResourceId(string.Empty, "ConnectionLineDecorator");
@@ -113,7 +113,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		private BrushSettingsFlags set;
 		private Color color;
+		private System.Drawing.Drawing2D.HatchStyle hatchStyle;
 		public Color Color { get { return this.color; } set { this.color = value; this.set |= BrushSettingsFlags.Color; } }
+		public System.Drawing.Drawing2D.HatchStyle HatchStyle { get { return this.hatchStyle; } set { this.hatchStyle = value; this.set |= BrushSettingsFlags.HatchStyle; } }
 		public bool IsOverridden(BrushSettingsFlags flags) { return (this.set & flags) == flags; }
 	}
 
@@ -158,33 +160,35 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public void OverrideBrush(StyleSetResourceId id, BrushSettings settings) { this.brushes[id] = settings; }
 		public void OverridePen(StyleSetResourceId id, PenSettings settings) { this.pens[id] = settings; }
-		public void OverrideFont(StyleSetResourceId id, FontSettings settings) { this.fonts[id] = settings; }
 		public void AddBrush(StyleSetResourceId id, StyleSetResourceId baseId, BrushSettings settings) { this.brushes[id] = settings; }
-		public void AddPen(StyleSetResourceId id, StyleSetResourceId baseId, PenSettings settings) { this.pens[id] = settings; }
 		public void AddFont(StyleSetResourceId id, StyleSetResourceId baseId, FontSettings settings) { this.fonts[id] = settings; }
+		public void ClearBrushOverride(StyleSetResourceId id) { this.brushes.Remove(id); }
 		public BrushSettings GetOverriddenBrushSettings(StyleSetResourceId id) { BrushSettings s; return this.brushes.TryGetValue(id, out s) ? s : null; }
 		public PenSettings GetOverriddenPenSettings(StyleSetResourceId id) { PenSettings s; return this.pens.TryGetValue(id, out s) ? s : null; }
-		public FontSettings GetOverriddenFontSettings(StyleSetResourceId id) { FontSettings s; return this.fonts.TryGetValue(id, out s) ? s : null; }
 		public Brush GetBrush(StyleSetResourceId id) { BrushSettings s = this.GetOverriddenBrushSettings(id); return new SolidBrush(s == null ? Color.Black : s.Color); }
-		public Pen GetPen(StyleSetResourceId id) { PenSettings s = this.GetOverriddenPenSettings(id); return new Pen(s == null ? Color.Black : s.Color); }
-		public Font GetFont(StyleSetResourceId id) { return SystemFonts.DefaultFont; }
 	}
 
 	public class ShapeGeometry
 	{
-		public virtual RectangleD GetPerimeterBoundingBox(RectangleD bounds) { return bounds; }
 	}
 
 	public static class ShapeGeometries
 	{
 		public static readonly ShapeGeometry Rectangle = new ShapeGeometry();
 		public static readonly ShapeGeometry RoundedRectangle = new ShapeGeometry();
-		public static readonly ShapeGeometry Circle = new ShapeGeometry();
-		public static readonly ShapeGeometry Ellipse = new ShapeGeometry();
 	}
 
 	public class AnchoringBehavior
 	{
+		public enum Edge { Left, Top, Right, Bottom }
+		public void SetLeftAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetRightAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetTopAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetBottomAnchor(ShapeField field, Edge edge, double offset) { }
+		public void SetLeftAnchor(Edge edge, double offset) { }
+		public void SetRightAnchor(Edge edge, double offset) { }
+		public void SetTopAnchor(Edge edge, double offset) { }
+		public void SetBottomAnchor(Edge edge, double offset) { }
 		public double MinimumHeightInLines { get; set; }
 		public double MinimumWidthInCharacters { get; set; }
 		public void SetLeftAnchor(double offset) { }
@@ -209,7 +213,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool DefaultSelectable { get; set; }
 		public bool DefaultVisibility { get; set; }
 		public AccessibleStates DefaultAccessibleState { get; set; }
-		public virtual bool GetVisible(ShapeElement parentShape) { return this.DefaultVisibility; }
 		public virtual object GetValue(ShapeElement parentShape) { return null; }
 		public virtual void SetValue(ShapeElement parentShape, object value) { }
 	}
@@ -221,8 +224,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public bool DefaultAutoSize { get; set; }
 		public bool DefaultMultipleLine { get; set; }
 		public StyleSetResourceId DefaultFontId { get; set; }
-		public StyleSetResourceId DefaultTextBrushId { get; set; }
-		public StringFormat DefaultStringFormat { get; set; }
 		public override object GetValue(ShapeElement parentShape) { return this.DefaultText; }
 	}
 
@@ -246,13 +247,27 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class ListItemSubField
 	{
+		public ListItemSubField() { }
+		public ListItemSubField(int row) { this.Row = row; }
 		public int Row { get; set; }
+	}
+
+	public class AssociatedPropertyInfo
+	{
+		public AssociatedPropertyInfo(Guid propertyId) { this.PropertyId = propertyId; }
+		public Guid PropertyId { get; private set; }
 	}
 
 	public abstract class Decorator
 	{
 		protected Decorator(ShapeField field) { this.Field = field; }
 		public ShapeField Field { get; private set; }
+		public Guid AssociatedPropertyId { get; private set; }
+
+		/// <summary>Shows the value of a domain property in this decorator's field.</summary>
+		public void AssociateValueWith(Store store, Guid domainPropertyId) { this.AssociatedPropertyId = domainPropertyId; }
+		public void AssociateValueWith(Store store, AssociatedPropertyInfo propertyInfo) { this.AssociatedPropertyId = propertyInfo.PropertyId; }
+		public void UpdateDecoratorHostShapes(ModelElement element, Guid domainClassId) { }
 		public virtual bool RequiresHost { get { return false; } }
 		public virtual void ConfigureHostShape(ShapeElement parentShape) { }
 		public virtual ShapeElement GetHostShape(ShapeElement parentShape) { return null; }
@@ -280,18 +295,16 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class LinkDecorator
 	{
-		public static readonly LinkDecorator DecoratorNone = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorEmptyArrow = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledArrow = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorEmptyTriangle = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledTriangle = new LinkDecorator();
+		public static readonly LinkDecorator DecoratorHollowArrow = new LinkDecorator();
 		public static readonly LinkDecorator DecoratorEmptyDiamond = new LinkDecorator();
-		public static readonly LinkDecorator DecoratorFilledDiamond = new LinkDecorator();
 	}
 
 	public class DiagramItem
 	{
 		public DiagramItem(ShapeElement shape) { this.Shape = shape; }
+		public RectangleD AbsoluteBoundingBox { get { return this.Shape == null ? RectangleD.Empty : this.Shape.AbsoluteBoundingBox; } }
+		public override bool Equals(object obj) { DiagramItem o = obj as DiagramItem; return o != null && o.Shape == this.Shape && o.Field == this.Field; }
+		public override int GetHashCode() { return this.Shape == null ? 0 : this.Shape.GetHashCode(); }
 		public DiagramItem(ShapeElement shape, ShapeField field) { this.Shape = shape; this.Field = field; }
 		public DiagramItem(ShapeElement shape, ShapeField field, ListItemSubField subField) { this.Shape = shape; this.Field = field; this.SubField = subField; }
 		public ShapeElement Shape { get; private set; }
@@ -317,7 +330,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramHitTestInfo(DiagramClientView view) { this.View = view; }
 		public DiagramClientView View { get; private set; }
 		public DiagramItem HitDiagramItem { get; set; }
-		public ShapeElement HitShape { get { return this.HitDiagramItem == null ? null : this.HitDiagramItem.Shape; } }
 	}
 
 	public class DiagramEventArgs : EventArgs
@@ -326,6 +338,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramClientView DiagramClientView { get; private set; }
 		public bool Handled { get; set; }
 		public DiagramItem HitDiagramItem { get; set; }
+		public DiagramItem TargetItem { get { return this.HitDiagramItem; } }
 	}
 
 	public class DiagramPointEventArgs : DiagramEventArgs
@@ -338,6 +351,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DiagramKeyEventArgs(DiagramClientView view, Keys keyCode) : base(view) { this.KeyCode = keyCode; }
 		public Keys KeyCode { get; private set; }
+		public Keys KeyData { get { return this.KeyCode; } }
 		public bool Control { get; set; }
 		public bool Shift { get; set; }
 		public bool Alt { get; set; }
@@ -357,10 +371,14 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public string NewFileName { get; private set; }
 	}
 
-	public abstract class MouseAction
+	public abstract class MouseAction : IDisposable
 	{
+		public event EventHandler<DiagramEventArgs> MouseActionDeactivated;
+		protected virtual void OnMouseActionDeactivated(DiagramEventArgs e) { if (this.MouseActionDeactivated != null) this.MouseActionDeactivated(this, e); }
+		public void Dispose() { }
 		protected MouseAction(Diagram diagram) { this.Diagram = diagram; }
 		public Diagram Diagram { get; private set; }
+		protected ShapeElement MouseDownHitShape { get; set; }
 		public virtual Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition) { return currentCursor; }
 	}
 
@@ -416,6 +434,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		[DomainRole(DomainRoleOrder.Target, PropertyName = "Subject", Multiplicity = Multiplicity.ZeroOne, PropagatesDelete = true)]
 		public PresentationElement Presentation { get { return (PresentationElement)DomainRoleInfo.GetRolePlayer(this, PresentationDomainRoleId); } set { DomainRoleInfo.SetRolePlayer(this, PresentationDomainRoleId, value); } }
+
+		public static System.Collections.ObjectModel.ReadOnlyCollection<PresentationViewsSubject> GetLinksToPresentation(ModelElement element)
+		{
+			return DomainRoleInfo.GetElementLinks<PresentationViewsSubject>(element, SubjectDomainRoleId);
+		}
 
 		public static LinkedElementCollection<PresentationElement> GetPresentation(ModelElement element)
 		{
@@ -493,21 +516,25 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public RectangleD AbsoluteBounds { get; set; }
-		public RectangleD BoundingBox { get { return this.AbsoluteBounds; } }
 		public PointD Location { get { return this.AbsoluteBounds.Location; } set { RectangleD r = this.AbsoluteBounds; r.Location = value; this.AbsoluteBounds = r; } }
 		public SizeD Size { get { return this.AbsoluteBounds.Size; } set { RectangleD r = this.AbsoluteBounds; r.Size = value; this.AbsoluteBounds = r; } }
 		public virtual SizeD DefaultSize { get { return new SizeD(1, 1); } }
 		public virtual bool IsExpanded { get; set; }
 		public bool IsVisible { get { return !this.Hidden; } }
 		public bool Hidden { get; set; }
-		public virtual bool CanFocus { get { return true; } }
-		public virtual bool CanSelect { get { return true; } }
 		public virtual bool HasToolTip { get { return false; } }
 		public virtual bool HasBackgroundGradient { get { return false; } }
 		public virtual ShapeGeometry ShapeGeometry { get { return ShapeGeometries.Rectangle; } }
 		public virtual IList<ShapeField> ShapeFields { get { return this.CreateShapeFields(); } }
 		public virtual IList<Decorator> Decorators { get { return this.CreateDecorators(); } }
-		protected virtual StyleSet ClassStyleSet { get { StyleSet s = new StyleSet(); this.InitializeResources(s); return s; } }
+		protected virtual StyleSet ClassStyleSet { get { return this.CreateClassStyleSet(); } }
+
+		protected StyleSet CreateClassStyleSet()
+		{
+			StyleSet s = new StyleSet();
+			this.InitializeResources(s);
+			return s;
+		}
 
 		public StyleSet StyleSet
 		{
@@ -553,20 +580,46 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public virtual void OnInitialize() { }
 		public virtual void OnBoundsFixup(BoundsFixupState fixupState, int iteration, bool createdDuringViewFixup) { }
-		public virtual void OnChildConfiguring(ShapeElement child, bool createdDuringViewFixup) { }
-		public virtual void OnChildConfigured(ShapeElement child, bool childWasPlaced, bool createdDuringViewFixup) { }
+		protected virtual void OnChildConfiguring(ShapeElement child, bool createdDuringViewFixup) { }
 		public virtual void OnDoubleClick(DiagramPointEventArgs e) { }
 		public virtual void OnKeyDown(DiagramKeyEventArgs e) { }
 		public virtual void OnKeyUp(DiagramKeyEventArgs e) { }
 		public virtual void OnViewMouseEnter(DiagramPointEventArgs pointArgs) { }
-		public virtual void OnBeforePaint() { }
-		public virtual void OnPaintShape(DiagramPaintEventArgs e) { }
+		protected virtual void OnBeforePaint() { }
 		public virtual string GetToolTipText(DiagramItem item) { return string.Empty; }
 		public virtual void Invalidate() { }
 		public virtual void Invalidate(bool refreshBitmap) { }
 		public virtual void OnOrphaned(SerializationResult serializationResult) { }
-		public virtual bool ShouldAddShapeForElement(ModelElement element) { return true; }
-		public virtual ShapeElement CreateChildShape(ModelElement element) { return null; }
+		protected virtual bool ShouldAddShapeForElement(ModelElement element) { return true; }
+		protected virtual ShapeElement CreateChildShape(ModelElement element) { return null; }
+		public RectangleD AbsoluteBoundingBox { get { return this.AbsoluteBounds; } }
+		public double GridSize { get { return 0.125; } }
+		public virtual bool HasOutline { get { return true; } }
+		public virtual bool ShouldAutoPlaceChildShapes { get { return true; } }
+		protected virtual int ModifyLuminosity(int currentLuminosity, DiagramClientView view) { return currentLuminosity; }
+		protected virtual void OnAssociatedPropertyChanged(PropertyChangedEventArgs e) { }
+
+		/// <summary>Calls OnAssociatedPropertyChanged when the domain property of the presented element changes.</summary>
+		public void AssociateValueWith(Store store, Guid domainPropertyId)
+		{
+			DomainPropertyInfo property = store.DomainDataDirectory.GetDomainProperty(domainPropertyId);
+			store.EventManagerDirectory.ElementPropertyChanged.Add(property, (sender, e) =>
+			{
+				if (!this.IsDeleted && e.ModelElement == this.ModelElement)
+				{
+					this.OnAssociatedPropertyChanged(new PropertyChangedEventArgs(this, e.DomainProperty.Name, e.OldValue, e.NewValue));
+				}
+			});
+		}
+		public void Show() { this.Hidden = false; }
+		public void Hide() { this.Hidden = true; }
+		protected virtual void Dispose(bool disposing) { }
+
+		private NodeShape ShapeOf(ModelElement element)
+		{
+			Diagram diagram = this.Diagram;
+			return element == null ? null : PresentationViewsSubject.GetPresentation(element).OfType<NodeShape>().FirstOrDefault(s => s.Diagram == diagram);
+		}
 
 		public ShapeElement FixUpChildShapes(ModelElement childElement)
 		{
@@ -580,51 +633,78 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			{
 				shape.ModelElement = childElement;
 				this.NestedChildShapes.Add(shape);
+				ElementLink link = childElement as ElementLink;
+				BinaryLinkShape connector = shape as BinaryLinkShape;
+				if (link != null && connector != null && link.LinkedElements.Count == 2)
+				{
+					NodeShape from = this.ShapeOf(link.LinkedElements[0]);
+					NodeShape to = this.ShapeOf(link.LinkedElements[1]);
+					if (from != null && to != null)
+					{
+						connector.Connect(from, to);
+					}
+				}
 				shape.OnInitialize();
 			}
 			return shape;
 		}
 	}
 
-	public class DiagramPaintEventArgs : EventArgs
+	public class PropertyChangedEventArgs : EventArgs
 	{
-		public DiagramPaintEventArgs(Graphics graphics, RectangleD clipRectangle, DiagramClientView view) { this.Graphics = graphics; this.ClipRectangle = clipRectangle; this.View = view; }
-		public Graphics Graphics { get; private set; }
-		public RectangleD ClipRectangle { get; private set; }
-		public DiagramClientView View { get; private set; }
+		public PropertyChangedEventArgs(ShapeElement shape, string propertyName, object oldValue, object newValue)
+		{
+			this.ShapeElement = shape;
+			this.PropertyName = propertyName;
+			this.OldValue = oldValue;
+			this.NewValue = newValue;
+		}
+
+		public ShapeElement ShapeElement { get; private set; }
+		public string PropertyName { get; private set; }
+		public object OldValue { get; private set; }
+		public object NewValue { get; private set; }
 	}
 
 	public abstract class NodeShape : ShapeElement
 	{
 		protected NodeShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-		public virtual NodeSides ResizableSides { get { return NodeSides.All; } }
 		public virtual bool IsSingleCompartmentHeaderVisible { get { return true; } }
+		public GraphObject.VGNodeFixedStates LayoutObjectFixedFlags { get; set; }
 		public LinkedElementCollection<LinkShape> FromRoleLinkShapes { get { return new LinkedElementCollection<LinkShape>(this, LinkConnectsToNode.NodesDomainRoleId); } }
 		public LinkedElementCollection<LinkShape> ToRoleLinkShapes { get { return this.FromRoleLinkShapes; } }
 	}
-
-	[Flags]
-	public enum NodeSides { None = 0, Left = 1, Top = 2, Right = 4, Bottom = 8, All = 15 }
 
 	public abstract class LinkShape : ShapeElement
 	{
 		protected LinkShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual LinkDecorator DecoratorFrom { get; set; }
 		public virtual LinkDecorator DecoratorTo { get; set; }
-		protected virtual GraphObject.VGRoutingStyle DefaultRoutingStyle { get { return GraphObject.VGRoutingStyle.VGRouteStraight; } }
-		public GraphObject.VGRoutingStyle RoutingStyle { get; set; }
+		protected virtual Modeling.GraphObject.VGRoutingStyle DefaultRoutingStyle { get { return Modeling.GraphObject.VGRoutingStyle.VGRouteStraight; } }
 	}
 
 	public abstract class BinaryLinkShape : LinkShape
 	{
 		protected BinaryLinkShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-		public NodeShape FromShape { get; set; }
-		public NodeShape ToShape { get; set; }
+		public NodeShape FromShape { get { return this.FromLinkConnectsToNode == null ? null : this.FromLinkConnectsToNode.Nodes; } }
+		public NodeShape ToShape { get { return this.ToLinkConnectsToNode == null ? null : this.ToLinkConnectsToNode.Nodes; } }
+		public LinkConnectsToNode FromLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).FirstOrDefault(); } }
+		public LinkConnectsToNode ToLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).Skip(1).FirstOrDefault(); } }
+
+		public void SetDecorators(LinkDecorator decoratorFrom, SizeD fromSize, LinkDecorator decoratorTo, SizeD toSize, bool setCurrent)
+		{
+			this.DecoratorFrom = decoratorFrom;
+			this.DecoratorTo = decoratorTo;
+		}
 
 		public void Connect(NodeShape fromShape, NodeShape toShape)
 		{
-			this.FromShape = fromShape;
-			this.ToShape = toShape;
+			foreach (LinkConnectsToNode l in DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).ToList())
+			{
+				l.Delete();
+			}
+			new LinkConnectsToNode(this.Partition, new[] { new RoleAssignment(LinkConnectsToNode.LinkDomainRoleId, this), new RoleAssignment(LinkConnectsToNode.NodesDomainRoleId, fromShape) }, null);
+			new LinkConnectsToNode(this.Partition, new[] { new RoleAssignment(LinkConnectsToNode.LinkDomainRoleId, this), new RoleAssignment(LinkConnectsToNode.NodesDomainRoleId, toShape) }, null);
 		}
 	}
 
@@ -637,11 +717,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	}
 
 	public delegate IList ElementListGetter(ModelElement element);
-	public delegate string DisplayImageGetter(ModelElement element);
+	public delegate Image DisplayImageGetter(ModelElement element);
 
 	public class ElementListCompartmentDescription : CompartmentDescription
 	{
-		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor, bool allowCustomCompartmentFillColor, Font titleFont, Font itemFont, bool isDefaultCollapsed)
+		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor, bool allowCustomCompartmentFillColor, FontSettings titleFont, FontSettings itemFont, bool isDefaultCollapsed)
 			: base(name, title)
 		{
 			this.IsDefaultCollapsed = isDefaultCollapsed;
@@ -652,13 +732,30 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		protected CompartmentMapping(string compartmentId) { this.CompartmentId = compartmentId; }
 		public string CompartmentId { get; private set; }
+
+		public virtual void InitializeCompartmentShape(ShapeElement parentShape)
+		{
+			ElementListCompartmentMapping m = this as ElementListCompartmentMapping;
+			CompartmentShape shape = parentShape as CompartmentShape;
+			ElementListCompartment c = shape == null ? null : shape.FindCompartment(this.CompartmentId);
+			if (c != null && m != null && m.ElementListGetter != null && shape.ModelElement != null)
+			{
+				c.Items = m.ElementListGetter(shape.ModelElement);
+			}
+		}
 	}
 
 	public class ElementListCompartmentMapping : CompartmentMapping
 	{
 		public ElementListCompartmentMapping(string compartmentId, Guid displayPropertyId, Guid domainClassId, ElementListGetter elementListGetter)
+			: this(compartmentId, displayPropertyId, domainClassId, elementListGetter, null, null, null)
+		{
+		}
+
+		public ElementListCompartmentMapping(string compartmentId, Guid displayPropertyId, Guid domainClassId, ElementListGetter elementListGetter, Delegate elementFilter, DisplayImageGetter imageGetter, Delegate stringGetter)
 			: base(compartmentId)
 		{
+			this.ImageGetter = imageGetter;
 			this.DisplayPropertyId = displayPropertyId;
 			this.DomainClassId = domainClassId;
 			this.ElementListGetter = elementListGetter;
@@ -667,6 +764,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public Guid DisplayPropertyId { get; private set; }
 		public Guid DomainClassId { get; private set; }
 		public ElementListGetter ElementListGetter { get; private set; }
+		public DisplayImageGetter ImageGetter { get; set; }
 	}
 
 	public abstract class Compartment : NodeShape
@@ -679,6 +777,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public ElementListCompartment(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public IList Items { get; set; }
+		public DomainClassInfo DefaultCreationDomainClass { get; set; }
+		public void SetShowHideState(bool hidden) { this.Hidden = hidden; }
 	}
 
 	public abstract class CompartmentShape : NodeShape
@@ -686,6 +786,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected CompartmentShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual CompartmentDescription[] GetCompartmentDescriptions() { return new CompartmentDescription[0]; }
 		protected virtual CompartmentMapping[] GetCompartmentMappings(Type melType) { return new CompartmentMapping[0]; }
+		public CompartmentMapping[] GetCompartmentMappings() { return this.GetCompartmentMappings(this.ModelElement == null ? null : this.ModelElement.GetType()); }
+		public void SetShowHideState(bool hidden) { foreach (ElementListCompartment c in this.NestedChildShapes.OfType<ElementListCompartment>()) c.SetShowHideState(hidden); }
 		public ReadOnlyCollection<Compartment> Compartments { get { return this.NestedChildShapes.OfType<Compartment>().ToList().AsReadOnly(); } }
 		public ElementListCompartment FindCompartment(string name) { return this.NestedChildShapes.OfType<ElementListCompartment>().FirstOrDefault(c => c.Name == name); }
 	}
@@ -693,6 +795,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public abstract class SwimlaneShape : NodeShape
 	{
 		protected SwimlaneShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
+		public virtual bool ForwardDragDropToParent { get { return false; } }
 	}
 
 	/// <summary>A diagram: the top shape; its child shapes present the model's elements.</summary>
@@ -726,15 +829,52 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public virtual void PostDeserialization(bool successfulLoad) { }
+		public void Reroute() { }
+		public virtual ICollection TargetToolboxItemFilterAttributes { get { return new object[0]; } }
+		public DesignSurfaceElementOperations ElementOperations { get { return new DesignSurfaceElementOperations(this); } }
+		protected virtual ModelElement GetSourceRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.FromShape == null ? null : connector.FromShape.ModelElement; }
+		protected virtual ModelElement GetTargetRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.ToShape == null ? null : connector.ToShape.ModelElement; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo) { return false; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo, bool includeTolerance) { return false; }
 		public virtual void OnDragOver(GraphObject.DiagramDragEventArgs e) { }
 		public virtual void OnDragDrop(GraphObject.DiagramDragEventArgs e) { }
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection) { }
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection, GraphObject.VGRoutingStyle routingStyle, GraphObject.PlacementValueStyle placementStyle, bool route) { }
-		public Bitmap CreateBitmap(ICollection selection, DiagramClientView.BitmapPreference preference) { return new Bitmap(1, 1); }
-		public Type CreateBitmapPreference { get { return typeof(DiagramClientView.BitmapPreference); } }
-		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild) { }
+		public enum CreateBitmapPreference { FavorClarityOverSmallSize, FavorSmallSizeOverClarity }
+
+		/// <summary>A blank picture of the shapes' extent: nothing is painted here.</summary>
+		public Bitmap CreateBitmap(ICollection shapes, CreateBitmapPreference preference)
+		{
+			RectangleD r = shapes.OfType<ShapeElement>().Aggregate(RectangleD.Empty, (a, e) => RectangleD.Union(a, e.AbsoluteBounds));
+			return new Bitmap(Math.Max(1, (int)(r.Width * 96)), Math.Max(1, (int)(r.Height * 96)));
+		}
+		/// <summary>Gives newChild a shape (or connector) in every diagram shape that presents existingParent.</summary>
+		public static void FixUpDiagram(ModelElement existingParent, ModelElement newChild)
+		{
+			if (existingParent == null || newChild == null || newChild.IsDeleted)
+			{
+				return;
+			}
+			foreach (ShapeElement parentShape in PresentationViewsSubject.GetPresentation(existingParent).OfType<ShapeElement>().ToList())
+			{
+				parentShape.FixUpChildShapes(newChild);
+			}
+		}
+	}
+
+	/// <summary>Merges dropped prototypes into a diagram's model.</summary>
+	public class DesignSurfaceElementOperations
+	{
+		public DesignSurfaceElementOperations(Diagram diagram) { this.Diagram = diagram; }
+		public Diagram Diagram { get; private set; }
+		public bool CanMerge(ModelElement targetElement, IDataObject data) { return data != null && data.GetDataPresent(ElementGroupPrototype.DefaultDataFormatName); }
+
+		/// <summary>Creates the elements of the dropped prototype in the target's partition.</summary>
+		public ElementGroup Merge(ModelElement targetElement, IDataObject data, PointF point)
+		{
+			ElementGroupPrototype prototype = data == null ? null : data.GetData(ElementGroupPrototype.DefaultDataFormatName) as ElementGroupPrototype;
+			return prototype == null ? null : prototype.CreateElementGroup(targetElement.Partition);
+		}
 	}
 
 	/// <summary>The control that shows a diagram; a plain control here.</summary>
@@ -743,23 +883,19 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public DiagramView() { this.DiagramClientView = new DiagramClientView(this); }
 		public Diagram Diagram { get; set; }
 		public DiagramClientView DiagramClientView { get; private set; }
-		public virtual bool HasWatermark { get; set; }
-		public string Watermark { get; set; }
+		public System.Drawing.Design.IToolboxService Toolbox { get { return null; } }
+		public bool SelectedToolboxItemSupportsFilterString(string filter) { return false; }
 		public Diagram0Selection Selection { get { return this.DiagramClientView.Selection; } }
 	}
 
 	public class Diagram0Selection : List<DiagramItem>
 	{
 		public DiagramItem PrimaryItem { get { return this.Count == 0 ? null : this[0]; } }
-		public DiagramItem FocusedItem { get { return this.PrimaryItem; } }
 		public void Set(DiagramItem item) { this.Clear(); this.Add(item); }
-		public DiagramItem[] TopLevelItems { get { return this.ToArray(); } }
 	}
 
 	public class DiagramClientView : Control
 	{
-		public enum BitmapPreference { Default, Bitmap, Metafile }
-
 		public DiagramClientView(DiagramView view) { this.DiagramView = view; this.Selection = new Diagram0Selection(); this.ZoomFactor = 1; }
 		public DiagramView DiagramView { get; private set; }
 		public Diagram Diagram { get { return this.DiagramView.Diagram; } }
@@ -767,6 +903,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public float ZoomFactor { get; set; }
 		public RectangleD ViewBounds { get; set; }
 		public MouseAction ActiveMouseAction { get; set; }
+		public Diagram0Selection HighlightedShapes { get; private set; } = new Diagram0Selection();
 		public void ZoomToFit() { this.ZoomFactor = 1; }
 		public void ZoomIn() { this.ZoomFactor *= 1.25f; }
 		public void ZoomOut() { this.ZoomFactor /= 1.25f; }
@@ -808,6 +945,41 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 	}
 
+	/// <summary>Writes a shape's bounds and expanded state as attributes and reads them back.</summary>
+	public abstract class ShapeElementXmlSerializer : DomainClassXmlSerializer
+	{
+		protected override void ReadPropertiesFromAttributes(SerializationContext serializationContext, ModelElement element, System.Xml.XmlReader reader)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			string bounds = reader.GetAttribute("absoluteBounds");
+			if (!string.IsNullOrEmpty(bounds))
+			{
+				double[] v = bounds.Split(',').Select(p => double.Parse(p.Trim(), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+				if (v.Length == 4)
+				{
+					shape.AbsoluteBounds = new RectangleD(v[0], v[1], v[2], v[3]);
+				}
+			}
+			string expanded = reader.GetAttribute("isExpanded");
+			if (!string.IsNullOrEmpty(expanded))
+			{
+				shape.IsExpanded = System.Xml.XmlConvert.ToBoolean(expanded);
+			}
+		}
+
+		protected override void WritePropertiesAsAttributes(SerializationContext serializationContext, ModelElement element, System.Xml.XmlWriter writer)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			RectangleD r = shape.AbsoluteBounds;
+			writer.WriteAttributeString("absoluteBounds", string.Join(", ", new[] { r.X, r.Y, r.Width, r.Height }.Select(d => d.ToString(System.Globalization.CultureInfo.InvariantCulture))));
+			writer.WriteAttributeString("isExpanded", System.Xml.XmlConvert.ToString(shape.IsExpanded));
+		}
+	}
+
+	public class NodeShapeSerializer : ShapeElementXmlSerializer { }
+	public class CompartmentShapeSerializer : NodeShapeSerializer { }
+	public class DiagramSerializer : NodeShapeSerializer { }
+
 	public class CoreDesignSurfaceCopyClosure : CopyClosureFilter { }
 	public class CoreDesignSurfaceDeleteClosure : CoreDeleteClosure { }
 }
@@ -824,5 +996,15 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams.GraphObject
 		public DiagramDragEventArgs(DiagramClientView view, PointD point, IDataObject data) : base(view, point) { this.Data = data; }
 		public IDataObject Data { get; private set; }
 		public DragDropEffects Effect { get; set; }
+		public DragDropEffects AllowedEffect { get; set; }
+	}
+}
+
+namespace Microsoft.VisualStudio.Modeling
+{
+	/// <summary>Holds the routing style that connectors name as GraphObject.VGRoutingStyle.</summary>
+	public static class GraphObject
+	{
+		public enum VGRoutingStyle { VGRouteNone, VGRouteStraight, VGRouteRightAngle, VGRouteCenterToCenter, VGRouteOrgChartNS, VGRouteTreeNS, VGRouteNetwork }
 	}
 }

@@ -87,11 +87,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public void EnableRule(Type ruleType) { this.SetEnabled(ruleType, true); }
 		public void DisableRule(Type ruleType) { this.SetEnabled(ruleType, false); }
 
-		public bool IsRuleEnabled(Type ruleType)
-		{
-			return this.rules.Any(r => r.GetType() == ruleType && r.IsEnabled);
-		}
-
 		private void SetEnabled(Type ruleType, bool enabled)
 		{
 			foreach (Rule r in this.rules.Where(r => r.GetType() == ruleType))
@@ -273,6 +268,8 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public ElementLink ElementLink { get { return (ElementLink)this.ModelElement; } }
+		public ElementLink Link { get { return (ElementLink)this.ModelElement; } }
+		public DomainRelationshipInfo DomainRelationship { get { return this.SourceDomainRole.DomainRelationship; } }
 		public DomainRoleInfo SourceDomainRole { get; private set; }
 		public DomainRoleInfo CounterpartDomainRole { get { return this.SourceDomainRole.OppositeDomainRole; } }
 		public ModelElement SourceElement { get; private set; }

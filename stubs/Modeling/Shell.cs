@@ -16,19 +16,18 @@ using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.Modeling.Shell
 {
-	public enum RelatedFileType { DiagramFile, ModelFile }
+	[Flags]
+	public enum RelatedFileType { None = 0, FileName = 1, Nestable = 2, Relationship = 4 }
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class ProvideRelatedFileAttribute : RegistrationAttribute
 	{
-		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, ProjectSystem projectSystem, FileOptions fileOptions) { }
-		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension, RelatedFileType fileType) { }
+		public ProvideRelatedFileAttribute(string primaryFileExtension, string relatedFileExtension) { }
+		public string ProjectSystem { get; set; }
+		public RelatedFileType FileOptions { get; set; }
 		public override void Register(RegistrationContext context) { }
 		public override void Unregister(RegistrationContext context) { }
 
-		public enum ProjectSystem { Any, CSharp, VisualBasic }
-		[Flags]
-		public enum FileOptions { None = 0, Nestable = 1, Relationship = 2 }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
@@ -41,7 +40,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 	public sealed class ProvideBindingPathAttribute : RegistrationAttribute
 	{
-		public string SubPath { get; set; }
 		public override void Register(RegistrationContext context) { }
 		public override void Unregister(RegistrationContext context) { }
 	}
@@ -65,9 +63,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	public static class CommonModelingCommands
 	{
 		public static readonly Guid CommonModelingGuid = new Guid("2b7a2a3c-7a3b-4f1e-9d7c-1b7f8e9a0c01");
-		public static readonly CommandID ModelExplorerDelete = new CommandID(CommonModelingGuid, 0x100);
 		public static readonly CommandID ValidateModel = new CommandID(CommonModelingGuid, 0x101);
-		public static readonly CommandID ViewModelExplorer = new CommandID(CommonModelingGuid, 0x102);
 	}
 
 	/// <summary>A menu command whose status handler decides visibility and enabled state.</summary>
@@ -77,6 +73,81 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			: base(invokeHandler, null, statusHandler, id)
 		{
 		}
+	}
+
+	/// <summary>Base of a designer's command set: the commands it adds to the menu service and
+	/// the document view and selection they act on.</summary>
+	public abstract class CommandSet
+	{
+		protected CommandSet(IServiceProvider serviceProvider)
+		{
+			this.ServiceProvider = serviceProvider;
+		}
+
+		public IServiceProvider ServiceProvider { get; private set; }
+		protected IMenuCommandService MenuService { get { return this.ServiceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService; } }
+		protected ModelingDocView CurrentDocView { get { return ModelingDocView.Active; } }
+		protected ModelingDocData CurrentDocData { get { return this.CurrentDocView == null ? null : this.CurrentDocView.DocData; } }
+		protected System.Collections.ICollection CurrentSelection { get { return this.CurrentDocView == null ? new object[0] : this.CurrentDocView.GetSelectedComponents(); } }
+		protected bool SingleSelection { get { return this.CurrentSelection.Count == 1; } }
+
+		public void Initialize()
+		{
+			IMenuCommandService service = this.MenuService;
+			if (service != null)
+			{
+				foreach (MenuCommand command in this.GetMenuCommands())
+				{
+					service.AddCommand(command);
+				}
+			}
+		}
+
+		protected virtual IList<MenuCommand> GetMenuCommands() { return new List<MenuCommand>(); }
+
+		protected bool IsDiagramSelected()
+		{
+			return this.CurrentSelection.OfType<object>().Any(o => o is Diagram);
+		}
+
+		/// <summary>Deletes the model elements selected (or presented by the selected shapes).</summary>
+		protected virtual void ProcessOnMenuDeleteCommand()
+		{
+			List<ModelElement> elements = this.CurrentSelection.OfType<ModelElement>().Where(e => !(e is Diagram)).Select(e => e is PresentationElement && ((PresentationElement)e).Subject != null ? ((PresentationElement)e).Subject : e).Distinct().ToList();
+			if (elements.Count == 0)
+			{
+				return;
+			}
+			using (Transaction t = elements[0].Store.TransactionManager.BeginTransaction("Delete"))
+			{
+				foreach (ModelElement e in elements)
+				{
+					e.Delete();
+				}
+				t.Commit();
+			}
+		}
+
+		protected virtual void ProcessOnStatusDeleteCommand(MenuCommand command)
+		{
+			command.Enabled = command.Visible = this.CurrentSelection.OfType<ModelElement>().Any(e => !(e is Diagram));
+		}
+
+		protected virtual void ProcessOnStatusEditCompartmentItemCommand(MenuCommand command)
+		{
+			command.Enabled = command.Visible = this.SingleSelection;
+		}
+
+		protected virtual void ProcessOnMenuSelectAllCommand()
+		{
+			SingleDiagramDocView view = this.CurrentDocView as SingleDiagramDocView;
+			if (view != null && view.Diagram != null)
+			{
+				view.SetSelectedComponents(view.Diagram.NestedChildShapes.ToList());
+			}
+		}
+
+		protected virtual void ProcessOnMenuPrintPreviewCommand() { }
 	}
 
 	/// <summary>The package of a DSL designer: creates the tool windows and holds the toolbox items.</summary>
@@ -118,7 +189,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return w;
 		}
 
-		protected void AddEditorFactory(IVsEditorFactory factory) { }
 	}
 
 	public abstract class ToolWindow : ToolWindowPane
@@ -130,7 +200,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual int BitmapResource { get { return 0; } }
 		protected virtual int BitmapIndex { get { return 0; } }
 		protected virtual CommandID ContextMenuId { get { return null; } }
-		public IVsWindowFrame Frame0 { get { return this.Frame as IVsWindowFrame; } }
+		public new IVsWindowFrame Frame { get { return base.Frame as IVsWindowFrame; } }
+		public IServiceProvider ServiceProvider { get { return (IServiceProvider)this; } }
+		public ModelingDocData DocData { get; private set; }
+		protected virtual bool EnableUndo { get { return false; } }
+		private System.Collections.ICollection selection = new object[0];
+		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
+		public object PrimarySelection { get { return this.selection.OfType<object>().FirstOrDefault(); } }
 		public virtual Control ContainerControl { get { return this.Window as Control; } }
 		public bool Zombied { get; private set; }
 		protected virtual void OnToolWindowCreate() { }
@@ -166,11 +242,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public object SelectedNode { get { return this.ObjectModelBrowser.SelectedNode; } }
 	}
 
-	public class ModelExplorerContainerBase : ModelExplorerTreeContainer
-	{
-		public ModelExplorerContainerBase(IServiceProvider serviceProvider) : base(serviceProvider) { }
-	}
-
 	/// <summary>Document data of a model file: its store, file name, root element and views.</summary>
 	public abstract class DocData : IDisposable
 	{
@@ -184,6 +255,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public IServiceProvider ServiceProvider { get; private set; }
 		public Guid EditorFactoryId { get; private set; }
+		public uint Cookie { get; set; }
 		public string FileName { get; protected set; }
 		public IVsHierarchy Hierarchy { get; set; }
 		public uint ItemId { get; set; }
@@ -202,7 +274,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			return 0;
 		}
 
-		public virtual void Load(string fileName, bool isReload)
+		public event EventHandler DocumentClosing;
+		public event EventHandler DocumentLoaded;
+
+		protected virtual void Load(string fileName, bool isReload)
 		{
 			this.FileName = fileName;
 			this.IsDocumentReloading = isReload;
@@ -227,11 +302,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected virtual void Save(string fileName) { }
 		protected virtual void OnDocumentLoading(EventArgs e) { }
-		protected virtual void OnDocumentLoaded(EventArgs e) { }
+		protected virtual void OnDocumentLoaded(EventArgs e) { if (this.DocumentLoaded != null) this.DocumentLoaded(this, e); }
 		protected virtual void OnDocumentReloaded(EventArgs e) { }
 		protected virtual void OnDocumentSaving(EventArgs e) { }
 		protected virtual void OnDocumentSaved(EventArgs e) { }
-		protected virtual void OnDocumentClosing(EventArgs e) { }
+		protected virtual void OnDocumentClosing(EventArgs e) { if (this.DocumentClosing != null) this.DocumentClosing(this, e); }
+		public void Close() { this.OnDocumentClosing(EventArgs.Empty); }
+		public void LoadFile(string fileName) { this.Load(fileName, false); }
 		protected virtual bool CanSave(bool allowUserInterface) { return true; }
 		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
 		public virtual void MarkDocumentChangedForBackup() { }
@@ -315,8 +392,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public void AddErrorListItem(object item) { }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
-		public void SuspendFileChangeNotification() { }
-		public void ResumeFileChangeNotification() { }
+		public void SuspendFileChangeNotification(string fileName) { }
+		public void ResumeFileChangeNotification(string fileName) { }
+		public virtual void Initialize(Store sharedStore) { }
 	}
 
 	public abstract class ModelingDocView : IDisposable
@@ -329,18 +407,24 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			{
 				docData.AddView(this);
 			}
+			Active = this;
 		}
 
 		public ModelingDocData DocData { get; private set; }
 		public IServiceProvider ServiceProvider { get; private set; }
+		internal static ModelingDocView Active { get; private set; }
 		public virtual IWin32Window Window { get { return null; } }
 		public IVsWindowFrame Frame { get; set; }
+		public event EventHandler SelectionChanged;
+		protected virtual string DefaultToolboxTabName { get { return string.Empty; } }
+		protected virtual int DefaultToolboxTabToolboxItemsCount { get { return 0; } }
+		protected virtual CommandID ContextMenuId { get { return null; } }
 		public object PrimarySelection { get { return this.GetSelectedComponents().OfType<object>().FirstOrDefault(); } }
 		public int SelectionCount { get { return this.GetSelectedComponents().Count; } }
 		private System.Collections.ICollection selection = new object[0];
 		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
 		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
-		protected virtual void OnSelectionChanged(EventArgs e) { }
+		protected virtual void OnSelectionChanged(EventArgs e) { Active = this; if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
 		protected virtual bool LoadView() { return true; }
 		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
 		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }
@@ -352,7 +436,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			GC.SuppressFinalize(this);
 		}
 
-		protected virtual void Dispose(bool disposing) { }
+		protected virtual void Dispose(bool disposing)
+		{
+			if (Active == this)
+			{
+				Active = null;
+			}
+		}
 	}
 
 	public abstract class DiagramDocView : ModelingDocView
@@ -387,7 +477,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		public IServiceProvider ServiceProvider { get; private set; }
-		protected virtual ModelingDocData CreateDocData(string fileName, IVsHierarchy hierarchy, uint itemId) { return null; }
+		public virtual ModelingDocData CreateDocData(string fileName, IVsHierarchy hierarchy, uint itemId) { return null; }
 		protected abstract ModelingDocView CreateDocView(ModelingDocData docData, string physicalView, out string editorCaption);
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return null; }
 		public virtual void Initialize(Store sharedStore) { }
@@ -452,8 +542,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	public class SubordinateDocumentLockHolder : IDisposable
 	{
 		public SubordinateDocumentLockHolder(string fileName) { this.FileName = fileName; }
+		public DocData SubordinateDocData { get; set; }
 		public string FileName { get; private set; }
-		public void UnlockSubordinateDocument() { }
 		public void Dispose() { }
 	}
 
@@ -470,8 +560,16 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 	}
 
-	public class TypeResolver
+	/// <summary>Finds the diagram shape of a model element; there is no editor window to show it in.</summary>
+	public class ModelElementLocator
 	{
+		public ModelElementLocator(IServiceProvider serviceProvider) { this.ServiceProvider = serviceProvider; }
+		public IServiceProvider ServiceProvider { get; private set; }
+
+		public bool NavigateTo(Guid logicalView, ModelElement element)
+		{
+			return element != null && !element.IsDeleted && (element is PresentationElement || PresentationViewsSubject.GetPresentation(element).Count > 0);
+		}
 	}
 }
 
@@ -481,13 +579,13 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public class StandardSerializerLocator : ISerializerLocator
 	{
 		public StandardSerializerLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
-		public IDomainModelSerializer LocateSerializer(Guid domainModelId) { return null; }
+		public Microsoft.VisualStudio.Modeling.DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType) { return null; }
 	}
 
 	public class StandardExtensionLocator : IExtensionLocator
 	{
 		public StandardExtensionLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
-		public IEnumerable<Type> GetExtensionTypes() { return new Type[0]; }
+		public IEnumerable<Type> GetExtendingDomainModels(Type domainModelType) { return new Type[0]; }
 	}
 }
 

@@ -4,21 +4,9 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Exceptions
 {
-    public class AggregateMetadataSource
-    {
-    }
 
-    public class AuthorizationException : Exception
-    {
-    }
 
-    public class ConfigurationException : Exception
-    {
-    }
 
-    public class DataStoreException : Exception
-    {
-    }
 
     public class DatabaseEventsCollection
     {
@@ -28,19 +16,7 @@ namespace Telerik.OpenAccess.Exceptions
     {
     }
 
-    public class DatabaseNotFoundException : Exception
-    {
-    }
 
-    public class LicensingException : Exception
-    {
-    }
 
-    public class MetadataException : Exception
-    {
-    }
 
-    public class SQLException : Exception
-    {
-    }
 }
