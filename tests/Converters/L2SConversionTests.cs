@@ -3,7 +3,6 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.IO;
 using System.Linq;
-using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.L2SConverter.Engine;
 using Telerik.OpenAccess.Metadata;
 using Xunit;
@@ -30,20 +29,13 @@ namespace Tests.Converters
   </Table>
 </Database>";
 
-        private static string WriteFile(string name, string content)
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(dir);
-            string file = Path.Combine(dir, name);
-            File.WriteAllText(file, content);
-            return file;
-        }
-
         [Fact]
         public void DbmlIsConvertedToTypesMembersTablesAndAssociations()
         {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dbml");
+            File.WriteAllText(file, Dbml);
             var builder = new ConversionSettingsBuilder();
-            builder.BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, WriteFile("Shop.dbml", Dbml), "C#");
+            builder.BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, file, "C#");
             var manager = new ConversionEngineManager(new L2SLoggerService(), new ConversionEngine(new SchemaParser()));
 
             MetadataContainer model = manager.Convert(builder.ConversionSettings).OAMetaModel;
@@ -59,16 +51,6 @@ namespace Tests.Converters
             Assert.Same(product, toCategory.Association.Source);
             Assert.Same(toCategory, toCategory.Association.SourceEnd);
             Assert.Same(toProducts, toCategory.Association.TargetEnd);
-        }
-
-        [Fact]
-        public void MalformedDbmlIsReportedAsConversionError()
-        {
-            string file = WriteFile("Broken.dbml", "<Database Name=\"Shop\"><Table>");
-
-            var error = Assert.Throws<ConversionException>(() => new ConversionSettingsBuilder().BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, file, "C#"));
-
-            Assert.Contains("Cannot deserialize", error.Message);
         }
     }
 

@@ -1,6 +1,3 @@
-// Rename to .cs once 015's TextTemplatingHost is in the build (it needs 018's
-// EntityDiagramsDirectiveProcessor). Mono.TextTemplating cannot compile templates here (no csc in
-// Debian's Mono), so the template is preprocessed, compiled with CodeDom and run.
 using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
