@@ -10,10 +10,8 @@ namespace Telerik.OpenAccess.CodeGeneration
     /// </summary>
     public class CodeGenDataAttribute : MetaItemAttribute
     {
-        public const string CodeGenDataKey = "CodeGenData";
-
         public CodeGenDataAttribute(List<Attribute> attributes)
-            : base(CodeGenDataKey, attributes, MetaAttributeKind.Simple)
+            : base(MetadataConstants.MetaTypeCustomAttributes, attributes, MetaAttributeKind.Simple)
         {
         }
     }
