@@ -67,9 +67,12 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter.Adapter
         /// </summary>
         public override void SaveTempFilesTo(string filename)
         {
+            // The files are listed before the target is created, so saving into the folder that
+            // was read does not read the target itself.
+            FileInfo[] files = GetFiles();
             using (FileStream target = File.Create(filename + this.extension))
             {
-                foreach (FileInfo file in GetFiles())
+                foreach (FileInfo file in files)
                 {
                     using (FileStream source = file.OpenRead())
                     {

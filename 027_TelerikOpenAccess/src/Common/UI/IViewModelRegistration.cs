@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Common.UI
@@ -21,5 +22,10 @@ namespace Telerik.OpenAccess.Common.UI
 		/// Gets the child view models relative to this view model.
 		/// </summary>
 		IList<IViewModelRegistration> ChildRegistrations { get; }
+
+		/// <summary>
+		/// Gets the action run when a wizard moves forward past this view model.
+		/// </summary>
+		Action SequenceTransitionAction { get; }
 	}
 }
