@@ -1,5 +1,5 @@
 using Telerik.OpenAccess.Common.UI;
-using Telerik.OpenAccess.Common.UI.Utils;
+using static Telerik.OpenAccess.Common.UI.Utils;
 using System.Windows.Input;
 using System.IO;
 
