@@ -11,6 +11,7 @@ using Telerik.OpenAccess.Metadata.Relational;
 using System.Collections;
 using System.Diagnostics;
 using Telerik.Data.Dsl.Bridge;
+using Telerik.OpenAccess.BatchOperationsDialog;
 
 namespace Telerik.Data.Dsl
 {

@@ -20,7 +20,7 @@ namespace Telerik.Data.Dsl
 	[DomainModelOwner(typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel))]
 	[System.CLSCompliant(true)]
 	[global::System.ComponentModel.TypeDescriptionProvider(typeof(global::Telerik.Data.Dsl.CommentTypeDescriptionProvider))]
-	public class Comment : global::Microsoft.VisualStudio.Modeling.DomainElement
+	public class Comment : global::Telerik.Data.Dsl.DomainElement
 	{
 		#region Constructor, domain class Id
 
@@ -815,7 +815,7 @@ namespace Telerik.Data.Dsl
 	[DomainObjectId("fdecc2fe-3580-479b-9279-dbfa07b6c0ff")]
 	[DomainModelOwner(typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel))]
 	[System.CLSCompliant(true)]
-	public class MetaParameter : global::Microsoft.VisualStudio.Modeling.DomainElement
+	public class MetaParameter : global::Telerik.Data.Dsl.DomainElement
 	{
 		#region Constructor, domain class Id
 

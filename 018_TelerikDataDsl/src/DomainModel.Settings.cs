@@ -1,3 +1,4 @@
+using System;
 namespace Telerik.Data.Dsl {
 	using System;
 	using System.Collections;

@@ -3,7 +3,7 @@ namespace Telerik.Data.Dsl
 	/// <summary>
 	/// DomainTypeSerializer Serializer
 	/// </summary>
-	public class DomainTypeSerializer : global::Microsoft.VisualStudio.Modeling.DomainElementSerializer
+	public class DomainTypeSerializer : global::Telerik.Data.Dsl.DomainElementSerializer
 	{
 		private global::System.Collections.Generic.Dictionary<string, global::Microsoft.VisualStudio.Modeling.DomainClassInfo> derivedClasses;
 		private global::System.Collections.Generic.Dictionary<string, global::Microsoft.VisualStudio.Modeling.DomainClassInfo> derivedClassMonikers;

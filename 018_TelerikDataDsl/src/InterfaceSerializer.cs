@@ -7,7 +7,7 @@ namespace Telerik.Data.Dsl
 	/// <summary>
 	/// DomainClassInterfaceSerializer InterfaceSerializer.
 	/// </summary>
-	public class InterfaceSerializer : Microsoft.VisualStudio.Modeling.DomainTypeSerializer
+	public class InterfaceSerializer : DomainTypeSerializer
 	{
 		/// <summary>
 		/// Cache from XML tag name to a non-abstract descendant domain class of Interface. It is

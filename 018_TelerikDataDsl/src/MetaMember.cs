@@ -21,7 +21,7 @@ namespace Telerik.Data.Dsl
     [DomainModelOwner(typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel))]
     [DisplayNameResource("Telerik.Data.Dsl.MetaMember.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
     [DescriptionResource("Telerik.Data.Dsl.MetaMember.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
-    public abstract partial class MetaMember : global::Microsoft.VisualStudio.Modeling.DomainElement
+    public abstract partial class MetaMember : global::Telerik.Data.Dsl.DomainElement
     {
         #region Constructor, domain class Id
 
