@@ -13,3 +13,10 @@ namespace Telerik.Data.Modeling
 	{
 	}
 }
+
+namespace Telerik.OpenAccess.MetaTree.Mapping
+{
+	internal static class DslNamespaceMarker
+	{
+	}
+}

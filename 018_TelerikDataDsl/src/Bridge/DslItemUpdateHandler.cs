@@ -122,6 +122,49 @@ namespace Telerik.Data.Dsl.Bridge
         /// <summary>
         /// Collects the added and changed entries for TRelationalItem found under the given entry.
         /// </summary>
+        public virtual void UpdateDslItems(ISortedChanges changes)
+        {
+            foreach (TConceptualItem conceptualItem in this.GetConceptualItems().ToList())
+            {
+                TRelationalItem relationalItem;
+                ChangeSetEntry changeEntry = this.FindCorrespondingChangeEntry(changes.ChangedItems, this.GetRelationalItems(conceptualItem), out relationalItem);
+                if (changeEntry == null)
+                {
+                    continue;
+                }
+                TDslItem dslItem = this.GetDslItem(conceptualItem);
+                if (changeEntry.ChangeType == ChangeType.ChangedAndMoved)
+                {
+                    this.RemoveDslItem(dslItem, conceptualItem);
+                    continue;
+                }
+                TConceptualItem oldConceptualItem = this.GetOldConceptualItem(relationalItem);
+                List<MetadataConstants> userChangedProperties = this.UpdateConceptualItem(conceptualItem, oldConceptualItem, relationalItem);
+                if (dslItem != null)
+                {
+                    this.UpdateDslItem(dslItem, conceptualItem, changeEntry, userChangedProperties);
+                    this.UpdateChildDslItems(dslItem, conceptualItem, oldConceptualItem, changeEntry);
+                }
+            }
+            if (!this.CanAddNewItem())
+            {
+                return;
+            }
+            foreach (ChangeSetEntry addedEntry in changes.AddedItems)
+            {
+                TRelationalItem relationalItem = this.FindAddedRelationalItem(addedEntry.ToItem as TRelationalItem);
+                if (relationalItem == null)
+                {
+                    continue;
+                }
+                TConceptualItem conceptualItem = this.AddNewConceptualItem(relationalItem);
+                if (conceptualItem != null)
+                {
+                    this.AddNewDslItem(conceptualItem);
+                }
+            }
+        }
+
         public static ISortedChanges GetSortedChanges(ChangeSetEntry changeEntry)
         {
             FindChangesForTypeVisitor<TRelationalItem> visitor = new FindChangesForTypeVisitor<TRelationalItem>();

@@ -6,6 +6,7 @@ using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 namespace Telerik.Data.Dsl.Bridge
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     /// <summary>
     /// Keeps one diagram class's property elements in step with the members of a persistent type.
     /// The old persistent type may be null, in which case no old member is ever found for a column.
