@@ -12,6 +12,12 @@ namespace Telerik.Data.Dsl.DslPackage
         private static readonly DslServiceLocator instance = new DslServiceLocator();
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
 
+        private DslServiceLocator()
+        {
+            this.RegisterService<IDslUIService>(new DslUIService());
+            this.RegisterService<IDslEditorService>(new DslEditorService());
+        }
+
         public static DslServiceLocator Instance
         {
             get { return instance; }
