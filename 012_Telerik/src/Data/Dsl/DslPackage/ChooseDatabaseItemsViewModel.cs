@@ -13,7 +13,7 @@ using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.OpenAccess.Common.UI;
-using Telerik.OpenAccess.Common.UI.Utils;
+using static Telerik.OpenAccess.Common.UI.Utils;
 using TelerikErrorHelper = Telerik.OpenAccess.Common.UI.ErrorHelper;
 
 using DslErrorHelper = Telerik.OpenAccess.Common.UI.ErrorHelper;

@@ -24,6 +24,7 @@ using System.Collections;
 using Telerik.Windows.Controls;
 using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.Tools.MappingMigration;
+using ProjectItem = EnvDTE.ProjectItem;
 using Telerik.OpenAccess.Web.UI;
 using Telerik.OpenAccess.Metadata;
 using System.Linq;

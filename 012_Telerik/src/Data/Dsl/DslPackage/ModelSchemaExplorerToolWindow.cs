@@ -20,6 +20,8 @@ namespace Telerik.Data.Dsl.DslPackage
     using Telerik.OpenAccess.Metadata.Relational;
     using Telerik.Data.Dsl;
     using Telerik.VS.Data.Design;
+    using TableTreeNode = Telerik.VS.Data.Design.TableTreeNode;
+    using DomainModel = Telerik.Data.Dsl.DomainModel;
 
     #region ModelSchemaExplorerToolWindow
 

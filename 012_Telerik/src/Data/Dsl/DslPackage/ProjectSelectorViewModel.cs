@@ -11,6 +11,7 @@ using Telerik.OpenAccess.Common.UI;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using Properties = EnvDTE.Properties;
     public partial class ProjectSelectorViewModel : ViewModelBase<IProjectSelectorView>
     {
         #region Private fields

@@ -12,7 +12,7 @@ using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.VS.Data.Design;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Common.UI;
-using Telerik.OpenAccess.Common.UI.Utils;
+using static Telerik.OpenAccess.Common.UI.Utils;
 using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.Extensibility.Contracts;
 

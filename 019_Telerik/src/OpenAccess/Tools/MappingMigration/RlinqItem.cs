@@ -8,6 +8,7 @@ using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Tools.MappingMigration;
+using ModelSettings = Telerik.Data.Dsl.ModelSettings;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {

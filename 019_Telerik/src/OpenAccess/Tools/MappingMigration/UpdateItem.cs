@@ -9,14 +9,14 @@ using Telerik.OpenAccess.Tools.MappingMigration.RequiredDnaVersion;
 using Telerik.OpenAccess.Tools.MappingMigration.Log;
 using Telerik.OpenAccess.Tools.MappingMigration.TypeConverters;
 using Telerik.OpenAccess.Tools.MappingMigration.RequiredAssemblies;
-using Telerik.VS.Data.Design.Utils;
+using static Telerik.VS.Data.Design.Utils;
 using Telerik.VS.Data.Design;
 using Telerik.VS.Data.Design.TypeConverterAssemblyResolver;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.OpenAccess.Editors;
 using System.Windows.Forms;
 using Telerik.VS.Data.Design.MappingMigration.Commands;
-using Telerik.OpenAccess.Database;
+using static Telerik.OpenAccess.Database;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Upgrade;
 

@@ -10,6 +10,7 @@ using Telerik.VS.Data.Design;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {
+    using ProjectItem = EnvDTE.ProjectItem;
     /// <summary>
     /// Design-time helpers that read the active solution through EnvDTE and the modeling store;
     /// every member is static and keeps no state between calls.
