@@ -1,0 +1,59 @@
+using System;
+using System.Linq;
+using Microsoft.VisualStudio.Modeling.Shell;
+
+namespace Telerik.Data.Dsl.DslPackage
+{
+    /// <summary>
+    /// A document view of a .rlinq file: it shows one diagram of the model, named by the physical
+    /// view it was opened for (the diagram's id or name); without one it shows the default diagram.
+    /// </summary>
+    internal partial class EntityDiagramsDocView : SingleDiagramDocView
+    {
+        private readonly string physicalView;
+
+        public EntityDiagramsDocView(ModelingDocData docData, IServiceProvider serviceProvider)
+            : this(docData, serviceProvider, null)
+        {
+        }
+
+        public EntityDiagramsDocView(ModelingDocData docData, IServiceProvider serviceProvider, string physicalView)
+            : base(docData, serviceProvider)
+        {
+            this.physicalView = physicalView;
+        }
+
+        /// <summary>
+        /// The zoom of the view in percent; 0 means the diagram is zoomed to fit.
+        /// </summary>
+        public float CurrentZoomFactor { get; set; }
+
+        protected override bool LoadView()
+        {
+            EntityDiagramsDocData docData = this.DocData as EntityDiagramsDocData;
+            if (docData == null || docData.Diagrams == null || docData.Diagrams.Count == 0)
+            {
+                return false;
+            }
+
+            Guid diagramId;
+            EntityDiagramsDiagram diagram = null;
+            if (!Guid.TryParse(this.physicalView, out diagramId) || !docData.Diagrams.TryGetValue(diagramId, out diagram))
+            {
+                diagram = docData.Diagrams.Values.FirstOrDefault(d => d.Name == this.physicalView)
+                    ?? docData.Diagrams.Values.FirstOrDefault(d => d.IsDefault)
+                    ?? docData.Diagrams.Values.First();
+            }
+            this.Diagram = diagram;
+            return true;
+        }
+
+        public void Show()
+        {
+            if (this.Frame != null)
+            {
+                this.Frame.Show();
+            }
+        }
+    }
+}
