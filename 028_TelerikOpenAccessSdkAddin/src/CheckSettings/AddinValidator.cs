@@ -6,27 +6,19 @@ using System.Linq;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Activation;
 using Telerik.OpenAccess.Exceptions;
-using Telerik.OpenAccess.Sdk.Design.Test;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings;
-using Telerik.OpenAccess.Sdk.Addin.Enhance;
 using Telerik.OpenAccess.Sdk.Addin.Config;
 using Telerik.OpenAccess.Sdk.Addin.Core;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Addin.MTE;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using System.IO;
 using System.Data.SqlClient;
 using System.Xml;
 using System.Xml.XPath;
 using VSLangProj;
-using Telerik.OpenAccess.Sdk.Addin.DbSchemaCheck;
-using Telerik.OpenAccess.Sdk.Addin.References;
-using Telerik.OpenAccess.Sdk.Design.Common;
 using Telerik.OpenAccess.Upgrade;
 using System.Windows.Forms;
 using System.Reflection;
-using Telerik.OpenAccess.Sdk.Addin.Settings;
-using Telerik.OpenAccess.Sdk.Utilities;
 using VsWebSite;
 
 namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings

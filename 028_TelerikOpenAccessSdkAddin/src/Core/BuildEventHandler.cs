@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using EnvDTE;
 using Microsoft.VisualStudio.VSHelp;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
-using Telerik.OpenAccess.Sdk.Addin.ProjectConfig;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;
-using Telerik.OpenAccess.Sdk.Addin.VSNetInterfaces;
-using Telerik.OpenAccess.Sdk.Design.Config;
 using System.Security;
 using Telerik.OpenAccess.Windows.Utils;
 

@@ -14,7 +14,6 @@ using Telerik.OpenAccess.RT;
 
 using VS = Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Addin.Forms.Mapping.VS;
 using Telerik.OpenAccess.Sdk.Addin.Design;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Core

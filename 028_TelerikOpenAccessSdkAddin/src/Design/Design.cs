@@ -29,7 +29,6 @@ using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;
 using Telerik.OpenAccess.Sdk.Design.Exceptions;
-using Telerik.OpenAccess.Sdk.Design.ProjectSettings;
 
 #endregion
 

@@ -3,7 +3,6 @@ using System.Collections;
 
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.Sql;
-using Telerik.OpenAccess.Sdk.Design.Database;
 
 using EnvDTE;
 

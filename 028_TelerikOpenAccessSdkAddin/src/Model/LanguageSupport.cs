@@ -5,19 +5,7 @@ using Microsoft.Win32;
 using Microsoft.VisualStudio.Data;
 
 using Telerik.OpenAccess.Sdk.Design.Core;
-using Telerik.OpenAccess.Sdk.Design.Core.Model;
-using Telerik.OpenAccess.Sdk.Design.Core.Model.Mapping;
-using Telerik.OpenAccess.Sdk.Design.Core.ReverseMapping;
-using Telerik.OpenAccess.Sdk.Design.Core.ReverseMapping.SchemaMapping;
-using Telerik.OpenAccess.Sdk.Design.Core.Services;
-using Telerik.OpenAccess.Sdk.Ide.Services;
 using Telerik.OpenAccess.Metadata.Relational;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.CodeGeneration;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.CodeCompile;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.CodeGeneration.OOCDataModel;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.CodeGeneration.OOCMapping;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.CodeGeneration.OOCQuery;
-using Telerik.OpenAccess.Sdk.Design.Core.Services.Keywords;
 
 namespace  Telerik.OpenAccess.Sdk.Addin.Model
 {

@@ -8,7 +8,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using VsWebSite;
 using Telerik.OpenAccess.Sdk.Addin.Core;
-using Telerik.OpenAccess.Sdk.Addin.Plugins;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings.References;
 using Telerik.OpenAccess.Sdk.Design.VisualStudio;
 using Telerik.OpenAccess.Sdk.Design.Core;

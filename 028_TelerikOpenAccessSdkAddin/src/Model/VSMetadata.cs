@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using EnvDTE;
 using EnvDTE80;
 using Telerik.OpenAccess.Addin.OARuntimeManager;
-using Telerik.OpenAccess.Sdk.Addin.OARuntimeManager;
 using Telerik.OpenAccess.TemplateWizards;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Model

@@ -7,7 +7,6 @@ using System.Security.Policy;
 using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.Config.Util;
 using Telerik.OpenAccess.Sdk.Addin.Core;
-using Telerik.OpenAccess.Sdk.Addin.Project;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;

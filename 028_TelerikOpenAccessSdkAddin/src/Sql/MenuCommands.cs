@@ -11,8 +11,6 @@ using Microsoft.VisualStudio;
 using Telerik.OpenAccess.Sdk.Addin.Core;
 using Microsoft.VisualStudio.Data;
 using Telerik.OpenAccess.Metadata;
-using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Utility;
-using Telerik.OpenAccess.Sdk.Addin.Project;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using EnvDTE;
-using Telerik.OpenAccess.Sdk.Addin.AttributeGenerator.Helpers;
 using Telerik.OpenAccess.Sdk.Addin.AttributeGenerator.AttributeRW;
 using VSLangProj;
 using Telerik.OpenAccess.Sdk.CodeModelWrapper;

@@ -10,7 +10,6 @@ using Telerik.OpenAccess.Sdk.Addin.ToolWindow;
 
 
 
-using Telerik.OpenAccess.Sdk.Addin.Helper;
 using System.Drawing;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 

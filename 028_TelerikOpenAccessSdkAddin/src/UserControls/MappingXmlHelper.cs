@@ -13,8 +13,6 @@ using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Config.Xml.Querying;
 using Telerik.OpenAccess.Config.Core;
 using TeldaTor.metadata;
-using Telerik.OpenAccess.Sdk.Backend.Config;
-using Telerik.OpenAccess.Sdk.Addin.Util;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 {

@@ -11,8 +11,6 @@ using TeldaTor.datadictionary.metadata;
 using TeldaTor.metadata;
 using TeldaTor.DataObjects.tools.workbench.model;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
-using TeldaTor.DataObjects.tools.workbench.util;
-using TeldaTor.DataObjects.tools.workbench.attributehandling;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 {

@@ -1,6 +1,5 @@
 using System;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu;
-using Telerik.OpenAccess.Sdk.Shared.Exceptions;
 
 namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 {

@@ -3,7 +3,6 @@ using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Design;
 using Telerik.OpenAccess.Sdk.Design.BackendConfiguration;
 using Telerik.OpenAccess.Sdk.Design.Helper;
-using Telerik.OpenAccess.Sdk.Design.PropertiesManager;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 
 namespace Telerik.OpenAccess.Sdk.Addin.BackendConfiguration.TypeMapping

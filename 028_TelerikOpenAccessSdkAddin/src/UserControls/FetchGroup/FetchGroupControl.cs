@@ -8,15 +8,11 @@ using System.Resources;
 using EnvDTE;
 
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
-using Telerik.OpenAccess.Sdk.Addin.Framework;
-using Telerik.OpenAccess.Sdk.Addin.Forms;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Addin.Constants;
 
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.Design.UIBinding;
 using Telerik.OpenAccess.Sdk.Design.UIBinding.Controls;
-using Telerik.OpenAccess.Sdk.Design.UIMapping;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
 
-using Telerik.OpenAccess.Sdk.Drawing;
 using Telerik.OpenAccess.Sdk.Design.Images;
 using Telerik.OpenAccess.Sdk.CodeModelWrapper;
 using Telerik.OpenAccess.Sdk.Addin.Model;

@@ -9,11 +9,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
     using Telerik.OpenAccess.Exceptions;
     using Telerik.OpenAccess.Util;
 
-    using Telerik.OpenAccess.Sdk.Addin.Util;
     using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 
-    using Telerik.OpenAccess.Sdk.Drawing;
-    using Telerik.OpenAccess.Sdk.Shared.View.Controllers;
     using Telerik.OpenAccess.Core.Framework;
     using Telerik.OpenAccess.Core.Translator;
     using System.Drawing;

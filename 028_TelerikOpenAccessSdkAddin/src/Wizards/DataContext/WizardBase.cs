@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using Telerik.OpenAccess.Sdk.Addin.Core;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using InsideVSNet.WizardLibrary;
-using Telerik.OpenAccess.Sdk.Addin.Wizards.ModelWizard;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using System.CodeDom.Compiler;
 using System.Xml.XPath;
-using Telerik.OpenAccess.Sdk.Addin.Wizards.MegaWizard;
 using EnvDTE;
 using Telerik;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
@@ -15,7 +14,6 @@ using Telerik.OpenAccess.Util;
 using Telerik.OpenAccess.SDK.Upgrade;
 using Telerik.OpenAccess.SDK.Utilities;
 using Telerik.OpenAccess.SDK.Upgrade.Present.View.GenerationSelection;
-using Telerik.OpenAccess.Sdk.Metadata;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 {

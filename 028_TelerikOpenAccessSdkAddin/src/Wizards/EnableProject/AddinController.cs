@@ -20,7 +20,6 @@ using Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject;
 using Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject.Expert;
 using Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionSettingsDialog;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
-using Telerik.OpenAccess.Sdk.Addin.Dialog;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.Design;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;

@@ -7,8 +7,6 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Telerik.OpenAccess.Sdk.Addin.Extender;
 using System.CodeDom.Compiler;
-using Telerik.OpenAccess.Sdk.Addin.Wizards.MegaWizard;
-using Telerik.OpenAccess.Sdk.Addin.Wizards.ReverseMapping;
 using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using System.Reflection;

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Telerik.OpenAccess.Sdk.Design.Core.ProviderTypes;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;

@@ -7,7 +7,6 @@ using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
-using Telerik.OpenAccess.Sdk.UpdateTool;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
 {

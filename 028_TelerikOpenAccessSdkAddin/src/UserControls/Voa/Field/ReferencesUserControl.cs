@@ -3,28 +3,13 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Microsoft.VisualStudio.CommandBars;
-using Telerik.OpenAccess.Sdk.Core.Metadata;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
-using Telerik.OpenAccess.Sdk.Core.BusinessLogic;
-using Telerik.OpenAccess.Sdk.Framework;
 using vcs = VSLangProj80;
-using Telerik.OpenAccess.Sdk.Core.Mapping;
-using Telerik.OpenAccess.Sdk.Core.Misc;
-using Telerik.OpenAccess.Sdk.Shared.Pdom;
-using Telerik.OpenAccess.Sdk.Core.Schema;
 
 using Telerik.OpenAccess.Sdk;
-using Telerik.OpenAccess.Sdk.Addin.CommandFilters;
-using Telerik.OpenAccess.Sdk.Framework.Modeling;
-using Telerik.OpenAccess.Sdk.Framework.Overrides;
-using Telerik.OpenAccess.Sdk.Framework.Overrides.Events;
-using Telerik.OpenAccess.Sdk.Framework.Overrides.Properties.Categories;
-using Telerik.OpenAccess.Sdk.Framework.Overrides.Schema;
-using Telerik.OpenAccess.Sdk.IDEImplementation;
 using Telerik.OpenAccess.Sdk.Addin;
-using Telerik.OpenAccess.Sdk.Addin.UserControls.Database;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
 {

@@ -3,11 +3,8 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
-using Telerik.OpenAccess.Sdk.Core.Metadata;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
-using Telerik.OpenAccess.Sdk.Framework.Overrides.Events;
-using Telerik.OpenAccess.Sdk.Framework.Overrides.Schema;
 using Telerik.OpenAccess.Sdk.Addin;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field

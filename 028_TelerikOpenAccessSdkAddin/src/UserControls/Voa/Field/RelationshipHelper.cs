@@ -1,8 +1,6 @@
-using Telerik.OpenAccess.Sdk.Core.Metadata;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
-using Telerik.OpenAccess.Sdk.Core.BusinessLogic;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
 {

@@ -9,7 +9,6 @@ using System.IO;
 
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
 using TeldaTor.DataObjects.tools.workbench.classgeneration;
-using TeldaTor.DataObjects.tools.workbench.classgeneration.utility;
 using TeldaTor.Relational.sql;
 
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
@@ -17,16 +16,12 @@ using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Options;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
-using TeldaTor.DataObjects.tools.workbench.classgeneration.db.mysql.native;
 using Telerik.OpenAccess.Sdk.Addin.Options;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Db;
 using System.Data;
-using TeldaTor.DataObjects.tools.workbench.classgeneration.db;
 using ConnectionDriver = TeldaTor.DataObjects.tools.workbench.classgeneration.ConnectionDriver;
 using Telerik.OpenAccess.Sdk.Design.Images;
 using Telerik.OpenAccess.Data;
-using Telerik.OpenAccess.Sdk.Addin.Project.Templates;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse
 {

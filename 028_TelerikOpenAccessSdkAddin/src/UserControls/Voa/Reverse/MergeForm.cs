@@ -4,8 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
-using Telerik.OpenAccess.Sdk.Addin.Dialogs;
-using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Common.Dialogs;
 using Telerik.OpenAccess.Sdk.Addin.Options;
 using Telerik.OpenAccess.Sdk.Design.Images;
 using Telerik.OpenAccess.Sdk.Design.UIBinding.Controls;

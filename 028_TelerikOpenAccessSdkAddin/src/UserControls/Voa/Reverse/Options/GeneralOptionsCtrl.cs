@@ -1,7 +1,6 @@
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Options
 {
 	using Telerik.OpenAccess.Sdk.Addin.Options;
-	using Telerik.OpenAccess.Sdk.Addin.Dialogs;
 	using System.ComponentModel;
 	using System.Windows.Forms;
 	using TeldaTor.DataObjects.tools.workbench.classgeneration;

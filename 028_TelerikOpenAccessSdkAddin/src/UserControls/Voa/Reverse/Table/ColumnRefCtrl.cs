@@ -7,7 +7,6 @@ using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type;
 
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
-using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Dialog;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Table
 {

@@ -1,7 +1,6 @@
 using System;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.CodeModelWrapper;
-using Telerik.OpenAccess.Sdk.Properties;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
 {

@@ -9,7 +9,6 @@ using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
 using Telerik.OpenAccess.Sdk.Dom;
 using Telerik.OpenAccess.Sdk.Dom.input;
 using Telerik.OpenAccess.Sdk.Dom.output;
-using Telerik.OpenAccess.Sdk.core.filesystem;
 
 
 namespace TeldaTor.DataObjects.tools.workbench.classgeneration

@@ -6,7 +6,6 @@ using System.Collections;
 using TeldaTor.DataObjects.tools.workbench.classgeneration;
 using TeldaTor.DataObjects.tools.workbench.model;
 
-using Telerik.OpenAccess.Sdk.core.filesystem;
 using Telerik.OpenAccess.Sdk.Dom;
 using Telerik.OpenAccess.Sdk.Dom.input;
 using Telerik.OpenAccess.Sdk.Dom.output;

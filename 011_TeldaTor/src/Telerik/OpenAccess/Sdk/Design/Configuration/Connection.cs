@@ -8,16 +8,10 @@ using System.Windows.Forms;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Core;
 using Telerik.OpenAccess.Metadata;
-using Telerik.OpenAccess.Sdk.Core.Common;
 using Telerik.OpenAccess.Sdk.Design.Configuration;
-using Telerik.OpenAccess.Sdk.Design.Forms;
-using Telerik.OpenAccess.Sdk.Design.Properties;
 using Telerik.OpenAccess.Sdk.Design.VisualStudio;
 using System.Data.Common;
 using System.Data.SqlClient;
-using Telerik.OpenAccess.Sdk.Core.Export;
-using Telerik.OpenAccess.Sdk.Design.Wizard.Data;
-using Telerik.OpenAccess.Sdk.Design.Wizard;
 
 namespace Telerik.OpenAccess.Sdk.Design.Configuration
 {

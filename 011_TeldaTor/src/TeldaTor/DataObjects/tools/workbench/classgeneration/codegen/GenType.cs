@@ -7,8 +7,6 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
     using Telerik.OpenAccess.Reflect;
     using Telerik.OpenAccess.RT;
     using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type;
-    using TeldaTor.DataObjects.tools.workbench.model.impl;
-    using Telerik.OpenAccess.Sdk.ModelIntegration;
     using Telerik.OpenAccess.Sdk.RT;
     using Telerik.OpenAccess;
 

@@ -17,7 +17,6 @@ using Telerik.OpenAccess.Upgrade;
 using TeldaTor.Relational.metadata;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type;
-using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.mapper;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure;
 
 namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree

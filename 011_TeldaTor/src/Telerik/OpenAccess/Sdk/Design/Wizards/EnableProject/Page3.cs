@@ -3,7 +3,6 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
-using Telerik.OpenAccess.Sdk.Design.EF.Licensing;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Sdk.Design.Core;
 using InsideVSNet.WizardLibrary;

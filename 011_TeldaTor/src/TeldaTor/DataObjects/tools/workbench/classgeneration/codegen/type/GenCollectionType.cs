@@ -10,8 +10,6 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type
 	using Telerik.OpenAccess.Sdk.Template;
 	using Telerik.OpenAccess.Reflect;
 	using Telerik.OpenAccess.RT;
-	using TeldaTor.DataObjects.tools.workbench.model.impl;
-	using Telerik.OpenAccess.Sdk.ModelIntegration;
 	using Telerik.OpenAccess.Sdk.RT;
 
 	#endregion

@@ -7,7 +7,6 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type
 	using System;
 	using TeldaTor.DataObjects.tools.workbench.model;
 	using Telerik.OpenAccess.Sdk.Template;
-	using TeldaTor.DataObjects.tools.workbench.model.impl;
 	using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
 
     #endregion

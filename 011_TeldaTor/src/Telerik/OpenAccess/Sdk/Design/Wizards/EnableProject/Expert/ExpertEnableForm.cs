@@ -10,7 +10,6 @@ using Telerik.OpenAccess.Sdk.Design.Helper;
 using Telerik.OpenAccess.Sdk.Design.UIBinding;
 using Telerik.OpenAccess.Sdk.Design.Wizards;
 using Telerik.OpenAccess.Sdk.Design.Core;
-using Telerik.OpenAccess.Sdk.Design.Util;
 
 namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject.Expert
 {
