@@ -10,7 +10,6 @@ using VSLangProj;
 using VSLangProj2;
 using VSLangProj80;
 
-using Telerik.OpenAccess.Gac;
 
 using Telerik.OpenAccess.Sdk.Addin.Options;
 using Telerik.OpenAccess.Sdk.Addin.Core;

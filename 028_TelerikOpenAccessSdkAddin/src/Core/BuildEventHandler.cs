@@ -5,7 +5,6 @@ using Microsoft.VisualStudio.VSHelp;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;
 using System.Security;
-using Telerik.OpenAccess.Windows.Utils;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Core
 {

@@ -5,7 +5,6 @@ using System.Collections;
 
 using EnvDTE;
 
-using Telerik.OpenAccess.Xsd;
 using Telerik.OpenAccess.Metadata.Visitor;
 
 using Hashtable = System.Collections.Hashtable;

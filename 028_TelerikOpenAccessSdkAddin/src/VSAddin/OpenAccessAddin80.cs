@@ -27,6 +27,8 @@ using Telerik.OpenAccess.Sdk.Addin.Wizards.WalkThroughs;
 using Telerik.OpenAccess.Sdk.Design.Helper;
 using IHelp = Telerik.OpenAccess.Sdk.Design.Helper.IHelp;
 using Telerik.OpenAccess.Upgrade;
+using Telerik.OpenAccess.Sdk.Enhancer;
+using DomainCaller = Telerik.OpenAccess.Sdk.Addin.Sql.DomainCaller;
 
 namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 {

@@ -990,7 +990,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             bool result = false;
             try
             {
-                int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+                int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
                 object[] context = new object[1];
                 object[] custParams = new object[1];
                 // Only the caption "&Connection Settings..." sets the first custom parameter;
@@ -1227,7 +1227,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             // wizard below does not set it.
             TeldaTor.util.classhelper.ClassHelper.SetMode(TeldaTor.util.classhelper.ClassHelper.Mode.VS2005);
             Wizards.DataForm.Wizard myWizard;
-            int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+            int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
             object[] context = new object[1];
             wizardResult rez = wizardResult.wizardResultCancel;
             myWizard = new Wizards.DataForm.Wizard();
@@ -1277,7 +1277,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 @"ObjectContextProvider" + suffix + extension,
                 null,
                 false};
-            int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+            int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
             object[] context = new object[1];
             wizardResult rez = wizardResult.wizardResultCancel;
             Wizards.DataForm.ContextProviderWizard myWizard = new Wizards.DataForm.ContextProviderWizard();

@@ -23,21 +23,23 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu
 
         internal List<Position> Positions { get; private set; }
 
-        public void AddPosition(int pos, params string[] path)
+        public MenuDefinition AddPosition(int pos, params string[] path)
         {
             if (Positions == null) Positions = new List<Position>();
 
             // A negative pos counts from the end of the bar, and -1 means after the last control.
             Positions.Add(new Position() { pos = pos, path = path, before = null });
+            return this;
         }
 
-        public void AddPosition(string before, params string[] path)
+        public MenuDefinition AddPosition(string before, params string[] path)
         {
             if (Positions == null) Positions = new List<Position>();
 
             // Inserts right after the control whose name equals before, or at the end if none
             // matches.
             Positions.Add(new Position() { pos = null, before = before, path = path });
+            return this;
         }
 	}
 }
