@@ -37,7 +37,11 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             Unknown,
             VJProject,
             VJFile,
-            HeaderFile
+            HeaderFile,
+            // The names the language classes use for their file icons.
+            CS = CSFile,
+            VB = VBFile,
+            Language = File,
         }
 
         #region Constants
@@ -195,6 +199,17 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             RES8_ATTRIBUTE,
             RES9_ATTRIBUTE,
             FF_ATTRIBUTE,
+            DeleteAction,
+            // The names the metadata classes use for the categories above.
+            Index = INDEX_ATTRIBUTE,
+            Persistent = PERSISTENT_ATTRIBUTE,
+            ItemType = ITEMTYPE_ATTRIBUTE,
+            Transient = TRANSIENT_ATTRIBUTE,
+            SerializeToBlob = SERIALIZE_TO_BLOB,
+            DefaultFetchGroup = DFG_ATTRIBUTE,
+            Depend = DEPEND_ATTRIBUTE,
+            AutoValue = AUTOVALUE_ATTRIBUTE,
+            FetchField = FF_ATTRIBUTE,
         }
         #endregion
 
@@ -207,6 +222,12 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             TwoItemTypes,
             GenericOneItemType,
             GenericTwoItemTypes,
+            // The names the language classes use: the kind of collection a field is.
+            Invalid = NoItemType,
+            IList = OneItemType,
+            IDictionary = TwoItemTypes,
+            GenericIList = GenericOneItemType,
+            GenericIDictionary = GenericTwoItemTypes,
         }
         #endregion
 
@@ -220,6 +241,9 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             NoAutoValue = 0,
             IncrementOnCreate, // 1
             TimestampOnCreate, // 2
+            NotSupported = NoAutoValue,
+            Number = IncrementOnCreate,
+            TimeStamp = TimestampOnCreate,
         }
 
         #endregion
@@ -305,6 +329,6 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             return string.Empty;
         }
 
-		public enum CheckMethodFunction { CheckPersClassStruct, CheckClassStructInterface };
+		public enum CheckMethodFunction { CheckPersClassStruct, CheckClassStructInterface, None, CheckClassInterface = CheckClassStructInterface };
     }
 }
