@@ -46,7 +46,7 @@ namespace Telerik.OpenAccess.Sdk.Addin
 				EnvDTE.Globals globals = solution.DteSolution.Globals;
 				if (globals.get_VariableExists(Prefix + name))
 				{
-					return Boolean.Parse(globals.get_VariableValue(Prefix + name).ToString());
+					return Boolean.Parse(globals[Prefix + name].ToString());
 				}
 			}
 			catch (Exception)
@@ -60,7 +60,7 @@ namespace Telerik.OpenAccess.Sdk.Addin
 			try
 			{
 				EnvDTE.Globals globals = solution.DteSolution.Globals;
-				globals.set_VariableValue(Prefix + name, value.ToString());
+				globals[Prefix + name] = value.ToString();
 				globals.set_VariablePersists(Prefix + name, true);
 			}
 			catch (Exception)

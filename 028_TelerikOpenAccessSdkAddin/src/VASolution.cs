@@ -22,7 +22,7 @@ namespace Telerik.OpenAccess.Sdk.Addin
 	/// One instance per add-in session is shared through the static cache and keeps the supported
 	/// projects indexed by unique name and by DTE project.
 	/// </summary>
-	internal class VASolution 
+	internal partial class VASolution 
 	{
 		private static VASolution cachedSolution;
 

@@ -59,7 +59,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Extender
 			{
 				Globals globals = theProject.Globals;
 				if (globals != null && globals.get_VariableExists(prop))
-					val = globals.get_VariableValue(prop).ToString();
+					val = globals[prop].ToString();
 				if (val == null)
 					val = propertyDefault;
 			}
@@ -80,13 +80,13 @@ namespace Telerik.OpenAccess.Sdk.Addin.Extender
 			Globals globals = theProject.Globals;
 			// Reading an existing value first is what lets allowUpdate false leave a user's
 			// setting untouched.
-			if (!allowUpdate && globals.get_VariableValue(prop).ToString().Length > 0)
+			if (!allowUpdate && globals[prop].ToString().Length > 0)
 				doSet = false;
 			if (theProject != null)
 			{
 				if (doSet)
 				{
-					globals.set_VariableValue(prop, value);
+					globals[prop] = value;
 					// Without persistence the global would only live for the session and not be
 					// saved with the project.
 					globals.set_VariablePersists(prop, true);
@@ -110,7 +110,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Extender
 				Globals globals = theProject.Globals;
 				if (globals.get_VariableExists(prop))
 				{
-					string vals = globals.get_VariableValue(prop).ToString();
+					string vals = globals[prop].ToString();
 					val = bool.Parse(vals);
 				}
 			}
@@ -129,9 +129,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Extender
 				// Stored as bool.TrueString or bool.FalseString ("True"/"False") so GetBool and
 				// the UseMSBuild getter can read it back.
 				if ((bool)value)
-					globals.set_VariableValue(prop, bool.TrueString);
+					globals[prop] = bool.TrueString;
 				else
-					globals.set_VariableValue(prop, bool.FalseString);
+					globals[prop] = bool.FalseString;
 				globals.set_VariablePersists(prop, true);
 			}
 		}

@@ -23,7 +23,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
     /// <summary>
     ///     Maps DTE Object Project to OA IProject
     /// </summary>
-    internal class VAProject : IProject
+    internal partial class VAProject : IProject
     {
         // GUIDs from VSConstants are not visible!
         //See VSLangProj.VSConstants.VsProjectKindCPP
@@ -472,7 +472,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
                 // The value is set first and the persist flag second, so the global variable
                 // exists before it is marked to persist; persisted globals are kept with the
                 // project.
-                dteProject.Globals.set_VariableValue(fullName, propertyValue);
+                dteProject.Globals[fullName] = propertyValue;
                 dteProject.Globals.set_VariablePersists(fullName, true);
                 return true;
             } // if dteProject!=null
