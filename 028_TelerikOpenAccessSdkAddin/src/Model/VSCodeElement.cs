@@ -56,7 +56,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
             {
                 CodeType codeType = CodeType;
               
-                if (codeType == null || codeType.Language == (Constants.vsCMLanguageVB))
+                if (codeType == null || codeType.Language == (CodeModelLanguageConstants.vsCMLanguageVB))
                 {
                     return codeElement.Name;
                 }
@@ -95,7 +95,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
             {
                 CodeType codeType = CodeType;
 
-                if (codeType == null || codeType.Language == Constants.vsCMLanguageVB)
+                if (codeType == null || codeType.Language == CodeModelLanguageConstants.vsCMLanguageVB)
                 {
                     return codeElement.FullName;
                 }

@@ -206,6 +206,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             ItemType = ITEMTYPE_ATTRIBUTE,
             Transient = TRANSIENT_ATTRIBUTE,
             SerializeToBlob = SERIALIZE_TO_BLOB,
+            Blob = SERIALIZE_TO_BLOB,
             DefaultFetchGroup = DFG_ATTRIBUTE,
             Depend = DEPEND_ATTRIBUTE,
             AutoValue = AUTOVALUE_ATTRIBUTE,
