@@ -557,6 +557,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Exceptions
 			ErrorProxyReferenceClassNotFound,		// Service\Web Service Reference corrupted 
 
 			ErrorHelpProvider,						//Document Explorer not installed and Help Project links are broken.
+			// The names the config helper uses for the two cases above.
+			ErrorProjectConfigFileIsNotSet = ErrorConfigFilePropertyNotSet,
+			ErrorMappingFileNotFound = ErrorConfigFileNotFound,
 		
 		}
 		#endregion
