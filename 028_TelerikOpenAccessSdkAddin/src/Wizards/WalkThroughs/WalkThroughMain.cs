@@ -7,6 +7,7 @@ using System.Runtime.InteropServices;
 using System.Xml;
 using Telerik.OpenAccess.Sdk.Addin.Extender;
 using System.CodeDom.Compiler;
+using Telerik.OpenAccess.Sdk.Addin.Wizards.ReverseMapping;
 using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using System.Reflection;
