@@ -26,6 +26,8 @@ namespace VisualStudioStandIn
             this.StatusBarObject = new StatusBarStandIn();
             this.OutputWindowObject = new OutputWindowStandIn();
             this.Windows = StandIn.Of<Windows2>(new WindowsStandIn(this));
+            this.EventsObject = new EventsStandIn();
+            this.Events = StandIn.Of<Events2>(this.EventsObject);
         }
 
         public DTE2 Proxy { get; }
@@ -49,6 +51,8 @@ namespace VisualStudioStandIn
         public ObjectExtenders ObjectExtenders { get { return StandIn.Of<ObjectExtenders>(new ObjectExtendersStandIn()); } }
         public object ActiveSolutionProjects { get { return this.solution.Projects.Cast<object>().Take(1).ToArray(); } }
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
+        public EventsStandIn EventsObject { get; }
+        public Events Events { get; }
 
         public void ExecuteCommand(string commandName, string commandArgs)
         {
@@ -78,6 +82,70 @@ namespace VisualStudioStandIn
         public string Name { get { return this.ProgID; } }
         public bool Connected { get { return true; } }
         public DTE DTE { get { return this.dte.DTE; } }
+    }
+
+    /// <summary>The host's event sources; a run can raise them through the sources' Raise methods.</summary>
+    public class EventsStandIn
+    {
+        public EventsStandIn()
+        {
+            this.SolutionEventsObject = new SolutionEventsStandIn();
+            this.SolutionEvents = StandIn.Of<SolutionEvents>(this.SolutionEventsObject);
+            this.BuildEvents = StandIn.Of<BuildEvents>(new BuildEventsStandIn());
+            this.ProjectItemsEvents = StandIn.Of<ProjectItemsEvents>(new ProjectItemsEventsStandIn());
+        }
+
+        public SolutionEventsStandIn SolutionEventsObject { get; }
+        public SolutionEvents SolutionEvents { get; }
+        public BuildEvents BuildEvents { get; }
+        public ProjectItemsEvents ProjectItemsEvents { get; }
+
+        public TaskListEvents get_TaskListEvents(string filter)
+        {
+            return StandIn.Of<TaskListEvents>(new TaskListEventsStandIn());
+        }
+    }
+
+    public class SolutionEventsStandIn
+    {
+        public event _dispSolutionEvents_OpenedEventHandler Opened;
+        public event _dispSolutionEvents_BeforeClosingEventHandler BeforeClosing;
+        public event _dispSolutionEvents_AfterClosingEventHandler AfterClosing;
+        public event _dispSolutionEvents_ProjectAddedEventHandler ProjectAdded;
+        public event _dispSolutionEvents_ProjectRemovedEventHandler ProjectRemoved;
+        public event _dispSolutionEvents_ProjectRenamedEventHandler ProjectRenamed;
+
+        public void RaiseOpened() { this.Opened?.Invoke(); }
+        public void RaiseClosing() { this.BeforeClosing?.Invoke(); this.AfterClosing?.Invoke(); }
+        public void RaiseProjectAdded(Project project) { this.ProjectAdded?.Invoke(project); }
+        public void RaiseProjectRemoved(Project project) { this.ProjectRemoved?.Invoke(project); }
+        public void RaiseProjectRenamed(Project project, string oldName) { this.ProjectRenamed?.Invoke(project, oldName); }
+    }
+
+    public class BuildEventsStandIn
+    {
+        public event _dispBuildEvents_OnBuildBeginEventHandler OnBuildBegin;
+        public event _dispBuildEvents_OnBuildDoneEventHandler OnBuildDone;
+        public event _dispBuildEvents_OnBuildProjConfigBeginEventHandler OnBuildProjConfigBegin;
+        public event _dispBuildEvents_OnBuildProjConfigDoneEventHandler OnBuildProjConfigDone;
+
+        public void RaiseBuild(vsBuildScope scope, vsBuildAction action)
+        {
+            this.OnBuildBegin?.Invoke(scope, action);
+            this.OnBuildDone?.Invoke(scope, action);
+        }
+    }
+
+    public class ProjectItemsEventsStandIn
+    {
+        public event _dispProjectItemsEvents_ItemAddedEventHandler ItemAdded;
+        public event _dispProjectItemsEvents_ItemRemovedEventHandler ItemRemoved;
+        public event _dispProjectItemsEvents_ItemRenamedEventHandler ItemRenamed;
+    }
+
+    public class TaskListEventsStandIn
+    {
+        public event _dispTaskListEvents_TaskNavigatedEventHandler TaskNavigated;
     }
 
     public class StatusBarStandIn

@@ -39,6 +39,8 @@ namespace VisualStudioStandIn
         public IList<Project> ProjectList { get { return this.projects; } }
         public DTE DTE { get { return this.dte.DTE; } }
         public DTE Parent { get { return this.dte.DTE; } }
+        public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
+        public GlobalsStandIn GlobalsObject { get; } = new GlobalsStandIn();
         public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }); } }
 
         public void Open(string fileName)
@@ -75,6 +77,27 @@ namespace VisualStudioStandIn
         }
 
         public IEnumerator GetEnumerator() { return this.projects.GetEnumerator(); }
+    }
+
+    /// <summary>Named solution variables; those marked to persist are what a save would keep.</summary>
+    public class GlobalsStandIn
+    {
+        private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private readonly HashSet<string> persisted = new HashSet<string>();
+
+        public IEnumerable<string> Persisted { get { return this.persisted; } }
+        public bool get_VariableExists(string name) { return this.values.ContainsKey(name); }
+        public object get_VariableValue(string name) { return this.values[name]; }
+        public void set_VariableValue(string name, object value) { this.values[name] = value; }
+        public bool get_VariablePersists(string name) { return this.persisted.Contains(name); }
+
+        public void set_VariablePersists(string name, bool persists)
+        {
+            if (persists)
+                this.persisted.Add(name);
+            else
+                this.persisted.Remove(name);
+        }
     }
 
     public class ProjectsStandIn
