@@ -7,8 +7,6 @@ using System;
 using System.Collections.Generic;
 using EnvDTE;
 using EnvDTE80;
-using Telerik.OpenAccess.Addin.OARuntimeManager;
-using Telerik.OpenAccess.TemplateWizards;
 
 namespace Telerik.OpenAccess.Sdk.Addin.Model
 {
