@@ -1,7 +1,7 @@
 namespace Telerik.OpenAccess.ProfilerDataAdapter
 {
     using System;
-    using System.Collections.Generic;
+    using System.Collections.ObjectModel;
     using System.ComponentModel;
 
     /// <summary>
@@ -16,7 +16,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
 
         protected QueryEventEntry()
         {
-            StackTrace = new List<string>();
+            StackTrace = new ObservableCollection<string>();
         }
 
         [field: NonSerialized]
@@ -68,7 +68,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
 
         public string ErrorMessage { get; set; }
 
-        public IList<string> StackTrace { get; private set; }
+        public ObservableCollection<string> StackTrace { get; private set; }
 
         protected void OnPropertyChanged(string propertyName)
         {
