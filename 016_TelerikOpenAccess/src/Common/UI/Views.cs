@@ -39,6 +39,7 @@ namespace Telerik.OpenAccess.Common.UI
 
     public interface IMultipleSelectionView : IView
     {
+        void Validate(System.Collections.Generic.IEnumerable<MultipleSelectionViewModel.CheckableItemWithName> items);
     }
 
     public interface INamingRulesView : IView
