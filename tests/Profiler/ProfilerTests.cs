@@ -104,34 +104,6 @@ namespace Tests.Profiler
             Assert.Equal(new[] { AlertSeverity.Low, AlertSeverity.High }, thresholds.Select(t => t.Severity).ToArray());
         }
 
-        // The rules' descriptions come from resources that are not in this build; these
-        // subclasses, named as the rules so that they find the rules' settings, only give the
-        // value instead.
-        class LongRunningQueryRule : Telerik.OpenAccess.ProfilerDataAdapter.LongRunningQueryRule
-        {
-            protected override string GetAlertDescription(TimeSpan span) { return span.TotalMilliseconds.ToString(); }
-        }
-
-        class TooManyRecordsFetchedRule : Telerik.OpenAccess.ProfilerDataAdapter.TooManyRecordsFetchedRule
-        {
-            protected override string GetAlertDescription(int count) { return count.ToString(); }
-        }
-
-        class NPlusOneProblemRule : Telerik.OpenAccess.ProfilerDataAdapter.NPlusOneProblemRule
-        {
-            protected override string GetAlertDescription(int count) { return count.ToString(); }
-        }
-
-        class MultipleCUDStatements : Telerik.OpenAccess.ProfilerDataAdapter.MultipleCUDStatements
-        {
-            protected override string GetAlertDescription(int count) { return count.ToString(); }
-        }
-
-        class RuntimeExceptionRule : Telerik.OpenAccess.ProfilerDataAdapter.RuntimeExceptionRule
-        {
-            protected override string GetAlertDescription(bool value) { return "error"; }
-        }
-
         static SqlEventEntry Sql(string statement, int? duration = null, int? rows = null, string error = null)
         {
             return new SqlEventEntry { QueryStatement = statement, Duration = duration, RowsFetched = rows, ErrorMessage = error, ContextId = 1 };
