@@ -97,3 +97,10 @@ namespace Telerik.OpenAccess.MappingUIAdapter.Multithread
     {
     }
 }
+
+namespace Telerik.OpenAccess.Extensibility.Metadata
+{
+    internal static class DslPackageNamespaceMarker
+    {
+    }
+}
