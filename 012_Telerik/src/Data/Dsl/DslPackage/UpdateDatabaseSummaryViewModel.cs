@@ -11,7 +11,7 @@ namespace Telerik.Data.Dsl.DslPackage
     using TeldaTor.util.classhelper;
     using Telerik.OpenAccess;
     using Telerik.OpenAccess.Common.UI;
-    using Telerik.OpenAccess.Common.UI.Utils;
+    using static Telerik.OpenAccess.Common.UI.Utils;
     using Telerik.OpenAccess.Exceptions;
     using Telerik.OpenAccess.Helpers;
     using Telerik.OpenAccess.Metadata;
