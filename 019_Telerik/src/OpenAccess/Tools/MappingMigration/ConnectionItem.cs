@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Telerik.OpenAccess.Metadata;
-
+using Telerik.OpenAccess.Config.Sql;
 using Telerik.VS.Data.Design;
 using Telerik.OpenAccess.Helpers;
 using Telerik.OpenAccess;

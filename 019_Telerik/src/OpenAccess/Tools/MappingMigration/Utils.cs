@@ -10,7 +10,6 @@ using Telerik.VS.Data.Design;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {
-    using ProjectItem = EnvDTE.ProjectItem;
     /// <summary>
     /// Design-time helpers that read the active solution through EnvDTE and the modeling store;
     /// every member is static and keeps no state between calls.
@@ -127,9 +126,9 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
         /// Only top-level project items are checked, so files inside project folders are not
         /// searched; fullNameOfClass is null whenever null is returned.
         /// </summary>
-        internal static ProjectItem GetProjectItemByInterface(Project project, Type implementedInterface, out string fullNameOfClass)
+        internal static EnvDTE.ProjectItem GetProjectItemByInterface(Project project, Type implementedInterface, out string fullNameOfClass)
         {
-            foreach (ProjectItem pi in project.ProjectItems)
+            foreach (EnvDTE.ProjectItem pi in project.ProjectItems)
             {
                 // Only items whose Kind equals this GUID are inspected; any other kind of item is
                 // skipped.
@@ -188,9 +187,9 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             return null;
         }
 
-        public static ProjectItem GetObjectScopeProviderProjectItem(Project project, out string fullNameOfClass)
+        public static EnvDTE.ProjectItem GetObjectScopeProviderProjectItem(Project project, out string fullNameOfClass)
         {
-            foreach (ProjectItem pi in project.ProjectItems)
+            foreach (EnvDTE.ProjectItem pi in project.ProjectItems)
             {
                 if (pi.Kind == "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}")
                 {
@@ -343,7 +342,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             {
                 Project ptr = null;
 
-                foreach (ProjectItem item in solutionFolder.ProjectItems)
+                foreach (EnvDTE.ProjectItem item in solutionFolder.ProjectItems)
                 {
                     if (item.SubProject != null)
                     {

@@ -20,6 +20,14 @@ namespace Telerik.VS.Data.Design
         }
 
         /// <summary>
+        /// Loads the package through the provider the design-time services were given.
+        /// </summary>
+        public static void LoadModelPackage(Guid packageGuid)
+        {
+            LoadModelPackage(ServiceLocator.ServiceProvider, packageGuid);
+        }
+
+        /// <summary>
         /// Asks the shell to load the package with the given GUID; a failing HRESULT is thrown.
         /// </summary>
         public static void LoadModelPackage(IServiceProvider serviceProvider, Guid packageGuid)

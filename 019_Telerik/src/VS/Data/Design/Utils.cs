@@ -33,6 +33,7 @@ using VsWebSite;
 using MsVsShell = Microsoft.VisualStudio.Shell;
 using Telerik.OpenAccess.Data.Common;
 using Telerik.Data.Extensions;
+using Telerik.OpenAccess.Config.Sql;
 
 namespace Telerik.VS.Data.Design
 {
