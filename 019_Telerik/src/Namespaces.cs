@@ -104,3 +104,10 @@ namespace Telerik.WizardFramework.Pages
     {
     }
 }
+
+namespace Telerik.VS.Data.Design.MappingMigration.Commands
+{
+    internal static class DesignNamespaceMarker
+    {
+    }
+}
