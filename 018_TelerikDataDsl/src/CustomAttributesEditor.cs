@@ -48,9 +48,9 @@ namespace Telerik.Data.Dsl
                         {
                             model.Bridge.OnPersistentTypeCustomAttributesChanged(metaItem as MetaPersistentType);
                         }
-                        else if (metaItem is MetaMember)
+                        else if (metaItem is Telerik.OpenAccess.Metadata.MetaMember)
                         {
-                            model.Bridge.OnMetaMemberCustomAttributesChanged(metaItem as MetaMember);
+                            model.Bridge.OnMetaMemberCustomAttributesChanged(metaItem as Telerik.OpenAccess.Metadata.MetaMember);
                         }                        
                         tran.Commit();
                     }

@@ -478,7 +478,7 @@ namespace Telerik.Data.Dsl
 			}
 		}
 
-		private void SynchronizePersistentMembersAttributes(PropertyBase domainProperty, MetaMember persistentMember)
+		private void SynchronizePersistentMembersAttributes(PropertyBase domainProperty, Telerik.OpenAccess.Metadata.MetaMember persistentMember)
 		{
 			// Attributes are appended to the member's collection; existing entries are kept and
 			// not matched by name.

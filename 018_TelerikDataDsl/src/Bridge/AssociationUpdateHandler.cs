@@ -7,6 +7,7 @@ using Microsoft.VisualStudio.Modeling;
 
 namespace Telerik.Data.Dsl.Bridge
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     /// <summary>
     /// Keeps the diagram associations of one domain class in step with relational constraint
     /// changes. New constraints are only collected in AddedConstraints; no association is created

@@ -13,11 +13,11 @@ namespace Telerik.Data.Dsl.Bridge
         MetadataConstants conceptualKey;
         UpdateDslItemHandler<TDslItem, TMetaItem> updateDslItem;
 
-        public PropertyMap(MetadataConstants relationalKey, MetadataConstants conceptualKey, UpdateDslItemHandler<TDslItem, TMetaItem> updateDslItem)
+        public PropertyMap(MetadataConstants dslDependency, MetadataConstants metaDependency, UpdateDslItemHandler<TDslItem, TMetaItem> updateAction)
         {
-            this.relationalKey = relationalKey;
-            this.conceptualKey = conceptualKey;
-            this.updateDslItem = updateDslItem;
+            this.relationalKey = dslDependency;
+            this.conceptualKey = metaDependency;
+            this.updateDslItem = updateAction;
         }
 
         public MetadataConstants RelationalKey
