@@ -6,9 +6,10 @@ namespace Telerik.Data.Dsl.DslPackage
 {
     /// <summary>
     /// A document view of a .rlinq file: it shows one diagram of the model, named by the physical
-    /// view it was opened for (the diagram's id or name); without one it shows the default diagram.
+    /// view it was opened for (the diagram's id or name); without one it keeps the diagram the base
+    /// view chose.
     /// </summary>
-    internal partial class EntityDiagramsDocView : SingleDiagramDocView
+    internal partial class EntityDiagramsDocView : EntityDiagramsDocViewBase
     {
         private readonly string physicalView;
 
@@ -30,21 +31,27 @@ namespace Telerik.Data.Dsl.DslPackage
 
         protected override bool LoadView()
         {
-            EntityDiagramsDocData docData = this.DocData as EntityDiagramsDocData;
-            if (docData == null || docData.Diagrams == null || docData.Diagrams.Count == 0)
+            if (!base.LoadView())
             {
                 return false;
+            }
+
+            EntityDiagramsDocData docData = this.DocData as EntityDiagramsDocData;
+            if (docData == null || docData.Diagrams == null || string.IsNullOrEmpty(this.physicalView))
+            {
+                return true;
             }
 
             Guid diagramId;
             EntityDiagramsDiagram diagram = null;
             if (!Guid.TryParse(this.physicalView, out diagramId) || !docData.Diagrams.TryGetValue(diagramId, out diagram))
             {
-                diagram = docData.Diagrams.Values.FirstOrDefault(d => d.Name == this.physicalView)
-                    ?? docData.Diagrams.Values.FirstOrDefault(d => d.IsDefault)
-                    ?? docData.Diagrams.Values.First();
+                diagram = docData.Diagrams.Values.FirstOrDefault(d => d.Name == this.physicalView);
             }
-            this.Diagram = diagram;
+            if (diagram != null)
+            {
+                this.Diagram = diagram;
+            }
             return true;
         }
 
