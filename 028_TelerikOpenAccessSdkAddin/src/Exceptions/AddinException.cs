@@ -5,7 +5,6 @@ using System.Collections;
 
 using EnvDTE;
 
-using Telerik.OpenAccess.Xsd;
 using Telerik.OpenAccess.Metadata.Visitor;
 
 using Hashtable = System.Collections.Hashtable;
@@ -558,6 +557,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Exceptions
 			ErrorProxyReferenceClassNotFound,		// Service\Web Service Reference corrupted 
 
 			ErrorHelpProvider,						//Document Explorer not installed and Help Project links are broken.
+			// The names the config helper uses for the two cases above.
+			ErrorProjectConfigFileIsNotSet = ErrorConfigFilePropertyNotSet,
+			ErrorMappingFileNotFound = ErrorConfigFileNotFound,
 		
 		}
 		#endregion

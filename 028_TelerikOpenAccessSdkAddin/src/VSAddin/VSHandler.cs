@@ -16,25 +16,18 @@ using IServiceProvider = System.IServiceProvider;
 
 using Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu;
 using Telerik.OpenAccess.Sdk.Addin.Model;
-using Telerik.OpenAccess.Sdk.Design.OutputWindow;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings;
 using Telerik.OpenAccess.Sdk.Addin.CheckSettings;
 using Telerik.OpenAccess.Sdk.Addin.VersionInfo;
-using Telerik.OpenAccess.Sdk.Addin.ResultsWindow;
 using Telerik.OpenAccess.Sdk.Addin.UserOutput;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using Telerik.OpenAccess.Sdk.Design;
-using Telerik.OpenAccess.Sdk.Design.Diagnostics;
-using Telerik.OpenAccess.Sdk.Design.MenuItemSettingsEvent;
 using Telerik.OpenAccess.Sdk.Design.VSSupport;
 using Telerik.OpenAccess.Sdk.Addin.Wizards.WalkThroughs;
 using Telerik.OpenAccess.Sdk.Addin.Options;
-using Telerik.OpenAccess.Sdk.Design.Options;
-using Telerik.OpenAccess.Sdk.Addin.Wizards.ModelConvertion;
 using Telerik.OpenAccess.Sdk.Addin.Config;
 using Telerik.OpenAccess.Config.Connection;
 using Telerik.OpenAccess.Sdk.Addin.Sql;
-using Telerik.OpenAccess.Sdk.Addin.UserControls.Utils;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup;
 using Telerik.OpenAccess.Sdk.Addin.BackendConfiguration;
 using Telerik.OpenAccess.Sdk.Addin.Wizards.EnableProject;
@@ -997,7 +990,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             bool result = false;
             try
             {
-                int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+                int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
                 object[] context = new object[1];
                 object[] custParams = new object[1];
                 // Only the caption "&Connection Settings..." sets the first custom parameter;
@@ -1234,7 +1227,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             // wizard below does not set it.
             TeldaTor.util.classhelper.ClassHelper.SetMode(TeldaTor.util.classhelper.ClassHelper.Mode.VS2005);
             Wizards.DataForm.Wizard myWizard;
-            int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+            int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
             object[] context = new object[1];
             wizardResult rez = wizardResult.wizardResultCancel;
             myWizard = new Wizards.DataForm.Wizard();
@@ -1284,7 +1277,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 @"ObjectContextProvider" + suffix + extension,
                 null,
                 false};
-            int hwn = adIn.ApplicationObject.MainWindow.HWnd;
+            int hwn = (int)adIn.ApplicationObject.MainWindow.HWnd;
             object[] context = new object[1];
             wizardResult rez = wizardResult.wizardResultCancel;
             Wizards.DataForm.ContextProviderWizard myWizard = new Wizards.DataForm.ContextProviderWizard();
