@@ -1,9 +1,7 @@
 // The members of the older SDK metadata stand-in that name the data-access runtime's own types
 // (Reflect.Class, Field and Constructor, Telerik.OpenAccess.SPI.PropertySet, ConnectionPoolType, Config.Sql.ConnectionString,
 // RT.sql.Connection, RT.Adonet2Generic.Impl.DBDriver, Upgrade.TypeConverterName), kept apart so
-// that they join the runtime's stand-in in one place; written from the callers. They compile once
-// the runtime's stand-in has these types (define RUNTIME_JOINED, or drop the #if, when merged).
-#if RUNTIME_JOINED
+// that they join the runtime's stand-in in one place; written from the callers.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -303,4 +301,3 @@ namespace TeldaTor.Relational.sql
 		}
 	}
 }
-#endif

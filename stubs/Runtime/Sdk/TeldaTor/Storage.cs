@@ -115,7 +115,7 @@ namespace TeldaTor.storagemanager
 				}
 			}
 			model.classes = classes.ToArray();
-			return new RelationalStorageManagerFactory(model, driver);
+			return new RelationalStorageManagerFactory(model, driver) { url = Config.url };
 		}
 
 		private static ClassMetaData CompileClass(object cls, string qname, SqlDriver driver)
@@ -254,6 +254,19 @@ namespace TeldaTor.Relational.sql
 		public virtual JdbcMetaData getJdbcMetaData()
 		{
 			return jdbcMetaData;
+		}
+
+		internal string url;
+
+		/// <summary>
+		/// The source of connections to the configured URL's database, once createPool has run.
+		/// </summary>
+		public Telerik.OpenAccess.RT.sql.RelationalConnectionSource ConnectionSource { get; private set; }
+
+		public virtual void createPool()
+		{
+			if (ConnectionSource == null)
+				ConnectionSource = new Telerik.OpenAccess.RT.sql.RelationalConnectionSource(() => new Telerik.OpenAccess.RT.Adonet2Generic.Impl.DBDriver().connect(new Telerik.OpenAccess.Config.Sql.ConnectionString(url), new Telerik.OpenAccess.SPI.PropertySet(), default(Telerik.OpenAccess.ConnectionPoolType), null));
 		}
 	}
 }
