@@ -9,14 +9,12 @@ namespace TeldaTor.DataObjects.tools.util { internal class NamespaceMarker { } }
 namespace TeldaTor.ExceptionHandling { internal class NamespaceMarker { } }
 namespace TeldaTor.Java { internal class NamespaceMarker { } }
 namespace TeldaTor.Relational.SqlGen.drivers { internal class NamespaceMarker { } }
-namespace TeldaTor.Relational.logging { internal class NamespaceMarker { } }
 namespace TeldaTor.Relational.sql.diff { internal class NamespaceMarker { } }
 namespace TeldaTor.Util { internal class NamespaceMarker { } }
 namespace TeldaTor.Util.process { internal class NamespaceMarker { } }
 namespace TeldaTor.Util.process.task { internal class NamespaceMarker { } }
 namespace TeldaTor.datadictionary.metadata { internal class NamespaceMarker { } }
 namespace TeldaTor.metadata.mapping { internal class NamespaceMarker { } }
-namespace TeldaTor.storagemanager.logging { internal class NamespaceMarker { } }
 namespace TeldaTor.util.config { internal class NamespaceMarker { } }
 namespace TeldaTor.workbench.types { internal class NamespaceMarker { } }
 namespace MdHelperForJOT { internal class NamespaceMarker { } }

@@ -11,7 +11,7 @@ namespace Telerik.OpenAccess.Diagnostics
 
         DateTime Timestamp { get; }
 
-        TimeSpan Duration { get; }
+        TimeSpan? Duration { get; }
 
         int ContextId { get; }
 
@@ -24,5 +24,7 @@ namespace Telerik.OpenAccess.Diagnostics
         string Information { get; }
 
         string ErrorMessage { get; }
+
+        int BatchedStatements { get; }
     }
 }

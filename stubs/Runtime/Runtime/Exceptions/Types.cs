@@ -1,14 +1,18 @@
-// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Exceptions (types the design-time code uses).
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Exceptions: the batches of
+// events and metrics a profiled database sends, serialized as they are.
 using System;
 using System.Collections.Generic;
+using Telerik.OpenAccess.Diagnostics;
 
 namespace Telerik.OpenAccess.Exceptions
 {
-    public class DatabaseEventsCollection
+    [Serializable]
+    public class DatabaseEventsCollection : List<ITraceEvent>
     {
     }
 
-    public class DatabaseMetricsCollection
+    [Serializable]
+    public class DatabaseMetricsCollection : List<object>
     {
     }
 }
