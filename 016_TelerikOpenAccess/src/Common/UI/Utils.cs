@@ -20,6 +20,7 @@ using Microsoft.VisualStudio.TextManager.Interop;
 using Telerik.OpenAccess.Common.UI.Properties;
 using Telerik.OpenAccess.Metadata;
 using Telerik.VS.Data.Design;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.OpenAccess.Common.UI
 {

@@ -6,6 +6,7 @@ using Telerik.OpenAccess.Metadata;
 using Telerik.VS.Data.Design;
 using Telerik.OpenAccess.Helpers;
 using Telerik.OpenAccess;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {

@@ -33,6 +33,7 @@ using VsWebSite;
 using MsVsShell = Microsoft.VisualStudio.Shell;
 using Telerik.OpenAccess.Data.Common;
 using Telerik.Data.Extensions;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.VS.Data.Design
 {

@@ -28,6 +28,9 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
 
         private string designTimeProviderInvariantName;
 
+        /// <summary>The name the connection string has in a project's config file.</summary>
+        public string ConnectionStringName { get; set; }
+
         public string DesignTimeProviderInvariantName
         {
             get {
