@@ -34,6 +34,7 @@ using MsVsShell = Microsoft.VisualStudio.Shell;
 using Telerik.OpenAccess.Data.Common;
 using Telerik.Data.Extensions;
 using Telerik.OpenAccess.Config.Sql;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.VS.Data.Design
 {
