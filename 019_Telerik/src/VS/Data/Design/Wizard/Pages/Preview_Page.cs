@@ -9,7 +9,7 @@ namespace Telerik.VS.Data.Design.Wizard.Pages
 	/// <summary>
 	/// Preview page for db-first.
 	/// </summary>
-	public class Preview_Page : UI.Wizard.Pages.Preview_Page
+	public class Preview_Page : Telerik.OpenAccess.Design.Wizard.Pages.Preview_Page
 	{
 		#region .ctor
 

@@ -12,7 +12,7 @@ using Telerik.VS.Data.Design.Wizards.ModelBuilder.ModelFirst.Utils;
 
 namespace Telerik.VS.Data.Design.Wizard.Pages
 {
-	public class Preview_Page2 : UI.Wizard.Pages.Preview_Page
+	public class Preview_Page2 : Telerik.OpenAccess.Design.Wizard.Pages.Preview_Page
 	{
 		#region .ctor
 
