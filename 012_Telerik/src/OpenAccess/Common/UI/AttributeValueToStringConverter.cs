@@ -7,7 +7,7 @@ namespace Telerik.OpenAccess.Common.UI
 {
     /// <summary>
     /// Turns the value of a metadata attribute into the text the change preview shows: a model
-    /// item by its full name, a list by its items, anything else by its invariant text.
+    /// item by its name, a list by its items, anything else by its invariant text.
     /// </summary>
     public class AttributeValueToStringConverter
     {
@@ -20,7 +20,7 @@ namespace Telerik.OpenAccess.Common.UI
             MetaItem item = value as MetaItem;
             if (item != null)
             {
-                return item.FullName;
+                return item.Name;
             }
             if (!(value is string) && value is IEnumerable)
             {
