@@ -288,6 +288,11 @@ namespace Telerik.OpenAccess.Metadata
                 new ChangeIdentityTypeOperation(),
                 new ChangeInheritanceStrategyOperation(),
                 new ChangeKeyGeneratorOperation(),
+                new ChangeConcurrencyControlOperation(),
+                new ChangeUpdateSchemaOperation(),
+                new ChangeNamespaceOperation(),
+                new RenameClassOperation(),
+                new PersistentTypeAttributesOperation(),
             };
         }
 
@@ -301,6 +306,19 @@ namespace Telerik.OpenAccess.Metadata
                 new ChangeSqlTypeOperation(() => this.GetList<string>(ValidationDataKeys.SqlTypes)),
                 new ChangeIsBackendCalculatedOperation(),
                 new ChangeIsBackendVersionOperation(),
+                new ChangeLoadingBehaviorAction(),
+                new ChangeIsManagedOperation(),
+                new ChangeIsVersionOperation(),
+                new ChangeIsIdentityModelOperation(),
+                new ChangeIsPrimaryKeyOperation(),
+                new ChangeNullabilityOperation(),
+                new ChangeHasDefaultValueOperation(),
+                new ChangeLengthOperation(),
+                new ChangeScaleOperation(),
+                new ChangeConverterOperation(),
+                new RenamePropertyOperation(),
+                new RenameFieldOperation(),
+                new MetaMemberTypeAttributesOperation(),
             };
         }
 
