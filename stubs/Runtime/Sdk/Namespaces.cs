@@ -1,7 +1,6 @@
 // Stands in for the namespaces of the older core that the tools import (using) but take no type
 // from: each needs a type of its own to exist.
 namespace TeldaTor.preview { internal class NamespaceMarker { } }
-namespace PersistentObjects.Extensions { internal class NamespaceMarker { } }
 namespace TeldaTor.Appl.ltm { internal class NamespaceMarker { } }
 namespace TeldaTor.DataObjects.design { internal class NamespaceMarker { } }
 namespace TeldaTor.DataObjects.tools.datamapper { internal class NamespaceMarker { } }

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
 using Telerik.OpenAccess.Util;
+using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Infrastructure.Utilities;
 using System.Collections;
 

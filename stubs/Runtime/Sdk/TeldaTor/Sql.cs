@@ -72,7 +72,10 @@ namespace TeldaTor.Relational.metadata
 			throw new ArgumentException("Unknown type: '" + s + "'");
 		}
 	}
+}
 
+namespace TeldaTor.Relational.sql
+{
 	/// <summary>
 	/// Generates the names of the SQL objects the tools create.
 	/// </summary>
@@ -92,11 +95,47 @@ namespace TeldaTor.Relational.metadata
 
 	public class DefaultRelationalNameGenerator : RelationalNameGenerator
 	{
-	}
-}
+		private static readonly HashSet<string> ReservedWords = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+		{
+			"add", "all", "alter", "and", "as", "by", "column", "create", "delete", "drop", "from", "group", "index",
+			"insert", "into", "key", "order", "select", "table", "update", "user", "values", "view", "where",
+		};
 
-namespace TeldaTor.Relational.sql
-{
+		public Telerik.OpenAccess.Metadata.NamingSourceStrategy SourceStrategy { get; set; }
+
+		public bool RemoveCamelCase { get; set; }
+
+		public bool ResolveReservedWords { get; set; }
+
+		/// <summary>
+		/// The table name of a class: its last name part, split at its camel-case humps with
+		/// underscores ("MyTableName" gives "my_table_name") when RemoveCamelCase is set.
+		/// </summary>
+		public virtual string generateClassTableName(string className)
+		{
+			string name = className.Substring(className.LastIndexOf('.') + 1);
+			if (!RemoveCamelCase)
+				return name;
+			System.Text.StringBuilder b = new System.Text.StringBuilder();
+			for (int i = 0; i < name.Length; i++)
+			{
+				if (i > 0 && char.IsUpper(name[i]) && !char.IsUpper(name[i - 1]) && name[i - 1] != '_')
+					b.Append('_');
+				b.Append(char.ToLowerInvariant(name[i]));
+			}
+			return b.ToString();
+		}
+
+		/// <summary>
+		/// A name that is an SQL reserved word (delimiters aside) gets a trailing underscore when
+		/// ResolveReservedWords is set.
+		/// </summary>
+		public virtual string CheckForReservedWords(string name)
+		{
+			return ResolveReservedWords && ReservedWords.Contains(name.Trim('[', ']', '"', '`')) ? name + "_" : name;
+		}
+	}
+
 	/// <summary>
 	/// Collects the output of a DDL run: the script, and the writers for errors, messages and fixes.
 	/// </summary>

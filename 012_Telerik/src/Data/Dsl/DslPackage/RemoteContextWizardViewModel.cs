@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Windows;
 using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Dsl;
+using Telerik.OpenAccess.Metadata;
 using EnvDTE;
 using EnvDTE80;
 using Telerik.Data.Dsl.DslPackage;

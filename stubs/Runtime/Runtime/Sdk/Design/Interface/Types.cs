@@ -1,10 +1,5 @@
-// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Sdk.Design.Interface (types the design-time code uses).
-using System;
-using System.Collections.Generic;
-
-namespace Telerik.OpenAccess.Sdk.Design.Interface
-{
-    public class OpenAccessFramework
-    {
-    }
-}
+// Stands in for namespaces of the add-in's interface libraries that the wizards import and take
+// nothing from (Telerik.OpenAccess.Sdk.Design.Interface, OpenAccessFramework, Tool.Util).
+namespace Telerik.OpenAccess.Sdk.Design.Interface { internal static class NamespaceMarker { } }
+namespace OpenAccessFramework { internal static class NamespaceMarker { } }
+namespace Tool.Util { internal static class NamespaceMarker { } }
