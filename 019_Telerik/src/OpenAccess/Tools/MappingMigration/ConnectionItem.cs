@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Xml;
 using Telerik.OpenAccess.Metadata;
-
+using Telerik.OpenAccess.Config.Sql;
 using Telerik.VS.Data.Design;
 using Telerik.OpenAccess.Helpers;
 using Telerik.OpenAccess;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {
