@@ -15,10 +15,11 @@ namespace VisualStudioStandIn
     {
         private readonly SolutionStandIn solution;
         private readonly CommandsStandIn commands;
+        private readonly Microsoft.VisualStudio.Data.Framework.DataConnectionServices dataServices = new Microsoft.VisualStudio.Data.Framework.DataConnectionServices();
 
         public Dte(string solutionFolder)
         {
-            this.Proxy = StandIn.Of<DTE2>(this, typeof(DTE));
+            this.Proxy = StandIn.Of<DTE2>(this, typeof(DTE), typeof(IServiceProvider), typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider));
             this.solution = new SolutionStandIn(this, solutionFolder);
             this.commands = new CommandsStandIn(this);
             this.Commands = StandIn.Of<Commands2>(this.commands);
@@ -53,6 +54,29 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
         public EventsStandIn EventsObject { get; }
         public Events Events { get; }
+
+        /// <summary>
+        /// The services of Visual Studio that the code asks for: the automation object and the
+        /// data connection services; any other is not offered.
+        /// </summary>
+        public object GetService(Type serviceType)
+        {
+            if (serviceType == typeof(DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
+            {
+                return this.Proxy;
+            }
+            return this.dataServices.GetService(serviceType);
+        }
+
+        /// <summary>
+        /// There is no COM here to hand out interface pointers, so every service asked for this way is
+        /// refused and the caller goes on without it.
+        /// </summary>
+        public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
+        {
+            ppvObject = IntPtr.Zero;
+            return unchecked((int)0x80004002);
+        }
 
         public void ExecuteCommand(string commandName, string commandArgs)
         {
