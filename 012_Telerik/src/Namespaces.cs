@@ -98,9 +98,3 @@ namespace Telerik.OpenAccess.MappingUIAdapter.Multithread
     }
 }
 
-namespace Telerik.OpenAccess.Extensibility.Metadata
-{
-    internal static class DslPackageNamespaceMarker
-    {
-    }
-}

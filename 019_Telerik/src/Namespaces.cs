@@ -105,9 +105,3 @@ namespace Telerik.WizardFramework.Pages
     }
 }
 
-namespace Telerik.VS.Data.Design.MappingMigration.Commands
-{
-    internal static class DesignNamespaceMarker
-    {
-    }
-}

@@ -93,7 +93,6 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSNetInterfaces { internal static class N
 namespace Telerik.OpenAccess.Sdk.Addin.Wizards.MegaWizard { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Sdk.Addin.Wizards.ModelConvertion { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Sdk.Addin.Wizards.ModelWizard { internal static class NamespaceMarker { } }
-namespace Telerik.OpenAccess.Sdk.Addin.Wizards.ReverseMapping { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Sdk.Addin.mappinginfo { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Sdk.CMWrapper { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Sdk.Core.BusinessLogic { internal static class NamespaceMarker { } }
