@@ -1572,10 +1572,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             get
             {
                 List<GenField> result = new List<GenField>(fields.Count);
-                foreach (GenField field in fields)
+                foreach (GenField @field in fields)
                 {
-                    if (field.getAction() == GenField.ACTION_REF)
-                        result.Add(field);
+                    if (@field.getAction() == GenField.ACTION_REF)
+                        result.Add(@field);
                 }
                 return result;
             }

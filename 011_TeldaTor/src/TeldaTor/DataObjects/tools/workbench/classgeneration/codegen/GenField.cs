@@ -78,6 +78,12 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             get { return column; }
         }
 
+        /// <summary> The field name qualified by the full name of its class.</summary>
+        public virtual String FullName
+        {
+            get { return genClass == null ? name : genClass.getFullName() + "." + name; }
+        }
+
         public virtual TreeGenModel Model
         {
             get { return genClass.Model; }
@@ -193,13 +199,13 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
 
         public virtual bool isVersion() { return version; }
 
-        /// <summary> Makes this the version field of its class; only one field of a class is.</summary>
+        /// <summary> Makes this the version field of its class; the class clears the others.</summary>
         public virtual void setVersion(bool versionParam)
         {
             checkLocked();
-            if (versionParam && genClass != null)
-                genClass.validateVersion(this);
             setVersionImp(versionParam);
+            if (genClass != null)
+                genClass.validateVersion(this);
         }
 
         public virtual void setVersionImp(bool versionParam)
@@ -208,13 +214,14 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             generate();
         }
 
-        /// <summary> Only a basic field of an integer or timestamp column can be a version field.</summary>
+        /// <summary> A basic, non-pk field of a number or date column can hold the version.</summary>
         public virtual bool canSetVersion()
         {
             if (action != ACTION_ADD || column == null || pk)
                 return false;
-            return isBackendVersion() || column.jdbcType == System.Data.DbType.Int16 || column.jdbcType == System.Data.DbType.Int32
-                || column.jdbcType == System.Data.DbType.Int64;
+            int jdbcType = GenTypeValueEditor.GetActualJdbcType(column);
+            return isBackendVersion() || jdbcType == JdbcTypes.INTEGER || jdbcType == JdbcTypes.SMALLINT
+                || jdbcType == JdbcTypes.TIMESTAMP || jdbcType == JdbcTypes.DATE || jdbcType == JdbcTypes.TIME;
         }
 
         /// <summary> A column the backend itself changes on every update (rowversion, timestamp).</summary>
@@ -312,7 +319,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             return genType == null ? new System.Collections.ArrayList() : genType.getImportStr();
         }
 
-        public virtual ICollection GetErrors()
+        public virtual IList<Exception> GetErrors()
         {
             return errors;
         }
