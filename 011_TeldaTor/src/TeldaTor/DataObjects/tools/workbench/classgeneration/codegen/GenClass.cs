@@ -5,6 +5,7 @@ using System.Text;
 using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using TeldaTor.Relational.metadata;
 using TeldaTor.DataObjects.tools.workbench.model;

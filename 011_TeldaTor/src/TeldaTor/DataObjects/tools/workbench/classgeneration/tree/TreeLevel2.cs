@@ -60,6 +60,11 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 		public const int ACTION_LINK = 2;
 		/// <summary>Modifies the mapping of a existing class with some 1:N relation.</summary>
 		public const int ACTION_MAP = 3;
+		/// <summary>The same modes under the names the model and the merge use.</summary>
+		public const int NO_ACTION = ACTION_IGNORE, IGNORE = ACTION_IGNORE;
+		public const int MAP_CLASS = ACTION_CLASS, GENERATE = ACTION_CLASS;
+		public const int MAP_LINK = ACTION_LINK;
+		public const int MAP_MAP = ACTION_MAP;
 		
 		private readonly TreeLevel1 treeLevel1;
 		

@@ -24,6 +24,12 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.merge
         public const int ACTION_ADD = 1; 
         public const int ACTION_REMOVE = 2; 
         public const int ACTION_MERGE = 3;
+        // The same codes under the names the table, column and procedure merges use.
+        public const int MERGE_ERROR = ACTION_ERROR;
+        public const int ACTION_NOTHING = ACTION_NONE, SKIP = ACTION_NONE;
+        public const int ACTION_NEW = ACTION_ADD, ADD = ACTION_ADD, ADDED = ACTION_ADD;
+        public const int ACTION_DELETE = ACTION_REMOVE, REMOVE = ACTION_REMOVE, DELETED = ACTION_REMOVE;
+        public const int ACTION_UPDATE = ACTION_MERGE, MERGE = ACTION_MERGE, UPDATED = ACTION_MERGE;
         
         private int action;
         protected internal System.Collections.ArrayList children = new System.Collections.ArrayList();
