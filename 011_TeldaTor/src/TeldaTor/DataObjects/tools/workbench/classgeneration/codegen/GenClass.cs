@@ -5,6 +5,7 @@ using System.Text;
 using System.Reflection;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 
 using TeldaTor.Relational.metadata;
 using TeldaTor.DataObjects.tools.workbench.model;
@@ -1572,10 +1573,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             get
             {
                 List<GenField> result = new List<GenField>(fields.Count);
-                foreach (GenField field in fields)
+                foreach (GenField @field in fields)
                 {
-                    if (field.getAction() == GenField.ACTION_REF)
-                        result.Add(field);
+                    if (@field.getAction() == GenField.ACTION_REF)
+                        result.Add(@field);
                 }
                 return result;
             }
