@@ -428,7 +428,7 @@ namespace Telerik.Data.Dsl
 			// through OnInitialize.
 			if (decorators == null)
 				return null;
-			return ShapeElement.FindDecorator(decorators, decoratorName);
+			return global::Microsoft.VisualStudio.Modeling.Diagrams.ShapeElement.FindDecorator(decorators, decoratorName);
 		}
 		#endregion
 		#region Instantiation overrides

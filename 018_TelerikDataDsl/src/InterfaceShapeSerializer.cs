@@ -430,7 +430,7 @@ namespace Telerik.Data.Dsl
 				// other accepted Guid spellings in the file all resolve to the same key.
 				// CalculateQualifiedName writes the same "D" form for the element side.
 				value = valueGuid.ToString("D", CultureInfo.CurrentCulture);
-				Moniker newMoniker = new Moniker(new MonikerKey(
+				Moniker newMoniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(
 					value,
 					relDomainClassId,
 					InterfaceShape.DomainClassId,

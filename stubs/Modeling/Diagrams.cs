@@ -686,8 +686,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public abstract class BinaryLinkShape : LinkShape
 	{
 		protected BinaryLinkShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
-		public NodeShape FromShape { get { return this.FromLinkConnectsToNode == null ? null : this.FromLinkConnectsToNode.Nodes; } }
-		public NodeShape ToShape { get { return this.ToLinkConnectsToNode == null ? null : this.ToLinkConnectsToNode.Nodes; } }
+		public NodeShape FromShape { get { return this.FromLinkConnectsToNode == null ? null : this.FromLinkConnectsToNode.Nodes; } set { this.Connect(value, this.ToShape); } }
+		public NodeShape ToShape { get { return this.ToLinkConnectsToNode == null ? null : this.ToLinkConnectsToNode.Nodes; } set { this.Connect(this.FromShape, value); } }
 		public LinkConnectsToNode FromLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).FirstOrDefault(); } }
 		public LinkConnectsToNode ToLinkConnectsToNode { get { return DomainRoleInfo.GetElementLinks<LinkConnectsToNode>(this, LinkConnectsToNode.LinkDomainRoleId).Skip(1).FirstOrDefault(); } }
 
@@ -979,6 +979,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public class NodeShapeSerializer : ShapeElementXmlSerializer { }
 	public class CompartmentShapeSerializer : NodeShapeSerializer { }
 	public class DiagramSerializer : NodeShapeSerializer { }
+	public class LinkShapeSerializer : ShapeElementXmlSerializer { }
+	public class BinaryLinkShapeSerializer : LinkShapeSerializer { }
 
 	public class CoreDesignSurfaceCopyClosure : CopyClosureFilter { }
 	public class CoreDesignSurfaceDeleteClosure : CoreDeleteClosure { }

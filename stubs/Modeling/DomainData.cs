@@ -637,6 +637,7 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public DomainRelationshipInfo GetDomainRelationship(Guid domainRelationshipId) { return (DomainRelationshipInfo)this.GetDomainClass(domainRelationshipId); }
 		public DomainRelationshipInfo FindDomainRelationship(Guid domainRelationshipId) { return this.FindDomainClass(domainRelationshipId) as DomainRelationshipInfo; }
+		public DomainRelationshipInfo FindDomainRelationship(Type implementationClass) { return this.FindDomainClass(implementationClass) as DomainRelationshipInfo; }
 
 		public DomainPropertyInfo GetDomainProperty(Guid domainPropertyId)
 		{
