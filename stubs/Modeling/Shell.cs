@@ -389,7 +389,10 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public virtual void OpenView(Guid logicalView, object viewContext) { }
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
 
-		public void AddErrorListItem(object item) { }
+		private readonly List<ErrorListItem> errorListItems = new List<ErrorListItem>();
+		/// <summary>The document's entries in the error list (the stand-in for the error list window).</summary>
+		public IList<ErrorListItem> ErrorListItems { get { return this.errorListItems.AsReadOnly(); } }
+		public void AddErrorListItem(ErrorListItem item) { this.errorListItems.Add(item); }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
 		public void SuspendFileChangeNotification(string fileName) { }
@@ -450,6 +453,40 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected DiagramDocView(ModelingDocData docData, IServiceProvider serviceProvider) : base(docData, serviceProvider) { }
 		public virtual Diagram CurrentDiagram { get { return null; } }
 		public virtual DiagramView CurrentDesigner { get { return null; } }
+		public PointD ContextMenuMousePosition { get; set; }
+	}
+
+	/// <summary>An entry of the error list that a document posts.</summary>
+	public abstract class ErrorListItem : ErrorTask
+	{
+		protected ErrorListItem(string text, string document, TaskPriority priority, TaskErrorCategory category, int line, int column)
+		{
+			this.Text = text;
+			this.Document = document;
+			this.Priority = priority;
+			this.ErrorCategory = category;
+			this.Line = line;
+			this.Column = column;
+		}
+	}
+
+	public class SimpleErrorListItem : ErrorListItem
+	{
+		public SimpleErrorListItem(string text, string document, TaskPriority priority, TaskErrorCategory category) : base(text, document, priority, category, 0, 0) { }
+	}
+
+	/// <summary>An error list entry for a message of a load or save, placed at the message's file and line.</summary>
+	public class SerializationErrorListItem : ErrorListItem
+	{
+		public SerializationErrorListItem(IServiceProvider serviceProvider, SerializationMessage message)
+			: base(message.Message, message.Location, TaskPriority.Normal,
+				message.Kind == SerializationMessageKind.Error ? TaskErrorCategory.Error : message.Kind == SerializationMessageKind.Warning ? TaskErrorCategory.Warning : TaskErrorCategory.Message,
+				Math.Max(message.Line - 1, 0), Math.Max(message.Column - 1, 0))
+		{
+			this.SerializationMessage = message;
+		}
+
+		public SerializationMessage SerializationMessage { get; private set; }
 	}
 
 	public abstract class SingleDiagramDocView : DiagramDocView
