@@ -184,6 +184,11 @@ namespace Telerik.Data.Dsl {
 		[DescriptionResource("Telerik.Data.Dsl.IdentityMechanism/HighLow.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		HighLow = 3 /*0x0003*/,
 		/// <summary>
+		/// No identity is generated; the application assigns it.
+		/// </summary>
+		[DescriptionResource("Telerik.Data.Dsl.IdentityMechanism/None.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
+		None = 4 /*0x0004*/,
+		/// <summary>
 		/// Guids that can be sorted in incremental order, for optimized backend performance.
 		/// </summary>
 		[DescriptionResource("Telerik.Data.Dsl.IdentityMechanism/IncrementalGuid.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]

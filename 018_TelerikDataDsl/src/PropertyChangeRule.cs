@@ -38,7 +38,7 @@ namespace Telerik.Data.Dsl
 			if (e.DomainProperty.Id == NamedElement.NameDomainPropertyId)
 			{
 				MetaType mappedType = bridge.GetMetaTypeForDomainType(element.DomainType);
-				MetaMember metaMember = bridge.GetMetaMemberForProperty(element);
+				Telerik.OpenAccess.Metadata.MetaMember metaMember = bridge.GetMetaMemberForProperty(element);
 				// Without mapped metadata no field name can be derived, so FieldName stays
 				// unchanged.
 				if (mappedType == null || metaMember == null)

@@ -331,7 +331,7 @@ namespace Telerik.Data.Dsl.Bridge
             {
                 // A to-many navigation is shown as "IList<Order>" for a target named Order. A
                 // many-to-many one falls through and returns an empty string.
-                if (nav.Multiplicity == Multiplicity.Many)
+                if (nav.Multiplicity == Telerik.OpenAccess.Metadata.Multiplicity.Many)
                 {
                     if (nav.Association.AssociationType != Telerik.OpenAccess.Metadata.AssociationType.ManyToMany)
                     {
@@ -390,7 +390,7 @@ namespace Telerik.Data.Dsl.Bridge
                     MetaNavigationMember nav = conceptualItem as MetaNavigationMember;
                     if (nav != null)
                     {
-                        if (nav.Multiplicity != Multiplicity.Many)
+                        if (nav.Multiplicity != Telerik.OpenAccess.Metadata.Multiplicity.Many)
                         {
                             MetadataWorker.RemoveReference(persistentType, nav);
                         }
