@@ -3966,7 +3966,7 @@ namespace Telerik.Data.Dsl
             if (dslClass == null)
                 return;
 
-            dslClass.CachePolicy = persistentType.CacheStrategy;
+            dslClass.CachePolicy = (CachePolicy)persistentType.CacheStrategy;
         }
 
         internal void OnPersistentTypeDataAccessKindChanged(MetaPersistentType persistentType)

@@ -89,7 +89,7 @@ namespace Telerik.Data.Dsl.Bridge
                        updateAction: new UpdateDslItemHandler<DomainClass, MetaPersistentType>(
                           delegate(DomainClass mc, MetaPersistentType pt)
                           {
-                              mc.CachePolicy = pt.CacheStrategy; 
+                              mc.CachePolicy = (CachePolicy)pt.CacheStrategy; 
                           }
                        )));
                metaClassMap.Add(
@@ -98,7 +98,7 @@ namespace Telerik.Data.Dsl.Bridge
                        updateAction: new UpdateDslItemHandler<DomainClass, MetaPersistentType>(
                           delegate(DomainClass mc, MetaPersistentType pt)
                           {
-                              mc.ConcurrencyMode = pt.OptimisticConcurrencyControlStrategy;
+                              mc.ConcurrencyMode = (ConcurrencyMode)pt.OptimisticConcurrencyControlStrategy;
                           }
                        )));
                // Both dependencies are NoConstant here. The concurrency member is recomputed from
@@ -118,7 +118,7 @@ namespace Telerik.Data.Dsl.Bridge
                         updateAction: new UpdateDslItemHandler<DomainClass, MetaPersistentType>(
                            delegate(DomainClass mc, MetaPersistentType pt)
                            {
-                               mc.IdentityMechanism = pt.KeyGeneratorName;
+                               mc.IdentityMechanism = (IdentityMechanism)pt.KeyGeneratorName;
                            }
                         )));
                metaClassMap.Add(
