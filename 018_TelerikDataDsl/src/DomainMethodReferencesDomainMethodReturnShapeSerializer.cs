@@ -163,7 +163,7 @@ namespace Telerik.Data.Dsl
 			Moniker targetMoniker = null;
 			while(!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
-				targetMoniker = rolePlayerSerializer.TryCreateMonikerInstance(serializationContext, reader, ((ElementLink)element).LinkedElements[0], DomainMethodReferencesDomainMethodReturnShape.DomainClassId, element.Partition);
+				targetMoniker = rolePlayerSerializer.TryCreateMonikerInstance(serializationContext, reader, DomainRoleInfo.GetRolePlayer((ElementLink)element, DomainMethodReferencesDomainMethodReturnShape.DomainMethodDomainRoleId), DomainMethodReferencesDomainMethodReturnShape.DomainClassId, element.Partition);
 				if(targetMoniker != null)
 				{
 					DomainRoleInfo.SetRolePlayerMoniker(element as ElementLink, DomainMethodReferencesDomainMethodReturnShape.DomainMethodReturnShapeDomainRoleId, targetMoniker);
@@ -574,9 +574,23 @@ namespace Telerik.Data.Dsl
 		/// <param name="rootElementSettings">Settings for serialization.</param>
 		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
 		{
-            // This link is never written as a root element. It is only written nested under its
-            // source role player.
-            throw new NotSupportedException();
+			// The link is written in full form under its source role player: its Id, its
+			// attributes, then its target role player by its moniker, then its other elements.
+			ElementLink link = (ElementLink)element;
+			writer.WriteStartElement(XmlTagName);
+			EntityDiagramsSerializationHelper.Instance.WriteAttributeString(serializationContext, element, writer, "Id", link.Id.ToString("D", CultureInfo.CurrentCulture));
+			WritePropertiesAsAttributes(serializationContext, element, writer);
+			ModelElement rolePlayer = DomainRoleInfo.GetRolePlayer(link, DomainMethodReferencesDomainMethodReturnShape.DomainMethodReturnShapeDomainRoleId);
+			if(!serializationContext.Result.Failed && rolePlayer != null)
+			{
+				DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(rolePlayer.GetDomainClass().Id);
+				rolePlayerSerializer.WriteMoniker(serializationContext, rolePlayer, writer, DomainRoleInfo.GetRolePlayer(link, DomainMethodReferencesDomainMethodReturnShape.DomainMethodDomainRoleId), this);
+			}
+			if(!serializationContext.Result.Failed)
+			{
+				WriteElements(serializationContext, element, writer);
+			}
+			writer.WriteEndElement();
 		}
 
 

@@ -576,9 +576,23 @@ namespace Telerik.Data.Dsl
 		/// <param name="rootElementSettings">Settings for serialization.</param>
 		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
 		{
-            // This link is never written as a root element. It is only written nested under its
-            // source role player.
-            throw new NotSupportedException();
+			// The link is written in full form under its source role player: its Id, its
+			// attributes, then its target role player in full, then its other elements.
+			ElementLink link = (ElementLink)element;
+			writer.WriteStartElement(XmlTagName);
+			EntityDiagramsSerializationHelper.Instance.WriteAttributeString(serializationContext, element, writer, "Id", link.Id.ToString("D", CultureInfo.CurrentCulture));
+			WritePropertiesAsAttributes(serializationContext, element, writer);
+			ModelElement rolePlayer = DomainRoleInfo.GetRolePlayer(link, DomainModelHasDomainMethodReturnShapes.DomainMethodReturnShapeDomainRoleId);
+			if(!serializationContext.Result.Failed && rolePlayer != null)
+			{
+				DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(rolePlayer.GetDomainClass().Id);
+				rolePlayerSerializer.Write(serializationContext, rolePlayer, writer);
+			}
+			if(!serializationContext.Result.Failed)
+			{
+				WriteElements(serializationContext, element, writer);
+			}
+			writer.WriteEndElement();
 		}
 
 

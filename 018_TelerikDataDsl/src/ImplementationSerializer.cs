@@ -154,8 +154,8 @@ namespace Telerik.Data.Dsl
 			// Holds the created role player so that after the loop a null value means no child
 			// element could be turned into the link's target.
 			ModelElement RolePlayer = null;    // To avoid compiler uninitialized variable warning
-			DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(Interface.DomainClassId);
-			// Each child that no Interface serializer recognizes is reported and skipped, and the
+			DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(DomainClass.DomainClassId);
+			// Each child that no DomainClass serializer recognizes is reported and skipped, and the
 			// loop stops at the first one that is. If the children run out first, the link is left
 			// without a target and reported as dangling below.
 			// A reference link names its target by moniker; the moniker is resolved when the
@@ -163,10 +163,10 @@ namespace Telerik.Data.Dsl
 			Moniker targetMoniker = null;
 			while(!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
-				targetMoniker = rolePlayerSerializer.TryCreateMonikerInstance(serializationContext, reader, ((ElementLink)element).LinkedElements[0], Implementation.DomainClassId, element.Partition);
+				targetMoniker = rolePlayerSerializer.TryCreateMonikerInstance(serializationContext, reader, DomainRoleInfo.GetRolePlayer((ElementLink)element, Implementation.ImplementDomainRoleId), Implementation.DomainClassId, element.Partition);
 				if(targetMoniker != null)
 				{
-					DomainRoleInfo.SetRolePlayerMoniker(element as ElementLink, Implementation.ImplementDomainRoleId, targetMoniker);
+					DomainRoleInfo.SetRolePlayerMoniker(element as ElementLink, Implementation.ImplementorDomainRoleId, targetMoniker);
 					SerializationUtilities.Skip(reader);
 					RolePlayer = element;
 					break;
@@ -334,8 +334,8 @@ namespace Telerik.Data.Dsl
 				return new Implementation(partition,
 					new RoleAssignment[]
 					{
-						RoleAssignment.CreatePlaceholderRoleAssignment(Implementation.ImplementorDomainRoleId),
-						RoleAssignment.CreatePlaceholderRoleAssignment(Implementation.ImplementDomainRoleId)
+						RoleAssignment.CreatePlaceholderRoleAssignment(Implementation.ImplementDomainRoleId),
+						RoleAssignment.CreatePlaceholderRoleAssignment(Implementation.ImplementorDomainRoleId)
 					},
 					new PropertyAssignment[] { new PropertyAssignment(ElementFactory.IdPropertyAssignment, id) }
 				);
@@ -574,9 +574,23 @@ namespace Telerik.Data.Dsl
 		/// <param name="rootElementSettings">Settings for serialization.</param>
 		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)
 		{
-            // This link is never written as a root element. It is only written nested under its
-            // source role player.
-            throw new NotSupportedException();
+			// The link is written in full form under its source role player: its Id, its
+			// attributes, then its target role player by its moniker, then its other elements.
+			ElementLink link = (ElementLink)element;
+			writer.WriteStartElement(XmlTagName);
+			EntityDiagramsSerializationHelper.Instance.WriteAttributeString(serializationContext, element, writer, "Id", link.Id.ToString("D", CultureInfo.CurrentCulture));
+			WritePropertiesAsAttributes(serializationContext, element, writer);
+			ModelElement rolePlayer = DomainRoleInfo.GetRolePlayer(link, Implementation.ImplementorDomainRoleId);
+			if(!serializationContext.Result.Failed && rolePlayer != null)
+			{
+				DomainClassXmlSerializer rolePlayerSerializer = serializationContext.Directory.GetSerializer(rolePlayer.GetDomainClass().Id);
+				rolePlayerSerializer.WriteMoniker(serializationContext, rolePlayer, writer, DomainRoleInfo.GetRolePlayer(link, Implementation.ImplementDomainRoleId), this);
+			}
+			if(!serializationContext.Result.Failed)
+			{
+				WriteElements(serializationContext, element, writer);
+			}
+			writer.WriteEndElement();
 		}
 
 
