@@ -15,19 +15,19 @@ namespace Telerik.OpenAccess.SPI
 
         public BackendConfiguration Settings { get; set; }
 
-        /// <summary>With true, types whose table came from the default mapping get it anew.</summary>
-        public bool MapDefaultMappedTables { get; set; }
+        /// <summary>Whether a failed mapping is shown to the user.</summary>
+        public bool DisplayErrors { get; set; }
 
         public string Filename { get; set; }
 
-        public static DefaultMappingSettings GetDefaultMappingSettings(MetadataContainer container, BackendConfiguration settings, bool mapDefaultMappedTables)
+        public static DefaultMappingSettings GetDefaultMappingSettings(MetadataContainer container, BackendConfiguration settings, bool displayErrors)
         {
-            return GetDefaultMappingSettings(container, settings, mapDefaultMappedTables, null);
+            return GetDefaultMappingSettings(container, settings, displayErrors, null);
         }
 
-        public static DefaultMappingSettings GetDefaultMappingSettings(MetadataContainer container, BackendConfiguration settings, bool mapDefaultMappedTables, string filename)
+        public static DefaultMappingSettings GetDefaultMappingSettings(MetadataContainer container, BackendConfiguration settings, bool displayErrors, string filename)
         {
-            return new DefaultMappingSettings { Container = container, Settings = settings, MapDefaultMappedTables = mapDefaultMappedTables, Filename = filename };
+            return new DefaultMappingSettings { Container = container, Settings = settings, DisplayErrors = displayErrors, Filename = filename };
         }
     }
 
@@ -49,9 +49,9 @@ namespace Telerik.OpenAccess.SPI
         };
 
         /// <summary>
-        /// A copy of the container in which each persistent type without a table (and, if the settings
-        /// ask, each with a default-mapped one) maps to a table named after it, one column per
-        /// primitive member; identity members make the primary key.
+        /// A copy of the container in which each persistent type without a table, or with one the
+        /// default mapping made, maps to a table named after it, one column per primitive member;
+        /// identity members make the primary key.
         /// </summary>
         public IDefaultMappedSchema GetDefaultMappedSchema(DefaultMappingSettings settings)
         {
@@ -59,7 +59,7 @@ namespace Telerik.OpenAccess.SPI
             List<Exception> errors = new List<Exception>();
             foreach (MetaPersistentType type in clone.PersistentTypes)
             {
-                if (type.Table != null && !(settings.MapDefaultMappedTables && type.Table.UseDefaultMapping))
+                if (type.Table != null && !type.Table.UseDefaultMapping)
                 {
                     continue;
                 }
@@ -76,6 +76,10 @@ namespace Telerik.OpenAccess.SPI
                     string sqlType;
                     bool nullable = !clrType.IsValueType || clrType != memberType.ClrType;
                     member.Column = new MetaColumn(member.PropertyName ?? member.Name, SqlTypes.TryGetValue(clrType, out sqlType) ? sqlType : "varchar", nullable && !member.IsIdentity, clrType == typeof(string) ? 255 : (int?)null, null, table, member.IsIdentity, false, member.IsVersion, null, null);
+                }
+                if (type.Table != null)
+                {
+                    clone.Tables.Remove(type.Table);
                 }
                 type.Table = table;
                 clone.Tables.Add(table);
