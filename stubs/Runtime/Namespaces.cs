@@ -32,6 +32,7 @@ namespace Telerik.OpenAccess.DbSchema { internal static class NamespaceMarker { 
 namespace Telerik.OpenAccess.Descriptor { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Design.Wizard.Pages { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Diagnostics.Tracing { internal static class NamespaceMarker { } }
+namespace Telerik.OpenAccess.Editor.Common { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Extensibility.Metadata { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Gac { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Hosting { internal static class NamespaceMarker { } }
@@ -155,5 +156,6 @@ namespace Telerik.OpenAccess.Sdk.core.filesystem { internal static class Namespa
 namespace Telerik.OpenAccess.TemplateWizards { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Util.BackendConsts { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.VS { internal static class NamespaceMarker { } }
+namespace Telerik.OpenAccess.Windows.Utils { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Xsd { internal static class NamespaceMarker { } }
 namespace Telerik.VS.Data.Design.MappingMigration.Commands { internal static class NamespaceMarker { } }
