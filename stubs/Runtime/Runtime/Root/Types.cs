@@ -71,6 +71,7 @@ namespace Telerik.OpenAccess
 
     public interface IObjectScope
     {
+        Database Database { get; }
     }
 
     public interface ISchemaHandler
