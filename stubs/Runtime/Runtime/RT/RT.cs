@@ -90,8 +90,41 @@ namespace Telerik.OpenAccess.RT
         }
     }
 
-    public static class PropertyDescriptorHelper
+    /// <summary>The bindable properties of a persistent type, and the rules the data forms use for them.</summary>
+    public class PropertyDescriptorHelper
     {
+        private readonly Type rootType;
+
+        public PropertyDescriptorHelper(Type rootType, object context, bool readOnly)
+        {
+            this.rootType = rootType;
+            this.Context = context;
+            this.ReadOnly = readOnly;
+        }
+
+        public object Context { get; private set; }
+
+        public bool ReadOnly { get; private set; }
+
+        /// <summary>
+        /// The properties of the items reached from the root type through the accessors (a collection
+        /// gives its element type); collections are left out unless asked for. No root type gives none.
+        /// </summary>
+        public System.ComponentModel.PropertyDescriptorCollection GetItemProperties(System.ComponentModel.PropertyDescriptor[] listAccessors, Attribute[] attributes, bool includeCollections)
+        {
+            Type type = this.rootType;
+            foreach (System.ComponentModel.PropertyDescriptor accessor in listAccessors ?? new System.ComponentModel.PropertyDescriptor[0])
+            {
+                type = accessor.PropertyType == typeof(string) ? accessor.PropertyType : DeductItemTypeFromGeneric(accessor.PropertyType) ?? accessor.PropertyType;
+            }
+            if (type == null)
+            {
+                return System.ComponentModel.PropertyDescriptorCollection.Empty;
+            }
+            return new System.ComponentModel.PropertyDescriptorCollection(System.ComponentModel.TypeDescriptor.GetProperties(type, attributes).Cast<System.ComponentModel.PropertyDescriptor>()
+                .Where(pd => includeCollections || pd.PropertyType == typeof(string) || pd.PropertyType == typeof(byte[]) || DeductItemTypeFromGeneric(pd.PropertyType) == null).ToArray());
+        }
+
         /// <summary>The field a property stands for, named by its [FieldAlias].</summary>
         public static FieldInfo GetAliasedField(PropertyInfo property, bool throwOnError)
         {
