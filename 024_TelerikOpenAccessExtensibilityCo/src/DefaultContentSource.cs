@@ -10,6 +10,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         Model,
 
         // Names the solution model code of part 002 uses for the same values.
-        Byte = BytesContent, Bytes = BytesContent, String = StringContent, Custom = Model
+        Byte = BytesContent, Bytes = BytesContent, String = StringContent, Custom = Model,
+
+        // A config file found among the design-time config files of any project: its model is written.
+        DesignTimeConfigFilesInAnyProject = Model
     }
 }

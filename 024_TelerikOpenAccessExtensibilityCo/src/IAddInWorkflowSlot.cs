@@ -9,7 +9,11 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
     public enum AddInMultiplicity
     {
         Single,
-        OneOrMany
+        OneOrMany,
+        ZeroOrOne,
+
+        // Names the workflow engine of part 002 uses for the same values.
+        ExactlyOne = Single, Multiple = OneOrMany
     }
 
     /// <summary>
