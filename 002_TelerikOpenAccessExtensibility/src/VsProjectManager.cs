@@ -27,6 +27,7 @@ namespace Telerik.OpenAccess.Extensibility
 		{
 			VsProject project = this.DoCreateProject(service, dteProject);
 			project.Service = service;
+			project.UniqueName = dteProject.UniqueName;
 			this.AddProjectItems(service, dteProject, project);
 			return project;
 		}

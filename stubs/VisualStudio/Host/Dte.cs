@@ -61,7 +61,7 @@ namespace VisualStudioStandIn
         /// </summary>
         public object GetService(Type serviceType)
         {
-            if (serviceType == typeof(DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
+            if (serviceType == typeof(DTE) || serviceType == typeof(_DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
             {
                 return this.Proxy;
             }

@@ -77,6 +77,8 @@ namespace VisualStudioStandIn
         }
 
         public IEnumerator GetEnumerator() { return this.projects.GetEnumerator(); }
+
+        public bool Saved { get { return this.projects.All(p => p.Saved); } }
     }
 
     /// <summary>Named solution variables; those marked to persist are what a save would keep.</summary>
@@ -152,7 +154,17 @@ namespace VisualStudioStandIn
         public ProjectItemsStandIn Items { get { return this.items; } }
         public List<Reference> ReferenceList { get { return this.references; } }
         public object Object { get { return StandIn.Of<VSProject>(new VSProjectStandIn(this)); } }
-        public CodeModel CodeModel { get { return null; } }
+        public CodeModel CodeModel { get { return StandIn.Of<CodeModel>(new CodeModelStandIn(this.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? CodeModelLanguageConstants.vsCMLanguageVB : CodeModelLanguageConstants.vsCMLanguageCSharp)); } }
+
+        /// <summary>The active configuration with the output paths the project file gives.</summary>
+        public ConfigurationManager ConfigurationManager
+        {
+            get
+            {
+                Properties properties = PropertiesStandIn.Of(new Dictionary<string, object> { { "OutputPath", this.Get("OutputPath") ?? @"bin\Debug\" }, { "IntermediatePath", this.Get("IntermediateOutputPath") ?? @"obj\Debug\" } });
+                return StandIn.Of<ConfigurationManager>(new ConfigurationManagerStandIn(StandIn.Of<Configuration>(new ConfigurationStandIn(properties))));
+            }
+        }
         public object ExtenderNames { get { return new object[0]; } }
 
         public Properties Properties
@@ -335,6 +347,7 @@ namespace VisualStudioStandIn
         public ProjectItems ProjectItems { get { return this.Children.Proxy; } }
         public DTE DTE { get { return this.project.DTE; } }
         public object Object { get { return null; } }
+        public Project SubProject { get { return null; } }
         public Document Document { get { return null; } }
         public FileCodeModel FileCodeModel { get { return null; } }
 
@@ -468,6 +481,8 @@ namespace VisualStudioStandIn
         public string Path { get; }
         public string Version { get { return this.Path != null && File.Exists(this.Path) ? System.Reflection.AssemblyName.GetAssemblyName(this.Path).Version.ToString() : "0.0.0.0"; } }
         public bool CopyLocal { get; set; }
+        public prjReferenceType Type { get { return prjReferenceType.prjReferenceTypeAssembly; } }
+        public Project SourceProject { get { return this.project.Proxy.Collection.Cast<Project>().FirstOrDefault(p => p.Name == this.Name); } }
         public Project ContainingProject { get { return this.project.Proxy; } }
 
         public void Remove()
@@ -475,5 +490,30 @@ namespace VisualStudioStandIn
             this.project.ReferenceList.RemoveAll(r => StandIn.Target(r) == this);
             this.project.Saved = false;
         }
+    }
+}
+
+namespace VisualStudioStandIn
+{
+    public class CodeModelStandIn
+    {
+        public CodeModelStandIn(string language) { this.Language = language; }
+
+        public string Language { get; }
+    }
+
+    public class ConfigurationManagerStandIn
+    {
+        public ConfigurationManagerStandIn(Configuration active) { this.ActiveConfiguration = active; }
+
+        public Configuration ActiveConfiguration { get; }
+    }
+
+    public class ConfigurationStandIn
+    {
+        public ConfigurationStandIn(Properties properties) { this.Properties = properties; }
+
+        public string ConfigurationName { get { return "Debug"; } }
+        public Properties Properties { get; }
     }
 }
