@@ -4,6 +4,7 @@ namespace Telerik.OpenAccess.DSW
     using System.Collections.Generic;
     using Telerik.OpenAccess.Extensibility;
     using Telerik.OpenAccess.Extensibility.Contracts;
+    using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
     public abstract class AstoriaServiceGenerationEngine : ServiceGenerationEngine
     {

@@ -4,6 +4,7 @@ namespace Telerik.OpenAccess.DSW
     using Telerik.OpenAccess.DSW.Description;
     using Telerik.OpenAccess.Extensibility;
     using Telerik.OpenAccess.Extensibility.Contracts;
+    using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
     /// <summary>
     /// Generates an Atom feed data service: the interface, the svc markup and its code-behind, on

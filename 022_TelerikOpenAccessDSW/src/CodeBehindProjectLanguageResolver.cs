@@ -1,5 +1,6 @@
 using System;
 using Telerik.OpenAccess.Extensibility.Contracts;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.OpenAccess.Extensibility;
 using Telerik.OpenAccess.Extensibility.Contracts;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

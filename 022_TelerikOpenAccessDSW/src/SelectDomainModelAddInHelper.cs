@@ -5,6 +5,7 @@ using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Extensibility.Contracts;
 using Telerik.OpenAccess.ExceptionHandling;
 using Telerik.OpenAccess.Extensibility;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

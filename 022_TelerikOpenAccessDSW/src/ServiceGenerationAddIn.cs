@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel.Composition;
 using Telerik.OpenAccess.Extensibility.Contracts;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

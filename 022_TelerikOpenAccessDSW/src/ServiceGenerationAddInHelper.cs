@@ -8,6 +8,7 @@ namespace Telerik.OpenAccess.DSW
     using Telerik.OpenAccess.ExceptionHandling;
     using Telerik.OpenAccess.Extensibility;
     using Telerik.OpenAccess.Extensibility.Contracts;
+    using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
     /// <summary>
     /// A replaceable singleton that shows wizard errors to the user and logs them. The Instance

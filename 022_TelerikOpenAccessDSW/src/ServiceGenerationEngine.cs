@@ -8,6 +8,7 @@ using Telerik.OpenAccess.Extensibility;
 using Telerik.OpenAccess.Extensibility.Contracts;
 using Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns;
 using System.IO;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 #pragma warning disable 0618 // Suppress warnings for IProject Language property.
 

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using Telerik.OpenAccess.Common.UI;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

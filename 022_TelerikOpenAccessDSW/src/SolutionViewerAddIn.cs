@@ -3,6 +3,7 @@ namespace Telerik.OpenAccess.DSW
     using System;
 
     using Telerik.OpenAccess.Extensibility.Contracts;
+    using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
     /// <summary>
     /// Represents the solution viewer add-in of the Data Service Generation wizard.

@@ -5,6 +5,7 @@ using Telerik.OpenAccess.Extensibility;
 using Telerik.OpenAccess.Extensibility.Contracts;
 using System.Globalization;
 using Telerik.OpenAccess.ExceptionHandling;
+using Telerik.OpenAccess.Common.UI.ExceptionHandling;
 
 namespace Telerik.OpenAccess.DSW
 {

@@ -13,6 +13,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         Byte = BytesContent, Bytes = BytesContent, String = StringContent, Custom = Model,
 
         // A config file found among the design-time config files of any project: its model is written.
-        DesignTimeConfigFilesInAnyProject = Model
+        DesignTimeConfigFilesInAnyProject = Model,
+
+        // Names the service generators of part 022 use: the file's model is read, changed and written.
+        ParsedModelFromFile = Model, NoDefaultContent = Model
     }
 }

@@ -70,6 +70,9 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         PhysicalDirectory = Directory, PhysicalFolder = Directory, ResourceFile = ResourcesFile,
         AppBrowsersProjectDirectory = AppBrowsersDirectory, AppCodeProjectDirectory = AppCodeDirectory, AppDataProjectDirectory = AppDataDirectory,
         AppGlobalResourcesProjectDirectory = AppGlobalResourcesDirectory, AppLocalResourcesProjectDirectory = AppLocalResourcesDirectory,
-        AppThemesProjectDirectory = AppThemesDirectory, AppWebReferencesProjectDirectory = AppWebReferencesDirectory, BinProjectDirectory = BinDirectory
+        AppThemesProjectDirectory = AppThemesDirectory, AppWebReferencesProjectDirectory = AppWebReferencesDirectory, BinProjectDirectory = BinDirectory,
+
+        // The name part 022 uses for the code-behind file under another file.
+        PhysicalFile = CodeFile
     }
 }

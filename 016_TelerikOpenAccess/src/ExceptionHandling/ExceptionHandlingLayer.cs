@@ -244,7 +244,7 @@ namespace Telerik.OpenAccess.ExceptionHandling
         {
             // Debug.Fail is conditional on DEBUG, so in release builds this call does nothing and
             // failures surface only through ErrorOccurred.
-            Debug.Fail(message);
+            System.Diagnostics.Debug.Fail(message);
         }
 
         #endregion
