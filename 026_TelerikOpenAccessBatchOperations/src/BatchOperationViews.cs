@@ -15,6 +15,14 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
     /// </summary>
     public class BatchOperationMetadataView : UserControl, IBatchOperationMetadataView
     {
+        public void RefreshItems()
+        {
+            BatchOperationMetadataViewModel model = this.DataContext as BatchOperationMetadataViewModel;
+            if (model != null && model.BindingItems != null)
+            {
+                System.Windows.Data.CollectionViewSource.GetDefaultView(model.BindingItems).Refresh();
+            }
+        }
     }
 
     /// <summary>

@@ -7,5 +7,9 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
     /// </summary>
     public interface IBatchOperationMetadataView : IView
     {
+        /// <summary>
+        /// Shows the listed items again after an operation changed them.
+        /// </summary>
+        void RefreshItems();
     }
 }
