@@ -28,6 +28,43 @@ namespace Telerik.OpenAccess.Web.Design
 
         public bool CanBeDeleted { get; set; }
 
+        /// <summary>
+        /// The functions a member of the given type can be projected with: none and Count always,
+        /// Min and Max for comparable types, Sum and Average for numbers.
+        /// </summary>
+        public static System.Collections.Generic.List<OpenAccessLinqDataSourceAggregateFunctions> GetValidAggregates(System.Type type)
+        {
+            var aggregates = new System.Collections.Generic.List<OpenAccessLinqDataSourceAggregateFunctions> { OpenAccessLinqDataSourceAggregateFunctions.None, OpenAccessLinqDataSourceAggregateFunctions.Count };
+            System.Type valueType = type == null ? null : (System.Nullable.GetUnderlyingType(type) ?? type);
+            if (valueType != null && typeof(System.IComparable).IsAssignableFrom(valueType))
+            {
+                aggregates.Add(OpenAccessLinqDataSourceAggregateFunctions.Min);
+                aggregates.Add(OpenAccessLinqDataSourceAggregateFunctions.Max);
+                System.TypeCode code = System.Type.GetTypeCode(valueType);
+                if (!valueType.IsEnum && code >= System.TypeCode.SByte && code <= System.TypeCode.Decimal)
+                {
+                    aggregates.Add(OpenAccessLinqDataSourceAggregateFunctions.Sum);
+                    aggregates.Add(OpenAccessLinqDataSourceAggregateFunctions.Average);
+                }
+            }
+
+            return aggregates;
+        }
+
+        /// <summary>
+        /// The alias a projection gets by default: the member's name, led by the function's name
+        /// when one applies (Sum of Price gives SumPrice).
+        /// </summary>
+        public static string GetDefaultAlias(OpenAccessLinqDataSourceAggregateFunctions function, string displayName)
+        {
+            if (function == null || function == OpenAccessLinqDataSourceAggregateFunctions.None || function == OpenAccessLinqDataSourceAggregateFunctions.Unknown)
+            {
+                return displayName;
+            }
+
+            return function.ToString() + displayName;
+        }
+
         public override string ToString()
         {
             string expression;
