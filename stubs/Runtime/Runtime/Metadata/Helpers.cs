@@ -122,14 +122,30 @@ namespace Telerik.OpenAccess.Helpers
     public static class EnumerationHelper
     {
         /// <summary>The enum value named (or numbered) by the value's text, or the default when it names none.</summary>
-        public static T GetEnumValue<T>(object value, T defaultValue) where T : struct
+        public static T GetEnumValue<T>(object value, T defaultValue)
         {
-            T result;
+            return GetEnumValue<T>(value, defaultValue, true);
+        }
+
+        public static T GetEnumValue<T>(object value, T defaultValue, bool ignoreCase)
+        {
             if (value is T)
             {
                 return (T)value;
             }
-            return value != null && Enum.TryParse(value.ToString(), true, out result) && Enum.IsDefined(typeof(T), result) ? result : defaultValue;
+            if (value == null || !typeof(T).IsEnum)
+            {
+                return defaultValue;
+            }
+            try
+            {
+                object result = Enum.Parse(typeof(T), value.ToString(), ignoreCase);
+                return Enum.IsDefined(typeof(T), result) ? (T)result : defaultValue;
+            }
+            catch (ArgumentException)
+            {
+                return defaultValue;
+            }
         }
 
         public static bool IsEnumValueDefined(Type enumType, string value)

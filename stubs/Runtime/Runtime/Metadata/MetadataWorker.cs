@@ -20,7 +20,7 @@ namespace Telerik.OpenAccess.Metadata
 
         string GetReferencePropertyCollectionName(string typeName);
 
-        void GenerateUniqueNames(MetadataContainer container);
+        bool GenerateUniqueNames { get; set; }
     }
 
     public class MetaWorkerContext
@@ -45,7 +45,9 @@ namespace Telerik.OpenAccess.Metadata
 
         public bool UseSchemaAsNamespace { get; private set; }
 
-        public ITypeResolver TypeResolver { get; private set; }
+        public ITypeResolver TypeResolver { get; set; }
+
+        public IDefaultMapper DefaultMapper { get; set; }
     }
 
     public partial class MetadataWorker

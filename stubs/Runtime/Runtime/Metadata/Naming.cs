@@ -93,7 +93,11 @@ namespace Telerik.OpenAccess.Metadata
         public DefaultNamingStrategy(ModelNamingSettings namingSettings)
         {
             this.NamingSettings = namingSettings ?? new ModelNamingSettings();
+            this.GenerateUniqueNames = true;
         }
+
+        /// <summary>Whether derived field names get a number suffix when the owner already has the name.</summary>
+        public bool GenerateUniqueNames { get; set; }
 
         public ModelNamingSettings NamingSettings { get; private set; }
 
@@ -138,7 +142,7 @@ namespace Telerik.OpenAccess.Metadata
         public string GetScalarFieldName(string propertyName, string prefix, MetaType ownerType)
         {
             string baseName = ApplyNamingRules(this.NamingSettings.FieldRules, prefix + Inflector.Camelize(propertyName));
-            return ownerType == null ? baseName : SuggestNameWithANumberSuffix(baseName, ownerType.Members.Select(m => m.Name));
+            return ownerType == null || !this.GenerateUniqueNames ? baseName : SuggestNameWithANumberSuffix(baseName, ownerType.Members.Select(m => m.Name));
         }
 
         public string GetReferencePropertyName(string typeName)
@@ -154,22 +158,6 @@ namespace Telerik.OpenAccess.Metadata
         public string GetAssociationName(MetaPersistentType source, MetaPersistentType target)
         {
             return source.Name + "_" + target.Name;
-        }
-
-        /// <summary>Gives every persistent type of the container a name no other type in its namespace has.</summary>
-        public void GenerateUniqueNames(MetadataContainer container)
-        {
-            HashSet<string> used = new HashSet<string>();
-            foreach (MetaPersistentType type in container.PersistentTypes)
-            {
-                string name = type.Name;
-                int i = 1;
-                while (!used.Add(type.Namespace + "." + name))
-                {
-                    name = type.Name + i++;
-                }
-                type.Name = name;
-            }
         }
     }
 

@@ -92,6 +92,7 @@ namespace Telerik.OpenAccess
             public ConnectionPoolConfiguration()
             {
                 this.Integrated = new IntegratedPoolConfiguration();
+                this.InitSQL = new System.Collections.Generic.List<string>();
             }
 
             /// <summary>A copy of the given configuration's pool settings.</summary>
@@ -105,7 +106,7 @@ namespace Telerik.OpenAccess
                 this.MaxActive = other.MaxActive;
                 this.Pool = other.Pool;
                 this.Reserved = other.Reserved;
-                this.InitSQL = other.InitSQL;
+                this.InitSQL = new System.Collections.Generic.List<string>(other.InitSQL);
             }
 
             public int ActiveConnectionTimeout { get; set; }
@@ -120,7 +121,7 @@ namespace Telerik.OpenAccess
 
             public int Reserved { get; set; }
 
-            public string InitSQL { get; set; }
+            public System.Collections.Generic.IList<string> InitSQL { get; private set; }
 
             public IntegratedPoolConfiguration Integrated { get; private set; }
         }
@@ -156,6 +157,7 @@ namespace Telerik.OpenAccess
         {
             public LoggingConfiguration()
             {
+                this.Downloader = new LogDownloaderConfiguration();
             }
 
             /// <summary>A copy of the given configuration's settings of this group.</summary>
@@ -165,7 +167,14 @@ namespace Telerik.OpenAccess
                 {
                     property.SetValue(this, property.GetValue(configuration.Logging, null), null);
                 }
+                this.Downloader = new LogDownloaderConfiguration();
+                foreach (System.Reflection.PropertyInfo property in typeof(LogDownloaderConfiguration).GetProperties())
+                {
+                    property.SetValue(this.Downloader, property.GetValue(configuration.Logging.Downloader, null), null);
+                }
             }
+
+            public LogDownloaderConfiguration Downloader { get; private set; }
 
             public int EventStoreCapacity { get; set; }
 
@@ -182,6 +191,28 @@ namespace Telerik.OpenAccess
             public int MetricStoreSnapshotInterval { get; set; }
 
             public bool StackTrace { get; set; }
+        }
+
+        /// <summary>Where and how the log downloader writes the event and metric logs.</summary>
+        public class LogDownloaderConfiguration
+        {
+            public string Filename { get; set; }
+
+            public int MaxFileSizeKB { get; set; }
+
+            public int NumberOfBackups { get; set; }
+
+            public bool EventText { get; set; }
+
+            public int EventPollSeconds { get; set; }
+
+            public int MetricPollSeconds { get; set; }
+
+            public bool EventBinary { get; set; }
+
+            public bool MetricBinary { get; set; }
+
+            public bool Append { get; set; }
         }
 
         public class SecondLevelCacheConfiguration
