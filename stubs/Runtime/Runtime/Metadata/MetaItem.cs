@@ -55,6 +55,8 @@ namespace Telerik.OpenAccess.Metadata
 
         public string Description { get; set; }
 
+        public string AssemblyQualifiedName { get; set; }
+
         public bool UseDefaultMapping { get; set; }
 
         public IList<IMetaItemAttribute> MetaDataProperties

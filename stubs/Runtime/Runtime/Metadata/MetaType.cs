@@ -2,6 +2,7 @@
 // primitive types) and their members.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.OpenAccess.Metadata.Validation;
 
@@ -81,6 +82,23 @@ namespace Telerik.OpenAccess.Metadata
         {
             this.Name = name;
             this.Namespace = @namespace;
+        }
+
+        /// <summary>An interface of the container; the access modifier is taken by name from the model's own enum.</summary>
+        public MetaInterface(string name, string @namespace, MetadataContainer container, Enum accessModifier, string description)
+            : this(name, @namespace)
+        {
+            this.MetaDataContainer = container;
+            this.TypeAccessModifier = (TypeAccessModifier)Enum.Parse(typeof(TypeAccessModifier), accessModifier.ToString());
+            this.Description = description;
+        }
+
+        public TypeAccessModifier TypeAccessModifier { get; set; }
+
+        /// <summary>The container's persistent types that implement this interface.</summary>
+        public IEnumerable<MetaPersistentType> Implementations
+        {
+            get { return this.MetaDataContainer == null ? Enumerable.Empty<MetaPersistentType>() : this.MetaDataContainer.PersistentTypes.Where(t => t.Interfaces.Contains(this)); }
         }
 
         public IList<MetaInterface> Interfaces
@@ -381,7 +399,9 @@ namespace Telerik.OpenAccess.Metadata
     {
         public string Name { get; set; }
 
-        public object Value { get; set; }
+        public string Value { get; set; }
+
+        public bool IsConstructorParameter { get; set; }
     }
 
     public class MetaCustomAttribute

@@ -327,7 +327,7 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static void RemoveDefaultMappingFlag(MetaItem item)
+        public void RemoveDefaultMappingFlag(MetaItem item)
         {
             if (item != null)
             {
@@ -335,9 +335,27 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
+        /// <summary>Sets the type's concurrency control to the strategy of the same value as the given mode.</summary>
+        public void ChangeConcurrencyControl(MetaPersistentType type, Enum mode)
+        {
+            type.OptimisticConcurrencyControlStrategy = (OptimisticConcurrencyControlStrategy)Convert.ToInt32(mode);
+            this.RemoveDefaultMappingFlag(type);
+        }
+
+        /// <summary>Managed (kept in sync on both sides) only makes sense for a member whose association has both ends.</summary>
+        public static bool CanSetIsManaged(MetaNavigationMember member)
+        {
+            return member != null && member.Association != null && member.Association.SourceEnd != null && member.Association.TargetEnd != null;
+        }
+
         public MetaPersistentType FindMetaPersistentTypeForTable(MetaTable table)
         {
-            return this.Container.PersistentTypes.FirstOrDefault(t => t.Table == table);
+            return FindMetaPersistentTypeForTable(this.Container, table);
+        }
+
+        public static MetaPersistentType FindMetaPersistentTypeForTable(MetadataContainer container, MetaTable table)
+        {
+            return container.PersistentTypes.FirstOrDefault(t => t.Table == table);
         }
 
         public MetaPrimitiveMember FindMetaPrimitiveMemberMappedToColumn(MetaColumn column)

@@ -4,20 +4,22 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Metadata
 {
+    // Values match the model's concurrency mode (cast between them).
     public enum OptimisticConcurrencyControlStrategy
     {
-        Timestamp,
-        Changed,
+        Default = 0,
+        None = 1,
+        Version = 2,
+        Timestamp = 3,
+        Changed = 4,
+        Backend = 5,
+        All = 6,
         Unchanged,
-        All,
         NewValues,
         NonLazyChanged,
         NonLazyUnchanged,
-        None,
-        Backend,
         KeepChangesOnRetry,
         GetVersionFromStore,
-        Version,
         VersionOnUpdate,
     }
 
@@ -144,11 +146,15 @@ namespace Telerik.OpenAccess.Metadata
         MultipleField,
     }
 
+    // Values match the model's identity mechanism (cast between them).
     public enum KeyGenerator
     {
-        None,
-        Default,
-        Guid,
+        Default = 0,
+        DatabaseServerCalculated = 1,
+        Guid = 2,
+        HighLow = 3,
+        None = 4,
+        IncrementalGuid = 5,
         Autoinc,
         IdentityColumn,
         Assigned,

@@ -16,10 +16,11 @@ namespace Telerik.OpenAccess
     {
     }
 
+    // Values match the model's cache policy (cast between them).
     public enum CacheStrategy
     {
-        Default,
-        NoCaching,
+        Default = 0,
+        NoCaching = 1,
     }
 
     public enum ConnectionPoolType

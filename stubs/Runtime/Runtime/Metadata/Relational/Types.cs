@@ -8,8 +8,26 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
     }
 
-    public class ComposableType
+    /// <summary>A type known only by its name (one that could not be resolved); otherwise it behaves as object.</summary>
+    public class ComposableType : System.Reflection.TypeDelegator
     {
+        private readonly string name;
+
+        public ComposableType(string name)
+            : base(typeof(object))
+        {
+            this.name = name;
+        }
+
+        public override string Name
+        {
+            get { return this.name; }
+        }
+
+        public override string FullName
+        {
+            get { return this.name; }
+        }
     }
 
     public enum ParameterMappingTarget
