@@ -115,7 +115,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
             this.Table = table;
         }
 
-        public MetaColumn(string name, string sqlType, bool isNullable, int? length, int? scale, MetaTable table, bool isPrimaryKey, bool isBackendCalculated, bool isBackendVersion, int? adoType, string description)
+        public MetaColumn(string name, string sqlType, bool? isNullable, int? length, int? scale, MetaTable table, bool isPrimaryKey, bool isBackendCalculated, bool isBackendVersion, int? adoType, string description)
         {
             this.Name = name;
             this.SqlType = sqlType;
@@ -161,7 +161,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public int? Scale { get; set; }
 
-        public bool IsNullable { get; set; }
+        public bool? IsNullable { get; set; }
 
         public bool IsPrimaryKey { get; set; }
 
