@@ -125,8 +125,13 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
+        /// <summary>An item already in the list (set on its owner first) is not added a second time.</summary>
         protected override void InsertItem(int index, T item)
         {
+            if (this.Contains(item))
+            {
+                return;
+            }
             base.InsertItem(index, item);
             this.link(item, true);
         }

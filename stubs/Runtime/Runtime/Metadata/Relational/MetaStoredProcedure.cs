@@ -26,7 +26,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
             this.Description = description;
         }
 
-        public IList<MetaStoredProcedureParameter> Parameters
+        public MetaItemCollection<MetaStoredProcedureParameter> Parameters
         {
             get { return this.parameters; }
         }

@@ -57,7 +57,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
             this.Description = description;
         }
 
-        public IList<MetaColumn> Columns
+        public MetaItemCollection<MetaColumn> Columns
         {
             get { return this.columns; }
         }
@@ -219,12 +219,12 @@ namespace Telerik.OpenAccess.Metadata.Relational
 
         public MetaTable DestinationTable { get; set; }
 
-        public IList<MetaColumn> SourceColumns
+        public List<MetaColumn> SourceColumns
         {
             get { return this.sourceColumns; }
         }
 
-        public IList<MetaColumn> DestinationColumns
+        public List<MetaColumn> DestinationColumns
         {
             get { return this.destinationColumns; }
         }
