@@ -580,8 +580,14 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static void SetIdPropertyToMetaMember(MetaPrimitiveMember member, bool isIdentity)
+        /// <summary>Only a primitive member can be (part of) the identity; other members are left as they are.</summary>
+        public static void SetIdPropertyToMetaMember(MetaMember metaMember, bool isIdentity)
         {
+            MetaPrimitiveMember member = metaMember as MetaPrimitiveMember;
+            if (member == null)
+            {
+                return;
+            }
             member.IsIdentity = isIdentity;
             if (member.Column != null)
             {
@@ -593,16 +599,17 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public void SetNullabilityToMetaMember(MetaPrimitiveMember member, bool isNullable)
+        public void SetNullabilityToMetaMember(MetaMember member, bool isNullable)
         {
             MetaPrimitiveType type = member.MemberType as MetaPrimitiveType;
             if (type != null)
             {
                 type.IsNullable = isNullable;
             }
-            if (member.Column != null)
+            MetaPrimitiveMember primitive = member as MetaPrimitiveMember;
+            if (primitive != null && primitive.Column != null)
             {
-                member.Column.IsNullable = isNullable;
+                primitive.Column.IsNullable = isNullable;
             }
         }
 
