@@ -20,7 +20,7 @@ namespace Telerik.OpenAccess.Metadata
 
         string GetReferencePropertyCollectionName(string typeName);
 
-        void GenerateUniqueNames(MetadataContainer container);
+        bool GenerateUniqueNames { get; set; }
     }
 
     public class MetaWorkerContext
@@ -45,7 +45,9 @@ namespace Telerik.OpenAccess.Metadata
 
         public bool UseSchemaAsNamespace { get; private set; }
 
-        public ITypeResolver TypeResolver { get; private set; }
+        public ITypeResolver TypeResolver { get; set; }
+
+        public IDefaultMapper DefaultMapper { get; set; }
     }
 
     public partial class MetadataWorker
@@ -325,7 +327,7 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static void RemoveDefaultMappingFlag(MetaItem item)
+        public void RemoveDefaultMappingFlag(MetaItem item)
         {
             if (item != null)
             {
@@ -333,9 +335,27 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
+        /// <summary>Sets the type's concurrency control to the strategy of the same value as the given mode.</summary>
+        public void ChangeConcurrencyControl(MetaPersistentType type, Enum mode)
+        {
+            type.OptimisticConcurrencyControlStrategy = (OptimisticConcurrencyControlStrategy)Convert.ToInt32(mode);
+            this.RemoveDefaultMappingFlag(type);
+        }
+
+        /// <summary>Managed (kept in sync on both sides) only makes sense for a member whose association has both ends.</summary>
+        public static bool CanSetIsManaged(MetaNavigationMember member)
+        {
+            return member != null && member.Association != null && member.Association.SourceEnd != null && member.Association.TargetEnd != null;
+        }
+
         public MetaPersistentType FindMetaPersistentTypeForTable(MetaTable table)
         {
-            return this.Container.PersistentTypes.FirstOrDefault(t => t.Table == table);
+            return FindMetaPersistentTypeForTable(this.Container, table);
+        }
+
+        public static MetaPersistentType FindMetaPersistentTypeForTable(MetadataContainer container, MetaTable table)
+        {
+            return container.PersistentTypes.FirstOrDefault(t => t.Table == table);
         }
 
         public MetaPrimitiveMember FindMetaPrimitiveMemberMappedToColumn(MetaColumn column)
@@ -560,8 +580,14 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static void SetIdPropertyToMetaMember(MetaPrimitiveMember member, bool isIdentity)
+        /// <summary>Only a primitive member can be (part of) the identity; other members are left as they are.</summary>
+        public static void SetIdPropertyToMetaMember(MetaMember metaMember, bool isIdentity)
         {
+            MetaPrimitiveMember member = metaMember as MetaPrimitiveMember;
+            if (member == null)
+            {
+                return;
+            }
             member.IsIdentity = isIdentity;
             if (member.Column != null)
             {
@@ -573,16 +599,17 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public void SetNullabilityToMetaMember(MetaPrimitiveMember member, bool isNullable)
+        public void SetNullabilityToMetaMember(MetaMember member, bool isNullable)
         {
             MetaPrimitiveType type = member.MemberType as MetaPrimitiveType;
             if (type != null)
             {
                 type.IsNullable = isNullable;
             }
-            if (member.Column != null)
+            MetaPrimitiveMember primitive = member as MetaPrimitiveMember;
+            if (primitive != null && primitive.Column != null)
             {
-                member.Column.IsNullable = isNullable;
+                primitive.Column.IsNullable = isNullable;
             }
         }
 
