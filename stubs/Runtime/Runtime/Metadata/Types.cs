@@ -107,6 +107,7 @@ namespace Telerik.OpenAccess.Metadata
 
     public enum CascadeDeleteOption
     {
+        Default
     }
 
     public class ChangeProcedureMappingOperation

@@ -1,0 +1,47 @@
+using System.IO;
+using System.Linq;
+using Microsoft.VisualStudio.Modeling;
+using Telerik.Data.Dsl;
+using DomainModel = Telerik.Data.Dsl.DomainModel;
+using Xunit;
+
+namespace Tests.Designer
+{
+    public class ModelSerializationTests
+    {
+        [Fact]
+        public void ModelSavedBySerializerLoadsBackWithItsClassesAndProperties()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".rlinq");
+            Store store = new Store(typeof(EntityDiagramsDomainModel));
+            DomainModel model;
+            using (Transaction transaction = store.TransactionManager.BeginTransaction("build"))
+            {
+                model = new DomainModel(store);
+                DomainClass product = new DomainClass(store);
+                product.Name = "Product";
+                model.Types.Add(product);
+                Property price = new Property(store);
+                price.Name = "Price";
+                product.Properties.Add(price);
+                transaction.Commit();
+            }
+            SerializationResult saved = new SerializationResult();
+            EntityDiagramsSerializationHelper.Instance.SaveModel(saved, model, file);
+            Assert.False(saved.Failed);
+
+            Store other = new Store(typeof(EntityDiagramsDomainModel));
+            SerializationResult loaded = new SerializationResult();
+            DomainModel read;
+            using (Transaction transaction = other.TransactionManager.BeginTransaction("load", true))
+            {
+                read = EntityDiagramsSerializationHelper.Instance.LoadModel(loaded, other, file, null, null, null);
+                transaction.Commit();
+            }
+            Assert.False(loaded.Failed);
+            DomainType type = Assert.Single(read.Types);
+            Assert.Equal("Product", type.Name);
+            Assert.Equal("Price", Assert.Single(type.Properties).Name);
+        }
+    }
+}
