@@ -13,7 +13,7 @@ namespace Telerik.OpenAccess.Metadata
 {
     public class MetadataXmlSerializer
     {
-        private const string ContainerElement = "MetadataContainer";
+        private const string ContainerElement = "orm";
         private const string ItemElement = "Item";
         private const string KindAttribute = "Kind";
 
