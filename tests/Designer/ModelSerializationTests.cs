@@ -10,7 +10,7 @@ namespace Tests.Designer
     public class ModelSerializationTests
     {
         [Fact]
-        public void ModelSavedBySerializerLoadsBackWithItsClassesAndProperties()
+        public void ModelSavedBySerializerLoadsBackWithItsClassesPropertiesAndAssociations()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".rlinq");
             Store store = new Store(typeof(EntityDiagramsDomainModel));
@@ -24,6 +24,10 @@ namespace Tests.Designer
                 Property price = new Property(store);
                 price.Name = "Price";
                 product.Properties.Add(price);
+                DomainClass category = new DomainClass(store);
+                category.Name = "Category";
+                model.Types.Add(category);
+                ConnectAssociation.Connect(product, category);
                 transaction.Commit();
             }
             SerializationResult saved = new SerializationResult();
@@ -39,9 +43,11 @@ namespace Tests.Designer
                 transaction.Commit();
             }
             Assert.False(loaded.Failed);
-            DomainType type = Assert.Single(read.Types);
-            Assert.Equal("Product", type.Name);
+            DomainType type = read.Types.Single(t => t.Name == "Product");
             Assert.Equal("Price", Assert.Single(type.Properties).Name);
+            Association association = Assert.Single(other.ElementDirectory.FindElements<Association>());
+            Assert.Same(type, association.Source);
+            Assert.Equal("Category", association.Target.Name);
         }
     }
 }
