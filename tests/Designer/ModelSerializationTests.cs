@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Telerik.Data.Dsl;
 using DomainModel = Telerik.Data.Dsl.DomainModel;
 using Xunit;
@@ -48,6 +49,35 @@ namespace Tests.Designer
             Association association = Assert.Single(other.ElementDirectory.FindElements<Association>());
             Assert.Same(type, association.Source);
             Assert.Equal("Category", association.Target.Name);
+        }
+
+        [Fact]
+        public void DiagramSavedWithItsModelLoadsBackOnTheModel()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".rlinq");
+            Store store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(EntityDiagramsDomainModel));
+            DomainModel model;
+            EntityDiagramsDiagram diagram;
+            using (Transaction transaction = store.TransactionManager.BeginTransaction("build"))
+            {
+                model = new DomainModel(store);
+                diagram = new EntityDiagramsDiagram(store);
+                diagram.ModelElement = model;
+                transaction.Commit();
+            }
+            SerializationResult saved = new SerializationResult();
+            EntityDiagramsSerializationHelper.Instance.SaveModelAndDiagram(saved, model, file, diagram, file + ".diagram");
+
+            Store other = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(EntityDiagramsDomainModel));
+            SerializationResult loaded = new SerializationResult();
+            DomainModel read;
+            using (Transaction transaction = other.TransactionManager.BeginTransaction("load", true))
+            {
+                read = EntityDiagramsSerializationHelper.Instance.LoadModelAndDiagram(loaded, other, file, file + ".diagram", null, null, null);
+                transaction.Commit();
+            }
+            Assert.False(saved.Failed || loaded.Failed);
+            Assert.Same(read, Assert.Single(other.ElementDirectory.FindElements<EntityDiagramsDiagram>()).ModelElement);
         }
     }
 }
