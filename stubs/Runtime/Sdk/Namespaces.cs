@@ -18,3 +18,4 @@ namespace TeldaTor.util.config { internal class NamespaceMarker { } }
 namespace TeldaTor.workbench.types { internal class NamespaceMarker { } }
 namespace MdHelperForJOT { internal class NamespaceMarker { } }
 namespace TeldaTor.DataObjects.sco { internal class NamespaceMarker { } }
+namespace Telerik.OpenAccess.RT.NamedQueries { internal class NamespaceMarker { } }

@@ -36,6 +36,25 @@ namespace Telerik.OpenAccess.Reflect
             this.type = type;
         }
 
+        /// <summary>For wrappers that answer from elsewhere than a runtime type.</summary>
+        protected Class()
+        {
+        }
+
+        public Class getComponentType()
+        {
+            Type element = this.type.GetElementType();
+            return element == null ? null : new Class(element);
+        }
+
+        /// <summary>The declared method with that name and those parameter types, or null.</summary>
+        public Method getDeclaredMethod(string name, Class[] parameterTypes)
+        {
+            Type[] types = parameterTypes == null ? Type.EmptyTypes : Array.ConvertAll(parameterTypes, c => c.ToType());
+            MethodInfo method = this.type.GetMethod(name, All, null, types, null);
+            return method == null ? null : new Method(method);
+        }
+
         public Type ToType()
         {
             return this.type;
@@ -165,6 +184,10 @@ namespace Telerik.OpenAccess.Reflect
             this.field = field;
         }
 
+        protected Field()
+        {
+        }
+
         public FieldInfo getWrapped()
         {
             return this.field;
@@ -209,6 +232,10 @@ namespace Telerik.OpenAccess.Reflect
             this.method = method;
         }
 
+        protected Method()
+        {
+        }
+
         public string getName()
         {
             return this.method.Name;
@@ -246,6 +273,10 @@ namespace Telerik.OpenAccess.Reflect
         public Constructor(ConstructorInfo ctor)
         {
             this.ctor = ctor;
+        }
+
+        protected Constructor()
+        {
         }
 
         public object newInstance(object[] args)

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.SourceGeneration
 {
-    public class OpenAccessPMFInternal
+    /// <summary>The engine a workbench project starts.</summary>
+    public interface OpenAccessPMFInternal : TeldaTor.storagemanager.OpenAccessPersistenceManagerFactory
     {
     }
 }

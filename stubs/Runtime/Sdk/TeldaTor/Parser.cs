@@ -68,6 +68,34 @@ namespace TeldaTor.metadata.parser
 			{ 223, "next-key-fetchgroup" },
 			{ 224, "jdbc-use-join" },
 			{ 225, "jdbc-use-subclass-join" },
+			{ 226, "dependent" },
+			{ 227, "niasingle" },
+			{ 228, "field-name" },
+			{ 229, "jdbc-link-table" },
+			{ 230, "jdbc-collection" },
+			{ 231, "jdbc-array" },
+			{ 232, "jdbc-map" },
+			{ 233, "jdbc-index" },
+			{ 234, "jdbc-index-field" },
+			{ 235, "jdbc-unique" },
+			{ 236, "jdbc-clustered" },
+			{ 237, "jdbc-interface" },
+			{ 238, "jdbc-link-collection-owner" },
+			{ 239, "jdbc-link-collection-order" },
+			{ 240, "jdbc-link-map-key" },
+			{ 241, "jdbc-link-element" },
+			{ 242, "jdbc-ref" },
+			{ 243, "jdbc-constraint" },
+			{ 244, "valid-class" },
+			{ 245, "embedded" },
+			{ 246, "null-value" },
+			{ 247, "null-indicator" },
+			{ 248, "default-fetch-group" },
+			{ 249, "collection" },
+			{ 250, "array" },
+			{ 251, "map" },
+			{ 252, "key-type" },
+			{ 253, "value-type" },
 		};
 
 		/// <summary>
@@ -87,6 +115,8 @@ namespace TeldaTor.metadata.parser
 	{
 		public string sourceName;
 		public object rootNode;
+		/// <summary>The file's XML as the parser read it.</summary>
+		public System.Xml.XmlDocument document;
 	}
 
 	/// <summary>
@@ -120,6 +150,15 @@ namespace TeldaTor.metadata.parser
 		/// <summary>
 		/// Takes the root element of the file; its extensions are read from it by the compiler.
 		/// </summary>
+		/// <summary>
+		/// Reads the XML of the file started by init.
+		/// </summary>
+		public virtual void parse(System.Xml.XmlReader reader)
+		{
+			root.document = new System.Xml.XmlDocument();
+			root.document.Load(reader);
+		}
+
 		public virtual void HandleRootExtensions(object rootNode)
 		{
 			root.rootNode = rootNode;

@@ -504,6 +504,13 @@ namespace TeldaTor.Relational.metadata
 	/// <summary>
 	/// A reference to any of several classes: the class id and key columns.
 	/// </summary>
+	/// <summary>
+	/// A reference to one persistent class, stored in the main table's columns.
+	/// </summary>
+	public class RelationalRefField : RelationalField
+	{
+	}
+
 	public class RelationalPolyRefField : RelationalField
 	{
 		public RelationalColumn[] cols;
@@ -544,6 +551,14 @@ namespace TeldaTor.Relational.metadata
 		{
 			this.table = table;
 			this.column = column;
+		}
+
+		public class Factory : Telerik.OpenAccess.Runtime.KeyGenerator.RelationalKeyGeneratorFactory
+		{
+			public object createArgsBean()
+			{
+				return new object();
+			}
 		}
 	}
 

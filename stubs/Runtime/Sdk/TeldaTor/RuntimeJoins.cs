@@ -165,7 +165,7 @@ namespace TeldaTor.storagemanager
 	/// <summary>
 	/// The engine of a project: its metadata compiled from the properties, until closed.
 	/// </summary>
-	public class PersistenceManagerFactoryImp : OpenAccessPersistenceManagerFactory
+	public class PersistenceManagerFactoryImp : Telerik.OpenAccess.SourceGeneration.OpenAccessPMFInternal
 	{
 		private StorageManagerFactory smf;
 

@@ -18,6 +18,17 @@ namespace TeldaTor.metadata
 		/// <summary>Types stored through an externalizer, kept per project.</summary>
 		public IList externalizedTypes = new ArrayList();
 
+		/// <summary>Types registered as stored by the data store, kept per project.</summary>
+		protected IList storeTypes = new ArrayList();
+
+		/// <summary>The names of the fields the enhancer adds to a persistent class.</summary>
+		public static readonly IList enhancerAddedFieldNames = ArrayList.Synchronized(new ArrayList());
+
+		public static bool isEnhancerAddedField(string name)
+		{
+			return enhancerAddedFieldNames.Contains(name);
+		}
+
 		/// <summary>
 		/// Static and final (constant or read-only) fields never persist.
 		/// </summary>

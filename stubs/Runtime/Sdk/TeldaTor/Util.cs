@@ -173,3 +173,14 @@ namespace TeldaTor.util
 		}
 	}
 }
+
+namespace TeldaTor.util
+{
+	/// <summary>A setting that is false, true, or could not be read.</summary>
+	public enum TriState
+	{
+		Error = 0,
+		False = 1,
+		True = 2,
+	}
+}

@@ -46,6 +46,13 @@ namespace Telerik.OpenAccess.RT.sql
 
     public class HighLowRelationalKeyGenerator
     {
+        public class Factory : Telerik.OpenAccess.Runtime.KeyGenerator.RelationalKeyGeneratorFactory
+        {
+            public object createArgsBean()
+            {
+                return new object();
+            }
+        }
     }
 
     public class MdDsTypeChangedEvent

@@ -9,6 +9,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
 	using Telerik.OpenAccess.Reflect;
 	using System.IO;
 	using Telerik.OpenAccess.Diagnostics.Tracing;
+	using RT = Telerik.OpenAccess.RT;
 
 	/// <summary>
 	/// Wraps one type seen either through the IDE code model (codeTypeBehind) or as a compiled
@@ -1022,7 +1023,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
 				}
 				bool isArray = fullClsName.EndsWith("[]", StringComparison.Ordinal);
 				var javaArrayInnerName = isArray ? null : checkJavaArray(fullClsName);
-				var genericTypeNames = Utils.getGenericTypes(fullClsName, language);
+				IList<string> genericTypeNames = Utils.getGenericTypes(fullClsName, language);
 				#region Handling Generics
 				if (genericTypeNames.Count > 0)
 				{

@@ -5,7 +5,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 	/// <summary>
 	/// An XML document: one root element.
 	/// </summary>
-	public class Document : ICloneable
+	public class Document : ICloneable, Parent
 	{
 		private Element rootElement;
 
@@ -33,6 +33,14 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		/// <summary>
 		/// The new root must not have a parent; the old root is detached.
 		/// </summary>
+		/// <summary>
+		/// An element added to a document becomes its root.
+		/// </summary>
+		public virtual Document addContent(Element element)
+		{
+			return setRootElement(element);
+		}
+
 		public virtual Document setRootElement(Element rootElement)
 		{
 			if (rootElement != null && rootElement.parent != null)

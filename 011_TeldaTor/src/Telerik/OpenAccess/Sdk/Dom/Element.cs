@@ -10,7 +10,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 	/// text, CDATA sections and comments) in document order. Lists handed out are copies, so the
 	/// content may be changed while walking them.
 	/// </summary>
-	public class Element : Content
+	public class Element : Content, Parent
 	{
 		protected internal string name;
 		protected internal Namespace namespace_Renamed;

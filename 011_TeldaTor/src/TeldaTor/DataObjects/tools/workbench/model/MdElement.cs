@@ -13,6 +13,23 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		private Element virtualParent;
 		private bool emptyIfExtValue;
 		private int emptyExtValueCount;
+		private System.Collections.IList linked;
+
+		/// <summary>
+		/// False for an element the model keeps but does not write to its file.
+		/// </summary>
+		public bool SaveElement { get; set; } = true;
+
+		/// <summary>
+		/// Ties the elements of a list together, so each knows the others it is written with.
+		/// </summary>
+		public static void link(System.Collections.IList elements)
+		{
+			foreach (MdElement e in elements)
+			{
+				e.linked = elements;
+			}
+		}
 
 		public MdElement(string name)
 			: base(name)

@@ -12,7 +12,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
 	using TeldaTor.metadata.parser;
 	using TeldaTor.Relational.metadata;
 	[Serializable()]
-	public class MdField: IComparable, MdColumnOwner, MdProjectProvider, IMdField {
+	public partial class MdField: IComparable, MdColumnOwner, MdProjectProvider, IMdField {
         public const string ICON_CLASS_ID = "ClassID16.gif";
         public const string ICON_PRIMARY_KEY = "PrimaryKey16.gif";
         public const string ICON_VERSION = "Version16.gif";

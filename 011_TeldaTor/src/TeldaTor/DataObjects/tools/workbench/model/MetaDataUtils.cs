@@ -8,7 +8,6 @@ using Telerik.OpenAccess.RT;
 using Field = Telerik.OpenAccess.Reflect.Field;
 using Class = Telerik.OpenAccess.Reflect.Class;
 using Modifier = Telerik.OpenAccess.Reflect.Modifier;
-using CMWObject = Telerik.OpenAccess.Sdk.CodeModelWrapper.CMWObject;
 using CMWField = Telerik.OpenAccess.Sdk.CodeModelWrapper.CMWField;
 using CMWClass = Telerik.OpenAccess.Sdk.CodeModelWrapper.CMWClass;
 

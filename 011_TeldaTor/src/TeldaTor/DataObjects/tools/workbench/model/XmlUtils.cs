@@ -8,7 +8,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
     using Element = Telerik.OpenAccess.Sdk.Dom.Element;
     using Filter = Telerik.OpenAccess.Sdk.Dom.filter.Filter;
     using XMLOutputter = Telerik.OpenAccess.Sdk.Dom.output.XMLOutputter;
-    public class XmlUtils
+    public partial class XmlUtils
     {
         public static readonly Telerik.OpenAccess.Sdk.Dom.output.Format XML_FORMAT = Telerik.OpenAccess.Sdk.Dom.output.Format.getPrettyFormat().setIndent("    ");
         private XmlUtils()

@@ -28,6 +28,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
     using Telerik.OpenAccess.Sdk.Design.Interface;
     using Telerik.OpenAccess.Tools;
     using Telerik.OpenAccess.Tools.Utilities;
+    using VisualStudioProjectSystem = Telerik.VS.Data.Design.VisualStudioProjectSystem;
 
     /// <devdoc>
     /// The ConnectionManager class provides various utility routines

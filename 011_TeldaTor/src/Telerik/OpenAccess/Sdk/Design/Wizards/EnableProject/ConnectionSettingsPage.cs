@@ -18,6 +18,7 @@ using Microsoft.VisualStudio.Data;
 using System.ComponentModel.Design;
 using Microsoft.VisualStudio.Data.Framework;
 using Microsoft.VisualStudio.DataTools.Interop;
+using VisualStudioProjectSystem = Telerik.VS.Data.Design.VisualStudioProjectSystem;
 
 namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 {

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.Diagnostics;
+using System.Reflection;
+using EnvDTE;
+using Telerik.OpenAccess.Tools.Interfaces;
+using Telerik.OpenAccess.Tools.Services.Logging;
+using Telerik.VS.Data.Design;
+using VSLangProj;
+
+namespace Telerik.OpenAccess.Tools
+{
+    /// <summary>
+    /// Finds the references of projects to the runtime assembly this tooling is built against that
+    /// point at an older version, and replaces them. Findings and changes go to the upgrade logger
+    /// registered in Context.
+    /// </summary>
+    public class ReferenceUpgradeManager
+    {
+        private const string WebSiteKind = "{E24C65DC-7377-472B-9ABA-BC803B73C61A}";
+        private const string WebApplicationKind = "{349C5851-65DF-11DA-9384-00065B846F21}";
+
+        private readonly ServiceContainer context = new ServiceContainer();
+        private readonly UpgradeToolLoggerService logger = new UpgradeToolLoggerService();
+        private readonly List<Reference> outdated = new List<Reference>();
+        private readonly string projectName;
+
+        public ReferenceUpgradeManager(Project project)
+        {
+            this.projectName = project.Name;
+            this.context.AddService(typeof(ILoggerService), this.logger);
+            this.Analyze(project);
+        }
+
+        public ReferenceUpgradeManager(Solution solution)
+        {
+            this.projectName = solution.FullName;
+            this.context.AddService(typeof(ILoggerService), this.logger);
+            foreach (Project project in solution.Projects)
+            {
+                this.Analyze(project);
+            }
+        }
+
+        public IServiceProvider Context
+        {
+            get { return this.context; }
+        }
+
+        public string ProjectName
+        {
+            get { return this.projectName; }
+        }
+
+        public bool IsForUpgrade
+        {
+            get { return this.outdated.Count > 0; }
+        }
+
+        private static AssemblyName Current
+        {
+            get { return typeof(ILoggerService).Assembly.GetName(); }
+        }
+
+        private void Analyze(Project project)
+        {
+            VSProject vsProject = project.Object as VSProject;
+            if (vsProject == null)
+            {
+                return;
+            }
+            foreach (Reference reference in vsProject.References)
+            {
+                Version version;
+                if (reference.Name == Current.Name && Version.TryParse(reference.Version, out version) && version < Current.Version)
+                {
+                    this.outdated.Add(reference);
+                    this.logger.Log(ActionType.ANALYZE, EventType.Warning, reference.Name, project.Name, reference.Version);
+                }
+            }
+        }
+
+        /// <summary>Points each outdated reference at the current assembly; false if one failed.</summary>
+        public bool UpgradeProject()
+        {
+            bool ok = true;
+            foreach (Reference reference in this.outdated)
+            {
+                string projectName = reference.ContainingProject.Name;
+                try
+                {
+                    References references = reference.Collection;
+                    reference.Remove();
+                    references.Add(typeof(ILoggerService).Assembly.Location);
+                    this.logger.Log(ActionType.UPGRADE, EventType.Information, reference.Name, projectName, Current.Version.ToString());
+                }
+                catch (Exception ex)
+                {
+                    ok = false;
+                    this.logger.Log(ActionType.UPGRADE, EventType.Error, reference.Name, projectName, ex.Message);
+                }
+            }
+            this.outdated.Clear();
+            return ok;
+        }
+
+        public void ShowLog()
+        {
+            foreach (LogItem item in this.logger.GetLogItems)
+            {
+                Trace.WriteLine(string.Join("\t", item.ActionType, item.EventType, item.SourceItem, item.ItemName, item.Message));
+            }
+        }
+
+        public static VisualStudioProjectSystem GetApplicationType(IServiceProvider serviceProvider, Project project)
+        {
+            string kind = project.Kind == null ? string.Empty : project.Kind.ToUpperInvariant();
+            if (kind == WebSiteKind)
+            {
+                return VisualStudioProjectSystem.WebSite;
+            }
+            return kind == WebApplicationKind ? VisualStudioProjectSystem.WebApplication : VisualStudioProjectSystem.WindowsApplication;
+        }
+    }
+}
