@@ -19,6 +19,7 @@ namespace Host
     public static class Program
     {
         private const string Usage = @"usage:
+  Host addin <solution folder> <command>             load the add-in and run one of its commands
   Host wizard <solution folder> <wizard class> [$token$=value ...]
   Host install|uninstall <target folder>            run the installer task
   Host check                                        show the installer's check form";
@@ -33,6 +34,8 @@ namespace Host
             }
             switch (args[0])
             {
+                case "addin":
+                    return args.Length < 3 ? Fail() : RunAddin(args[1], args[2]);
                 case "wizard":
                     return args.Length < 3 ? Fail() : RunWizard(args[1], args[2], args.Skip(3));
                 case "install":
@@ -57,17 +60,7 @@ namespace Host
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
             Dte dte = new Dte(folder);
-            Type[] types;
-            try
-            {
-                types = typeof(AddinMsiInstallerTask).Assembly.GetTypes();
-            }
-            catch (System.Reflection.ReflectionTypeLoadException e)
-            {
-                // The WPF views cannot be loaded where WPF is missing; the wizards are among the rest.
-                types = e.Types.Where(t => t != null).ToArray();
-            }
-            Type type = types.First(t => t.Name == wizardClass || t.FullName == wizardClass);
+            Type type = ToolingTypes().First(t => t.Name == wizardClass || t.FullName == wizardClass);
             IWizard wizard = (IWizard)Activator.CreateInstance(type);
             Dictionary<string, string> replacements = tokens.Select(t => t.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
             Project project = dte.SolutionObject.ProjectList.FirstOrDefault();
@@ -81,6 +74,58 @@ namespace Host
             {
                 Console.WriteLine(pair.Key + " = " + pair.Value);
             }
+            Report(dte, folder, before);
+            return 0;
+        }
+
+        private static Type[] ToolingTypes()
+        {
+            try
+            {
+                return typeof(AddinMsiInstallerTask).Assembly.GetTypes();
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                // The WPF views cannot be loaded where WPF is missing; the rest are usable.
+                return e.Types.Where(t => t != null).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Loads the add-in as Visual Studio does after its start (OnConnection in after-startup
+        /// mode), then asks for the status of the named command and executes it, as a click on
+        /// its menu item does. A command is named as the add-in registers it (its prog id and
+        /// caption-made name, e.g. OpenAccessAddin80's full name + ".Check__Settings"); a short
+        /// name gets the add-in's prefix.
+        /// </summary>
+        private static int RunAddin(string folder, string command)
+        {
+            Dictionary<string, DateTime> before = Snapshot(folder);
+            Dte dte = new Dte(folder);
+            Type type = ToolingTypes().FirstOrDefault(t => t.Name == "OpenAccessAddin80");
+            if (type == null)
+            {
+                Console.WriteLine("The add-in (OpenAccessAddin80) is not in the build.");
+                return 1;
+            }
+            object addin = Activator.CreateInstance(type);
+            Array custom = new object[0];
+            ((IDTExtensibility2)addin).OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            foreach (string name in dte.CommandsObject.Names)
+            {
+                Console.WriteLine("command: " + name);
+            }
+            string longName = command.StartsWith(type.FullName + ".") ? command : type.FullName + "." + command;
+            IDTCommandTarget target = (IDTCommandTarget)addin;
+            vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
+            object text = null;
+            target.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
+            Console.WriteLine("status of " + longName + ": " + status);
+            object varIn = null;
+            object varOut = null;
+            bool handled = false;
+            target.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            Console.WriteLine("handled: " + handled);
             Report(dte, folder, before);
             return 0;
         }

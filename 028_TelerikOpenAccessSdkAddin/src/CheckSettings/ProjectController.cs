@@ -4,6 +4,7 @@ using Telerik.OpenAccess.Sdk.Addin.CheckSettings.MetadataHandler;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Design.CheckSettings;
 using Telerik.OpenAccess.Sdk.Design.VisualStudio;
+using TeldaTor.DataObjects.tools.workbench.model;
 
 namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
 {

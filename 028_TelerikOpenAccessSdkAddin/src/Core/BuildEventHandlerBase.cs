@@ -24,6 +24,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
     using Telerik.OpenAccess.Sdk.Enhancer;
     using System.Security.Policy;
     using System.Security.Permissions;
+    using VSMetadata = Telerik.OpenAccess.Sdk.Addin.UserControls.VSMetadata;
 
     internal abstract class BuildEventHandlerBase
     {

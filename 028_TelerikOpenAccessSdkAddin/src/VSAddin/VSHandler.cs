@@ -30,6 +30,7 @@ using Telerik.OpenAccess.Config.Connection;
 using Telerik.OpenAccess.Sdk.Addin.Sql;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup;
 using Telerik.OpenAccess.Sdk.Addin.BackendConfiguration;
+using Telerik.OpenAccess.Sdk.Design.BackendConfiguration;
 using Telerik.OpenAccess.Sdk.Addin.Wizards.EnableProject;
 using Telerik.OpenAccess.Sdk.Addin.ToolWindow;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;

@@ -13,7 +13,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings.MetadataHandler
 {
 	internal class CompileMetadataHandler
 	{		
-		private Model.VSMetadata metadata = new Model.VSMetadata();
+		private UserControls.VSMetadata metadata = new UserControls.VSMetadata();
 		private IList mdErrorsList = new ArrayList();
 		public CompileMetadataHandler()
 		{
@@ -43,7 +43,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings.MetadataHandler
 				CMWClass.enableCaching();
 				metadata.Project = project;
 				metadata.MdProject = MdProjectHelper.GetMdProject(project);
-				BuildOutput bo = new BuildOutput(project.DteProject.DTE);
+				BuildOutput bo = new BuildOutput((EnvDTE._DTE)project.DteProject.DTE);
 				bo.ClearErrorList();
 				try
 				{

@@ -58,12 +58,9 @@ namespace Telerik.OpenAccess.Config
         }
     }
 
-    public static class Backends
+    /// <summary>Gives the config reader the assemblies that referenced configs live in; none here.</summary>
+    public abstract class AssemblyProvider
     {
-        public static bool HasBackend(ConfigDefs.BackendType type)
-        {
-            return type == ConfigDefs.BackendType.SQL;
-        }
     }
 
     /// <summary>Reads the "openaccess" section of a config file: connections, backend configurations and mappings.</summary>
@@ -217,7 +214,8 @@ namespace Telerik.OpenAccess.Config.Connection
 
         public string Driver { get; set; }
 
-        public string ConnectionString { get; set; }
+        /// <summary>True when the connection gives a whole connection string (kept in ConnectionParams).</summary>
+        public bool ConnectionString { get; set; }
 
         public string ConnectionParams { get; set; }
 
@@ -252,8 +250,8 @@ namespace Telerik.OpenAccess.Config.Connection
                 ConnectionId = element.GetAttribute("id"),
                 Backend = read("backend"),
                 Driver = read("driver"),
-                ConnectionString = read("connectionString"),
-                ConnectionParams = read("connectionParams"),
+                ConnectionString = !string.IsNullOrEmpty(read("connectionString")),
+                ConnectionParams = read("connectionParams") ?? read("connectionString"),
                 DatabaseName = read("databasename"),
                 ServerName = read("servername"),
                 SchemaName = read("schemaname"),

@@ -53,11 +53,6 @@ namespace Telerik.OpenAccess
     {
     }
 
-    public enum ExecutionMode
-    {
-        Interactive,
-    }
-
     public class FetchFieldAttribute : Attribute
     {
     }

@@ -1,10 +1,8 @@
-// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Sdk.Design.VSSupport (types the design-time code uses).
-using System;
-using System.Collections.Generic;
-
+// Stands in for the data-access runtime, namespace Telerik.OpenAccess.Sdk.Design.VSSupport, which the
+// add-in's command handler imports but takes no type from.
 namespace Telerik.OpenAccess.Sdk.Design.VSSupport
 {
-    public class BackendProperties
+    internal static class NamespaceMarker
     {
     }
 }

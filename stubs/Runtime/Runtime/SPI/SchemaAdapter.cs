@@ -1,0 +1,130 @@
+// Stands in for the data-access runtime's backend registry and schema adapter
+// (Telerik.OpenAccess.SPI): the backends with a provider here, and the creation of a database and
+// of a project's schema, run through MySqlConnector.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+using MySqlConnector;
+
+namespace Telerik.OpenAccess.SPI
+{
+    public static class Backends
+    {
+        public static bool HasBackend(Telerik.OpenAccess.Config.ConfigDefs.BackendType type)
+        {
+            return type == Telerik.OpenAccess.Config.ConfigDefs.BackendType.SQL;
+        }
+
+        public static GenieBackend GetGenieBackend()
+        {
+            return new GenieBackend();
+        }
+    }
+
+    public class GenieBackend
+    {
+        public ISchemaAdapter GetSchemaAdapter()
+        {
+            return new SchemaAdapter();
+        }
+    }
+
+    public interface ISchemaAdapter
+    {
+        Dictionary<string, object> Create(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaCreateProperties createProperties, object context);
+
+        Dictionary<string, object> Update(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaUpdateProperties updateProperties, object context);
+
+        Dictionary<string, object> CreateDatabase(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, DatabaseCreationProperties creationProperties, object context);
+    }
+
+    [Serializable]
+    public class SchemaProperties
+    {
+        public string Url { get; set; }
+
+        public string Config { get; set; }
+
+        public string ConnectionId { get; set; }
+
+        public string OutputDir { get; set; }
+
+        public bool Direct { get; set; }
+    }
+
+    [Serializable]
+    public class SchemaCreateProperties
+    {
+    }
+
+    [Serializable]
+    public class SchemaUpdateProperties
+    {
+    }
+
+    [Serializable]
+    public class DatabaseCreationProperties
+    {
+        public bool CheckOnly { get; set; }
+
+        public bool DatabaseExisted { get; set; }
+
+        public string DatabaseName { get; set; }
+
+        public string Server { get; set; }
+
+        public string Backend { get; set; }
+
+        public string Driver { get; set; }
+
+        public string Params { get; set; }
+
+        public bool IntegratedSecurity { get; set; }
+
+        public string User { get; set; }
+
+        public string Pass { get; set; }
+    }
+
+    /// <summary>
+    /// The schema of a project follows its persistent classes, which only the enhanced assembly
+    /// describes; without them there is nothing to create and no warning to give. A database is
+    /// looked up on the server and created when it is missing.
+    /// </summary>
+    internal class SchemaAdapter : ISchemaAdapter
+    {
+        public Dictionary<string, object> Create(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaCreateProperties createProperties, object context)
+        {
+            return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
+        }
+
+        public Dictionary<string, object> Update(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaUpdateProperties updateProperties, object context)
+        {
+            return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
+        }
+
+        public Dictionary<string, object> CreateDatabase(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, DatabaseCreationProperties creationProperties, object context)
+        {
+            MySqlConnectionStringBuilder builder = string.IsNullOrEmpty(creationProperties.Params)
+                ? new MySqlConnectionStringBuilder { Server = creationProperties.Server, UserID = creationProperties.User, Password = creationProperties.Pass }
+                : new MySqlConnectionStringBuilder(creationProperties.Params) { Database = "" };
+            using (MySqlConnection connection = new MySqlConnection(builder.ConnectionString))
+            {
+                connection.Open();
+                MySqlCommand command = new MySqlCommand("SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = @name", connection);
+                command.Parameters.AddWithValue("@name", creationProperties.DatabaseName);
+                creationProperties.DatabaseExisted = Convert.ToInt32(command.ExecuteScalar()) > 0;
+                if (creationProperties.DatabaseExisted && !creationProperties.CheckOnly)
+                {
+                    throw new ApplicationException("DatabaseExisted");
+                }
+                if (!creationProperties.CheckOnly)
+                {
+                    new MySqlCommand("CREATE DATABASE `" + creationProperties.DatabaseName.Replace("`", "``") + "`", connection).ExecuteNonQuery();
+                }
+            }
+            return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
+        }
+    }
+}
