@@ -48,7 +48,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
         /// </summary>
         private static void Debug(System.Exception e)
         {
-            Debugger.Log(40, "Telerik Data Access", e.Message);
+            System.Diagnostics.Debugger.Log(40, "Telerik Data Access", e.Message);
             Console.WriteLine(e);
         }
 

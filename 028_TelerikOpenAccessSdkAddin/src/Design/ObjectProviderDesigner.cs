@@ -467,7 +467,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Design
 
                 ObjectProvider comp = (ObjectProvider)Component;
 
-                IComponentChangeService cgs = (IComponentChangeService)comp.GetService1(typeof(IComponentChangeService));
+                IComponentChangeService cgs = (IComponentChangeService)comp.Site.GetService(typeof(IComponentChangeService));
 
                 // Reports the change so the designer host records the new property values.
                 cgs.OnComponentChanged(comp, null, null, null);

@@ -62,7 +62,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Query
                     XmlElement element = ((XmlElement)refDoc.FirstChild);
                     db = Database.Get(props.connectionId, element, ass);
                     ConnectionString cs = new ConnectionString(db.ConnectionURL);
-                    if (cs.Backend == BackendConfiguration.VistaDB)
+                    if (cs.Backend == Backend.VistaDB)
                     {
                         // The VistaDB design-time license flag is set in this domain before the
                         // scope opens its first connection.

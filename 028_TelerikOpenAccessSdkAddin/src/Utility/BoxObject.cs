@@ -28,7 +28,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Utility
             // With no code element, typeName is used for both ToString and GetFullName.
             if (codeElement != null)
             {
-                if (displayMode == BoxObjectNameDisplayMode.ClassName)
+                if (displayMode == BoxObjectNameDisplayMode.ShortName)
                     return codeElement.Name;
                 else
                     return codeElement.FullName;

@@ -115,14 +115,14 @@ namespace Telerik.OpenAccess.RT
             Type type = this.rootType;
             foreach (System.ComponentModel.PropertyDescriptor accessor in listAccessors ?? new System.ComponentModel.PropertyDescriptor[0])
             {
-                type = accessor.PropertyType == typeof(string) ? accessor.PropertyType : DeductItemTypeFromGeneric(accessor.PropertyType) ?? accessor.PropertyType;
+                type = accessor.PropertyType == typeof(string) ? accessor.PropertyType : ElementType(accessor.PropertyType) ?? accessor.PropertyType;
             }
             if (type == null)
             {
                 return System.ComponentModel.PropertyDescriptorCollection.Empty;
             }
             return new System.ComponentModel.PropertyDescriptorCollection(System.ComponentModel.TypeDescriptor.GetProperties(type, attributes).Cast<System.ComponentModel.PropertyDescriptor>()
-                .Where(pd => includeCollections || pd.PropertyType == typeof(string) || pd.PropertyType == typeof(byte[]) || DeductItemTypeFromGeneric(pd.PropertyType) == null).ToArray());
+                .Where(pd => includeCollections || pd.PropertyType == typeof(string) || pd.PropertyType == typeof(byte[]) || ElementType(pd.PropertyType) == null).ToArray());
         }
 
         /// <summary>The field a property stands for, named by its [FieldAlias].</summary>
@@ -137,7 +137,14 @@ namespace Telerik.OpenAccess.RT
             return field;
         }
 
-        public static Type DeductItemTypeFromGeneric(Type collectionType)
+        /// <summary>The item type of a collection type, or null for a type that is no collection.</summary>
+        public static ItemTypeAttribute DeductItemTypeFromGeneric(Type collectionType)
+        {
+            Type itemType = ElementType(collectionType);
+            return itemType == null ? null : new ItemTypeAttribute(itemType);
+        }
+
+        private static Type ElementType(Type collectionType)
         {
             if (collectionType.IsArray)
             {

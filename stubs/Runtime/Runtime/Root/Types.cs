@@ -49,7 +49,7 @@ namespace Telerik.OpenAccess
         NotAccessible,
     }
 
-    public class Database
+    public partial class Database
     {
     }
 
@@ -65,7 +65,7 @@ namespace Telerik.OpenAccess
     {
     }
 
-    public interface IObjectScope
+    public partial interface IObjectScope
     {
         Database Database { get; }
     }

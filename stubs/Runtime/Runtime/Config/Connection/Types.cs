@@ -4,11 +4,7 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Config.Connection
 {
-    public interface IMovableEnumerator
-    {
-    }
-
-    public interface IQuery
+    internal static class NamespaceMarker
     {
     }
 }

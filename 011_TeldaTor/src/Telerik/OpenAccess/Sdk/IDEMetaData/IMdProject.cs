@@ -19,6 +19,7 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         bool compileMetaData(bool quiet, bool force);
         IList getCompileMetaDataErrors(bool includeReferences);
         IList getCompileMetaDataWarnings();
+        IList getMDErrors();
         object getModelMetaData();
         IList getTypeMappings();
         IList getJavaTypeMappings();
