@@ -94,6 +94,8 @@ namespace TeldaTor.metadata
 		public object storeClass;
 		public string classIdString;
 		public bool structType;
+		/// <summary>The persistent superclass, null for a root class.</summary>
+		public ClassMetaData pcSuperMetaData;
 
 		public ClassMetaData(string qname)
 		{
@@ -132,6 +134,14 @@ namespace TeldaTor.metadata
 		public FieldMetaData[] embeddedFmds = new FieldMetaData[0];
 		/// <summary>Type code of the elements of a collection, array or map value.</summary>
 		public int componentTypeCode;
+		/// <summary>MdStatics.CATEGORY_* of the field.</summary>
+		public int category;
+		/// <summary>Class of a reference field, of a struct field, or of the values of a collection or map.</summary>
+		public ClassMetaData typeMetaData;
+		/// <summary>Class of the keys of a map.</summary>
+		public ClassMetaData keyTypeMetaData;
+		/// <summary>True for a field of a struct type, which is embedded in its owner.</summary>
+		public bool embedded;
 
 		public FieldMetaData(ClassMetaData classMetaData, string name)
 		{
