@@ -26,6 +26,19 @@ namespace Telerik.OpenAccess.Web.Design
             }
         }
 
+        /// <summary>
+        /// Whole entities of a chosen entity set can be inserted, updated and deleted; a projection
+        /// or a grouping cannot.
+        /// </summary>
+        public bool CanModify
+        {
+            get
+            {
+                OpenAccessLinqDataSourceWorker worker = this.owner.DesignerWorker;
+                return !string.IsNullOrEmpty(worker.TableName) && string.IsNullOrEmpty(worker.Select) && string.IsNullOrEmpty(worker.GroupBy);
+            }
+        }
+
         public override bool CanPage
         {
             get { return this.owner.DesignerWorker.CanPage; }

@@ -10,7 +10,7 @@ namespace Telerik.OpenAccess.DSW
         /// <summary>
         /// The plural of the entity's class name, e.g. "Categories" for "Category".
         /// </summary>
-        public static string GetPluralEntityName(Entity entity)
+        public static string GetPluralEntityName(this Entity entity)
         {
             return Inflector.Pluralize(entity.PersistentType.Name);
         }

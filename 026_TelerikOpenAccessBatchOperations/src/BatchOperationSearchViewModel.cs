@@ -191,6 +191,16 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
 
         #region Accessors
 
+        public override string Title
+        {
+            get { return string.Empty; }
+        }
+
+        public override string ShortName
+        {
+            get { return string.Empty; }
+        }
+
         public ClassSearchOptions ClassOptions
         {
             get { return classOptions; }

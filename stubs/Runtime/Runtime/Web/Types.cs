@@ -142,14 +142,28 @@ namespace Telerik.OpenAccess.Web
         }
     }
 
-    public enum OpenAccessLinqDataSourceOperators
+    // The designer clears its selected operator with null: the operators are instances, named
+    // by ToString.
+    public sealed class OpenAccessLinqDataSourceOperators
     {
-        GT,
-        GE,
-        LT,
-        LE,
-        EQ,
-        NE,
+        public static readonly OpenAccessLinqDataSourceOperators GT = new OpenAccessLinqDataSourceOperators("GT");
+        public static readonly OpenAccessLinqDataSourceOperators GE = new OpenAccessLinqDataSourceOperators("GE");
+        public static readonly OpenAccessLinqDataSourceOperators LT = new OpenAccessLinqDataSourceOperators("LT");
+        public static readonly OpenAccessLinqDataSourceOperators LE = new OpenAccessLinqDataSourceOperators("LE");
+        public static readonly OpenAccessLinqDataSourceOperators EQ = new OpenAccessLinqDataSourceOperators("EQ");
+        public static readonly OpenAccessLinqDataSourceOperators NE = new OpenAccessLinqDataSourceOperators("NE");
+
+        private readonly string name;
+
+        private OpenAccessLinqDataSourceOperators(string name)
+        {
+            this.name = name;
+        }
+
+        public override string ToString()
+        {
+            return this.name;
+        }
     }
 
     public class OpenAccessLinqDataSourceProjection
