@@ -17,6 +17,7 @@ using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VSDesigner;
 using DteConstants = EnvDTE.Constants;
 using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
+using IServiceProvider = System.IServiceProvider;
 
 namespace Telerik.VS.Data.Design
 {
