@@ -9,6 +9,8 @@ namespace Telerik.OpenAccess.Common.UI
     {
         IView View { get; }
 
+        bool IsDataValid { get; }
+
         /// <summary>
         /// Writes what the user entered into the resolution action.
         /// </summary>
