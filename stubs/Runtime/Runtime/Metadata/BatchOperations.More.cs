@@ -161,16 +161,17 @@ namespace Telerik.OpenAccess.Metadata
         {
         }
 
-        public int IntValue { get; set; }
+        /// <summary>Null until the user has typed a value.</summary>
+        public int? IntValue { get; set; }
 
         protected override int Value
         {
-            get { return this.IntValue; }
+            get { return this.IntValue.GetValueOrDefault(); }
         }
 
         public override string Error
         {
-            get { return this.IntValue < 0 ? "The value cannot be negative." : null; }
+            get { return this.IntValue == null ? "A value is required." : this.IntValue < 0 ? "The value cannot be negative." : null; }
         }
     }
 
@@ -187,6 +188,33 @@ namespace Telerik.OpenAccess.Metadata
         public ChangeScaleOperation()
             : base("Change scale", "Sets the scale of the columns of the properties.", (c, v) => c.Scale = v)
         {
+        }
+    }
+
+    /// <summary>
+    /// True maps the classes' insert, update and delete to the stored procedures the default mapping
+    /// gives them; false maps them to none.
+    /// </summary>
+    public class ChangeProcedureMappingOperation : BatchOperationBase<MetaPersistentType, bool>
+    {
+        public ChangeProcedureMappingOperation()
+            : base("Change procedure mapping", "Sets whether the classes use stored procedures.", () => new[] { true, false })
+        {
+        }
+
+        protected override bool Apply(MetaPersistentType item, bool value)
+        {
+            if (item.Table == null)
+            {
+                return false;
+            }
+            MetadataContainer defaults = value && this.GetDefaultMappingAction != null ? this.GetDefaultMappingAction() : null;
+            MetaPersistentType mapped = defaults == null ? null : defaults.PersistentTypes.FirstOrDefault(t => t.FullName == item.FullName);
+            foreach (CUDOperation operation in new[] { CUDOperation.Insert, CUDOperation.Update, CUDOperation.Delete })
+            {
+                MetadataWorker.SetMetaStoredProcedureMappingForClass(item, mapped == null ? null : MetadataWorker.GetMetaStoredProcedureMappingForClass(mapped, operation), operation);
+            }
+            return true;
         }
     }
 

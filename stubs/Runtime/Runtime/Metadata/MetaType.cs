@@ -406,7 +406,7 @@ namespace Telerik.OpenAccess.Metadata
 
     public class MetaCustomAttribute
     {
-        private readonly List<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
+        private IList<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
 
         public MetaCustomAttribute()
         {
@@ -425,6 +425,7 @@ namespace Telerik.OpenAccess.Metadata
         public IList<MetaCustomAttributeParameter> Parameters
         {
             get { return this.parameters; }
+            set { this.parameters = value ?? new List<MetaCustomAttributeParameter>(); }
         }
     }
 }

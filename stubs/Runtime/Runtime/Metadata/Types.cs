@@ -110,10 +110,6 @@ namespace Telerik.OpenAccess.Metadata
         Default
     }
 
-    public class ChangeProcedureMappingOperation
-    {
-    }
-
     public enum ChangeType
     {
         Delete,
