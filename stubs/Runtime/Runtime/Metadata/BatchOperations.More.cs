@@ -161,7 +161,6 @@ namespace Telerik.OpenAccess.Metadata
         {
         }
 
-        /// <summary>Null until the user has typed a value.</summary>
         public int? IntValue { get; set; }
 
         protected override int Value
@@ -171,7 +170,7 @@ namespace Telerik.OpenAccess.Metadata
 
         public override string Error
         {
-            get { return this.IntValue == null ? "A value is required." : this.IntValue < 0 ? "The value cannot be negative." : null; }
+            get { return this.IntValue < 0 ? "The value cannot be negative." : null; }
         }
     }
 
