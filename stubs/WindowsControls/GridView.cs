@@ -246,6 +246,8 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewDataColumn : GridViewBoundColumnBase
     {
         public Type DataType { get; set; }
+
+        public TextTrimming TextTrimming { get; set; }
     }
 
     public class GridViewCheckBoxColumn : GridViewBoundColumnBase

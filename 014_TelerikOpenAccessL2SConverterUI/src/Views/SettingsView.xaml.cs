@@ -53,7 +53,7 @@ namespace Telerik.OpenAccess.L2SConverter.UI.Views
       {
          get
          {
-            var enumerator = this.gridEntities.Items.GetEnumerator();
+            var enumerator = ((System.Collections.IEnumerable)this.gridEntities.Items).GetEnumerator();
             while (enumerator.MoveNext())
             {
                yield return enumerator.Current;

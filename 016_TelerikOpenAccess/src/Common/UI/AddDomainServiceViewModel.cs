@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using EnvDTE;
+using Window = System.Windows.Window;
 using Telerik.OpenAccess.Editor.Common;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.VS;

@@ -524,7 +524,7 @@ namespace Telerik.OpenAccess.Common.UI
             base.ResetState();
             // Navigation defaults differ from the base: collections are pluralized and both
             // navigation modes start as Class, which leaves prefix/suffix disabled.
-            this.SelectedCollectionsPluralizationMode = PluralizationModes.Pluralize;
+            this.SelectedCollectionsPluralizationMode = Telerik.OpenAccess.Metadata.PluralizationModes.Pluralize;
             this.SelectedNavigationReferenceMode = ReferenceNavigationMode.Class;
             this.SelectedNavigationCollectionMode = CollectionNavigationMode.Class;
             this.ShouldApplyPropertyNamingRuleOnReference = true;

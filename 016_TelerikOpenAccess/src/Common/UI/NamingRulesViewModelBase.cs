@@ -541,7 +541,7 @@ namespace Telerik.OpenAccess.Common.UI
             // directly, so IsDataValid itself is not recalculated here.
             this.isPrefixToAddValid = true;
             this.isSuffixToAddValid = true;
-            this.SelectedPluralizationMode = PluralizationModes.Unchanged;
+            this.SelectedPluralizationMode = Telerik.OpenAccess.Metadata.PluralizationModes.Unchanged;
 
             // Null makes the getter fall back to SampleText on next read.
             this.ExampleTextBefore = null;

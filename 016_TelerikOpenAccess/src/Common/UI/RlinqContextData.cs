@@ -10,7 +10,7 @@ namespace Telerik.OpenAccess.Common.UI
     /// <summary>
     /// Represents data about an RLinq file.
     /// </summary>
-    public class RlinqContextData : OpenAccessContextDataBase
+    public partial class RlinqContextData : OpenAccessContextDataBase
     {
         /// <summary>
         /// Stays empty until GetEndpoints has read the file, so GetContextName returns an empty

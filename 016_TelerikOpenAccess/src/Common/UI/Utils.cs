@@ -238,7 +238,7 @@ namespace Telerik.OpenAccess.Common.UI
                 return new IntPtr(0);
             }
 
-            return new IntPtr(dte.MainWindow.HWnd);
+            return dte.MainWindow.HWnd;
         }
 
         public static Project GetActiveProject(IServiceProvider serviceProvider)
@@ -255,7 +255,7 @@ namespace Telerik.OpenAccess.Common.UI
                 return null;
             }
 
-            return GetActiveDocumentProject(dte);
+            return GetActiveDocumentProject((EnvDTE._DTE)dte);
         }
 
         public static EnvDTE.Project GetActiveDocumentProject(EnvDTE._DTE vs)
@@ -1335,7 +1335,7 @@ namespace Telerik.OpenAccess.Common.UI
         internal static Project GetActiveSolutionProject()
         {
             EnvDTE.DTE vsDTE = ServiceLocator.DTEObject;
-            Project activeProject = GetSelectedProject(vsDTE);
+            Project activeProject = GetSelectedProject((EnvDTE._DTE)vsDTE);
             if (activeProject == null)
             {
                 // If nothing is selected, the first project in the solution is used (the

@@ -7,7 +7,7 @@ namespace Telerik.OpenAccess.Common.UI
     /// The plain message boxes share one caption. ShowCustomMessage uses the ErrorView window
     /// instead, which can also show details.
     /// </summary>
-    public static class ErrorHelper
+    public static partial class ErrorHelper
     {
         public static void ShowErrorMessage(string message)
         {

@@ -161,11 +161,11 @@ namespace Telerik.OpenAccess.Metadata
         {
         }
 
-        public int IntValue { get; set; }
+        public int? IntValue { get; set; }
 
         protected override int Value
         {
-            get { return this.IntValue; }
+            get { return this.IntValue.GetValueOrDefault(); }
         }
 
         public override string Error

@@ -35,11 +35,21 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 
-    public class MetaTableComparer : IComparer<MetaTable>
+    public class MetaTableComparer : IComparer<MetaTable>, IEqualityComparer<MetaTable>
     {
         public int Compare(MetaTable x, MetaTable y)
         {
             return MetaItemComparer.Instance.Compare(x, y);
+        }
+
+        public bool Equals(MetaTable x, MetaTable y)
+        {
+            return this.Compare(x, y) == 0;
+        }
+
+        public int GetHashCode(MetaTable obj)
+        {
+            return (obj.FullName ?? string.Empty).ToUpperInvariant().GetHashCode();
         }
     }
 
@@ -59,11 +69,21 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 
-    public class MetaStoredProcedureComparer : IComparer<MetaStoredProcedure>
+    public class MetaStoredProcedureComparer : IComparer<MetaStoredProcedure>, IEqualityComparer<MetaStoredProcedure>
     {
         public int Compare(MetaStoredProcedure x, MetaStoredProcedure y)
         {
             return MetaItemComparer.Instance.Compare(x, y);
+        }
+
+        public bool Equals(MetaStoredProcedure x, MetaStoredProcedure y)
+        {
+            return this.Compare(x, y) == 0;
+        }
+
+        public int GetHashCode(MetaStoredProcedure obj)
+        {
+            return (MetaItemComparer.Key(obj) ?? string.Empty).ToUpperInvariant().GetHashCode();
         }
     }
 
@@ -449,11 +469,21 @@ namespace Telerik.OpenAccess.Metadata
 
 namespace Telerik.OpenAccess.Metadata.Relational
 {
-    public class MetaViewComparer : IComparer<MetaTable>
+    public class MetaViewComparer : IComparer<MetaTable>, IEqualityComparer<MetaTable>
     {
         public int Compare(MetaTable x, MetaTable y)
         {
             return MetaItemComparer.Instance.Compare(x, y);
+        }
+
+        public bool Equals(MetaTable x, MetaTable y)
+        {
+            return this.Compare(x, y) == 0;
+        }
+
+        public int GetHashCode(MetaTable obj)
+        {
+            return (obj.FullName ?? string.Empty).ToUpperInvariant().GetHashCode();
         }
     }
 

@@ -404,9 +404,9 @@ namespace Telerik.OpenAccess.Metadata
         public bool IsConstructorParameter { get; set; }
     }
 
-    public class MetaCustomAttribute
+    public class MetaCustomAttribute : ICloneable
     {
-        private readonly List<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
+        private IList<MetaCustomAttributeParameter> parameters = new List<MetaCustomAttributeParameter>();
 
         public MetaCustomAttribute()
         {
@@ -425,6 +425,36 @@ namespace Telerik.OpenAccess.Metadata
         public IList<MetaCustomAttributeParameter> Parameters
         {
             get { return this.parameters; }
+            set { this.parameters = value ?? new List<MetaCustomAttributeParameter>(); }
+        }
+
+        /// <summary>A copy with copies of the parameters, so editing the copy leaves this one as it is.</summary>
+        public object Clone()
+        {
+            MetaCustomAttribute clone = new MetaCustomAttribute(this.Name, this.Namespace);
+            foreach (MetaCustomAttributeParameter parameter in this.parameters)
+            {
+                clone.parameters.Add(new MetaCustomAttributeParameter { Name = parameter.Name, Value = parameter.Value, IsConstructorParameter = parameter.IsConstructorParameter });
+            }
+            return clone;
+        }
+    }
+
+    /// <summary>Attributes are the same when their full type names (namespace and name) are.</summary>
+    public class MetaCustomAttributeFullTypeNameComparer : IEqualityComparer<MetaCustomAttribute>
+    {
+        public bool Equals(MetaCustomAttribute x, MetaCustomAttribute y)
+        {
+            if (x == null || y == null)
+            {
+                return x == y;
+            }
+            return string.Equals(x.Namespace, y.Namespace, StringComparison.Ordinal) && string.Equals(x.Name, y.Name, StringComparison.Ordinal);
+        }
+
+        public int GetHashCode(MetaCustomAttribute obj)
+        {
+            return ((obj.Namespace ?? string.Empty) + "." + obj.Name).GetHashCode();
         }
     }
 }

@@ -29,6 +29,26 @@ namespace Telerik.OpenAccess.Metadata
         public string RemoveSuffix { get; set; }
 
         public bool IsPrefixSuffixEnabled { get; set; }
+
+        public PluralizationModes PluralizationMode { get; set; }
+
+        public PluralizationModes PluralizationModeCollections { get; set; }
+
+        public ReferenceNavigationMode NavigationReferenceMode { get; set; }
+
+        public CollectionNavigationMode NavigationCollectionMode { get; set; }
+
+        public bool ShouldApplyPropertyNamingRuleOnReference { get; set; }
+
+        public bool CapitalLetterAsWordDelimiter { get; set; }
+
+        public bool UnderscoreAsWordDelimiter { get; set; }
+
+        public bool RemoveUnderscore { get; set; }
+
+        public bool SchemaNameAsPrefix { get; set; }
+
+        public CaseChangeModes CaseMode { get; set; }
     }
 
     public class ModelNamingSettings
@@ -153,6 +173,30 @@ namespace Telerik.OpenAccess.Metadata
         public string GetReferencePropertyCollectionName(string typeName)
         {
             return ApplyNamingRules(this.NamingSettings.NavigationPropertyRules, Inflector.Pluralize(typeName));
+        }
+
+        /// <summary>The reference name from the other class or the foreign key property, per the navigation rules.</summary>
+        public string GetReferencePropertyName(MetaPersistentType owner, MetaPersistentType target, MetaMember foreignKey)
+        {
+            NamingRules rules = this.NamingSettings.NavigationPropertyRules ?? new NamingRules();
+            string name = rules.NavigationReferenceMode == ReferenceNavigationMode.ForeignKeyProperty && foreignKey != null ? foreignKey.Name : target.Name;
+            return ApplyNamingRules(rules, Inflect(name, rules.PluralizationMode));
+        }
+
+        /// <summary>The collection name from the other class and/or the foreign key property, per the navigation rules.</summary>
+        public string GetReferencePropertyCollectionName(MetaPersistentType owner, MetaPersistentType target, MetaMember foreignKey)
+        {
+            NamingRules rules = this.NamingSettings.NavigationPropertyRules ?? new NamingRules();
+            string className = Inflect(target.Name, rules.PluralizationModeCollections);
+            string fkName = foreignKey != null ? foreignKey.Name : string.Empty;
+            string name = rules.NavigationCollectionMode == CollectionNavigationMode.Class_ForeignKeyProperty ? className + "_" + fkName
+                : rules.NavigationCollectionMode == CollectionNavigationMode.ForeignKeyProperty_Class ? fkName + "_" + className : className;
+            return ApplyNamingRules(rules, name);
+        }
+
+        private static string Inflect(string name, PluralizationModes mode)
+        {
+            return mode == PluralizationModes.Pluralize ? Inflector.Pluralize(name) : mode == PluralizationModes.Singularize ? Inflector.Singularize(name) : name;
         }
 
         public string GetAssociationName(MetaPersistentType source, MetaPersistentType target)

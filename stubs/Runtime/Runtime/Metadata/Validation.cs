@@ -49,7 +49,7 @@ namespace Telerik.OpenAccess.Metadata
 
     public interface IItemWithMissingIntValue : IResolutionAction
     {
-        int IntValue { get; set; }
+        int? IntValue { get; set; }
     }
 
     public interface IItemWithMissingBoolValue

@@ -150,3 +150,16 @@ namespace Telerik.OpenAccess.Metadata.Fluent
     {
     }
 }
+
+namespace Telerik.OpenAccess.Metadata
+{
+    /// <summary>A model read from a mapping XML; the kinds of source are told apart by their type only.</summary>
+    public abstract class XmlMetadataSourceBase : MetadataSource
+    {
+    }
+
+    /// <summary>A model read from the mapping attributes of the classes; told apart by its type only.</summary>
+    public abstract class AttributesMetadataSource : MetadataSource
+    {
+    }
+}

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using EnvDTE;
-using Telerik.OpenAccess.Config.Sql;
+using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
 namespace Telerik.VS.Data.Design
 {

@@ -26,7 +26,7 @@ namespace Telerik.VS.Data.Design
         /// </summary>
         public static void UpdateConfig(string connectionStringName, string connectionString, string providerName, Project project)
         {
-            string configFilePath = Utils.GetConfigFilePath(project, true);
+            string configFilePath = Telerik.OpenAccess.Common.UI.Utils.GetConfigFilePath(project, true);
             if (string.IsNullOrEmpty(configFilePath))
             {
                 return;
@@ -49,7 +49,7 @@ namespace Telerik.VS.Data.Design
             }
             entry.SetAttribute("connectionString", connectionString);
             entry.SetAttribute("providerName", providerName);
-            Utils.UpdateConfigFile(config, configFilePath);
+            Telerik.OpenAccess.Common.UI.Utils.UpdateConfigFile(config, configFilePath);
         }
     }
 }

@@ -15,6 +15,7 @@ using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VSDesigner;
+using IServiceProvider = System.IServiceProvider;
 using DteConstants = EnvDTE.Constants;
 using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 
@@ -71,7 +72,7 @@ namespace Telerik.VS.Data.Design
 
                     // An exception from any project ends this loop, so the projects after it stay
                     // out of the cache.
-                    foreach (Project project in Utils.GetAllProjectsInSolution(ServiceProvider))
+                    foreach (Project project in OpenAccess.Common.UI.Utils.GetAllProjectsInSolution(ServiceProvider))
                         ExtractConnStringsIntoHash(project, false);
 				}
 				catch (Exception ex)
@@ -89,14 +90,14 @@ namespace Telerik.VS.Data.Design
 					Project selectedProject = null;
                     // Only the first project is used, because the error is reported to a single
                     // output window pane.
-                    foreach (Project project in Utils.GetAllProjectsInSolution(ServiceProvider))
+                    foreach (Project project in OpenAccess.Common.UI.Utils.GetAllProjectsInSolution(ServiceProvider))
 					{
 						selectedProject = project;
 						break;
 					}
 
 					if (null != selectedProject)
-						Utils.LogOutputWindowPaneMessage(selectedProject, message);
+						OpenAccess.Common.UI.Utils.LogOutputWindowPaneMessage(selectedProject, message);
 				}
 			}
 		}
@@ -165,12 +166,12 @@ namespace Telerik.VS.Data.Design
 
 			// Passing false here never creates a file. A null path leaves the project's cached set
 			// unchanged.
-			string configFilePath = Utils.GetConfigFilePath(project, createConfig);
+			string configFilePath = OpenAccess.Common.UI.Utils.GetConfigFilePath(project, createConfig);
 
 			if (configFilePath == null)
 				return;
 
-			XmlDocument configDocument = Utils.LoadConfigFile(project, configFilePath);
+			XmlDocument configDocument = OpenAccess.Common.UI.Utils.LoadConfigFile(project, configFilePath);
 
 			if (configDocument == null)
 				return;
@@ -533,7 +534,7 @@ namespace Telerik.VS.Data.Design
             if (applicationType == VisualStudioProjectSystem.WebApplication)
                 configOutputPath = project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value as string;
 
-            ConnectionString connStringObject = Utils.ConstructConnectionStringObject(configFileConnectionStringValue, providerInvariantName);
+            ConnectionString connStringObject = OpenAccess.Common.UI.Utils.ConstructConnectionStringObject(configFileConnectionStringValue, providerInvariantName);
 
 			AddConnectionString(project, connectionStringName, connStringObject);
 		}
@@ -554,12 +555,12 @@ namespace Telerik.VS.Data.Design
 
 			// True creates the config file when it is missing, so there is always a file to write
 			// into.
-			string configFilePath = Utils.GetConfigFilePath(project, true); // always make sure the config file exists
-			XmlDocument configDocument = Utils.LoadConfigFile(project, configFilePath);
+			string configFilePath = OpenAccess.Common.UI.Utils.GetConfigFilePath(project, true); // always make sure the config file exists
+			XmlDocument configDocument = OpenAccess.Common.UI.Utils.LoadConfigFile(project, configFilePath);
 
 			if (null != configDocument)
 			{
-				XmlNode connStringsNode = Utils.FindOrCreateXmlElement(configDocument, xpathConnectionStrings, false);
+				XmlNode connStringsNode = OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(configDocument, xpathConnectionStrings, false);
 
 				// A missing connectionStrings section is treated as a corrupt config file.
 				if (null == connStringsNode)
@@ -607,7 +608,7 @@ namespace Telerik.VS.Data.Design
 				{
                     try
                     {
-                        Utils.UpdateConfigFile(configDocument, configFilePath);
+                        OpenAccess.Common.UI.Utils.UpdateConfigFile(configDocument, configFilePath);
                     }
                     catch(Exception)
                     {
