@@ -84,19 +84,6 @@ namespace Telerik.OpenAccess.Util
         }
     }
 
-    public interface ICommandProvider
-    {
-        Action BeginEditAction { get; set; }
-
-        Action BringIntoViewAction { get; set; }
-
-        IEnumerable<object> SelectedItems { get; set; }
-
-        IList<ICommand> GetDefaultCommands();
-
-        IList<ICommand> GetCommandsForSelection();
-    }
-
     public interface IContextData
     {
         string AssemblyName { get; }
