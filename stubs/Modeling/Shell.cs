@@ -86,7 +86,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public IServiceProvider ServiceProvider { get; private set; }
 		protected IMenuCommandService MenuService { get { return this.ServiceProvider.GetService(typeof(IMenuCommandService)) as IMenuCommandService; } }
-		protected ModelingDocView CurrentDocView { get { return ModelingDocView.Active; } }
+		protected DiagramDocView CurrentDocView { get { return ModelingDocView.Active as DiagramDocView; } }
 		protected ModelingDocData CurrentDocData { get { return this.CurrentDocView == null ? null : this.CurrentDocView.DocData; } }
 		protected System.Collections.ICollection CurrentSelection { get { return this.CurrentDocView == null ? new object[0] : this.CurrentDocView.GetSelectedComponents(); } }
 		protected bool SingleSelection { get { return this.CurrentSelection.Count == 1; } }
@@ -159,6 +159,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		{
 			base.Initialize();
 		}
+
+		/// <summary>Toolbox items come from CreateToolboxItems; there is no toolbox window to fill.</summary>
+		protected void SetupDynamicToolbox() { }
 
 		protected virtual IList<ModelingToolboxItem> CreateToolboxItems() { return new List<ModelingToolboxItem>(); }
 		protected virtual object GetToolboxItemData(string itemId, DataFormats.Format format) { return null; }

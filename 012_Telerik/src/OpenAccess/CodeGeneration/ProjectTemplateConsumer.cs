@@ -9,12 +9,15 @@ namespace Telerik.OpenAccess.CodeGeneration
     using Telerik.OpenAccess.Common.UI;
     using Telerik.OpenAccess.Common.UI.Views;
     using Telerik.OpenAccess.Tools;
+    using Window = System.Windows.Window;
 
     /// <summary>
     /// Consumer which is aggregated by a project and provides methods for manipulating project items.
     /// </summary>
     public partial class ProjectTemplateConsumer : ITemplateConsumer
     {
+        private readonly Project project;
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ProjectTemplateConsumer"/> class.
         /// </summary>

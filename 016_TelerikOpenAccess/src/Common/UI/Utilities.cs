@@ -660,7 +660,7 @@ namespace Telerik.OpenAccess.Common.UI
     /// The basic implementation of a view model.
     /// </summary>
     /// <typeparam name="TView">Concrete type of a control that represents the user interface.</typeparam>
-    public abstract class ViewModelBase<TView> : System.ComponentModel.INotifyPropertyChanged, IViewModel
+    public abstract partial class ViewModelBase<TView> : System.ComponentModel.INotifyPropertyChanged, IViewModel
         where TView : IView
     {
 

@@ -13,6 +13,7 @@ using Telerik.VS.Data.Design;
 using Telerik.OpenAccess.Extensibility.Contracts;
 using System.Windows.Forms;
 using Telerik.VS.Data.Design.Properties;
+using Utils = Telerik.VS.Data.Design.Utils;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
@@ -26,6 +27,7 @@ namespace Telerik.Data.Dsl.DslPackage
 		#region Private Members
 
 		private WizardSettings wizardSettings;
+		private Project project;
 		private CodeGenerationSettings codeGenerationSettings;
 
 		private string outputPath;

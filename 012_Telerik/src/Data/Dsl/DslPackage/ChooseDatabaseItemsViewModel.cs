@@ -33,6 +33,7 @@ namespace Telerik.Data.Dsl.DslPackage
         #region Private members
 
         private ModelSettings modelSettings;
+        private Project project;
         MetadataContainer fullDatabaseSchema;
         MetadataContainer selectedDatabaseItems;
         private MetaTable selectedTable;

@@ -14,6 +14,7 @@ namespace Telerik.Data.Dsl.DslPackage
 {
     using Microsoft.VisualStudio.Modeling;
     using Microsoft.VisualStudio.Modeling.Diagrams;
+    using DomainModel = Telerik.Data.Dsl.DomainModel;
 
     class ConceptualModelCommandProvider : ICommandProvider
     {

@@ -28,6 +28,12 @@ namespace Telerik.Data.Dsl.DslPackage {
 	using Microsoft.VisualStudio.Modeling;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 	using Microsoft.VisualStudio.Modeling.Shell;
+	using DomainModel = Telerik.Data.Dsl.DomainModel;
+	using ColumnTreeNode = Telerik.VS.Data.Design.ColumnTreeNode;
+	using ViewTreeNode = Telerik.VS.Data.Design.ViewTreeNode;
+	using StoredProcedureTreeNode = Telerik.VS.Data.Design.StoredProcedureTreeNode;
+	using ParameterTreeNode = Telerik.VS.Data.Design.ParameterTreeNode;
+	using TableTreeNode = Telerik.VS.Data.Design.TableTreeNode;
 	using Microsoft.VisualStudio.Shell;
 	using Microsoft.VisualStudio.Shell.Interop;
 		
@@ -261,7 +267,7 @@ namespace Telerik.Data.Dsl.DslPackage {
 		/// <returns>The project from the active solution.</returns>
 		internal static Project GetActiveSolutionProject() {
 			DTE dte = ServiceLocator.DTEObject;
-			Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject(dte);
+			Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject((EnvDTE._DTE)dte);
 			if (project == null) {
 				// Get the first project in the solution.
 				project = dte.Solution.Projects.Item(1);

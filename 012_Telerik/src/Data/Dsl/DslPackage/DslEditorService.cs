@@ -133,7 +133,7 @@ namespace Telerik.Data.Dsl.DslPackage
             session.SetData("RunValidationAction", runValidationAction);
             var viewModel = new BatchOperationMainViewModel();
             viewModel.Initialize(session);
-            var window = new Window { Content = viewModel.View, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
+            var window = new System.Windows.Window { Content = viewModel.View, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
             return DslServiceLocator.Instance.UIService.ShowDialog(window);
         }
 

@@ -26,6 +26,7 @@ using Telerik.OpenAccess.SPI;
 using Telerik.OpenAccess.Tools.MappingMigration;
 using ProjectItem = EnvDTE.ProjectItem;
 using Telerik.OpenAccess.Web.UI;
+using CommandContextBoundMenuCommand = Microsoft.VisualStudio.Modeling.Shell.CommandContextBoundMenuCommand;
 using Telerik.OpenAccess.Metadata;
 using System.Linq;
 using Telerik.OpenAccess.Metadata.Relational.Dbms;
@@ -806,7 +807,7 @@ namespace Telerik.Data.Dsl.DslPackage
         private void OnUpgradeProjectAction(object sender, EventArgs e)
         {
             DTE dte = ServiceLocator.DTEObject;
-            Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject(dte);
+            Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject((EnvDTE._DTE)dte);
 
             if (project == null)
             {
@@ -830,7 +831,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 bool isMenuVisible = false;
 
                 DTE dte = ServiceLocator.DTEObject;
-                Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject(dte);
+                Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject((EnvDTE._DTE)dte);
 
                 if (project != null)
                 {
@@ -975,7 +976,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 bool isMenuVisible = false;
 
                 DTE dte = ServiceLocator.DTEObject;
-                Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject(dte);
+                Project project = Telerik.OpenAccess.Common.UI.Utils.GetSelectedProject((EnvDTE._DTE)dte);
 
                 if (project != null)
                 {

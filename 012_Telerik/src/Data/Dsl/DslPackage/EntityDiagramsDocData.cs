@@ -20,6 +20,8 @@ using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Tools.MappingMigration;
 using Telerik.VS.Data.Design;
+using Utils = Telerik.VS.Data.Design.Utils;
+using ProjectItem = EnvDTE.ProjectItem;
 
 namespace Telerik.Data.Dsl.DslPackage
 {

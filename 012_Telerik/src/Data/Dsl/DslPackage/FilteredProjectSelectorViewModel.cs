@@ -25,6 +25,7 @@ namespace Telerik.Data.Dsl.DslPackage
         public const string PhysicalFolder = "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}";
 
         private string folderPath;
+        private Project selectedProject;
         private string outputPath;
         private string deploymentProject;
         private SelectedItemType selectedItemType;

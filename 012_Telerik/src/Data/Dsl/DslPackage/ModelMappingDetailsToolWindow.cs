@@ -13,6 +13,7 @@ namespace Telerik.Data.Dsl.DslPackage
 	using Microsoft.VisualStudio.Modeling.Design;
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 	using Microsoft.VisualStudio.Modeling.Shell;
+	using DomainModel = Telerik.Data.Dsl.DomainModel;
 	using Microsoft.VisualStudio.Shell.Interop;
 
 	using Microsoft.Win32;

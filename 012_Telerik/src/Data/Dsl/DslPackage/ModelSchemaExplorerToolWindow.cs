@@ -22,6 +22,13 @@ namespace Telerik.Data.Dsl.DslPackage
     using Telerik.VS.Data.Design;
     using TableTreeNode = Telerik.VS.Data.Design.TableTreeNode;
     using DomainModel = Telerik.Data.Dsl.DomainModel;
+    using ColumnTreeNode = Telerik.VS.Data.Design.ColumnTreeNode;
+    using ViewTreeNode = Telerik.VS.Data.Design.ViewTreeNode;
+    using StoredProcedureTreeNode = Telerik.VS.Data.Design.StoredProcedureTreeNode;
+    using ParameterTreeNode = Telerik.VS.Data.Design.ParameterTreeNode;
+    using ConstraintTreeNode = Telerik.VS.Data.Design.ConstraintTreeNode;
+    using GroupTablesTreeNode = Telerik.VS.Data.Design.GroupTablesTreeNode;
+    using GroupConstraintsTreeNode = Telerik.VS.Data.Design.GroupConstraintsTreeNode;
 
     #region ModelSchemaExplorerToolWindow
 

@@ -17,6 +17,7 @@ namespace Telerik.Data.Dsl.DslPackage
         #region Private fields
 
         private DTE dte;
+        private EnvDTE.Project currentSelectedProject;
         private ProjectSelectorMode mode;
         private object originalSelection;
         private bool isItemValid;

@@ -21,6 +21,7 @@ namespace Telerik.Data.Dsl.DslPackage
 
         internal const string OracleAssembly = "Oracle.DataAccess";
         private DomainMethod currentMethod;
+        private EnvDTE.Project project;
         private DomainMethodReturnShape currentShape;
         private MetaStoredProcedure currentStoredProcedure = null;
         private bool generateReturnValueOverload = false;

@@ -18,6 +18,7 @@ namespace Telerik.Data.Dsl.DslPackage
 		public const string PrefixPropertyName = "Prefix";
 
 		private bool appendDateTimeStamp;
+		private EnvDTE.Project project;
 
 		private string deploymentFolder;
 

@@ -10,6 +10,7 @@ using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Adhoc;
 using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.VS.Data.Design;
+using Utils = Telerik.VS.Data.Design.Utils;
 
 namespace Telerik.Data.Dsl.DslPackage
 {

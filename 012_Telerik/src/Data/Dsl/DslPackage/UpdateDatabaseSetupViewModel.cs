@@ -3,6 +3,7 @@ namespace Telerik.Data.Dsl.DslPackage
 	public class UpdateDatabaseSetupViewModel : Telerik.OpenAccess.Common.UI.PartViewModel<Telerik.OpenAccess.Common.UI.IUpdateDatabaseSetupView> // line 53
 	{ // line 54
 		private bool runWorker; // line 55
+		private EnvDTE.Project project;
 
 		private bool isTreeLoadingMessageVisible; // line 57
 

@@ -23,6 +23,7 @@ namespace Telerik.Data.Dsl.DslPackage
     public partial class UpdateDatabaseSummaryViewModel : PartViewModel<IUpdateDatabaseSummaryView>
     {
         private bool isTreeLoadingMessageVisible;
+        private EnvDTE.Project project;
         private string treeLoadingMessage;
         private BackgroundWorker executeScriptBgWorker;
         private ICommand copyToClipboardCommand;

@@ -12,6 +12,7 @@ namespace Telerik.OpenAccess.EFConverter.UI.ViewModels {
     /// </summary>
     public class EFWizardSettingsBuilder : WizardSettingsBuilder {
         private ProjectItem projectItem;
+        private Project project;
         /// <summary>
         /// Initializes a new instance of the <see cref="EFWizardSettingsBuilder"/> class.
         /// </summary>

@@ -9,6 +9,7 @@ using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.EFConverter.Engine;
 using Telerik.OpenAccess.ExceptionHandling;
 using Telerik.OpenAccess.Tools;
+using Window = System.Windows.Window;
 
 namespace Telerik.OpenAccess.EFConverter.UI.ViewModels {
 	/// <summary>

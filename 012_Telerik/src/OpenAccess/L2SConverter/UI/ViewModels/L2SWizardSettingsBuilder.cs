@@ -14,6 +14,7 @@ namespace Telerik.OpenAccess.L2SConverter.UI.ViewModels {
     /// </summary>
     public class L2SWizardSettingsBuilder : WizardSettingsBuilder {
         private ProjectItem projectItem;
+        private Project project;
         /// <summary>
         /// Initializes a new instance of the <see cref="L2SWizardSettingsBuilder"/> class.
         /// </summary>
