@@ -808,6 +808,9 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public IList<DiagramView> ClientViews { get { return this.ActiveDiagramView == null ? new List<DiagramView>() : new List<DiagramView> { this.ActiveDiagramView }; } }
 		public virtual bool ShowGrid { get; set; }
 		public virtual bool SnapToGrid { get; set; }
+		/// <summary>The order of the nested shapes is their z-order here, so renumbering only clears the flag.</summary>
+		public bool NeedsRenumber { get; set; }
+		public void Renumber() { this.NeedsRenumber = false; }
 
 		public void IterateShapes(IShapeIterator iterator)
 		{

@@ -89,7 +89,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected DiagramDocView CurrentDocView { get { return ModelingDocView.Active as DiagramDocView; } }
 		protected ModelingDocData CurrentDocData { get { return this.CurrentDocView == null ? null : this.CurrentDocView.DocData; } }
 		protected System.Collections.ICollection CurrentSelection { get { return this.CurrentDocView == null ? new object[0] : this.CurrentDocView.GetSelectedComponents(); } }
-		protected bool SingleSelection { get { return this.CurrentSelection.Count == 1; } }
+		protected object SingleSelection { get { return this.CurrentSelection.Count == 1 ? this.CurrentSelection.OfType<object>().First() : null; } }
 
 		public void Initialize()
 		{
@@ -135,7 +135,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected virtual void ProcessOnStatusEditCompartmentItemCommand(MenuCommand command)
 		{
-			command.Enabled = command.Visible = this.SingleSelection;
+			command.Enabled = command.Visible = this.SingleSelection != null;
 		}
 
 		protected virtual void ProcessOnMenuSelectAllCommand()

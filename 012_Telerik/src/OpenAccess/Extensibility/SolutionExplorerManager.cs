@@ -12,6 +12,7 @@ using Telerik.OpenAccess.Extensibility.Contracts;
 using Telerik.Data.Dsl.DslPackage;
 
 using Window = EnvDTE.Window;
+using Constants = Telerik.Data.Dsl.DslPackage.Constants;
 
 namespace Telerik.OpenAccess.Extensibility
 {

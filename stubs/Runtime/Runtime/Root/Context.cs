@@ -45,7 +45,7 @@ namespace Telerik.OpenAccess
             {
                 throw new OpenAccessException("'" + fullName + "' is not a persistent type of the model.");
             }
-            return TypeResolver.ResolveTypeName(fullName, false);
+            return Telerik.OpenAccess.RT.TypeResolver.ResolveTypeName(fullName, false);
         }
     }
 

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 
@@ -37,6 +38,8 @@ namespace Telerik.OpenAccess.SPI
         MetadataContainer DefaultRelationalModel { get; }
 
         ReadOnlyCollection<Exception> Errors { get; }
+
+        ReadOnlyCollection<Exception> GetErrors(MetaPersistentType type);
     }
 
     public partial class DefaultSchemaMapper
@@ -87,6 +90,12 @@ namespace Telerik.OpenAccess.SPI
             return new DefaultMappedSchema(clone, errors);
         }
 
+        /// <summary>The SQL types the default mapping gives columns.</summary>
+        public IEnumerable<string> GetSqlTypes()
+        {
+            return SqlTypes.Values.Concat(new[] { "varchar" }).Distinct();
+        }
+
         public IDefaultMappedSchema GetDefaultMappedSchema(MetadataContainer container, BackendConfiguration settings)
         {
             return this.GetDefaultMappedSchema(DefaultMappingSettings.GetDefaultMappingSettings(container, settings, true));
@@ -103,6 +112,12 @@ namespace Telerik.OpenAccess.SPI
             public MetadataContainer DefaultRelationalModel { get; private set; }
 
             public ReadOnlyCollection<Exception> Errors { get; private set; }
+
+            /// <summary>The errors of the members of the given type (their messages name its full name).</summary>
+            public ReadOnlyCollection<Exception> GetErrors(MetaPersistentType type)
+            {
+                return new ReadOnlyCollection<Exception>(this.Errors.Where(e => e.Message.Contains("'" + type.FullName + "'")).ToList());
+            }
         }
     }
 }

@@ -29,6 +29,7 @@ namespace Telerik.Data.Dsl.DslPackage {
 	using Microsoft.VisualStudio.Modeling.Diagrams;
 	using Microsoft.VisualStudio.Modeling.Shell;
 	using DomainModel = Telerik.Data.Dsl.DomainModel;
+	using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
 	using ColumnTreeNode = Telerik.VS.Data.Design.ColumnTreeNode;
 	using ViewTreeNode = Telerik.VS.Data.Design.ViewTreeNode;
 	using StoredProcedureTreeNode = Telerik.VS.Data.Design.StoredProcedureTreeNode;

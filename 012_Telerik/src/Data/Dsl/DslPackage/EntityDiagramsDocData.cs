@@ -22,6 +22,7 @@ using Telerik.OpenAccess.Tools.MappingMigration;
 using Telerik.VS.Data.Design;
 using Utils = Telerik.VS.Data.Design.Utils;
 using ProjectItem = EnvDTE.ProjectItem;
+using TypeConverterAssemblyResolver = Telerik.VS.Data.Design.TypeConverterAssemblyResolver;
 
 namespace Telerik.Data.Dsl.DslPackage
 {

@@ -23,6 +23,14 @@ namespace Telerik.Data.Dsl.DslPackage
     /// </summary>
     internal abstract class EntityDiagramsDocDataBase : ModelingDocData
     {
+        /// <summary>
+        /// The elements that load and save validation checks: every element in the store.
+        /// </summary>
+        protected virtual IEnumerable<ModelElement> GetAllElementsForValidation()
+        {
+            return this.Store.ElementDirectory.AllElements;
+        }
+
         #region Constructors
         /// <summary>
         /// Constructor
