@@ -1,11 +1,10 @@
 using System.Collections.Generic;
-
 using Telerik.OpenAccess.Extensibility.Contracts;
 
 namespace Telerik.OpenAccess.Extensibility
 {
     /// <summary>
-    /// Gives the user interface managers the discovered plugins and the command groups they offer.
+    /// The loaded add-in plug-ins and the command groups they offer for a context level.
     /// </summary>
     public interface IAddinService
     {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Telerik.OpenAccess.Extensibility
 {
     /// <summary>
-    /// Hosts the plugins and the user interface managers that show their commands.
+    /// The host of the add-in plug-ins: the user interface managers that show their commands.
     /// </summary>
     public interface IExtensibilityManager
     {

@@ -3,7 +3,7 @@ using System.ComponentModel.Design;
 namespace Telerik.OpenAccess.Extensibility
 {
     /// <summary>
-    /// Puts the plugin commands into one part of the user interface.
+    /// Shows the plug-ins' commands in one part of the IDE's user interface.
     /// </summary>
     public interface IUserInterfaceManager
     {
