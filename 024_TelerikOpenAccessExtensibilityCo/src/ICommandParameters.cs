@@ -15,6 +15,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
         Project = 2,
         SolutionFolder = 4,
         Folder = 8,
+        SelectedItem = 16,
         References = 32,
         WebReferences = 64,
         AssemblyInfo = 128,

@@ -4,7 +4,7 @@ namespace Telerik.Data.Dsl.DslPackage
     using System.Data;
     using System.Data.Common;
     using System.Linq;
-    using Telerik.OpenAccess;
+    using Telerik.OpenAccess.Metadata;
     using Telerik.OpenAccess.SPI;
     using TeldaTor.Relational;
 
