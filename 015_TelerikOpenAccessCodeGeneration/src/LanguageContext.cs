@@ -206,15 +206,15 @@ namespace Telerik.OpenAccess.CodeGeneration
             provider.GenerateCodeFromStatement(statement, writer, this.options);
         }
 
-        public virtual void GenerateCodeFromNamespace(CodeNamespace codeNamespace, TextWriter writer, CodeGeneratorOptions options)
+        public virtual void GenerateCodeFromNamespace(System.CodeDom.CodeNamespace codeNamespace, TextWriter writer, CodeGeneratorOptions options)
         {
             provider.GenerateCodeFromNamespace(codeNamespace, writer, options);
         }
-        public virtual void GenerateCodeFromNamespace(CodeNamespace codeNamespace)
+        public virtual void GenerateCodeFromNamespace(System.CodeDom.CodeNamespace codeNamespace)
         {
             provider.GenerateCodeFromNamespace(codeNamespace, this.writer, this.options);
         }
-        public virtual void GenerateCodeFromNamespace(CodeNamespace codeNamespace, StringWriter writer)
+        public virtual void GenerateCodeFromNamespace(System.CodeDom.CodeNamespace codeNamespace, StringWriter writer)
         {
             provider.GenerateCodeFromNamespace(codeNamespace, writer, this.options);
         }

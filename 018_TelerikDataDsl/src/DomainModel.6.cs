@@ -80,6 +80,7 @@ namespace Telerik.Data.Dsl {
 		/// </summary>
 		[DescriptionResource("Telerik.Data.Dsl.DomainFunctionType/PersistentType.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		PersistentType = 4 /*0x0004*/,
+		NonQuery = Void, Scalar = PrimitiveType, ComplexType = CustomShape, TypedResult = CustomShape, Rows = CustomShape,
 	}
 	/// <summary>
 	/// Mask for the type of an element.
@@ -442,5 +443,6 @@ namespace Telerik.OpenAccess.CodeGeneration {
         /// Output files in folder named like T4 file. Sub namespaces in folder structure.
         /// </summary>
         SubNamespaces = 2,
+        ProjectRoot = ProjectFolder, OutputProjectRoot = FileFolder, Namespaced = SubNamespaces, Project = ProjectFolder, File = FileFolder,
     }
 }

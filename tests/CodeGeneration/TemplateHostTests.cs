@@ -9,6 +9,7 @@ using Xunit;
 
 namespace Tests.CodeGeneration
 {
+    [Collection("TextTemplatingHost")]
     public class TemplateHostTests
     {
         [Fact]

@@ -168,18 +168,18 @@ namespace Telerik.OpenAccess.Metadata
     [Flags]
     public enum MappingDefinitionType
     {
-        XML,
-        Fluent,
-        LogicalMapping,
-        Attributes,
-        FluentAPI,
-        AttributeBased,
-        Xml,
+        XML = 1,
+        Fluent = 2,
+        LogicalMapping = 4,
+        Attributes = 8,
+        FluentAPI = Fluent,
+        AttributeBased = Attributes,
+        Xml = XML,
     }
 
-    public enum MappingType
+    public static class MappingType
     {
-        Fluent,
+        public const MappingDefinitionType Fluent = MappingDefinitionType.Fluent;
     }
 
     public enum MemberAccessModifier

@@ -93,7 +93,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             // walked recursively to reach nested projects.
             if (project.Kind == "{66A26720-8FB5-11D2-AA7E-00C04F688DDE}")
             {
-                foreach (ProjectItem p in project.ProjectItems)
+                foreach (EnvDTE.ProjectItem p in project.ProjectItems)
                 {
                     if (p.SubProject != null)
                     {
@@ -169,7 +169,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 
         private string GetConfigurationFileFromProject(Project project)
         {
-            foreach (ProjectItem item in project.ProjectItems)
+            foreach (EnvDTE.ProjectItem item in project.ProjectItems)
             {
                 // Returns the first app.config or web.config found among top-level items, matched
                 // case-insensitively; null if neither exists.

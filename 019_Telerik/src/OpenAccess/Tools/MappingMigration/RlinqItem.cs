@@ -9,6 +9,7 @@ using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Tools.MappingMigration;
 using ModelSettings = Telerik.Data.Dsl.ModelSettings;
+using DomainModel = Telerik.Data.Dsl.DomainModel;
 
 namespace Telerik.OpenAccess.Tools.MappingMigration
 {

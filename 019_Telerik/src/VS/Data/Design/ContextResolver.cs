@@ -11,6 +11,7 @@ using Microsoft.VisualStudio.TemplateWizard;
 using Microsoft.VisualStudio.Shell.Design;
 using System.Reflection;
 using Telerik.OpenAccess;
+using Microsoft.VisualStudio;
 
 namespace Telerik.VS.Data.Design
 {

@@ -9,6 +9,7 @@ using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.SPI;
 using Microsoft.VisualStudio.TextTemplating;
 using System.CodeDom.Compiler;
+using TeldaTor.Relational;
 
 namespace Telerik.VS.Data.Design
 {

@@ -21,6 +21,7 @@ using Microsoft.VisualStudio.Data;
 using Microsoft.VisualStudio.Data.Services;
 using System.Globalization;
 using EnvDTE;
+using EnvDTE80;
 
 namespace Telerik.VS.Data.Design
 {

@@ -205,7 +205,7 @@ namespace Telerik.VS.Data.Design.CommonHelpers
 				return null;
 			}
 			else
-				return FindProject(dte, internalProject => internalProject.Name == name);
+				return FindProject((_DTE)dte, internalProject => internalProject.Name == name);
 
 		}
 

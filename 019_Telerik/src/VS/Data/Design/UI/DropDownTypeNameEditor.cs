@@ -8,6 +8,7 @@ using System.Windows.Forms.Design;
 using Telerik.Data.Dsl;
 using Telerik.OpenAccess.Metadata;
 using Microsoft.VisualStudio.Modeling.Design;
+using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
 
 namespace Telerik.VS.Data.Design.UI
 {
