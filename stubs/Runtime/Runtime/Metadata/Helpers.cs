@@ -18,7 +18,7 @@ namespace Telerik.OpenAccess.Metadata
             return items.Where(predicate).ToList();
         }
 
-        public static void AddRange<T>(this ICollection<T> target, IEnumerable<T> items)
+        public static void AddRange<T>(ICollection<T> target, IEnumerable<T> items)
         {
             foreach (T item in items.ToList())
             {
