@@ -974,7 +974,102 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			writer.WriteAttributeString("absoluteBounds", string.Join(", ", new[] { r.X, r.Y, r.Width, r.Height }.Select(d => d.ToString(System.Globalization.CultureInfo.InvariantCulture))));
 			writer.WriteAttributeString("isExpanded", System.Xml.XmlConvert.ToString(shape.IsExpanded));
 		}
+
+		// the subject is written as its moniker, the nested shapes inside a nestedChildShapes element,
+		// a connector's two ends as shape monikers inside a nodes element
+		protected override void WriteElements(SerializationContext serializationContext, ModelElement element, System.Xml.XmlWriter writer)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			DomainXmlSerializerDirectory directory = serializationContext.Directory;
+			WriteMonikerOf(directory, shape.ModelElement, writer);
+			List<ShapeElement> children = shape.NestedChildShapes.Where(c => directory.GetSerializer(c.GetDomainClass().Id) != null).ToList();
+			if (children.Count > 0)
+			{
+				writer.WriteStartElement("nestedChildShapes");
+				foreach (ShapeElement child in children)
+				{
+					directory.GetSerializer(child.GetDomainClass().Id).Write(serializationContext, child, writer);
+				}
+				writer.WriteEndElement();
+			}
+			BinaryLinkShape link = shape as BinaryLinkShape;
+			if (link != null && link.FromShape != null && link.ToShape != null)
+			{
+				writer.WriteStartElement("nodes");
+				WriteMonikerOf(directory, link.FromShape, writer);
+				WriteMonikerOf(directory, link.ToShape, writer);
+				writer.WriteEndElement();
+			}
+		}
+
+		private static void WriteMonikerOf(DomainXmlSerializerDirectory directory, ModelElement element, System.Xml.XmlWriter writer)
+		{
+			DomainClassXmlSerializer s = element == null ? null : directory.GetSerializer(element.GetDomainClass().Id);
+			if (s != null && s.MonikerTagName.Length > 0)
+			{
+				writer.WriteStartElement(s.MonikerTagName);
+				writer.WriteAttributeString(s.MonikerAttributeName, s.CalculateQualifiedName(directory, element));
+				writer.WriteEndElement();
+			}
+		}
+
+		// reads what WriteElements wrote; monikers are resolved when the load commits
+		protected override void ReadElements(SerializationContext serializationContext, ModelElement element, System.Xml.XmlReader reader)
+		{
+			ShapeElement shape = (ShapeElement)element;
+			List<DomainClassXmlSerializer> all = serializationContext.Directory.AllSerializers.ToList();
+			while (!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == System.Xml.XmlNodeType.Element)
+			{
+				string name = reader.LocalName;
+				if (name == "nestedChildShapes" || name == "nodes")
+				{
+					bool empty = reader.IsEmptyElement;
+					SerializationUtilities.SkipToFirstChild(reader);
+					while (!empty && !serializationContext.Result.Failed && !reader.EOF && reader.NodeType == System.Xml.XmlNodeType.Element)
+					{
+						if (name == "nodes")
+						{
+							Moniker node = ReadMoniker(serializationContext, reader, shape, LinkConnectsToNode.DomainClassId, all);
+							if (node != null)
+							{
+								new LinkConnectsToNode(shape.Partition, new[] { new RoleAssignment(LinkConnectsToNode.LinkDomainRoleId, shape), new RoleAssignment(LinkConnectsToNode.NodesDomainRoleId, node) }, null);
+							}
+							SerializationUtilities.Skip(reader);
+							continue;
+						}
+						ShapeElement child = all.Select(c => c.TryCreateInstance(serializationContext, reader, shape.Partition)).FirstOrDefault(c => c != null) as ShapeElement;
+						if (child == null)
+						{
+							SerializationUtilities.Skip(reader);
+							continue;
+						}
+						serializationContext.Directory.GetSerializer(child.GetDomainClass().Id).Read(serializationContext, child, reader);
+						shape.NestedChildShapes.Add(child);
+					}
+					if (!empty)
+					{
+						SerializationUtilities.Skip(reader);
+					}
+					continue;
+				}
+				Moniker moniker = shape.Subject != null ? null : ReadMoniker(serializationContext, reader, shape, PresentationViewsSubject.DomainClassId, all);
+				if (moniker == null)
+				{
+					return;
+				}
+				new PresentationViewsSubject(shape.Partition, new[] { new RoleAssignment(PresentationViewsSubject.SubjectDomainRoleId, moniker), new RoleAssignment(PresentationViewsSubject.PresentationDomainRoleId, shape) }, null);
+				SerializationUtilities.Skip(reader);
+			}
+		}
+
+		private static Moniker ReadMoniker(SerializationContext serializationContext, System.Xml.XmlReader reader, ShapeElement shape, Guid relationshipId, List<DomainClassXmlSerializer> all)
+		{
+			return all.Select(c => c.TryCreateMonikerInstance(serializationContext, reader, shape, relationshipId, shape.Partition)).FirstOrDefault(m => m != null);
+		}
 	}
+
+	// makes the monikers of a shape's subject and of a connector's ends
+	internal sealed class ShapeReferenceSerializer : DomainRelationshipXmlSerializer { }
 
 	public class NodeShapeSerializer : ShapeElementXmlSerializer { }
 	public class CompartmentShapeSerializer : NodeShapeSerializer { }

@@ -362,7 +362,12 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly List<DomainXmlSerializerNamespaceEntry> namespaces = new List<DomainXmlSerializerNamespaceEntry>();
 		private readonly List<DomainXmlSerializationBehavior> behaviors = new List<DomainXmlSerializationBehavior>();
 
-		public DomainXmlSerializerDirectory() { }
+		public DomainXmlSerializerDirectory()
+		{
+			// shapes read their subject's and a connector its ends' monikers through these links' serializer
+			this.types[Diagrams.PresentationViewsSubject.DomainClassId] = typeof(Diagrams.ShapeReferenceSerializer);
+			this.types[Diagrams.LinkConnectsToNode.DomainClassId] = typeof(Diagrams.ShapeReferenceSerializer);
+		}
 
 		public Store Store { get; internal set; }
 
@@ -399,6 +404,8 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 			return null;
 		}
+
+		internal IEnumerable<DomainClassXmlSerializer> AllSerializers { get { return this.types.Where(t => !t.Value.IsAbstract).Select(t => t.Key).ToList().Select(this.GetSerializer); } }
 
 		public DomainRelationshipXmlSerializer GetSerializer(DomainRelationshipInfo relationship)
 		{

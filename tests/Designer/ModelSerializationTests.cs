@@ -52,7 +52,7 @@ namespace Tests.Designer
         }
 
         [Fact]
-        public void DiagramSavedWithItsModelLoadsBackOnTheModel()
+        public void DiagramSavedWithItsModelLoadsBackWithItsShapesAndConnectors()
         {
             string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".rlinq");
             Store store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(EntityDiagramsDomainModel));
@@ -61,8 +61,24 @@ namespace Tests.Designer
             using (Transaction transaction = store.TransactionManager.BeginTransaction("build"))
             {
                 model = new DomainModel(store);
+                DomainClass product = new DomainClass(store);
+                product.Name = "Product";
+                model.Types.Add(product);
+                DomainClass category = new DomainClass(store);
+                category.Name = "Category";
+                model.Types.Add(category);
                 diagram = new EntityDiagramsDiagram(store);
                 diagram.ModelElement = model;
+                ClassShape productShape = new ClassShape(store);
+                productShape.ModelElement = product;
+                ClassShape categoryShape = new ClassShape(store);
+                categoryShape.ModelElement = category;
+                AssociationConnector connector = new AssociationConnector(store);
+                connector.ModelElement = ConnectAssociation.Connect(product, category);
+                connector.Connect(productShape, categoryShape);
+                diagram.NestedChildShapes.Add(productShape);
+                diagram.NestedChildShapes.Add(categoryShape);
+                diagram.NestedChildShapes.Add(connector);
                 transaction.Commit();
             }
             SerializationResult saved = new SerializationResult();
@@ -77,7 +93,12 @@ namespace Tests.Designer
                 transaction.Commit();
             }
             Assert.False(saved.Failed || loaded.Failed);
-            Assert.Same(read, Assert.Single(other.ElementDirectory.FindElements<EntityDiagramsDiagram>()).ModelElement);
+            EntityDiagramsDiagram readDiagram = Assert.Single(other.ElementDirectory.FindElements<EntityDiagramsDiagram>());
+            Assert.Same(read, readDiagram.ModelElement);
+            AssociationConnector readConnector = readDiagram.NestedChildShapes.OfType<AssociationConnector>().Single();
+            Assert.Same(Assert.Single(other.ElementDirectory.FindElements<Association>()), readConnector.ModelElement);
+            Assert.Same(read.Types.Single(t => t.Name == "Product"), readConnector.FromShape.ModelElement);
+            Assert.Same(read.Types.Single(t => t.Name == "Category"), readConnector.ToShape.ModelElement);
         }
     }
 }
