@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Validation;
 using Telerik.Data.Dsl;
 using DomainModel = Telerik.Data.Dsl.DomainModel;
@@ -145,6 +146,32 @@ namespace Tests.Designer
 
             Assert.Equal("Order", Assert.Single(this.model.DomainContext.EntitySets).Type);
             Assert.Empty(this.store.ElementDirectory.FindElements<Association>());
+        }
+
+        [Fact]
+        public void DiagramRulesGiveAddedClassesShapesAndTheirAssociationAConnector()
+        {
+            Store diagramStore = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(EntityDiagramsDomainModel));
+            EntityDiagramsDiagram diagram;
+            DomainClass order;
+            DomainClass customer;
+            using (Transaction transaction = diagramStore.TransactionManager.BeginTransaction("model"))
+            {
+                DomainModel diagramModel = new DomainModel(diagramStore);
+                diagram = new EntityDiagramsDiagram(diagramStore);
+                diagram.ModelElement = diagramModel;
+                order = new DomainClass(diagramStore);
+                customer = new DomainClass(diagramStore);
+                diagramModel.Types.Add(order);
+                diagramModel.Types.Add(customer);
+                EntityDiagramsDomainModel.EnableDiagramRules(diagramStore);
+                ConnectAssociation.Connect(order, customer);
+                transaction.Commit();
+            }
+
+            Assert.Equal(new ModelElement[] { order, customer }, diagram.NestedChildShapes.OfType<ClassShape>().Select(s => s.ModelElement));
+            AssociationConnector connector = diagram.NestedChildShapes.OfType<AssociationConnector>().Single();
+            Assert.Same(order, connector.FromShape.ModelElement);
         }
     }
 }
