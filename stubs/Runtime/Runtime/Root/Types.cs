@@ -49,13 +49,8 @@ namespace Telerik.OpenAccess
         NotAccessible,
     }
 
-    public class Database
+    public partial class Database
     {
-    }
-
-    public enum ExecutionMode
-    {
-        Interactive,
     }
 
     public class FetchFieldAttribute : Attribute
@@ -70,7 +65,7 @@ namespace Telerik.OpenAccess
     {
     }
 
-    public interface IObjectScope
+    public partial interface IObjectScope
     {
         Database Database { get; }
     }
