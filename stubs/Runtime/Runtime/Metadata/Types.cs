@@ -110,10 +110,6 @@ namespace Telerik.OpenAccess.Metadata
         Default
     }
 
-    public class ChangeProcedureMappingOperation
-    {
-    }
-
     public enum ChangeType
     {
         Delete,
@@ -168,18 +164,18 @@ namespace Telerik.OpenAccess.Metadata
     [Flags]
     public enum MappingDefinitionType
     {
-        XML,
-        Fluent,
-        LogicalMapping,
-        Attributes,
-        FluentAPI,
-        AttributeBased,
-        Xml,
+        XML = 1,
+        Fluent = 2,
+        LogicalMapping = 4,
+        Attributes = 8,
+        FluentAPI = Fluent,
+        AttributeBased = Attributes,
+        Xml = XML,
     }
 
-    public enum MappingType
+    public static class MappingType
     {
-        Fluent,
+        public const MappingDefinitionType Fluent = MappingDefinitionType.Fluent;
     }
 
     public enum MemberAccessModifier
