@@ -1,6 +1,7 @@
 using Microsoft.Win32;
 using Telerik.OpenAccess.Common.UI;
 using Telerik.VS.Data.Design;
+using Utils = Telerik.VS.Data.Design.Utils;
 
 namespace Telerik.OpenAccess.DSW
 {

@@ -35,6 +35,7 @@ using Telerik.OpenAccess.Data.Common;
 using Telerik.Data.Extensions;
 using Telerik.OpenAccess.Config.Sql;
 using ConnectionString = Telerik.OpenAccess.Sdk.Design.Wizards.ConnectionString;
+using Engine = Microsoft.Build.BuildEngine.Engine;
 
 namespace Telerik.VS.Data.Design
 {
@@ -1100,7 +1101,7 @@ namespace Telerik.VS.Data.Design
             if (appType == VisualStudioProjectSystem.WebSite ||
                 project == null ||
                 project.CodeModel == null ||
-                project.IsMiscellaneousProject())
+                Telerik.OpenAccess.Common.UI.Utils.IsMiscellaneousProject(project))
             {
                 CodeDomProvider cSharpProvider = new CSharpCodeProvider();
                 CodeDomProvider visualBasicProvider = new VBCodeProvider();
@@ -1279,14 +1280,14 @@ namespace Telerik.VS.Data.Design
                 return;
 
             // get or create the compilation element
-            XmlElement compilation = Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation");
+            XmlElement compilation = (XmlElement)Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation");
 
             // The assemblies element and its <add> entry are created only under an existing or
             // newly created compilation element. The file is rewritten only on this path.
             if (compilation != null)
             {
                 // get or create assemblies element
-                XmlElement assemblies = Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation/assemblies");
+                XmlElement assemblies = (XmlElement)Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation/assemblies");
 
                 // add assembly
                 FindOrCreateChildXmlElementWithAttribute(assemblies, "add", "assembly", assemblyFullName);
@@ -1308,7 +1309,7 @@ namespace Telerik.VS.Data.Design
                 return;
 
             // get or create the compilation element
-            XmlElement compilation = Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation");
+            XmlElement compilation = (XmlElement)Telerik.OpenAccess.Common.UI.Utils.FindOrCreateXmlElement(webConfigDoc, "configuration/system.web/compilation");
 
             if (compilation != null)
             {
