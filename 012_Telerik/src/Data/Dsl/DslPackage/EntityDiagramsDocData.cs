@@ -20,6 +20,9 @@ using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Tools.MappingMigration;
 using Telerik.VS.Data.Design;
+using Utils = Telerik.VS.Data.Design.Utils;
+using ProjectItem = EnvDTE.ProjectItem;
+using TypeConverterAssemblyResolver = Telerik.VS.Data.Design.TypeConverterAssemblyResolver;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
