@@ -12,7 +12,6 @@ using Telerik.OpenAccess.Extensibility.Contracts;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.UI;
 using Language = Telerik.OpenAccess.Extensibility.Contracts.Language;
-using CodeClass = EnvDTE.CodeClass;
 using PropertyData = Telerik.OpenAccess.Extensibility.PropertyData;
 
 namespace Telerik.OpenAccess.DSW
