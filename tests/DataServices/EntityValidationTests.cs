@@ -1,0 +1,31 @@
+using System.Collections.Generic;
+using System.Linq;
+using Telerik.OpenAccess.DSW;
+using Telerik.OpenAccess.Metadata;
+using Xunit;
+
+namespace Tests.DataServices
+{
+    public class EntityValidationTests
+    {
+        [Fact]
+        public void AnEntityWithoutAPrimaryKeyIsLeftOutOfTheService()
+        {
+            var factory = Telerik.OpenAccess.Converters.Common.OpenAccessEntityFactory.Instance;
+            MetaPersistentType order = factory.CreateMetaPersistentType("Order", "Shop", null);
+            order.Members.Add(factory.CreateMetaPrimitiveMember("name", "Name", factory.CreateMetaPrimitiveType(typeof(string))));
+            MetaPersistentType customer = factory.CreateMetaPersistentType("Customer", "Shop", null);
+            MetaPrimitiveMember id = factory.CreateMetaPrimitiveMember("id", "Id", factory.CreateMetaPrimitiveType(typeof(int)));
+            id.IsIdentity = true;
+            customer.Members.Add(id);
+            var entities = new[] { new Entity(order, new List<Property>()), new Entity(customer, new List<Property>()) };
+
+            new EntitiesPrimaryKeyValidationEngine().Validate(entities);
+
+            Assert.Equal(EntitiesPrimaryKeyValidationEngine.NoPKDefinedError, entities[0].ValidationErrors.Single());
+            Assert.False(entities[0].Generate);
+            Assert.False(entities[1].HasErrors);
+            Assert.True(entities[1].Generate);
+        }
+    }
+}
