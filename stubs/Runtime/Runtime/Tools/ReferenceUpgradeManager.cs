@@ -145,7 +145,7 @@ namespace Telerik.OpenAccess.Tools.Services.Logging
             get { return this.items; }
         }
 
-        internal void Add(ActionType actionType, EventType eventType, string sourceItem, string itemName, string message)
+        public void Add(ActionType actionType, EventType eventType, string sourceItem, string itemName, string message)
         {
             this.items.Add(new LogItem { ActionType = actionType, EventType = eventType, SourceItem = sourceItem, ItemName = itemName, Message = message });
         }

@@ -27,6 +27,12 @@ namespace TeldaTor.Relational
             return new MySqlSchemaReader(Convert.ToString(connection));
         }
 
+        /// <summary>The resolver of the CLR types of a driver's columns.</summary>
+        public static ITypeResolver GetTypeResolver(TeldaTor.Relational.sql.SqlDriver sqlDriver, System.Collections.Generic.List<TeldaTor.Relational.metadata.RelationalUDT> userDefinedTypes)
+        {
+            return new SqlTypeResolver();
+        }
+
         public static IDefaultSchemaMapper GetDefaultSchemaMapper(Backend backend)
         {
             return new DefaultSchemaMapper(backend);

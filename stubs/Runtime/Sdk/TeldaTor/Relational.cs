@@ -47,6 +47,12 @@ namespace TeldaTor.Relational.metadata
 			this.name = name;
 		}
 
+		/// <summary>The column as the metadata model describes one.</summary>
+		public static implicit operator Telerik.OpenAccess.Metadata.Relational.MetaColumn(RelationalColumn c)
+		{
+			return c == null ? null : new Telerik.OpenAccess.Metadata.Relational.MetaColumn(c.name, c.sqlType, c.IsNullable, c.length, c.scale, null, c.pk, c.autoinc, c.isBackendVersion(), c.jdbcType, c.comment);
+		}
+
 		public bool IsNullable { get; set; }
 
 		public RelationalUDT BackingUDT { get; set; }
@@ -346,7 +352,10 @@ namespace TeldaTor.Relational.metadata
 
 	}
 
-	public class RelationalProcedureParameter
+	/// <summary>
+	/// A parameter of a procedure: a column with a direction.
+	/// </summary>
+	public class RelationalProcedureParameter : RelationalColumn
 	{
 		public const int IN = 1;
 		public const int OUT = 2;
@@ -354,15 +363,9 @@ namespace TeldaTor.Relational.metadata
 
 		public string Name;
 		public int mode;
-		public string sqlType;
-		public int scale;
-		public int jdbcType;
 		public Type ClrType;
-		public int length;
 		public int position;
 		public RelationalColumn ForColumn;
-		public bool IsNullable;
-		public RelationalUDT BackingUDT;
 
 		public RelationalProcedureParameter(string name, int mode, string sqlType, int scale, int jdbcType, Type clrType, int length, int position, RelationalColumn forColumn, bool isNullable)
 		{

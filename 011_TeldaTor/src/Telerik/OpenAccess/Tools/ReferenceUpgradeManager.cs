@@ -76,7 +76,7 @@ namespace Telerik.OpenAccess.Tools
                 if (reference.Name == Current.Name && Version.TryParse(reference.Version, out version) && version < Current.Version)
                 {
                     this.outdated.Add(reference);
-                    this.logger.Log(ActionType.ANALYZE, EventType.Warning, reference.Name, project.Name, reference.Version);
+                    this.logger.Add(ActionType.ANALYZE, EventType.Warning, project.Name, reference.Name, reference.Version);
                 }
             }
         }
@@ -93,12 +93,12 @@ namespace Telerik.OpenAccess.Tools
                     References references = reference.Collection;
                     reference.Remove();
                     references.Add(typeof(ILoggerService).Assembly.Location);
-                    this.logger.Log(ActionType.UPGRADE, EventType.Information, reference.Name, projectName, Current.Version.ToString());
+                    this.logger.Add(ActionType.UPGRADE, EventType.Information, projectName, reference.Name, Current.Version.ToString());
                 }
                 catch (Exception ex)
                 {
                     ok = false;
-                    this.logger.Log(ActionType.UPGRADE, EventType.Error, reference.Name, projectName, ex.Message);
+                    this.logger.Add(ActionType.UPGRADE, EventType.Error, projectName, reference.Name, ex.Message);
                 }
             }
             this.outdated.Clear();

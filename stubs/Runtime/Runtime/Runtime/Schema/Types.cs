@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Runtime.Schema
 {
-    public class DbSchemaReader
+    public partial class DbSchemaReader
     {
     }
 }

@@ -17,7 +17,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		private AttributeList attributes;
 		private ArrayList content = new ArrayList();
 
-		protected Element()
+		public Element()
 		{
 			namespace_Renamed = Namespace.NO_NAMESPACE;
 		}

@@ -26,6 +26,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
 
         System.Collections.IList getMappingFields(GenField genField);
 
+        void putParams(System.Collections.IDictionary props);
+
         System.Reflection.AssemblyName AssemblyName { get; }
     }
 

@@ -119,7 +119,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                 {
                     // When the mapper reports no candidates of its own, every procedure under the
                     // model's procedure root is offered.
-                    return new List<ProcedureNode>(this.treeLevel2.Model.ProcedureRootNode.children());
+                    return new List<ProcedureNode>((IEnumerable<ProcedureNode>)this.treeLevel2.Model.ProcedureRootNode.children());
                 }
                 return additionalCandidates;
             }
