@@ -90,7 +90,7 @@ namespace Telerik.OpenAccess.Tools
                 string projectName = reference.ContainingProject.Name;
                 try
                 {
-                    References references = reference.Collection;
+                    References references = ((VSProject)reference.ContainingProject.Object).References;
                     reference.Remove();
                     references.Add(typeof(ILoggerService).Assembly.Location);
                     this.logger.Add(ActionType.UPGRADE, EventType.Information, projectName, reference.Name, Current.Version.ToString());
