@@ -269,7 +269,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
             ConnectionManager.ServiceProvider = theWizard.parameters.ServiceProvider;
             // The displayed text comes from ConstructConnectionStringObject, not directly from the
             // Visual Studio connection.
-            DbConnectionStringBuilder builder = ConnectionManager.ConstructConnectionStringObject(ConnectionManager.TranslateConnectionString(theWizard.parameters.Project, invariantName, maskedConnectionString, true), unmaskedConnectionString, theWizard.parameters.Project, type);
+            ConnectionString builder = ConnectionManager.ConstructConnectionStringObject(ConnectionManager.TranslateConnectionString(theWizard.parameters.Project, invariantName, maskedConnectionString, true), unmaskedConnectionString, theWizard.parameters.Project, type);
             return builder.Text;
         }
 
