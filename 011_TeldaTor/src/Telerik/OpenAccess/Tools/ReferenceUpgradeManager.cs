@@ -76,7 +76,7 @@ namespace Telerik.OpenAccess.Tools
                 if (reference.Name == Current.Name && Version.TryParse(reference.Version, out version) && version < Current.Version)
                 {
                     this.outdated.Add(reference);
-                    this.logger.Add(ActionType.ANALYZE, EventType.Warning, project.Name, reference.Name, reference.Version);
+                    this.logger.Log(ActionType.ANALYZE, EventType.Warning, reference.Name, project.Name, reference.Version);
                 }
             }
         }
@@ -93,12 +93,12 @@ namespace Telerik.OpenAccess.Tools
                     References references = ((VSProject)reference.ContainingProject.Object).References;
                     reference.Remove();
                     references.Add(typeof(ILoggerService).Assembly.Location);
-                    this.logger.Add(ActionType.UPGRADE, EventType.Information, projectName, reference.Name, Current.Version.ToString());
+                    this.logger.Log(ActionType.UPGRADE, EventType.Information, reference.Name, projectName, Current.Version.ToString());
                 }
                 catch (Exception ex)
                 {
                     ok = false;
-                    this.logger.Add(ActionType.UPGRADE, EventType.Error, projectName, reference.Name, ex.Message);
+                    this.logger.Log(ActionType.UPGRADE, EventType.Error, reference.Name, projectName, ex.Message);
                 }
             }
             this.outdated.Clear();
