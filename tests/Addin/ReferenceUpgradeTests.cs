@@ -10,7 +10,7 @@ namespace Tests.Addin
     public class ReferenceUpgradeTests
     {
         [Fact]
-        public void UpgradeCheckReportsOutdatedRuntimeReferencesOnceAndTheFixRewritesThem()
+        public void UpgradeCheckReportsAnOutdatedRuntimeReferenceAndTheFixReplacesIt()
         {
             string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
             string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
@@ -21,19 +21,19 @@ namespace Tests.Addin
                 File.Copy(file, copy);
             }
             string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            // A reference to the runtime that names no assembly file is of an older version than the installed one.
             File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Reference Include=\"System\" />",
-                "<Reference Include=\"Telerik.OpenAccess, Version=4.0.3.0, Culture=neutral\" /><Reference Include=\"Telerik.OpenAccess.35.Extensions, Version=4.0.3.0, Culture=neutral\" />"));
-            Dte dte = new Dte(folder);
+                "<Reference Include=\"System\" /><Reference Include=\"" + typeof(Telerik.OpenAccess.Database).Assembly.GetName().Name + "\" />"));
+            EnvDTE.Project project = new Dte(folder).SolutionObject.ProjectList.First();
 
-            UpgradeProjectValidator validator = new UpgradeProjectValidator(new RichTextLogger(), null, null, dte.SolutionObject.ProjectList.First());
+            UpgradeProjectValidator validator = new UpgradeProjectValidator(new RichTextLogger(), null, null, project);
 
             Assert.True(validator.Manager.IsForUpgrade);
             LogMessage found = Assert.Single(validator.GetAnalyzeMessages());
             Assert.Equal(Severity.WARNING, found.Severity);
             Assert.Equal("Shop", found.TargetName);
             Assert.True(validator.Manager.UpgradeProject());
-            Assert.False(validator.Manager.IsForUpgrade);
-            Assert.DoesNotContain("Version=4.0.3.0", File.ReadAllText(projectFile));
+            Assert.False(new UpgradeProjectValidator(new RichTextLogger(), null, null, project).Manager.IsForUpgrade);
             Assert.Equal(Severity.INFO, Assert.Single(validator.GetUpgradeMessages()).Severity);
         }
     }

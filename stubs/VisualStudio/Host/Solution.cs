@@ -484,6 +484,7 @@ namespace VisualStudioStandIn
         public prjReferenceType Type { get { return prjReferenceType.prjReferenceTypeAssembly; } }
         public Project SourceProject { get { return this.project.Proxy.Collection.Cast<Project>().FirstOrDefault(p => p.Name == this.Name); } }
         public Project ContainingProject { get { return this.project.Proxy; } }
+        public References Collection { get { return StandIn.Of<References>(new ReferencesStandIn(this.project)); } }
 
         public void Remove()
         {
