@@ -165,6 +165,21 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
         }
 
 
+        /// <summary>
+        /// The metadata of a field of this class; it keeps this class's project and class metadata.
+        /// </summary>
+        public new VSMetadata getField(string fieldName)
+        {
+            VSMetadata result = new VSMetadata();
+            result.Project = this.Project;
+            result.CodeElement = this.CodeElement.GetField(fieldName);
+            // Sets the field's kind too, as the base class's constructor does.
+            result.DteCodeElement = result.CodeElement.DteCodeElement;
+            result.MdProject = this.mdProject;
+            result.MdClass = this.mdClass;
+            return result;
+        }
+
         #endregion
     }
 }

@@ -211,6 +211,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             Depend = DEPEND_ATTRIBUTE,
             AutoValue = AUTOVALUE_ATTRIBUTE,
             FetchField = FF_ATTRIBUTE,
+            FieldTransient = TRANSIENT_ATTRIBUTE,
+            FieldSerializeToBlob = SERIALIZE_TO_BLOB,
         }
         #endregion
 
@@ -229,6 +231,15 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             IDictionary = TwoItemTypes,
             GenericIList = GenericOneItemType,
             GenericIDictionary = GenericTwoItemTypes,
+            // The names the variable page and item type dialog use: an item type from an attribute
+            // (editable) or from generic arguments (shown read-only); a map or a collection.
+            None = NoItemType,
+            ItemTypeAttribute = OneItemType,
+            MapKeyValueAttribute = TwoItemTypes,
+            ItemTypeWithComplex = GenericOneItemType,
+            MapKeyValueWithComplex = GenericTwoItemTypes,
+            Collection = OneItemType,
+            Table = TwoItemTypes,
         }
         #endregion
 
