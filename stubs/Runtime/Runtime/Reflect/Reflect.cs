@@ -90,6 +90,11 @@ namespace Telerik.OpenAccess.Reflect
             return this.type.IsInterface;
         }
 
+        public bool isEnum()
+        {
+            return this.type.IsEnum;
+        }
+
         public bool isPrimitive()
         {
             return this.type.IsPrimitive;

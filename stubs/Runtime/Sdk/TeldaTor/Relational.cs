@@ -51,6 +51,12 @@ namespace TeldaTor.Relational.metadata
 
 		public RelationalUDT BackingUDT { get; set; }
 
+		/// <summary>The column name without a table qualifier.</summary>
+		public virtual string getShortName()
+		{
+			return name == null ? null : name.Substring(name.LastIndexOf('.') + 1);
+		}
+
 		public virtual bool isBackendVersion()
 		{
 			return backendVersion;
