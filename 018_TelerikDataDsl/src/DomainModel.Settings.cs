@@ -248,7 +248,11 @@ namespace Telerik.Data.Dsl.Bridge {
 		/// <summary>
 		/// New types and members will be added.
 		/// </summary>
-		AddAll
+		AddAll,
+		/// <summary>
+		/// What an update applies when the caller names no option: everything.
+		/// </summary>
+		Default = AddAll
 	}
 
     /// <summary>

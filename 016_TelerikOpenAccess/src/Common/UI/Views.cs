@@ -116,6 +116,12 @@ namespace Telerik.OpenAccess.Common.UI
     public interface IModelTreeView : IView
     {
         void OnDocumentWindowChanged();
+
+        void ClearSelection();
+
+        void BringIntoView(Telerik.OpenAccess.Util.IModelTreeNode node);
+
+        bool OnDelete();
     }
 
     public interface IGenerateFileConflictView : IWindow

@@ -26,7 +26,7 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        public static int RemoveAll<T>(ICollection<T> target, Func<T, bool> predicate)
+        public static int RemoveAll<T>(this ICollection<T> target, Func<T, bool> predicate)
         {
             List<T> remove = target.Where(predicate).ToList();
             remove.ForEach(i => target.Remove(i));

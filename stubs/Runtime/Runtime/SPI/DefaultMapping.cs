@@ -40,6 +40,8 @@ namespace Telerik.OpenAccess.SPI
         ReadOnlyCollection<Exception> Errors { get; }
 
         ReadOnlyCollection<Exception> GetErrors(MetaPersistentType type);
+
+        bool HasErrors(MetaPersistentType type);
     }
 
     public partial class DefaultSchemaMapper
@@ -117,6 +119,11 @@ namespace Telerik.OpenAccess.SPI
             public ReadOnlyCollection<Exception> GetErrors(MetaPersistentType type)
             {
                 return new ReadOnlyCollection<Exception>(this.Errors.Where(e => e.Message.Contains("'" + type.FullName + "'")).ToList());
+            }
+
+            public bool HasErrors(MetaPersistentType type)
+            {
+                return this.GetErrors(type).Count > 0;
             }
         }
     }

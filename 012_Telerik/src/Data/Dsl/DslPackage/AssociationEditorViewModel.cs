@@ -9,6 +9,7 @@ using Telerik.OpenAccess.Metadata.Validation;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     /// <summary>
     /// Dialog that creates or edits an association. It opens on the conceptual page, or on the
     /// relational page for join-table associations. Finish writes the result into the metadata

@@ -12,6 +12,7 @@ using Telerik.VS.Data.Design;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     using Microsoft.VisualStudio.Modeling;
     using Microsoft.VisualStudio.Modeling.Diagrams;
     using DomainModel = Telerik.Data.Dsl.DomainModel;
@@ -406,7 +407,7 @@ namespace Telerik.Data.Dsl.DslPackage
             var methods = docData.Model.DomainMethods.Where(x => object.ReferenceEquals(x.DomainMethodReturnShape, returnShape));
             foreach (var method in methods)
             {
-                SetMethodReturnShape(method, DomainFunctionType.VoidFunction, "Void");
+                SetMethodReturnShape(method, DomainFunctionType.Void, "Void");
             }
 
             returnShape.Delete();
@@ -474,7 +475,7 @@ namespace Telerik.Data.Dsl.DslPackage
             }
 
             // Void return shapes can be deleted only if they are not used by a method.
-            if (returnShape.DomainMethodType != DomainFunctionType.VoidFunction)
+            if (returnShape.DomainMethodType != DomainFunctionType.Void)
             {
                 return true;
             }

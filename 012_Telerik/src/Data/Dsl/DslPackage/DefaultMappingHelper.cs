@@ -22,6 +22,11 @@ namespace Telerik.Data.Dsl.DslPackage
 			Telerik.OpenAccess.Common.UI.DefaultMappingHelper.ProccessDefaultMapModel(docData.Model.OpenAccessMetadata, docData.Model.Settings.BackendConfigurationSettings.BackendConfiguration, docData.DslBridge.Worker);
 		}
 
+		internal static MetadataContainer PrepareContainerForDefaultMapping(MetadataContainer container)
+		{
+			return Telerik.OpenAccess.Common.UI.DefaultMappingHelper.PrepareContainerForDefaultMapping(container);
+		}
+
 		internal static MetadataContainer GetDefaultMappedContainer(DefaultMappingSettings options)
 		{
 			return Telerik.OpenAccess.Common.UI.DefaultMappingHelper.GetDefaultMappedContainer(options);

@@ -4,6 +4,7 @@ using Telerik.OpenAccess.Metadata.Atlas;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     internal class DetailsEditorHelper
     {
         /// <summary>

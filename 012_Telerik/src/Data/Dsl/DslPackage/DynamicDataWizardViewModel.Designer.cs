@@ -17,6 +17,7 @@ using IServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     public partial class DynamicDataWizardViewModel : WizardViewModelBase<IContainerView>
     {
         #region Fields

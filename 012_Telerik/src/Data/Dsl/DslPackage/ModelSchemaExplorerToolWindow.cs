@@ -1,5 +1,6 @@
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     using System;
     using System.Collections;
     using System.Collections.Generic;

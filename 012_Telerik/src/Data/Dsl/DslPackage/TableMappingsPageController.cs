@@ -8,6 +8,7 @@ using Telerik.OpenAccess.Metadata.Relational;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
+    using MetaMember = Telerik.OpenAccess.Metadata.MetaMember;
     internal class TableMappingsPageController : DetailsPageBaseController<global::Telerik.Data.Dsl.DslPackage.TableMappingsPage>
     {
         MetaPersistentType persistentType;

@@ -113,6 +113,15 @@ namespace Telerik.OpenAccess.Metadata.Relational
         public string SqlType { get; set; }
 
         public string Type { get; set; }
+
+        public bool? IsNullable { get; set; }
+
+        public int? Length { get; set; }
+
+        public int? Scale { get; set; }
+
+        /// <summary>The CLR type the backend reads the column's values into.</summary>
+        public System.Type BackendProposedClrType { get; set; }
     }
 
     public class MetaResultSet : MetaItem
@@ -139,11 +148,18 @@ namespace Telerik.OpenAccess.Metadata.Relational
         public string MappedParameter { get; set; }
 
         public ParameterMappingTarget MappingTarget { get; set; }
+
+        /// <summary>The name of the parameter the procedure requires.</summary>
+        public string Name { get { return this.RequiredParameter; } }
     }
 
     public class MetaStoredProcedureMapping
     {
         private readonly List<MetaParameterMapping> parameterDefinition = new List<MetaParameterMapping>();
+
+        public MetaStoredProcedureMapping()
+        {
+        }
 
         public MetaStoredProcedureMapping(MetaStoredProcedure procedure)
         {
