@@ -16,7 +16,7 @@ using VisualStudioStandIn;
 
 namespace Host
 {
-    public static class Program
+    public static partial class Program
     {
         private const string Usage = @"usage:
   Host wizard <solution folder> <wizard class> [$token$=value ...]
@@ -38,6 +38,8 @@ namespace Host
                 case "install":
                 case "uninstall":
                     return args.Length < 2 ? Fail() : RunInstaller(args[0] == "install", args[1]);
+                case "designer":
+                    return args.Length < 3 ? Fail() : RunDesigner(args[1], args[2], args.Length > 3 ? args[3] : null);
                 case "check":
                     System.Windows.Forms.Application.Run(new CheckForm());
                     return 0;

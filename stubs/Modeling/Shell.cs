@@ -431,7 +431,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
 		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
 		protected virtual void OnSelectionChanged(EventArgs e) { Active = this; if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
-		protected virtual bool LoadView() { return true; }
+		protected internal virtual bool LoadView() { return true; }
 		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
 		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }
 		public IHelpService SelectionHelpService { get { return this.GetService(typeof(IHelpService)) as IHelpService; } }
@@ -524,12 +524,22 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public int CreateEditorInstance(uint grfCreateDoc, string pszMkDocument, string pszPhysicalView, IVsHierarchy pvHier, uint itemid, IntPtr punkDocDataExisting, out IntPtr ppunkDocView, out IntPtr ppunkDocData, out string pbstrEditorCaption, out Guid pguidCmdUI, out int pgrfCDW)
 		{
+			// There is no COM to hand out pointers: the document is loaded and its view made the
+			// active one, which is where the package's commands find them.
 			ppunkDocView = IntPtr.Zero;
 			ppunkDocData = IntPtr.Zero;
-			pbstrEditorCaption = null;
 			pguidCmdUI = Guid.Empty;
 			pgrfCDW = 0;
-			return VSConstants.E_NOTIMPL;
+			ModelingDocData docData = this.CreateDocData(pszMkDocument, pvHier, itemid);
+			if (docData == null)
+			{
+				pbstrEditorCaption = null;
+				return VSConstants.E_FAIL;
+			}
+			docData.LoadFile(pszMkDocument);
+			ModelingDocView view = this.CreateDocView(docData, pszPhysicalView ?? string.Empty, out pbstrEditorCaption);
+			view.LoadView();
+			return VSConstants.S_OK;
 		}
 
 		public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp) { return 0; }
