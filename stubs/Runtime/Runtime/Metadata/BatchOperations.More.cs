@@ -190,6 +190,33 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 
+    /// <summary>
+    /// True maps the classes' insert, update and delete to the stored procedures the default mapping
+    /// gives them; false maps them to none.
+    /// </summary>
+    public class ChangeProcedureMappingOperation : BatchOperationBase<MetaPersistentType, bool>
+    {
+        public ChangeProcedureMappingOperation()
+            : base("Change procedure mapping", "Sets whether the classes use stored procedures.", () => new[] { true, false })
+        {
+        }
+
+        protected override bool Apply(MetaPersistentType item, bool value)
+        {
+            if (item.Table == null)
+            {
+                return false;
+            }
+            MetadataContainer defaults = value && this.GetDefaultMappingAction != null ? this.GetDefaultMappingAction() : null;
+            MetaPersistentType mapped = defaults == null ? null : defaults.PersistentTypes.FirstOrDefault(t => t.FullName == item.FullName);
+            foreach (CUDOperation operation in new[] { CUDOperation.Insert, CUDOperation.Update, CUDOperation.Delete })
+            {
+                MetadataWorker.SetMetaStoredProcedureMappingForClass(item, mapped == null ? null : MetadataWorker.GetMetaStoredProcedureMappingForClass(mapped, operation), operation);
+            }
+            return true;
+        }
+    }
+
     public abstract class BatchNameOperation<TItem> : BatchInputOperation<TItem, string>, IItemWithMissingNameAction where TItem : MetaItem
     {
         protected BatchNameOperation(string name, string description, Func<TItem, string, bool> apply)
