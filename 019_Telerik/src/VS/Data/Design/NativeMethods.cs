@@ -8,6 +8,11 @@ namespace Telerik.VS.Data.Design
     /// </summary>
     internal static class NativeMethods
     {
+        internal const int WM_SYSCOLORCHANGE = 0x15;
+
+        [DllImport("user32.dll", CharSet = CharSet.Auto)]
+        internal static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, IntPtr lParam);
+
         [Flags]
         internal enum SHGFI
         {
