@@ -4,8 +4,9 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess.Design.Wizard
 {
-    public class MessageControl
+    public interface ITaskSpawner
     {
+        IDictionary<string, object> Parameters { get; }
     }
 
     public enum WizardTaskStatus

@@ -37,10 +37,14 @@ namespace Telerik.OpenAccess.Design.Wizard.NextStepAction
 
     public interface IDomainClassCreationParams
     {
+        string ModelNamespace { get; }
+
+        string DesignerSurfaceName { get; }
     }
 
     public interface IReferenceManager
     {
+        string ModelDesignerName { get; }
     }
 
     public interface IVsEntityDesignerBackend
