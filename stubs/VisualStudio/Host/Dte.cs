@@ -56,14 +56,18 @@ namespace VisualStudioStandIn
         public Events Events { get; }
 
         /// <summary>
-        /// The services of Visual Studio that the code asks for: the automation object and the
-        /// data connection services; any other is not offered.
+        /// The services of Visual Studio that the code asks for: the automation object, the text
+        /// templating service and the data connection services; any other is not offered.
         /// </summary>
         public object GetService(Type serviceType)
         {
             if (serviceType == typeof(DTE) || serviceType == typeof(_DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
             {
                 return this.Proxy;
+            }
+            if (serviceType == typeof(Microsoft.VisualStudio.TextTemplating.VSHost.STextTemplating))
+            {
+                return new TextTemplatingService();
             }
             return this.dataServices.GetService(serviceType);
         }

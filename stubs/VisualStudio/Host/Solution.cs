@@ -10,6 +10,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using EnvDTE;
+using Microsoft.VisualStudio.Designer.Interfaces;
 using VSLangProj;
 
 namespace VisualStudioStandIn
@@ -329,7 +330,7 @@ namespace VisualStudioStandIn
             this.owner = owner;
             this.FullPath = Path.GetFullPath(fullPath);
             this.ItemType = itemType;
-            this.Proxy = StandIn.Of<ProjectItem>(this);
+            this.Proxy = StandIn.Of<ProjectItem>(this, typeof(IServiceProvider));
             this.Children = new ProjectItemsStandIn(project, this, this.FullPath);
         }
 
@@ -371,6 +372,23 @@ namespace VisualStudioStandIn
         public void Save(string fileName) { this.project.Save(""); }
         public void Remove() { this.owner.Remove(this); }
 
+        /// <summary>
+        /// The site of the item's custom tool: the item itself, the project's code provider, and
+        /// the services of Visual Studio.
+        /// </summary>
+        public object GetService(Type serviceType)
+        {
+            if (serviceType == typeof(ProjectItem))
+            {
+                return this.Proxy;
+            }
+            if (serviceType == typeof(IVSMDCodeDomProvider))
+            {
+                return new CodeDomProviderStandIn(this.project.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? "vb" : "cs");
+            }
+            return ((IServiceProvider)this.DTE).GetService(serviceType);
+        }
+
         public void Delete()
         {
             this.owner.Remove(this);
@@ -379,6 +397,17 @@ namespace VisualStudioStandIn
                 File.Delete(this.FullPath);
             }
         }
+    }
+
+    /// <summary>The code provider of a project's language.</summary>
+    public class CodeDomProviderStandIn : IVSMDCodeDomProvider
+    {
+        public CodeDomProviderStandIn(string language)
+        {
+            this.CodeDomProvider = System.CodeDom.Compiler.CodeDomProvider.CreateProvider(language);
+        }
+
+        public object CodeDomProvider { get; }
     }
 
     /// <summary>A property bag of a solution, project or item, read by name.</summary>

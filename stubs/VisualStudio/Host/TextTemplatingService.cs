@@ -1,0 +1,64 @@
+// Stand-in for Visual Studio's text templating service (STextTemplating): the template is turned into
+// a C# class by Mono.TextTemplating's engine, compiled in memory by CodeDom's C# compiler and run;
+// errors go to the caller's callback.
+using System;
+using System.CodeDom.Compiler;
+using System.Linq;
+using System.Reflection;
+using Microsoft.CSharp;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TextTemplating;
+using Microsoft.VisualStudio.TextTemplating.VSHost;
+using Mono.TextTemplating;
+
+namespace VisualStudioStandIn
+{
+    public class TextTemplatingService : ITextTemplating, STextTemplating
+    {
+        public string ProcessTemplate(string inputFile, string content, ITextTemplatingCallback callback = null, IVsHierarchy hierarchy = null)
+        {
+            Host host = new Host(inputFile);
+            string language;
+            string[] references;
+            string code = new TemplatingEngine().PreprocessTemplate(content, host, "GeneratedTextTransformation", "Microsoft.VisualStudio.TextTemplating", out language, out references);
+            CompilerErrorCollection errors = host.Errors;
+            string output = string.Empty;
+            if (!errors.HasErrors)
+            {
+                string[] assemblies = references.Select(((ITextTemplatingEngineHost)host).ResolveAssemblyReference)
+                    .Concat(new[] { "System.dll", "System.Core.dll", typeof(ITextTemplatingEngineHost).Assembly.Location }).Distinct().ToArray();
+                CompilerResults compiled = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(assemblies) { GenerateInMemory = true }, code);
+                errors = compiled.Errors;
+                if (!errors.HasErrors)
+                {
+                    object transformation = compiled.CompiledAssembly.CreateInstance("Microsoft.VisualStudio.TextTemplating.GeneratedTextTransformation");
+                    Type type = transformation.GetType();
+                    PropertyInfo hostProperty = type.GetProperty("Host");
+                    if (hostProperty != null)
+                    {
+                        hostProperty.SetValue(transformation, host);
+                    }
+                    type.GetMethod("Initialize").Invoke(transformation, null);
+                    output = (string)type.GetMethod("TransformText").Invoke(transformation, null);
+                    errors = (CompilerErrorCollection)type.GetProperty("Errors", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(transformation);
+                }
+            }
+            foreach (CompilerError error in errors)
+            {
+                if (callback != null)
+                {
+                    callback.ErrorCallback(error.IsWarning, error.ErrorText, error.Line, error.Column);
+                }
+            }
+            return output;
+        }
+
+        private sealed class Host : TemplateGenerator
+        {
+            public Host(string templateFile)
+            {
+                this.TemplateFile = templateFile;
+            }
+        }
+    }
+}
