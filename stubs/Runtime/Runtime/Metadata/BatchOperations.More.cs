@@ -148,6 +148,12 @@ namespace Telerik.OpenAccess.Metadata
             get { return this.MetaItems != null && this.Error == null; }
         }
 
+        /// <summary>No check of its own (the base's asks CanExecute, which asks this); subclasses add theirs.</summary>
+        public override string Error
+        {
+            get { return null; }
+        }
+
         public override void Execute()
         {
             this.ItemsAffected = this.MetaItems.OfType<TItem>().Count(i => this.apply(i, this.Value));
