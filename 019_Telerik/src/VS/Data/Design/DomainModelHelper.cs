@@ -19,6 +19,7 @@ using Telerik.OpenAccess.Design.Wizard.NextStepAction;
 using Telerik.VS.Data.Design.NextStepAction;
 using Telerik.OpenAccess.Design.Utilities;
 using System.Threading;
+using Thread = System.Threading.Thread;
 
 namespace Telerik.VS.Data.Design
 {
