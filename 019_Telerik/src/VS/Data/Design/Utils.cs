@@ -42,7 +42,7 @@ namespace Telerik.VS.Data.Design
 	/// <summary>
 	/// Represents a helper class. 
 	/// </summary>
-    public static class Utils
+    public static partial class Utils
     {
         #region Constants
         /// <summary>

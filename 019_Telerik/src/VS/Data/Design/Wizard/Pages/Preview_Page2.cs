@@ -1,7 +1,6 @@
 using System;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell.Interop;
-using Telerik.OpenAccess.Database.Utilities;
 using Telerik.OpenAccess.Design.Utilities;
 using Telerik.OpenAccess.Design.Wizard.NextStepAction;
 using Telerik.VS.Data.Design.NextStepAction;
