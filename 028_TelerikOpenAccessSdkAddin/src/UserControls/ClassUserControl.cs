@@ -377,7 +377,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 		private void CheckBoxPersistent_CheckedChanged(object sender, System.EventArgs e) {
 			try {
 				// The error list is cleared on every change, including suppressed ones.
-				BuildOutput bo = new BuildOutput(this.metadata.Project.DteProject.DTE);
+				BuildOutput bo = new BuildOutput((_DTE)this.metadata.Project.DteProject.DTE);
 				bo.ClearErrorList();
 
 				if (!suppressChangeEvent) {

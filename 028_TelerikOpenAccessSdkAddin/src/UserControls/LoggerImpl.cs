@@ -26,7 +26,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 
         public LoggerImpl(Project project)
         {
-            loggerOutput = new BuildOutput(project.DTE);
+            loggerOutput = new BuildOutput((_DTE)project.DTE);
         }
 
         #region Logger Members
@@ -43,7 +43,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
                 ArrayList data = new ArrayList();
                 data.Add(t);
                 // The error list receives the exception object itself, not its text.
-                loggerOutput.WriteErrorList((IList)data);
+                loggerOutput.WriteErrorList(data);
             }
         }
         public void error(string message, Exception t)
@@ -55,7 +55,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
                 data.Add(message);
                 // Only the message is sent to the error list here; the exception appears on the
                 // console alone.
-                loggerOutput.WriteErrorList((IList)data);
+                loggerOutput.WriteErrorList(data);
             }
         }
 

@@ -4,6 +4,7 @@ using Telerik.OpenAccess.Config;
 using Telerik.OpenAccess.Config.Xml;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using static Telerik.OpenAccess.Sdk.Addin.VSAddin.OpenAccessAddin80;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using System.Xml;
 using Telerik.OpenAccess.Exceptions;
 using VsWebSite;

@@ -296,7 +296,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 		//Initiates the compilation of the project's meta-data
 		public static void CompileProjectMetadata(VSMetadata metadata, bool quiet, bool force)
 		{
-            BuildOutput output = new BuildOutput(metadata.Project.DteProject.DTE);
+            BuildOutput output = new BuildOutput((_DTE)metadata.Project.DteProject.DTE);
             output.ClearErrorList();
 			// Errors from earlier builds are cleared before this compile, and design-time mode is
 			// restored afterwards.

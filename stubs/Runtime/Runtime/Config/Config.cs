@@ -142,10 +142,29 @@ namespace Telerik.OpenAccess.Config
             return string.IsNullOrEmpty(name) ? null : XPathQueries.GetBackendConfiguration(this.GetOpenAccessRootElement(), name);
         }
 
-        /// <summary>The mapping elements the backend configuration refers to by its "mappingname" children.</summary>
-        public XmlNode[] GetMappingNodesFromBackendConfiguration(XmlNode backendConfigurationNode, bool includeDefault)
+        /// <summary>The settings of the backend configuration, one per child element; a configuration problem goes into <paramref name="exceptions"/>.</summary>
+        public Telerik.OpenAccess.SPI.PropertySet GetGenieConfigProps(string id, string backendConfigurationName, System.Collections.IList exceptions, System.Collections.IList warnings)
         {
-            List<XmlNode> nodes = new List<XmlNode>();
+            Telerik.OpenAccess.SPI.PropertySet props = new Telerik.OpenAccess.SPI.PropertySet();
+            try
+            {
+                XmlNode node = this.GetBackendConfigurationNode();
+                foreach (XmlNode child in node == null ? new XmlElement[0] : node.ChildNodes.OfType<XmlElement>())
+                {
+                    props[child.Name] = child.InnerText;
+                }
+            }
+            catch (ConfigurationException e)
+            {
+                exceptions?.Add(e);
+            }
+            return props;
+        }
+
+        /// <summary>The mapping elements the backend configuration refers to by its "mappingname" children.</summary>
+        public XmlElement[] GetMappingNodesFromBackendConfiguration(XmlNode backendConfigurationNode, bool includeDefault)
+        {
+            List<XmlElement> nodes = new List<XmlElement>();
             if (backendConfigurationNode != null)
             {
                 foreach (XmlNode name in backendConfigurationNode.SelectNodes("mappingname"))
@@ -153,7 +172,7 @@ namespace Telerik.OpenAccess.Config
                     XmlNode mapping = XPathQueries.GetMapping(this.GetOpenAccessRootElement(), name.InnerText);
                     if (mapping != null)
                     {
-                        nodes.Add(mapping);
+                        nodes.Add((XmlElement)mapping);
                     }
                 }
             }
@@ -162,7 +181,7 @@ namespace Telerik.OpenAccess.Config
                 XmlNode mapping = this.GetOpenAccessRootElement().SelectSingleNode("mappings/mapping[not(@id)]");
                 if (mapping != null)
                 {
-                    nodes.Add(mapping);
+                    nodes.Add((XmlElement)mapping);
                 }
             }
             return nodes.ToArray();

@@ -6,6 +6,7 @@ using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
+using Telerik.OpenAccess.Sdk.Design.Core;
 using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.DO.Schema;
 

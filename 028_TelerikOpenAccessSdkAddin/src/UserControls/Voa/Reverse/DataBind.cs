@@ -1,5 +1,6 @@
 using System;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
+using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse

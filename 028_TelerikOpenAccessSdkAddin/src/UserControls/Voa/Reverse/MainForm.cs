@@ -17,6 +17,7 @@ using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
 using Telerik.OpenAccess.Sdk.Addin.Options;
+using OptionsForm = Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Options.OptionsForm;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using System.Data;
 using ConnectionDriver = TeldaTor.DataObjects.tools.workbench.classgeneration.ConnectionDriver;

@@ -5,6 +5,7 @@ using TeldaTor.DataObjects.tools.workbench.classgeneration;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
 using System.Windows.Forms;
 using Telerik.OpenAccess.RT.sql;
+using Telerik.OpenAccess.Exceptions;
 using Telerik.OpenAccess.Sdk.Template;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 

@@ -213,6 +213,12 @@ namespace Telerik.OpenAccess.Sdk.Design.Core
             FetchField = FF_ATTRIBUTE,
             FieldTransient = TRANSIENT_ATTRIBUTE,
             FieldSerializeToBlob = SERIALIZE_TO_BLOB,
+            // The names the field controls use; cascading delete is the DeleteAction attribute.
+            DEFAULT_FETCH_GROUP = DFG_ATTRIBUTE,
+            ReferenceType_In_Default_FetchGroup = DFG_ATTRIBUTE,
+            CascadeDelete = DeleteAction,
+            UnidirectionalCascadeDelete = DeleteAction,
+            ReferenceType_Cascade_Delete = DeleteAction,
         }
         #endregion
 

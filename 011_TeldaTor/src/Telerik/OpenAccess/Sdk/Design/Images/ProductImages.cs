@@ -26,7 +26,13 @@ namespace Telerik.OpenAccess.Sdk.Design.Images
             Ok, Attention, Error,
             Refresh, Merge, SQL,
             Model, Save, QueryResult,
-            Load, Profiler, MaxBitmap
+            Load, Profiler, ClassViewNote, MaxBitmap
+        };
+
+        /// <summary>Toolbar slots in the list of GetImageList, named by the reverse mapping form.</summary>
+        public enum ImageIndex
+        {
+            Merge = Image.Merge, Options = Image.Options, Reload = Image.Refresh, Help = Image.HelpQuestionMark
         };
 
         static private Icon icon = null;

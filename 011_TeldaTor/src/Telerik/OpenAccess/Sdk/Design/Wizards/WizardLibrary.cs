@@ -44,6 +44,12 @@ namespace InsideVSNet.WizardLibrary
 
         IHelp vsHelp;
 
+        // The host, the project items and the item name the wizard was started for (context
+        // parameters 2 and 4 of an add-item wizard); the pages add their items there.
+        public EnvDTE._DTE application;
+        public EnvDTE.ProjectItems projectItems;
+        public string newItemName;
+
 		// Interface method must be overridden
 		public abstract void AddPages(object applicationObject);
 		/// <summary>
@@ -319,6 +325,9 @@ namespace InsideVSNet.WizardLibrary
 		public void Execute (object Application, int hwndOwner, 
 							 ref object[] ContextParams, ref object[] CustomParams, ref WizardResult retval)
 		{
+			application = Application as EnvDTE._DTE;
+			projectItems = ContextParams != null && ContextParams.Length > 4 ? ContextParams[2] as EnvDTE.ProjectItems : null;
+			newItemName = ContextParams != null && ContextParams.Length > 4 ? ContextParams[4] as string : null;
 			// initialize the Wizard - the Wizard will collect all pages
 			InitializeWizard (Application, ref ContextParams, ref CustomParams);
 

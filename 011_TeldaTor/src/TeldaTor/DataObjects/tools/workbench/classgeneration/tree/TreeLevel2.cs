@@ -1252,7 +1252,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 		
 		
 		/// <summary>Resets the current mapping.</summary>
-		public void  ResetProcedureMapping(ProcedureMapping.Operation? _operation)
+		public void  ResetProcedureMapping(ProcedureMapping.Operation? _operation = null)
 		{
 			if (_operation.HasValue)
 			{

@@ -9,7 +9,8 @@ namespace Telerik.OpenAccess.Sdk.Design.UIBinding.Controls {
         public enum CollapsedState
         {
             Collapsed,
-            Expanded
+            Expanded,
+            normal = Expanded
         }
 
         /// <summary>

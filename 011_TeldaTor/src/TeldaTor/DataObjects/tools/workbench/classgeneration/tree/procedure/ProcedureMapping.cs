@@ -9,7 +9,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
 {
     public class ProcedureMapping
     {
-        public enum Operation { INSERT, UPDATE, DELETE };
+        public enum Operation { INSERT, UPDATE, DELETE, Insert = INSERT, Update = UPDATE, Delete = DELETE };
 
         #region static lables
 
