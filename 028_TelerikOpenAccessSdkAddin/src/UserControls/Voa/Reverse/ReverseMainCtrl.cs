@@ -119,6 +119,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse {
 		
 		public TeldaTor.DataObjects.tools.workbench.classgeneration.tree.TreeGenModel Model {
 			get { return model; }
+			// The form detaches the old model; the new one is listened to and shown at once.
+			set { model = value; if (model != null) { model.addTreeModelListener(this); Refill(); } }
 		}
 		
 		public bool RefillTree {

@@ -1,0 +1,21 @@
+using Telerik.OpenAccess.Sdk.Addin.Model;
+
+namespace Telerik.OpenAccess.Sdk.Addin.UserControls
+{
+    internal partial class VariableUserControl
+    {
+        /// <summary>
+        /// Shows the field the metadata describes: the transient box, and for a persistent field
+        /// its item type, blob state and mapping editor. Loading writes nothing back.
+        /// </summary>
+        public void ActivateUserControl(VSMetadata metadata)
+        {
+            this.metadata = metadata;
+            this.suppressCheckChangedEvent = true;
+            SetUserControls();
+            if (!CheckBoxTransient.Checked)
+                mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
+            this.suppressCheckChangedEvent = false;
+        }
+    }
+}
