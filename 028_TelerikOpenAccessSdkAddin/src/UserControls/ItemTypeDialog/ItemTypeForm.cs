@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using Telerik.OpenAccess.Sdk.Addin.Exceptions;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.Utility;
+using ImageHelper = Telerik.OpenAccess.Sdk.Design.Utility.ImageHelper;
 using static Telerik.OpenAccess.Sdk.Design.Core.AddinDefs;
 using Telerik.OpenAccess.Sdk.Design.Images;
 

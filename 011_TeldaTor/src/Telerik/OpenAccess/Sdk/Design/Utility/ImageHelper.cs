@@ -63,6 +63,20 @@ namespace Telerik.OpenAccess.Sdk.Design.Utility
 
             return bitmap;
         }
+
+        /// <summary>
+        /// One 16x16 slot per AddinDefs.ImageIndexes value, looked up by its name; a slot whose
+        /// resource is missing stays blank, so the indexes keep their places.
+        /// </summary>
+        public static System.Windows.Forms.ImageList GetImageList()
+        {
+            System.Windows.Forms.ImageList list = new System.Windows.Forms.ImageList();
+            for (int i = 0; i <= (int)Core.AddinDefs.ImageIndexes.HeaderFile; i++)
+            {
+                list.Images.Add(GetBitmap(Enum.GetName(typeof(Core.AddinDefs.ImageIndexes), i) + ".bmp") ?? new Bitmap(16, 16));
+            }
+            return list;
+        }
     }
 
 
