@@ -78,7 +78,7 @@ namespace Telerik.OpenAccess.Metadata
             get { return this.schemas; }
         }
 
-        public IList<MetaItem> UserDefinedTypes
+        public List<MetaItem> UserDefinedTypes
         {
             get { return this.userDefinedTypes; }
         }

@@ -219,8 +219,13 @@ namespace Telerik.OpenAccess.Metadata
         Both,
     }
 
-    public class SetBackendTypeAction
+    /// <summary>Sets the backend of the model.</summary>
+    public class SetBackendTypeAction : Telerik.OpenAccess.Metadata.Validation.ItemRequiresSelectionAction<MetadataContainer, Backend>
     {
+        public SetBackendTypeAction(MetadataContainer container, IEnumerable<Backend> backends)
+            : base(container, backends, (c, b) => c.BackendType = b, "Select the backend")
+        {
+        }
     }
 
     public enum TypeAccessModifier

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Common.UI;
+using MetaScopedItem = Telerik.OpenAccess.Metadata.Relational.MetaSchemaItem;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
