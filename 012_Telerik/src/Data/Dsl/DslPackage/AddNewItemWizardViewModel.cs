@@ -14,6 +14,8 @@ namespace Telerik.Data.Dsl.DslPackage {
 	using Telerik.OpenAccess.Metadata.Fluent.BackendConfiguration;
 	using Telerik.OpenAccess.Metadata.Fluent;
 	using Telerik.OpenAccess.CodeGeneration;
+	using ModelSettings = Telerik.Data.Dsl.ModelSettings;
+	using WizardSettings = Telerik.Data.Dsl.WizardSettings;
 
 	/// <summary>
 	/// Wizard that fills a new model's ModelSettings and MetadataContainer. Pages work on session

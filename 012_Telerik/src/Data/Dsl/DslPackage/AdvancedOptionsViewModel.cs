@@ -14,6 +14,7 @@ using Telerik.OpenAccess.Extensibility.Contracts;
 using System.Windows.Forms;
 using Telerik.VS.Data.Design.Properties;
 using Utils = Telerik.VS.Data.Design.Utils;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
