@@ -24,7 +24,8 @@ namespace Telerik.Data.Dsl.DslPackage
         /// <summary>
         /// The target framework of the session's "Project"; none without a project.
         /// </summary>
-        internal static FrameworkVersion? GetTargetFrameworkVersion(this AdvancedOptionsViewModel viewModel, IStoreDataContainer session)
+        internal static FrameworkVersion? GetTargetFrameworkVersion<TView>(this Telerik.OpenAccess.Common.UI.PartViewModel<TView> viewModel, IStoreDataContainer session)
+            where TView : Telerik.OpenAccess.Common.UI.IView
         {
             Project project = session.GetData<Project>("Project");
             return project == null ? (FrameworkVersion?)null : DteProjectUtility.GetTargetFrameworkVersion(project);
