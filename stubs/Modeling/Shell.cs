@@ -311,7 +311,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void OnDocumentSaved(EventArgs e) { }
 		protected virtual void OnDocumentClosing(EventArgs e) { if (this.DocumentClosing != null) this.DocumentClosing(this, e); }
 		public void Close() { this.OnDocumentClosing(EventArgs.Empty); }
-		public void LoadFile(string fileName) { this.Load(fileName, false); }
+		public virtual void LoadFile(string fileName) { this.Load(fileName, false); }
 		protected virtual bool CanSave(bool allowUserInterface) { return true; }
 		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
 		public virtual void MarkDocumentChangedForBackup() { }
@@ -381,6 +381,15 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		protected virtual VsValidationController CreateValidationController() { return new VsValidationController(this.ServiceProvider); }
+		/// <summary>The model is read inside a serializing transaction, as the shell opens one for its load.</summary>
+		public override void LoadFile(string fileName)
+		{
+			using (Transaction transaction = this.Store.TransactionManager.BeginTransaction("Load", true))
+			{
+				base.LoadFile(fileName);
+				transaction.Commit();
+			}
+		}
 		protected virtual void OnDocumentLoaded() { }
 
 		protected override void OnDocumentLoaded(EventArgs e)
