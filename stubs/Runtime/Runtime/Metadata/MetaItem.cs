@@ -117,6 +117,14 @@ namespace Telerik.OpenAccess.Metadata
             });
         }
 
+        /// <summary>A list given in place of an owned one: its items, owned by none until set on an owner.</summary>
+        public static implicit operator MetaItemCollection<T>(List<T> items)
+        {
+            MetaItemCollection<T> collection = new MetaItemCollection<T>((item, added) => { });
+            items.ForEach(collection.Add);
+            return collection;
+        }
+
         public void AddRange(IEnumerable<T> items)
         {
             foreach (T item in new List<T>(items))

@@ -26,9 +26,16 @@ namespace Telerik.OpenAccess.Metadata.Relational
             this.Description = description;
         }
 
+        /// <summary>Setting it puts the given parameters, in their order, in place of the present ones.</summary>
         public MetaItemCollection<MetaStoredProcedureParameter> Parameters
         {
             get { return this.parameters; }
+            set
+            {
+                List<MetaStoredProcedureParameter> given = new List<MetaStoredProcedureParameter>(value);
+                this.parameters.Clear();
+                given.ForEach(this.parameters.Add);
+            }
         }
 
         public IList<MetaResultSet> ResultSets
@@ -36,9 +43,13 @@ namespace Telerik.OpenAccess.Metadata.Relational
             get { return this.resultSets; }
         }
 
+        private bool? hasMultipleResultSet;
+
+        /// <summary>Whether the procedure returns several result sets: as set, else as its result sets show.</summary>
         public bool HasMultipleResultSet
         {
-            get { return this.resultSets.Count > 1; }
+            get { return this.hasMultipleResultSet ?? this.resultSets.Count > 1; }
+            set { this.hasMultipleResultSet = value; }
         }
 
         public bool IsFunction { get; set; }
