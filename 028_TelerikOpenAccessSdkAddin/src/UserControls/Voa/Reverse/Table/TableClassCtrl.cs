@@ -16,7 +16,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Table
     /// <summary>
     /// Summary description for TableClassCtrl.
     /// </summary>
-    internal class TableClassCtrl : System.Windows.Forms.UserControl
+    internal partial class TableClassCtrl : System.Windows.Forms.UserControl
     {
         private System.Windows.Forms.TextBox textBoxClassName;
         private System.Windows.Forms.TextBox textBoxNamespace;

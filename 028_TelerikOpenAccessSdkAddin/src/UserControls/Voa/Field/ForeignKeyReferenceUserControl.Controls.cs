@@ -1,0 +1,12 @@
+using System;
+
+namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
+{
+	internal partial class ForeignKeyReferenceUserControl
+	{
+		private void CreateControls()
+		{
+		// Binders with no getter for their value stay unwired (null); DisposeControls allows that.
+		}
+	}
+}
