@@ -117,7 +117,7 @@ namespace Telerik.Data.Dsl.DslPackage
 			{
 				string str1 = base.Session.GetData<string>("DeploymentProjectName");
 				bool flag = base.Session.GetData<bool>("OpenDDLScriptFile");
-				Utils.AddItemToProject(str, data.DTE.Solution, str1, flag, false);
+				Telerik.OpenAccess.Common.UI.Utils.AddItemToProject(str, data.DTE.Solution, str1, flag, false);
 			}
 		}
 

@@ -10,6 +10,7 @@ using Microsoft.VisualStudio.Shell.Interop;
 using VSLangProj;
 using EnvDTE;
 using EnvDTE80;
+using Telerik.VS.Data.Design.CommonHelpers;
 
 namespace Telerik.OpenAccess.Converters.Common
 {

@@ -59,7 +59,7 @@ namespace Telerik.OpenAccess.L2SConverter.UI.ViewModels
         /// </summary>
         protected override bool CheckForValidDataModels()
         {
-            List<string> dbmlFiles = VisualStudioHelper.Instance.GetProjectFilesFullPathByExtension(DteProject, DbmlFileExtension);
+            IList<string> dbmlFiles = VisualStudioHelper.Instance.GetProjectFilesFullPathByExtension(DteProject, DbmlFileExtension);
 
             if (dbmlFiles.Count == 0)
             {
