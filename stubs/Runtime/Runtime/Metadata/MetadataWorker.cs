@@ -35,6 +35,14 @@ namespace Telerik.OpenAccess.Metadata
             this.TypeResolver = typeResolver;
         }
 
+        /// <summary>
+        /// CLR types are resolved with the schema mapper's type resolver for the container.
+        /// </summary>
+        public MetaWorkerContext(Telerik.OpenAccess.SPI.IDefaultSchemaMapper schemaMapper, MetadataContainer container)
+            : this(container, null, null, null, false, schemaMapper.GetTypeResolver(container))
+        {
+        }
+
         public MetadataContainer Container { get; private set; }
 
         public INamingStrategy NamingStrategy { get; private set; }
