@@ -1,0 +1,20 @@
+// Stands in for WPF's System.Windows.Application (PresentationFramework) under Mono, which has no WPF:
+// the served shell library's ThreadHelper asks for the current application and its dispatcher; here
+// no WPF application runs, so there is none.
+using System.Windows.Threading;
+
+namespace System.Windows
+{
+    public class Application
+    {
+        public static Application Current
+        {
+            get { return null; }
+        }
+
+        public Dispatcher Dispatcher
+        {
+            get { return null; }
+        }
+    }
+}
