@@ -97,8 +97,8 @@ namespace Host
         /// Loads the add-in as Visual Studio does after its start (OnConnection in after-startup
         /// mode), then asks for the status of the named command and executes it, as a click on
         /// its menu item does. A command is named as the add-in registers it (its class's full
-        /// name, a dot and the caption with blanks, "&amp;", "." and brackets as "_", e.g.
-        /// "Add_Domain_M_odel___"); a short name gets the class name in front.
+        /// name, a dot and the caption with blanks, "&amp;", "." and brackets as "_", outer "_"
+        /// trimmed, e.g. "Add_Domain_M_odel"); a short name gets the class name in front.
         /// </summary>
         private static int RunAddin(string folder, string command)
         {
