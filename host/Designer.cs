@@ -25,21 +25,8 @@ namespace Host
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
             Dte dte = new Dte(folder);
-            Type[] types;
-            try
-            {
-                types = typeof(Telerik.OpenAccess.AddinInstaller.AddinMsiInstallerTask).Assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                types = e.Types.Where(t => t != null).ToArray();
-            }
-            Type packageType = types.FirstOrDefault(t => t.FullName == PackageName);
-            if (packageType == null)
-            {
-                Console.WriteLine(PackageName + " is not in the build");
-                return 1;
-            }
+            Type[] types = ToolingTypes();
+            Type packageType = types.First(t => t.FullName == PackageName);
             IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
             package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
             Console.WriteLine("package initialised");

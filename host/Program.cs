@@ -12,6 +12,7 @@ using EnvDTE;
 using Extensibility;
 using Microsoft.VisualStudio.TemplateWizard;
 using Telerik.OpenAccess.AddinInstaller;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 
 namespace Host
@@ -104,21 +105,16 @@ namespace Host
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
             Dte dte = new Dte(folder);
-            Type type = ToolingTypes().FirstOrDefault(t => t.Name == "OpenAccessAddin80");
-            if (type == null)
-            {
-                Console.WriteLine("The add-in (OpenAccessAddin80) is not in the build.");
-                return 1;
-            }
-            object addin = Activator.CreateInstance(type);
+            Type type = typeof(OpenAccessAddin80);
+            OpenAccessAddin80 addin = new OpenAccessAddin80();
             Array custom = new object[0];
-            ((IDTExtensibility2)addin).OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
             foreach (string name in dte.CommandsObject.Names)
             {
                 Console.WriteLine("command: " + name);
             }
             string longName = command.StartsWith(type.FullName + ".") ? command : type.FullName + "." + command;
-            IDTCommandTarget target = (IDTCommandTarget)addin;
+            IDTCommandTarget target = addin;
             vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
             object text = null;
             target.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);

@@ -29,7 +29,6 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 		public void Initialize(WizardLibrary wizardLibrary)
 		{
 			theWizard = (EnableWizardLibrary)wizardLibrary;
-			ConnectionManager connectionManager = theWizard.ConnectionManager;
 		}
 
 		public void PageEntered()
