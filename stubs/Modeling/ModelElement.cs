@@ -502,10 +502,7 @@ namespace Microsoft.VisualStudio.Modeling
 			Transaction t = ModelElement.Transaction0(store);
 			t.AddUndo(() => this.SetValue(element, oldValue));
 			this.OnValueChanged(element, oldValue, newValue);
-			if (!store.InUndoRedoOrRollback)
-			{
-				store.RuleManager.PropertyChanged(t, element, this.DomainPropertyId, oldValue, newValue);
-			}
+			store.RuleManager.PropertyChanged(t, element, this.DomainPropertyId, oldValue, newValue);
 		}
 	}
 

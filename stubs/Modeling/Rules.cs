@@ -136,11 +136,16 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
+		/// <summary>Events wait for the top-level commit; a value that a rollback sets back is told at once.</summary>
 		private void Event(Transaction t, Action a)
 		{
 			if (!this.store.InUndoRedoOrRollback)
 			{
 				t.events.Add(a);
+			}
+			else
+			{
+				a();
 			}
 		}
 

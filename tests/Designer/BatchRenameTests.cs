@@ -47,5 +47,44 @@ namespace Tests.Designer
             Assert.Equal(1, Run(rename, model, false));
             Assert.Equal(new[] { "Order", "Customer" }, model.PersistentTypes.Select(t => t.Name));
         }
+
+        /// <summary>
+        /// The dialog runs in a store transaction that is rolled back unless it is accepted: the
+        /// accepted run reports each rename to the bridge, which renames the diagram's class in that
+        /// transaction; the rollback sets the class's name back and the bridge the metadata's.
+        /// </summary>
+        [Fact]
+        public void RollbackOfTheDialogsTransactionRestoresTheRenamedClassesInTheDiagramAndTheModel()
+        {
+            Store store = new Store(typeof(EntityDiagramsDomainModel));
+            var model = new MetadataContainer("Shop");
+            DomainModel diagramModel;
+            using (Transaction transaction = store.TransactionManager.BeginTransaction("model"))
+            {
+                diagramModel = new DomainModel(store);
+                foreach (string name in new[] { "tblOrder", "Customer" })
+                {
+                    DomainClass added = new DomainClass(store);
+                    added.Name = name;
+                    diagramModel.Types.Add(added);
+                    model.PersistentTypes.Add(new MetaPersistentType { Name = name, Namespace = "Shop", Id = added.Id });
+                }
+                diagramModel.OpenAccessMetadata = model;
+                transaction.Commit();
+            }
+            diagramModel.Bridge.AddEventHandlers();
+            IBatchOperation rename = diagramModel.Bridge.BatchOperationProvider.GetClassBatchOperations().Single(o => o is RenameClassOperation);
+            ((IRenameOperation)rename).NamingRules.RemovePrefix = "tbl";
+
+            using (Transaction transaction = store.TransactionManager.BeginTransaction())
+            {
+                Assert.Equal(1, Run(rename, model, false));
+                Assert.Equal(new[] { "Order", "Customer" }, diagramModel.Types.Select(t => t.Name));
+                transaction.Rollback();
+            }
+
+            Assert.Equal(new[] { "tblOrder", "Customer" }, diagramModel.Types.Select(t => t.Name));
+            Assert.Equal(new[] { "tblOrder", "Customer" }, model.PersistentTypes.Select(t => t.Name));
+        }
     }
 }

@@ -17,6 +17,26 @@ namespace Telerik.OpenAccess.Metadata
             action();
             return true;
         }
+
+        /// <summary>
+        /// Tells the model of a change through the model-changed action kept in the provider's data
+        /// container, unless the run is a test run; the action's argument is the designer's own type,
+        /// so it is made from the action's parameter.
+        /// </summary>
+        internal static void Report(IBatchOperation operation, IStoreDataContainer data, MetaItem item, MetadataConstants key, object oldValue, object newValue)
+        {
+            Delegate action = operation.SuppressUpdateNotifications || data == null ? null : data.GetData<Delegate>(ValidationDataKeys.ModelChangedAction);
+            if (action != null)
+            {
+                object args = Activator.CreateInstance(action.Method.GetParameters()[0].ParameterType);
+                Type type = args.GetType();
+                type.GetProperty("MetaItem").SetValue(args, item);
+                type.GetProperty("MetaItemAttributeKey").SetValue(args, key);
+                type.GetProperty("OldValue").SetValue(args, oldValue);
+                type.GetProperty("NewValue").SetValue(args, newValue);
+                action.DynamicInvoke(args);
+            }
+        }
     }
 
     /// <summary>A choice operation whose setting is given as a delegate.</summary>
@@ -271,30 +291,41 @@ namespace Telerik.OpenAccess.Metadata
         NamingRules NamingRules { get; }
     }
 
-    public abstract class RenameOperation<TItem> : BatchInputOperation<TItem, NamingRules>, IRenameOperation where TItem : MetaItem
+    public abstract class RenameOperation<TItem> : BatchInputOperation<TItem, RenameOperation<TItem>>, IRenameOperation where TItem : MetaItem
     {
-        protected RenameOperation(string name, string description, Func<TItem, string> get, Action<TItem, string> set)
-            : base(name, description, (i, rules) => Rename(i, rules, get, set))
+        private readonly MetadataConstants key;
+        private readonly Func<TItem, string> get;
+        private readonly Action<TItem, string> set;
+
+        protected RenameOperation(string name, string description, MetadataConstants key, Func<TItem, string> get, Action<TItem, string> set)
+            : base(name, description, (i, operation) => operation.Rename(i))
         {
             this.NamingRules = new NamingRules();
+            this.key = key;
+            this.get = get;
+            this.set = set;
         }
 
         public NamingRules NamingRules { get; private set; }
 
-        protected override NamingRules Value
+        /// <summary>The provider's data container, whose model-changed action hears of each rename.</summary>
+        internal IStoreDataContainer DataContainer { get; set; }
+
+        protected override RenameOperation<TItem> Value
         {
-            get { return this.NamingRules; }
+            get { return this; }
         }
 
-        private static bool Rename(TItem item, NamingRules rules, Func<TItem, string> get, Action<TItem, string> set)
+        private bool Rename(TItem item)
         {
-            string name = get(item);
-            string renamed = DefaultNamingStrategy.ApplyNamingRules(rules, name);
+            string name = this.get(item);
+            string renamed = DefaultNamingStrategy.ApplyNamingRules(this.NamingRules, name);
             if (string.IsNullOrEmpty(name) || renamed == name)
             {
                 return false;
             }
-            set(item, renamed);
+            this.set(item, renamed);
+            BatchOps.Report(this, this.DataContainer, item, this.key, name, renamed);
             return true;
         }
     }
@@ -302,7 +333,7 @@ namespace Telerik.OpenAccess.Metadata
     public class RenameClassOperation : RenameOperation<MetaPersistentType>
     {
         public RenameClassOperation()
-            : base("Rename classes", "Renames the classes by the naming rules.", t => t.Name, (t, n) => t.Name = n)
+            : base("Rename classes", "Renames the classes by the naming rules.", MetadataConstants.MetaTypeName, t => t.Name, (t, n) => t.Name = n)
         {
         }
     }
@@ -310,7 +341,7 @@ namespace Telerik.OpenAccess.Metadata
     public class RenamePropertyOperation : RenameOperation<MetaMember>
     {
         public RenamePropertyOperation()
-            : base("Rename properties", "Renames the properties by the naming rules.", m => m.PropertyName, (m, n) => m.PropertyName = n)
+            : base("Rename properties", "Renames the properties by the naming rules.", MetadataConstants.MetaMemberPropertyName, m => m.PropertyName, (m, n) => m.PropertyName = n)
         {
         }
     }
@@ -318,7 +349,7 @@ namespace Telerik.OpenAccess.Metadata
     public class RenameFieldOperation : RenameOperation<MetaMember>
     {
         public RenameFieldOperation()
-            : base("Rename fields", "Renames the fields by the naming rules.", m => m.Name, (m, n) => m.Name = n)
+            : base("Rename fields", "Renames the fields by the naming rules.", MetadataConstants.MetaTypeMemberName, m => m.Name, (m, n) => m.Name = n)
         {
         }
     }

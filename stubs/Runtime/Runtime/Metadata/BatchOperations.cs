@@ -291,7 +291,7 @@ namespace Telerik.OpenAccess.Metadata
                 new ChangeConcurrencyControlOperation(),
                 new ChangeUpdateSchemaOperation(),
                 new ChangeNamespaceOperation(),
-                new RenameClassOperation(),
+                new RenameClassOperation { DataContainer = this.dataContainer },
                 new PersistentTypeAttributesOperation(),
             };
         }
@@ -316,8 +316,8 @@ namespace Telerik.OpenAccess.Metadata
                 new ChangeLengthOperation(),
                 new ChangeScaleOperation(),
                 new ChangeConverterOperation(),
-                new RenamePropertyOperation(),
-                new RenameFieldOperation(),
+                new RenamePropertyOperation { DataContainer = this.dataContainer },
+                new RenameFieldOperation { DataContainer = this.dataContainer },
                 new MetaMemberTypeAttributesOperation(),
             };
         }
