@@ -95,7 +95,7 @@ namespace Telerik.OpenAccess.Metadata
         }
     }
 
-    public class ChangeSetWorker
+    public partial class ChangeSetWorker
     {
         /// <summary>
         /// The changes that turn <paramref name="from"/> into <paramref name="to"/> (two containers or two tables):

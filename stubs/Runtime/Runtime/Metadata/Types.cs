@@ -112,19 +112,19 @@ namespace Telerik.OpenAccess.Metadata
 
     public enum ChangeType
     {
-        Delete,
         Added,
         modified,
         deleted,
-        Add,
         NotSet,
         Deleted,
         Updated,
         added,
-        Remove,
         Changed,
         Create,
         ChangedAndMoved,
+        Delete = Deleted,
+        Add = Added,
+        Remove = Deleted,
     }
 
     public enum IdentityType

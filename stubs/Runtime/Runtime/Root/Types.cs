@@ -70,7 +70,7 @@ namespace Telerik.OpenAccess
         Database Database { get; }
     }
 
-    public interface ISchemaHandler
+    public partial interface ISchemaHandler
     {
     }
 

@@ -199,7 +199,7 @@ namespace Telerik.Data.Dsl.DslPackage
 					operation = value; // line 250
 					this.OnPropertyChanged("Operation"); // line 252
 					// Dropping tables is only meaningful when migrating an existing database.
-					EnableShowAllTables = operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.MigrateDatabase; // line 254
+					EnableShowAllTables = operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Migrate; // line 254
 					ChangeOperation(); // line 256
 				} // line 257
 				// Runs even when the value is unchanged, so the description is refreshed on every
@@ -315,8 +315,8 @@ namespace Telerik.Data.Dsl.DslPackage
 				if (operationDescription == null) // line 352
 				{ // line 353
 					operationDescription = new System.Collections.Generic.Dictionary<Telerik.Data.Dsl.Schema.UpdateDatabaseOperation, string>(); // line 354
-					operationDescription.Add(Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.CreateDatabase, "Create operation description"); // line 355
-					operationDescription.Add(Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.MigrateDatabase, "Migrate operation description"); // line 356
+					operationDescription.Add(Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Create, "Create operation description"); // line 355
+					operationDescription.Add(Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Migrate, "Migrate operation description"); // line 356
 				} // line 357
 				return operationDescription; // line 359
 			} // line 360
@@ -497,10 +497,10 @@ namespace Telerik.Data.Dsl.DslPackage
 		{ // line 521
 			if (ShouldCreateDatabase) // line 522
 			{ // line 523
-				Operation = Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.CreateDatabase; // line 524
+				Operation = Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Create; // line 524
 				return; // line 525
 			} // line 526
-			Operation = Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.MigrateDatabase; // line 528
+			Operation = Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Migrate; // line 528
 		} // line 529
 
 		internal Telerik.OpenAccess.Metadata.MetadataContainer ActualModel // line 531
@@ -532,7 +532,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				// Create mode compares the model against an empty container, so every model item
 				// shows as an addition and no database connection is made. A new empty container
 				// is returned on each read and is not cached.
-				if (Operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.CreateDatabase) // line 550
+				if (Operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Create) // line 550
 				{ // line 552
 					return new Telerik.OpenAccess.Metadata.MetadataContainer(); // line 553
 				} // line 554
@@ -726,7 +726,7 @@ namespace Telerik.Data.Dsl.DslPackage
 			// that second setter only queues a rerun while the worker is busy.
 			Operation = ModelSettings.SchemaUpdateSettings.UpdateDatabaseOperation; // line 724
 			ShowAllTables = ModelSettings.SchemaUpdateSettings.ShowAllTables; // line 726
-			if (Operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.CreateDatabase) // line 727
+			if (Operation == Telerik.Data.Dsl.Schema.UpdateDatabaseOperation.Create) // line 727
 			{ // line 728
 				// The backing fields are set directly to avoid a second SetOperation and diff run;
 				// the two notifications below update the radio buttons.

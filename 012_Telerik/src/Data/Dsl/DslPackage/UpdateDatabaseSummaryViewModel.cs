@@ -284,7 +284,7 @@ namespace Telerik.Data.Dsl.DslPackage
             // Dropping tables only applies to Update with all database tables shown; it must run
             // before the change set model is built so PrepareMetadata works on the container that
             // already holds the tables for dropping.
-            if (this.Operation == UpdateDatabaseOperation.Update)
+            if (this.Operation == UpdateDatabaseOperation.Migrate)
             {
                 if (showAllTablesFromDatabase)
                 {
@@ -587,7 +587,7 @@ namespace Telerik.Data.Dsl.DslPackage
                         // Generate the ddl create script
                         GeneratedScript = schemaHandler.CreateDDLScript();
                     }
-                    else if (this.Operation == UpdateDatabaseOperation.Update)
+                    else if (this.Operation == UpdateDatabaseOperation.Migrate)
                     {
                         GeneratedScript = schemaHandler.CreateUpdateDDLScript(null);
                     }
