@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
+using Telerik.OpenAccess.Metadata;
 
 namespace Telerik.OpenAccess.Common.UI
 {
@@ -57,6 +59,28 @@ namespace Telerik.OpenAccess.Common.UI
 
             string name = type.Name.Substring(0, type.Name.IndexOf('`'));
             return name + "<" + string.Join(", ", type.GetGenericArguments().Select(GetFriendlyTypeName)) + ">";
+        }
+
+        /// <summary>
+        /// A grid row pairing a source item with a target item.
+        /// </summary>
+        public static DataGridMappingItem<TItem> CreateGridMappingItem<TItem>(TItem sourceItem, TItem targetItem) where TItem : MetaItem
+        {
+            return new DataGridMappingItem<TItem> { SelectedSourceItem = sourceItem, SelectedTargetItem = targetItem };
+        }
+
+        /// <summary>
+        /// The source (or target) item of every row, in row order, so that the two sides stay
+        /// paired by position; empty when there are no rows.
+        /// </summary>
+        public static List<TItem> GetSelectedMetaItemsFromGridItems<TItem>(IList<DataGridMappingItem<TItem>> gridItems, bool getSourceItems) where TItem : MetaItem
+        {
+            List<TItem> items = new List<TItem>();
+            if (gridItems != null)
+            {
+                items.AddRange(gridItems.Select(item => getSourceItems ? item.SelectedSourceItem : item.SelectedTargetItem));
+            }
+            return items;
         }
 
         /// <summary>

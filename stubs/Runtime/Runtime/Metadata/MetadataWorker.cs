@@ -8,7 +8,7 @@ using Telerik.OpenAccess.Metadata.Validation;
 
 namespace Telerik.OpenAccess.Metadata
 {
-    public interface INamingStrategy
+    public partial interface INamingStrategy
     {
         ModelNamingSettings NamingSettings { get; }
 

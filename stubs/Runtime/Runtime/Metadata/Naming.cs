@@ -108,7 +108,7 @@ namespace Telerik.OpenAccess.Metadata
         public bool WordBreak { get; set; }
     }
 
-    public class DefaultNamingStrategy : INamingStrategy
+    public partial class DefaultNamingStrategy : INamingStrategy
     {
         public DefaultNamingStrategy(ModelNamingSettings namingSettings)
         {
