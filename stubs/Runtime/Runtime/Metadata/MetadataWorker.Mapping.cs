@@ -59,12 +59,12 @@ namespace Telerik.OpenAccess.Metadata
                     IdentityMember = target == null || identity == null ? null : FindMetaPrimitiveMemberMappedToColumn(identity, target),
                 });
             }
-            return new MetaForeignKeyAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, constraint, parts);
+            return this.WithEnds(new MetaForeignKeyAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, constraint, parts), false);
         }
 
         public MetaJoinTableAssociation CreateMetaJoinTableAssociation(MetaPersistentType source, MetaPersistentType target, MetaTable joinTable, MetaColumn sequenceColumn, AssociationType type)
         {
-            return new MetaJoinTableAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, joinTable, sequenceColumn, joinTable != null && joinTable.ShouldUpdateSchema, null);
+            return this.WithEnds(new MetaJoinTableAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, joinTable, sequenceColumn, joinTable != null && joinTable.ShouldUpdateSchema, null), true);
         }
 
         /// <summary>A join-table association: the join columns pointing at the source come first (FromKey), then those pointing at the target (ToKey).</summary>
@@ -79,7 +79,7 @@ namespace Telerik.OpenAccess.Metadata
             {
                 parts.Add(new MetaAssociationPart(AssociationPartType.ToKey, targetJoinColumns[i], targetColumns != null && i < targetColumns.Count ? targetColumns[i] : null));
             }
-            return new MetaJoinTableAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, joinTable, null, joinTable != null && joinTable.ShouldUpdateSchema, parts);
+            return this.WithEnds(new MetaJoinTableAssociation(this.Context.NamingStrategy.GetAssociationName(source, target), type, source, target, null, null, joinTable, null, joinTable != null && joinTable.ShouldUpdateSchema, parts), true);
         }
 
         /// <summary>The association for a foreign-key constraint between the tables of two types: a reference on the source, a collection on the target.</summary>

@@ -174,6 +174,7 @@ namespace Telerik.OpenAccess.Metadata
             {
                 this.Container.Associations.Add(association);
             }
+            AttachEnds(association);
         }
 
         /// <summary>Removes the association and both of its navigation members from their types.</summary>
@@ -201,6 +202,7 @@ namespace Telerik.OpenAccess.Metadata
             if (index >= 0 && index <= this.Container.Associations.Count)
             {
                 this.Container.Associations.Insert(index, newAssociation);
+                AttachEnds(newAssociation);
             }
             else
             {
