@@ -6,7 +6,7 @@ using Telerik.OpenAccess.Metadata.Relational;
 
 namespace Telerik.OpenAccess.Metadata
 {
-    public abstract class MetaAssociation : MetaItem
+    public abstract partial class MetaAssociation : MetaItem
     {
         private MetaNavigationMember sourceEnd;
         private MetaNavigationMember targetEnd;

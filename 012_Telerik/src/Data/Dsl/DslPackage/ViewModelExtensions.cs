@@ -22,6 +22,14 @@ namespace Telerik.Data.Dsl.DslPackage
         }
 
         /// <summary>
+        /// The folder of a project or file path, as UpdateDatabaseUtils.GetParentDirectory gives it for a Windows path.
+        /// </summary>
+        internal static string GetParentDirectory(this string fullPath)
+        {
+            return string.IsNullOrEmpty(fullPath) ? string.Empty : System.IO.Path.GetDirectoryName(fullPath);
+        }
+
+        /// <summary>
         /// The target framework of the session's "Project"; none without a project.
         /// </summary>
         internal static FrameworkVersion? GetTargetFrameworkVersion<TView>(this Telerik.OpenAccess.Common.UI.PartViewModel<TView> viewModel, IStoreDataContainer session)
