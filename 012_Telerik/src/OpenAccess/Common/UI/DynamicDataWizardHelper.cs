@@ -11,11 +11,7 @@ namespace Telerik.OpenAccess.Common.UI
     {
         internal static IList<EndpointData> GetDisplayableEndPoints(IEnumerable<EndpointData> endpoints)
         {
-            if (endpoints == null)
-            {
-                return null;
-            }
-            return endpoints.Where(x => x != null && x.IsIncluded && x.PersistentType != null).ToList();
+            return endpoints.Where(x => x.IsIncluded).ToList();
         }
     }
 }
