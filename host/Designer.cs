@@ -24,6 +24,10 @@ namespace Host
         private static int RunDesigner(string folder, string command, string model)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
+            // As the setup leaves it: the product's folder for designer plug-ins, named in the registry.
+            string install = Path.Combine(Path.GetTempPath(), "Host.designer");
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility"));
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
             Type[] types = ToolingTypes();
             Type packageType = types.First(t => t.FullName == PackageName);
@@ -33,8 +37,7 @@ namespace Host
             if (model != null)
             {
                 string path = Path.GetFullPath(Path.Combine(folder, model));
-                Type factoryType = types.First(t => t.FullName == "Telerik.Data.Dsl.DslPackage.EntityDiagramsEditorFactory");
-                IVsEditorFactory factory = (IVsEditorFactory)Activator.CreateInstance(factoryType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { package }, null);
+                IVsEditorFactory factory = dte.Shell.EditorFactories.Values.Single();
                 IntPtr view, data;
                 string caption;
                 Guid commandUI;

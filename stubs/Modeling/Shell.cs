@@ -151,7 +151,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	}
 
 	/// <summary>The package of a DSL designer: creates the tool windows and holds the toolbox items.</summary>
-	public abstract class ModelingPackage : Package
+	public abstract partial class ModelingPackage : Package
 	{
 		private readonly Dictionary<Type, ToolWindow> toolWindows = new Dictionary<Type, ToolWindow>();
 
@@ -165,8 +165,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		protected virtual IList<ModelingToolboxItem> CreateToolboxItems() { return new List<ModelingToolboxItem>(); }
 		protected virtual object GetToolboxItemData(string itemId, DataFormats.Format format) { return null; }
-
-		public new object GetService(Type serviceType) { return base.GetService(serviceType); }
 
 		protected void AddToolWindow(Type toolWindowType)
 		{

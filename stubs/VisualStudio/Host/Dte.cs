@@ -16,6 +16,7 @@ namespace VisualStudioStandIn
         private readonly SolutionStandIn solution;
         private readonly CommandsStandIn commands;
         private readonly Microsoft.VisualStudio.Data.Framework.DataConnectionServices dataServices = new Microsoft.VisualStudio.Data.Framework.DataConnectionServices();
+        private readonly ShellStandIn shell = new ShellStandIn();
 
         public Dte(string solutionFolder)
         {
@@ -54,13 +55,18 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
         public EventsStandIn EventsObject { get; }
         public Events Events { get; }
+        public ShellStandIn Shell { get { return this.shell; } }
 
         /// <summary>
         /// The services of Visual Studio that the code asks for: the automation object, the text
-        /// templating service and the data connection services; any other is not offered.
+        /// templating service, the shell's services and the data connection services; any other is not offered.
         /// </summary>
         public object GetService(Type serviceType)
         {
+            if (this.shell.GetService(serviceType) != null)
+            {
+                return this.shell.GetService(serviceType);
+            }
             if (serviceType == typeof(DTE) || serviceType == typeof(_DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
             {
                 return this.Proxy;
@@ -73,13 +79,14 @@ namespace VisualStudioStandIn
         }
 
         /// <summary>
-        /// There is no COM here to hand out interface pointers, so every service asked for this way is
-        /// refused and the caller goes on without it.
+        /// The shell library asks by GUID for an IUnknown pointer: the shell's services are handed
+        /// out so; any other is refused and the caller goes on without it.
         /// </summary>
         public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
         {
-            ppvObject = IntPtr.Zero;
-            return unchecked((int)0x80004002);
+            object service = this.shell.GetService(guidService);
+            ppvObject = service != null ? System.Runtime.InteropServices.Marshal.GetIUnknownForObject(service) : IntPtr.Zero;
+            return service != null ? 0 : unchecked((int)0x80004002);
         }
 
         public void ExecuteCommand(string commandName, string commandArgs)

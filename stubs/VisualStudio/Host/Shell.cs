@@ -1,0 +1,53 @@
+// Stand-in for the services of Visual Studio's shell that a package asks for when it is sited:
+// the activity log (SVsActivityLog), whose entries are kept and printed on the console, and the
+// editor registry (SVsRegisterEditors), which keeps the editor factories that packages register.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace VisualStudioStandIn
+{
+    public class ShellStandIn
+    {
+        private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+
+        public ShellStandIn()
+        {
+            this.ActivityLog = new List<string>();
+            this.EditorFactories = new Dictionary<Guid, IVsEditorFactory>();
+            this.services[typeof(SVsActivityLog)] = StandIn.Of<IVsActivityLog>(this);
+            this.services[typeof(SVsRegisterEditors)] = StandIn.Of<IVsRegisterEditors>(this);
+        }
+
+        public List<string> ActivityLog { get; }
+        public Dictionary<Guid, IVsEditorFactory> EditorFactories { get; }
+
+        public object GetService(Type serviceType)
+        {
+            object service;
+            return this.services.TryGetValue(serviceType, out service) ? service : null;
+        }
+
+        /// <summary>The service whose type has the GUID that a caller asks for by GUID.</summary>
+        public object GetService(Guid serviceGuid)
+        {
+            return this.services.Where(s => s.Key.GUID == serviceGuid).Select(s => s.Value).FirstOrDefault();
+        }
+
+        public int LogEntry(uint actType, string pszSource, string pszDescription)
+        {
+            string entry = (__ACTIVITYLOG_ENTRYTYPE)actType + " " + pszSource + ": " + pszDescription;
+            this.ActivityLog.Add(entry);
+            Console.WriteLine("activity log: " + entry);
+            return 0;
+        }
+
+        public int RegisterEditor(ref Guid rguidEditor, IVsEditorFactory pVsPF, out uint pdwCookie)
+        {
+            this.EditorFactories[rguidEditor] = pVsPF;
+            pdwCookie = (uint)this.EditorFactories.Count;
+            return 0;
+        }
+    }
+}
