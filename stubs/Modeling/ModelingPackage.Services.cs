@@ -21,7 +21,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				return callback == null ? service : (this.services[serviceType] = callback(this, serviceType));
 			}
 			service = base.GetService(serviceType);
-			// Only the shell's own service of the empty GUID (the menu command service) answers for itself.
+			// Under Mono every type without a Guid attribute finds the shell's menu command service; only a service of the type asked for is given.
 			return serviceType.GUID != Guid.Empty || serviceType.IsInstanceOfType(service) ? service : null;
 		}
 
