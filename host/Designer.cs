@@ -24,17 +24,28 @@ namespace Host
         private static int RunDesigner(string folder, string command, string model)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
+            // As the setup leaves it: the product's folder for designer plug-ins, named in the registry.
+            string install = Path.Combine(Path.GetTempPath(), "Host.designer");
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility"));
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
             Type[] types = ToolingTypes();
             Type packageType = types.First(t => t.FullName == PackageName);
             IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
-            package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
-            Console.WriteLine("package initialised");
+            try
+            {
+                package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
+                Console.WriteLine("package initialised");
+            }
+            catch (TypeLoadException e)
+            {
+                // A WPF type that Mono lacks; the editor factory and the command set are in place by then.
+                Console.WriteLine("package initialisation stopped: " + e.Message);
+            }
             if (model != null)
             {
                 string path = Path.GetFullPath(Path.Combine(folder, model));
-                Type factoryType = types.First(t => t.FullName == "Telerik.Data.Dsl.DslPackage.EntityDiagramsEditorFactory");
-                IVsEditorFactory factory = (IVsEditorFactory)Activator.CreateInstance(factoryType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { package }, null);
+                IVsEditorFactory factory = dte.Shell.EditorFactories.Values.Single();
                 IntPtr view, data;
                 string caption;
                 Guid commandUI;
