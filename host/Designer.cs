@@ -32,16 +32,8 @@ namespace Host
             Type[] types = ToolingTypes();
             Type packageType = types.First(t => t.FullName == PackageName);
             IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
-            try
-            {
-                package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
-                Console.WriteLine("package initialised");
-            }
-            catch (TypeLoadException e)
-            {
-                // A WPF type that Mono lacks; the editor factory and the command set are in place by then.
-                Console.WriteLine("package initialisation stopped: " + e.Message);
-            }
+            package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
+            Console.WriteLine("package initialised");
             if (model != null)
             {
                 string path = Path.GetFullPath(Path.Combine(folder, model));

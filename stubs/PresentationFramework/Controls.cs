@@ -29,7 +29,7 @@ namespace System.Windows
 
 namespace System.Windows.Controls
 {
-    public class Control
+    public class Control : UIElement
     {
     }
 
