@@ -24,9 +24,10 @@ namespace Host
         private static int RunDesigner(string folder, string command, string model)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
-            // As the setup leaves it: the product's folder for designer plug-ins, named in the registry.
+            // As the setup leaves it: the product's folder for designer plug-ins, named in the registry
+            // and spelt as the package spells it (with its trailing Windows separator).
             string install = Path.Combine(Path.GetTempPath(), "Host.designer");
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility"));
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
             Type[] types = ToolingTypes();
