@@ -32,7 +32,10 @@ namespace VisualStudioStandIn
         }
 
         public DTE2 Proxy { get; }
-        public string Version { get { return "12.0"; } }
+        /// <summary>The version that Visual Studio reports, "12.0" unless set.</summary>
+        public string Version { get; set; } = "12.0";
+        /// <summary>Visual Studio's installed item templates: one folder per language, each template unpacked in a folder named after its file.</summary>
+        public string ItemTemplatesFolder { get; set; }
         public string Name { get { return "Visual Studio stand-in"; } }
         public string RegistryRoot { get { return @"Software\Microsoft\VisualStudio\12.0"; } }
         public SolutionStandIn SolutionObject { get { return this.solution; } }

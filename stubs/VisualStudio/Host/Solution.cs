@@ -72,6 +72,18 @@ namespace VisualStudioStandIn
             return index is string ? this.projects.FirstOrDefault(p => p.UniqueName == (string)index || p.Name == (string)index) : this.projects[(int)index - 1];
         }
 
+        /// <summary>The .vstemplate of the named item template for a language, among the installed ones.</summary>
+        public string GetProjectItemTemplate(string templateName, string language)
+        {
+            string folder = Path.Combine(this.dte.ItemTemplatesFolder ?? "", language, templateName);
+            string template = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.vstemplate").FirstOrDefault() : null;
+            if (template == null)
+            {
+                throw new FileNotFoundException("No item template " + templateName + " for " + language, templateName);
+            }
+            return template;
+        }
+
         public ProjectItem FindProjectItem(string fileName)
         {
             return this.projects.Select(p => ((ProjectStandIn)StandIn.Target(p)).Find(fileName)).FirstOrDefault(i => i != null);
@@ -302,6 +314,12 @@ namespace VisualStudioStandIn
         public ProjectItem AddFromTemplate(string fileName, string name)
         {
             string target = Path.Combine(this.folder, name);
+            if (fileName.EndsWith(".vstemplate", StringComparison.OrdinalIgnoreCase))
+            {
+                // An item template: the file of its item, under the name given.
+                XElement item = XDocument.Load(fileName).Descendants().First(e => e.Name.LocalName == "ProjectItem");
+                fileName = Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim());
+            }
             File.Copy(fileName, target, true);
             return this.AddFromFile(target);
         }
