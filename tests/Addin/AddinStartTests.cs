@@ -60,7 +60,7 @@ namespace Tests.Addin
             // Clicks the warning box away as a user would.
             timer.Tick += (s, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault();
+                Form box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (box != null)
                 {
                     timer.Stop();
