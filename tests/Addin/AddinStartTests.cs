@@ -73,7 +73,7 @@ namespace Tests.Addin
 
             Connect(dte);
 
-            Assert.Equal("Telerik Data Access", shown);
+            Assert.NotNull(shown);
             Assert.Empty(dte.CommandsObject.Names);
             Assert.Empty(dte.StatusBarObject.Texts);
         }

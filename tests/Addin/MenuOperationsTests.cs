@@ -15,7 +15,7 @@ namespace Tests.Addin
             AddIn addIn = dte.CreateAddIn(this, "Tests.Addin");
             MenuOperations menus = new MenuOperations(addIn);
             List<string> ran = new List<string>();
-            MenuEntry top = new MenuEntry { Name = "&Telerik Data Access" };
+            MenuEntry top = new MenuEntry { Name = "&Data Access" };
             MenuEntry model = new MenuEntry { Name = "Add Domain M&odel...", ExecHandler = e => { ran.Add(e.Name); return true; } };
             MenuEntry info = new MenuEntry { Name = "Product &Info", ExecHandler = e => { ran.Add(e.Name); return false; } };
             top.SubMenus.Add(model);
@@ -28,7 +28,7 @@ namespace Tests.Addin
             Assert.Equal("Add Domain M&odel...", model.Caption);
             Assert.True(menus.ExecuteCommand(GetType().FullName + ".Add_Domain_M_odel"));
             Assert.False(menus.ExecuteCommand("Product__Info"));
-            Assert.False(menus.ExecuteCommand("Telerik_Data_Access"));
+            Assert.False(menus.ExecuteCommand("Data_Access"));
             Assert.False(menus.ExecuteCommand("Unknown"));
             Assert.Equal(new[] { "Add_Domain_M_odel", "Product__Info" }, ran);
         }
