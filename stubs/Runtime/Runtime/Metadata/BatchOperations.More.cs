@@ -19,12 +19,13 @@ namespace Telerik.OpenAccess.Metadata
         }
 
         /// <summary>
-        /// Tells the model of a change through the model-changed action kept in the provider's data
-        /// container, unless the run is a test run; the action's argument is the designer's own type,
-        /// so it is made from the action's parameter.
+        /// Makes the change, then tells the model of it through the model-changed action kept in the
+        /// provider's data container, unless the run is a test run; the action's argument is the
+        /// designer's own type, so it is made from the action's parameter. True, as Do.
         /// </summary>
-        internal static void Report(IBatchOperation operation, IStoreDataContainer data, MetaItem item, MetadataConstants key, object oldValue, object newValue)
+        internal static bool Report(IBatchOperation operation, IStoreDataContainer data, MetaItem item, MetadataConstants key, object oldValue, Action change, object newValue)
         {
+            change();
             Delegate action = operation.SuppressUpdateNotifications || data == null ? null : data.GetData<Delegate>(ValidationDataKeys.ModelChangedAction);
             if (action != null)
             {
@@ -36,6 +37,7 @@ namespace Telerik.OpenAccess.Metadata
                 type.GetProperty("NewValue").SetValue(args, newValue);
                 action.DynamicInvoke(args);
             }
+            return true;
         }
     }
 
@@ -48,6 +50,13 @@ namespace Telerik.OpenAccess.Metadata
             : base(name, description, choices)
         {
             this.apply = apply;
+        }
+
+        /// <summary>Sets the value through set and reports the change under key.</summary>
+        protected BatchSetOperation(string name, string description, Func<IEnumerable<TValue>> choices, MetadataConstants key, Func<TItem, TValue> get, Action<TItem, TValue> set)
+            : base(name, description, choices)
+        {
+            this.apply = (i, v) => BatchOps.Report(this, this.DataContainer, i, key, get(i), () => set(i, v), v);
         }
 
         protected static IEnumerable<bool> Flags()
@@ -70,7 +79,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeConcurrencyControlOperation : BatchSetOperation<MetaPersistentType, OptimisticConcurrencyControlStrategy>
     {
         public ChangeConcurrencyControlOperation()
-            : base("Change concurrency control", "Sets the concurrency control mechanism of the classes.", EnumValues, (t, v) => BatchOps.Do(() => t.OptimisticConcurrencyControlStrategy = v))
+            : base("Change concurrency control", "Sets the concurrency control mechanism of the classes.", EnumValues, MetadataConstants.MetaTypeConcurrencyControl, t => t.OptimisticConcurrencyControlStrategy, (t, v) => t.OptimisticConcurrencyControlStrategy = v)
         {
         }
     }
@@ -78,7 +87,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeUpdateSchemaOperation : BatchSetOperation<MetaPersistentType, bool>
     {
         public ChangeUpdateSchemaOperation()
-            : base("Change update schema", "Sets whether the schema of the classes is updated.", Flags, (t, v) => BatchOps.Do(() => t.ShouldUpdateSchema = v))
+            : base("Change update schema", "Sets whether the schema of the classes is updated.", Flags, MetadataConstants.MetaPersistentTypeShouldUpdateSchema, t => t.ShouldUpdateSchema, (t, v) => t.ShouldUpdateSchema = v)
         {
         }
     }
@@ -86,7 +95,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeLoadingBehaviorAction : BatchSetOperation<MetaMember, LoadBehavior>
     {
         public ChangeLoadingBehaviorAction()
-            : base("Change loading behavior", "Sets how the properties are loaded.", EnumValues, (m, v) => BatchOps.Do(() => m.LoadingBehavior = v))
+            : base("Change loading behavior", "Sets how the properties are loaded.", EnumValues, MetadataConstants.MetaMemberLoadingBehavior, m => m.LoadingBehavior, (m, v) => m.LoadingBehavior = v)
         {
         }
     }
@@ -94,7 +103,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeIsManagedOperation : BatchSetOperation<MetaNavigationMember, bool>
     {
         public ChangeIsManagedOperation()
-            : base("Change IsManaged", "Sets whether the navigation properties are managed.", Flags, (m, v) => BatchOps.Do(() => m.IsManaged = v))
+            : base("Change IsManaged", "Sets whether the navigation properties are managed.", Flags, MetadataConstants.MetaMemberIsManaged, m => m.IsManaged, (m, v) => m.IsManaged = v)
         {
         }
     }
@@ -102,7 +111,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeIsVersionOperation : BatchSetOperation<MetaPrimitiveMember, bool>
     {
         public ChangeIsVersionOperation()
-            : base("Change IsVersion", "Marks the properties as version properties or not.", Flags, (m, v) => BatchOps.Do(() => m.IsVersion = v))
+            : base("Change IsVersion", "Marks the properties as version properties or not.", Flags, MetadataConstants.MetaPrimitiveMemberIsVersion, m => m.IsVersion, (m, v) => m.IsVersion = v)
         {
         }
     }
@@ -110,7 +119,7 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeIsIdentityModelOperation : BatchSetOperation<MetaPrimitiveMember, bool>
     {
         public ChangeIsIdentityModelOperation()
-            : base("Change IsIdentity", "Marks the properties as identity properties or not.", Flags, (m, v) => BatchOps.Do(() => MetadataWorker.SetIdPropertyToMetaMember(m, v)))
+            : base("Change IsIdentity", "Marks the properties as identity properties or not.", Flags, MetadataConstants.MetaPrimitiveMemberIdField, m => m.IsIdentity, (m, v) => MetadataWorker.SetIdPropertyToMetaMember(m, v))
         {
         }
     }
@@ -161,6 +170,9 @@ namespace Telerik.OpenAccess.Metadata
 
         public int ItemsAffected { get; private set; }
 
+        /// <summary>The provider's data container, whose model-changed action hears of each change.</summary>
+        internal IStoreDataContainer DataContainer { get; set; }
+
         protected abstract TValue Value { get; }
 
         public override bool CanExecute
@@ -176,7 +188,12 @@ namespace Telerik.OpenAccess.Metadata
 
         public override void Execute()
         {
-            this.ItemsAffected = this.MetaItems.OfType<TItem>().Count(i => this.apply(i, this.Value));
+            this.ItemsAffected = this.MetaItems.OfType<TItem>().Count(i => this.Apply(i, this.Value));
+        }
+
+        protected virtual bool Apply(TItem item, TValue value)
+        {
+            return this.apply(item, value);
         }
     }
 
@@ -266,8 +283,13 @@ namespace Telerik.OpenAccess.Metadata
     public class ChangeNamespaceOperation : BatchNameOperation<MetaPersistentType>
     {
         public ChangeNamespaceOperation()
-            : base("Change namespace", "Moves the classes to another namespace.", (t, v) => BatchOps.Do(() => t.Namespace = v))
+            : base("Change namespace", "Moves the classes to another namespace.", null)
         {
+        }
+
+        protected override bool Apply(MetaPersistentType item, string value)
+        {
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeNamespace, item.Namespace, () => item.Namespace = value, value);
         }
 
         public override string Error
@@ -308,9 +330,6 @@ namespace Telerik.OpenAccess.Metadata
 
         public NamingRules NamingRules { get; private set; }
 
-        /// <summary>The provider's data container, whose model-changed action hears of each rename.</summary>
-        internal IStoreDataContainer DataContainer { get; set; }
-
         protected override RenameOperation<TItem> Value
         {
             get { return this; }
@@ -324,9 +343,7 @@ namespace Telerik.OpenAccess.Metadata
             {
                 return false;
             }
-            this.set(item, renamed);
-            BatchOps.Report(this, this.DataContainer, item, this.key, name, renamed);
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, this.key, name, () => this.set(item, renamed), renamed);
         }
     }
 
@@ -408,7 +425,8 @@ namespace Telerik.OpenAccess.Metadata
             foreach (TItem item in this.MetaItems.OfType<TItem>())
             {
                 IList<MetaCustomAttribute> attributes = item.CustomAttributes;
-                foreach (MetaCustomAttribute a in attributes.ToList())
+                List<MetaCustomAttribute> old = attributes.ToList();
+                foreach (MetaCustomAttribute a in old)
                 {
                     if (this.IsInAddMode ? !this.AllowMultiple && a.Name == this.CustomAttribute.Name && a.Namespace == this.CustomAttribute.Namespace
                                          : this.RemoveAll || (a.Name == this.ToBeDeletedName && a.Namespace == this.ToBeDeletedNamespace))
@@ -420,6 +438,7 @@ namespace Telerik.OpenAccess.Metadata
                 {
                     attributes.Add(this.CustomAttribute);
                 }
+                BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeCustomAttributes, old, () => { }, attributes);
             }
         }
     }

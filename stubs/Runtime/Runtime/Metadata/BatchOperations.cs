@@ -53,6 +53,9 @@ namespace Telerik.OpenAccess.Metadata
 
         public int ItemsAffected { get; private set; }
 
+        /// <summary>The provider's data container, whose model-changed action hears of each change.</summary>
+        internal IStoreDataContainer DataContainer { get; set; }
+
         public IList<ComboBoxItem> AvailableItems
         {
             get
@@ -108,8 +111,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaPersistentType item, TypeAccessModifier value)
         {
-            item.TypeAccessModifier = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeAccessModifier, item.TypeAccessModifier, () => item.TypeAccessModifier = value, value);
         }
     }
 
@@ -122,8 +124,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaPersistentType item, CacheStrategy value)
         {
-            item.CacheStrategy = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeCacheStrategy, item.CacheStrategy, () => item.CacheStrategy = value, value);
         }
     }
 
@@ -136,8 +137,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaPersistentType item, IdentityType value)
         {
-            item.IdentityType = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeIdentityType, item.IdentityType, () => item.IdentityType = value, value);
         }
     }
 
@@ -168,8 +168,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaPersistentType item, KeyGenerator value)
         {
-            item.KeyGeneratorName = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeKeyGenerator, item.KeyGeneratorName, () => item.KeyGeneratorName = value, value);
         }
     }
 
@@ -182,8 +181,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaMember item, MemberAccessModifier value)
         {
-            item.MemberAccessModifier = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaMemberMemberAccessModifier, item.MemberAccessModifier, () => item.MemberAccessModifier = value, value);
         }
     }
 
@@ -196,8 +194,7 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaMember item, DataAccessKind value)
         {
-            item.DataAccessKind = value;
-            return true;
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaMemberDataAccessKind, item.DataAccessKind, () => item.DataAccessKind = value, value);
         }
     }
 
@@ -210,8 +207,8 @@ namespace Telerik.OpenAccess.Metadata
 
         protected override bool Apply(MetaPrimitiveMember item, Type value)
         {
-            item.MemberType = new MetaPrimitiveType(value);
-            return true;
+            MetaPrimitiveType type = new MetaPrimitiveType(value);
+            return BatchOps.Report(this, this.DataContainer, item, MetadataConstants.MetaTypeMemberType, item.MemberType, () => item.MemberType = type, type);
         }
     }
 
@@ -283,16 +280,16 @@ namespace Telerik.OpenAccess.Metadata
         {
             return new List<IBatchOperation>
             {
-                new ChangeAccessModifierOperation(),
-                new ChangeCacheStrategyOperation(),
-                new ChangeIdentityTypeOperation(),
+                new ChangeAccessModifierOperation { DataContainer = this.dataContainer },
+                new ChangeCacheStrategyOperation { DataContainer = this.dataContainer },
+                new ChangeIdentityTypeOperation { DataContainer = this.dataContainer },
                 new ChangeInheritanceStrategyOperation(),
-                new ChangeKeyGeneratorOperation(),
-                new ChangeConcurrencyControlOperation(),
-                new ChangeUpdateSchemaOperation(),
-                new ChangeNamespaceOperation(),
+                new ChangeKeyGeneratorOperation { DataContainer = this.dataContainer },
+                new ChangeConcurrencyControlOperation { DataContainer = this.dataContainer },
+                new ChangeUpdateSchemaOperation { DataContainer = this.dataContainer },
+                new ChangeNamespaceOperation { DataContainer = this.dataContainer },
                 new RenameClassOperation { DataContainer = this.dataContainer },
-                new PersistentTypeAttributesOperation(),
+                new PersistentTypeAttributesOperation { DataContainer = this.dataContainer },
             };
         }
 
@@ -300,16 +297,16 @@ namespace Telerik.OpenAccess.Metadata
         {
             return new List<IBatchOperation>
             {
-                new ChangeMemberAccessModifierOperation(),
-                new ChangeDataAccessKindOperation(),
-                new ChangeClrTypeOperation(() => this.GetList<Type>(ValidationDataKeys.ClrTypes)),
+                new ChangeMemberAccessModifierOperation { DataContainer = this.dataContainer },
+                new ChangeDataAccessKindOperation { DataContainer = this.dataContainer },
+                new ChangeClrTypeOperation(() => this.GetList<Type>(ValidationDataKeys.ClrTypes)) { DataContainer = this.dataContainer },
                 new ChangeSqlTypeOperation(() => this.GetList<string>(ValidationDataKeys.SqlTypes)),
                 new ChangeIsBackendCalculatedOperation(),
                 new ChangeIsBackendVersionOperation(),
-                new ChangeLoadingBehaviorAction(),
-                new ChangeIsManagedOperation(),
-                new ChangeIsVersionOperation(),
-                new ChangeIsIdentityModelOperation(),
+                new ChangeLoadingBehaviorAction { DataContainer = this.dataContainer },
+                new ChangeIsManagedOperation { DataContainer = this.dataContainer },
+                new ChangeIsVersionOperation { DataContainer = this.dataContainer },
+                new ChangeIsIdentityModelOperation { DataContainer = this.dataContainer },
                 new ChangeIsPrimaryKeyOperation(),
                 new ChangeNullabilityOperation(),
                 new ChangeHasDefaultValueOperation(),
@@ -318,7 +315,7 @@ namespace Telerik.OpenAccess.Metadata
                 new ChangeConverterOperation(),
                 new RenamePropertyOperation { DataContainer = this.dataContainer },
                 new RenameFieldOperation { DataContainer = this.dataContainer },
-                new MetaMemberTypeAttributesOperation(),
+                new MetaMemberTypeAttributesOperation { DataContainer = this.dataContainer },
             };
         }
 
