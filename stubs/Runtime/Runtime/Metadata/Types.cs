@@ -231,7 +231,7 @@ namespace Telerik.OpenAccess.Metadata
     public enum TypeAccessModifier
     {
         Public,
-        Assembly,
+        Assembly = 5,
         Internal,
         None,
     }
