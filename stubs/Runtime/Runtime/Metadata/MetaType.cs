@@ -207,6 +207,9 @@ namespace Telerik.OpenAccess.Metadata
 
         public bool ShouldUpdateSchema { get; set; }
 
+        /// <summary>Whether the schema handler drops the type's table (MetadataWorker.MarkForDropping).</summary>
+        internal bool IsMarkedForDropping { get; set; }
+
         public bool IsArtificial { get; set; }
 
         /// <summary>The type's own members, and with <paramref name="includeInherited"/> those of its base types first.</summary>

@@ -680,6 +680,10 @@ namespace Telerik.OpenAccess.Metadata
         public static void MarkForDropping(MetaItem item, bool drop)
         {
             SetUpdateSchema(drop, item);
+            if (item is MetaPersistentType)
+            {
+                ((MetaPersistentType)item).IsMarkedForDropping = drop;
+            }
         }
 
         public static MetadataContainer CloneMetadataContainer(MetadataContainer container)
@@ -767,6 +771,7 @@ namespace Telerik.OpenAccess.Metadata
                 TypeInheritanceModifier = type.TypeInheritanceModifier,
                 UseDefaultMapping = type.UseDefaultMapping,
                 ShouldUpdateSchema = type.ShouldUpdateSchema,
+                IsMarkedForDropping = type.IsMarkedForDropping,
             };
             foreach (MetaPrimitiveMember member in GetPrimitiveMembers(type))
             {

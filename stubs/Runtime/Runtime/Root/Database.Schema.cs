@@ -1,7 +1,8 @@
 // Stands in for the data-access runtime's database opened for a model's metadata and its schema
 // handler (Telerik.OpenAccess.Database, ISchemaHandler): the database is looked up and created
 // through the schema adapter, the DDL script is written from the container's tables and columns
-// (for an update, from their difference against the database's current schema) and run through
+// (for an update, from their difference against the database's current schema, dropping the tables
+// of the classes marked for dropping) and run through
 // MySqlConnector.
 using System;
 using System.Collections.Generic;
@@ -92,6 +93,11 @@ namespace Telerik.OpenAccess
             StringBuilder script = new StringBuilder();
             foreach (MetaTable table in this.TablesToUpdate())
             {
+                if (this.metadata.PersistentTypes.Any(p => p.IsMarkedForDropping && p.Table != null && p.Table.FullName == table.FullName))
+                {
+                    script.AppendFormat("DROP TABLE {0};\r\n", Quote(table));
+                    continue;
+                }
                 MetaTable existing = current.Tables.FirstOrDefault(t => string.Equals(t.Name, table.Name, StringComparison.OrdinalIgnoreCase));
                 if (existing == null)
                 {
