@@ -110,18 +110,22 @@ namespace Telerik.OpenAccess.Metadata
         Default
     }
 
+    /// <summary>
+    /// What a change set entry does; the wizards name the same change in several ways (the update
+    /// wizard's operations in lower case, its colours as create/remove), so those names share a value.
+    /// </summary>
     public enum ChangeType
     {
         Added,
-        modified,
-        deleted,
         NotSet,
         Deleted,
         Updated,
-        added,
         Changed,
-        Create,
         ChangedAndMoved,
+        added = Added,
+        deleted = Deleted,
+        modified = Updated,
+        Create = Added,
         Delete = Deleted,
         Add = Added,
         Remove = Deleted,
