@@ -444,11 +444,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 			return new LinkedElementCollection<PresentationElement>(element, SubjectDomainRoleId);
 		}
-
-		public static ModelElement GetSubject(PresentationElement element)
-		{
-			return DomainRoleInfo.GetLinkedElement(element, PresentationDomainRoleId);
-		}
 	}
 
 	[DomainObjectId("9b5c3d61-7e42-4f2a-a1d8-2c7f4e3b6a20")]
@@ -672,7 +667,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual bool IsSingleCompartmentHeaderVisible { get { return true; } }
 		public GraphObject.VGNodeFixedStates LayoutObjectFixedFlags { get; set; }
 		public LinkedElementCollection<LinkShape> FromRoleLinkShapes { get { return new LinkedElementCollection<LinkShape>(this, LinkConnectsToNode.NodesDomainRoleId); } }
-		public LinkedElementCollection<LinkShape> ToRoleLinkShapes { get { return this.FromRoleLinkShapes; } }
 	}
 
 	public abstract class LinkShape : ShapeElement
@@ -805,7 +799,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 		public string Name { get; set; }
 		public DiagramView ActiveDiagramView { get; set; }
-		public IList<DiagramView> ClientViews { get { return this.ActiveDiagramView == null ? new List<DiagramView>() : new List<DiagramView> { this.ActiveDiagramView }; } }
 		public virtual bool ShowGrid { get; set; }
 		public virtual bool SnapToGrid { get; set; }
 		/// <summary>The order of the nested shapes is their z-order here, so renumbering only clears the flag.</summary>

@@ -174,7 +174,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public Type ImplementationClass { get; internal set; }
 		public DomainClassInfo BaseDomainClass { get; internal set; }
-		public ReadOnlyCollection<DomainClassInfo> LocalDescendants { get { return this.children.AsReadOnly(); } }
 
 		public ReadOnlyCollection<DomainClassInfo> AllDescendants
 		{
@@ -202,7 +201,6 @@ namespace Microsoft.VisualStudio.Modeling
 			}
 		}
 
-		public ReadOnlyCollection<DomainRoleInfo> LocalDomainRolesPlayed { get { return this.rolesPlayed.AsReadOnly(); } }
 
 		public ReadOnlyCollection<DomainRoleInfo> AllDomainRolesPlayed
 		{
@@ -471,7 +469,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ReadOnlyCollection<DomainModelInfo> DomainModels { get { return this.models.AsReadOnly(); } }
 		public ICollection<DomainClassInfo> DomainClasses { get { return this.classes.Values.ToList(); } }
 		public ICollection<DomainRelationshipInfo> DomainRelationships { get { return this.classes.Values.OfType<DomainRelationshipInfo>().ToList(); } }
-		public ICollection<DomainPropertyInfo> DomainProperties { get { return this.properties.Values; } }
 		public ICollection<DomainRoleInfo> DomainRoles { get { return this.roles.Values; } }
 
 		internal static Guid IdOf(MemberInfo member)

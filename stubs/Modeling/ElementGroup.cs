@@ -145,7 +145,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public ReadOnlyCollection<ProtoElement> ProtoElements { get { return this.protoElements.AsReadOnly(); } }
-		public ReadOnlyCollection<ProtoElement> RootProtoElements { get { return this.protoElements.AsReadOnly(); } }
 
 		public ElementGroup CreateElementGroup(Store store)
 		{

@@ -114,7 +114,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public Store Store { get { return this.partition == null ? null : this.partition.Store; } }
 		public ElementState State { get; internal set; }
 		public bool IsDeleted { get { return this.State == ElementState.Deleted; } }
-		public bool IsDeleting { get { return this.State == ElementState.Deleting; } }
 		public bool IsActive { get { return this.State == ElementState.Active; } }
 
 		public virtual DomainClassInfo GetDomainClass()
@@ -189,7 +188,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		protected virtual void OnDeleting() { }
 		protected virtual void OnDeleted() { }
-		protected internal virtual void OnRolePlayerPositionChanged(RolePlayerOrderChangedEventArgs e) { }
 
 		protected internal static TCollection GetRoleCollection<TCollection, TElement>(ModelElement element, Guid domainRoleId)
 			where TCollection : LinkedElementCollection<TElement>
@@ -348,7 +346,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public ModelElement SourceElement { get { return this.sourceElement; } }
 		public DomainRoleInfo SourceDomainRole { get { return this.sourceRole; } }
-		public DomainRoleInfo TargetDomainRole { get { return this.sourceRole.OppositeDomainRole; } }
 
 		private List<ElementLink> Links
 		{

@@ -257,8 +257,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRelationshipInfo DomainRelationship { get { return this.DomainRole.DomainRelationship; } }
 		public ModelElement OldRolePlayer { get; private set; }
 		public ModelElement NewRolePlayer { get; private set; }
-		public Guid OldRolePlayerId { get { return this.OldRolePlayer == null ? Guid.Empty : this.OldRolePlayer.Id; } }
-		public Guid NewRolePlayerId { get { return this.NewRolePlayer == null ? Guid.Empty : this.NewRolePlayer.Id; } }
 	}
 
 	public class RolePlayerOrderChangedEventArgs : ElementEventArgs

@@ -401,7 +401,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		private readonly List<ErrorListItem> errorListItems = new List<ErrorListItem>();
 		/// <summary>The document's entries in the error list (the stand-in for the error list window).</summary>
-		public IList<ErrorListItem> ErrorListItems { get { return this.errorListItems.AsReadOnly(); } }
 		public void AddErrorListItem(ErrorListItem item) { this.errorListItems.Add(item); }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }

@@ -104,9 +104,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public ValidationController() { }
 
-		public IList<ValidationMessage> ValidationMessages { get { return this.messages.AsReadOnly(); } }
 		public IList<ValidationMessage> ErrorMessages { get { return this.messages.Where(m => m.Type == ViolationType.Error).ToList().AsReadOnly(); } }
-		public IList<ValidationMessage> WarningMessages { get { return this.messages.Where(m => m.Type == ViolationType.Warning).ToList().AsReadOnly(); } }
 
 		public void AddObserver(ValidationMessageObserver observer) { this.observers.Add(observer); }
 		public void RemoveObserver(ValidationMessageObserver observer) { this.observers.Remove(observer); }

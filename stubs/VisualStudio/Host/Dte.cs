@@ -66,9 +66,10 @@ namespace VisualStudioStandIn
         /// </summary>
         public object GetService(Type serviceType)
         {
-            if (this.shell.GetService(serviceType) != null)
+            object service = this.shell.GetService(serviceType);
+            if (service != null)
             {
-                return this.shell.GetService(serviceType);
+                return service;
             }
             if (serviceType == typeof(DTE) || serviceType == typeof(_DTE) || serviceType == typeof(DTE2) || serviceType == typeof(Microsoft.VisualStudio.Shell.Interop.SDTE))
             {
@@ -118,7 +119,6 @@ namespace VisualStudioStandIn
         public object Object { get; set; }
         public string ProgID { get; }
         public string Name { get { return this.ProgID; } }
-        public bool Connected { get { return true; } }
         public DTE DTE { get { return this.dte.DTE; } }
     }
 
@@ -152,12 +152,6 @@ namespace VisualStudioStandIn
         public event _dispSolutionEvents_ProjectAddedEventHandler ProjectAdded;
         public event _dispSolutionEvents_ProjectRemovedEventHandler ProjectRemoved;
         public event _dispSolutionEvents_ProjectRenamedEventHandler ProjectRenamed;
-
-        public void RaiseOpened() { this.Opened?.Invoke(); }
-        public void RaiseClosing() { this.BeforeClosing?.Invoke(); this.AfterClosing?.Invoke(); }
-        public void RaiseProjectAdded(Project project) { this.ProjectAdded?.Invoke(project); }
-        public void RaiseProjectRemoved(Project project) { this.ProjectRemoved?.Invoke(project); }
-        public void RaiseProjectRenamed(Project project, string oldName) { this.ProjectRenamed?.Invoke(project, oldName); }
     }
 
     public class BuildEventsStandIn
@@ -166,12 +160,6 @@ namespace VisualStudioStandIn
         public event _dispBuildEvents_OnBuildDoneEventHandler OnBuildDone;
         public event _dispBuildEvents_OnBuildProjConfigBeginEventHandler OnBuildProjConfigBegin;
         public event _dispBuildEvents_OnBuildProjConfigDoneEventHandler OnBuildProjConfigDone;
-
-        public void RaiseBuild(vsBuildScope scope, vsBuildAction action)
-        {
-            this.OnBuildBegin?.Invoke(scope, action);
-            this.OnBuildDone?.Invoke(scope, action);
-        }
     }
 
     public class ProjectItemsEventsStandIn
@@ -203,7 +191,6 @@ namespace VisualStudioStandIn
         }
 
         public void Clear() { this.Texts.Add(""); }
-        public void Animate(bool on, object animationType) { }
         public void Progress(bool inProgress, string label, int amountCompleted, int total) { }
     }
 
@@ -299,7 +286,6 @@ namespace VisualStudioStandIn
         public object Object { get; }
         public bool Visible { get; set; }
         public int HWnd { get { return 0; } }
-        public bool IsFloating { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
         public void Activate() { this.Visible = true; }
@@ -356,12 +342,6 @@ namespace VisualStudioStandIn
             return command;
         }
 
-        /// <summary>A command of a package, reached by its numeric id.</summary>
-        public void AddPackageCommand(string name, int id, Action exec)
-        {
-            this.commands.Add(StandIn.Of<Command>(new CommandStandIn(this, name, name, id) { Exec = exec }));
-        }
-
         public object AddCommandBar(string name, vsCommandBarType type, CommandBar commandBarParent, int position)
         {
             CommandBarStandIn parent = (CommandBarStandIn)StandIn.Target(commandBarParent);
@@ -370,12 +350,10 @@ namespace VisualStudioStandIn
 
         public void Raise(string name)
         {
-            CommandStandIn command = this.commands.Select(c => (CommandStandIn)StandIn.Target(c)).FirstOrDefault(c => c.Name == name);
-            if (command == null)
+            if (!this.commands.Any(c => c.Name == name))
             {
                 throw new ArgumentException("Command \"" + name + "\" is not available.");
             }
-            command.Exec?.Invoke();
         }
 
         internal void Remove(string name) { this.commands.RemoveAll(c => c.Name == name); }
@@ -399,7 +377,6 @@ namespace VisualStudioStandIn
         public string Guid { get { return "{00000000-0000-0000-0000-000000000000}"; } }
         public bool IsAvailable { get { return true; } }
         public object Bindings { get; set; }
-        public Action Exec { get; set; }
 
         public object AddControl(object owner, int position)
         {
@@ -459,7 +436,6 @@ namespace VisualStudioStandIn
         public bool Visible { get; set; }
         public bool Enabled { get; set; }
         public CommandBarControls Controls { get { return StandIn.Of<CommandBarControls>(this); } }
-        public IEnumerable<ControlStandIn> AllControls { get { return this.controls.Select(c => (ControlStandIn)StandIn.Target(c)); } }
         public int Count { get { return this.controls.Count; } }
 
         public CommandBarControl get_Item(object index)
@@ -516,7 +492,6 @@ namespace VisualStudioStandIn
         public bool Enabled { get; set; }
         public object Picture { get; set; }
         public object Mask { get; set; }
-        public CommandBarStandIn SubBar { get { return this.subBar; } }
         public CommandBar CommandBar { get { return this.subBar.Proxy; } }
         public CommandBarControls Controls { get { return this.subBar.Controls; } }
 

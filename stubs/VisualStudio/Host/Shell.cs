@@ -1,5 +1,5 @@
 // Stand-in for the services of Visual Studio's shell that a package asks for when it is sited:
-// the activity log (SVsActivityLog), whose entries are kept and printed on the console, and the
+// the activity log (SVsActivityLog), whose entries are printed on the console, and the
 // editor registry (SVsRegisterEditors), which keeps the editor factories that packages register.
 using System;
 using System.Collections.Generic;
@@ -14,13 +14,11 @@ namespace VisualStudioStandIn
 
         public ShellStandIn()
         {
-            this.ActivityLog = new List<string>();
             this.EditorFactories = new Dictionary<Guid, IVsEditorFactory>();
             this.services[typeof(SVsActivityLog)] = StandIn.Of<IVsActivityLog>(this);
             this.services[typeof(SVsRegisterEditors)] = StandIn.Of<IVsRegisterEditors>(this);
         }
 
-        public List<string> ActivityLog { get; }
         public Dictionary<Guid, IVsEditorFactory> EditorFactories { get; }
 
         public object GetService(Type serviceType)
@@ -37,9 +35,7 @@ namespace VisualStudioStandIn
 
         public int LogEntry(uint actType, string pszSource, string pszDescription)
         {
-            string entry = (__ACTIVITYLOG_ENTRYTYPE)actType + " " + pszSource + ": " + pszDescription;
-            this.ActivityLog.Add(entry);
-            Console.WriteLine("activity log: " + entry);
+            Console.WriteLine("activity log: " + (__ACTIVITYLOG_ENTRYTYPE)actType + " " + pszSource + ": " + pszDescription);
             return 0;
         }
 

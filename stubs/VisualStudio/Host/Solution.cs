@@ -94,25 +94,15 @@ namespace VisualStudioStandIn
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
     }
 
-    /// <summary>Named solution variables; those marked to persist are what a save would keep.</summary>
+    /// <summary>Named solution variables, kept for the session (the stand-in writes none into the solution file).</summary>
     public class GlobalsStandIn
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        private readonly HashSet<string> persisted = new HashSet<string>();
 
-        public IEnumerable<string> Persisted { get { return this.persisted; } }
         public bool get_VariableExists(string name) { return this.values.ContainsKey(name); }
         public object get_VariableValue(string name) { return this.values[name]; }
         public void set_VariableValue(string name, object value) { this.values[name] = value; }
-        public bool get_VariablePersists(string name) { return this.persisted.Contains(name); }
-
-        public void set_VariablePersists(string name, bool persists)
-        {
-            if (persists)
-                this.persisted.Add(name);
-            else
-                this.persisted.Remove(name);
-        }
+        public void set_VariablePersists(string name, bool persists) { }
     }
 
     public class ProjectsStandIn
@@ -302,13 +292,6 @@ namespace VisualStudioStandIn
             return full.StartsWith(root, StringComparison.OrdinalIgnoreCase)
                 ? this.project.Items.AddPath(full.Substring(root.Length), type, true)
                 : this.AddPath(Path.GetFileName(full), type, true);
-        }
-
-        public ProjectItem AddFromFileCopy(string filePath)
-        {
-            string target = Path.Combine(this.folder, Path.GetFileName(filePath));
-            File.Copy(filePath, target, true);
-            return this.AddFromFile(target);
         }
 
         public ProjectItem AddFromTemplate(string fileName, string name)

@@ -170,9 +170,6 @@ namespace Telerik.OpenAccess.Metadata
 
         public int ItemsAffected { get; private set; }
 
-        /// <summary>The provider's data container, whose model-changed action hears of each change.</summary>
-        internal IStoreDataContainer DataContainer { get; set; }
-
         protected abstract TValue Value { get; }
 
         public override bool CanExecute

@@ -53,9 +53,6 @@ namespace Telerik.OpenAccess.Metadata
 
         public int ItemsAffected { get; private set; }
 
-        /// <summary>The provider's data container, whose model-changed action hears of each change.</summary>
-        internal IStoreDataContainer DataContainer { get; set; }
-
         public IList<ComboBoxItem> AvailableItems
         {
             get
@@ -278,45 +275,51 @@ namespace Telerik.OpenAccess.Metadata
 
         public IList<IBatchOperation> GetClassBatchOperations()
         {
-            return new List<IBatchOperation>
-            {
-                new ChangeAccessModifierOperation { DataContainer = this.dataContainer },
-                new ChangeCacheStrategyOperation { DataContainer = this.dataContainer },
-                new ChangeIdentityTypeOperation { DataContainer = this.dataContainer },
+            return this.WithDataContainer(
+                new ChangeAccessModifierOperation(),
+                new ChangeCacheStrategyOperation(),
+                new ChangeIdentityTypeOperation(),
                 new ChangeInheritanceStrategyOperation(),
-                new ChangeKeyGeneratorOperation { DataContainer = this.dataContainer },
-                new ChangeConcurrencyControlOperation { DataContainer = this.dataContainer },
-                new ChangeUpdateSchemaOperation { DataContainer = this.dataContainer },
-                new ChangeNamespaceOperation { DataContainer = this.dataContainer },
-                new RenameClassOperation { DataContainer = this.dataContainer },
-                new PersistentTypeAttributesOperation { DataContainer = this.dataContainer },
-            };
+                new ChangeKeyGeneratorOperation(),
+                new ChangeConcurrencyControlOperation(),
+                new ChangeUpdateSchemaOperation(),
+                new ChangeNamespaceOperation(),
+                new RenameClassOperation(),
+                new PersistentTypeAttributesOperation());
         }
 
         public IList<IBatchOperation> GetPropertyBatchOperations()
         {
-            return new List<IBatchOperation>
-            {
-                new ChangeMemberAccessModifierOperation { DataContainer = this.dataContainer },
-                new ChangeDataAccessKindOperation { DataContainer = this.dataContainer },
-                new ChangeClrTypeOperation(() => this.GetList<Type>(ValidationDataKeys.ClrTypes)) { DataContainer = this.dataContainer },
+            return this.WithDataContainer(
+                new ChangeMemberAccessModifierOperation(),
+                new ChangeDataAccessKindOperation(),
+                new ChangeClrTypeOperation(() => this.GetList<Type>(ValidationDataKeys.ClrTypes)),
                 new ChangeSqlTypeOperation(() => this.GetList<string>(ValidationDataKeys.SqlTypes)),
                 new ChangeIsBackendCalculatedOperation(),
                 new ChangeIsBackendVersionOperation(),
-                new ChangeLoadingBehaviorAction { DataContainer = this.dataContainer },
-                new ChangeIsManagedOperation { DataContainer = this.dataContainer },
-                new ChangeIsVersionOperation { DataContainer = this.dataContainer },
-                new ChangeIsIdentityModelOperation { DataContainer = this.dataContainer },
+                new ChangeLoadingBehaviorAction(),
+                new ChangeIsManagedOperation(),
+                new ChangeIsVersionOperation(),
+                new ChangeIsIdentityModelOperation(),
                 new ChangeIsPrimaryKeyOperation(),
                 new ChangeNullabilityOperation(),
                 new ChangeHasDefaultValueOperation(),
                 new ChangeLengthOperation(),
                 new ChangeScaleOperation(),
                 new ChangeConverterOperation(),
-                new RenamePropertyOperation { DataContainer = this.dataContainer },
-                new RenameFieldOperation { DataContainer = this.dataContainer },
-                new MetaMemberTypeAttributesOperation { DataContainer = this.dataContainer },
-            };
+                new RenamePropertyOperation(),
+                new RenameFieldOperation(),
+                new MetaMemberTypeAttributesOperation());
+        }
+
+        /// <summary>Hands each operation the data container, through which the changes are reported.</summary>
+        private IList<IBatchOperation> WithDataContainer(params ResolutionActionBase[] operations)
+        {
+            foreach (ResolutionActionBase operation in operations)
+            {
+                operation.DataContainer = this.dataContainer;
+            }
+            return operations.Cast<IBatchOperation>().ToList();
         }
 
         private IEnumerable<T> GetList<T>(string key)

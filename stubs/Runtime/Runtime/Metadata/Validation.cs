@@ -340,6 +340,9 @@ namespace Telerik.OpenAccess.Metadata.Validation
 
         public string Description { get; private set; }
 
+        /// <summary>The data container of the provider that offers the action; its model-changed action hears of each change.</summary>
+        internal IStoreDataContainer DataContainer { get; set; }
+
         public virtual bool NeedsUserInput
         {
             get { return true; }

@@ -36,7 +36,7 @@ namespace Telerik.OpenAccess
         }
     }
 
-    public partial interface ISchemaHandler
+    public interface ISchemaHandler
     {
         bool DatabaseExists();
 

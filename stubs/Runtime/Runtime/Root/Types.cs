@@ -70,10 +70,6 @@ namespace Telerik.OpenAccess
         Database Database { get; }
     }
 
-    public partial interface ISchemaHandler
-    {
-    }
-
     public enum InheritanceStrategy
     {
         Horizontal,

@@ -265,8 +265,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
         }
 
         public bool IsUnique { get; set; }
-
-        public bool IsClustered { get; set; }
     }
 
     public static class MetaItemFullName
