@@ -68,8 +68,6 @@ namespace Telerik.Windows.Controls
 
     public struct ValueRange<T>
     {
-        public T Minimum { get; set; }
-
         public T Maximum { get; set; }
     }
 }

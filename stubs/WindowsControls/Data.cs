@@ -25,11 +25,6 @@ namespace Telerik.Windows.Data
         {
         }
 
-        public bool NotificationsSuspended
-        {
-            get { return this.notificationsSuspended; }
-        }
-
         public void AddRange(IEnumerable<T> items)
         {
             bool wasSuspended = this.notificationsSuspended;
@@ -107,15 +102,6 @@ namespace Telerik.Windows.Data
     public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor>
     {
         public event EventHandler<EventArgs> ItemChanged;
-
-        protected void OnItemChanged(EventArgs e)
-        {
-            EventHandler<EventArgs> handler = this.ItemChanged;
-            if (handler != null)
-            {
-                handler(this, e);
-            }
-        }
     }
 
     public class ColumnGroupDescriptor : DependencyObject, IGroupDescriptor
@@ -146,73 +132,13 @@ namespace Telerik.Windows.Data
 
     public class DataErrorsChangedEventArgs : EventArgs
     {
-        public DataErrorsChangedEventArgs(string propertyName)
-        {
-            this.PropertyName = propertyName;
-        }
-
-        public string PropertyName { get; private set; }
     }
 
-    // Keeps values attached to data items (for example the expanded state of a row).
     public class ItemAttachedStorage
     {
-        private readonly Dictionary<object, Dictionary<string, object>> values = new Dictionary<object, Dictionary<string, object>>();
-
-        public void SetValue(object item, string name, object value)
-        {
-            Dictionary<string, object> itemValues;
-            if (!this.values.TryGetValue(item, out itemValues))
-            {
-                itemValues = new Dictionary<string, object>();
-                this.values[item] = itemValues;
-            }
-
-            itemValues[name] = value;
-        }
-
-        public bool TryGetValue(object item, string name, out object value)
-        {
-            Dictionary<string, object> itemValues;
-            value = null;
-            return this.values.TryGetValue(item, out itemValues) && itemValues.TryGetValue(name, out value);
-        }
-
-        public void Clear()
-        {
-            this.values.Clear();
-        }
     }
 
-    // Keeps the measured height of each item's data cells.
     public class ItemDataCellPresenterHeightStorage
     {
-        private readonly Dictionary<object, double> heights = new Dictionary<object, double>();
-
-        public void SetHeight(object item, double height)
-        {
-            this.heights[item] = height;
-        }
-
-        public double GetHeight(object item)
-        {
-            double height;
-            return this.heights.TryGetValue(item, out height) ? height : double.NaN;
-        }
-
-        public void Clear()
-        {
-            this.heights.Clear();
-        }
-    }
-}
-
-namespace Telerik.Windows.Data.Selection
-{
-    public enum SelectionUnit
-    {
-        FullRow,
-        Cell,
-        Mixed
     }
 }

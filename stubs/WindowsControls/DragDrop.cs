@@ -68,11 +68,6 @@ namespace Telerik.Windows.DragDrop
             element.SetValue(AllowCapturedDragProperty, value);
         }
 
-        public static bool GetAllowCapturedDrag(DependencyObject element)
-        {
-            return (bool)element.GetValue(AllowCapturedDragProperty);
-        }
-
         public static void AddDragOverHandler(UIElement element, EventHandler<DragEventArgs> handler) { element.AddHandler(DragOverEvent, handler); }
         public static void RemoveDragOverHandler(UIElement element, EventHandler<DragEventArgs> handler) { element.RemoveHandler(DragOverEvent, handler); }
         public static void AddDragLeaveHandler(UIElement element, EventHandler<DragEventArgs> handler) { element.AddHandler(DragLeaveEvent, handler); }
@@ -134,6 +129,5 @@ namespace Telerik.Windows.DragDrop.Resources
 {
     public abstract class DataConverter
     {
-        public abstract object ConvertTo(object data, string format);
     }
 }

@@ -88,8 +88,6 @@ namespace Telerik.Windows.Controls.GridView
 
         public event EventHandler<GridViewFilteredEventArgs> Filtered;
 
-        public event EventHandler<GridViewDataLoadingEventArgs> DataLoading;
-
         public bool AutoGenerateColumns { get; set; } = true;
 
         public bool ShowGroupPanel { get; set; } = true;
@@ -454,20 +452,9 @@ namespace Telerik.Windows.Controls.Data
     }
 }
 
-namespace Telerik.Windows.Controls.GridView.Commands
-{
-    public static class RadGridViewCommands
-    {
-        public static readonly RoutedUICommand MoveLeft = new RoutedUICommand("MoveLeft", "MoveLeft", typeof(RadGridViewCommands));
-    }
-}
-
 namespace Telerik.Windows.Controls.GridView.Grouping
 {
     public class GridViewColumnGroup
     {
-        public string Name { get; set; }
-
-        public object Header { get; set; }
     }
 }

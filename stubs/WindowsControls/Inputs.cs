@@ -14,8 +14,6 @@ namespace Telerik.Windows.Controls
 
         public double Maximum { get; set; } = 100d;
 
-        public double SmallChange { get; set; } = 1d;
-
         public string SelectedText { get; private set; }
 
         // The value moves by delta and stays within the bounds.
@@ -33,8 +31,6 @@ namespace Telerik.Windows.Controls
 
     public class RadDateTimePicker : Control
     {
-        public DateTime? SelectedValue { get; set; }
-
         public CultureInfo Culture { get; set; }
     }
 }

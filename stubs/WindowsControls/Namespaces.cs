@@ -7,7 +7,21 @@ namespace Telerik.Windows.Controls.Commands
     }
 }
 
+namespace Telerik.Windows.Controls.GridView.Commands
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
 namespace Telerik.Windows.Controls.GridView.Dirty
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace Telerik.Windows.Data.Selection
 {
     internal static class NamespaceMarker
     {

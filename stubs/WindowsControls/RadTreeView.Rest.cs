@@ -19,20 +19,11 @@ namespace Telerik.Windows.Controls
         public static readonly DependencyProperty IsLoadOnDemandEnabledProperty = DependencyProperty.Register(
             "IsLoadOnDemandEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false, OnIsLoadOnDemandEnabledPropertyChanged));
 
-        public static readonly DependencyProperty SelectionModeProperty = DependencyProperty.Register(
-            "SelectionMode", typeof(SelectionMode), typeof(RadTreeView), new PropertyMetadata(SelectionMode.Single, OnSelectionModeChanged));
-
         public static readonly DependencyProperty IsDragDropEnabledProperty = DependencyProperty.Register(
             "IsDragDropEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false, OnIsDragDropEnabledPropertyChanged));
 
         public static readonly DependencyProperty IsTriStateModeProperty = DependencyProperty.Register(
             "IsTriStateMode", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false, OnIsTriStateModeChanged));
-
-        public static readonly DependencyProperty IsRootLinesEnabledProperty = DependencyProperty.Register(
-            "IsRootLinesEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(true, OnIsRootLinesEnabledChanged));
-
-        public static readonly DependencyProperty IsLineEnabledProperty = DependencyProperty.Register(
-            "IsLineEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false, OnIsLineEnabledChanged));
 
         public static readonly DependencyProperty IsOptionElementsEnabledProperty = DependencyProperty.Register(
             "IsOptionElementsEnabled", typeof(bool), typeof(RadTreeView), new PropertyMetadata(false, OnIsOptionElementsEnabledChanged));
@@ -45,9 +36,6 @@ namespace Telerik.Windows.Controls
 
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
             "SelectedItem", typeof(object), typeof(RadTreeView), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnSelectedItemChanged));
-
-        public static readonly DependencyProperty ExpanderStyleProperty = DependencyProperty.Register(
-            "ExpanderStyle", typeof(Style), typeof(RadTreeView), new PropertyMetadata(null, OnExpanderStylePropertyChanged));
 
         private static readonly Point invalidTouchPoint = new Point(double.NaN, double.NaN);
 
@@ -73,12 +61,6 @@ namespace Telerik.Windows.Controls
         {
             get { return (bool)this.GetValue(IsLoadOnDemandEnabledProperty); }
             set { this.SetValue(IsLoadOnDemandEnabledProperty, value); }
-        }
-
-        public SelectionMode SelectionMode
-        {
-            get { return (SelectionMode)this.GetValue(SelectionModeProperty); }
-            set { this.SetValue(SelectionModeProperty, value); }
         }
 
         public bool IsDragDropEnabled

@@ -23,8 +23,6 @@ namespace Telerik.Windows.Controls
 
         public bool IsExpanded { get; set; }
 
-        public bool IsSelected { get; set; }
-
         public bool IsCheckBoxEnabled { get; set; }
 
         public bool IsDragOver { get; set; }

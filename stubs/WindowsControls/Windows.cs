@@ -12,11 +12,6 @@ namespace Telerik.Windows
         {
         }
 
-        public RadRoutedEventArgs(RoutedEvent routedEvent)
-            : base(routedEvent)
-        {
-        }
-
         public RadRoutedEventArgs(RoutedEvent routedEvent, object source)
             : base(routedEvent, source)
         {
