@@ -28,8 +28,7 @@ namespace VisualStudioStandIn
             this.StatusBarObject = new StatusBarStandIn();
             this.OutputWindowObject = new OutputWindowStandIn();
             this.Windows = StandIn.Of<Windows2>(new WindowsStandIn(this));
-            this.EventsObject = new EventsStandIn();
-            this.Events = StandIn.Of<Events2>(this.EventsObject);
+            this.Events = StandIn.Of<Events2>(new EventsStandIn());
         }
 
         public DTE2 Proxy { get; }
@@ -38,7 +37,6 @@ namespace VisualStudioStandIn
         /// <summary>Visual Studio's installed item templates: one folder per language, each template unpacked in a folder named after its file.</summary>
         public string ItemTemplatesFolder { get; set; }
         public string Name { get { return "Visual Studio stand-in"; } }
-        public string RegistryRoot { get { return @"Software\Microsoft\VisualStudio\12.0"; } }
         public SolutionStandIn SolutionObject { get { return this.solution; } }
         public Solution Solution { get { return this.solution.Proxy; } }
         public Commands Commands { get; }
@@ -51,12 +49,11 @@ namespace VisualStudioStandIn
         public EnvDTE.Windows Windows { get; }
         public ToolWindows ToolWindows { get { return StandIn.Of<ToolWindows>(this); } }
         public OutputWindow OutputWindow { get { return this.OutputWindowObject.Proxy; } }
-        public Window MainWindow { get { return StandIn.Of<Window>(new WindowStandIn("Main", null)); } }
+        public Window MainWindow { get { return StandIn.Of<Window>(new WindowStandIn(null)); } }
         public ItemOperations ItemOperations { get { return StandIn.Of<ItemOperations>(new ItemOperationsStandIn()); } }
         public ObjectExtenders ObjectExtenders { get { return StandIn.Of<ObjectExtenders>(new ObjectExtendersStandIn()); } }
         public object ActiveSolutionProjects { get { return this.solution.Projects.Cast<object>().Take(1).ToArray(); } }
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
-        public EventsStandIn EventsObject { get; }
         public Events Events { get; }
         public ShellStandIn Shell { get { return this.shell; } }
 
@@ -101,7 +98,7 @@ namespace VisualStudioStandIn
         /// <summary>The add-in object that Visual Studio hands to OnConnection.</summary>
         public AddIn CreateAddIn(object addinObject, string progId)
         {
-            return StandIn.Of<AddIn>(new AddInStandIn(this, addinObject, progId));
+            return StandIn.Of<AddIn>(new AddInStandIn(this, addinObject));
         }
     }
 
@@ -109,16 +106,13 @@ namespace VisualStudioStandIn
     {
         private readonly Dte dte;
 
-        public AddInStandIn(Dte dte, object addinObject, string progId)
+        public AddInStandIn(Dte dte, object addinObject)
         {
             this.dte = dte;
             this.Object = addinObject;
-            this.ProgID = progId;
         }
 
         public object Object { get; set; }
-        public string ProgID { get; }
-        public string Name { get { return this.ProgID; } }
         public DTE DTE { get { return this.dte.DTE; } }
     }
 
@@ -127,13 +121,11 @@ namespace VisualStudioStandIn
     {
         public EventsStandIn()
         {
-            this.SolutionEventsObject = new SolutionEventsStandIn();
-            this.SolutionEvents = StandIn.Of<SolutionEvents>(this.SolutionEventsObject);
+            this.SolutionEvents = StandIn.Of<SolutionEvents>(new SolutionEventsStandIn());
             this.BuildEvents = StandIn.Of<BuildEvents>(new BuildEventsStandIn());
             this.ProjectItemsEvents = StandIn.Of<ProjectItemsEvents>(new ProjectItemsEventsStandIn());
         }
 
-        public SolutionEventsStandIn SolutionEventsObject { get; }
         public SolutionEvents SolutionEvents { get; }
         public BuildEvents BuildEvents { get; }
         public ProjectItemsEvents ProjectItemsEvents { get; }
@@ -189,9 +181,6 @@ namespace VisualStudioStandIn
             get { return this.Texts.LastOrDefault() ?? ""; }
             set { this.Texts.Add(value); }
         }
-
-        public void Clear() { this.Texts.Add(""); }
-        public void Progress(bool inProgress, string label, int amountCompleted, int total) { }
     }
 
     public class OutputWindowStandIn
@@ -206,18 +195,11 @@ namespace VisualStudioStandIn
         public OutputWindow Proxy { get; }
         public OutputWindowPanes OutputWindowPanes { get { return StandIn.Of<OutputWindowPanes>(this); } }
         public IEnumerable<PaneStandIn> Panes { get { return this.panes.Select(p => (PaneStandIn)StandIn.Target(p)); } }
-        public int Count { get { return this.panes.Count; } }
-
         public OutputWindowPane Add(string name)
         {
             OutputWindowPane pane = StandIn.Of<OutputWindowPane>(new PaneStandIn(name));
             this.panes.Add(pane);
             return pane;
-        }
-
-        public OutputWindowPane Item(object index)
-        {
-            return index is string ? this.panes.First(p => p.Name == (string)index) : this.panes[(int)index - 1];
         }
 
         public IEnumerator GetEnumerator() { return this.panes.GetEnumerator(); }
@@ -257,7 +239,7 @@ namespace VisualStudioStandIn
             {
                 // vsWindowKindOutput: the output window; other kinds are empty windows.
                 object content = key == "{34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3}" ? (object)this.dte.OutputWindow : null;
-                window = StandIn.Of<Window>(new WindowStandIn(key, content));
+                window = StandIn.Of<Window>(new WindowStandIn(content));
                 this.windows.Add(key, window);
             }
             return window;
@@ -266,23 +248,19 @@ namespace VisualStudioStandIn
         public Window CreateToolWindow2(AddIn addin, string assemblyLocation, string progId, string caption, string guidPosition, ref object controlObject)
         {
             controlObject = Activator.CreateInstance(Type.GetType(progId + ", " + System.Reflection.AssemblyName.GetAssemblyName(assemblyLocation).FullName));
-            Window window = StandIn.Of<Window>(new WindowStandIn(caption, controlObject));
+            Window window = StandIn.Of<Window>(new WindowStandIn(controlObject));
             this.windows[guidPosition.ToUpperInvariant()] = window;
             return window;
         }
-
-        public IEnumerator GetEnumerator() { return this.windows.Values.GetEnumerator(); }
     }
 
     public class WindowStandIn
     {
-        public WindowStandIn(string caption, object content)
+        public WindowStandIn(object content)
         {
-            this.Caption = caption;
             this.Object = content;
         }
 
-        public string Caption { get; set; }
         public object Object { get; }
         public bool Visible { get; set; }
         public int HWnd { get { return 0; } }
@@ -295,8 +273,7 @@ namespace VisualStudioStandIn
     public class ItemOperationsStandIn
     {
         public vsPromptResult PromptToSave { get { return vsPromptResult.vsPromptResultYes; } }
-        public void Navigate(string url, vsNavigateOptions options) { Console.WriteLine("navigate: " + url); }
-        public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(fileName, null)); }
+        public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
     }
 
     public class ObjectExtendersStandIn
@@ -320,15 +297,9 @@ namespace VisualStudioStandIn
 
         public CommandsStandIn(Dte dte) { this.dte = dte; }
 
-        public int Count { get { return this.commands.Count; } }
         public IEnumerable<string> Names { get { return this.commands.Select(c => c.Name); } }
 
         public IEnumerator GetEnumerator() { return this.commands.ToList().GetEnumerator(); }
-
-        public Command Item(object index, int id)
-        {
-            return index is string ? this.commands.FirstOrDefault(c => c.Name == (string)index) : this.commands[(int)index - 1];
-        }
 
         public Command AddNamedCommand2(AddIn addin, string name, string buttonText, string tooltip, bool msoButton, object bitmap, ref object[] contextUIGuids, int vsCommandStatusValue, int commandStyleFlags, vsCommandControlType controlType)
         {
@@ -374,14 +345,11 @@ namespace VisualStudioStandIn
         public string Name { get; }
         public string Caption { get; }
         public int ID { get; }
-        public string Guid { get { return "{00000000-0000-0000-0000-000000000000}"; } }
-        public bool IsAvailable { get { return true; } }
-        public object Bindings { get; set; }
 
         public object AddControl(object owner, int position)
         {
             CommandBarStandIn bar = (CommandBarStandIn)StandIn.Target(owner);
-            return bar.AddButton(this.Caption, this.Name, position);
+            return bar.AddButton(this.Caption, position);
         }
 
         public void Delete()
@@ -401,7 +369,6 @@ namespace VisualStudioStandIn
         }
 
         public object Proxy { get; }
-        public int Count { get { return this.bars.Count; } }
 
         public CommandBar get_Item(object index)
         {
@@ -417,8 +384,6 @@ namespace VisualStudioStandIn
             }
             return bar;
         }
-
-        public IEnumerator GetEnumerator() { return this.bars.GetEnumerator(); }
     }
 
     public class CommandBarStandIn
@@ -433,27 +398,20 @@ namespace VisualStudioStandIn
 
         public CommandBar Proxy { get; }
         public string Name { get; set; }
-        public bool Visible { get; set; }
-        public bool Enabled { get; set; }
         public CommandBarControls Controls { get { return StandIn.Of<CommandBarControls>(this); } }
         public int Count { get { return this.controls.Count; } }
 
-        public CommandBarControl get_Item(object index)
-        {
-            return index is string ? this.controls.FirstOrDefault(c => c.Caption == (string)index) : this.controls[(int)index - 1];
-        }
-
         public IEnumerator GetEnumerator() { return this.controls.ToList().GetEnumerator(); }
 
-        public CommandBarControl AddButton(string caption, string commandName, int position)
+        public CommandBarControl AddButton(string caption, int position)
         {
-            return this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, commandName, null), typeof(CommandBarButton)), position);
+            return this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, null), typeof(CommandBarButton)), position);
         }
 
         public CommandBarPopup AddPopup(string caption, int position)
         {
             CommandBarStandIn sub = new CommandBarStandIn(caption);
-            return (CommandBarPopup)this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, null, sub), typeof(CommandBarPopup)), position);
+            return (CommandBarPopup)this.Insert(StandIn.Of<CommandBarControl>(new ControlStandIn(this, caption, sub), typeof(CommandBarPopup)), position);
         }
 
         private CommandBarControl Insert(CommandBarControl control, int position)
@@ -466,8 +424,6 @@ namespace VisualStudioStandIn
         {
             this.controls.RemoveAll(c => StandIn.Target(c) == control);
         }
-
-        public void Delete() { this.controls.Clear(); }
     }
 
     public class ControlStandIn
@@ -475,25 +431,21 @@ namespace VisualStudioStandIn
         private readonly CommandBarStandIn parent;
         private readonly CommandBarStandIn subBar;
 
-        public ControlStandIn(CommandBarStandIn parent, string caption, string commandName, CommandBarStandIn subBar)
+        public ControlStandIn(CommandBarStandIn parent, string caption, CommandBarStandIn subBar)
         {
             this.parent = parent;
             this.Caption = caption;
-            this.CommandName = commandName;
             this.subBar = subBar;
             this.Enabled = true;
         }
 
         public string Caption { get; set; }
-        public string CommandName { get; }
         public string TooltipText { get; set; }
         public bool BeginGroup { get; set; }
         public bool Visible { get; set; }
         public bool Enabled { get; set; }
         public object Picture { get; set; }
-        public object Mask { get; set; }
         public CommandBar CommandBar { get { return this.subBar.Proxy; } }
-        public CommandBarControls Controls { get { return this.subBar.Controls; } }
 
         public void Delete(object temporary) { this.parent.Remove(this); }
     }

@@ -35,11 +35,9 @@ namespace VisualStudioStandIn
         public string FullName { get; private set; } = "";
         public string FileName { get { return this.FullName; } }
         public bool IsOpen { get { return this.FullName.Length > 0; } }
-        public int Count { get { return this.projects.Count; } }
         public Projects Projects { get { return StandIn.Of<Projects>(new ProjectsStandIn(this.projects)); } }
         public IList<Project> ProjectList { get { return this.projects; } }
         public DTE DTE { get { return this.dte.DTE; } }
-        public DTE Parent { get { return this.dte.DTE; } }
         public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
         public GlobalsStandIn GlobalsObject { get; } = new GlobalsStandIn();
         public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }); } }
@@ -67,11 +65,6 @@ namespace VisualStudioStandIn
             }
         }
 
-        public Project Item(object index)
-        {
-            return index is string ? this.projects.FirstOrDefault(p => p.UniqueName == (string)index || p.Name == (string)index) : this.projects[(int)index - 1];
-        }
-
         /// <summary>The .vstemplate of the named item template for a language, among the installed ones.</summary>
         public string GetProjectItemTemplate(string templateName, string language)
         {
@@ -88,8 +81,6 @@ namespace VisualStudioStandIn
         {
             return this.projects.Select(p => ((ProjectStandIn)StandIn.Target(p)).Find(fileName)).FirstOrDefault(i => i != null);
         }
-
-        public IEnumerator GetEnumerator() { return this.projects.GetEnumerator(); }
 
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
     }
@@ -150,7 +141,6 @@ namespace VisualStudioStandIn
         public string Name { get { return Path.GetFileNameWithoutExtension(this.FullName); } }
         public string UniqueName { get { return this.FullName.Substring(Path.GetDirectoryName(this.solution.FullName).Length + 1); } }
         public bool Saved { get; set; } = true;
-        public bool IsDirty { get { return !this.Saved; } }
         public DTE DTE { get { return this.solution.DTE; } }
         public Projects Collection { get { return this.solution.Projects; } }
         public ProjectItems ProjectItems { get { return this.items.Proxy; } }
@@ -340,9 +330,8 @@ namespace VisualStudioStandIn
         public string ItemType { get; }
         public bool IsFolder { get { return this.ItemType == null; } }
         public ProjectItemsStandIn Children { get; }
-        public string Name { get { return Path.GetFileName(this.FullPath); } set { } }
+        public string Name { get { return Path.GetFileName(this.FullPath); } }
         public short FileCount { get { return 1; } }
-        public bool Saved { get; set; } = true;
         public string Kind { get { return this.IsFolder ? Constants.vsProjectItemKindPhysicalFolder : Constants.vsProjectItemKindPhysicalFile; } }
         public Project ContainingProject { get { return this.project.Proxy; } }
         public ProjectItems Collection { get { return this.owner.Proxy; } }
@@ -367,9 +356,7 @@ namespace VisualStudioStandIn
         }
 
         public string get_FileNames(short index) { return this.FullPath; }
-        public string FileNames(short index) { return this.FullPath; }
-        public bool get_IsOpen(string viewKind) { return false; }
-        public Window Open(string viewKind) { return StandIn.Of<Window>(new WindowStandIn(this.Name, null)); }
+        public Window Open(string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
         public void Save(string fileName) { this.project.Save(""); }
         public void Remove() { this.owner.Remove(this); }
 
@@ -451,7 +438,6 @@ namespace VisualStudioStandIn
 
         public string Name { get; }
         public object Value { get; set; }
-        public object Object { get { return this.Value; } set { this.Value = value; } }
     }
 
     public class VSProjectStandIn
@@ -471,9 +457,7 @@ namespace VisualStudioStandIn
         public ReferencesStandIn(ProjectStandIn project) { this.project = project; }
 
         public int Count { get { return this.project.ReferenceList.Count; } }
-        public Project ContainingProject { get { return this.project.Proxy; } }
         public IEnumerator GetEnumerator() { return this.project.ReferenceList.ToList().GetEnumerator(); }
-        public Reference Item(object index) { return index is string ? this.Find((string)index) : this.project.ReferenceList[(int)index - 1]; }
         public Reference Find(string identity) { return this.project.ReferenceList.FirstOrDefault(r => string.Equals(r.Identity, identity, StringComparison.OrdinalIgnoreCase)); }
 
         public Reference Add(string path)
@@ -514,7 +498,6 @@ namespace VisualStudioStandIn
         public prjReferenceType Type { get { return prjReferenceType.prjReferenceTypeAssembly; } }
         public Project SourceProject { get { return this.project.Proxy.Collection.Cast<Project>().FirstOrDefault(p => p.Name == this.Name); } }
         public Project ContainingProject { get { return this.project.Proxy; } }
-        public References Collection { get { return StandIn.Of<References>(new ReferencesStandIn(this.project)); } }
 
         public void Remove()
         {

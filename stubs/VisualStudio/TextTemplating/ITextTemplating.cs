@@ -2,7 +2,6 @@
 // service); the rest of the T4 engine comes from the Mono.TextTemplating package (3.0.0). The code generation
 // host only takes its assembly and namespace for the templates' references and imports. The service
 // itself (STextTemplating) is handed out by the host stand-in (Host/TextTemplatingService.cs).
-using System.Text;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace Microsoft.VisualStudio.TextTemplating.VSHost
@@ -19,9 +18,5 @@ namespace Microsoft.VisualStudio.TextTemplating.VSHost
     public interface ITextTemplatingCallback
     {
         void ErrorCallback(bool warning, string message, int line, int column);
-
-        void SetFileExtension(string extension);
-
-        void SetOutputEncoding(Encoding encoding, bool fromOutputDirective);
     }
 }
