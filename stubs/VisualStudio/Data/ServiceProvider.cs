@@ -6,7 +6,7 @@ using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
 namespace Microsoft.VisualStudio.Data
 {
-    public class ServiceProvider : IServiceProvider, IDisposable
+    public class ServiceProvider : IServiceProvider
     {
         private static readonly Guid IUnknown = new Guid("00000000-0000-0000-C000-000000000046");
 
@@ -47,11 +47,6 @@ namespace Microsoft.VisualStudio.Data
             {
                 Marshal.Release(pointer);
             }
-        }
-
-        public void Dispose()
-        {
-            this.provider = null;
         }
     }
 }
