@@ -202,6 +202,11 @@ namespace VisualStudioStandIn
             return pane;
         }
 
+        public OutputWindowPane Item(object index)
+        {
+            return index is string ? this.panes.First(p => p.Name == (string)index) : this.panes[(int)index - 1];
+        }
+
         public IEnumerator GetEnumerator() { return this.panes.GetEnumerator(); }
     }
 
