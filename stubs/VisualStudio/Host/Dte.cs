@@ -204,7 +204,13 @@ namespace VisualStudioStandIn
 
         public OutputWindowPane Item(object index)
         {
-            return index is string ? this.panes.First(p => p.Name == (string)index) : this.panes[(int)index - 1];
+            // As Visual Studio does, a name that no pane has is an invalid argument.
+            OutputWindowPane pane = index is string ? this.panes.FirstOrDefault(p => p.Name == (string)index) : this.panes[(int)index - 1];
+            if (pane == null)
+            {
+                throw new ArgumentException("No output window pane " + index, "index");
+            }
+            return pane;
         }
 
         public IEnumerator GetEnumerator() { return this.panes.GetEnumerator(); }
