@@ -7,7 +7,6 @@ namespace Telerik.OpenAccess.Activation { internal static class NamespaceMarker 
 namespace Telerik.OpenAccess.Common.MetadataHelper { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Common.UI.Views.CustomAttributes { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Config.Core { internal static class NamespaceMarker { } }
-namespace Telerik.OpenAccess.Config.References { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Config.Util { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Config.Xml.Querying { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Core { internal static class NamespaceMarker { } }
@@ -19,7 +18,6 @@ namespace Telerik.OpenAccess.DO.Schema { internal static class NamespaceMarker {
 namespace Telerik.OpenAccess.Data.Common.VisualStudio { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.DbSchema { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Descriptor { internal static class NamespaceMarker { } }
-namespace Telerik.OpenAccess.Design.Wizard.Pages { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Diagnostics.Tracing { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Editor.Common { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Extensibility.Metadata { internal static class NamespaceMarker { } }
@@ -36,8 +34,6 @@ namespace Telerik.OpenAccess.Migrations.Metadata.Schema { internal static class 
 namespace Telerik.OpenAccess.OAstorePlatform.ProviderFacet { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.ProfiledAdoProviderAdapters { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.QA { internal static class NamespaceMarker { } }
-namespace Telerik.OpenAccess.RT.OID { internal static class NamespaceMarker { } }
-namespace Telerik.OpenAccess.Runtime.KeyGenerator { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Runtime.Schema.Export.Xml { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.RuntimeAdapter.ObjectScope { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.SDK { internal static class NamespaceMarker { } }
@@ -47,5 +43,6 @@ namespace Telerik.OpenAccess.SDK.Utilities { internal static class NamespaceMark
 namespace Telerik.OpenAccess.SPI.Util { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Util.BackendConsts { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.VS { internal static class NamespaceMarker { } }
+namespace Telerik.OpenAccess.Web.UI { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Xsd { internal static class NamespaceMarker { } }
 namespace Telerik.VS.Data.Design.MappingMigration.Commands { internal static class NamespaceMarker { } }

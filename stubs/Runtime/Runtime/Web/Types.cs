@@ -166,10 +166,6 @@ namespace Telerik.OpenAccess.Web
         }
     }
 
-    public class OpenAccessLinqDataSourceProjection
-    {
-    }
-
     public class OpenAccessLinqDataSourceTableConverter
     {
     }

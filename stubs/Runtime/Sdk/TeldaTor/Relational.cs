@@ -243,14 +243,6 @@ namespace TeldaTor.Relational.metadata
 			return null;
 		}
 
-		public virtual RelationalColumn getColumn(string name)
-		{
-			foreach (RelationalColumn c in cols)
-				if (string.Equals(c.name, name, StringComparison.OrdinalIgnoreCase))
-					return c;
-			return null;
-		}
-
 		internal static T[] Add<T>(T[] items, T item)
 		{
 			List<T> l = items == null ? new List<T>() : new List<T>(items);

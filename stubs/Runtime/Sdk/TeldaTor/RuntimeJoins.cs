@@ -179,11 +179,6 @@ namespace TeldaTor.storagemanager
 			smf = builder.createStorageManagerFactory();
 		}
 
-		public bool isClosed()
-		{
-			return smf == null;
-		}
-
 		public void close(string reason)
 		{
 			if (smf != null)

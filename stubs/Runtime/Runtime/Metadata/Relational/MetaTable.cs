@@ -263,8 +263,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
         {
             get { return this.columns; }
         }
-
-        public bool IsUnique { get; set; }
     }
 
     public static class MetaItemFullName

@@ -55,12 +55,6 @@ namespace Telerik.OpenAccess.RT.sql
         }
     }
 
-    public class MdDsTypeChangedEvent
-    {
-    }
-
-    public delegate void MdDsTypeChangedListenerDelegate(object sender, MdDsTypeChangedEvent e);
-
     /// <summary>A command prepared on a connection.</summary>
     public class PreparedStatement
     {
