@@ -147,18 +147,10 @@ namespace Telerik.OpenAccess.Exceptions
 
     public class AuthorizationException : OpenAccessException
     {
-        public AuthorizationException(string message)
-            : base(message)
-        {
-        }
     }
 
     /// <summary>Raised when no licence allows an operation.</summary>
     public class LicensingException : OpenAccessException
     {
-        public LicensingException(string message)
-            : base(message)
-        {
-        }
     }
 }

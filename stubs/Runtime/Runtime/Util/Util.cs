@@ -105,11 +105,6 @@ namespace Telerik.OpenAccess.Util
     {
         private readonly object data;
 
-        public DragDropLocal(object data)
-        {
-            this.data = data;
-        }
-
         public object GetObject()
         {
             return this.data;

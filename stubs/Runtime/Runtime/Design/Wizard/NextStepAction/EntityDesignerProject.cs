@@ -22,12 +22,6 @@ namespace Telerik.OpenAccess.Design.Wizard.NextStepAction
 	// A designer collection of a project: its name and its folder.
 	public class ProjectItemCollection
 	{
-		public ProjectItemCollection(string name, string fullPath)
-		{
-			this.Name = name;
-			this.FullPath = fullPath;
-		}
-
 		public string Name { get; private set; }
 		public string FullPath { get; private set; }
 	}

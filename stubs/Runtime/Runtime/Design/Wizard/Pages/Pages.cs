@@ -19,11 +19,6 @@ namespace Telerik.OpenAccess.Design.Wizard.Pages
 
     public class ModelFirstFileChangedEventArgs : EventArgs
     {
-        public ModelFirstFileChangedEventArgs(string modelFileName)
-        {
-            this.ModelFileName = modelFileName;
-        }
-
         public string ModelFileName { get; private set; }
     }
 
