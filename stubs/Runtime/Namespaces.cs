@@ -41,6 +41,7 @@ namespace Telerik.OpenAccess.SDK.Upgrade { internal static class NamespaceMarker
 namespace Telerik.OpenAccess.SDK.Upgrade.Present.View.GenerationSelection { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.SDK.Utilities { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.SPI.Util { internal static class NamespaceMarker { } }
+namespace Telerik.OpenAccess.Sdk.RT { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Util.BackendConsts { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.VS { internal static class NamespaceMarker { } }
 namespace Telerik.OpenAccess.Web.UI { internal static class NamespaceMarker { } }

@@ -143,14 +143,6 @@ namespace Telerik.OpenAccess.Metadata
     }
 }
 
-namespace Telerik.OpenAccess.Metadata.Fluent
-{
-    /// <summary>The base of the fluent mapping classes that generated code derives from.</summary>
-    public abstract class FluentMetadataSource : MetadataSource
-    {
-    }
-}
-
 namespace Telerik.OpenAccess.Metadata
 {
     /// <summary>A model read from a mapping XML; the kinds of source are told apart by their type only.</summary>

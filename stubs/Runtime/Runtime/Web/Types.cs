@@ -11,30 +11,6 @@ using System.Web.UI.WebControls;
 
 namespace Telerik.OpenAccess.Web
 {
-    public enum DataSourceState
-    {
-        Where,
-        WhereParameters,
-        GroupBy,
-        OrderBy,
-        GroupByParameters,
-        OrderByParameters,
-        OrderGroupsBy,
-        AutoGenerateWhereClause,
-        AutoGenerateOrderByClause,
-        OrderGroupsByParameters,
-        Select,
-        SelectParameters,
-        EnableInsert,
-        EnableUpdate,
-        EnableDelete,
-        DeleteParameters,
-        InsertParameters,
-        UpdateParameters,
-        ContextTypeName,
-        EntitySetName,
-    }
-
     public class OpenAccessLinqDataSource : DataSourceControl
     {
         private readonly ParameterCollection[] parameters = Enumerable.Range(0, 8).Select(i => new ParameterCollection()).ToArray();
