@@ -79,8 +79,6 @@ namespace Telerik.OpenAccess.Metadata
 
         ValidationDetailType Type { get; }
 
-        MetaItem Item { get; }
-
         IEnumerable<IResolutionAction> Actions { get; }
     }
 

@@ -123,8 +123,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
         public string SqlType { get; set; }
 
-        public string Type { get; set; }
-
         public bool? IsNullable { get; set; }
 
         public int? Length { get; set; }

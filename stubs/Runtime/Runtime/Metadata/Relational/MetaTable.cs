@@ -235,7 +235,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
     public class MetaIndex : MetaSchemaItem
     {
         private MetaTable table;
-        private readonly List<MetaColumn> columns = new List<MetaColumn>();
 
         public MetaTable Table
         {
@@ -257,11 +256,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
                     value.Indexes.Add(this);
                 }
             }
-        }
-
-        public IList<MetaColumn> Columns
-        {
-            get { return this.columns; }
         }
     }
 
