@@ -235,7 +235,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
     public class MetaIndex : MetaSchemaItem
     {
         private MetaTable table;
-        private readonly List<MetaColumn> columns = new List<MetaColumn>();
 
         public MetaTable Table
         {
@@ -258,13 +257,6 @@ namespace Telerik.OpenAccess.Metadata.Relational
                 }
             }
         }
-
-        public IList<MetaColumn> Columns
-        {
-            get { return this.columns; }
-        }
-
-        public bool IsUnique { get; set; }
     }
 
     public static class MetaItemFullName
