@@ -81,6 +81,7 @@ namespace Telerik.Data.Dsl {
 		[DescriptionResource("Telerik.Data.Dsl.DomainFunctionType/PersistentType.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		PersistentType = 4 /*0x0004*/,
 		NonQuery = Void, Scalar = PrimitiveType, ComplexType = CustomShape, TypedResult = CustomShape, Rows = CustomShape,
+		VoidFunction = Void, Primitive = PrimitiveType, Complex = CustomShape, Persistent = PersistentType,
 	}
 	/// <summary>
 	/// Mask for the type of an element.

@@ -18,9 +18,6 @@ namespace Telerik.OpenAccess.Tools
     /// </summary>
     public class ReferenceUpgradeManager
     {
-        private const string WebSiteKind = "{E24C65DC-7377-472B-9ABA-BC803B73C61A}";
-        private const string WebApplicationKind = "{349C5851-65DF-11DA-9384-00065B846F21}";
-
         private readonly ServiceContainer context = new ServiceContainer();
         private readonly UpgradeToolLoggerService logger = new UpgradeToolLoggerService();
         private readonly List<Reference> outdated = new List<Reference>();
@@ -115,12 +112,7 @@ namespace Telerik.OpenAccess.Tools
 
         public static VisualStudioProjectSystem GetApplicationType(IServiceProvider serviceProvider, Project project)
         {
-            string kind = project.Kind == null ? string.Empty : project.Kind.ToUpperInvariant();
-            if (kind == WebSiteKind)
-            {
-                return VisualStudioProjectSystem.WebSite;
-            }
-            return kind == WebApplicationKind ? VisualStudioProjectSystem.WebApplication : VisualStudioProjectSystem.WindowsApplication;
+            return Telerik.OpenAccess.Common.UI.Utils.GetApplicationType(serviceProvider, project);
         }
     }
 }

@@ -407,7 +407,7 @@ namespace Telerik.Data.Dsl.DslPackage
             var methods = docData.Model.DomainMethods.Where(x => object.ReferenceEquals(x.DomainMethodReturnShape, returnShape));
             foreach (var method in methods)
             {
-                SetMethodReturnShape(method, DomainFunctionType.Void, "Void");
+                SetMethodReturnShape(method, DomainFunctionType.VoidFunction, "Void");
             }
 
             returnShape.Delete();
@@ -475,7 +475,7 @@ namespace Telerik.Data.Dsl.DslPackage
             }
 
             // Void return shapes can be deleted only if they are not used by a method.
-            if (returnShape.DomainMethodType != DomainFunctionType.Void)
+            if (returnShape.DomainMethodType != DomainFunctionType.VoidFunction)
             {
                 return true;
             }

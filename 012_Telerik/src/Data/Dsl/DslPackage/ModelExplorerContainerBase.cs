@@ -82,39 +82,10 @@ namespace Telerik.Data.Dsl.DslPackage
             {
                 ModelRootTreeNode root = new ModelRootTreeNode(container.Name);
                 this.objectModelBrowser.Nodes.Add(root);
-                BuildSchemaNodes(root, container);
+                new SchemaTreeViewBuilder(this.objectModelBrowser).BuildSchemaNodes(root, container);
                 root.Expand();
             }
             this.objectModelBrowser.EndUpdate();
-        }
-
-        /// <summary>
-        /// One node per schema with its tables (and their columns), views and stored procedures.
-        /// </summary>
-        private static void BuildSchemaNodes(TreeNode root, MetadataContainer container)
-        {
-            foreach (string schema in container.Tables.Concat(container.Views).Select(t => t.SchemaName).Concat(container.StoredProcedures.Select(p => p.SchemaName)).Distinct())
-            {
-                SchemaTreeNode schemaNode = new SchemaTreeNode(container, schema);
-                schemaNode.TablesNode = new GroupTablesTreeNode(container, schema, "Tables");
-                schemaNode.ViewsNode = new GroupViewsTreeNode(container, schema, "Views");
-                GroupStoredProceduresTreeNode procedures = new GroupStoredProceduresTreeNode(container, schema, "Stored Procedures");
-                foreach (MetaTable table in container.Tables.Concat(container.Views).Where(t => t.SchemaName == schema))
-                {
-                    TreeNode tableNode = table is MetaView ? (TreeNode)new ViewTreeNode((MetaView)table) : new TableTreeNode(table);
-                    foreach (MetaColumn column in table.Columns)
-                    {
-                        tableNode.Nodes.Add(new ColumnTreeNode(column));
-                    }
-                    (table is MetaView ? schemaNode.ViewsNode : (TreeNode)schemaNode.TablesNode).Nodes.Add(tableNode);
-                }
-                foreach (MetaStoredProcedure procedure in container.StoredProcedures.Where(p => p.SchemaName == schema))
-                {
-                    procedures.Nodes.Add(new StoredProcedureTreeNode(procedure));
-                }
-                schemaNode.Nodes.AddRange(new TreeNode[] { schemaNode.TablesNode, schemaNode.ViewsNode, procedures });
-                root.Nodes.Add(schemaNode);
-            }
         }
 
         /// <summary>

@@ -488,10 +488,10 @@ namespace Telerik.Data.Dsl.DslPackage
                 {
                     domainFunctionType = value;
 
-                    IsCustomShapeSelected = value == DomainFunctionType.CustomShape;
+                    IsCustomShapeSelected = value == DomainFunctionType.Complex;
                     OnPropertyChanged(() => DomainFunctionType);
 
-                    if (domainFunctionType == DomainFunctionType.CustomShape)
+                    if (domainFunctionType == DomainFunctionType.Complex)
                     {
                         if (StoredProcedureParameterCollection != null)
                         {
@@ -622,7 +622,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 {
                     parameters = value;
                     OnPropertyChanged(() => StoredProcedureParameterCollection);
-                    if (domainFunctionType == DomainFunctionType.CustomShape)
+                    if (domainFunctionType == DomainFunctionType.Complex)
                     {
                         CanCreateComplexType = (value != null);
                     }
@@ -761,26 +761,26 @@ namespace Telerik.Data.Dsl.DslPackage
                 return;
             }
 
-            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.PrimitiveType)
+            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.Primitive)
             {
                 // Matched by display name, so byte[] is found through the name "ByteArray".
                 SelectedCLRType = CLRTypes.FirstOrDefault(x => string.Equals(GetCLRTypeName(x), CurrentReturnShape.Name));
-                this.DomainFunctionType = DomainFunctionType.PrimitiveType;
+                this.DomainFunctionType = DomainFunctionType.Primitive;
                 return;
             }
 
-            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.CustomShape)
+            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.Complex)
             {
                 SelectedReturnShape = CurrentReturnShape;
-                this.DomainFunctionType = DomainFunctionType.CustomShape;
+                this.DomainFunctionType = DomainFunctionType.Complex;
                 return;
             }
 
-            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.PersistentType)
+            if (CurrentReturnShape.DomainMethodType == DomainFunctionType.Persistent)
             {
                 SelectedMetaType = PersistentTypes.FirstOrDefault(x => string.Equals(x.Name, CurrentReturnShape.Name)
                     && string.Equals(x.Namespace, CurrentReturnShape.Namespace));
-                this.DomainFunctionType = DomainFunctionType.PersistentType;
+                this.DomainFunctionType = DomainFunctionType.Persistent;
                 return;
             }
 
@@ -874,13 +874,13 @@ namespace Telerik.Data.Dsl.DslPackage
                 case DomainFunctionType.Void:
                     MapVoidToDomainMethod();
                     break;
-                case DomainFunctionType.PrimitiveType:
+                case DomainFunctionType.Primitive:
                     MapPrimitiveTypeToDomainMethod();
                     break;
-                case DomainFunctionType.PersistentType:
+                case DomainFunctionType.Persistent:
                     MapPersistentTypeToDomainMethod();
                     break;
-                case DomainFunctionType.CustomShape:
+                case DomainFunctionType.Complex:
                     MapComplexTypeToDomainMethod();
                     break;
                 default:
@@ -931,7 +931,7 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             if (SelectedReturnShape != null)
             {
-                SelectedReturnShape.DomainMethodType = DomainFunctionType.CustomShape;
+                SelectedReturnShape.DomainMethodType = DomainFunctionType.Complex;
             }
         }
 
@@ -960,13 +960,13 @@ namespace Telerik.Data.Dsl.DslPackage
             if (SelectedCLRType != null)
             {
                 string shapeName = GetCLRTypeName(SelectedCLRType);
-                SelectedReturnShape = GetShapeFromModel(DomainFunctionType.PrimitiveType, shapeName, SelectedCLRType.Namespace, domainModel);
+                SelectedReturnShape = GetShapeFromModel(DomainFunctionType.Primitive, shapeName, SelectedCLRType.Namespace, domainModel);
                 if (SelectedReturnShape == null)
                 {
                     SelectedReturnShape = new DomainMethodReturnShape(domainModel.Store);
                     SelectedReturnShape.Name = shapeName;
                     SelectedReturnShape.Namespace = SelectedCLRType.Namespace;
-                    SelectedReturnShape.DomainMethodType = DomainFunctionType.PrimitiveType;
+                    SelectedReturnShape.DomainMethodType = DomainFunctionType.Primitive;
                 }
             }
         }
@@ -983,7 +983,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 DomainClass typeFromModel = DomainModelHelper.GetElement<DomainClass>(this.domainModel.Store, elementGuid);
                 if (typeFromModel != null)
                 {
-                    DomainMethodReturnShape persistentShapeFromModel = GetShapeFromModel(DomainFunctionType.PersistentType, typeFromModel.Name, typeFromModel.Namespace, domainModel);
+                    DomainMethodReturnShape persistentShapeFromModel = GetShapeFromModel(DomainFunctionType.Persistent, typeFromModel.Name, typeFromModel.Namespace, domainModel);
                     if (persistentShapeFromModel != null)
                     {
                         SelectedReturnShape = persistentShapeFromModel;
@@ -992,7 +992,7 @@ namespace Telerik.Data.Dsl.DslPackage
                     else
                     {
                         SelectedReturnShape = new DomainMethodReturnShape(this.domainModel.Store);
-                        SelectedReturnShape.DomainMethodType = DomainFunctionType.PersistentType;
+                        SelectedReturnShape.DomainMethodType = DomainFunctionType.Persistent;
                         SelectedReturnShape.Name = typeFromModel.Name;
                         // An empty class namespace falls back to the model namespace, which
                         // matches the fallback in GetShapeFromModel.
@@ -1060,15 +1060,15 @@ namespace Telerik.Data.Dsl.DslPackage
                 IsSelectedMetaTypeValid = true;
                 IsSelectedReturnShapeValid = true;
                 HasMultipleResultSetWithCorrectResultType = true;
-                if (DomainFunctionType == DomainFunctionType.PrimitiveType)
+                if (DomainFunctionType == DomainFunctionType.Primitive)
                 {
                     IsSelectedCLRTypeValid = SelectedCLRType != null;
                 }
-                else if (DomainFunctionType == DomainFunctionType.PersistentType)
+                else if (DomainFunctionType == DomainFunctionType.Persistent)
                 {
                     IsSelectedMetaTypeValid = SelectedMetaType != null;
                 }
-                else if (DomainFunctionType == DomainFunctionType.CustomShape)
+                else if (DomainFunctionType == DomainFunctionType.Complex)
                 {
                     ValidateCustomShapeName(ComboValue);
                     IsSelectedReturnShapeValid = SelectedReturnShape != null;
@@ -1083,15 +1083,15 @@ namespace Telerik.Data.Dsl.DslPackage
                     }
                 }
             }
-            else if (string.Equals(propertyName, "SelectedCLRType") && DomainFunctionType == DomainFunctionType.PrimitiveType)
+            else if (string.Equals(propertyName, "SelectedCLRType") && DomainFunctionType == DomainFunctionType.Primitive)
             {
                 IsSelectedCLRTypeValid = SelectedCLRType != null;
             }
-            else if (string.Equals(propertyName, "SelectedMetaType") && DomainFunctionType == DomainFunctionType.PersistentType)
+            else if (string.Equals(propertyName, "SelectedMetaType") && DomainFunctionType == DomainFunctionType.Persistent)
             {
                 IsSelectedMetaTypeValid = SelectedMetaType != null;
             }
-            else if (string.Equals(propertyName, "SelectedReturnShape") && DomainFunctionType == DomainFunctionType.CustomShape)
+            else if (string.Equals(propertyName, "SelectedReturnShape") && DomainFunctionType == DomainFunctionType.Complex)
             {
                 IsSelectedReturnShapeValid = SelectedReturnShape != null;
             }
@@ -1178,7 +1178,7 @@ namespace Telerik.Data.Dsl.DslPackage
             PersistentTypes = container.PersistentTypes;
             // Lists only the Complex shapes, because other kinds are chosen through the type
             // lists.
-            ReturnShapes = domainModel.DomainMethodReturnShapes.Where(x => x.DomainMethodType == DomainFunctionType.CustomShape).ToList();
+            ReturnShapes = domainModel.DomainMethodReturnShapes.Where(x => x.DomainMethodType == DomainFunctionType.Complex).ToList();
             if (editMode)
             {
                 SetSelectedShape(CurrentMethod);

@@ -22,13 +22,7 @@ namespace Telerik.Data.Dsl.DslPackage
 
         public void ShuwUpgradeProjectView()
         {
-            Telerik.OpenAccess.Tools.ReferenceUpgradeManager manager = new Telerik.OpenAccess.Tools.ReferenceUpgradeManager(this.project.DTE.Solution);
-            if (manager.IsForUpgrade)
-            {
-                manager.UpgradeProject();
-            }
-            // The log is shown whether or not an upgrade was done.
-            manager.ShowLog();
+            Telerik.OpenAccess.Tools.MappingMigration.Utils.UpdateAssemblyReferences(this.project);
         }
     }
 }
