@@ -31,9 +31,6 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		}
 
 		/// <summary>
-		/// The new root must not have a parent; the old root is detached.
-		/// </summary>
-		/// <summary>
 		/// An element added to a document becomes its root.
 		/// </summary>
 		public virtual Document addContent(Element element)
@@ -41,6 +38,9 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			return setRootElement(element);
 		}
 
+		/// <summary>
+		/// The new root must not have a parent; the old root is detached.
+		/// </summary>
 		public virtual Document setRootElement(Element rootElement)
 		{
 			if (rootElement != null && rootElement.parent != null)
