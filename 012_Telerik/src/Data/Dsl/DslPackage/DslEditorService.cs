@@ -16,14 +16,6 @@ using Telerik.VS.Data.Design.CommonHelpers;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
-    internal sealed partial class DslServiceLocator
-    {
-        partial void RegisterEditorService()
-        {
-            this.RegisterService<IDslEditorService>(new DslEditorService());
-        }
-    }
-
     /// <summary>
     /// The package's editor service: each editor creates its view model, hands it the model it
     /// works on and shows the view model's view.

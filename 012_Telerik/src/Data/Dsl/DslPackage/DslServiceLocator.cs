@@ -7,7 +7,7 @@ namespace Telerik.Data.Dsl.DslPackage
     /// The package's service locator: services registered with it first, then those of the
     /// package's service provider, which the package sets in Initialize.
     /// </summary>
-    internal sealed partial class DslServiceLocator : IDslServiceLocator
+    internal sealed class DslServiceLocator : IDslServiceLocator
     {
         private static readonly DslServiceLocator instance = new DslServiceLocator();
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -15,13 +15,8 @@ namespace Telerik.Data.Dsl.DslPackage
         private DslServiceLocator()
         {
             this.RegisterService<IDslUIService>(new DslUIService());
-            this.RegisterEditorService();
+            this.RegisterService<IDslEditorService>(new DslEditorService());
         }
-
-        /// <summary>
-        /// Registers the editor service (in DslEditorService.cs).
-        /// </summary>
-        partial void RegisterEditorService();
 
         public static DslServiceLocator Instance
         {

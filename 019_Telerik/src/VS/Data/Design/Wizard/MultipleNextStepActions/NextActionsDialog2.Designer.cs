@@ -1,7 +1,5 @@
 namespace Telerik.VS.Data.Design.Wizard.MultipleNextStepActions
 {
-    // Compiles on its own too (the buttons are bound to the form's handlers by name), so the form
-    // can stay out of the build without this part.
     public partial class NextActionsDialog2 : System.Windows.Forms.Form
     {
         private NextActionGridViewControl nextActionGridViewControl;
@@ -20,11 +18,11 @@ namespace Telerik.VS.Data.Design.Wizard.MultipleNextStepActions
             this.btnOK.Location = new System.Drawing.Point(316, 224);
             this.btnOK.Name = "btnOK";
             this.btnOK.Text = "OK";
-            this.btnOK.Click += (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), this, "btnOK_Click");
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             this.btnCancel.Location = new System.Drawing.Point(397, 224);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Text = "Cancel";
-            this.btnCancel.Click += (System.EventHandler)System.Delegate.CreateDelegate(typeof(System.EventHandler), this, "btnCancel_Click");
+            this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             this.AcceptButton = this.btnOK;
             this.CancelButton = this.btnCancel;
             this.ClientSize = new System.Drawing.Size(484, 259);
