@@ -13,7 +13,6 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		private Element virtualParent;
 		private bool emptyIfExtValue;
 		private int emptyExtValueCount;
-		private System.Collections.IList linked;
 
 		/// <summary>
 		/// False for an element the model keeps but does not write to its file.
@@ -21,14 +20,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public bool SaveElement { get; set; } = true;
 
 		/// <summary>
-		/// Ties the elements of a list together, so each knows the others it is written with.
+		/// Ties the elements of a list together; no element reads the others back, so nothing is kept.
 		/// </summary>
 		public static void link(System.Collections.IList elements)
 		{
-			foreach (MdElement e in elements)
-			{
-				e.linked = elements;
-			}
 		}
 
 		public MdElement(string name)
