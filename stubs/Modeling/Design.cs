@@ -138,10 +138,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 
 		public ElementTypeDescriptor(ICustomTypeDescriptor parent, Type modelElementType) : base(parent)
 		{
-			this.ModelElementType = modelElementType;
 		}
-
-		public Type ModelElementType { get; private set; }
 
 		public ModelElement ModelElement { get; private set; }
 
@@ -202,24 +199,9 @@ namespace Microsoft.VisualStudio.Modeling.Design
 	{
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName, string f1Keyword, string tooltip, ElementGroupPrototype prototype, ICollection<ToolboxItemFilterAttribute> filter)
 		{
-			this.Id = id;
-			this.Position = position;
 			this.DisplayName = displayName;
 			this.Bitmap = bitmap;
-			this.TabNameId = tabNameId;
-			this.TabName = tabName;
-			this.F1Keyword = f1Keyword;
-			this.Tooltip = tooltip;
-			this.Prototype = prototype;
 			this.Filter = filter.ToList();
 		}
-
-		public string Id { get; private set; }
-		public int Position { get; private set; }
-		public string TabNameId { get; private set; }
-		public string TabName { get; private set; }
-		public string F1Keyword { get; private set; }
-		public string Tooltip { get; private set; }
-		public ElementGroupPrototype Prototype { get; private set; }
 	}
 }

@@ -16,7 +16,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public PointD(double x, double y) : this() { this.X = x; this.Y = y; }
 		public double X { get; set; }
 		public double Y { get; set; }
-		public bool IsEmpty { get { return this.X == 0 && this.Y == 0; } }
 		public static PointF ToPointF(PointD p) { return new PointF((float)p.X, (float)p.Y); }
 		public static PointD operator +(PointD a, SizeD b) { return new PointD(a.X + b.Width, a.Y + b.Height); }
 		public static bool operator ==(PointD a, PointD b) { return a.X == b.X && a.Y == b.Y; }
@@ -31,7 +30,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public SizeD(double width, double height) : this() { this.Width = width; this.Height = height; }
 		public double Width { get; set; }
 		public double Height { get; set; }
-		public bool IsEmpty { get { return this.Width == 0 && this.Height == 0; } }
 	}
 
 	public struct RectangleD
@@ -82,14 +80,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	public static class DiagramBrushes
 	{
 		public static readonly StyleSetResourceId ShapeBackground = new StyleSetResourceId(string.Empty, "ShapeBackground");
-		public static readonly StyleSetResourceId ShapeBackgroundSelected = new StyleSetResourceId(string.Empty, "ShapeBackgroundSelected");
 		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
 		public static readonly StyleSetResourceId DiagramText = new StyleSetResourceId(string.Empty, "DiagramText");
-		public static readonly StyleSetResourceId ShapeTitleBackground = new StyleSetResourceId(string.Empty, "ShapeTitleBackground");
 		public static readonly StyleSetResourceId DiagramBackground = new StyleSetResourceId(string.Empty, "DiagramBackground");
 		public static readonly StyleSetResourceId ConnectionLineDecorator = new StyleSetResourceId(string.Empty, "ConnectionLineDecorator");
-		public static readonly StyleSetResourceId CommentText = new StyleSetResourceId(string.Empty, "CommentText");
-		public static readonly StyleSetResourceId CompartmentBackground = new StyleSetResourceId(string.Empty, "CompartmentBackground");
 		public static readonly StyleSetResourceId Selection = new StyleSetResourceId(string.Empty, "Selection");
 	}
 
@@ -98,15 +92,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public static readonly StyleSetResourceId ShapeOutline = new StyleSetResourceId(string.Empty, "ShapeOutline");
 		public static readonly StyleSetResourceId ConnectionLine = new StyleSetResourceId(string.Empty, "ConnectionLine");
 		public static readonly StyleSetResourceId ConnectionLineDecorator = new StyleSetResourceId(string.Empty, "ConnectionLineDecorator");
-		public static readonly StyleSetResourceId DiagramOutline = new StyleSetResourceId(string.Empty, "DiagramOutline");
-		public static readonly StyleSetResourceId CompartmentOutline = new StyleSetResourceId(string.Empty, "CompartmentOutline");
 	}
 
 	public static class DiagramFonts
 	{
 		public static readonly StyleSetResourceId ShapeText = new StyleSetResourceId(string.Empty, "ShapeText");
-		public static readonly StyleSetResourceId ShapeTitle = new StyleSetResourceId(string.Empty, "ShapeTitle");
-		public static readonly StyleSetResourceId CommentText = new StyleSetResourceId(string.Empty, "CommentText");
 	}
 
 	public class BrushSettings
@@ -137,7 +127,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public float Size { get; set; }
 		public FontStyle Style { get; set; }
 		public bool Bold { get { return (this.Style & FontStyle.Bold) != 0; } set { this.Style = value ? this.Style | FontStyle.Bold : this.Style & ~FontStyle.Bold; } }
-		public bool Italic { get { return (this.Style & FontStyle.Italic) != 0; } set { this.Style = value ? this.Style | FontStyle.Italic : this.Style & ~FontStyle.Italic; } }
 	}
 
 	/// <summary>The brushes, pens and fonts that a shape overrides, by resource id.</summary>
@@ -204,14 +193,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		{
 			this.Name = fieldName;
 			this.AnchoringBehavior = new AnchoringBehavior();
-			this.DefaultVisibility = true;
 		}
 
 		public string Name { get; private set; }
 		public AnchoringBehavior AnchoringBehavior { get; private set; }
 		public bool DefaultFocusable { get; set; }
 		public bool DefaultSelectable { get; set; }
-		public bool DefaultVisibility { get; set; }
 		public AccessibleStates DefaultAccessibleState { get; set; }
 		public virtual object GetValue(ShapeElement parentShape) { return null; }
 		public virtual void SetValue(ShapeElement parentShape, object value) { }
@@ -254,19 +241,17 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class AssociatedPropertyInfo
 	{
-		public AssociatedPropertyInfo(Guid propertyId) { this.PropertyId = propertyId; }
-		public Guid PropertyId { get; private set; }
+		public AssociatedPropertyInfo(Guid propertyId) { }
 	}
 
 	public abstract class Decorator
 	{
 		protected Decorator(ShapeField field) { this.Field = field; }
 		public ShapeField Field { get; private set; }
-		public Guid AssociatedPropertyId { get; private set; }
 
 		/// <summary>Shows the value of a domain property in this decorator's field.</summary>
-		public void AssociateValueWith(Store store, Guid domainPropertyId) { this.AssociatedPropertyId = domainPropertyId; }
-		public void AssociateValueWith(Store store, AssociatedPropertyInfo propertyInfo) { this.AssociatedPropertyId = propertyInfo.PropertyId; }
+		public void AssociateValueWith(Store store, Guid domainPropertyId) { }
+		public void AssociateValueWith(Store store, AssociatedPropertyInfo propertyInfo) { }
 		public void UpdateDecoratorHostShapes(ModelElement element, Guid domainClassId) { }
 		public virtual bool RequiresHost { get { return false; } }
 		public virtual void ConfigureHostShape(ShapeElement parentShape) { }
@@ -276,9 +261,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class ShapeDecorator : Decorator
 	{
-		public ShapeDecorator(ShapeField field, ShapeDecoratorPosition position, PointD offset) : base(field) { this.Position = position; this.Offset = offset; }
-		public ShapeDecoratorPosition Position { get; private set; }
-		public PointD Offset { get; private set; }
+		public ShapeDecorator(ShapeField field, ShapeDecoratorPosition position, PointD offset) : base(field) { }
 	}
 
 	public class ExpandCollapseDecorator : ShapeDecorator
@@ -288,9 +271,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class ConnectorDecorator : Decorator
 	{
-		public ConnectorDecorator(ShapeField field, ConnectorDecoratorPosition position, PointD offset) : base(field) { this.Position = position; this.Offset = offset; }
-		public ConnectorDecoratorPosition Position { get; private set; }
-		public PointD Offset { get; private set; }
+		public ConnectorDecorator(ShapeField field, ConnectorDecoratorPosition position, PointD offset) : base(field) { }
 	}
 
 	public class LinkDecorator
@@ -343,8 +324,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 
 	public class DiagramPointEventArgs : DiagramEventArgs
 	{
-		public DiagramPointEventArgs(DiagramClientView view, PointD point) : base(view) { this.MousePosition = point; }
-		public PointD MousePosition { get; private set; }
+		public DiagramPointEventArgs(DiagramClientView view, PointD point) : base(view) { }
 	}
 
 	public class DiagramKeyEventArgs : DiagramEventArgs
@@ -353,7 +333,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public Keys KeyCode { get; private set; }
 		public Keys KeyData { get { return this.KeyCode; } }
 		public bool Control { get; set; }
-		public bool Shift { get; set; }
 		public bool Alt { get; set; }
 	}
 
@@ -382,9 +361,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual Cursor GetCursor(Cursor currentCursor, DiagramClientView diagramClientView, PointD mousePosition) { return currentCursor; }
 	}
 
-	public interface IConnectionType { }
-
-	public abstract class ConnectionType : IConnectionType
+	public abstract class ConnectionType
 	{
 		public virtual bool IsValidSourceAndTarget(ShapeElement sourceShapeElement, ShapeElement targetShapeElement) { return true; }
 		public virtual bool CanCreateConnection(ShapeElement sourceShapeElement, ShapeElement targetShapeElement, ref string connectionWarning) { return this.IsValidSourceAndTarget(sourceShapeElement, targetShapeElement); }
@@ -488,7 +465,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected ShapeElement(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 
 		public LinkedElementCollection<ShapeElement> NestedChildShapes { get { return new LinkedElementCollection<ShapeElement>(this, ParentShapeContainsNestedChildShapes.ParentShapeDomainRoleId); } }
-		public LinkedElementCollection<ShapeElement> RelativeChildShapes { get { return this.NestedChildShapes; } }
 		public ShapeElement ParentShape
 		{
 			get { return (ShapeElement)DomainRoleInfo.GetLinkedElement(this, ParentShapeContainsNestedChildShapes.NestedChildShapesDomainRoleId); }
@@ -666,7 +642,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected NodeShape(Partition partition, params PropertyAssignment[] propertyAssignments) : base(partition, propertyAssignments) { }
 		public virtual bool IsSingleCompartmentHeaderVisible { get { return true; } }
 		public GraphObject.VGNodeFixedStates LayoutObjectFixedFlags { get; set; }
-		public LinkedElementCollection<LinkShape> FromRoleLinkShapes { get { return new LinkedElementCollection<LinkShape>(this, LinkConnectsToNode.NodesDomainRoleId); } }
 	}
 
 	public abstract class LinkShape : ShapeElement
@@ -707,7 +682,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public CompartmentDescription(string name, string title) { this.Name = name; this.Title = title; }
 		public string Name { get; private set; }
 		public string Title { get; private set; }
-		public bool IsDefaultCollapsed { get; set; }
 	}
 
 	public delegate IList ElementListGetter(ModelElement element);
@@ -718,7 +692,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ElementListCompartmentDescription(string name, string title, Color titleFillColor, bool allowCustomTitleFillColor, Color compartmentFillColor, bool allowCustomCompartmentFillColor, FontSettings titleFont, FontSettings itemFont, bool isDefaultCollapsed)
 			: base(name, title)
 		{
-			this.IsDefaultCollapsed = isDefaultCollapsed;
 		}
 	}
 
@@ -750,12 +723,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			: base(compartmentId)
 		{
 			this.ImageGetter = imageGetter;
-			this.DisplayPropertyId = displayPropertyId;
 			this.DomainClassId = domainClassId;
 			this.ElementListGetter = elementListGetter;
 		}
 
-		public Guid DisplayPropertyId { get; private set; }
 		public Guid DomainClassId { get; private set; }
 		public ElementListGetter ElementListGetter { get; private set; }
 		public DisplayImageGetter ImageGetter { get; set; }
@@ -782,7 +753,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected virtual CompartmentMapping[] GetCompartmentMappings(Type melType) { return new CompartmentMapping[0]; }
 		public CompartmentMapping[] GetCompartmentMappings() { return this.GetCompartmentMappings(this.ModelElement == null ? null : this.ModelElement.GetType()); }
 		public void SetShowHideState(bool hidden) { foreach (ElementListCompartment c in this.NestedChildShapes.OfType<ElementListCompartment>()) c.SetShowHideState(hidden); }
-		public ReadOnlyCollection<Compartment> Compartments { get { return this.NestedChildShapes.OfType<Compartment>().ToList().AsReadOnly(); } }
 		public ElementListCompartment FindCompartment(string name) { return this.NestedChildShapes.OfType<ElementListCompartment>().FirstOrDefault(c => c.Name == name); }
 	}
 
@@ -904,7 +874,6 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public void ZoomIn() { this.ZoomFactor *= 1.25f; }
 		public void ZoomOut() { this.ZoomFactor /= 1.25f; }
 		public void ZoomAtViewCenter(float zoomFactor) { this.ZoomFactor = zoomFactor; }
-		public void EnsureVisible(RectangleD bounds) { }
 		public void Invalidate(RectangleD bounds) { }
 	}
 

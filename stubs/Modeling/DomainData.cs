@@ -26,8 +26,7 @@ namespace Microsoft.VisualStudio.Modeling
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class DomainModelOwnerAttribute : Attribute
 	{
-		public DomainModelOwnerAttribute(Type domainModelType) { this.DomainModelType = domainModelType; }
-		public Type DomainModelType { get; private set; }
+		public DomainModelOwnerAttribute(Type domainModelType) { }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -62,7 +61,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public PropagatesCopyOption PropagatesCopy { get; set; }
 		// callers pass the framework's or their own enum of the same names
 		public object Multiplicity { get; set; }
-		public bool IsPropertyGenerator { get; set; }
 	}
 
 	public sealed class DomainMemberInfo
@@ -160,10 +158,8 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		internal readonly List<DomainClassInfo> classes = new List<DomainClassInfo>();
 
-		public Type ImplementationType { get; internal set; }
 		public DomainModel Instance { get; internal set; }
 		public IMonikerResolver MonikerResolver { get { return this.Instance.Store.FindMonikerResolver(this.Id); } }
-		public ReadOnlyCollection<DomainClassInfo> DomainClasses { get { return this.classes.AsReadOnly(); } }
 	}
 
 	public class DomainClassInfo : DomainObjectInfo
@@ -361,9 +357,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public PropagatesCopyOption PropagatesCopy { get; internal set; }
 		public bool IsEmbedding { get { return this.DomainRelationship.IsEmbedding && this.IsSource; } }
 		public bool IsEmbedded { get { return this.DomainRelationship.IsEmbedding && !this.IsSource; } }
-		public bool IsMany { get { return this.Multiplicity == Multiplicity.ZeroMany || this.Multiplicity == Multiplicity.OneMany; } }
-		public bool IsPropertyGenerator { get; internal set; }
-		public PropertyInfo LinkPropertyInfo { get; internal set; }
 
 		public ModelElement GetRolePlayer(ElementLink link) { return link.GetRolePlayer(this.Id); }
 		public ModelElement GetLinkedElement(ModelElement rolePlayer) { return this.OppositeDomainRole.GetLinkedElements(rolePlayer).FirstOrDefault(); }
@@ -467,9 +460,6 @@ namespace Microsoft.VisualStudio.Modeling
 		}
 
 		public ReadOnlyCollection<DomainModelInfo> DomainModels { get { return this.models.AsReadOnly(); } }
-		public ICollection<DomainClassInfo> DomainClasses { get { return this.classes.Values.ToList(); } }
-		public ICollection<DomainRelationshipInfo> DomainRelationships { get { return this.classes.Values.OfType<DomainRelationshipInfo>().ToList(); } }
-		public ICollection<DomainRoleInfo> DomainRoles { get { return this.roles.Values; } }
 
 		internal static Guid IdOf(MemberInfo member)
 		{
@@ -490,7 +480,6 @@ namespace Microsoft.VisualStudio.Modeling
 			info.Id = model.Id;
 			info.Name = model.GetType().Name;
 			info.FullName = model.GetType().FullName;
-			info.ImplementationType = model.GetType();
 			info.Instance = model;
 			model.DomainModelInfo = info;
 			this.models.Add(info);
@@ -566,13 +555,11 @@ namespace Microsoft.VisualStudio.Modeling
 				role.FullName = rel.FullName + "." + r.Name;
 				role.DomainModel = info;
 				role.DomainRelationship = rel;
-				role.LinkPropertyInfo = pi;
 				role.IsSource = ra.Order == DomainRoleOrder.Source;
 				role.PropertyName = ra.PropertyName;
 				role.Multiplicity = ra.Multiplicity == null ? Multiplicity.ZeroMany : (Multiplicity)Enum.Parse(typeof(Multiplicity), ra.Multiplicity.ToString());
 				role.PropagatesDelete = ra.PropagatesDelete;
 				role.PropagatesCopy = ra.PropagatesCopy;
-				role.IsPropertyGenerator = ra.IsPropertyGenerator;
 				role.RolePlayer = this.FindDomainClass(pi.PropertyType);
 				if (role.RolePlayer != null)
 				{

@@ -81,7 +81,6 @@ namespace Microsoft.VisualStudio.Modeling
 	public abstract class ProtoElementBase
 	{
 		public Guid DomainClassId { get; protected set; }
-		public Guid ElementId { get; protected set; }
 	}
 
 	[Serializable]
@@ -90,7 +89,6 @@ namespace Microsoft.VisualStudio.Modeling
 		internal ProtoElement(ModelElement element)
 		{
 			this.DomainClassId = element.GetDomainClass().Id;
-			this.ElementId = element.Id;
 			this.Values = element.GetDomainClass().AllDomainProperties.Where(p => p.Kind == DomainPropertyKind.Normal).ToDictionary(p => p.Id, p => p.GetValue(element));
 		}
 

@@ -166,7 +166,6 @@ namespace Microsoft.VisualStudio.Modeling
 			foreach (ModelElement e in closure)
 			{
 				e.State = ElementState.Deleting;
-				e.OnDeleting();
 				store.RuleManager.ElementDeleting(t, e);
 			}
 			for (int i = closure.Count - 1; i >= 0; i--)
@@ -181,13 +180,9 @@ namespace Microsoft.VisualStudio.Modeling
 				p.ElementDirectory.Remove(e);
 				e.State = ElementState.Deleted;
 				t.AddUndo(() => { p.ElementDirectory.Add(e); e.State = ElementState.Active; });
-				e.OnDeleted();
 				store.RuleManager.ElementDeleted(t, e);
 			}
 		}
-
-		protected virtual void OnDeleting() { }
-		protected virtual void OnDeleted() { }
 
 		protected internal static TCollection GetRoleCollection<TCollection, TElement>(ModelElement element, Guid domainRoleId)
 			where TCollection : LinkedElementCollection<TElement>
@@ -484,13 +479,9 @@ namespace Microsoft.VisualStudio.Modeling
 		public override object GetValueAsObject(ModelElement element) { return this.GetValue((TElement)element); }
 		public override void SetValueAsObject(ModelElement element, object value) { this.SetValue((TElement)element, (TValue)value); }
 
-		protected virtual void OnValueChanging(TElement element, TValue oldValue, TValue newValue) { }
-		protected virtual void OnValueChanged(TElement element, TValue oldValue, TValue newValue) { }
-
 		protected void ValueChanging(TElement element, TValue oldValue, TValue newValue)
 		{
 			ModelElement.Transaction0(element.Store);
-			this.OnValueChanging(element, oldValue, newValue);
 		}
 
 		protected void ValueChanged(TElement element, TValue oldValue, TValue newValue)
@@ -498,7 +489,6 @@ namespace Microsoft.VisualStudio.Modeling
 			Store store = element.Store;
 			Transaction t = ModelElement.Transaction0(store);
 			t.AddUndo(() => this.SetValue(element, oldValue));
-			this.OnValueChanged(element, oldValue, newValue);
 			store.RuleManager.PropertyChanged(t, element, this.DomainPropertyId, oldValue, newValue);
 		}
 	}

@@ -210,7 +210,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public ModelElement ModelElement { get; private set; }
 		public Guid DomainClassId { get { return this.ModelElement.GetDomainClass().Id; } }
 		public DomainClassInfo DomainClass { get { return this.ModelElement.GetDomainClass(); } }
-		public Guid ElementId { get { return this.ModelElement.Id; } }
 	}
 
 	public class ElementAddedEventArgs : ElementEventArgs
@@ -247,7 +246,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public RolePlayerChangedEventArgs(ElementLink link, DomainRoleInfo role, ModelElement oldRolePlayer, ModelElement newRolePlayer) : base(link)
 		{
 			this.DomainRole = role;
-			this.OldRolePlayer = oldRolePlayer;
 			this.NewRolePlayer = newRolePlayer;
 		}
 
@@ -255,7 +253,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRoleInfo DomainRole { get; private set; }
 		public Guid DomainRoleId { get { return this.DomainRole.Id; } }
 		public DomainRelationshipInfo DomainRelationship { get { return this.DomainRole.DomainRelationship; } }
-		public ModelElement OldRolePlayer { get; private set; }
 		public ModelElement NewRolePlayer { get; private set; }
 	}
 
@@ -266,8 +263,6 @@ namespace Microsoft.VisualStudio.Modeling
 			this.SourceDomainRole = sourceRole;
 			this.SourceElement = source;
 			this.CounterpartRolePlayer = counterpart;
-			this.OldOrdinal = oldOrdinal;
-			this.NewOrdinal = newOrdinal;
 		}
 
 		public ElementLink ElementLink { get { return (ElementLink)this.ModelElement; } }
@@ -277,8 +272,6 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainRoleInfo CounterpartDomainRole { get { return this.SourceDomainRole.OppositeDomainRole; } }
 		public ModelElement SourceElement { get; private set; }
 		public ModelElement CounterpartRolePlayer { get; private set; }
-		public int OldOrdinal { get; private set; }
-		public int NewOrdinal { get; private set; }
 	}
 
 	/// <summary>Handlers of one kind of element event, by domain class (and property).</summary>

@@ -107,7 +107,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 	public interface ISerializerLocator
 	{
-		DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType);
 	}
 
 	public interface IExtensionLocator
@@ -340,11 +339,9 @@ namespace Microsoft.VisualStudio.Modeling
 		public DomainXmlSerializerNamespaceEntry(string targetNamespace, Type domainModelType)
 		{
 			this.TargetNamespace = targetNamespace;
-			this.DomainModelType = domainModelType;
 		}
 
 		public string TargetNamespace { get; private set; }
-		public Type DomainModelType { get; private set; }
 	}
 
 	public abstract class DomainXmlSerializationBehavior
@@ -481,13 +478,11 @@ namespace Microsoft.VisualStudio.Modeling
 		public MonikerKey(string key, Guid domainRelationshipId, Guid domainClassId, Store store)
 		{
 			this.Key = key;
-			this.DomainRelationshipId = domainRelationshipId;
 			this.DomainClassId = domainClassId;
 			this.Store = store;
 		}
 
 		public string Key { get; private set; }
-		public Guid DomainRelationshipId { get; private set; }
 		public Guid DomainClassId { get; private set; }
 		public Store Store { get; private set; }
 		public override string ToString() { return this.Key; }
@@ -688,15 +683,6 @@ namespace Microsoft.VisualStudio.Modeling.DiagramDesign
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
 	public sealed class DomainModelSerializerAttribute : Attribute
 	{
-		public DomainModelSerializerAttribute(Type domainModelType, string xmlNamespace, string fileExtension)
-		{
-			this.DomainModelType = domainModelType;
-			this.XmlNamespace = xmlNamespace;
-			this.FileExtension = fileExtension;
-		}
-
-		public Type DomainModelType { get; private set; }
-		public string XmlNamespace { get; private set; }
-		public string FileExtension { get; private set; }
+		public DomainModelSerializerAttribute(Type domainModelType, string xmlNamespace, string fileExtension) { }
 	}
 }

@@ -213,7 +213,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void OnToolWindowCreate() { }
 		protected virtual void OnDocumentWindowChanged(ModelingDocView oldView, ModelingDocView newView) { }
 		protected virtual void OnSelectionChanged(EventArgs e) { }
-		public IMenuCommandService MenuService { get { return this.GetService(typeof(IMenuCommandService)) as IMenuCommandService; } }
 
 		public void Show()
 		{
@@ -262,7 +261,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public uint ItemId { get; set; }
 		public bool IsDirty { get; protected set; }
 		public bool IsReadOnly { get; set; }
-		public bool IsDocumentReloading { get; private set; }
 		public Encoding Encoding { get; set; }
 		public IList<ModelingDocView> DocViews { get { return this.views; } }
 		internal void AddView(ModelingDocView view) { this.views.Add(view); }
@@ -276,19 +274,15 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		public event EventHandler DocumentClosing;
-		public event EventHandler DocumentLoaded;
 
 		protected virtual void Load(string fileName, bool isReload)
 		{
 			this.FileName = fileName;
-			this.IsDocumentReloading = isReload;
-			this.OnDocumentLoading(EventArgs.Empty);
 			this.OnDocumentLoaded(EventArgs.Empty);
 			if (isReload)
 			{
 				this.OnDocumentReloaded(EventArgs.Empty);
 			}
-			this.IsDocumentReloading = false;
 		}
 
 		public void SaveAs(string fileName)
@@ -302,8 +296,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		protected virtual void Save(string fileName) { }
-		protected virtual void OnDocumentLoading(EventArgs e) { }
-		protected virtual void OnDocumentLoaded(EventArgs e) { if (this.DocumentLoaded != null) this.DocumentLoaded(this, e); }
+		protected virtual void OnDocumentLoaded(EventArgs e) { }
 		protected virtual void OnDocumentReloaded(EventArgs e) { }
 		protected virtual void OnDocumentSaving(EventArgs e) { }
 		protected virtual void OnDocumentSaved(EventArgs e) { }
@@ -399,9 +392,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public virtual void OpenView(Guid logicalView, object viewContext) { }
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
 
-		private readonly List<ErrorListItem> errorListItems = new List<ErrorListItem>();
 		/// <summary>The document's entries in the error list (the stand-in for the error list window).</summary>
-		public void AddErrorListItem(ErrorListItem item) { this.errorListItems.Add(item); }
+		public void AddErrorListItem(ErrorListItem item) { }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
 		public void SuspendFileChangeNotification(string fileName) { }
@@ -461,7 +453,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		protected DiagramDocView(ModelingDocData docData, IServiceProvider serviceProvider) : base(docData, serviceProvider) { }
 		public virtual Diagram CurrentDiagram { get { return null; } }
-		public virtual DiagramView CurrentDesigner { get { return null; } }
 		public PointD ContextMenuMousePosition { get; set; }
 	}
 
@@ -511,7 +502,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		public override Diagram CurrentDiagram { get { return this.Diagram; } }
-		public override DiagramView CurrentDesigner { get { return this.designer; } }
 		public override IWin32Window Window { get { return this.designer; } }
 	}
 
@@ -635,7 +625,6 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public class StandardSerializerLocator : ISerializerLocator
 	{
 		public StandardSerializerLocator(System.ComponentModel.Composition.Hosting.ExportProvider exportProvider) { }
-		public Microsoft.VisualStudio.Modeling.DiagramDesign.IDomainModelSerializer LocateSerializer(Type domainModelType) { return null; }
 	}
 
 	public class StandardExtensionLocator : IExtensionLocator

@@ -49,9 +49,7 @@ namespace Microsoft.VisualStudio.Modeling
 		public UndoManager UndoManager { get; private set; }
 		public Dictionary<object, object> PropertyBag { get; private set; }
 		public bool Disposed { get; private set; }
-		public bool ShuttingDown { get; private set; }
 		public DomainModel DomainModel { get { return this.domainModels.LastOrDefault(); } }
-		public ReadOnlyCollection<DomainModel> DomainModels { get { return this.domainModels.AsReadOnly(); } }
 		public bool TransactionActive { get { return this.TransactionManager.InTransaction; } }
 		public bool InUndoRedoOrRollback { get { return this.TransactionManager.InRollback; } }
 		public bool InSerializationTransaction
@@ -174,7 +172,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public void Dispose()
 		{
-			this.ShuttingDown = true;
 			this.Disposed = true;
 		}
 	}
@@ -488,7 +485,6 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		internal UndoManager(Store store) { this.Store = store; }
 		public Store Store { get; private set; }
-		public UndoState UndoState { get; set; }
 		public void AddCanUndoRedoCallback(CanUndoRedoCallback callback) { }
 		public void RemoveCanUndoRedoCallback(CanUndoRedoCallback callback) { }
 	}
@@ -499,12 +495,5 @@ namespace Microsoft.VisualStudio.Modeling
 	{
 		public string Name { get; set; }
 		public TransactionContext Context { get; set; }
-	}
-
-	public enum UndoState
-	{
-		Enabled,
-		Disabled,
-		DisabledNoFlush
 	}
 }

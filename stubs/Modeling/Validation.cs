@@ -33,9 +33,7 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 	public sealed class ValidationMethodAttribute : Attribute
 	{
 		public ValidationMethodAttribute(ValidationCategories categories) { this.Categories = categories; }
-		public ValidationMethodAttribute(string customCategory) { this.Categories = ValidationCategories.Custom; this.CustomCategory = customCategory; }
 		public ValidationCategories Categories { get; private set; }
-		public string CustomCategory { get; private set; }
 	}
 
 	public class ValidationMessage
@@ -71,12 +69,8 @@ namespace Microsoft.VisualStudio.Modeling.Validation
 
 		public ValidationContext(ValidationCategories categories, IEnumerable<ModelElement> subjects)
 		{
-			this.Categories = categories;
-			this.ValidationSubjects = subjects.ToList().AsReadOnly();
 		}
 
-		public ValidationCategories Categories { get; private set; }
-		public ReadOnlyCollection<ModelElement> ValidationSubjects { get; private set; }
 		public IList<ValidationMessage> CurrentViolations { get { return this.messages; } }
 		internal ValidationController Controller { get; set; }
 
