@@ -24,7 +24,6 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly List<IElementVisitorFilter> filters = new List<IElementVisitorFilter>();
 
 		public void AddFilter(IElementVisitorFilter filter) { this.filters.Add(filter); }
-		public IList<IElementVisitorFilter> Filters { get { return this.filters; } }
 
 		public VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{

@@ -251,7 +251,6 @@ namespace Microsoft.VisualStudio.Modeling
 
 		public ElementLink ElementLink { get { return (ElementLink)this.ModelElement; } }
 		public DomainRoleInfo DomainRole { get; private set; }
-		public Guid DomainRoleId { get { return this.DomainRole.Id; } }
 		public DomainRelationshipInfo DomainRelationship { get { return this.DomainRole.DomainRelationship; } }
 		public ModelElement NewRolePlayer { get; private set; }
 	}
