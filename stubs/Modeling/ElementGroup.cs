@@ -24,7 +24,6 @@ namespace Microsoft.VisualStudio.Modeling
 		private readonly List<IElementVisitorFilter> filters = new List<IElementVisitorFilter>();
 
 		public void AddFilter(IElementVisitorFilter filter) { this.filters.Add(filter); }
-		public IList<IElementVisitorFilter> Filters { get { return this.filters; } }
 
 		public VisitorFilterResult ShouldVisitRelationship(ElementWalker walker, ModelElement sourceElement, DomainRoleInfo sourceRoleInfo, DomainRelationshipInfo domainRelationshipInfo, ElementLink targetRelationship)
 		{
@@ -81,7 +80,6 @@ namespace Microsoft.VisualStudio.Modeling
 	public abstract class ProtoElementBase
 	{
 		public Guid DomainClassId { get; protected set; }
-		public Guid ElementId { get; protected set; }
 	}
 
 	[Serializable]
@@ -90,7 +88,6 @@ namespace Microsoft.VisualStudio.Modeling
 		internal ProtoElement(ModelElement element)
 		{
 			this.DomainClassId = element.GetDomainClass().Id;
-			this.ElementId = element.Id;
 			this.Values = element.GetDomainClass().AllDomainProperties.Where(p => p.Kind == DomainPropertyKind.Normal).ToDictionary(p => p.Id, p => p.GetValue(element));
 		}
 
