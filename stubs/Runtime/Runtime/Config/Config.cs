@@ -132,6 +132,11 @@ namespace Telerik.OpenAccess.Config
             {
                 data.BackendConfigurationName = backendConfigurationName;
             }
+            XmlElement configuration = string.IsNullOrEmpty(data.BackendConfigurationName) ? null : XPathQueries.GetBackendConfiguration(this.GetOpenAccessRootElement(), data.BackendConfigurationName);
+            if (data.Backend == null && configuration != null && configuration.HasAttribute("backend"))
+            {
+                data.Backend = configuration.GetAttribute("backend");
+            }
             return data;
         }
 

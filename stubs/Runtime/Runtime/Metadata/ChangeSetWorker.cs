@@ -146,6 +146,8 @@ namespace Telerik.OpenAccess.Metadata
                     MetaTable target = MetadataWorker.FindTableByName(container, from.Name, from.SchemaName);
                     if (target != null)
                     {
+                        target.Name = to.Name;
+                        target.SchemaName = to.SchemaName;
                         ApplyTable(child, target);
                     }
                 }
@@ -338,7 +340,7 @@ namespace Telerik.OpenAccess.Metadata
             ChangeSetEntry folder = new ChangeSetEntry(new MetaItemAttribute(key, null, MetaAttributeKind.Collection), parent.ToItem, parent.FromItem, ChangeType.Updated);
             foreach (T toItem in to)
             {
-                T fromItem = from.FirstOrDefault(i => MetaItemComparer.Instance.Compare(i, toItem) == 0);
+                T fromItem = Match(from, toItem);
                 ChangeSetEntry entry = new ChangeSetEntry(new MetaItemAttribute(KeyOf(toItem), toItem, MetaAttributeKind.MetaItem), toItem, fromItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
                 if (fromItem != null)
                 {
@@ -349,7 +351,7 @@ namespace Telerik.OpenAccess.Metadata
                     folder.AddChild(entry);
                 }
             }
-            foreach (T fromItem in from.Where(f => !to.Any(t => MetaItemComparer.Instance.Compare(f, t) == 0)))
+            foreach (T fromItem in from.Where(f => Match(to, f) == null))
             {
                 folder.AddChild(new ChangeSetEntry(new MetaItemAttribute(KeyOf(fromItem), fromItem, MetaAttributeKind.MetaItem), null, fromItem, ChangeType.Deleted));
             }
@@ -359,8 +361,17 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
+        /// <summary>The item of <paramref name="items"/> that is <paramref name="item"/>: the same id (a working copy
+        /// keeps its original's id, so a renamed item stays one item), else the same name.</summary>
+        private static T Match<T>(IList<T> items, T item) where T : MetaItem
+        {
+            return items.FirstOrDefault(i => i.Id == item.Id) ?? items.FirstOrDefault(i => MetaItemComparer.Instance.Compare(i, item) == 0);
+        }
+
         private static void CompareTables(ChangeSetEntry entry, MetaTable from, MetaTable to)
         {
+            AddDetail(entry, MetadataConstants.SqlName, from.Name, to.Name);
+            AddDetail(entry, MetadataConstants.SchemaName, from.SchemaName, to.SchemaName);
             CompareFolder(entry, MetadataConstants.RelationalColumns, from.Columns, to.Columns, CompareColumns);
             CompareFolder(entry, MetadataConstants.Constraint, from.Constraints, to.Constraints, (e, f, t) => { });
             CompareFolder(entry, MetadataConstants.Index, from.Indexes, to.Indexes, (e, f, t) => { });
@@ -409,6 +420,7 @@ namespace Telerik.OpenAccess.Metadata
                 {
                     existing = new MetaColumn(to.Name, target);
                 }
+                existing.Name = to.Name;
                 existing.SqlType = to.SqlType;
                 existing.IsNullable = to.IsNullable;
                 existing.Length = to.Length;

@@ -156,9 +156,9 @@ namespace Telerik.OpenAccess.Metadata
         HighLow = 3,
         None = 4,
         IncrementalGuid = 5,
-        Autoinc,
-        IdentityColumn,
-        Assigned,
+        Autoinc = 1,
+        IdentityColumn = 1,
+        Assigned = 6,
         Increment,
         NoGenerator,
         Numeric,
@@ -242,10 +242,10 @@ namespace Telerik.OpenAccess.Metadata
 
     public enum TypeInheritanceModifier
     {
-        Abstract,
-        Normal,
-        Final,
         None,
+        Abstract,
+        Final,
+        Normal,
         Sealed,
     }
 }

@@ -28,7 +28,13 @@ namespace Telerik.OpenAccess
             throw last ?? new ArgumentException("No assembly given.", "assemblies");
         }
 
-        /// <summary>One persistent type per persistent class, with a member per public property.</summary>
+        /// <summary>The metadata of the persistent classes of the assembly.</summary>
+        internal static MetadataContainer GetMetaData(Assembly assembly)
+        {
+            return new Database(null) { assembly = assembly }.MetaData;
+        }
+
+        /// <summary>One persistent type per persistent class, with a member per public property; the one the class names as its identity field is the identity.</summary>
         public MetadataContainer MetaData
         {
             get
@@ -37,9 +43,10 @@ namespace Telerik.OpenAccess
                 foreach (Type type in this.PersistentTypes)
                 {
                     MetaPersistentType metaType = new MetaPersistentType(type.Name, type.Namespace);
+                    string identityField = ((PersistentAttribute)type.GetCustomAttributes(typeof(PersistentAttribute), false)[0]).IdentityField;
                     foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
                     {
-                        metaType.Members.Add(new MetaPrimitiveMember(property.Name, property.Name, new MetaPrimitiveType(property.PropertyType)));
+                        metaType.Members.Add(new MetaPrimitiveMember(property.Name, property.Name, new MetaPrimitiveType(property.PropertyType)) { IsIdentity = string.Equals(property.Name, identityField, StringComparison.OrdinalIgnoreCase) });
                     }
                     container.PersistentTypes.Add(metaType);
                 }

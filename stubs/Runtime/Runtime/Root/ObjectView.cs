@@ -8,6 +8,7 @@ using System.Windows.Forms;
 namespace Telerik.OpenAccess
 {
     /// <summary>Says where the objects of a form come from: a query, a web request or a widget enumerable.</summary>
+    [Designer("Telerik.OpenAccess.Sdk.Addin.Design.ObjectProviderDesigner, Tooling")]
     public class ObjectProvider : Component
     {
         public enum ResultMethodType
@@ -15,6 +16,10 @@ namespace Telerik.OpenAccess
             Query,
             Request,
             WidgetEnumarable,
+        }
+
+        public ObjectProvider()
+        {
         }
 
         public ObjectProvider(IContainer container)
@@ -38,6 +43,7 @@ namespace Telerik.OpenAccess
     }
 
     /// <summary>Binds a list of persistent objects of a root type, as a grid or form shows them.</summary>
+    [Designer("Telerik.OpenAccess.Sdk.Addin.Design.ObjectViewDesigner, Tooling")]
     public class ObjectView : BindingSource
     {
         public ObjectView(IContainer container)

@@ -72,9 +72,9 @@ namespace Telerik.OpenAccess
 
     public enum InheritanceStrategy
     {
+        Default,
         Horizontal,
         Flat,
-        Default,
         Vertical,
         TablePerClassHierarchy,
     }

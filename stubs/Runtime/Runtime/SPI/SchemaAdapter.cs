@@ -1,11 +1,14 @@
 // Stands in for the data-access runtime's backend registry and schema adapter
 // (Telerik.OpenAccess.SPI): the backends with a provider here, and the creation of a database and
-// of a project's schema, run through MySqlConnector.
+// of a project's schema (the tables of its persistent classes), run through MySqlConnector.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
 using MySqlConnector;
+using Telerik.OpenAccess.Config;
+using Telerik.OpenAccess.Config.Connection;
+using Telerik.OpenAccess.Metadata;
 
 namespace Telerik.OpenAccess.SPI
 {
@@ -88,20 +91,40 @@ namespace Telerik.OpenAccess.SPI
     }
 
     /// <summary>
-    /// The schema of a project follows its persistent classes, which only the enhanced assembly
-    /// describes; without them there is nothing to create and no warning to give. A database is
-    /// looked up on the server and created when it is missing.
+    /// The schema of a project follows the persistent classes of its assembly: their default
+    /// mapping gives the tables, which are created (or the database migrated to them) on the
+    /// connection that the project's config names. A database is looked up on the server and
+    /// created when it is missing.
     /// </summary>
     internal class SchemaAdapter : ISchemaAdapter
     {
         public Dictionary<string, object> Create(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaCreateProperties createProperties, object context)
         {
+            ISchemaHandler handler = GetSchemaHandler(assembly, properties);
+            handler.ExecuteDDLScript(handler.CreateDDLScript());
             return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
         }
 
         public Dictionary<string, object> Update(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, SchemaUpdateProperties updateProperties, object context)
         {
+            ISchemaHandler handler = GetSchemaHandler(assembly, properties);
+            string script = handler.CreateUpdateDDLScript(null);
+            if (script.Length > 0)
+            {
+                handler.ExecuteDDLScript(script);
+            }
             return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
+        }
+
+        /// <summary>The schema handler of the connection that the config names, for the default mapping of the assembly's persistent classes.</summary>
+        private static ISchemaHandler GetSchemaHandler(Assembly assembly, SchemaProperties properties)
+        {
+            ConnectionData data = new ConfigManager(properties.Config, false, assembly, null, properties.ConnectionId).GetConnectionData(null, null, false);
+            MySqlConnectionStringBuilder builder = data.ConnectionString
+                ? new MySqlConnectionStringBuilder(data.ConnectionParams)
+                : new MySqlConnectionStringBuilder { Server = data.ServerName, Database = data.DatabaseName, UserID = data.User, Password = data.Password };
+            MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(Database.GetMetaData(assembly), null).DefaultRelationalModel;
+            return Database.Get(builder.ConnectionString, null, model).GetSchemaHandler();
         }
 
         public Dictionary<string, object> CreateDatabase(Assembly assembly, List<string> referencedAssemblies, SchemaProperties properties, DatabaseCreationProperties creationProperties, object context)

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using System.Web.UI;
@@ -11,6 +12,7 @@ using System.Web.UI.WebControls;
 
 namespace Telerik.OpenAccess.Web
 {
+    [Designer("Telerik.OpenAccess.Web.Design.OpenAccessLinqDataSourceDesigner, Tooling")]
     public class OpenAccessLinqDataSource : DataSourceControl
     {
         private readonly ParameterCollection[] parameters = Enumerable.Range(0, 8).Select(i => new ParameterCollection()).ToArray();
