@@ -3,6 +3,10 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.IO;
 using System.Linq;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
+using Telerik.Data.Dsl;
+using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.L2SConverter.Engine;
 using Telerik.OpenAccess.Metadata;
 using Xunit;
@@ -15,7 +19,7 @@ namespace Tests.Converters
 <Database Name=""Shop"" Class=""ShopDataContext"" ContextNamespace=""Tests.Converters"" xmlns=""http://schemas.microsoft.com/linqtosql/dbml/2007"">
   <Table Name=""dbo.Category"" Member=""Categories"">
     <Type Name=""Category"">
-      <Column Name=""Id"" Type=""System.Int32"" DbType=""Int NOT NULL"" IsPrimaryKey=""true"" CanBeNull=""false"" />
+      <Column Name=""Id"" Type=""System.Int32"" DbType=""Int NOT NULL IDENTITY"" IsPrimaryKey=""true"" IsDbGenerated=""true"" CanBeNull=""false"" />
       <Column Name=""Name"" Type=""System.String"" DbType=""NVarChar(50)"" CanBeNull=""true"" />
       <Association Name=""Category_Product"" Member=""Products"" ThisKey=""Id"" OtherKey=""CategoryId"" Type=""Product"" />
     </Type>
@@ -52,6 +56,37 @@ namespace Tests.Converters
             Assert.Same(toCategory, toCategory.Association.SourceEnd);
             Assert.Same(toProducts, toCategory.Association.TargetEnd);
         }
+
+        [Fact]
+        public void ConvertedModelWithAnIdentityKeyLoadsBackWithItsAssociationAndKeys()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dbml");
+            File.WriteAllText(file, Dbml);
+            var builder = new ConversionSettingsBuilder();
+            builder.BuildConversionSettings(new List<string>(), "Shop.Model", typeof(ShopDataContext).Assembly.Location, file, "C#");
+            var manager = new ConversionEngineManager(new L2SLoggerService(), new ConversionEngine(new SchemaParser()));
+            var result = manager.Convert(builder.ConversionSettings);
+            string rlinq = Path.ChangeExtension(file, ".rlinq");
+
+            Assert.True(RlinqGenerator.Instance.GenerateRlinq(null, result.OAMetaModel, ModelSettingsHelper.ConvertToDslModelSettings(result.ModelSettings), rlinq));
+
+            Store store = new Store(typeof(CoreDesignSurfaceDomainModel), typeof(EntityDiagramsDomainModel));
+            SerializationResult loaded = new SerializationResult();
+            Telerik.Data.Dsl.DomainModel read;
+            using (Transaction transaction = store.TransactionManager.BeginTransaction("load", true))
+            {
+                read = EntityDiagramsSerializationHelper.Instance.LoadModel(loaded, store, rlinq, null, null, null);
+                transaction.Commit();
+            }
+            Assert.False(loaded.Failed);
+            Assert.Equal(IdentityMechanism.DatabaseServerCalculated, read.Types.OfType<DomainClass>().Single(t => t.Name == "Category").IdentityMechanism);
+            Assert.Single(store.ElementDirectory.FindElements<Association>());
+            MetadataContainer metadata = read.OpenAccessMetadata;
+            var toCategory = metadata.PersistentTypes.Single(t => t.Name == "Product").Members.OfType<MetaNavigationMember>().Single();
+            Assert.Equal("Category", toCategory.Association.Target.Name);
+            Assert.Equal("Products", toCategory.GetOppositeMember().PropertyName);
+            Assert.Equal("CategoryId", Assert.Single(toCategory.Association.GetSourceRelationalKeys()).Name);
+        }
     }
 
     [Database(Name = "Shop")]
@@ -71,7 +106,7 @@ namespace Tests.Converters
         private string name;
         private EntitySet<Product> products = new EntitySet<Product>();
 
-        [Column(Storage = "id", DbType = "Int NOT NULL", IsPrimaryKey = true)]
+        [Column(Storage = "id", DbType = "Int NOT NULL IDENTITY", IsPrimaryKey = true, IsDbGenerated = true)]
         public int Id { get { return this.id; } set { this.id = value; } }
 
         [Column(Storage = "name", DbType = "NVarChar(50)")]

@@ -1,6 +1,8 @@
-// Stands in for the data-access runtime's metadata XML serializer: writes a container's tables,
-// views, procedures, interfaces and persistent types (with their plain-valued properties) as XML
-// and reads them back, linking members to columns and types to tables by id.
+// Stands in for the data-access runtime's metadata XML serializer: writes a container's tables
+// (with their columns and constraints), views, procedures, interfaces, persistent types (with their
+// primitive and navigation members) and associations, with their plain-valued properties, as XML
+// and reads them back, linking the items they refer to (a type's table, a member's column, an
+// association's ends, a constraint's tables and columns) by id.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -16,6 +18,10 @@ namespace Telerik.OpenAccess.Metadata
         private const string ContainerElement = "orm";
         private const string ItemElement = "Item";
         private const string KindAttribute = "Kind";
+        private const string PartElement = "Part";
+
+        /// <summary>The properties that name an item's parent (set by reading it as a child) or that the association's ends set.</summary>
+        private static readonly string[] ParentProperties = { "DeclaringType", "SourceTable", "DeclaringProcedure", "MetaDataContainer", "Association" };
 
         private static readonly MetadataXmlSerializer instance = new MetadataXmlSerializer();
 
@@ -30,10 +36,10 @@ namespace Telerik.OpenAccess.Metadata
             writer.WriteStartElement(ContainerElement);
             WriteProperties(container, writer, writeDefaults);
             IEnumerable<MetaItem> items = container.Tables.Cast<MetaItem>().Concat(container.Views).Concat(container.StoredProcedures)
-                .Concat(container.Interfaces).Concat(container.PersistentTypes);
+                .Concat(container.Interfaces).Concat(container.PersistentTypes).Concat(container.Associations);
             foreach (MetaItem item in items)
             {
-                WriteItem(item, writer, writeDefaults);
+                WriteItem(item, null, writer, writeDefaults);
             }
             writer.WriteEndElement();
         }
@@ -70,41 +76,55 @@ namespace Telerik.OpenAccess.Metadata
                 {
                     container.PersistentTypes.Add((MetaPersistentType)item);
                 }
+                else if (item is MetaAssociation)
+                {
+                    container.Associations.Add((MetaAssociation)item);
+                }
             }
             foreach (KeyValuePair<MetaItem, XmlElement> pair in read)
             {
-                MetaItem target;
-                string tableId = pair.Value.GetAttribute("Table");
-                string columnId = pair.Value.GetAttribute("Column");
-                if (pair.Key is MetaPersistentType && tableId.Length > 0 && byId.TryGetValue(new Guid(tableId), out target))
+                ReadReferences(pair.Key, pair.Value, byId);
+                MetaConstraint constraint = pair.Key as MetaConstraint;
+                if (constraint != null)
                 {
-                    ((MetaPersistentType)pair.Key).Table = (MetaTable)target;
+                    constraint.SourceColumns.AddRange(ReadReferenceList(pair.Value.GetAttribute("SourceColumns"), byId).OfType<MetaColumn>());
+                    constraint.DestinationColumns.AddRange(ReadReferenceList(pair.Value.GetAttribute("DestinationColumns"), byId).OfType<MetaColumn>());
+                    container.Constraints.Add(constraint);
                 }
-                if (pair.Key is MetaPrimitiveMember && columnId.Length > 0 && byId.TryGetValue(new Guid(columnId), out target))
+                MetaAssociation association = pair.Key as MetaAssociation;
+                foreach (XmlElement partElement in association == null ? new XmlElement[0] : pair.Value.ChildNodes.OfType<XmlElement>().Where(e => e.Name == PartElement))
                 {
-                    ((MetaPrimitiveMember)pair.Key).Column = (MetaColumn)target;
+                    MetaAssociationPart part = new MetaAssociationPart((AssociationPartType)Enum.Parse(typeof(AssociationPartType), partElement.GetAttribute("AssociationPartType")), null, null);
+                    ReadReferences(part, partElement, byId);
+                    association.AssociationParts.Add(part);
                 }
             }
             return container;
         }
 
-        private static void WriteItem(MetaItem item, XmlWriter writer, bool writeDefaults)
+        private static void WriteItem(MetaItem item, MetaItem parent, XmlWriter writer, bool writeDefaults)
         {
             writer.WriteStartElement(ItemElement);
             writer.WriteAttributeString(KindAttribute, item.GetType().FullName);
             WriteProperties(item, writer, writeDefaults);
-            MetaPersistentType type = item as MetaPersistentType;
-            if (type != null && type.Table != null)
+            WriteReferences(item, parent, writer);
+            MetaConstraint constraint = item as MetaConstraint;
+            if (constraint != null)
             {
-                writer.WriteAttributeString("Table", type.Table.Id.ToString());
+                writer.WriteAttributeString("SourceColumns", string.Join(" ", constraint.SourceColumns.Select(c => c.Id)));
+                writer.WriteAttributeString("DestinationColumns", string.Join(" ", constraint.DestinationColumns.Select(c => c.Id)));
+            }
+            MetaAssociation association = item as MetaAssociation;
+            foreach (MetaAssociationPart part in association == null ? new MetaAssociationPart[0] : association.AssociationParts.ToArray())
+            {
+                writer.WriteStartElement(PartElement);
+                writer.WriteAttributeString("AssociationPartType", part.AssociationPartType.ToString());
+                WriteReferences(part, null, writer);
+                writer.WriteEndElement();
             }
             MetaPrimitiveMember member = item as MetaPrimitiveMember;
             if (member != null)
             {
-                if (member.Column != null)
-                {
-                    writer.WriteAttributeString("Column", member.Column.Id.ToString());
-                }
                 MetaPrimitiveType memberType = member.MemberType as MetaPrimitiveType;
                 if (memberType != null && memberType.ClrType != null)
                 {
@@ -113,7 +133,7 @@ namespace Telerik.OpenAccess.Metadata
             }
             foreach (MetaItem child in ChildrenOf(item))
             {
-                WriteItem(child, writer, writeDefaults);
+                WriteItem(child, item, writer, writeDefaults);
             }
             writer.WriteEndElement();
         }
@@ -122,7 +142,7 @@ namespace Telerik.OpenAccess.Metadata
         {
             if (item is MetaTable)
             {
-                return ((MetaTable)item).Columns.Cast<MetaItem>();
+                return ((MetaTable)item).Columns.Cast<MetaItem>().Concat(((MetaTable)item).Constraints);
             }
             if (item is MetaStoredProcedure)
             {
@@ -130,7 +150,7 @@ namespace Telerik.OpenAccess.Metadata
             }
             if (item is MetaPersistentType)
             {
-                return ((MetaPersistentType)item).Members.OfType<MetaPrimitiveMember>().Cast<MetaItem>();
+                return ((MetaPersistentType)item).Members.Cast<MetaItem>();
             }
             return Enumerable.Empty<MetaItem>();
         }
@@ -138,7 +158,8 @@ namespace Telerik.OpenAccess.Metadata
         private static MetaItem ReadItem(XmlElement element, Dictionary<Guid, MetaItem> byId, List<KeyValuePair<MetaItem, XmlElement>> read)
         {
             Type kind = typeof(MetaItem).Assembly.GetType(element.GetAttribute(KindAttribute), true);
-            MetaItem item = (MetaItem)Activator.CreateInstance(kind);
+            ConstructorInfo constructor = kind.GetConstructor(Type.EmptyTypes) ?? kind.GetConstructors()[0];
+            MetaItem item = (MetaItem)constructor.Invoke(constructor.GetParameters().Select(p => p.ParameterType.IsValueType ? Activator.CreateInstance(p.ParameterType) : null).ToArray());
             ReadProperties(item, element);
             byId[item.Id] = item;
             read.Add(new KeyValuePair<MetaItem, XmlElement>(item, element));
@@ -147,10 +168,14 @@ namespace Telerik.OpenAccess.Metadata
             {
                 ((MetaPrimitiveMember)item).MemberType = new MetaPrimitiveType(Type.GetType(clrType, false));
             }
-            foreach (XmlElement childElement in element.ChildNodes.OfType<XmlElement>())
+            foreach (XmlElement childElement in element.ChildNodes.OfType<XmlElement>().Where(e => e.Name == ItemElement))
             {
                 MetaItem child = ReadItem(childElement, byId, read);
-                if (item is MetaTable)
+                if (child is MetaConstraint)
+                {
+                    ((MetaConstraint)child).SourceTable = (MetaTable)item;
+                }
+                else if (item is MetaTable)
                 {
                     ((MetaColumn)child).Table = (MetaTable)item;
                 }
@@ -164,6 +189,43 @@ namespace Telerik.OpenAccess.Metadata
                 }
             }
             return item;
+        }
+
+        /// <summary>The properties that refer to another item of the model, but for the item's parent.</summary>
+        private static IEnumerable<PropertyInfo> ReferenceProperties(Type type)
+        {
+            return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+                .Where(p => p.CanRead && p.GetSetMethod() != null && typeof(MetaItem).IsAssignableFrom(p.PropertyType) && !ParentProperties.Contains(p.Name));
+        }
+
+        private static void WriteReferences(object item, MetaItem parent, XmlWriter writer)
+        {
+            foreach (PropertyInfo property in ReferenceProperties(item.GetType()))
+            {
+                MetaItem value = (MetaItem)property.GetValue(item, null);
+                if (value != null && value != parent)
+                {
+                    writer.WriteAttributeString(property.Name, value.Id.ToString());
+                }
+            }
+        }
+
+        private static void ReadReferences(object item, XmlElement element, Dictionary<Guid, MetaItem> byId)
+        {
+            foreach (PropertyInfo property in ReferenceProperties(item.GetType()))
+            {
+                MetaItem target = ReadReferenceList(element.GetAttribute(property.Name), byId).FirstOrDefault();
+                if (target != null && property.PropertyType.IsInstanceOfType(target))
+                {
+                    property.SetValue(item, target, null);
+                }
+            }
+        }
+
+        private static IEnumerable<MetaItem> ReadReferenceList(string ids, Dictionary<Guid, MetaItem> byId)
+        {
+            MetaItem target;
+            return ids.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(id => byId.TryGetValue(new Guid(id), out target) ? target : null).Where(t => t != null).ToList();
         }
 
         private static IEnumerable<PropertyInfo> PlainProperties(Type type)
