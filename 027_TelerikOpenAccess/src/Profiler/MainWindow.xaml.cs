@@ -684,6 +684,8 @@ namespace Telerik.OpenAccess.Profiler
 
                 this.eventsManager = eventsDataManager;
                 this.metricsManager = metricsDataManager;
+                // The summary dialog reads the events manager's summary, so the metrics are counted there too.
+                this.metricsManager.Information.Summary = this.eventsManager.Information.Summary;
 
                 this.eventsManager.Information.PropertyChanged += this.Statistics_PropertyChanged;
                 this.metricsManager.Information.PropertyChanged += this.Statistics_PropertyChanged;
