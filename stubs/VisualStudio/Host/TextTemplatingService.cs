@@ -58,6 +58,8 @@ namespace VisualStudioStandIn
             public Host(string templateFile)
             {
                 this.TemplateFile = templateFile;
+                // As Visual Studio finds an assembly a template names in its own folders.
+                this.ReferencePaths.Add(AppDomain.CurrentDomain.BaseDirectory);
             }
         }
     }

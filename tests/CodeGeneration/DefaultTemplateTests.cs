@@ -1,0 +1,58 @@
+using System;
+using System.IO;
+using System.Runtime.InteropServices;
+using System.Text;
+using Microsoft.VisualStudio.OLE.Interop;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.Win32;
+using Telerik.Data.Dsl;
+using Telerik.Data.Dsl.DslPackage;
+using Telerik.VS.Data.Design;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.CodeGeneration
+{
+    [Collection("TextTemplatingHost")]
+    public class DefaultTemplateTests
+    {
+        [Fact]
+        public void CustomToolWritesTheSampleModelsContextAndEntityClassesThroughTheShippedDefaultTemplate()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            // As the setup leaves it: the product's folder named in the registry.
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
+            string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
+            EnvDTE.ProjectItem item = new Dte(folder).Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
+            PackageManager.Package = new LoadedPackage();
+
+            var generator = new MetaModelTemplatedCodeGenerator();
+            ((IObjectWithSite)generator).SetSite(item);
+            IntPtr[] output = new IntPtr[1];
+            uint size;
+            ((IVsSingleFileGenerator)generator).Generate(rlinq, File.ReadAllText(rlinq), "Shop", output, out size, null);
+            byte[] bytes = new byte[size];
+            Marshal.Copy(output[0], bytes, 0, (int)size);
+            string code = Encoding.UTF8.GetString(bytes).Replace("\r", "");
+            PackageManager.Package = null;
+
+            Assert.Contains("public partial class ShopModel : OpenAccessContext", code);
+            Assert.Contains("public IQueryable<Product> Products", code);
+            Assert.Contains("public partial class Product\n", code);
+            Assert.Contains("public virtual string Name { get; set; }", code);
+            Assert.Contains("public partial class Category\n", code);
+        }
+
+        private class LoadedPackage : IDataPackage
+        {
+            public IDslServiceLocator DslPackageServiceLocator { get { return null; } }
+        }
+    }
+}
