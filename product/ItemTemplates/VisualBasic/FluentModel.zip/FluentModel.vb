@@ -1,0 +1,1 @@
+' The fluent model wizard writes this file.
