@@ -1,12 +1,14 @@
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
 
 namespace Telerik.OpenAccess.CodeGeneration
 {
     /// <summary>
     /// Finds the file of an assembly in the global assembly cache through the fusion
-    /// IAssemblyCache interface. Gives an empty string when the cache does not hold the assembly,
-    /// or where there is no fusion library (outside the .NET Framework on Windows).
+    /// IAssemblyCache interface. Gives an empty string when the cache does not hold the assembly;
+    /// where there is no fusion library (outside the .NET Framework on Windows), the runtime's loader
+    /// is asked instead.
     /// </summary>
     internal static class GlobalAssemblyCacheHelper
     {
@@ -38,7 +40,16 @@ namespace Telerik.OpenAccess.CodeGeneration
             }
             catch (DllNotFoundException)
             {
-                return string.Empty;
+                // Without fusion the runtime's own loader (its cache and the assemblies it holds)
+                // answers for the cache.
+                try
+                {
+                    return Assembly.Load(assemblyName).Location;
+                }
+                catch (Exception)
+                {
+                    return string.Empty;
+                }
             }
         }
     }
