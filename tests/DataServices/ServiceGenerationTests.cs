@@ -16,11 +16,12 @@ namespace Tests.DataServices
     {
         private class TestEngine : Astoria1ServiceGenerationEngine
         {
-            public string Templates;
+            public string Product;
 
-            public override string DswTemplatesRootFolder { get { return this.Templates; } }
+            // the shipped templates, where the install folder holds them
+            public override string DswTemplatesRootFolder { get { return Path.Combine(this.Product, "dsl2010", "Extensibility", "DSW", "Templates"); } }
 
-            public override string DtoTemplatesRootFolder { get { return this.Templates; } }
+            public override string DtoTemplatesRootFolder { get { return Path.Combine(this.Product, "dsl2010", "CodeGenerationTemplates", "DtoTemplates"); } }
         }
 
         [Fact]
@@ -34,15 +35,11 @@ namespace Tests.DataServices
                 Directory.CreateDirectory(Path.GetDirectoryName(copy));
                 File.Copy(file, copy);
             }
-            string templates = Path.Combine(folder, "templates");
-            Directory.CreateDirectory(Path.Combine(templates, "CSharp"));
-            foreach (string name in new[] { "Astoria1DataService.svc.tt", "Astoria1DataService.tt", "Astoria1DataServiceKeys.tt", "Astoria1DataManager.tt" })
-            {
-                File.WriteAllText(Path.Combine(templates, "CSharp", name), "<#@ template hostspecific=\"true\" #>\n// " + name + " <#= TextTemplatingHost.CurrentHost.Arguments[\"ServiceFullName\"].Value #>");
-            }
             var model = new MetadataContainer("Shop");
-            model.PersistentTypes.Add(new MetaPersistentType { Name = "Product", Namespace = "Shop" });
-            var engine = new TestEngine { Templates = templates };
+            var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
+            product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
+            model.PersistentTypes.Add(product);
+            var engine = new TestEngine { Product = Path.Combine(source, "..", "..", "product") };
             // the helper the extensibility manager registers (internal to the tooling assembly)
             engine.SetCodeGenerationHelper((ICodeGenerationHelper)Activator.CreateInstance(typeof(ExtensibilityManager).Assembly.GetType("Telerik.OpenAccess.Extensibility.CodeGenerationHelper")));
             Exception failure = null;
@@ -56,19 +53,21 @@ namespace Tests.DataServices
                 var settings = new ServiceGenerationSettings
                 {
                     Solution = solution,
-                    SelectedContext = new Context { MetadataContainer = model, ContextInfo = new ContextClassInfo { Name = "ShopModel" } },
+                    SelectedContext = new Context { MetadataContainer = model, ContextInfo = new ContextClassInfo { Name = "ShopModel", FullName = "Shop.ShopModel" } },
                     DataAccessLayerProject = project,
                     WebOutputProject = project,
                     CodeBehindProject = project,
                     ServiceName = "ShopService"
                 };
+                settings.SelectedEntities.Add(new Entity(product, product.Members.Select(m => new Property(m, m.MemberType.FullName)).ToList()));
                 Assert.True(engine.GenerateService(settings), failure == null ? null : failure.ToString());
                 service.SaveSolution(solution);
             }
 
             string shop = Path.Combine(folder, "Shop");
-            Assert.Equal("// Astoria1DataService.svc.tt Shop.ShopService", File.ReadAllText(Path.Combine(shop, "ShopService.svc")).Trim());
-            Assert.Equal("// Astoria1DataManager.tt Shop.ShopService", File.ReadAllText(Path.Combine(shop, "DataManager.cs")).Trim());
+            Assert.Contains("Service=\"Shop.ShopService\"", File.ReadAllText(Path.Combine(shop, "ShopService.svc")));
+            Assert.Contains("public IQueryable<global::Shop.Product> Products", File.ReadAllText(Path.Combine(shop, "DataManager.cs")));
+            Assert.Contains("[global::System.Data.Services.Common.DataServiceKey(\"Id\")]", File.ReadAllText(Path.Combine(shop, "DataServiceKeys.cs")));
             string csproj = File.ReadAllText(Path.Combine(shop, "Shop.csproj"));
             Assert.Contains("Include=\"ShopService.svc.cs\"", csproj);
             Assert.Contains("Include=\"DataServiceKeys.cs\"", csproj);
