@@ -3,8 +3,10 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.IO;
 using System.Linq;
+using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.L2SConverter.Engine;
 using Telerik.OpenAccess.Metadata;
+using VisualStudioStandIn;
 using Xunit;
 
 namespace Tests.Converters
@@ -51,6 +53,39 @@ namespace Tests.Converters
             Assert.Same(product, toCategory.Association.Source);
             Assert.Same(toCategory, toCategory.Association.SourceEnd);
             Assert.Same(toProducts, toCategory.Association.TargetEnd);
+        }
+
+        [Fact]
+        public void FinishStepsWriteTheRlinqIntoTheProjectWithTheRuntimeReferences()
+        {
+            // the steps of the conversion wizard's Finish after the conversion (its WPF window does not open here)
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            string source = Path.GetFullPath(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            string project = Path.Combine(folder, "Shop", "Shop.csproj");
+            string dbml = Path.Combine(folder, "Shop", "ShopData.dbml");
+            File.WriteAllText(dbml, Dbml);
+            var builder = new ConversionSettingsBuilder();
+            builder.BuildConversionSettings(new List<string>(), "Shop", typeof(ShopDataContext).Assembly.Location, dbml, "C#");
+            var logger = new L2SLoggerService();
+            var result = new ConversionEngineManager(logger, new ConversionEngine(new SchemaParser())).Convert(builder.ConversionSettings);
+            var manager = new UpdateVSProjectServiceManager(new UpdateVSProjectService(project), logger, project);
+            string rlinq = Path.Combine(folder, "Shop", "ShopData.rlinq");
+
+            manager.UpdateReferences();
+            Assert.True(RlinqGenerator.Instance.GenerateRlinq(new Dte(folder).Solution.Projects.Item(1), result.OAMetaModel, ModelSettingsHelper.ConvertToDslModelSettings(result.ModelSettings), rlinq));
+            manager.AddRlinqFileToProject(rlinq);
+
+            Assert.Contains("Product", File.ReadAllText(rlinq));
+            string csproj = File.ReadAllText(project);
+            Assert.Contains("<Reference Include=\"Telerik.OpenAccess, Version=" + typeof(MetadataContainer).Assembly.GetName().Version, csproj);
+            Assert.Contains("<OpenAccessDeploy Include=\"ShopData.rlinq\">", csproj);
+            Directory.Delete(folder, true);
         }
     }
 
