@@ -201,7 +201,7 @@ namespace Microsoft.VisualStudio.Modeling.Design
 		{
 			this.DisplayName = displayName;
 			this.Bitmap = bitmap;
-			this.Filter = filter.ToList();
+			this.Filter = filter.ToArray();
 		}
 	}
 }

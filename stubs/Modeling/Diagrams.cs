@@ -795,7 +795,29 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 
 		public virtual void PostDeserialization(bool successfulLoad) { }
-		public void Reroute() { }
+		/// <summary>Routes every connector of the diagram straight between the edges of its two shapes:
+		/// its bounds run from where the line between their centres leaves the one to where it meets the other.</summary>
+		public void Reroute()
+		{
+			foreach (BinaryLinkShape connector in this.NestedChildShapes.OfType<BinaryLinkShape>())
+			{
+				if (connector.FromShape != null && connector.ToShape != null)
+				{
+					RectangleD from = connector.FromShape.AbsoluteBounds, to = connector.ToShape.AbsoluteBounds;
+					PointD start = EdgePoint(from, to.Center), end = EdgePoint(to, from.Center);
+					connector.AbsoluteBounds = new RectangleD(Math.Min(start.X, end.X), Math.Min(start.Y, end.Y), Math.Abs(end.X - start.X), Math.Abs(end.Y - start.Y));
+				}
+			}
+		}
+
+		// the point where the line from the centre of bounds towards target crosses the edge of bounds
+		private static PointD EdgePoint(RectangleD bounds, PointD target)
+		{
+			PointD c = bounds.Center;
+			double dx = target.X - c.X, dy = target.Y - c.Y;
+			double scale = Math.Min(dx == 0 ? double.MaxValue : bounds.Width / 2 / Math.Abs(dx), dy == 0 ? double.MaxValue : bounds.Height / 2 / Math.Abs(dy));
+			return scale >= 1 || (dx == 0 && dy == 0) ? c : new PointD(c.X + dx * scale, c.Y + dy * scale);
+		}
 		public virtual ICollection TargetToolboxItemFilterAttributes { get { return new object[0]; } }
 		public DesignSurfaceElementOperations ElementOperations { get { return new DesignSurfaceElementOperations(this); } }
 		protected virtual ModelElement GetSourceRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.FromShape == null ? null : connector.FromShape.ModelElement; }
@@ -804,8 +826,46 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo, bool includeTolerance) { return false; }
 		public virtual void OnDragOver(GraphObject.DiagramDragEventArgs e) { }
 		public virtual void OnDragDrop(GraphObject.DiagramDragEventArgs e) { }
-		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection) { }
-		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection, GraphObject.VGRoutingStyle routingStyle, GraphObject.PlacementValueStyle placementStyle, bool route) { }
+		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection)
+		{
+			this.AutoLayoutShapeElements(shapeElementCollection, GraphObject.VGRoutingStyle.VGRouteStraight, GraphObject.PlacementValueStyle.VGPlaceWE, true);
+		}
+
+		/// <summary>Places the given node shapes whose placement is not fixed in a grid, row by row, each in
+		/// the next cell that overlaps no fixed shape; a cell is as large as the largest shape and a gap.
+		/// A shape without a size takes its default size. Connectors are rerouted when route is set.</summary>
+		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection, GraphObject.VGRoutingStyle routingStyle, GraphObject.PlacementValueStyle placementStyle, bool route)
+		{
+			const double Gap = 0.5;
+			List<NodeShape> nodes = shapeElementCollection.OfType<NodeShape>().ToList();
+			foreach (NodeShape node in nodes.Where(n => n.Size.Width <= 0 || n.Size.Height <= 0))
+			{
+				node.Size = node.DefaultSize;
+			}
+			List<RectangleD> taken = nodes.Where(n => (n.LayoutObjectFixedFlags & GraphObject.VGNodeFixedStates.FixedPlacement) != 0).Select(n => n.AbsoluteBounds).ToList();
+			List<NodeShape> free = nodes.Where(n => (n.LayoutObjectFixedFlags & GraphObject.VGNodeFixedStates.FixedPlacement) == 0).ToList();
+			if (free.Count > 0)
+			{
+				double width = nodes.Max(n => n.Size.Width) + Gap, height = nodes.Max(n => n.Size.Height) + Gap;
+				int columns = (int)Math.Ceiling(Math.Sqrt(nodes.Count));
+				int cell = 0;
+				foreach (NodeShape node in free)
+				{
+					RectangleD r;
+					do
+					{
+						r = new RectangleD(Gap + (cell % columns) * width, Gap + (cell / columns) * height, width - Gap, height - Gap);
+						cell++;
+					}
+					while (taken.Any(t => t.Left < r.Right && r.Left < t.Right && t.Top < r.Bottom && r.Top < t.Bottom));
+					node.Location = r.Location;
+				}
+			}
+			if (route)
+			{
+				this.Reroute();
+			}
+		}
 		public enum CreateBitmapPreference { FavorClarityOverSmallSize, FavorSmallSizeOverClarity }
 
 		/// <summary>A blank picture of the shapes' extent: nothing is painted here.</summary>
@@ -846,8 +906,23 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	/// <summary>The control that shows a diagram; a plain control here.</summary>
 	public class DiagramView : UserControl
 	{
+		private Diagram diagram;
+
 		public DiagramView() { this.DiagramClientView = new DiagramClientView(this); }
-		public Diagram Diagram { get; set; }
+
+		/// <summary>The diagram shown; this view becomes its active view.</summary>
+		public Diagram Diagram
+		{
+			get { return this.diagram; }
+			set
+			{
+				this.diagram = value;
+				if (value != null)
+				{
+					value.ActiveDiagramView = this;
+				}
+			}
+		}
 		public DiagramClientView DiagramClientView { get; private set; }
 		public System.Drawing.Design.IToolboxService Toolbox { get { return null; } }
 		public bool SelectedToolboxItemSupportsFilterString(string filter) { return false; }
@@ -910,7 +985,7 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 	}
 
-	/// <summary>Writes a shape's bounds and expanded state as attributes and reads them back.</summary>
+	/// <summary>Writes a shape's bounds and expanded state, and a diagram's name, as attributes and reads them back.</summary>
 	public abstract class ShapeElementXmlSerializer : DomainClassXmlSerializer
 	{
 		protected override void ReadPropertiesFromAttributes(SerializationContext serializationContext, ModelElement element, System.Xml.XmlReader reader)
@@ -925,6 +1000,11 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 					shape.AbsoluteBounds = new RectangleD(v[0], v[1], v[2], v[3]);
 				}
 			}
+			string name = reader.GetAttribute("name");
+			if (shape is Diagram && name != null)
+			{
+				((Diagram)shape).Name = name;
+			}
 			string expanded = reader.GetAttribute("isExpanded");
 			if (!string.IsNullOrEmpty(expanded))
 			{
@@ -938,6 +1018,10 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 			RectangleD r = shape.AbsoluteBounds;
 			writer.WriteAttributeString("absoluteBounds", string.Join(", ", new[] { r.X, r.Y, r.Width, r.Height }.Select(d => d.ToString(System.Globalization.CultureInfo.InvariantCulture))));
 			writer.WriteAttributeString("isExpanded", System.Xml.XmlConvert.ToString(shape.IsExpanded));
+			if (shape is Diagram && !string.IsNullOrEmpty(((Diagram)shape).Name))
+			{
+				writer.WriteAttributeString("name", ((Diagram)shape).Name);
+			}
 		}
 
 		// the subject is written as its moniker, the nested shapes inside a nestedChildShapes element,

@@ -103,7 +103,22 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 		}
 
-		protected virtual IList<MenuCommand> GetMenuCommands() { return new List<MenuCommand>(); }
+		/// <summary>The standard commands that a designer's command set serves through the Process* members:
+		/// delete, select all and print preview.</summary>
+		protected virtual IList<MenuCommand> GetMenuCommands()
+		{
+			List<MenuCommand> commands = new List<MenuCommand>();
+			commands.Add(new DynamicStatusMenuCommand((sender, e) => this.ProcessOnStatusDeleteCommand((MenuCommand)sender), (sender, e) => this.ProcessOnMenuDeleteCommand(), StandardCommands.Delete));
+			commands.Add(new DynamicStatusMenuCommand(this.OnStatusDocView, (sender, e) => this.ProcessOnMenuSelectAllCommand(), StandardCommands.SelectAll));
+			commands.Add(new DynamicStatusMenuCommand(this.OnStatusDocView, (sender, e) => this.ProcessOnMenuPrintPreviewCommand(), new CommandID(VSConstants.GUID_VSStandardCommandSet97, (int)VSConstants.VSStd97CmdID.PrintPreview)));
+			return commands;
+		}
+
+		private void OnStatusDocView(object sender, EventArgs e)
+		{
+			MenuCommand command = (MenuCommand)sender;
+			command.Enabled = command.Visible = this.CurrentDocView != null;
+		}
 
 		protected bool IsDiagramSelected()
 		{
@@ -278,7 +293,6 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void Load(string fileName, bool isReload)
 		{
 			this.FileName = fileName;
-			this.OnDocumentLoaded(EventArgs.Empty);
 			if (isReload)
 			{
 				this.OnDocumentReloaded(EventArgs.Empty);
@@ -302,7 +316,13 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void OnDocumentSaved(EventArgs e) { }
 		protected virtual void OnDocumentClosing(EventArgs e) { if (this.DocumentClosing != null) this.DocumentClosing(this, e); }
 		public void Close() { this.OnDocumentClosing(EventArgs.Empty); }
-		public virtual void LoadFile(string fileName) { this.Load(fileName, false); }
+		/// <summary>Loads the document, then tells it that it is loaded, whatever Load is overridden by.</summary>
+		public virtual void LoadFile(string fileName)
+		{
+			this.FileName = fileName;
+			this.Load(fileName, false);
+			this.OnDocumentLoaded(EventArgs.Empty);
+		}
 		protected virtual bool CanSave(bool allowUserInterface) { return true; }
 		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
 		public virtual void MarkDocumentChangedForBackup() { }
@@ -317,13 +337,14 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void Dispose(bool disposing) { }
 	}
 
-	/// <summary>Keeps a store's encoding for saving.</summary>
+	/// <summary>The store of a document; the encoding set here is the document's, which its saves write in.</summary>
 	public class ModelingDocStore
 	{
-		public ModelingDocStore(Store store) { this.Store = store; }
+		private readonly DocData docData;
+
+		internal ModelingDocStore(Store store, DocData docData) { this.Store = store; this.docData = docData; }
 		public Store Store { get; private set; }
-		public Encoding Encoding { get; private set; }
-		public void SetEncoding(Encoding encoding) { this.Encoding = encoding; }
+		public void SetEncoding(Encoding encoding) { this.docData.Encoding = encoding; }
 	}
 
 	public abstract class ModelingDocData : DocData
@@ -341,7 +362,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				if (this.store == null)
 				{
 					this.store = this.CreateStore();
-					this.ModelingDocStore = new ModelingDocStore(this.store);
+					this.ModelingDocStore = new ModelingDocStore(this.store, this);
 				}
 				return this.store;
 			}
@@ -372,15 +393,20 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 
 		protected virtual VsValidationController CreateValidationController() { return new VsValidationController(this.ServiceProvider); }
-		/// <summary>The model is read inside a serializing transaction, as the shell opens one for its load.</summary>
+		/// <summary>The model is read inside a serializing transaction, as the shell opens one for its load;
+		/// the document is told that it is loaded once that is committed.</summary>
 		public override void LoadFile(string fileName)
 		{
+			this.FileName = fileName;
 			using (Transaction transaction = this.Store.TransactionManager.BeginTransaction("Load", true))
 			{
-				base.LoadFile(fileName);
+				this.Load(fileName, false);
 				transaction.Commit();
 			}
+			this.OnDocumentLoaded(EventArgs.Empty);
 		}
+
+		internal ModelingEditorFactory EditorFactory { get; set; }
 		protected virtual void OnDocumentLoaded() { }
 
 		protected override void OnDocumentLoaded(EventArgs e)
@@ -389,7 +415,14 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			this.OnDocumentLoaded();
 		}
 
-		public virtual void OpenView(Guid logicalView, object viewContext) { }
+		/// <summary>Opens another view of this document through the editor factory that opened it.</summary>
+		public virtual void OpenView(Guid logicalView, object viewContext)
+		{
+			if (this.EditorFactory != null)
+			{
+				this.EditorFactory.OpenView(this, logicalView, viewContext);
+			}
+		}
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
 
 		/// <summary>The document's entries in the error list (the stand-in for the error list window).</summary>
@@ -503,6 +536,17 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 
 		public override Diagram CurrentDiagram { get { return this.Diagram; } }
 		public override IWin32Window Window { get { return this.designer; } }
+
+		/// <summary>The shapes selected are the diagram view's selection too, the first its primary item.</summary>
+		public override void SetSelectedComponents(System.Collections.ICollection components)
+		{
+			if (this.designer != null)
+			{
+				this.designer.Selection.Clear();
+				this.designer.Selection.AddRange((components ?? new object[0]).OfType<ShapeElement>().Select(s => new DiagramItem(s)));
+			}
+			base.SetSelectedComponents(components);
+		}
 	}
 
 	public abstract class ModelingEditorFactory : IVsEditorFactory
@@ -532,10 +576,22 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				pbstrEditorCaption = null;
 				return VSConstants.E_FAIL;
 			}
+			docData.EditorFactory = this;
 			docData.LoadFile(pszMkDocument);
 			ModelingDocView view = this.CreateDocView(docData, pszPhysicalView ?? string.Empty, out pbstrEditorCaption);
 			view.LoadView();
 			return VSConstants.S_OK;
+		}
+
+		/// <summary>A view of an open document for the physical view that the logical view maps to.</summary>
+		internal void OpenView(ModelingDocData docData, Guid logicalView, object viewContext)
+		{
+			string caption;
+			ModelingDocView view = this.CreateDocView(docData, this.MapLogicalView(logicalView, viewContext) ?? string.Empty, out caption);
+			if (view != null)
+			{
+				view.LoadView();
+			}
 		}
 
 		public int SetSite(Microsoft.VisualStudio.OLE.Interop.IServiceProvider psp) { return 0; }

@@ -44,9 +44,12 @@ namespace Telerik.Data.Dsl.DslPackage
 
             Guid diagramId;
             EntityDiagramsDiagram diagram = null;
-            if (!Guid.TryParse(this.physicalView, out diagramId) || !docData.Diagrams.TryGetValue(diagramId, out diagram))
+            bool isId = Guid.TryParse(this.physicalView, out diagramId);
+            if (!isId || !docData.Diagrams.TryGetValue(diagramId, out diagram))
             {
-                diagram = docData.Diagrams.Values.FirstOrDefault(d => d.Name == this.physicalView);
+                // A name that no diagram has yet is the one the editor factory gave a new diagram.
+                diagram = docData.Diagrams.Values.FirstOrDefault(d => d.Name == this.physicalView)
+                    ?? (isId ? null : docData.CreateNewDiagram(this.physicalView));
             }
             if (diagram != null)
             {
