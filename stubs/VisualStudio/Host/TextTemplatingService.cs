@@ -58,6 +58,22 @@ namespace VisualStudioStandIn
             public Host(string templateFile)
             {
                 this.TemplateFile = templateFile;
+                // As Visual Studio registers the directive processors that the installed packages
+                // declare: here the packages are the classes of the assemblies loaded.
+                foreach (ProvideDirectiveProcessorAttribute processor in AppDomain.CurrentDomain.GetAssemblies()
+                    .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(ProvideDirectiveProcessorAttribute).Assembly.GetName().Name))
+                    .SelectMany(a => a.GetTypes()).SelectMany(t => t.GetCustomAttributes(typeof(ProvideDirectiveProcessorAttribute), false)))
+                {
+                    this.AddDirectiveProcessor(processor.Name, processor.Type.FullName, processor.Type.Assembly.Location);
+                }
+            }
+
+            /// <summary>Visual Studio's modeling text templating assembly is the modeling stand-in.</summary>
+            protected override string ResolveAssemblyReference(string assemblyReference)
+            {
+                return assemblyReference.StartsWith("Microsoft.VisualStudio.TextTemplating.Modeling", StringComparison.Ordinal)
+                    ? typeof(ModelingTextTransformation).Assembly.Location
+                    : base.ResolveAssemblyReference(assemblyReference);
             }
         }
     }
