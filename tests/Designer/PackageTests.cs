@@ -70,5 +70,34 @@ namespace Tests.Designer
             Assert.Equal(3, model.Types.OfType<DomainClass>().Count());
             Assert.Equal(4, docView.CurrentDiagram.NestedChildShapes.Count);
         }
+
+        [Fact]
+        public void LayoutCommandMovesTheOverlappingShapesApartAndRoutesTheConnectorBetweenThem()
+        {
+            // The sample's two class shapes lie on each other at the origin.
+            string file = CopyShopModel();
+            object package = Create("EntityDiagramsPackage");
+            IVsEditorFactory factory = (IVsEditorFactory)Create("EntityDiagramsEditorFactory", package);
+            object commandSet = Create("EntityDiagramsCommandSet", package);
+            commandSet.GetType().GetMethod("Initialize").Invoke(commandSet, null);
+            IntPtr view, data;
+            string caption;
+            Guid commandUI;
+            int flags;
+            factory.CreateEditorInstance(0, file, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
+            DiagramDocView docView = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
+            docView.SetSelectedComponents(new object[] { docView.CurrentDiagram });
+            CommandID layout = (CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("LayoutDiagramCommandId").GetValue(null);
+
+            ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(layout).Invoke();
+
+            RectangleD[] classes = docView.CurrentDiagram.NestedChildShapes.OfType<ClassShape>().Select(s => s.AbsoluteBounds).ToArray();
+            Assert.Equal(2, classes.Length);
+            Assert.All(classes, r => Assert.True(r.Width > 0 && r.Height > 0));
+            Assert.True(classes[0].Right <= classes[1].Left || classes[1].Right <= classes[0].Left || classes[0].Bottom <= classes[1].Top || classes[1].Bottom <= classes[0].Top);
+            RectangleD connector = docView.CurrentDiagram.NestedChildShapes.OfType<AssociationConnector>().Single().AbsoluteBounds;
+            Assert.Equal(Math.Min(classes[0].Right, classes[1].Right), connector.Left, 6);
+            Assert.Equal(Math.Max(classes[0].Left, classes[1].Left), connector.Right, 6);
+        }
     }
 }

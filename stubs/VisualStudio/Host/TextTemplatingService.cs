@@ -3,6 +3,7 @@
 // errors go to the caller's callback.
 using System;
 using System.CodeDom.Compiler;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Microsoft.CSharp;
@@ -62,9 +63,22 @@ namespace VisualStudioStandIn
                 // declare: here the packages are the classes of the assemblies loaded.
                 foreach (ProvideDirectiveProcessorAttribute processor in AppDomain.CurrentDomain.GetAssemblies()
                     .Where(a => !a.IsDynamic && a.GetReferencedAssemblies().Any(r => r.Name == typeof(ProvideDirectiveProcessorAttribute).Assembly.GetName().Name))
-                    .SelectMany(a => a.GetTypes()).SelectMany(t => t.GetCustomAttributes(typeof(ProvideDirectiveProcessorAttribute), false)))
+                    .SelectMany(TypesOf).SelectMany(t => t.GetCustomAttributes(typeof(ProvideDirectiveProcessorAttribute), false)))
                 {
                     this.AddDirectiveProcessor(processor.Name, processor.Type.FullName, processor.Type.Assembly.Location);
+                }
+            }
+
+            // the types that load: those that name types missing here (WPF's under Mono) do not
+            private static IEnumerable<Type> TypesOf(Assembly assembly)
+            {
+                try
+                {
+                    return assembly.GetTypes();
+                }
+                catch (ReflectionTypeLoadException e)
+                {
+                    return e.Types.Where(t => t != null);
                 }
             }
 
