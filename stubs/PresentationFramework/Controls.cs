@@ -25,11 +25,26 @@ namespace System.Windows
     public class Window : System.Windows.Controls.ContentControl
     {
     }
+
+    /// <summary>WPF's message box, shown as the WinForms one that Mono has (their values are the same).</summary>
+    public static class MessageBox
+    {
+        public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
+        {
+            return (MessageBoxResult)System.Windows.Forms.MessageBox.Show(messageBoxText, caption, (System.Windows.Forms.MessageBoxButtons)button, (System.Windows.Forms.MessageBoxIcon)icon);
+        }
+    }
+
+    /// <summary>The data a view binds to, which a view model sets on its view.</summary>
+    public class FrameworkElement : UIElement
+    {
+        public object DataContext { get; set; }
+    }
 }
 
 namespace System.Windows.Controls
 {
-    public class Control : UIElement
+    public class Control : FrameworkElement
     {
     }
 
