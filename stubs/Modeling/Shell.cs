@@ -170,9 +170,11 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 	{
 		private readonly Dictionary<Type, ToolWindow> toolWindows = new Dictionary<Type, ToolWindow>();
 
+		/// <summary>The package offers the service that tells which document view is current.</summary>
 		protected override void Initialize()
 		{
 			base.Initialize();
+			((IServiceContainer)this).AddService(typeof(IMonitorSelectionService), new MonitorSelectionService());
 		}
 
 		/// <summary>Toolbox items come from CreateToolboxItems; there is no toolbox window to fill.</summary>
