@@ -3,9 +3,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using VisualStudioStandIn;
@@ -18,18 +21,19 @@ namespace Host
 
         /// <summary>
         /// Sites the package on the stand-in (which initialises it), opens the model as the editor
-        /// does and runs the command named after its id in the package's Constants (AddEntity for
-        /// AddEntityCommandId), then prints its menu state and the elements of the open model.
+        /// does, selects the shapes of the elements named (else the diagram) and runs the command:
+        /// named after its id in the package's Constants (AddEntity for AddEntityCommandId), a
+        /// standard command (Delete, AlignLeft, ...) or a number in the package's command group
+        /// ("0x0900", or "group:id"). Then "save" saves the model as the user does; the menu
+        /// state and the elements of the open model are printed.
         /// </summary>
-        private static int RunDesigner(string folder, string command, string model)
+        private static int RunDesigner(string folder, string command, string model, List<string> steps)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
-            // As the setup leaves it: the product's folder for designer plug-ins, named in the registry
-            // and spelt as the package spells it (with its trailing Windows separator).
-            string install = Path.Combine(Path.GetTempPath(), "Host.designer");
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
-            Dte dte = new Dte(folder);
+            Dte dte = NewDte(folder);
+            // As the setup leaves it: the product's folder for designer plug-ins, spelt as the
+            // package spells it (with its trailing Windows separator).
+            Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Host.install", "dsl2010", "Extensibility\\"));
             Type[] types = ToolingTypes();
             Type packageType = types.First(t => t.FullName == PackageName);
             IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
@@ -38,45 +42,57 @@ namespace Host
             if (model != null)
             {
                 string path = Path.GetFullPath(Path.Combine(folder, model));
+                // As the shell opens a project's document: with the project's hierarchy and the item's id in it.
+                IVsSolution solution = dte.GetService(typeof(SVsSolution)) as IVsSolution;
+                IVsHierarchy hierarchy = null;
+                uint itemId = 0;
+                EnvDTE.ProjectItem item = dte.Solution.FindProjectItem(path);
+                if (solution != null && item != null)
+                {
+                    solution.GetProjectOfUniqueName(item.ContainingProject.UniqueName, out hierarchy);
+                    hierarchy.ParseCanonicalName(path, out itemId);
+                }
                 IVsEditorFactory factory = dte.Shell.EditorFactories.Values.Single();
                 IntPtr view, data;
                 string caption;
                 Guid commandUI;
                 int flags;
-                int hr = factory.CreateEditorInstance(0, path, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
+                int hr = factory.CreateEditorInstance(0, path, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
                 Console.WriteLine("opened " + model + " (" + hr + "): " + caption);
-                // As a click on the empty diagram surface: the diagram (and so the model) is selected.
+                // As clicks on the shapes of the elements named, or on the empty diagram surface.
                 DiagramDocView opened = new MonitorSelectionService().CurrentDocumentView as DiagramDocView;
                 if (opened != null && opened.CurrentDiagram != null)
                 {
-                    opened.SetSelectedComponents(new object[] { opened.CurrentDiagram });
+                    string[] names = steps.Where(a => a.StartsWith("select=")).SelectMany(a => a.Substring(7).Split(',')).ToArray();
+                    List<object> selection = opened.DocData.Store.ElementDirectory.AllElements.OfType<PresentationElement>()
+                        .Where(e => { string name; return e.Subject != null && DomainClassInfo.TryGetName(e.Subject, out name) && names.Contains(name); }).Cast<object>().ToList();
+                    opened.SetSelectedComponents(names.Length > 0 ? selection : new List<object> { opened.CurrentDiagram });
+                    Console.WriteLine("selected: " + (names.Length > 0 ? selection.Count + " shapes" : "the diagram"));
                 }
             }
-            Type constants = types.First(t => t.FullName == "Telerik.Data.Dsl.DslPackage.Constants");
-            FieldInfo field = constants.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(f => f.FieldType == typeof(CommandID) && (string.Equals(f.Name, command + "CommandId", StringComparison.OrdinalIgnoreCase) || string.Equals(f.Name, command, StringComparison.OrdinalIgnoreCase)));
-            if (field == null)
-            {
-                Console.WriteLine("no command " + command);
-                return 2;
-            }
             IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
-            MenuCommand menu = menus.FindCommand((CommandID)field.GetValue(null));
+            CommandID id = FindCommand(types, command);
+            MenuCommand menu = id == null ? null : menus.FindCommand(id);
             if (menu == null)
             {
-                Console.WriteLine("the command set has no " + field.Name);
+                Console.WriteLine("the command set has no " + command);
                 return 2;
             }
             int status = menu.OleStatus;
-            Console.WriteLine(field.Name + ": visible " + menu.Visible + ", enabled " + menu.Enabled);
+            Console.WriteLine(command + " (" + id + "): visible " + menu.Visible + ", enabled " + menu.Enabled);
             if (menu.Enabled)
             {
                 menu.Invoke();
-                Console.WriteLine(field.Name + " run");
+                Console.WriteLine(command + " run");
             }
             ModelingDocView active = new MonitorSelectionService().CurrentDocumentView as ModelingDocView;
             if (active != null && active.DocData != null)
             {
+                if (steps.Contains("save"))
+                {
+                    active.DocData.SaveAs(active.DocData.FileName);
+                    Console.WriteLine("saved " + active.DocData.FileName);
+                }
                 foreach (var group in active.DocData.Store.ElementDirectory.AllElements.GroupBy(e => e.GetType().Name).OrderBy(g => g.Key))
                 {
                     Console.WriteLine("model: " + group.Count() + " " + group.Key);
@@ -84,6 +100,21 @@ namespace Host
             }
             Report(dte, folder, before);
             return 0;
+        }
+
+        /// <summary>The command of a name (a field of the package's Constants, a standard command) or of an id.</summary>
+        private static CommandID FindCommand(Type[] types, string command)
+        {
+            Type constants = types.First(t => t.FullName == "Telerik.Data.Dsl.DslPackage.Constants");
+            string[] parts = command.Split(':');
+            int number;
+            if (int.TryParse(parts.Last().StartsWith("0x") ? parts.Last().Substring(2) : parts.Last(), parts.Last().StartsWith("0x") ? NumberStyles.HexNumber : NumberStyles.Integer, null, out number))
+            {
+                return new CommandID(parts.Length > 1 ? new Guid(parts[0]) : (Guid)constants.GetField("guidEntityDiagramsCommandSet").GetValue(null), number);
+            }
+            return new[] { constants, typeof(StandardCommands), typeof(CommonModelingCommands) }.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                .Where(f => f.FieldType == typeof(CommandID) && (string.Equals(f.Name, command + "CommandId", StringComparison.OrdinalIgnoreCase) || string.Equals(f.Name, command, StringComparison.OrdinalIgnoreCase)))
+                .Select(f => (CommandID)f.GetValue(null)).FirstOrDefault();
         }
     }
 }

@@ -5,6 +5,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
 using System.Configuration.Install;
 using System.IO;
 using System.Linq;
@@ -20,8 +22,10 @@ namespace Host
     public static partial class Program
     {
         private const string Usage = @"usage:
-  Host addin <solution folder> <command>             load the add-in and run one of its commands
-  Host wizard <solution folder> <wizard class> [$token$=value ...]
+  Host addin <solution folder> <step> ...            load the add-in, open the solution and take the steps in turn:
+                                                    an add-in command, build, place=<component>[:<verb>]
+  Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...]
+  Host designer <solution folder> <command> <model> [select=<name>,...] [save]
   Host install|uninstall <target folder>            run the installer task
   Host check                                        show the installer's check form";
 
@@ -36,14 +40,14 @@ namespace Host
             switch (args[0])
             {
                 case "addin":
-                    return args.Length < 3 ? Fail() : RunAddin(args[1], args[2]);
+                    return args.Length < 3 ? Fail() : RunAddin(args[1], args.Skip(2));
                 case "wizard":
-                    return args.Length < 3 ? Fail() : RunWizard(args[1], args[2], args.Skip(3));
+                    return args.Length < 3 ? Fail() : RunWizard(args[1], args.Skip(2).ToList());
                 case "install":
                 case "uninstall":
                     return args.Length < 2 ? Fail() : RunInstaller(args[0] == "install", args[1]);
                 case "designer":
-                    return args.Length < 3 ? Fail() : RunDesigner(args[1], args[2], args.Length > 3 ? args[3] : null);
+                    return args.Length < 3 ? Fail() : RunDesigner(args[1], args[2], args.Length > 3 ? args[3] : null, args.Skip(4).ToList());
                 case "check":
                     System.Windows.Forms.Application.Run(new CheckForm());
                     return 0;
@@ -58,27 +62,119 @@ namespace Host
             return 2;
         }
 
-        /// <summary>Runs a template wizard on the first project of the solution, as a template run would.</summary>
-        private static int RunWizard(string folder, string wizardClass, IEnumerable<string> tokens)
+        /// <summary>
+        /// Runs template wizards as Visual Studio runs a template: RunStarted with the template's
+        /// tokens, the item or project added, ProjectItemFinishedGenerating (item=, an item template
+        /// whose item is that file of the first project) or ProjectFinishedGenerating, RunFinished.
+        /// Several wizards are a multi-project template's: the first is the parent's, run around
+        /// the others, which are its projects' and run on the solution's projects in turn.
+        /// </summary>
+        private static int RunWizard(string folder, List<string> args)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
-            Dte dte = new Dte(folder);
-            Type type = ToolingTypes().First(t => t.Name == wizardClass || t.FullName == wizardClass);
-            IWizard wizard = (IWizard)Activator.CreateInstance(type);
-            Dictionary<string, string> replacements = tokens.Select(t => t.Split(new[] { '=' }, 2)).ToDictionary(p => p[0], p => p.Length > 1 ? p[1] : "");
-            Project project = dte.SolutionObject.ProjectList.FirstOrDefault();
-            wizard.RunStarted(dte.Proxy, replacements, WizardRunKind.AsNewProject, new object[0]);
-            if (project != null)
+            Dte dte = NewDte(folder);
+            Type[] types = ToolingTypes();
+            List<IWizard> wizards = args.Where(a => !a.Contains("=")).Select(n => (IWizard)Activator.CreateInstance(types.First(t => t.Name == n || t.FullName == n))).ToList();
+            string item = args.Where(a => a.StartsWith("item=")).Select(a => Path.GetFullPath(Path.Combine(folder, a.Substring(5)))).FirstOrDefault();
+            IEnumerable<string> tokens = args.Where(a => a.StartsWith("$"));
+            List<Project> projects = dte.SolutionObject.ProjectList.ToList();
+            if (wizards.Count == 1)
+            {
+                RunTemplate(dte, wizards[0], projects.FirstOrDefault(), item, tokens);
+            }
+            else
+            {
+                Dictionary<string, string> replacements = Tokens(dte, projects.FirstOrDefault(), null, tokens);
+                wizards[0].RunStarted(dte.Proxy, replacements, WizardRunKind.AsMultiProject, new object[0]);
+                for (int i = 1; i < wizards.Count; i++)
+                {
+                    RunTemplate(dte, wizards[i], projects[(i - 1) % projects.Count], null, tokens);
+                }
+                wizards[0].RunFinished();
+            }
+            Report(dte, folder, before);
+            return 0;
+        }
+
+        private static void RunTemplate(Dte dte, IWizard wizard, Project project, string item, IEnumerable<string> tokens)
+        {
+            Dictionary<string, string> replacements = Tokens(dte, project, item, tokens);
+            try
+            {
+                wizard.RunStarted(dte.Proxy, replacements, item != null ? WizardRunKind.AsNewItem : WizardRunKind.AsNewProject, new object[0]);
+            }
+            catch (WizardCancelledException e)
+            {
+                // As Visual Studio does: the template is not added.
+                Console.WriteLine(wizard.GetType().Name + " cancelled: " + e.Message);
+                return;
+            }
+            if (item != null && wizard.ShouldAddProjectItem(item))
+            {
+                ProjectItem added = project.ProjectItems.AddFromFile(item);
+                wizard.ProjectItemFinishedGenerating(added);
+                wizard.BeforeOpeningFile(added);
+            }
+            else if (item == null && project != null)
             {
                 wizard.ProjectFinishedGenerating(project);
             }
             wizard.RunFinished();
+            Console.WriteLine(wizard.GetType().Name + (project != null ? " on " + project.Name : "") + ":");
             foreach (KeyValuePair<string, string> pair in replacements)
             {
-                Console.WriteLine(pair.Key + " = " + pair.Value);
+                Console.WriteLine("  " + pair.Key + " = " + pair.Value);
             }
-            Report(dte, folder, before);
-            return 0;
+        }
+
+        /// <summary>The tokens that Visual Studio gives a template of the project (and item), then those given.</summary>
+        private static Dictionary<string, string> Tokens(Dte dte, Project project, string item, IEnumerable<string> given)
+        {
+            Dictionary<string, string> tokens = new Dictionary<string, string>();
+            tokens["$solutiondirectory$"] = Path.GetDirectoryName(dte.Solution.FullName);
+            if (project != null)
+            {
+                tokens["$projectname$"] = tokens["$safeprojectname$"] = project.Name;
+                tokens["$destinationdirectory$"] = Path.GetDirectoryName(project.FullName);
+            }
+            if (item != null)
+            {
+                tokens["$itemname$"] = Path.GetFileName(item);
+                tokens["$rootname$"] = tokens["$safeitemname$"] = Path.GetFileNameWithoutExtension(item);
+            }
+            foreach (string[] pair in given.Select(t => t.Split(new[] { '=' }, 2)))
+            {
+                tokens[pair[0]] = pair.Length > 1 ? pair[1] : "";
+            }
+            return tokens;
+        }
+
+        /// <summary>
+        /// The stand-in as the user finds it: the product installed (see InstallProduct) and
+        /// its item templates among Visual Studio's.
+        /// </summary>
+        private static Dte NewDte(string folder)
+        {
+            string install = InstallProduct(Path.Combine(Path.GetTempPath(), "Host.install"));
+            return new Dte(folder) { ItemTemplatesFolder = Path.Combine(install, "ItemTemplates") };
+        }
+
+        /// <summary>
+        /// Lays the product's installed files (the tree's product/ folder, copied beside the host)
+        /// into an install folder as the setup does, and names that folder in the registry.
+        /// </summary>
+        private static string InstallProduct(string install)
+        {
+            string product = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "product");
+            foreach (string file in Directory.Exists(product) ? Directory.GetFiles(product, "*", SearchOption.AllDirectories) : new string[0])
+            {
+                string target = Path.Combine(install, file.Substring(product.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target, true);
+            }
+            Directory.CreateDirectory(install);
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
+            return install;
         }
 
         private static Type[] ToolingTypes()
@@ -96,15 +192,16 @@ namespace Host
 
         /// <summary>
         /// Loads the add-in as Visual Studio does after its start (OnConnection in after-startup
-        /// mode), then asks for the status of the named command and executes it, as a click on
-        /// its menu item does. A command is named as the add-in registers it (its class's full
-        /// name, a dot and the caption with blanks, "&amp;", "." and brackets as "_", outer "_"
-        /// trimmed, e.g. "Add_Domain_M_odel"); a short name gets the class name in front.
+        /// mode), opens the solution, then takes the steps in turn: a command is run as a click on
+        /// its menu item (QueryStatus, then Exec), "build" builds the solution, "place=" drops a
+        /// component on a form (see Place). A command is named as the add-in registers it (its
+        /// class's full name, a dot and the caption with blanks, "&amp;", "." and brackets as "_",
+        /// outer "_" trimmed, e.g. "Add_Domain_M_odel"); a short name gets the class name in front.
         /// </summary>
-        private static int RunAddin(string folder, string command)
+        private static int RunAddin(string folder, IEnumerable<string> steps)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
-            Dte dte = new Dte(folder);
+            Dte dte = NewDte(folder);
             Type type = typeof(OpenAccessAddin80);
             OpenAccessAddin80 addin = new OpenAccessAddin80();
             Array custom = new object[0];
@@ -113,19 +210,82 @@ namespace Host
             {
                 Console.WriteLine("command: " + name);
             }
-            string longName = command.StartsWith(type.FullName + ".") ? command : type.FullName + "." + command;
-            IDTCommandTarget target = addin;
-            vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
-            object text = null;
-            target.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
-            Console.WriteLine("status of " + longName + ": " + status);
-            object varIn = null;
-            object varOut = null;
-            bool handled = false;
-            target.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            Console.WriteLine("handled: " + handled);
+            ((SolutionEventsStandIn)StandIn.Target(dte.Events.SolutionEvents)).RaiseOpened();
+            foreach (string step in steps)
+            {
+                if (step == "build")
+                {
+                    Build(dte);
+                    continue;
+                }
+                if (step.StartsWith("place="))
+                {
+                    Place(step.Substring(6));
+                    continue;
+                }
+                string longName = step.StartsWith(type.FullName + ".") ? step : type.FullName + "." + step;
+                IDTCommandTarget target = addin;
+                vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
+                object text = null;
+                target.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
+                Console.WriteLine("status of " + longName + ": " + status);
+                object varIn = null;
+                object varOut = null;
+                bool handled = false;
+                target.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+                Console.WriteLine("handled: " + handled);
+            }
             Report(dte, folder, before);
             return 0;
+        }
+
+        /// <summary>
+        /// Builds the solution as Visual Studio does, raising its build events around MSBuild's
+        /// (xbuild's) build of each project's Debug configuration.
+        /// </summary>
+        private static void Build(Dte dte)
+        {
+            BuildEventsStandIn events = (BuildEventsStandIn)StandIn.Target(dte.Events.BuildEvents);
+            events.RaiseOnBuildBegin(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
+            foreach (Project project in dte.SolutionObject.ProjectList)
+            {
+                events.RaiseOnBuildProjConfigBegin(project.UniqueName, "Debug", "Any CPU", "Debug");
+                System.Diagnostics.Process build = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xbuild", "/nologo /v:q /p:Configuration=Debug \"" + project.FullName + "\"") { UseShellExecute = false });
+                build.WaitForExit();
+                Console.WriteLine("build of " + project.UniqueName + ": " + (build.ExitCode == 0 ? "succeeded" : "failed"));
+                events.RaiseOnBuildProjConfigDone(project.UniqueName, "Debug", "Any CPU", "Debug", build.ExitCode == 0);
+            }
+            events.RaiseOnBuildDone(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
+        }
+
+        /// <summary>
+        /// As a drop from the toolbox onto a form in the WinForms designer: the component is
+        /// created on a design surface whose root is a form, which creates the designer that its
+        /// type names; the designer's verb named after a colon (or its first) is invoked, then the
+        /// component's properties that the designer set are printed.
+        /// </summary>
+        private static void Place(string component)
+        {
+            string[] parts = component.Split(new[] { ':' }, 2);
+            Type type = ToolingTypes().Concat(typeof(Telerik.OpenAccess.ObjectProvider).Assembly.GetTypes()).First(t => t.Name == parts[0] || t.FullName == parts[0]);
+            DesignSurface surface = new DesignSurface(typeof(System.Windows.Forms.Form));
+            IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+            // As Visual Studio's designer host does, a component is made through its constructor that takes the container, where it has one.
+            IComponent placed = type.GetConstructor(new[] { typeof(IContainer) }) != null ? (IComponent)Activator.CreateInstance(type, host.Container) : host.CreateComponent(type);
+            IDesigner designer = host.GetDesigner(placed);
+            Console.WriteLine("placed " + type.Name + ", designer " + designer.GetType().FullName);
+            PropertyDescriptorCollection properties = TypeDescriptor.GetProperties(placed);
+            Dictionary<string, object> values = properties.Cast<PropertyDescriptor>().ToDictionary(p => p.Name, p => p.GetValue(placed));
+            DesignerVerb verb = designer.Verbs.Cast<DesignerVerb>().FirstOrDefault(v => parts.Length < 2 || v.Text == parts[1]);
+            Console.WriteLine(verb == null ? "no verb" : "verb: " + verb.Text);
+            if (verb != null)
+            {
+                verb.Invoke();
+            }
+            foreach (PropertyDescriptor property in properties.Cast<PropertyDescriptor>().Where(p => !Equals(values[p.Name], p.GetValue(placed))))
+            {
+                Console.WriteLine("  " + property.Name + " = " + property.GetValue(placed));
+            }
         }
 
         /// <summary>
@@ -142,7 +302,7 @@ namespace Host
                 Directory.CreateDirectory(Path.Combine(target, folder));
             }
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Microsoft\VisualStudio\12.0", "InstallDir", Path.Combine(target, "VisualStudio", "Common7", "IDE"));
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", target);
+            InstallProduct(target);
             AddinMsiInstallerTask task = new AddinMsiInstallerTask();
             task.Context = new InstallContext(null, new[] { "/TARGETDIR=" + target, "/LogToConsole=true" });
             if (install)

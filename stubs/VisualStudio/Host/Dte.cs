@@ -144,6 +144,8 @@ namespace VisualStudioStandIn
         public event _dispSolutionEvents_ProjectAddedEventHandler ProjectAdded;
         public event _dispSolutionEvents_ProjectRemovedEventHandler ProjectRemoved;
         public event _dispSolutionEvents_ProjectRenamedEventHandler ProjectRenamed;
+
+        public void RaiseOpened() { if (this.Opened != null) this.Opened(); }
     }
 
     public class BuildEventsStandIn
@@ -152,6 +154,11 @@ namespace VisualStudioStandIn
         public event _dispBuildEvents_OnBuildDoneEventHandler OnBuildDone;
         public event _dispBuildEvents_OnBuildProjConfigBeginEventHandler OnBuildProjConfigBegin;
         public event _dispBuildEvents_OnBuildProjConfigDoneEventHandler OnBuildProjConfigDone;
+
+        public void RaiseOnBuildBegin(vsBuildScope scope, vsBuildAction action) { if (this.OnBuildBegin != null) this.OnBuildBegin(scope, action); }
+        public void RaiseOnBuildDone(vsBuildScope scope, vsBuildAction action) { if (this.OnBuildDone != null) this.OnBuildDone(scope, action); }
+        public void RaiseOnBuildProjConfigBegin(string project, string projectConfig, string platform, string solutionConfig) { if (this.OnBuildProjConfigBegin != null) this.OnBuildProjConfigBegin(project, projectConfig, platform, solutionConfig); }
+        public void RaiseOnBuildProjConfigDone(string project, string projectConfig, string platform, string solutionConfig, bool success) { if (this.OnBuildProjConfigDone != null) this.OnBuildProjConfigDone(project, projectConfig, platform, solutionConfig, success); }
     }
 
     public class ProjectItemsEventsStandIn
