@@ -302,7 +302,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected virtual void OnDocumentSaved(EventArgs e) { }
 		protected virtual void OnDocumentClosing(EventArgs e) { if (this.DocumentClosing != null) this.DocumentClosing(this, e); }
 		public void Close() { this.OnDocumentClosing(EventArgs.Empty); }
-		public virtual void LoadFile(string fileName) { this.FileName = fileName; this.Load(fileName, false); }
+		public virtual void LoadFile(string fileName) { this.Load(fileName, false); }
 		protected virtual bool CanSave(bool allowUserInterface) { return true; }
 		protected virtual void SaveSubordinateFile(DocData subordinateDocument, string fileName) { }
 		public virtual void MarkDocumentChangedForBackup() { }
