@@ -210,7 +210,6 @@ namespace Host
             {
                 Console.WriteLine("command: " + name);
             }
-            ((SolutionEventsStandIn)StandIn.Target(dte.Events.SolutionEvents)).RaiseOpened();
             foreach (string step in steps)
             {
                 if (step == "build")

@@ -144,8 +144,6 @@ namespace VisualStudioStandIn
         public event _dispSolutionEvents_ProjectAddedEventHandler ProjectAdded;
         public event _dispSolutionEvents_ProjectRemovedEventHandler ProjectRemoved;
         public event _dispSolutionEvents_ProjectRenamedEventHandler ProjectRenamed;
-
-        public void RaiseOpened() { if (this.Opened != null) this.Opened(); }
     }
 
     public class BuildEventsStandIn
