@@ -152,6 +152,11 @@ namespace VisualStudioStandIn
         public event _dispBuildEvents_OnBuildDoneEventHandler OnBuildDone;
         public event _dispBuildEvents_OnBuildProjConfigBeginEventHandler OnBuildProjConfigBegin;
         public event _dispBuildEvents_OnBuildProjConfigDoneEventHandler OnBuildProjConfigDone;
+
+        public void RaiseOnBuildBegin(vsBuildScope scope, vsBuildAction action) { if (this.OnBuildBegin != null) this.OnBuildBegin(scope, action); }
+        public void RaiseOnBuildDone(vsBuildScope scope, vsBuildAction action) { if (this.OnBuildDone != null) this.OnBuildDone(scope, action); }
+        public void RaiseOnBuildProjConfigBegin(string project, string projectConfig, string platform, string solutionConfig) { if (this.OnBuildProjConfigBegin != null) this.OnBuildProjConfigBegin(project, projectConfig, platform, solutionConfig); }
+        public void RaiseOnBuildProjConfigDone(string project, string projectConfig, string platform, string solutionConfig, bool success) { if (this.OnBuildProjConfigDone != null) this.OnBuildProjConfigDone(project, projectConfig, platform, solutionConfig, success); }
     }
 
     public class ProjectItemsEventsStandIn
