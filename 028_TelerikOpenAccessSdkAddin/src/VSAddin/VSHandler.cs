@@ -90,9 +90,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 return true;
             }
 
+            // The result stays at its cancel default after the controller runs, so this handler
+            // returns false unless that changes.
             SettingsControllerBase setupController = new SettingsController();
             setupController.execute();
-            rez = wizardResult.wizardResultSuccess;
             if (rez == wizardResult.wizardResultSuccess)
             {
                 ok = true;

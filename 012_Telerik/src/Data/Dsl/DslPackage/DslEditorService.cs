@@ -22,19 +22,38 @@ namespace Telerik.Data.Dsl.DslPackage
     /// </summary>
     internal sealed class DslEditorService : IDslEditorService
     {
+        private readonly Func<ModelSettingsDialogViewModel> newModelSettingsDialog;
         private IContainerView shownView;
+
+        public DslEditorService()
+            : this(() => new ModelSettingsDialogViewModel())
+        {
+        }
+
+        /// <summary>
+        /// Takes the model settings dialog from the given factory instead of building its view.
+        /// </summary>
+        internal DslEditorService(Func<ModelSettingsDialogViewModel> newModelSettingsDialog)
+        {
+            this.newModelSettingsDialog = newModelSettingsDialog;
+        }
 
         private static Project ActiveProject
         {
             get { return DteHelper2.GetActiveDocumentProject(ServiceLocator.DTEObject); }
         }
 
-        private bool? Show(IContainerView view)
+        /// <summary>
+        /// Shows the view model's view; the view model decides the answer (its Finish sets its
+        /// DialogResult and hides the view, which ends the dialog).
+        /// </summary>
+        private bool? Show(ContainerViewModelBase<IContainerView> viewModel)
         {
-            this.shownView = view;
+            this.shownView = viewModel.View;
             try
             {
-                return view.ShowDialog();
+                viewModel.View.ShowDialog();
+                return viewModel.DialogResult;
             }
             finally
             {
@@ -46,42 +65,42 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             var viewModel = new AssociationEditorViewModel();
             viewModel.SetModelData(association);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? GetAssociationEditor(DomainClass source, DomainClass target)
         {
             var viewModel = new AssociationEditorViewModel();
             viewModel.SetModelData(source, target);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? GetAssociationEditor(DomainModel domainModel)
         {
             var viewModel = new AssociationEditorViewModel();
             viewModel.SetModelData(domainModel);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? GetModelSettingsEditor(ModelSettings settings, MetadataContainer container, WizardSettings wizardSettings)
         {
-            var viewModel = new ModelSettingsDialogViewModel();
+            var viewModel = this.newModelSettingsDialog();
             viewModel.SetDialogSettings(settings, container, ActiveProject, wizardSettings);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? ShowValidationDialog(IEnumerable<IValidationDetail> validationDetails, DomainModel domainModel, IValidationDetail selectedValidationDetail)
         {
             var viewModel = new ValidationViewModel();
             viewModel.Initialize(validationDetails, selectedValidationDetail, domainModel, true);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? ShowUpdateFromDatabaseWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetaTable selectedTable, WizardSettings wizardSettings, out ChangeSetEntry selectedChanges)
         {
             var viewModel = new UpdateFromDatabaseViewModel();
             viewModel.Initialize(actualModel, modelSettings, selectedTable, ActiveProject, wizardSettings);
-            bool? result = this.Show(viewModel.View);
+            bool? result = this.Show(viewModel);
             selectedChanges = result == true ? viewModel.GetSelectedChanges() : null;
             return result;
         }
@@ -90,21 +109,21 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             var viewModel = new AddNewItemWizardViewModel();
             viewModel.SetWizardSettings(modelSettings, metadataContainer, ActiveProject, DslServiceLocator.ServiceProvider, wizardSettings);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? ShowUpdateDatabaseFromModelWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetadataWorker worker)
         {
             var viewModel = new UpdateDatabaseFromModelViewModel();
             viewModel.SetWizardSettings(ActiveProject, actualModel, modelSettings, worker);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? GetRemoteContextWizard(out IContextData selectedData)
         {
             var viewModel = new RemoteContextWizardViewModel();
             viewModel.Initialize(ActiveProject, ServiceLocator.DTEObject as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
-            bool? result = this.Show(viewModel.View);
+            bool? result = this.Show(viewModel);
             selectedData = result == true ? viewModel.GetSelectedContextData() : null;
             return result;
         }
@@ -113,14 +132,14 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             var viewModel = new DynamicDataWizardViewModel();
             viewModel.Initialize(ActiveProject, ServiceLocator.DTEObject as Microsoft.VisualStudio.OLE.Interop.IServiceProvider);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? ShowStoredProcedureEditor(DomainModel domainModel, DomainMethod domainMethod, MetaStoredProcedure selectedStoredProcedure, bool editMode)
         {
             var viewModel = new StoredProcedureEditorDialogViewModel();
             viewModel.InitializeDialogSettings(domainModel, domainMethod, selectedStoredProcedure, editMode);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? ShowBatchOperationDialog(MetadataContainer container, BackendConfiguration backendConfiguration, IBatchOperationProvider operationProvider, IList<MetaItem> selectedItems, Func<MetadataContainer, bool, IValidationResult> runValidationAction)
@@ -155,14 +174,14 @@ namespace Telerik.Data.Dsl.DslPackage
             {
                 return false;
             }
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         public bool? GetCustomAttributeViewModel(MetaItem item)
         {
             var viewModel = new CustomAttributesDialogViewModel();
             viewModel.SetDialogSettings(item, ActiveProject);
-            return this.Show(viewModel.View);
+            return this.Show(viewModel);
         }
 
         /// <summary>

@@ -3,16 +3,17 @@ using System;
 namespace Telerik.OpenAccess.Sdk.Design.CheckSettings
 {
 	/// <summary>
-	/// Where check output goes: Simple collects LogMessages for the caller, RichTextBox writes
-	/// straight into the log box; GUI is the same mode as GuiMode (check form over a rich text log).
+	/// Where check output goes: GuiMode (also GUI, the mode a new logger starts in) collects
+	/// LogMessages for the check form's list; in the other modes the checks hand each message to
+	/// the logger, which writes it into its box in RichTextBox mode.
 	/// </summary>
 	public enum LogMode
 	{
+		GuiMode,
+		GUI = GuiMode,
 		Simple,
 		RichTextBox,
-		Console,
-		GuiMode,
-		GUI = GuiMode
+		Console
 	}
 
 	/// <summary>
