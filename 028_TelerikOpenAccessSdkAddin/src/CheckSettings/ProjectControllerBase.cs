@@ -146,7 +146,14 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                     val.IsConfigCheck = false; //technically we could validate the archived config file, but it does not make sense, because it is outdated anyways
                     list.Add(val);
  
-                    targetItemList.Add(new TargetItem(p, list));
+                    // The item keeps the validators' types, from which each check builds them anew.
+                    List<Type> types = new List<Type>();
+                    foreach (Validator validator in list)
+                        types.Add(validator.GetType());
+                    TargetItem item = new TargetItem(p, new ArrayList(types));
+                    item.SupportedValidatorTypes = types;
+                    item.Checked = true;
+                    targetItemList.Add(item);
                 }
                 else
                 {

@@ -167,7 +167,7 @@ namespace VisualStudioStandIn
                 string folder = Path.GetDirectoryName(this.FullName) + Path.DirectorySeparatorChar;
                 string assemblyName = this.Get("AssemblyName") ?? this.Name;
                 string framework = this.Get("TargetFrameworkVersion") ?? "v4.0";
-                return PropertiesStandIn.Of(new Dictionary<string, object>
+                Dictionary<string, object> properties = new Dictionary<string, object>
                 {
                     { "FullPath", folder }, { "LocalPath", folder }, { "FileName", Path.GetFileName(this.FullName) },
                     { "RootNamespace", this.Get("RootNamespace") ?? this.Name }, { "DefaultNamespace", this.Get("RootNamespace") ?? this.Name },
@@ -176,7 +176,13 @@ namespace VisualStudioStandIn
                     { "OutputType", this.Get("OutputType") == "Exe" ? 1 : this.Get("OutputType") == "WinExe" ? 0 : 2 },
                     { "TargetFrameworkMoniker", ".NETFramework,Version=" + framework },
                     { "TargetFramework", (uint)(new Version(framework.TrimStart('v')).Major << 16 | new Version(framework.TrimStart('v')).Minor << 8) },
-                });
+                };
+                // The properties that add-ins' extenders keep in the project file.
+                foreach (XAttribute attribute in this.document.Descendants().Where(e => e.Name.LocalName == "UserProperties").Attributes())
+                {
+                    properties[attribute.Name.LocalName] = attribute.Value;
+                }
+                return PropertiesStandIn.Of(properties);
             }
         }
 
