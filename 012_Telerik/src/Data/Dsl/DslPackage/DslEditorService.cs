@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Windows;
 using EnvDTE;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.BatchOperationsDialog;
@@ -150,10 +149,9 @@ namespace Telerik.Data.Dsl.DslPackage
             session.SetData("BatchOperationProvider", operationProvider);
             session.SetData("SelectedPersistentTypes", selectedItems);
             session.SetData("RunValidationAction", runValidationAction);
-            var viewModel = new BatchOperationMainViewModel();
+            var viewModel = new BatchOperationDialogViewModel();
             viewModel.Initialize(session);
-            var window = new System.Windows.Window { Content = viewModel.View, SizeToContent = SizeToContent.WidthAndHeight, WindowStartupLocation = WindowStartupLocation.CenterOwner };
-            return DslServiceLocator.Instance.UIService.ShowDialog(window);
+            return this.Show(viewModel);
         }
 
         public bool? GetL2SConversionWizard()
