@@ -53,12 +53,16 @@ namespace Telerik.OpenAccess.DSW
             container.AddService(typeof(IWorkflowStateService), new WorkflowStateService());
             container.AddService(typeof(ISolutionModelService), new VsSolutionModelService(services));
             DswWorkflowHost host = new DswWorkflowHost(container);
-            new DswWorkflowProvider(serviceType).GetWorkflow().Run(host, new DswWorkflowFinishEngine());
-
-            IAddinUIService uiService = services.GetService(typeof(IAddinUIService)) as IAddinUIService;
-            if (uiService != null)
+            // The workflow is disposed once its window has closed, after the finish engine ran.
+            using (IWorkflow workflow = new DswWorkflowProvider(serviceType).GetWorkflow())
             {
-                uiService.ShowDialog(host);
+                workflow.Run(host, new DswWorkflowFinishEngine());
+
+                IAddinUIService uiService = services.GetService(typeof(IAddinUIService)) as IAddinUIService;
+                if (uiService != null)
+                {
+                    uiService.ShowDialog(host);
+                }
             }
             return host;
         }

@@ -4,7 +4,8 @@ namespace Telerik.OpenAccess.DSW
 {
     /// <summary>
     /// Ends the wizard: writes the changed solution model to Visual Studio, then lets the engine
-    /// complete the service (its NuGet packages are installed only after the user agrees).
+    /// complete the service (its NuGet packages are installed only after the user agrees), and
+    /// tells the wizard's host that the wizard is done.
     /// </summary>
     public class DswWorkflowFinishEngine : IWorkflowFinishEngine
     {
@@ -22,6 +23,12 @@ namespace Telerik.OpenAccess.DSW
             if (settings != null && serviceType != null)
             {
                 serviceType.Engine.CompleteGeneration(settings);
+            }
+
+            DswWorkflowHost host = serviceLocator as DswWorkflowHost;
+            if (host != null)
+            {
+                host.OnFinished();
             }
         }
     }

@@ -6,8 +6,13 @@ namespace Telerik.OpenAccess.DSW
     /// <summary>
     /// The page of the domain model step; it shows its view model through data binding.
     /// </summary>
-    public class SelectDomainModelView : UserControl, ISelectDomainModelView
+    public partial class SelectDomainModelView : UserControl, ISelectDomainModelView
     {
+        public SelectDomainModelView()
+        {
+            this.InitializeComponent();
+        }
+
         object IView.DataContext
         {
             get { return this.DataContext; }

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using Microsoft.VisualStudio.Shell.Interop;
+using Telerik.OpenAccess.DSW;
 
 namespace Telerik.Data.Dsl.DslPackage
 {
@@ -11,9 +12,13 @@ namespace Telerik.Data.Dsl.DslPackage
     {
         private const string Caption = "Domain Model";
 
+        /// <summary>
+        /// Shows a window, or the data services wizard's host in the wizard's window.
+        /// </summary>
         public bool? ShowDialog(object window)
         {
-            return this.ShowDialog(window as Window);
+            DswWorkflowHost host = window as DswWorkflowHost;
+            return host != null ? this.ShowDialog(new DswWorkflowWindow(host)) : this.ShowDialog(window as Window);
         }
 
         public bool? ShowDialog(Window window)
