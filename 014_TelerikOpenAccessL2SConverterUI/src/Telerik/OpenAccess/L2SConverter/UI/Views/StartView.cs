@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 
@@ -9,6 +10,13 @@ namespace Telerik.OpenAccess.L2SConverter.UI.Views
     /// </summary>
     public class StartView : UserControl, IStartView
     {
+        public StartView()
+        {
+            TextBlock title = new TextBlock { Margin = new Thickness(4) };
+            title.SetBinding(TextBlock.TextProperty, "Title");
+            this.Content = title;
+        }
+
         public void RefreshState()
         {
             // Makes WPF re-evaluate CanExecute of all commands.
