@@ -17,7 +17,7 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
 
         public override string Title
         {
-            get { return this.PartViewModels[0].Title; }
+            get { return "Model Operations"; }
         }
 
         /// <summary>
