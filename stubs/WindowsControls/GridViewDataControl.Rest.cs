@@ -86,6 +86,8 @@ namespace Telerik.Windows.Controls.GridView
 
         public event EventHandler<RowEventArgs> RowIsExpandedChanged;
 
+        public event EventHandler<GridViewDataLoadingEventArgs> DataLoading;
+
         public event EventHandler<GridViewFilteredEventArgs> Filtered;
 
         public bool AutoGenerateColumns { get; set; } = true;

@@ -2,6 +2,7 @@
 // value, its bounds and the culture they format with; nothing is drawn.
 using System;
 using System.Globalization;
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Telerik.Windows.Controls
@@ -31,6 +32,15 @@ namespace Telerik.Windows.Controls
 
     public class RadDateTimePicker : Control
     {
+        public static readonly DependencyProperty SelectedValueProperty = DependencyProperty.Register(
+            "SelectedValue", typeof(DateTime?), typeof(RadDateTimePicker), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+
         public CultureInfo Culture { get; set; }
+
+        public DateTime? SelectedValue
+        {
+            get { return (DateTime?)this.GetValue(SelectedValueProperty); }
+            set { this.SetValue(SelectedValueProperty, value); }
+        }
     }
 }

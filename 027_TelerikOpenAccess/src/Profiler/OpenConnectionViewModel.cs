@@ -30,6 +30,10 @@ namespace Telerik.OpenAccess.Profiler
                 this.Server = source.Server;
                 this.Port = source.Port;
                 this.DatabaseName = source.DatabaseName;
+                // The view was bound when this page was created, before the source was read.
+                this.OnPropertyChanged("Server");
+                this.OnPropertyChanged("Port");
+                this.OnPropertyChanged("DatabaseName");
             }
             this.session = session;
         }
