@@ -111,6 +111,34 @@ namespace System.Windows.Controls
     public class TextChangedEventArgs : RoutedEventArgs
     {
     }
+
+    public class Grid : UIElement
+    {
+    }
+
+    public class Button : ContentControl
+    {
+    }
+
+    public class RadioButton : ContentControl
+    {
+    }
+
+    public class ComboBox : ItemsControl
+    {
+    }
+
+    public class DataGrid : ItemsControl
+    {
+    }
+
+    public class DataGridComboBoxColumn
+    {
+    }
+
+    public class SelectionChangedEventArgs : RoutedEventArgs
+    {
+    }
 }
 
 namespace System.Windows.Controls.Primitives
