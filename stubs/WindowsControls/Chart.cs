@@ -1,6 +1,8 @@
-// Stands in for the chart and the split button of the WPF control suite: the chart keeps its
-// series and axes, a line series its bindings and brush, an axis its range and ticks; nothing is
-// drawn.
+// Stands in for the chart, the split button and the menu item of the WPF control suite: the chart
+// keeps its series and axes, a line series its bindings and brush, an axis its range and ticks;
+// nothing is drawn. The menu item is a WPF menu item whose click is also raised with the suite's
+// routed event args.
+using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -11,6 +13,17 @@ namespace Telerik.Windows.Controls
     public class RadSplitButton : ContentControl
     {
         public bool IsOpen { get; set; }
+    }
+
+    public class RadMenuItem : MenuItem
+    {
+        public new event EventHandler<Telerik.Windows.RadRoutedEventArgs> Click;
+
+        protected override void OnClick()
+        {
+            base.OnClick();
+            this.Click?.Invoke(this, new Telerik.Windows.RadRoutedEventArgs(MenuItem.ClickEvent, this));
+        }
     }
 
     public class RadCartesianChart : Control
