@@ -104,11 +104,13 @@ namespace Host
         private static int RunAddin(string folder, string command)
         {
             Dictionary<string, DateTime> before = Snapshot(folder);
-            Dte dte = new Dte(folder);
+            Dte dte = new Dte(null);
             Type type = typeof(OpenAccessAddin80);
             OpenAccessAddin80 addin = new OpenAccessAddin80();
             Array custom = new object[0];
             addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            // The solution is opened once the add-in is loaded, as when Visual Studio starts.
+            dte.SolutionObject.Open(Directory.GetFiles(folder, "*.sln").First());
             foreach (string name in dte.CommandsObject.Names)
             {
                 Console.WriteLine("command: " + name);

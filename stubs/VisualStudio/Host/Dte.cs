@@ -11,12 +11,13 @@ using Microsoft.VisualStudio.CommandBars;
 
 namespace VisualStudioStandIn
 {
-    public class Dte
+    public partial class Dte
     {
         private readonly SolutionStandIn solution;
         private readonly CommandsStandIn commands;
         private readonly Microsoft.VisualStudio.Data.Framework.DataConnectionServices dataServices = new Microsoft.VisualStudio.Data.Framework.DataConnectionServices();
         private readonly ShellStandIn shell = new ShellStandIn();
+        private readonly ObjectExtenders objectExtenders = StandIn.Of<ObjectExtenders>(new ObjectExtendersStandIn());
 
         public Dte(string solutionFolder)
         {
@@ -51,7 +52,7 @@ namespace VisualStudioStandIn
         public OutputWindow OutputWindow { get { return this.OutputWindowObject.Proxy; } }
         public Window MainWindow { get { return StandIn.Of<Window>(new WindowStandIn(null)); } }
         public ItemOperations ItemOperations { get { return StandIn.Of<ItemOperations>(new ItemOperationsStandIn()); } }
-        public ObjectExtenders ObjectExtenders { get { return StandIn.Of<ObjectExtenders>(new ObjectExtendersStandIn()); } }
+        public ObjectExtenders ObjectExtenders { get { return this.objectExtenders; } }
         public object ActiveSolutionProjects { get { return this.solution.Projects.Cast<object>().Take(1).ToArray(); } }
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
         public Events Events { get; }
@@ -85,7 +86,7 @@ namespace VisualStudioStandIn
         /// </summary>
         public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
         {
-            object service = this.shell.GetService(guidService);
+            object service = this.shell.GetService(guidService) ?? this.GetOwnService(guidService);
             ppvObject = service != null ? System.Runtime.InteropServices.Marshal.GetIUnknownForObject(service) : IntPtr.Zero;
             return service != null ? 0 : unchecked((int)0x80004002);
         }
@@ -139,6 +140,15 @@ namespace VisualStudioStandIn
     public class SolutionEventsStandIn
     {
         public event _dispSolutionEvents_OpenedEventHandler Opened;
+
+        public void RaiseOpened()
+        {
+            if (this.Opened != null)
+            {
+                this.Opened();
+            }
+        }
+
         public event _dispSolutionEvents_BeforeClosingEventHandler BeforeClosing;
         public event _dispSolutionEvents_AfterClosingEventHandler AfterClosing;
         public event _dispSolutionEvents_ProjectAddedEventHandler ProjectAdded;
@@ -185,6 +195,7 @@ namespace VisualStudioStandIn
 
     public class OutputWindowStandIn
     {
+        private const string BuildPane = "{1BD8A850-02D1-11d1-bee7-00a0c913d1f8}";
         private readonly List<OutputWindowPane> panes = new List<OutputWindowPane>();
 
         public OutputWindowStandIn()
@@ -205,7 +216,13 @@ namespace VisualStudioStandIn
         public OutputWindowPane Item(object index)
         {
             // As Visual Studio does, a name that no pane has is an invalid argument.
-            OutputWindowPane pane = index is string ? this.panes.FirstOrDefault(p => p.Name == (string)index) : this.panes[(int)index - 1];
+            OutputWindowPane pane = index is string ? this.panes.FirstOrDefault(p => p.Name == (string)index || string.Equals(p.Guid, (string)index, StringComparison.OrdinalIgnoreCase)) : this.panes[(int)index - 1];
+            if (pane == null && string.Equals((string)index, BuildPane, StringComparison.OrdinalIgnoreCase))
+            {
+                // Visual Studio's own Build pane, asked for by its GUID.
+                pane = this.Add("Build");
+                ((PaneStandIn)StandIn.Target(pane)).Guid = BuildPane;
+            }
             if (pane == null)
             {
                 throw new ArgumentException("No output window pane " + index, "index");
@@ -223,6 +240,7 @@ namespace VisualStudioStandIn
         public PaneStandIn(string name) { this.Name = name; }
 
         public string Name { get; }
+        public string Guid { get; set; } = "";
         public string Text { get { return this.text.ToString(); } }
         public void OutputString(string text) { this.text.Append(text); }
         public void Clear() { this.text.Clear(); }
@@ -238,7 +256,14 @@ namespace VisualStudioStandIn
         private readonly Dte dte;
         private readonly Dictionary<string, Window> windows = new Dictionary<string, Window>();
 
-        public WindowsStandIn(Dte dte) { this.dte = dte; }
+        /// <summary>Visual Studio's tool windows are there from its start: the output window, the task list and the error list.</summary>
+        public WindowsStandIn(Dte dte)
+        {
+            this.dte = dte;
+            this.Item(EnvDTE.Constants.vsWindowKindOutput);
+            this.Item(EnvDTE.Constants.vsWindowKindTaskList);
+            this.Item(EnvDTE80.WindowKinds.vsWindowKindErrorList);
+        }
 
         public int Count { get { return this.windows.Count; } }
 
@@ -248,9 +273,10 @@ namespace VisualStudioStandIn
             Window window;
             if (!this.windows.TryGetValue(key, out window))
             {
-                // vsWindowKindOutput: the output window; other kinds are empty windows.
-                object content = key == "{34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3}" ? (object)this.dte.OutputWindow : null;
-                window = StandIn.Of<Window>(new WindowStandIn(content));
+                // The output window and the task list show their content; other kinds are empty windows.
+                object content = key == EnvDTE.Constants.vsWindowKindOutput ? (object)this.dte.OutputWindow
+                    : key == EnvDTE.Constants.vsWindowKindTaskList ? StandIn.Of<TaskList>(new TaskListStandIn()) : null;
+                window = StandIn.Of<Window>(new WindowStandIn(content), typeof(EnvDTE80.Window2));
                 this.windows.Add(key, window);
             }
             return window;
@@ -274,7 +300,7 @@ namespace VisualStudioStandIn
 
         public object Object { get; }
         public bool Visible { get; set; }
-        public int HWnd { get { return 0; } }
+        public IntPtr HWnd { get { return IntPtr.Zero; } }
         public int Width { get; set; }
         public int Height { get; set; }
         public void Activate() { this.Visible = true; }

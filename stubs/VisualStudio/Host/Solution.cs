@@ -39,7 +39,7 @@ namespace VisualStudioStandIn
         public IList<Project> ProjectList { get { return this.projects; } }
         public DTE DTE { get { return this.dte.DTE; } }
         public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
-        public GlobalsStandIn GlobalsObject { get; } = new GlobalsStandIn();
+        public GlobalsStandIn GlobalsObject { get; private set; } = new GlobalsStandIn(new Dictionary<string, string>(), null);
         public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }); } }
 
         public void Open(string fileName)
@@ -55,6 +55,28 @@ namespace VisualStudioStandIn
                     this.projects.Add(new ProjectStandIn(this, path, "{" + m.Groups[1].Value + "}").Proxy);
                 }
             }
+            // The solution's persisted globals: the lines of its ExtensibilityGlobals section.
+            Match section = GlobalsSection.Match(File.ReadAllText(this.FullName));
+            this.GlobalsObject = new GlobalsStandIn(Regex.Matches(section.Groups[1].Value, "^[ \\t]*([^=\\r\\n]*?)\\s*=\\s*(.*?)\\s*$", RegexOptions.Multiline).Cast<Match>()
+                .ToDictionary(g => g.Groups[1].Value, g => g.Groups[2].Value), this.WriteGlobals);
+            // Visual Studio tells the advised sinks and the automation event's handlers.
+            this.dte.VsSolution.Opened();
+            if (this.dte.Events != null)
+            {
+                ((SolutionEventsStandIn)StandIn.Target(this.dte.Events.SolutionEvents)).RaiseOpened();
+            }
+        }
+
+        private static readonly Regex GlobalsSection = new Regex("^[ \\t]*GlobalSection\\(ExtensibilityGlobals\\)[^\\n]*\\n(.*?)^[ \\t]*EndGlobalSection[^\\n]*\\n", RegexOptions.Multiline | RegexOptions.Singleline);
+
+        /// <summary>Writes the persisted globals into the solution file, as Visual Studio does when it saves the solution.</summary>
+        private void WriteGlobals(IDictionary<string, string> values)
+        {
+            string text = File.ReadAllText(this.FullName);
+            string newLine = text.Contains("\r\n") ? "\r\n" : "\n";
+            string section = "\tGlobalSection(ExtensibilityGlobals) = postSolution" + newLine + string.Concat(values.Select(v => "\t\t" + v.Key + " = " + v.Value + newLine)) + "\tEndGlobalSection" + newLine;
+            text = GlobalsSection.IsMatch(text) ? GlobalsSection.Replace(text, section, 1) : new Regex("^EndGlobal", RegexOptions.Multiline).Replace(text, section + "EndGlobal", 1);
+            File.WriteAllText(this.FullName, text);
         }
 
         public void SaveAs(string fileName)
@@ -85,15 +107,47 @@ namespace VisualStudioStandIn
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
     }
 
-    /// <summary>Named solution variables, kept for the session (the stand-in writes none into the solution file).</summary>
+    /// <summary>Named variables of a solution or project; those that persist are written back through the owner and read at the next start.</summary>
     public class GlobalsStandIn
     {
         private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        private readonly HashSet<string> persisted;
+        private readonly Action<IDictionary<string, string>> write;
+
+        public GlobalsStandIn(IDictionary<string, string> stored, Action<IDictionary<string, string>> write)
+        {
+            foreach (KeyValuePair<string, string> value in stored)
+            {
+                this.values[value.Key] = value.Value;
+            }
+            this.persisted = new HashSet<string>(stored.Keys);
+            this.write = write;
+        }
 
         public bool get_VariableExists(string name) { return this.values.ContainsKey(name); }
         public object get_VariableValue(string name) { return this.values[name]; }
-        public void set_VariableValue(string name, object value) { this.values[name] = value; }
-        public void set_VariablePersists(string name, bool persists) { }
+
+        public void set_VariableValue(string name, object value)
+        {
+            this.values[name] = value;
+            this.Write();
+        }
+
+        public void set_VariablePersists(string name, bool persists)
+        {
+            if (persists ? this.persisted.Add(name) : this.persisted.Remove(name))
+            {
+                this.Write();
+            }
+        }
+
+        private void Write()
+        {
+            if (this.write != null)
+            {
+                this.write(this.persisted.Where(this.values.ContainsKey).ToDictionary(n => n, n => Convert.ToString(this.values[n])));
+            }
+        }
     }
 
     public class ProjectsStandIn
@@ -128,9 +182,12 @@ namespace VisualStudioStandIn
             {
                 this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
             }
+            this.GlobalsObject = new GlobalsStandIn(this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value), this.WriteGlobals);
             foreach (XElement reference in this.document.Descendants(ns + "Reference"))
             {
-                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, ((string)reference.Attribute("Include")).Split(',')[0], (string)reference.Element(ns + "HintPath"))));
+                // Visual Studio gives a reference's full path; the project file holds it relative to the project.
+                string hintPath = (string)reference.Element(ns + "HintPath");
+                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, ((string)reference.Attribute("Include")).Split(',')[0], hintPath == null ? null : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar))))));
             }
         }
 
@@ -158,7 +215,39 @@ namespace VisualStudioStandIn
                 return StandIn.Of<ConfigurationManager>(new ConfigurationManagerStandIn(StandIn.Of<Configuration>(new ConfigurationStandIn(properties))));
             }
         }
-        public object ExtenderNames { get { return new object[0]; } }
+        public GlobalsStandIn GlobalsObject { get; }
+        public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
+        /// <summary>A web application project (its type GUIDs name one) carries the WebApplication extender.</summary>
+        public bool IsWebApplication { get { return (this.Get("ProjectTypeGuids") ?? "").IndexOf("349C5851-65DF-11DA-9384-00065B846F21", StringComparison.OrdinalIgnoreCase) >= 0; } }
+        public object ExtenderNames { get { return this.IsWebApplication ? new object[] { "WebApplication" } : new object[0]; } }
+
+        /// <summary>The project file's ProjectExtensions/VisualStudio/UserProperties, where Visual Studio keeps a project's persisted globals.</summary>
+        private XElement UserProperties(bool create)
+        {
+            XNamespace ns = this.document.Root.Name.Namespace;
+            XElement node = this.document.Root;
+            foreach (string name in new[] { "ProjectExtensions", "VisualStudio", "UserProperties" })
+            {
+                XElement child = node.Element(ns + name);
+                if (child == null && create)
+                {
+                    node.Add(child = new XElement(ns + name));
+                }
+                if ((node = child) == null)
+                {
+                    return new XElement(ns + "UserProperties");
+                }
+            }
+            return node;
+        }
+
+        private void WriteGlobals(IDictionary<string, string> values)
+        {
+            XElement properties = this.UserProperties(true);
+            properties.RemoveAttributes();
+            properties.Add(values.Select(v => new XAttribute(v.Key, v.Value)));
+            this.Save("");
+        }
 
         public Properties Properties
         {
@@ -167,7 +256,12 @@ namespace VisualStudioStandIn
                 string folder = Path.GetDirectoryName(this.FullName) + Path.DirectorySeparatorChar;
                 string assemblyName = this.Get("AssemblyName") ?? this.Name;
                 string framework = this.Get("TargetFrameworkVersion") ?? "v4.0";
-                return PropertiesStandIn.Of(new Dictionary<string, object>
+                Dictionary<string, object> values = this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => (object)a.Value);
+                if (this.IsWebApplication)
+                {
+                    values["WebApplication.DevelopmentServerPort"] = int.Parse(this.Get("DevelopmentServerPort") ?? "0");
+                }
+                return PropertiesStandIn.Of(new Dictionary<string, object>(values)
                 {
                     { "FullPath", folder }, { "LocalPath", folder }, { "FileName", Path.GetFileName(this.FullName) },
                     { "RootNamespace", this.Get("RootNamespace") ?? this.Name }, { "DefaultNamespace", this.Get("RootNamespace") ?? this.Name },
@@ -287,14 +381,57 @@ namespace VisualStudioStandIn
         public ProjectItem AddFromTemplate(string fileName, string name)
         {
             string target = Path.Combine(this.folder, name);
-            if (fileName.EndsWith(".vstemplate", StringComparison.OrdinalIgnoreCase))
+            if (!fileName.EndsWith(".vstemplate", StringComparison.OrdinalIgnoreCase))
             {
-                // An item template: the file of its item, under the name given.
-                XElement item = XDocument.Load(fileName).Descendants().First(e => e.Name.LocalName == "ProjectItem");
-                fileName = Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim());
+                File.Copy(fileName, target, true);
+                return this.AddFromFile(target);
             }
-            File.Copy(fileName, target, true);
-            return this.AddFromFile(target);
+            // An item template: the template's wizard (its WizardExtension) starts with the
+            // replacements, the file of its item is written under the name given, its parameters
+            // replaced where the template asks so, and the wizard hears of the item and the end.
+            XDocument template = XDocument.Load(fileName);
+            XElement item = template.Descendants().First(e => e.Name.LocalName == "ProjectItem");
+            string root = Path.GetFileNameWithoutExtension(name);
+            Dictionary<string, string> replacements = new Dictionary<string, string>
+            {
+                { "$rootname$", name }, { "$itemname$", name }, { "$safeitemname$", root }, { "$safeitemrootname$", root }, { "$fileinputname$", root },
+                { "$fileinputextension$", Path.GetExtension(name) }, { "$rootnamespace$", this.project.Get("RootNamespace") ?? this.project.Name },
+                { "$projectname$", this.project.Name }, { "$safeprojectname$", this.project.Name }, { "$destinationdirectory$", this.folder },
+                { "$targetframeworkversion$", (this.project.Get("TargetFrameworkVersion") ?? "v4.0").TrimStart('v') },
+                { "$wizarddata$", string.Concat(template.Descendants().Where(e => e.Name.LocalName == "WizardData").Nodes()) },
+            };
+            Microsoft.VisualStudio.TemplateWizard.IWizard wizard = TemplateWizard(template);
+            if (wizard != null)
+            {
+                wizard.RunStarted(this.project.DTE, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewItem, new object[] { fileName });
+            }
+            string text = File.ReadAllText(Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim()));
+            if ((string)item.Attribute("ReplaceParameters") == "true")
+            {
+                text = replacements.Aggregate(text, (t, r) => t.Replace(r.Key, r.Value));
+            }
+            File.WriteAllText(target, text);
+            ProjectItem added = this.AddFromFile(target);
+            if (wizard != null)
+            {
+                wizard.ProjectItemFinishedGenerating(added);
+                wizard.RunFinished();
+            }
+            return added;
+        }
+
+        /// <summary>The IWizard that a template's WizardExtension names, from its assembly or, where that is not found by name, from the loaded ones.</summary>
+        internal static Microsoft.VisualStudio.TemplateWizard.IWizard TemplateWizard(XDocument template)
+        {
+            XElement extension = template.Descendants().FirstOrDefault(e => e.Name.LocalName == "WizardExtension");
+            if (extension == null)
+            {
+                return null;
+            }
+            string className = extension.Elements().First(e => e.Name.LocalName == "FullClassName").Value.Trim();
+            string assembly = extension.Elements().First(e => e.Name.LocalName == "Assembly").Value.Trim();
+            Type type = Type.GetType(className + ", " + assembly) ?? AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(className)).First(t => t != null);
+            return (Microsoft.VisualStudio.TemplateWizard.IWizard)Activator.CreateInstance(type);
         }
 
         public ProjectItem AddFolder(string name, string kind)
@@ -339,7 +476,10 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return this.project.DTE; } }
         public object Object { get { return null; } }
         public Project SubProject { get { return null; } }
-        public Document Document { get { return null; } }
+        /// <summary>The open editor's text; null until the item is opened.</summary>
+        public string Buffer { get; set; }
+        public Document Document { get { return this.Buffer == null ? null : StandIn.Of<Document>(new DocumentStandIn(this)); } }
+        public bool IsDirty { get { return this.Buffer != null && this.Buffer != File.ReadAllText(this.FullPath); } }
         public FileCodeModel FileCodeModel { get { return null; } }
 
         public Properties Properties
@@ -356,8 +496,23 @@ namespace VisualStudioStandIn
         }
 
         public string get_FileNames(short index) { return this.FullPath; }
-        public Window Open(string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
-        public void Save(string fileName) { this.project.Save(""); }
+        public Window Open(string viewKind)
+        {
+            if (!this.IsFolder && this.Buffer == null)
+            {
+                this.Buffer = File.ReadAllText(this.FullPath);
+            }
+            return StandIn.Of<Window>(new WindowStandIn(null));
+        }
+
+        public void Save(string fileName)
+        {
+            if (this.Buffer != null)
+            {
+                File.WriteAllText(string.IsNullOrEmpty(fileName) ? this.FullPath : fileName, this.Buffer);
+            }
+            this.project.Save("");
+        }
         public void Remove() { this.owner.Remove(this); }
 
         /// <summary>
@@ -384,6 +539,47 @@ namespace VisualStudioStandIn
             {
                 File.Delete(this.FullPath);
             }
+        }
+    }
+
+    /// <summary>An item's open document: its text, read and edited between points of the buffer.</summary>
+    public class DocumentStandIn
+    {
+        private readonly ProjectItemStandIn item;
+
+        public DocumentStandIn(ProjectItemStandIn item) { this.item = item; }
+
+        public string FullName { get { return this.item.FullPath; } }
+        public bool Saved { get { return !this.item.IsDirty; } }
+        public object Object(string modelKind) { return StandIn.Of<TextDocument>(this); }
+        public TextPoint StartPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, 0), typeof(TextPoint)); } }
+        public TextPoint EndPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.item.Buffer.Length), typeof(TextPoint)); } }
+    }
+
+    public class PointStandIn
+    {
+        private readonly ProjectItemStandIn item;
+
+        public PointStandIn(ProjectItemStandIn item, int offset)
+        {
+            this.item = item;
+            this.Offset = offset;
+        }
+
+        public int Offset { get; }
+        public int AbsoluteCharOffset { get { return this.Offset + 1; } }
+        public EditPoint CreateEditPoint() { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.Offset), typeof(TextPoint)); }
+
+        public string GetText(object point)
+        {
+            int end = Math.Min(((PointStandIn)StandIn.Target(point)).Offset, this.item.Buffer.Length);
+            return this.item.Buffer.Substring(Math.Min(this.Offset, end), Math.Abs(end - this.Offset));
+        }
+
+        public void ReplaceText(object point, string text, int flags)
+        {
+            int end = Math.Min(((PointStandIn)StandIn.Target(point)).Offset, this.item.Buffer.Length);
+            this.item.Buffer = this.item.Buffer.Substring(0, Math.Min(this.Offset, end)) + text + this.item.Buffer.Substring(Math.Max(this.Offset, end));
         }
     }
 

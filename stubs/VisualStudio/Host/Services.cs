@@ -1,0 +1,147 @@
+// Stand-in for the services of Visual Studio that the add-in and the wizards ask for by GUID beside
+// the shell's: the solution (SVsSolution: a project's hierarchy with its aggregate project types,
+// and the solution events, raised when the solution opens), the help viewer (SVsHelp), whose
+// addresses are printed and kept, and the task list window's content.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using EnvDTE;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace VisualStudioStandIn
+{
+    public partial class Dte
+    {
+        private VsSolutionStandIn vsSolution;
+        private HelpStandIn help;
+
+        public HelpStandIn Help { get { return this.help ?? (this.help = new HelpStandIn()); } }
+        public VsSolutionStandIn VsSolution { get { return this.vsSolution ?? (this.vsSolution = new VsSolutionStandIn(this)); } }
+
+        /// <summary>The solution and help services, asked for by the GUID of their service type.</summary>
+        public object GetOwnService(Guid serviceGuid)
+        {
+            if (serviceGuid == typeof(SVsSolution).GUID)
+            {
+                return this.VsSolution.Proxy;
+            }
+            if (serviceGuid == typeof(Microsoft.VisualStudio.VSHelp.SVsHelp).GUID)
+            {
+                return StandIn.Of<Microsoft.VisualStudio.VSHelp.Help>(this.Help);
+            }
+            return null;
+        }
+    }
+
+    public class HelpStandIn
+    {
+        public List<string> Shown { get; } = new List<string>();
+
+        public void DisplayTopicFromURL(string url)
+        {
+            this.Shown.Add(url);
+            Console.WriteLine("help: " + url);
+        }
+
+        public void DisplayTopicFromF1Keyword(string keyword)
+        {
+            this.Shown.Add(keyword);
+            Console.WriteLine("help keyword: " + keyword);
+        }
+    }
+
+    /// <summary>The solution service: each project is a hierarchy, and the advised sinks hear when the solution opens.</summary>
+    public class VsSolutionStandIn
+    {
+        private readonly Dte dte;
+        private readonly Dictionary<uint, IVsSolutionEvents> sinks = new Dictionary<uint, IVsSolutionEvents>();
+
+        public VsSolutionStandIn(Dte dte)
+        {
+            this.dte = dte;
+            this.Proxy = StandIn.Of<IVsSolution>(this);
+        }
+
+        public IVsSolution Proxy { get; }
+
+        public int GetProjectOfUniqueName(string uniqueName, out IVsHierarchy hierarchy)
+        {
+            Project project = this.dte.SolutionObject.ProjectList.FirstOrDefault(p => string.Equals(p.UniqueName, uniqueName, StringComparison.OrdinalIgnoreCase));
+            hierarchy = project == null ? null : StandIn.Of<IVsHierarchy>(new HierarchyStandIn((ProjectStandIn)StandIn.Target(project)), typeof(IVsAggregatableProject));
+            return project == null ? unchecked((int)0x80070057) : 0;
+        }
+
+        public int AdviseSolutionEvents(IVsSolutionEvents sink, out uint cookie)
+        {
+            cookie = (uint)this.sinks.Count + 1;
+            this.sinks[cookie] = sink;
+            return 0;
+        }
+
+        public int UnadviseSolutionEvents(uint cookie)
+        {
+            this.sinks.Remove(cookie);
+            return 0;
+        }
+
+        internal void Opened()
+        {
+            foreach (IVsSolutionEvents sink in this.sinks.Values.ToList())
+            {
+                sink.OnAfterOpenSolution(null, 0);
+            }
+        }
+    }
+
+    public class HierarchyStandIn
+    {
+        private readonly ProjectStandIn project;
+
+        public HierarchyStandIn(ProjectStandIn project) { this.project = project; }
+
+        /// <summary>The project's type GUIDs as its file lists them, or the type the solution gives it.</summary>
+        public int GetAggregateProjectTypeGuids(out string projectTypeGuids)
+        {
+            projectTypeGuids = this.project.Get("ProjectTypeGuids") ?? this.project.Kind;
+            return 0;
+        }
+    }
+
+    /// <summary>The content of the task list window: the items the code adds.</summary>
+    public class TaskListStandIn
+    {
+        private readonly List<TaskItem> items = new List<TaskItem>();
+
+        public TaskItems TaskItems { get { return StandIn.Of<TaskItems>(this); } }
+        public int Count { get { return this.items.Count; } }
+
+        public IEnumerator GetEnumerator() { return this.items.ToList().GetEnumerator(); }
+
+        public TaskItem Add(string category, string subCategory, string description, vsTaskPriority priority, object icon, bool checkable, string file, int line, bool canUserDelete, bool flushItem)
+        {
+            TaskItem item = null;
+            item = StandIn.Of<TaskItem>(new TaskItemStandIn(description, file, line, () => this.items.Remove(item)));
+            this.items.Add(item);
+            return item;
+        }
+    }
+
+    public class TaskItemStandIn
+    {
+        private readonly Action remove;
+
+        public TaskItemStandIn(string description, string fileName, int line, Action remove)
+        {
+            this.Description = description;
+            this.FileName = fileName;
+            this.Line = line;
+            this.remove = remove;
+        }
+
+        public string Description { get; }
+        public string FileName { get; }
+        public int Line { get; }
+        public void Delete() { this.remove(); }
+    }
+}
