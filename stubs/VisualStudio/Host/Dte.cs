@@ -77,7 +77,7 @@ namespace VisualStudioStandIn
             {
                 return new TextTemplatingService();
             }
-            return this.dataServices.GetService(serviceType);
+            return this.GetOwnService(serviceType.GUID) ?? this.dataServices.GetService(serviceType);
         }
 
         /// <summary>
