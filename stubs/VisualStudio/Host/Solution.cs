@@ -400,6 +400,11 @@ namespace VisualStudioStandIn
                 { "$targetframeworkversion$", (this.project.Get("TargetFrameworkVersion") ?? "v4.0").TrimStart('v') },
                 { "$wizarddata$", string.Concat(template.Descendants().Where(e => e.Name.LocalName == "WizardData").Nodes()) },
             };
+            // The template's own parameters join the replacements.
+            foreach (XElement parameter in template.Descendants().Where(e => e.Name.LocalName == "CustomParameter"))
+            {
+                replacements[(string)parameter.Attribute("Name")] = (string)parameter.Attribute("Value");
+            }
             Microsoft.VisualStudio.TemplateWizard.IWizard wizard = TemplateWizard(template);
             if (wizard != null)
             {
