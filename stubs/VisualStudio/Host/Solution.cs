@@ -722,6 +722,7 @@ namespace VisualStudioStandIn
         public ConfigurationManagerStandIn(Configuration active) { this.ActiveConfiguration = active; }
 
         public Configuration ActiveConfiguration { get; }
+        public IEnumerator GetEnumerator() { return new[] { this.ActiveConfiguration }.GetEnumerator(); }
     }
 
     public class ConfigurationStandIn
@@ -729,6 +730,7 @@ namespace VisualStudioStandIn
         public ConfigurationStandIn(Properties properties) { this.Properties = properties; }
 
         public string ConfigurationName { get { return "Debug"; } }
+        public string PlatformName { get { return "Any CPU"; } }
         public Properties Properties { get; }
     }
 }
