@@ -102,6 +102,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Images
                     allBitmaps[(int)Image.QueryResult] = new Bitmap(typeof(ProductImages), "show results menu icons 16x16px.BMP");
                     allBitmaps[(int)Image.Load] = new Bitmap(typeof(ProductImages), "open menu icons 16x16px.BMP");
                     allBitmaps[(int)Image.Profiler] = new Bitmap(typeof(ProductImages), "profiler 16x16px.BMP");
+                    allBitmaps[(int)Image.ClassViewNote] = new Bitmap(typeof(ProductImages), "class view note 16x16px.BMP");
 
                 }
             }
