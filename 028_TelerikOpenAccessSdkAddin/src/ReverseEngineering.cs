@@ -50,17 +50,14 @@ namespace Telerik.OpenAccess.Sdk.Addin
         }
 
         /// <summary>
-        /// The connection string of the project's connection (the connection element named by the
-        /// ConnectionId property in the project's config file), or null.
+        /// The connection string of the project's connection (the connection named by the
+        /// ConnectionId property in the openaccess section of the project's config file), or null.
         /// </summary>
         private static string GetConnectionString(VAProject project)
         {
             try
             {
-                XmlNode connections = ConfigHelper.getConfigFileNode(project.GetFullyQualifiedConfigFileNameNoException(), "connections");
-                XmlNode connection = ProjectEnabler.GetXmlElementById(connections, "connection", project.GetProjectExtenderProperty("ConnectionId"), false, false);
-                XmlNode text = ProjectEnabler.GetXmlElement(connection, "connectionString", false, false);
-                return text == null ? null : text.InnerText;
+                return ConfigHelper.GetConnectionParams(project);
             }
             catch (Exception)
             {

@@ -238,9 +238,9 @@ namespace TeldaTor.Relational.sql
 			dbDriver = null;
 			connection = null;
 			string driverName = getDriverFromURL(url);
-			Type driverType = driverName == null ? null : Type.GetType(driverName);
-			if (driverType != null && typeof(Telerik.OpenAccess.RT.Adonet2Generic.Impl.DBDriver).IsAssignableFrom(driverType))
-				dbDriver = (Telerik.OpenAccess.RT.Adonet2Generic.Impl.DBDriver)Activator.CreateInstance(driverType);
+			// The name is the ADO.NET provider's, which the runtime's generic driver opens.
+			if (driverName != null)
+				dbDriver = new Telerik.OpenAccess.RT.Adonet2Generic.Impl.DBDriver();
 			if (!driverOnly && dbDriver != null)
 				connection = dbDriver.connect(new Telerik.OpenAccess.Config.Sql.ConnectionString(url), props, poolType, null);
 			return new SqlDriver(name);
