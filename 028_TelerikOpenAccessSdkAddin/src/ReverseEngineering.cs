@@ -33,7 +33,8 @@ namespace Telerik.OpenAccess.Sdk.Addin
         {
             ReverseProperties props = new ReverseProperties();
             string settingsFile = project.GetProjectDir() + SettingsFileName;
-            props.Out = settingsFile;
+            // The form writes its settings to a working file and copies that into the project.
+            props.Out = Path.GetTempFileName();
             props.In = File.Exists(settingsFile) ? settingsFile : null;
             props.Namespace = project.GetDefaultNamespace();
             props.Lang = project.IsVB() ? "vb" : "cs";

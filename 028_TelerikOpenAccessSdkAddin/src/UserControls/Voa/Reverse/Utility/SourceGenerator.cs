@@ -36,7 +36,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
             this.props = props;
             this.classes = classes;
             this.project = project;
-            this.folder = Path.GetDirectoryName(props.Out);
+            this.folder = project.GetProjectDir();
             this.extension = props.Lang == "vb" ? ".vb" : ".cs";
         }
 
