@@ -33,7 +33,8 @@ namespace Telerik.OpenAccess.Sdk.Addin
         {
             ReverseProperties props = new ReverseProperties();
             string settingsFile = project.GetProjectDir() + SettingsFileName;
-            props.Out = settingsFile;
+            // The form writes its settings to a working file and copies that into the project.
+            props.Out = Path.GetTempFileName();
             props.In = File.Exists(settingsFile) ? settingsFile : null;
             props.Namespace = project.GetDefaultNamespace();
             props.Lang = project.IsVB() ? "vb" : "cs";
@@ -50,17 +51,14 @@ namespace Telerik.OpenAccess.Sdk.Addin
         }
 
         /// <summary>
-        /// The connection string of the project's connection (the connection element named by the
-        /// ConnectionId property in the project's config file), or null.
+        /// The connection string of the project's connection (the connection named by the
+        /// ConnectionId property in the openaccess section of the project's config file), or null.
         /// </summary>
         private static string GetConnectionString(VAProject project)
         {
             try
             {
-                XmlNode connections = ConfigHelper.getConfigFileNode(project.GetFullyQualifiedConfigFileNameNoException(), "connections");
-                XmlNode connection = ProjectEnabler.GetXmlElementById(connections, "connection", project.GetProjectExtenderProperty("ConnectionId"), false, false);
-                XmlNode text = ProjectEnabler.GetXmlElement(connection, "connectionString", false, false);
-                return text == null ? null : text.InnerText;
+                return ConfigHelper.GetConnectionParams(project);
             }
             catch (Exception)
             {
