@@ -31,9 +31,9 @@ namespace Host
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
             Type[] types = ToolingTypes();
-            Type packageType = types.First(t => t.FullName == PackageName);
-            IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
-            package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
+            Guid packageGuid = types.First(t => t.FullName == PackageName).GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref packageGuid, out package);
             Console.WriteLine("package initialised");
             if (model != null)
             {

@@ -16,11 +16,12 @@ namespace VisualStudioStandIn
         private readonly SolutionStandIn solution;
         private readonly CommandsStandIn commands;
         private readonly Microsoft.VisualStudio.Data.Framework.DataConnectionServices dataServices = new Microsoft.VisualStudio.Data.Framework.DataConnectionServices();
-        private readonly ShellStandIn shell = new ShellStandIn();
+        private readonly ShellStandIn shell;
 
         public Dte(string solutionFolder)
         {
             this.Proxy = StandIn.Of<DTE2>(this, typeof(DTE), typeof(IServiceProvider), typeof(Microsoft.VisualStudio.OLE.Interop.IServiceProvider));
+            this.shell = new ShellStandIn(this);
             this.solution = new SolutionStandIn(this, solutionFolder);
             this.commands = new CommandsStandIn(this);
             this.Commands = StandIn.Of<Commands2>(this.commands);
@@ -330,11 +331,24 @@ namespace VisualStudioStandIn
             return parent.AddPopup(name, position).CommandBar;
         }
 
+        /// <summary>A command of a loaded package's menu command service, named after its command set and number.</summary>
+        public void Add(System.ComponentModel.Design.MenuCommand menu)
+        {
+            this.commands.Add(StandIn.Of<Command>(new CommandStandIn(this, menu.CommandID.ToString(), null, menu.CommandID.ID) { Menu = menu }));
+        }
+
+        /// <summary>As Visual Studio runs a command by name: a package's command is asked for its status and invoked when enabled.</summary>
         public void Raise(string name)
         {
-            if (!this.commands.Any(c => c.Name == name))
+            CommandStandIn command = this.commands.Select(c => (CommandStandIn)StandIn.Target(c)).FirstOrDefault(c => c.Name == name);
+            // The status query runs the command's status handler; 2 is its enabled flag (OLECMDF_ENABLED).
+            if (command == null || (command.Menu != null && (command.Menu.OleStatus & 2) == 0))
             {
                 throw new ArgumentException("Command \"" + name + "\" is not available.");
+            }
+            if (command.Menu != null)
+            {
+                command.Menu.Invoke();
             }
         }
 
@@ -356,6 +370,7 @@ namespace VisualStudioStandIn
         public string Name { get; }
         public string Caption { get; }
         public int ID { get; }
+        public System.ComponentModel.Design.MenuCommand Menu { get; set; }
 
         public object AddControl(object owner, int position)
         {

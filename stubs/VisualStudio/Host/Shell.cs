@@ -1,9 +1,14 @@
 // Stand-in for the services of Visual Studio's shell that a package asks for when it is sited:
-// the activity log (SVsActivityLog), whose entries are printed on the console, and the
-// editor registry (SVsRegisterEditors), which keeps the editor factories that packages register.
+// the activity log (SVsActivityLog), whose entries are printed on the console, the
+// editor registry (SVsRegisterEditors), which keeps the editor factories that packages register,
+// the shell (SVsShell), which loads a package by its GUID, the UI shell (SVsUIShell), whose
+// message boxes are printed, the task list (SVsTaskList), whose items (the error list's) are
+// printed, and the automation object (SDTE).
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Design;
 using System.Linq;
+using System.Reflection;
 using Microsoft.VisualStudio.Shell.Interop;
 
 namespace VisualStudioStandIn
@@ -11,12 +16,21 @@ namespace VisualStudioStandIn
     public class ShellStandIn
     {
         private readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+        private readonly Dte dte;
+        private readonly Dictionary<Guid, IVsPackage> packages = new Dictionary<Guid, IVsPackage>();
+        private readonly List<IVsTaskProvider> taskProviders = new List<IVsTaskProvider>();
+        private readonly HashSet<IVsTaskItem> printedTasks = new HashSet<IVsTaskItem>();
 
-        public ShellStandIn()
+        public ShellStandIn(Dte dte)
         {
+            this.dte = dte;
             this.EditorFactories = new Dictionary<Guid, IVsEditorFactory>();
             this.services[typeof(SVsActivityLog)] = StandIn.Of<IVsActivityLog>(this);
             this.services[typeof(SVsRegisterEditors)] = StandIn.Of<IVsRegisterEditors>(this);
+            this.services[typeof(SVsShell)] = StandIn.Of<IVsShell>(this);
+            this.services[typeof(SVsUIShell)] = StandIn.Of<IVsUIShell>(this);
+            this.services[typeof(SVsTaskList)] = StandIn.Of<IVsTaskList>(this);
+            this.services[typeof(SDTE)] = dte.Proxy;
         }
 
         public Dictionary<Guid, IVsEditorFactory> EditorFactories { get; }
@@ -43,6 +57,127 @@ namespace VisualStudioStandIn
         {
             this.EditorFactories[rguidEditor] = pVsPF;
             pdwCookie = (uint)this.EditorFactories.Count;
+            return 0;
+        }
+
+        public int IsPackageLoaded(ref Guid guidPackage, out IVsPackage ppPackage)
+        {
+            this.packages.TryGetValue(guidPackage, out ppPackage);
+            return 0;
+        }
+
+        /// <summary>
+        /// Loads a package once: creates the package class that carries the GUID (from the assemblies
+        /// loaded), lists the commands its menu command service gets among the automation object's
+        /// commands, and sites it on the automation object, which initialises it.
+        /// </summary>
+        public int LoadPackage(ref Guid guidPackage, out IVsPackage ppPackage)
+        {
+            if (this.packages.TryGetValue(guidPackage, out ppPackage))
+            {
+                return 0;
+            }
+            Guid guid = guidPackage;
+            Type type = AppDomain.CurrentDomain.GetAssemblies().SelectMany(TypesOf)
+                .FirstOrDefault(t => !t.IsAbstract && typeof(IVsPackage).IsAssignableFrom(t) && t.GUID == guid);
+            if (type == null)
+            {
+                return unchecked((int)0x80004005);
+            }
+            ppPackage = (IVsPackage)Activator.CreateInstance(type, true);
+            MenuCommandService menus = ((IServiceProvider)ppPackage).GetService(typeof(IMenuCommandService)) as MenuCommandService;
+            if (menus != null)
+            {
+                menus.MenuCommandsChanged += (sender, e) =>
+                {
+                    if (e.ChangeType == MenuCommandsChangedType.CommandAdded)
+                    {
+                        this.dte.CommandsObject.Add(e.Command);
+                    }
+                };
+            }
+            this.packages[guid] = ppPackage;
+            ppPackage.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)this.dte.Proxy);
+            return 0;
+        }
+
+        /// <summary>The stand-in's shell has no properties to give (E_NOTIMPL); the caller goes on without them.</summary>
+        public int GetProperty(int propid, out object pvar)
+        {
+            pvar = null;
+            return unchecked((int)0x80004001);
+        }
+
+        private static IEnumerable<Type> TypesOf(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                // The WPF views cannot be loaded where WPF is missing; the rest are usable.
+                return e.Types.Where(t => t != null);
+            }
+        }
+
+        /// <summary>A message box is printed and answered with its default button.</summary>
+        public int ShowMessageBox(uint dwCompRole, ref Guid rclsidComp, string pszTitle, string pszText, string pszHelpFile, uint dwHelpContextID, OLEMSGBUTTON msgbtn, OLEMSGDEFBUTTON msgdefbtn, OLEMSGICON msgicon, int fSysAlert, out int pnResult)
+        {
+            Console.WriteLine("message box: " + msgicon + " " + (string.IsNullOrEmpty(pszTitle) ? string.Empty : pszTitle + ": ") + pszText);
+            // IDOK 1, IDCANCEL 2, IDABORT 3, IDRETRY 4, IDIGNORE 5, IDYES 6, IDNO 7, in the order shown.
+            int[] buttons = msgbtn == OLEMSGBUTTON.OLEMSGBUTTON_OKCANCEL ? new[] { 1, 2 }
+                : msgbtn == OLEMSGBUTTON.OLEMSGBUTTON_ABORTRETRYIGNORE ? new[] { 3, 4, 5 }
+                : msgbtn == OLEMSGBUTTON.OLEMSGBUTTON_YESNOCANCEL ? new[] { 6, 7, 2 }
+                : msgbtn == OLEMSGBUTTON.OLEMSGBUTTON_YESNO ? new[] { 6, 7 }
+                : msgbtn == OLEMSGBUTTON.OLEMSGBUTTON_RETRYCANCEL ? new[] { 4, 2 }
+                : new[] { 1 };
+            pnResult = buttons[Math.Min((int)msgdefbtn, buttons.Length - 1)];
+            return 0;
+        }
+
+        public int RegisterTaskProvider(IVsTaskProvider pProvider, out uint pdwProviderCookie)
+        {
+            this.taskProviders.Add(pProvider);
+            pdwProviderCookie = (uint)this.taskProviders.Count;
+            return 0;
+        }
+
+        public int UnregisterTaskProvider(uint dwProviderCookie)
+        {
+            this.taskProviders[(int)dwProviderCookie - 1] = null;
+            return 0;
+        }
+
+        /// <summary>The list reads the provider's items again; those it had not shown are printed.</summary>
+        public int RefreshTasks(uint dwProviderCookie)
+        {
+            IVsEnumTaskItems items;
+            if (this.taskProviders[(int)dwProviderCookie - 1].EnumTaskItems(out items) != 0 || items == null)
+            {
+                return 0;
+            }
+            IVsTaskItem[] item = new IVsTaskItem[1];
+            uint[] fetched = new uint[1];
+            while (items.Next(1, item, fetched) == 0 && fetched[0] == 1)
+            {
+                if (this.printedTasks.Add(item[0]))
+                {
+                    string text, document;
+                    int line, column;
+                    item[0].get_Text(out text);
+                    item[0].Document(out document);
+                    item[0].Line(out line);
+                    item[0].Column(out column);
+                    uint category = 2;
+                    IVsErrorItem error = item[0] as IVsErrorItem;
+                    if (error != null)
+                    {
+                        error.GetCategory(out category);
+                    }
+                    Console.WriteLine("error list: " + (__VSERRORCATEGORY)category + " " + document + "(" + (line + 1) + "," + (column + 1) + "): " + text);
+                }
+            }
             return 0;
         }
     }
