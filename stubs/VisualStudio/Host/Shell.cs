@@ -164,18 +164,17 @@ namespace VisualStudioStandIn
                 if (this.printedTasks.Add(item[0]))
                 {
                     string text, document;
-                    int line, column;
+                    int line;
                     item[0].get_Text(out text);
                     item[0].Document(out document);
                     item[0].Line(out line);
-                    item[0].Column(out column);
                     uint category = 2;
                     IVsErrorItem error = item[0] as IVsErrorItem;
                     if (error != null)
                     {
                         error.GetCategory(out category);
                     }
-                    Console.WriteLine("error list: " + (__VSERRORCATEGORY)category + " " + document + "(" + (line + 1) + "," + (column + 1) + "): " + text);
+                    Console.WriteLine("error list: " + (__VSERRORCATEGORY)category + " " + document + "(" + (line + 1) + "): " + text);
                 }
             }
             return 0;
