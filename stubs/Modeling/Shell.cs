@@ -392,8 +392,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public virtual void OpenView(Guid logicalView, object viewContext) { }
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
 
-		/// <summary>The document's entries go to the shell's error list, through a task provider of its task list.</summary>
-		public void AddErrorListItem(ErrorListItem item) { new ErrorListProvider(this.ServiceProvider).Tasks.Add(item); }
+		/// <summary>The document's entries go to the shell's error list, through a task provider of its task list (none where there is no shell).</summary>
+		public void AddErrorListItem(ErrorListItem item) { if (this.GetService(typeof(SVsTaskList)) != null) new ErrorListProvider(this.ServiceProvider).Tasks.Add(item); }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
 		public void SuspendFileChangeNotification(string fileName) { }
