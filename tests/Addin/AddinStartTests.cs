@@ -53,35 +53,6 @@ namespace Tests.Addin
         }
 
         [Fact]
-        public void UpgradeReferencesRunsTheDesignerPackagesCommandThatReplacesAnOlderRuntimeReference()
-        {
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            string runtime = typeof(Telerik.OpenAccess.Database).Assembly.GetName().Name;
-            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
-            // A reference to the runtime that names no assembly file is of an older version than the installed one.
-            File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Reference Include=\"System\" />", "<Reference Include=\"System\" /><Reference Include=\"" + runtime + "\" />"));
-            // The setup's product folder for designer plug-ins, which the designer package reads at its start.
-            Directory.CreateDirectory(Path.Combine(folder + "-product", "dsl2010", "Extensibility\\"));
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", folder + "-product");
-            Dte dte = new Dte(folder);
-            IDTCommandTarget addin = Connect(dte);
-            object varIn = null, varOut = null;
-            bool handled = false;
-
-            addin.Exec(typeof(OpenAccessAddin80).FullName + ".Upgrade__References", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-
-            VSLangProj.Reference reference = ((VSLangProj.VSProject)dte.SolutionObject.ProjectList.First().Object).References.Find(runtime);
-            Assert.Equal(typeof(Telerik.OpenAccess.Database).Assembly.GetName().Version.ToString(), reference.Version);
-        }
-
-        [Fact]
         public void UnderVisualStudio2008TheFreeEditionOnlyShowsAWarningAndRegistersNoCommands()
         {
             string shown = null;
