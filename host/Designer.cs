@@ -35,9 +35,9 @@ namespace Host
             // package spells it (with its trailing Windows separator).
             Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "Host.install", "dsl2010", "Extensibility\\"));
             Type[] types = ToolingTypes();
-            Type packageType = types.First(t => t.FullName == PackageName);
-            IVsPackage package = (IVsPackage)Activator.CreateInstance(packageType, true);
-            package.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dte.Proxy);
+            Guid packageGuid = types.First(t => t.FullName == PackageName).GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref packageGuid, out package);
             Console.WriteLine("package initialised");
             if (model != null)
             {

@@ -427,8 +427,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		}
 		protected virtual string MapLogicalView(Guid logicalView, object viewContext) { return string.Empty; }
 
-		/// <summary>The document's entries in the error list (the stand-in for the error list window).</summary>
-		public void AddErrorListItem(ErrorListItem item) { }
+		/// <summary>The document's entries go to the shell's error list, through a task provider of its task list (none where there is no shell).</summary>
+		public void AddErrorListItem(ErrorListItem item) { if (this.GetService(typeof(SVsTaskList)) != null) new ErrorListProvider(this.ServiceProvider).Tasks.Add(item); }
 		public void SuspendErrorListRefresh() { }
 		public void ResumeErrorListRefresh() { }
 		public void SuspendFileChangeNotification(string fileName) { }
