@@ -59,6 +59,12 @@ namespace Host
                 int flags;
                 int hr = factory.CreateEditorInstance(0, path, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
                 Console.WriteLine("opened " + model + " (" + hr + "): " + caption);
+                if (item != null)
+                {
+                    // The editor's window shows the document, which becomes the active one.
+                    item.Open(EnvDTE.Constants.vsViewKindPrimary);
+                    dte.ActiveDocument = item.Document;
+                }
                 // As clicks on the shapes of the elements named, or on the empty diagram surface.
                 DiagramDocView opened = new MonitorSelectionService().CurrentDocumentView as DiagramDocView;
                 if (opened != null && opened.CurrentDiagram != null)

@@ -2,8 +2,13 @@
 // under Mono, which has no WPF: the designer package names control types built on them to have
 // their assemblies loaded early, and looks through every type of its assembly (and its attributes)
 // for an attribute; the shell library's own resources are read past its theme attribute.
-// No control or window is created here.
+// The views that are built in code (the model explorer's tree) keep their content, templates,
+// styles and bindings here, and nothing is drawn.
+using System.Collections;
+using System.Collections.ObjectModel;
 using System.Globalization;
+using System.Windows.Data;
+using System.Windows.Input;
 
 namespace System.Windows
 {
@@ -39,17 +44,81 @@ namespace System.Windows
     public class FrameworkElement : UIElement
     {
         public object DataContext { get; set; }
+
+        public BindingExpressionBase SetBinding(DependencyProperty dp, BindingBase binding)
+        {
+            return null;
+        }
     }
+
+    public class FrameworkElementFactory
+    {
+        public FrameworkElementFactory(Type type)
+        {
+        }
+
+        public void SetBinding(DependencyProperty dp, BindingBase binding)
+        {
+        }
+    }
+
+    public class FrameworkTemplate
+    {
+        public FrameworkElementFactory VisualTree { get; set; }
+    }
+
+    public class DataTemplate : FrameworkTemplate
+    {
+    }
+
+    public class HierarchicalDataTemplate : DataTemplate
+    {
+        public BindingBase ItemsSource { get; set; }
+    }
+
+    public class SetterBase
+    {
+    }
+
+    public class Setter : SetterBase
+    {
+        public Setter(DependencyProperty property, object value)
+        {
+        }
+    }
+
+    public sealed class SetterBaseCollection : Collection<SetterBase>
+    {
+    }
+
+    public class Style
+    {
+        public Style(Type targetType)
+        {
+            this.Setters = new SetterBaseCollection();
+        }
+
+        public SetterBaseCollection Setters { get; private set; }
+    }
+
+    public class RoutedPropertyChangedEventArgs<T> : RoutedEventArgs
+    {
+        public T NewValue { get; private set; }
+    }
+
+    public delegate void RoutedPropertyChangedEventHandler<T>(object sender, RoutedPropertyChangedEventArgs<T> e);
 }
 
 namespace System.Windows.Controls
 {
     public class Control : FrameworkElement
     {
+        public event MouseButtonEventHandler MouseDoubleClick;
     }
 
     public class ContentControl : Control
     {
+        public object Content { get; set; }
     }
 
     public class HeaderedContentControl : ContentControl
@@ -66,11 +135,61 @@ namespace System.Windows.Controls
 
     public class ItemsControl : Control
     {
+        public static readonly DependencyProperty ItemsSourceProperty = DependencyProperty.Register("ItemsSource", typeof(IEnumerable), typeof(ItemsControl));
+
+        public DataTemplate ItemTemplate { get; set; }
+
+        public Style ItemContainerStyle { get; set; }
+    }
+
+    public class TextBlock : FrameworkElement
+    {
+        public static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(TextBlock));
+    }
+
+    public class TreeViewItem : ItemsControl
+    {
+        public static readonly DependencyProperty IsExpandedProperty = DependencyProperty.Register("IsExpanded", typeof(bool), typeof(TreeViewItem));
+
+        public static readonly DependencyProperty IsSelectedProperty = DependencyProperty.Register("IsSelected", typeof(bool), typeof(TreeViewItem));
+    }
+
+    public class TreeView : ItemsControl
+    {
+        public object SelectedItem { get; private set; }
+
+        public event RoutedPropertyChangedEventHandler<object> SelectedItemChanged;
     }
 }
 
 namespace System.Windows.Data
 {
+    public enum BindingMode
+    {
+        TwoWay,
+        OneWay,
+        OneTime,
+        OneWayToSource,
+        Default
+    }
+
+    public abstract class BindingBase
+    {
+    }
+
+    public sealed class Binding : BindingBase
+    {
+        public Binding(string path)
+        {
+        }
+
+        public BindingMode Mode { get; set; }
+    }
+
+    public abstract class BindingExpressionBase
+    {
+    }
+
     public interface IValueConverter
     {
         object Convert(object value, Type targetType, object parameter, CultureInfo culture);

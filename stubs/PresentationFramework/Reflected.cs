@@ -45,10 +45,6 @@ namespace System.Windows
     {
     }
 
-    public class RoutedPropertyChangedEventArgs<T> : RoutedEventArgs
-    {
-    }
-
     public class FrameworkContentElement : DependencyObject
     {
     }
@@ -81,14 +77,6 @@ namespace System.Windows.Controls
     }
 
     public class ListBox : ItemsControl
-    {
-    }
-
-    public class TreeView : ItemsControl
-    {
-    }
-
-    public class TextBlock : UIElement
     {
     }
 

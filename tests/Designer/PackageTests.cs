@@ -6,6 +6,7 @@ using System.Reflection;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.Win32;
 using Telerik.Data.Dsl;
 using VisualStudioStandIn;
 using Xunit;
@@ -25,9 +26,30 @@ namespace Tests.Designer
             return file;
         }
 
-        private static object Create(string type, params object[] args)
+        // As Visual Studio loads the package: the setup's plug-in folder named in the registry,
+        // the package sited on the shell, whose Initialize registers its editor factory and command set.
+        private static IVsPackage LoadPackage(Dte dte)
         {
-            return Activator.CreateInstance(Tooling.GetType("Telerik.Data.Dsl.DslPackage." + type), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
+            Guid guid = Tooling.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            return package;
+        }
+
+        // Opens the model as the editor does, with the diagram selected.
+        private static DiagramDocView Open(Dte dte, string file)
+        {
+            IntPtr view, data;
+            string caption;
+            Guid commandUI;
+            int flags;
+            dte.Shell.EditorFactories.Values.Single().CreateEditorInstance(0, file, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
+            DiagramDocView docView = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
+            docView.SetSelectedComponents(new object[] { docView.CurrentDiagram });
+            return docView;
         }
 
         [Fact]
@@ -35,9 +57,9 @@ namespace Tests.Designer
         {
             string file = CopyShopModel();
             Dte dte = new Dte(Path.GetTempPath());
-            ModelingDocData docData = (ModelingDocData)Create("EntityDiagramsDocData", (IServiceProvider)dte.Proxy, Guid.NewGuid());
+            LoadPackage(dte);
 
-            docData.LoadFile(file);
+            ModelingDocData docData = Open(dte, file).DocData;
 
             DomainModel model = Assert.IsType<DomainModel>(docData.RootElement);
             Assert.Equal(new[] { "Category", "Product" }, model.Types.Select(t => t.Name).OrderBy(n => n));
@@ -49,18 +71,9 @@ namespace Tests.Designer
         public void AddEntityCommandOfThePackagesCommandSetAddsAClassWithItsShape()
         {
             string file = CopyShopModel();
-            // What the package's Initialize builds over itself: its editor factory and its command set.
-            object package = Create("EntityDiagramsPackage");
-            IVsEditorFactory factory = (IVsEditorFactory)Create("EntityDiagramsEditorFactory", package);
-            object commandSet = Create("EntityDiagramsCommandSet", package);
-            commandSet.GetType().GetMethod("Initialize").Invoke(commandSet, null);
-            IntPtr view, data;
-            string caption;
-            Guid commandUI;
-            int flags;
-            factory.CreateEditorInstance(0, file, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
-            DiagramDocView docView = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
-            docView.SetSelectedComponents(new object[] { docView.CurrentDiagram });
+            Dte dte = new Dte(Path.GetTempPath());
+            IVsPackage package = LoadPackage(dte);
+            DiagramDocView docView = Open(dte, file);
             CommandID addEntity = (CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("AddEntityCommandId").GetValue(null);
             MenuCommand command = ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(addEntity);
 
@@ -76,17 +89,9 @@ namespace Tests.Designer
         {
             // The sample's two class shapes lie on each other at the origin.
             string file = CopyShopModel();
-            object package = Create("EntityDiagramsPackage");
-            IVsEditorFactory factory = (IVsEditorFactory)Create("EntityDiagramsEditorFactory", package);
-            object commandSet = Create("EntityDiagramsCommandSet", package);
-            commandSet.GetType().GetMethod("Initialize").Invoke(commandSet, null);
-            IntPtr view, data;
-            string caption;
-            Guid commandUI;
-            int flags;
-            factory.CreateEditorInstance(0, file, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
-            DiagramDocView docView = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
-            docView.SetSelectedComponents(new object[] { docView.CurrentDiagram });
+            Dte dte = new Dte(Path.GetTempPath());
+            IVsPackage package = LoadPackage(dte);
+            DiagramDocView docView = Open(dte, file);
             CommandID layout = (CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("LayoutDiagramCommandId").GetValue(null);
 
             ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(layout).Invoke();

@@ -41,6 +41,8 @@ namespace VisualStudioStandIn
         public string Name { get { return "Visual Studio stand-in"; } }
         public SolutionStandIn SolutionObject { get { return this.solution; } }
         public Solution Solution { get { return this.solution.Proxy; } }
+        /// <summary>The document of the window the user works in: the one the shell opened last.</summary>
+        public Document ActiveDocument { get; set; }
         public Commands Commands { get; }
         public CommandsStandIn CommandsObject { get { return this.commands; } }
         public CommandBarsStandIn CommandBarsObject { get; }

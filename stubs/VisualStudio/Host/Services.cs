@@ -5,6 +5,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using EnvDTE;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -105,6 +106,21 @@ namespace VisualStudioStandIn
         {
             projectTypeGuids = this.project.Get("ProjectTypeGuids") ?? this.project.Kind;
             return 0;
+        }
+
+        /// <summary>An item's id: its place among the project's items, from 1.</summary>
+        public int ParseCanonicalName(string name, out uint itemid)
+        {
+            List<ProjectItem> items = this.project.Items.All().ToList();
+            itemid = (uint)(items.FindIndex(i => string.Equals(((ProjectItemStandIn)StandIn.Target(i)).FullPath, Path.GetFullPath(name), StringComparison.OrdinalIgnoreCase)) + 1);
+            return itemid == 0 ? -2147467259 : 0;
+        }
+
+        /// <summary>The automation object of an item (VSHPROPID_ExtObject), or of the project for the root.</summary>
+        public int GetProperty(uint itemid, int propid, out object value)
+        {
+            value = itemid == 0xFFFFFFFE ? (object)this.project.Proxy : this.project.Items.All().ElementAtOrDefault((int)itemid - 1);
+            return propid == (int)__VSHPROPID.VSHPROPID_ExtObject && value != null ? 0 : -2147467259;
         }
     }
 

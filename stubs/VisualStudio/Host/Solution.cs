@@ -555,6 +555,7 @@ namespace VisualStudioStandIn
         public DocumentStandIn(ProjectItemStandIn item) { this.item = item; }
 
         public string FullName { get { return this.item.FullPath; } }
+        public ProjectItem ProjectItem { get { return this.item.Proxy; } }
         public bool Saved { get { return !this.item.IsDirty; } }
         public object Object(string modelKind) { return StandIn.Of<TextDocument>(this); }
         public TextPoint StartPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, 0), typeof(TextPoint)); } }
