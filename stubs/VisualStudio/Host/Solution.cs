@@ -168,6 +168,7 @@ namespace VisualStudioStandIn
         private readonly XDocument document;
         private readonly ProjectItemsStandIn items;
         private readonly List<Reference> references = new List<Reference>();
+        private CodeModelStandIn codeModel;
 
         public ProjectStandIn(SolutionStandIn solution, string fileName, string kind)
         {
@@ -204,7 +205,8 @@ namespace VisualStudioStandIn
         public ProjectItemsStandIn Items { get { return this.items; } }
         public List<Reference> ReferenceList { get { return this.references; } }
         public object Object { get { return StandIn.Of<VSProject>(new VSProjectStandIn(this)); } }
-        public CodeModel CodeModel { get { return StandIn.Of<CodeModel>(new CodeModelStandIn(this.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? CodeModelLanguageConstants.vsCMLanguageVB : CodeModelLanguageConstants.vsCMLanguageCSharp)); } }
+        public CodeModel CodeModel { get { return this.CodeModelObject.Proxy; } }
+        public CodeModelStandIn CodeModelObject { get { return this.codeModel ?? (this.codeModel = new CodeModelStandIn(this, this.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? CodeModelLanguageConstants.vsCMLanguageVB : CodeModelLanguageConstants.vsCMLanguageCSharp)); } }
 
         /// <summary>The active configuration with the output paths the project file gives.</summary>
         public ConfigurationManager ConfigurationManager
@@ -485,7 +487,7 @@ namespace VisualStudioStandIn
         public string Buffer { get; set; }
         public Document Document { get { return this.Buffer == null ? null : StandIn.Of<Document>(new DocumentStandIn(this)); } }
         public bool IsDirty { get { return this.Buffer != null && this.Buffer != File.ReadAllText(this.FullPath); } }
-        public FileCodeModel FileCodeModel { get { return null; } }
+        public FileCodeModel FileCodeModel { get { return this.ItemType == "Compile" && this.FullPath.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) ? StandIn.Of<FileCodeModel>(new FileCodeModelStandIn(this.project.CodeModelObject, this), typeof(EnvDTE80.FileCodeModel2)) : null; } }
 
         public Properties Properties
         {
@@ -710,13 +712,6 @@ namespace VisualStudioStandIn
 
 namespace VisualStudioStandIn
 {
-    public class CodeModelStandIn
-    {
-        public CodeModelStandIn(string language) { this.Language = language; }
-
-        public string Language { get; }
-    }
-
     public class ConfigurationManagerStandIn
     {
         public ConfigurationManagerStandIn(Configuration active) { this.ActiveConfiguration = active; }
