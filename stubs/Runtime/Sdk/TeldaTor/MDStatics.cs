@@ -174,18 +174,19 @@ namespace TeldaTor.metadata
 		public const int PM_TRANSACTIONAL = 2;
 		public const int PM_NONE = 3;
 
+		// The numbers that the workbench's MetaDataUtils.getFieldCategory gives its categories.
 		public const int CATEGORY_UNKNOWN_FIELD = 0;
-		public const int CATEGORY_BASIC = 1;
-		public const int CATEGORY_TRANSACTIONAL_FIELD = 2;
-		public const int CATEGORY_NOT_PERSISTENT_FIELD = 3;
-		public const int CATEGORY_ARRAY = 4;
-		public const int CATEGORY_COLLECTION = 5;
-		public const int CATEGORY_EXTERNALIZED_FIELD = 6;
-		public const int CATEGORY_REFERENCE = 7;
-		public const int CATEGORY_POLY_REFERENCE = 8;
+		public const int CATEGORY_VERSION = 1;
+		public const int CATEGORY_DATASTORE_PK = 2;
+		public const int CATEGORY_CLASSID = 3;
+		public const int CATEGORY_BASIC = 4;
+		public const int CATEGORY_REFERENCE = 5;
+		public const int CATEGORY_POLY_REFERENCE = 6;
+		public const int CATEGORY_COLLECTION = 7;
+		public const int CATEGORY_ARRAY = 8;
 		public const int CATEGORY_MAP = 9;
-		public const int CATEGORY_VERSION = 10;
-		public const int CATEGORY_DATASTORE_PK = 11;
-		public const int CATEGORY_CLASSID = 12;
+		public const int CATEGORY_TRANSACTIONAL_FIELD = 10;
+		public const int CATEGORY_NOT_PERSISTENT_FIELD = 11;
+		public const int CATEGORY_EXTERNALIZED_FIELD = 12;
 	}
 }

@@ -207,7 +207,7 @@ namespace TeldaTor.metadata
 			throw TeldaTor.common.BindingSupportImpl.getInstance().internally("Bad persistence-modifier code: " + pm).Throw();
 		}
 
-		private static readonly string[] CATEGORY_NAMES = { "unknown", "basic", "transactional", "not persistent", "array", "collection", "externalized", "reference", "polymorphic reference", "map", "version", "datastore pk", "class id" };
+		private static readonly string[] CATEGORY_NAMES = { "unknown", "version", "datastore pk", "class id", "basic", "reference", "polymorphic reference", "collection", "array", "map", "transactional", "not persistent", "externalized", "stream" };
 
 		public static string toCategoryString(int category)
 		{
