@@ -9,7 +9,6 @@ using Telerik.OpenAccess.Sdk.Addin.Core;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
-using Telerik.OpenAccess.Sdk.Addin.VersionInfo;
 
 namespace Telerik.OpenAccess.Sdk.Addin
 {
@@ -38,7 +37,9 @@ namespace Telerik.OpenAccess.Sdk.Addin
             props.In = File.Exists(settingsFile) ? settingsFile : null;
             props.Namespace = project.GetDefaultNamespace();
             props.Lang = project.IsVB() ? "vb" : "cs";
-            props.TemplateDir = VersionInfoManager.GetAddinPath() + "\\templates";
+            // The class templates lie in the install folder's sdk folder, the add-in's own folder
+            // in an installed product.
+            props.TemplateDir = Path.Combine(Telerik.VS.Data.Design.Utils.GetProductInstallDirectoryFromRegistry(), "sdk") + "\\templates";
             props.Backend = ConfigHelper.GetBackend(project);
             props.Base = ConfigHelper.GetDatabaseName(project);
             props.User = ConfigHelper.GetUser(project);
