@@ -194,6 +194,11 @@ namespace Telerik.OpenAccess.Sdk.Template
 		{
             var templateDirInfo = new DirectoryInfo(templateDir);
             var vmTemplates = templateDirInfo.GetFiles("*.vm", SearchOption.AllDirectories);
+            // In the order Windows lists them: the folder's own files first, each folder's by name
+            // (other file systems list them in no order, and a class folder also holds the
+            // partial class templates).
+            Array.Sort(vmTemplates, (a, b) => string.CompareOrdinal(a.DirectoryName, b.DirectoryName) != 0
+                ? string.CompareOrdinal(a.DirectoryName, b.DirectoryName) : string.CompareOrdinal(a.Name, b.Name));
 
             if (vmTemplates == null || vmTemplates.Length == 0)
 			{
