@@ -278,7 +278,8 @@ namespace Telerik.OpenAccess.Config.Connection
                 ConnectionParams = read("connectionParams") ?? read("connectionString"),
                 DatabaseName = read("databasename"),
                 ServerName = read("servername"),
-                SchemaName = read("schemaname"),
+                // A connection that names no schema has the empty one (the create command asks for a set name).
+                SchemaName = read("schemaname") ?? string.Empty,
                 User = read("user"),
                 Password = read("password"),
                 IntegratedSecurity = bool.TryParse(read("integratedSecurity"), out integrated) && integrated,
