@@ -2,13 +2,17 @@
 // proxy that lets a plain object serve one of Visual Studio's automation interfaces (EnvDTE,
 // CommandBars, VSLangProj). A call goes to the object's public member of the same name and
 // parameter count; a member the object lacks is one the stand-in does not offer and throws
-// NotImplementedException.
+// NotImplementedException. Handed to another application domain, a stand-in crosses as Visual
+// Studio's COM objects do: the other domain gets a stand-in of the same interfaces whose calls come
+// back to the object in its own domain.
 using System;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.ExceptionServices;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
+using System.Runtime.Serialization;
 
 namespace VisualStudioStandIn
 {
@@ -36,6 +40,14 @@ namespace VisualStudioStandIn
             return standIn != null ? standIn.target : proxy;
         }
 
+        /// <summary>What another application domain receives: the object's caller, reached by reference, and the interfaces.</summary>
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.SetType(typeof(Crossing));
+            info.AddValue("caller", this.target as Caller ?? new Caller(this.target));
+            info.AddValue("interfaces", this.interfaces.Select(i => i.AssemblyQualifiedName).ToArray());
+        }
+
         public string TypeName { get; set; }
 
         public bool CanCastTo(Type fromType, object o)
@@ -50,21 +62,82 @@ namespace VisualStudioStandIn
             {
                 return new ReturnMessage(this.interfaces[0], null, 0, call.LogicalCallContext, call);
             }
-            MethodInfo method = this.target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                .FirstOrDefault(m => m.Name == call.MethodName && m.GetParameters().Length == call.ArgCount);
-            if (method == null)
-            {
-                return new ReturnMessage(new NotImplementedException(this.interfaces[0].Name + "." + call.MethodName + " is not offered by the Visual Studio stand-in"), call);
-            }
             object[] args = call.Args;
             try
             {
-                object result = method.Invoke(this.target, args);
+                Caller caller = this.target as Caller;
+                object result = caller != null ? caller.Call(this.interfaces[0].Name, call.MethodName, ref args) : Call(this.target, this.interfaces[0].Name, call.MethodName, args);
                 return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
+            }
+            catch (Exception e)
+            {
+                return new ReturnMessage(e, call);
+            }
+        }
+
+        private static object Call(object target, string interfaceName, string methodName, object[] args)
+        {
+            MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
+            if (method == null)
+            {
+                throw new NotImplementedException(interfaceName + "." + methodName + " is not offered by the Visual Studio stand-in");
+            }
+            try
+            {
+                return method.Invoke(target, args);
             }
             catch (TargetInvocationException e)
             {
-                return new ReturnMessage(e.InnerException, call);
+                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                throw;
+            }
+        }
+
+        /// <summary>Calls the object in its own application domain for the stand-ins of other domains.</summary>
+        private sealed class Caller : MarshalByRefObject
+        {
+            public Caller(object target)
+            {
+                this.Target = target;
+            }
+
+            public object Target { get; }
+
+            public object Call(string interfaceName, string methodName, ref object[] args)
+            {
+                return StandIn.Call(this.Target, interfaceName, methodName, args);
+            }
+
+            /// <summary>Lives as long as the domains that hold it, as a COM object does.</summary>
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
+        }
+
+        /// <summary>A stand-in as it arrives in an application domain: one over the caller, or in the object's own domain the object's.</summary>
+        [Serializable]
+        private sealed class Crossing : IObjectReference, ISerializable
+        {
+            private readonly Caller caller;
+            private readonly string[] interfaces;
+
+            private Crossing(SerializationInfo info, StreamingContext context)
+            {
+                this.caller = (Caller)info.GetValue("caller", typeof(Caller));
+                this.interfaces = (string[])info.GetValue("interfaces", typeof(string[]));
+            }
+
+            public void GetObjectData(SerializationInfo info, StreamingContext context)
+            {
+                throw new NotSupportedException();
+            }
+
+            public object GetRealObject(StreamingContext context)
+            {
+                object target = RemotingServices.IsTransparentProxy(this.caller) ? this.caller : this.caller.Target;
+                return new StandIn(target, this.interfaces.Select(i => Type.GetType(i, true)).ToArray()).GetTransparentProxy();
             }
         }
     }
