@@ -139,8 +139,8 @@ namespace Host
             }
             if (item != null)
             {
-                tokens["$itemname$"] = Path.GetFileName(item);
-                tokens["$rootname$"] = tokens["$safeitemname$"] = Path.GetFileNameWithoutExtension(item);
+                tokens["$itemname$"] = tokens["$rootname$"] = Path.GetFileName(item);
+                tokens["$safeitemname$"] = Path.GetFileNameWithoutExtension(item);
             }
             foreach (string[] pair in given.Select(t => t.Split(new[] { '=' }, 2)))
             {
