@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
 using Extensibility;
@@ -50,6 +51,63 @@ namespace Tests.Addin
             Assert.True(handled);
             Assert.Equal("<DomainModel />", File.ReadAllText(Path.Combine(folder, "Shop", "EntitiesModel.rlinq")));
             Assert.Contains("Include=\"EntitiesModel.rlinq\"", File.ReadAllText(Path.Combine(folder, "Shop", "Shop.csproj")));
+        }
+
+        [Fact]
+        public void UpgradeReferencesRunsTheDesignerPackagesCommandThatReplacesAnOlderRuntimeReference()
+        {
+            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
+            string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
+            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
+            {
+                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(copy));
+                File.Copy(file, copy);
+            }
+            string runtime = typeof(Telerik.OpenAccess.Database).Assembly.GetName().Name;
+            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            // A reference to the runtime that names no assembly file is of an older version than the installed one.
+            File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Reference Include=\"System\" />", "<Reference Include=\"System\" /><Reference Include=\"" + runtime + "\" />"));
+            // The setup's product folder for designer plug-ins, which the designer package reads at its start.
+            Directory.CreateDirectory(Path.Combine(folder + "-product", "dsl2010", "Extensibility\\"));
+            string installKey = @"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0";
+            object installDir = Microsoft.Win32.Registry.GetValue(installKey, "OPENACCESSINSTALLDIR", null);
+            Microsoft.Win32.Registry.SetValue(installKey, "OPENACCESSINSTALLDIR", folder + "-product");
+            // A new start of Visual Studio: the add-in's process-wide DTE and solution and the package it loads
+            // are not yet set; the other tests' are given back at the end, with the setup's folder.
+            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
+                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static),
+                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VSAddin.VSHandler").GetField("package", BindingFlags.NonPublic | BindingFlags.Static),
+                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VSAddin.VSHandler").GetField("provider", BindingFlags.NonPublic | BindingFlags.Static) };
+            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
+            Array.ForEach(processWide, f => f.SetValue(null, null));
+            Dte dte = new Dte(folder);
+            try
+            {
+                IDTCommandTarget addin = Connect(dte);
+                object varIn = null, varOut = null;
+                bool handled = false;
+
+                addin.Exec(typeof(OpenAccessAddin80).FullName + ".Upgrade__References", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            }
+            finally
+            {
+                for (int i = 0; i < processWide.Length; i++)
+                {
+                    processWide[i].SetValue(null, before[i]);
+                }
+                if (installDir != null)
+                {
+                    Microsoft.Win32.Registry.SetValue(installKey, "OPENACCESSINSTALLDIR", installDir);
+                }
+                else
+                {
+                    Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true).DeleteValue("OPENACCESSINSTALLDIR");
+                }
+            }
+
+            VSLangProj.Reference reference = ((VSLangProj.VSProject)dte.SolutionObject.ProjectList.First().Object).References.Find(runtime);
+            Assert.Equal(typeof(Telerik.OpenAccess.Database).Assembly.GetName().Version.ToString(), reference.Version);
         }
 
         [Fact]
