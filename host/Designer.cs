@@ -98,6 +98,12 @@ namespace Host
                 {
                     active.DocData.SaveAs(active.DocData.FileName);
                     Console.WriteLine("saved " + active.DocData.FileName);
+                    // As the project system does after the save: the item's custom tool writes its code.
+                    EnvDTE.ProjectItem saved = dte.Solution.FindProjectItem(active.DocData.FileName);
+                    if (saved != null)
+                    {
+                        ((ProjectItemStandIn)StandIn.Target(saved)).RunCustomTool();
+                    }
                 }
                 foreach (var group in active.DocData.Store.ElementDirectory.AllElements.GroupBy(e => e.GetType().Name).OrderBy(g => g.Key))
                 {

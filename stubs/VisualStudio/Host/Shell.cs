@@ -35,6 +35,9 @@ namespace VisualStudioStandIn
 
         public Dictionary<Guid, IVsEditorFactory> EditorFactories { get; }
 
+        /// <summary>The single-file generators (custom tools) that the loaded packages register, by name.</summary>
+        public Dictionary<string, Type> CodeGenerators { get; } = new Dictionary<string, Type>();
+
         public object GetService(Type serviceType)
         {
             object service;
@@ -97,6 +100,11 @@ namespace VisualStudioStandIn
                 };
             }
             this.packages[guid] = ppPackage;
+            // As the package's registration (ProvideCodeGenerator) names its custom tools: the generator's type, then its name.
+            foreach (CustomAttributeData registration in type.GetCustomAttributesData().Where(a => a.AttributeType.Name == "ProvideCodeGeneratorAttribute"))
+            {
+                this.CodeGenerators[(string)registration.ConstructorArguments[1].Value] = (Type)registration.ConstructorArguments[0].Value;
+            }
             ppPackage.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)this.dte.Proxy);
             return 0;
         }

@@ -7,6 +7,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using EnvDTE;
@@ -181,7 +182,8 @@ namespace VisualStudioStandIn
             XNamespace ns = this.document.Root.Name.Namespace;
             foreach (XElement item in this.document.Descendants().Where(e => e.Name == ns + "Compile" || e.Name == ns + "Content" || e.Name == ns + "None" || e.Name == ns + "EmbeddedResource"))
             {
-                this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
+                ProjectItem added = this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
+                ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
             }
             this.GlobalsObject = new GlobalsStandIn(this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value), this.WriteGlobals);
             foreach (XElement reference in this.document.Descendants(ns + "Reference"))
@@ -303,7 +305,12 @@ namespace VisualStudioStandIn
                         group = new XElement(ns + "ItemGroup");
                         this.document.Root.Add(group);
                     }
-                    group.Add(new XElement(ns + item.ItemType, new XAttribute("Include", include)));
+                    XElement element = new XElement(ns + item.ItemType, new XAttribute("Include", include));
+                    if (item.DependsOn != null)
+                    {
+                        element.Add(new XElement(ns + "DependentUpon", item.DependsOn.Name));
+                    }
+                    group.Add(element);
                 }
             }
             foreach (ReferenceStandIn reference in this.references.Select(r => (ReferenceStandIn)StandIn.Target(r)))
@@ -345,6 +352,7 @@ namespace VisualStudioStandIn
         public string Kind { get { return Constants.vsProjectItemKindPhysicalFolder; } }
 
         public IEnumerator GetEnumerator() { return this.items.GetEnumerator(); }
+        internal ProjectItemStandIn ParentItem { get { return this.parent; } }
 
         public ProjectItem Item(object index)
         {
@@ -466,12 +474,17 @@ namespace VisualStudioStandIn
             this.FullPath = Path.GetFullPath(fullPath);
             this.ItemType = itemType;
             this.Proxy = StandIn.Of<ProjectItem>(this, typeof(IServiceProvider));
-            this.Children = new ProjectItemsStandIn(project, this, this.FullPath);
+            // A folder's items are in it; a file's dependent items are beside it.
+            this.Children = new ProjectItemsStandIn(project, this, itemType == null ? this.FullPath : Path.GetDirectoryName(this.FullPath));
         }
 
         public ProjectItem Proxy { get; }
         public string FullPath { get; }
         public string ItemType { get; }
+        /// <summary>The item's custom tool: the Generator of its project file entry.</summary>
+        public string CustomTool { get; set; } = "";
+        /// <summary>The file item this one depends on, or null.</summary>
+        public ProjectItemStandIn DependsOn { get { return this.owner.ParentItem != null && !this.owner.ParentItem.IsFolder ? this.owner.ParentItem : null; } }
         public bool IsFolder { get { return this.ItemType == null; } }
         public ProjectItemsStandIn Children { get; }
         public string Name { get { return Path.GetFileName(this.FullPath); } }
@@ -497,7 +510,7 @@ namespace VisualStudioStandIn
                 {
                     { "FullPath", this.FullPath }, { "LocalPath", this.FullPath }, { "FileName", this.Name },
                     { "Extension", Path.GetExtension(this.FullPath) }, { "ItemType", this.ItemType }, { "BuildAction", this.ItemType == "Compile" ? 1 : 2 },
-                    { "CustomTool", "" }, { "CustomToolNamespace", "" },
+                    { "CustomTool", this.CustomTool }, { "CustomToolNamespace", "" },
                 });
             }
         }
@@ -521,6 +534,35 @@ namespace VisualStudioStandIn
             this.project.Save("");
         }
         public void Remove() { this.owner.Remove(this); }
+
+        /// <summary>
+        /// Runs the item's custom tool as the project system does when the item is saved: the
+        /// single-file generator that a loaded package registers under the tool's name, sited on
+        /// the item, writes its output beside the item (the extension is the generator's), which
+        /// the project lists as an item depending on this one.
+        /// </summary>
+        public void RunCustomTool()
+        {
+            Type type;
+            if (!((Dte)StandIn.Target(this.DTE)).Shell.CodeGenerators.TryGetValue(this.CustomTool, out type))
+            {
+                return;
+            }
+            Microsoft.VisualStudio.Shell.Interop.IVsSingleFileGenerator generator = (Microsoft.VisualStudio.Shell.Interop.IVsSingleFileGenerator)Activator.CreateInstance(type);
+            ((Microsoft.VisualStudio.OLE.Interop.IObjectWithSite)generator).SetSite(this.Proxy);
+            string extension;
+            generator.DefaultExtension(out extension);
+            IntPtr[] output = new IntPtr[1];
+            uint size;
+            generator.Generate(this.FullPath, File.ReadAllText(this.FullPath), this.project.Get("RootNamespace") ?? this.project.Name, output, out size, null);
+            byte[] bytes = new byte[size];
+            Marshal.Copy(output[0], bytes, 0, (int)size);
+            Marshal.FreeCoTaskMem(output[0]);
+            string target = Path.ChangeExtension(this.FullPath, extension);
+            File.WriteAllBytes(target, bytes);
+            this.Children.AddPath(Path.GetFileName(target), target.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) || target.EndsWith(".vb", StringComparison.OrdinalIgnoreCase) ? "Compile" : "None", true);
+            this.project.Save("");
+        }
 
         /// <summary>
         /// The site of the item's custom tool: the item itself, the project's code provider, and
@@ -557,6 +599,8 @@ namespace VisualStudioStandIn
         public DocumentStandIn(ProjectItemStandIn item) { this.item = item; }
 
         public string FullName { get { return this.item.FullPath; } }
+        /// <summary>The document's folder, with its trailing separator.</summary>
+        public string Path { get { return System.IO.Path.GetDirectoryName(this.item.FullPath) + System.IO.Path.DirectorySeparatorChar; } }
         public ProjectItem ProjectItem { get { return this.item.Proxy; } }
         public bool Saved { get { return !this.item.IsDirty; } }
         public object Object(string modelKind) { return StandIn.Of<TextDocument>(this); }
