@@ -236,6 +236,8 @@ namespace Host
                 target.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
                 Console.WriteLine("handled: " + handled);
             }
+            // Visual Studio asks to save what changed when it closes the solution; its default answer is yes.
+            dte.SolutionObject.Close(true);
             Report(dte, folder, before);
             return 0;
         }
@@ -247,6 +249,8 @@ namespace Host
         private static void Build(Dte dte)
         {
             BuildEventsStandIn events = (BuildEventsStandIn)StandIn.Target(dte.Events.BuildEvents);
+            // Visual Studio's default before a build: save all changes.
+            dte.SolutionObject.SaveAll();
             events.RaiseOnBuildBegin(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
             foreach (Project project in dte.SolutionObject.ProjectList)
             {

@@ -108,6 +108,11 @@ namespace Tests.Addin
 
             VSLangProj.Reference reference = ((VSLangProj.VSProject)dte.SolutionObject.ProjectList.First().Object).References.Find(runtime);
             Assert.Equal(typeof(Telerik.OpenAccess.Database).Assembly.GetName().Version.ToString(), reference.Version);
+            // The changed project is written when the solution is closed with a yes to saving.
+            dte.SolutionObject.Close(true);
+            string written = File.ReadAllText(projectFile);
+            Assert.Contains("<Reference Include=\"" + typeof(Telerik.OpenAccess.Database).Assembly.FullName + "\">", written);
+            Assert.DoesNotContain("<Reference Include=\"" + runtime + "\" />", written);
         }
 
         [Fact]

@@ -1,6 +1,6 @@
 // Stand-in for Visual Studio's solution and project model (EnvDTE Solution, Project, ProjectItems,
 // ProjectItem, Properties; VSLangProj references), built from a solution folder on disk: the .sln
-// names the projects, each project file lists its items and references. What the code adds is
+// names the projects, each project file lists its items and references. What the code adds or removes is
 // written back to the project file when the project or the solution is saved.
 using System;
 using System.Collections;
@@ -106,6 +106,26 @@ namespace VisualStudioStandIn
         }
 
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
+
+        /// <summary>Saves the projects that changed, as Visual Studio's Save All does (and before a build, by its default).</summary>
+        public void SaveAll()
+        {
+            foreach (Project project in this.projects.Where(p => !p.Saved))
+            {
+                project.Save("");
+            }
+        }
+
+        /// <summary>Closes the solution; <paramref name="saveFirst"/> saves its changed projects first, as a yes to Visual Studio's prompt does.</summary>
+        public void Close(bool saveFirst)
+        {
+            if (saveFirst)
+            {
+                this.SaveAll();
+            }
+            this.projects.Clear();
+            this.FullName = "";
+        }
     }
 
     /// <summary>Named variables of a solution or project; those that persist are written back through the owner and read at the next start.</summary>
@@ -190,7 +210,7 @@ namespace VisualStudioStandIn
             {
                 // Visual Studio gives a reference's full path; the project file holds it relative to the project.
                 string hintPath = (string)reference.Element(ns + "HintPath");
-                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, ((string)reference.Attribute("Include")).Split(',')[0], hintPath == null ? null : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar))))));
+                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, ((string)reference.Attribute("Include")).Split(',')[0], hintPath == null ? null : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar)))) { Element = reference }));
             }
         }
 
@@ -201,6 +221,7 @@ namespace VisualStudioStandIn
         public string Name { get { return Path.GetFileNameWithoutExtension(this.FullName); } }
         public string UniqueName { get { return this.FullName.Substring(Path.GetDirectoryName(this.solution.FullName).Length + 1); } }
         public bool Saved { get; set; } = true;
+        public bool IsDirty { get { return !this.Saved; } set { this.Saved = !value; } }
         public DTE DTE { get { return this.solution.DTE; } }
         public Projects Collection { get { return this.solution.Projects; } }
         public ProjectItems ProjectItems { get { return this.items.Proxy; } }
@@ -288,11 +309,13 @@ namespace VisualStudioStandIn
             return this.items.All().FirstOrDefault(i => string.Equals(((ProjectItemStandIn)StandIn.Target(i)).FullPath, Path.GetFullPath(fileName), StringComparison.OrdinalIgnoreCase));
         }
 
-        /// <summary>Writes the project file with the items and references the code added.</summary>
+        /// <summary>Writes the project file with the items the code added and the references it added and removed.</summary>
         public void Save(string fileName)
         {
             XNamespace ns = this.document.Root.Name.Namespace;
             string folder = Path.GetDirectoryName(this.FullName) + Path.DirectorySeparatorChar;
+            HashSet<XElement> held = new HashSet<XElement>(this.references.Select(r => ((ReferenceStandIn)StandIn.Target(r)).Element));
+            this.document.Descendants(ns + "Reference").Where(e => !held.Contains(e)).Remove();
             HashSet<string> listed = new HashSet<string>(this.document.Descendants().Select(e => (string)e.Attribute("Include")).Where(i => i != null), StringComparer.OrdinalIgnoreCase);
             XElement group = null;
             foreach (ProjectItemStandIn item in this.items.All().Select(i => (ProjectItemStandIn)StandIn.Target(i)).Where(i => !i.IsFolder))
@@ -313,17 +336,21 @@ namespace VisualStudioStandIn
                     group.Add(element);
                 }
             }
-            foreach (ReferenceStandIn reference in this.references.Select(r => (ReferenceStandIn)StandIn.Target(r)))
+            // As Visual Studio writes an added reference: the assembly's full name and its path relative to the project, among the other references.
+            XElement references = this.document.Descendants(ns + "Reference").Select(e => e.Parent).FirstOrDefault();
+            foreach (ReferenceStandIn reference in this.references.Select(r => (ReferenceStandIn)StandIn.Target(r)).Where(r => r.Element == null))
             {
-                if (listed.Add(reference.Name))
+                bool file = reference.Path != null && File.Exists(reference.Path);
+                reference.Element = new XElement(ns + "Reference", new XAttribute("Include", file ? System.Reflection.AssemblyName.GetAssemblyName(reference.Path).FullName : reference.Name));
+                if (reference.Path != null)
                 {
-                    XElement element = new XElement(ns + "Reference", new XAttribute("Include", reference.Name));
-                    if (reference.Path != null)
-                    {
-                        element.Add(new XElement(ns + "HintPath", reference.Path));
-                    }
-                    this.document.Root.Add(new XElement(ns + "ItemGroup", element));
+                    reference.Element.Add(new XElement(ns + "HintPath", Uri.UnescapeDataString(new Uri(folder).MakeRelativeUri(new Uri(reference.Path)).ToString()).Replace('/', '\\')));
                 }
+                if (references == null)
+                {
+                    this.document.Root.Add(references = new XElement(ns + "ItemGroup"));
+                }
+                references.Add(reference.Element);
             }
             this.document.Save(string.IsNullOrEmpty(fileName) ? this.FullName : fileName);
             this.Saved = true;
@@ -741,6 +768,8 @@ namespace VisualStudioStandIn
         public string Name { get; }
         public string Identity { get { return this.Name; } }
         public string Path { get; }
+        /// <summary>The reference's entry in the project file; null until the project is saved after the reference was added.</summary>
+        public XElement Element { get; set; }
         public string Version { get { return this.Path != null && File.Exists(this.Path) ? System.Reflection.AssemblyName.GetAssemblyName(this.Path).Version.ToString() : "0.0.0.0"; } }
         public bool CopyLocal { get; set; }
         public prjReferenceType Type { get { return prjReferenceType.prjReferenceTypeAssembly; } }
