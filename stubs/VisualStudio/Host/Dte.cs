@@ -1,5 +1,6 @@
 // Stand-in for Visual Studio's automation object (DTE2) with its commands, command bars, status
-// bar, output window, windows and add-in object, as far as the add-in and the designer call them.
+// bar, output window, windows, toolbox, source control and add-in object, as far as the add-in and
+// the designer call them.
 // What they receive is kept, so a run can show it (see host/).
 using System;
 using System.Collections;
@@ -31,6 +32,7 @@ namespace VisualStudioStandIn
             this.OutputWindowObject = new OutputWindowStandIn();
             this.Windows = StandIn.Of<Windows2>(new WindowsStandIn(this));
             this.Events = StandIn.Of<Events2>(new EventsStandIn());
+            this.ToolBoxObject = new ToolBoxStandIn();
         }
 
         public DTE2 Proxy { get; }
@@ -60,6 +62,10 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return (DTE)(object)this.Proxy; } }
         public Events Events { get; }
         public ShellStandIn Shell { get { return this.shell; } }
+        /// <summary>The toolbox window's content, which the toolbox service fills.</summary>
+        public ToolBoxStandIn ToolBoxObject { get; }
+        /// <summary>Visual Studio without a source control provider: no item is under source control.</summary>
+        public SourceControl SourceControl { get { return StandIn.Of<SourceControl>(new SourceControlStandIn()); } }
 
         /// <summary>
         /// The services of Visual Studio that the code asks for: the automation object, the text
@@ -89,7 +95,8 @@ namespace VisualStudioStandIn
         /// </summary>
         public int QueryService(ref Guid guidService, ref Guid riid, out IntPtr ppvObject)
         {
-            object service = this.shell.GetService(guidService) ?? this.GetOwnService(guidService);
+            object service = this.shell.GetService(guidService) ?? this.GetOwnService(guidService)
+                ?? (guidService == typeof(System.Drawing.Design.IToolboxService).GUID ? this.ToolBoxObject.Service : null);
             ppvObject = service != null ? System.Runtime.InteropServices.Marshal.GetIUnknownForObject(service) : IntPtr.Zero;
             return service != null ? 0 : unchecked((int)0x80004002);
         }
@@ -281,9 +288,10 @@ namespace VisualStudioStandIn
             Window window;
             if (!this.windows.TryGetValue(key, out window))
             {
-                // The output window and the task list show their content; other kinds are empty windows.
+                // The output window, the task list and the toolbox show their content; other kinds are empty windows.
                 object content = key == EnvDTE.Constants.vsWindowKindOutput ? (object)this.dte.OutputWindow
-                    : key == EnvDTE.Constants.vsWindowKindTaskList ? StandIn.Of<TaskList>(new TaskListStandIn()) : null;
+                    : key == EnvDTE.Constants.vsWindowKindTaskList ? StandIn.Of<TaskList>(new TaskListStandIn())
+                    : key == EnvDTE.Constants.vsWindowKindToolbox ? this.dte.ToolBoxObject.Proxy : null;
                 window = StandIn.Of<Window>(new WindowStandIn(content), typeof(EnvDTE80.Window2));
                 this.windows.Add(key, window);
             }
@@ -313,6 +321,106 @@ namespace VisualStudioStandIn
         public int Height { get; set; }
         public void Activate() { this.Visible = true; }
         public void Close(vsSaveChanges saveChanges) { this.Visible = false; }
+    }
+
+    /// <summary>
+    /// The toolbox: its tabs in order, each with its items. The toolbox service (IToolboxService)
+    /// puts an item on the tab named by its category, making the tab where there is none, as Visual
+    /// Studio does; each change is printed.
+    /// </summary>
+    public class ToolBoxStandIn
+    {
+        private readonly List<ToolBoxTab> tabs = new List<ToolBoxTab>();
+
+        public ToolBoxStandIn()
+        {
+            this.Proxy = StandIn.Of<ToolBox>(this);
+            this.Service = StandIn.Of<System.Drawing.Design.IToolboxService>(this);
+        }
+
+        public ToolBox Proxy { get; }
+        public object Service { get; }
+        public ToolBoxTabs ToolBoxTabs { get { return StandIn.Of<ToolBoxTabs>(this); } }
+
+        /// <summary>A tab by its name or its place from 1; as Visual Studio does, a name that no tab has is an invalid argument.</summary>
+        public ToolBoxTab Item(object index)
+        {
+            ToolBoxTab tab = index is string ? this.tabs.FirstOrDefault(t => t.Name == (string)index) : this.tabs.ElementAtOrDefault((int)index - 1);
+            if (tab == null)
+            {
+                throw new ArgumentException("No toolbox tab " + index, "index");
+            }
+            return tab;
+        }
+
+        public void AddToolboxItem(System.Drawing.Design.ToolboxItem toolboxItem, string category)
+        {
+            ToolBoxTab tab = this.tabs.FirstOrDefault(t => t.Name == category);
+            if (tab == null)
+            {
+                tab = StandIn.Of<ToolBoxTab>(new ToolBoxTabStandIn(this, category));
+                this.tabs.Add(tab);
+                Console.WriteLine("toolbox: tab " + category + " added");
+            }
+            ((ToolBoxTabStandIn)StandIn.Target(tab)).Add(toolboxItem.DisplayName, toolboxItem.TypeName + ", " + toolboxItem.AssemblyName.Name);
+        }
+
+        internal void Remove(ToolBoxTabStandIn tab)
+        {
+            this.tabs.RemoveAll(t => StandIn.Target(t) == tab);
+            Console.WriteLine("toolbox: tab " + tab.Name + " deleted");
+        }
+    }
+
+    public class ToolBoxTabStandIn
+    {
+        private readonly ToolBoxStandIn toolBox;
+        private readonly List<ToolBoxItem> items = new List<ToolBoxItem>();
+
+        public ToolBoxTabStandIn(ToolBoxStandIn toolBox, string name)
+        {
+            this.toolBox = toolBox;
+            this.Name = name;
+        }
+
+        public string Name { get; }
+        public ToolBoxItems ToolBoxItems { get { return StandIn.Of<ToolBoxItems>(this); } }
+
+        public IEnumerator GetEnumerator() { return this.items.ToList().GetEnumerator(); }
+
+        public void Activate() { }
+
+        public void Delete() { this.toolBox.Remove(this); }
+
+        internal void Add(string name, string data)
+        {
+            ToolBoxItem item = null;
+            item = StandIn.Of<ToolBoxItem>(new ToolBoxItemStandIn(() =>
+            {
+                this.items.Remove(item);
+                Console.WriteLine("toolbox [" + this.Name + "]: " + name + " deleted");
+            }));
+            this.items.Add(item);
+            Console.WriteLine("toolbox [" + this.Name + "]: " + name + " (" + data + ") added");
+        }
+    }
+
+    public class ToolBoxItemStandIn
+    {
+        private readonly Action delete;
+
+        public ToolBoxItemStandIn(Action delete)
+        {
+            this.delete = delete;
+        }
+
+        public void Delete() { this.delete(); }
+    }
+
+    /// <summary>Source control without a provider: Visual Studio answers that no item is under it.</summary>
+    public class SourceControlStandIn
+    {
+        public bool IsItemUnderSCC(string itemName) { return false; }
     }
 
     public class ItemOperationsStandIn
