@@ -2,8 +2,8 @@
 // the activity log (SVsActivityLog), whose entries are printed on the console, the
 // editor registry (SVsRegisterEditors), which keeps the editor factories that packages register,
 // the shell (SVsShell), which loads a package by its GUID, the UI shell (SVsUIShell), whose
-// message boxes are printed, the task list (SVsTaskList), whose items (the error list's) are
-// printed, and the automation object (SDTE).
+// message boxes are printed, the task list (SVsTaskList) and the error list (SVsErrorList), whose
+// items are printed, and the automation object (SDTE).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -20,6 +20,7 @@ namespace VisualStudioStandIn
         private readonly Dictionary<Guid, IVsPackage> packages = new Dictionary<Guid, IVsPackage>();
         private readonly List<IVsTaskProvider> taskProviders = new List<IVsTaskProvider>();
         private readonly HashSet<IVsTaskItem> printedTasks = new HashSet<IVsTaskItem>();
+        private readonly List<IVsShellPropertyEvents> propertySinks = new List<IVsShellPropertyEvents>();
 
         public ShellStandIn(Dte dte)
         {
@@ -30,6 +31,8 @@ namespace VisualStudioStandIn
             this.services[typeof(SVsShell)] = StandIn.Of<IVsShell>(this);
             this.services[typeof(SVsUIShell)] = StandIn.Of<IVsUIShell>(this);
             this.services[typeof(SVsTaskList)] = StandIn.Of<IVsTaskList>(this);
+            // The error list is a task list of its own kind; its providers' items are printed as the task list's.
+            this.services[typeof(SVsErrorList)] = StandIn.Of<IVsErrorList>(this, typeof(IVsTaskList));
             this.services[typeof(SDTE)] = dte.Proxy;
         }
 
@@ -109,11 +112,29 @@ namespace VisualStudioStandIn
             return 0;
         }
 
-        /// <summary>The stand-in's shell has no properties to give (E_NOTIMPL); the caller goes on without them.</summary>
+        /// <summary>
+        /// The shell is running, not shutting down (the shell library's TaskProvider refreshes the
+        /// task list only then, and takes a failed query as a shutdown); other properties it has
+        /// none to give (E_NOTIMPL), and the caller goes on without them.
+        /// </summary>
         public int GetProperty(int propid, out object pvar)
         {
-            pvar = null;
-            return unchecked((int)0x80004001);
+            pvar = propid == (int)__VSSPROPID6.VSSPROPID_ShutdownStarted ? (object)false : null;
+            return pvar != null ? 0 : unchecked((int)0x80004001);
+        }
+
+        /// <summary>Keeps the sinks told of the shell's property changes (none change while the stand-in runs).</summary>
+        public int AdviseShellPropertyChanges(IVsShellPropertyEvents pSink, out uint pdwCookie)
+        {
+            this.propertySinks.Add(pSink);
+            pdwCookie = (uint)this.propertySinks.Count;
+            return 0;
+        }
+
+        public int UnadviseShellPropertyChanges(uint dwCookie)
+        {
+            this.propertySinks[(int)dwCookie - 1] = null;
+            return 0;
         }
 
         private static IEnumerable<Type> TypesOf(Assembly assembly)
@@ -154,6 +175,13 @@ namespace VisualStudioStandIn
         public int UnregisterTaskProvider(uint dwProviderCookie)
         {
             this.taskProviders[(int)dwProviderCookie - 1] = null;
+            return 0;
+        }
+
+        /// <summary>The error list's tool window is shown.</summary>
+        public int BringToFront()
+        {
+            this.dte.Windows.Item(EnvDTE80.WindowKinds.vsWindowKindErrorList).Activate();
             return 0;
         }
 
