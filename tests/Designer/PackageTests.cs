@@ -85,6 +85,30 @@ namespace Tests.Designer
         }
 
         [Fact]
+        public void ValidateCommandPrintsTheModelsErrorsFromTheErrorList()
+        {
+            // The sample's classes have no identity members.
+            string file = CopyShopModel();
+            Dte dte = new Dte(Path.GetTempPath());
+            IVsPackage package = LoadPackage(dte);
+            Open(dte, file);
+            CommandID validate = (CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("ValidateCommandId").GetValue(null);
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(validate).Invoke();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Contains("error list: EC_ERROR " + file + "(0): The persistent type 'ShopModelNS.Category' has no identity member.", printed.ToString());
+        }
+
+        [Fact]
         public void LayoutCommandMovesTheOverlappingShapesApartAndRoutesTheConnectorBetweenThem()
         {
             // The sample's two class shapes lie on each other at the origin.
