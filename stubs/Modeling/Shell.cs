@@ -617,6 +617,16 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public ErrorListObserver(IServiceProvider serviceProvider) { this.ServiceProvider = serviceProvider; }
 		public IServiceProvider ServiceProvider { get; private set; }
 		public void Dispose() { }
+
+		/// <summary>A validation message goes to the shell's error list, as the document's entries do (none where there is no shell).</summary>
+		protected override void OnValidationMessageAdded(ValidationMessage addedMessage)
+		{
+			if (this.ServiceProvider != null && this.ServiceProvider.GetService(typeof(SVsTaskList)) != null)
+			{
+				TaskErrorCategory category = addedMessage.Type == ViolationType.Error ? TaskErrorCategory.Error : addedMessage.Type == ViolationType.Warning ? TaskErrorCategory.Warning : TaskErrorCategory.Message;
+				new ErrorListProvider(this.ServiceProvider).Tasks.Add(new SimpleErrorListItem(addedMessage.Description, addedMessage.File, TaskPriority.Normal, category));
+			}
+		}
 	}
 
 	public class ModelingSchemaResolver : ISchemaResolver
