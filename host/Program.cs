@@ -120,6 +120,14 @@ namespace Host
                 wizard.ProjectFinishedGenerating(project);
             }
             wizard.RunFinished();
+            if (item == null)
+            {
+                // Visual Studio saves the projects that a project template created or changed.
+                foreach (Project changed in dte.SolutionObject.ProjectList.Where(p => !p.Saved))
+                {
+                    changed.Save("");
+                }
+            }
             Console.WriteLine(wizard.GetType().Name + (project != null ? " on " + project.Name : "") + ":");
             foreach (KeyValuePair<string, string> pair in replacements)
             {

@@ -41,7 +41,11 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return this.dte.DTE; } }
         public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
         public GlobalsStandIn GlobalsObject { get; private set; } = new GlobalsStandIn(new Dictionary<string, string>(), null);
-        public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }); } }
+        public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }, this.startupProject); } }
+        /// <summary>Visual Studio's installed project templates, in its own folder: one folder per language, each template unpacked in a folder named after its file.</summary>
+        public string ProjectTemplatesFolder { get; set; } = Path.Combine(Path.GetDirectoryName(typeof(SolutionStandIn).Assembly.Location), "ProjectTemplates");
+        /// <summary>The project that starts on F5, kept for the session as Visual Studio keeps it in the user's options.</summary>
+        private readonly Property startupProject = StandIn.Of<Property>(new PropertyStandIn("StartupProject", ""));
 
         public void Open(string fileName)
         {
@@ -98,6 +102,80 @@ namespace VisualStudioStandIn
                 throw new FileNotFoundException("No item template " + templateName + " for " + language, templateName);
             }
             return template;
+        }
+
+        /// <summary>The .vstemplate of the named project template (its file name, with or without ".zip") for a language, among the installed ones.</summary>
+        public string GetProjectTemplate(string templateName, string language)
+        {
+            string folder = Path.Combine(this.ProjectTemplatesFolder, language.Replace('\\', Path.DirectorySeparatorChar));
+            string template = Directory.Exists(folder)
+                ? Directory.GetDirectories(folder, "*", SearchOption.AllDirectories).Where(d => Path.GetFileName(d) == templateName || Path.GetFileName(d) == templateName + ".zip").SelectMany(d => Directory.GetFiles(d, "*.vstemplate")).FirstOrDefault()
+                : null;
+            if (template == null)
+            {
+                throw new FileNotFoundException("No project template " + templateName + " for " + language, templateName);
+            }
+            return template;
+        }
+
+        /// <summary>
+        /// Creates a project from a project template ("path|$parameter$=value|..."), as Visual
+        /// Studio does: the template's wizard (its WizardExtension) starts with the replacements,
+        /// the project file and its items are written into the destination under the project's
+        /// name, their parameters replaced where the template asks so, the project joins the
+        /// solution, and the wizard hears of the project and the end. A cancelled wizard creates
+        /// nothing and fails the call as Visual Studio's does (E_ABORT). Like Visual Studio's, it
+        /// returns no project: the caller finds it in the solution.
+        /// </summary>
+        public Project AddFromTemplate(string fileName, string destination, string projectName, bool exclusive)
+        {
+            string[] parts = fileName.Split('|');
+            XDocument template = XDocument.Load(parts[0]);
+            XElement content = template.Descendants().First(e => e.Name.LocalName == "Project");
+            Dictionary<string, string> replacements = new Dictionary<string, string>
+            {
+                { "$projectname$", projectName }, { "$safeprojectname$", projectName }, { "$destinationdirectory$", destination },
+                { "$solutiondirectory$", Path.GetDirectoryName(this.FullName) }, { "$guid1$", Guid.NewGuid().ToString().ToUpperInvariant() },
+                { "$wizarddata$", string.Concat(template.Descendants().Where(e => e.Name.LocalName == "WizardData").Nodes()) },
+            };
+            foreach (XElement parameter in template.Descendants().Where(e => e.Name.LocalName == "CustomParameter"))
+            {
+                replacements[(string)parameter.Attribute("Name")] = (string)parameter.Attribute("Value");
+            }
+            foreach (string[] parameter in parts.Skip(1).Select(p => p.Split(new[] { '=' }, 2)))
+            {
+                replacements[parameter[0]] = parameter[1];
+            }
+            Microsoft.VisualStudio.TemplateWizard.IWizard wizard = ProjectItemsStandIn.TemplateWizard(template);
+            ProjectItemsStandIn.RunStarted(wizard, this.dte.Proxy, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewProject, parts[0]);
+            string projectFile = Path.Combine(destination, projectName + Path.GetExtension((string)content.Attribute("File")));
+            Directory.CreateDirectory(destination);
+            ProjectItemsStandIn.WriteTemplateFile(Path.Combine(Path.GetDirectoryName(parts[0]), (string)content.Attribute("File")), projectFile, content, replacements);
+            foreach (XElement item in content.Descendants().Where(e => e.Name.LocalName == "ProjectItem"))
+            {
+                // An item's folders: the template's (Name) and the project's (TargetFolderName).
+                List<XElement> folders = item.Ancestors().TakeWhile(a => a != content).Reverse().ToList();
+                string target = Path.Combine(new[] { destination }.Concat(folders.Select(f => (string)f.Attribute("TargetFolderName") ?? (string)f.Attribute("Name"))).Concat(new[] { (string)item.Attribute("TargetFileName") ?? item.Value.Trim() }).ToArray());
+                if (wizard == null || wizard.ShouldAddProjectItem(target))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(target));
+                    ProjectItemsStandIn.WriteTemplateFile(Path.Combine(new[] { Path.GetDirectoryName(parts[0]) }.Concat(folders.Select(f => (string)f.Attribute("Name"))).Concat(new[] { item.Value.Trim() }).ToArray()), target, item, replacements);
+                }
+            }
+            // The solution file lists the new project at once, with the type of its language.
+            string kind = projectFile.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}" : "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}";
+            ProjectStandIn project = new ProjectStandIn(this, projectFile, kind);
+            string text = File.ReadAllText(this.FullName);
+            string newLine = text.Contains("\r\n") ? "\r\n" : "\n";
+            string entry = "Project(\"" + kind + "\") = \"" + projectName + "\", \"" + project.UniqueName.Replace('/', '\\') + "\", \"" + (project.Get("ProjectGuid") ?? "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}") + "\"" + newLine + "EndProject" + newLine;
+            File.WriteAllText(this.FullName, new Regex("^Global", RegexOptions.Multiline).Replace(text, entry + "Global", 1));
+            this.projects.Add(project.Proxy);
+            if (wizard != null)
+            {
+                wizard.ProjectFinishedGenerating(project.Proxy);
+                wizard.RunFinished();
+            }
+            return null;
         }
 
         public ProjectItem FindProjectItem(string fileName)
@@ -215,7 +293,7 @@ namespace VisualStudioStandIn
         {
             get
             {
-                Properties properties = PropertiesStandIn.Of(new Dictionary<string, object> { { "OutputPath", this.Get("OutputPath") ?? @"bin\Debug\" }, { "IntermediatePath", this.Get("IntermediateOutputPath") ?? @"obj\Debug\" } });
+                Properties properties = PropertiesStandIn.Of(new Dictionary<string, object> { { "OutputPath", (this.Get("OutputPath") ?? @"bin\Debug\").Replace("$(Configuration)", "Debug") }, { "IntermediatePath", this.Get("IntermediateOutputPath") ?? @"obj\Debug\" } });
                 return StandIn.Of<ConfigurationManager>(new ConfigurationManagerStandIn(StandIn.Of<Configuration>(new ConfigurationStandIn(properties))));
             }
         }
@@ -416,16 +494,8 @@ namespace VisualStudioStandIn
                 replacements[(string)parameter.Attribute("Name")] = (string)parameter.Attribute("Value");
             }
             Microsoft.VisualStudio.TemplateWizard.IWizard wizard = TemplateWizard(template);
-            if (wizard != null)
-            {
-                wizard.RunStarted(this.project.DTE, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewItem, new object[] { fileName });
-            }
-            string text = File.ReadAllText(Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim()));
-            if ((string)item.Attribute("ReplaceParameters") == "true")
-            {
-                text = replacements.Aggregate(text, (t, r) => t.Replace(r.Key, r.Value));
-            }
-            File.WriteAllText(target, text);
+            RunStarted(wizard, this.project.DTE, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewItem, fileName);
+            WriteTemplateFile(Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim()), target, item, replacements);
             ProjectItem added = this.AddFromFile(target);
             if (wizard != null)
             {
@@ -433,6 +503,33 @@ namespace VisualStudioStandIn
                 wizard.RunFinished();
             }
             return added;
+        }
+
+        /// <summary>Starts a template's wizard, if it has one; a cancelled wizard fails the template's call as in Visual Studio, with E_ABORT.</summary>
+        internal static void RunStarted(Microsoft.VisualStudio.TemplateWizard.IWizard wizard, object automationObject, Dictionary<string, string> replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind runKind, string template)
+        {
+            try
+            {
+                if (wizard != null)
+                {
+                    wizard.RunStarted(automationObject, replacements, runKind, new object[] { template });
+                }
+            }
+            catch (Microsoft.VisualStudio.TemplateWizard.WizardCancelledException e)
+            {
+                throw new COMException(e.Message, unchecked((int)0x80004004));
+            }
+        }
+
+        /// <summary>Writes a file of a template, its parameters replaced where the template's element asks so.</summary>
+        internal static void WriteTemplateFile(string source, string target, XElement element, Dictionary<string, string> replacements)
+        {
+            string text = File.ReadAllText(source);
+            if ((string)element.Attribute("ReplaceParameters") == "true")
+            {
+                text = replacements.Aggregate(text, (t, r) => t.Replace(r.Key, r.Value));
+            }
+            File.WriteAllText(target, text);
         }
 
         /// <summary>The IWizard that a template's WizardExtension names, from its assembly or, where that is not found by name, from the loaded ones.</summary>
@@ -651,14 +748,15 @@ namespace VisualStudioStandIn
     {
         private readonly List<Property> properties;
 
-        private PropertiesStandIn(Dictionary<string, object> values)
+        private PropertiesStandIn(Dictionary<string, object> values, Property[] kept)
         {
-            this.properties = values.Select(v => StandIn.Of<Property>(new PropertyStandIn(v.Key, v.Value))).ToList();
+            this.properties = values.Select(v => StandIn.Of<Property>(new PropertyStandIn(v.Key, v.Value))).Concat(kept).ToList();
         }
 
-        public static Properties Of(Dictionary<string, object> values)
+        /// <summary>The values as properties, and those kept by their owner, whose values last from one reading to the next.</summary>
+        public static Properties Of(Dictionary<string, object> values, params Property[] kept)
         {
-            return StandIn.Of<Properties>(new PropertiesStandIn(values));
+            return StandIn.Of<Properties>(new PropertiesStandIn(values, kept));
         }
 
         public int Count { get { return this.properties.Count; } }
