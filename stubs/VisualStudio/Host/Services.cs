@@ -20,7 +20,7 @@ namespace VisualStudioStandIn
         public HelpStandIn Help { get { return this.help ?? (this.help = new HelpStandIn()); } }
         public VsSolutionStandIn VsSolution { get { return this.vsSolution ?? (this.vsSolution = new VsSolutionStandIn(this)); } }
 
-        /// <summary>The solution and help services, asked for by the GUID of their service type.</summary>
+        /// <summary>The solution, help and dynamic type services, asked for by the GUID of their service type.</summary>
         public object GetOwnService(Guid serviceGuid)
         {
             if (serviceGuid == typeof(SVsSolution).GUID)
@@ -30,6 +30,10 @@ namespace VisualStudioStandIn
             if (serviceGuid == typeof(Microsoft.VisualStudio.VSHelp.SVsHelp).GUID)
             {
                 return StandIn.Of<Microsoft.VisualStudio.VSHelp.Help>(this.Help);
+            }
+            if (serviceGuid == typeof(Microsoft.VisualStudio.Shell.Design.DynamicTypeService).GUID)
+            {
+                return new DynamicTypeServiceStandIn();
             }
             return null;
         }

@@ -1,0 +1,102 @@
+// Stand-in for Visual Studio's dynamic type service (Microsoft.VisualStudio.Shell.Design's
+// DynamicTypeService) and the type discovery service (ITypeDiscoveryService) it gives for a
+// project's hierarchy: the types of the project's build output and of the assemblies it
+// references, loaded from disk.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Microsoft.VisualStudio.Shell.Design;
+using Microsoft.VisualStudio.Shell.Interop;
+
+namespace VisualStudioStandIn
+{
+    public class DynamicTypeServiceStandIn : DynamicTypeService
+    {
+        public override event AssemblyObsoleteEventHandler AssemblyObsolete { add { } remove { } }
+        public override event TypeObsoleteEventHandler TypeObsolete { add { } remove { } }
+        public override event AssemblyRefreshedEventHandler AssemblyRefreshed { add { } remove { } }
+        public override event AssemblyDeletedEventHandler AssemblyDeleted { add { } remove { } }
+
+        /// <summary>The types of the project whose hierarchy is given (its root's automation object).</summary>
+        public override ITypeDiscoveryService GetTypeDiscoveryService(IVsHierarchy hierarchy, uint itemid)
+        {
+            object project;
+            hierarchy.GetProperty(0xFFFFFFFE, (int)__VSHPROPID.VSHPROPID_ExtObject, out project);
+            return new TypeDiscoveryStandIn((ProjectStandIn)StandIn.Target(project));
+        }
+
+        public override Assembly CreateDynamicAssembly(string name) { throw NotOffered(); }
+        public override ITypeResolutionService GetTypeResolutionService(IVsHierarchy hierarchy, uint itemid) { throw NotOffered(); }
+        public override bool IsDynamicAssembly(AssemblyName assemblyName) { throw NotOffered(); }
+        public override void OnAssemblyObsolete(AssemblyObsoleteEventArgs e) { throw NotOffered(); }
+        public override void OnAssemblyRefreshed(AssemblyRefreshedEventArgs e) { throw NotOffered(); }
+        public override void OnAssemblyDeleted(AssemblyDeletedEventArgs e) { throw NotOffered(); }
+        public override void OnTypeObsolete(TypeObsoleteEventArgs e) { throw NotOffered(); }
+
+        private static Exception NotOffered()
+        {
+            return new NotImplementedException("DynamicTypeService: only the type discovery service is offered by the Visual Studio stand-in");
+        }
+    }
+
+    public class TypeDiscoveryStandIn : ITypeDiscoveryService
+    {
+        private readonly ProjectStandIn project;
+
+        public TypeDiscoveryStandIn(ProjectStandIn project) { this.project = project; }
+
+        /// <summary>
+        /// The types that derive from the base type (all, for null) in the project's build output
+        /// of its active configuration and the assemblies it references; global types (those of
+        /// the global assembly cache and the framework) left out where asked.
+        /// </summary>
+        public ICollection GetTypes(Type baseType, bool excludeGlobalTypes)
+        {
+            List<Assembly> assemblies = new List<Assembly>();
+            string outputPath = (string)this.project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value;
+            string output = Path.Combine(Path.GetDirectoryName(this.project.FullName), outputPath.Replace('\\', Path.DirectorySeparatorChar), (string)this.project.Properties.Item("OutputFileName").Value);
+            if (File.Exists(output))
+            {
+                Assembly built = Assembly.LoadFrom(output);
+                assemblies.Add(built);
+                assemblies.AddRange(built.GetReferencedAssemblies().Select(Load).Where(a => a != null));
+            }
+            assemblies.AddRange(this.project.ReferenceList.Where(r => r.Path != null && File.Exists(r.Path)).Select(r => Assembly.LoadFrom(r.Path)));
+            string framework = Path.GetFullPath(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory());
+            return assemblies.Distinct()
+                .Where(a => !excludeGlobalTypes || !(a.GlobalAssemblyCache || Path.GetFullPath(a.Location).StartsWith(framework, StringComparison.OrdinalIgnoreCase)))
+                .SelectMany(Types)
+                .Where(t => baseType == null || baseType.IsAssignableFrom(t))
+                .ToList();
+        }
+
+        private static Assembly Load(AssemblyName name)
+        {
+            try
+            {
+                return Assembly.Load(name);
+            }
+            catch (IOException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>An assembly's types, those that load where some do not.</summary>
+        private static IEnumerable<Type> Types(Assembly assembly)
+        {
+            try
+            {
+                return assembly.GetTypes();
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null);
+            }
+        }
+    }
+}
