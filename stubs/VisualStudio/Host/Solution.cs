@@ -151,15 +151,12 @@ namespace VisualStudioStandIn
             string projectFile = Path.Combine(destination, projectName + Path.GetExtension((string)content.Attribute("File")));
             Directory.CreateDirectory(destination);
             ProjectItemsStandIn.WriteTemplateFile(Path.Combine(Path.GetDirectoryName(parts[0]), (string)content.Attribute("File")), projectFile, content, replacements);
-            foreach (XElement item in content.Descendants().Where(e => e.Name.LocalName == "ProjectItem"))
+            foreach (XElement item in content.Elements().Where(e => e.Name.LocalName == "ProjectItem"))
             {
-                // An item's folders: the template's (Name) and the project's (TargetFolderName).
-                List<XElement> folders = item.Ancestors().TakeWhile(a => a != content).Reverse().ToList();
-                string target = Path.Combine(new[] { destination }.Concat(folders.Select(f => (string)f.Attribute("TargetFolderName") ?? (string)f.Attribute("Name"))).Concat(new[] { (string)item.Attribute("TargetFileName") ?? item.Value.Trim() }).ToArray());
+                string target = Path.Combine(destination, (string)item.Attribute("TargetFileName") ?? item.Value.Trim());
                 if (wizard == null || wizard.ShouldAddProjectItem(target))
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    ProjectItemsStandIn.WriteTemplateFile(Path.Combine(new[] { Path.GetDirectoryName(parts[0]) }.Concat(folders.Select(f => (string)f.Attribute("Name"))).Concat(new[] { item.Value.Trim() }).ToArray()), target, item, replacements);
+                    ProjectItemsStandIn.WriteTemplateFile(Path.Combine(Path.GetDirectoryName(parts[0]), item.Value.Trim()), target, item, replacements);
                 }
             }
             // The solution file lists the new project at once, with the type of its language.
