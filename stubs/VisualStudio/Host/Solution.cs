@@ -411,12 +411,15 @@ namespace VisualStudioStandIn
                     group.Add(element);
                 }
             }
-            // As Visual Studio writes an added reference: the assembly's full name and its path relative to the project, among the other references.
+            // As Visual Studio writes an added reference: the assembly's full name and its path relative to the project (a project of the solution by its project file), among the other references.
             XElement references = this.document.Descendants(ns + "Reference").Select(e => e.Parent).FirstOrDefault();
             foreach (ReferenceStandIn reference in this.references.Select(r => (ReferenceStandIn)StandIn.Target(r)).Where(r => r.Element == null))
             {
                 bool file = reference.Path != null && File.Exists(reference.Path);
-                reference.Element = new XElement(ns + "Reference", new XAttribute("Include", file ? System.Reflection.AssemblyName.GetAssemblyName(reference.Path).FullName : reference.Name));
+                Project source = file ? null : reference.SourceProject;
+                reference.Element = source != null
+                    ? new XElement(ns + "ProjectReference", new XAttribute("Include", Uri.UnescapeDataString(new Uri(folder).MakeRelativeUri(new Uri(source.FullName)).ToString()).Replace('/', '\\')), new XElement(ns + "Name", source.Name))
+                    : new XElement(ns + "Reference", new XAttribute("Include", file ? System.Reflection.AssemblyName.GetAssemblyName(reference.Path).FullName : reference.Name));
                 if (reference.Path != null)
                 {
                     reference.Element.Add(new XElement(ns + "HintPath", Uri.UnescapeDataString(new Uri(folder).MakeRelativeUri(new Uri(reference.Path)).ToString()).Replace('/', '\\')));
