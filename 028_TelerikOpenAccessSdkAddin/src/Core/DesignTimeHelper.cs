@@ -112,10 +112,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
             // Need to find our working dir and setup acordingly
             // This AppDomain needs to be able to load assemblies
             // available to the solution.
-            String path = System.IO.Path.GetDirectoryName(typeof(DesignTimeHelper).Assembly.CodeBase);
-            // CodeBase is a URI; after GetDirectoryName its scheme prefix is stripped so the
-            // directory can be used as the application base.
-            String appPath = path.Replace("file:\\", "");
+            // CodeBase is a URI; the directory of its local path is the application base.
+            String appPath = System.IO.Path.GetDirectoryName(new Uri(typeof(DesignTimeHelper).Assembly.CodeBase).LocalPath);
             setup.ApplicationBase = appPath;
             // Uses the host's configuration file so binding redirects in the new domain match
             // those of the current process.
