@@ -4,10 +4,14 @@
 // parameter count; a member the object lacks is one the stand-in does not offer and throws
 // NotImplementedException. Handed to another application domain, a stand-in crosses as Visual
 // Studio's COM objects do: the other domain gets a stand-in of the same interfaces whose calls come
-// back to the object in its own domain.
+// back to the object in its own domain, and an event handler it adds there stays in that domain, as
+// a COM event sink does, called from the object's domain.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Messaging;
@@ -66,6 +70,10 @@ namespace VisualStudioStandIn
             try
             {
                 Caller caller = this.target as Caller;
+                if (caller != null)
+                {
+                    args = args.Select(a => a is Delegate ? Sink.Of((Delegate)a) : a).ToArray();
+                }
                 object result = caller != null ? caller.Call(this.interfaces[0].Name, call.MethodName, ref args) : Call(this.target, this.interfaces[0].Name, call.MethodName, args);
                 return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
             }
@@ -83,9 +91,10 @@ namespace VisualStudioStandIn
             {
                 throw new NotImplementedException(interfaceName + "." + methodName + " is not offered by the Visual Studio stand-in");
             }
+            ParameterInfo[] parameters = method.GetParameters();
             try
             {
-                return method.Invoke(target, args);
+                return method.Invoke(target, args.Any(a => a is Sink) ? args.Select((a, i) => a is Sink ? Sink.As((Sink)a, parameters[i].ParameterType) : a).ToArray() : args);
             }
             catch (TargetInvocationException e)
             {
@@ -110,6 +119,48 @@ namespace VisualStudioStandIn
             }
 
             /// <summary>Lives as long as the domains that hold it, as a COM object does.</summary>
+            public override object InitializeLifetimeService()
+            {
+                return null;
+            }
+        }
+
+        /// <summary>An event handler of another application domain, called there; one per handler, so that removing it finds the one added.</summary>
+        private sealed class Sink : MarshalByRefObject
+        {
+            private static readonly Dictionary<Delegate, Sink> Sinks = new Dictionary<Delegate, Sink>();
+            private static readonly ConditionalWeakTable<Sink, Delegate> Handlers = new ConditionalWeakTable<Sink, Delegate>();
+            private readonly Delegate handler;
+
+            private Sink(Delegate handler)
+            {
+                this.handler = handler;
+            }
+
+            public static Sink Of(Delegate handler)
+            {
+                lock (Sinks)
+                {
+                    Sink sink;
+                    return Sinks.TryGetValue(handler, out sink) ? sink : Sinks[handler] = new Sink(handler);
+                }
+            }
+
+            public void Invoke(object[] args)
+            {
+                this.handler.DynamicInvoke(args);
+            }
+
+            /// <summary>In the object's domain: the handler of the event's type that calls this sink, the same for the same sink.</summary>
+            public static Delegate As(Sink sink, Type type)
+            {
+                return Handlers.GetValue(sink, _ =>
+                {
+                    ParameterExpression[] parameters = type.GetMethod("Invoke").GetParameters().Select(p => Expression.Parameter(p.ParameterType)).ToArray();
+                    return Expression.Lambda(type, Expression.Call(Expression.Constant(sink), typeof(Sink).GetMethod("Invoke"), Expression.NewArrayInit(typeof(object), parameters.Select(p => Expression.Convert(p, typeof(object))))), parameters).Compile();
+                });
+            }
+
             public override object InitializeLifetimeService()
             {
                 return null;
