@@ -51,9 +51,19 @@ namespace Telerik.OpenAccess.RT
 
     public static class PersistentClassesProvider
     {
-        /// <summary>The persistent classes ([Persistent]) of the loaded assemblies, sorted by full name.</summary>
+        /// <summary>
+        /// The persistent classes ([Persistent]) sorted by full name: at design time those the add-in's runtime support
+        /// describes from the solution's build output (its proxy types, name to { type, is value type }), else those of
+        /// the loaded assemblies.
+        /// </summary>
         public static IList GetClassesSorted()
         {
+            Type designTime = TypeResolver.ResolveTypeName("Telerik.OpenAccess.Sdk.Addin.API.RuntimeSupport", false);
+            IDictionary proxies = designTime == null ? null : (IDictionary)designTime.GetMethod("GetProxyTypes").Invoke(null, null);
+            if (proxies != null)
+            {
+                return proxies.Values.Cast<object[]>().Select(v => (Type)v[0]).OrderBy(t => t.FullName, StringComparer.Ordinal).ToList();
+            }
             List<Type> types = new List<Type>();
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
