@@ -263,7 +263,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 
         public string GetInstallationDir()
         {
-            // Strips a trailing "\sdk" folder, or else "\bin", from the lower-cased assembly
+            // Strips a trailing "\sdk" folder, or else "\bin", in any case, from the assembly
             // folder; e.g. "c:\prod\bin" becomes "c:\prod". Returns an empty string when the
             // location is unknown.
             string directoryName = "";
@@ -273,9 +273,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 FileInfo fileInfo = new FileInfo(location);
                 if (fileInfo.Directory != null)
                 {
-                    directoryName = fileInfo.Directory.ToString().ToLower().Replace("\\sdk", "");
-                    if (directoryName == fileInfo.Directory.ToString().ToLower())
-                        directoryName = fileInfo.Directory.ToString().ToLower().Replace("\\bin", "");
+                    directoryName = System.Text.RegularExpressions.Regex.Replace(fileInfo.Directory.ToString(), @"\\sdk", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+                    if (directoryName == fileInfo.Directory.ToString())
+                        directoryName = System.Text.RegularExpressions.Regex.Replace(fileInfo.Directory.ToString(), @"\\bin", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                 }
             }
             return directoryName;
