@@ -1,0 +1,78 @@
+using System;
+using System.CodeDom.Compiler;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Extensibility;
+using Microsoft.CSharp;
+using Telerik.OpenAccess;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Addin
+{
+    public class BindingDesignerTests
+    {
+        [Fact]
+        public void TheProviderVerbOffersTheBuiltProjectsPersistentClassAndHelperAndSetsThem()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "binding-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop", "bin", "Debug"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"), "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_Enhancing=\"True\" /></VisualStudio></ProjectExtensions></Project>");
+            // The project's output as the build and the enhancer leave it.
+            CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "[assembly: Telerik.OpenAccess.RT.EnhancedEx]\nnamespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Product\n    {\n        public string Name { get; set; }\n    }\n\n" +
+                "    public class ObjectScopeProvider1 : Telerik.OpenAccess.Util.IObjectScopeProvider\n    {\n    }\n}\n");
+            Assert.Empty(built.Errors);
+            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
+                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
+            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
+            Array.ForEach(processWide, f => f.SetValue(null, null));
+            Dte dte = new Dte(null);
+            OpenAccessAddin80 addin = new OpenAccessAddin80();
+            Array custom = new object[0];
+            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+
+            // Mono's designer surface cannot be disposed, so it is left to the collector.
+            IDesignerHost host = (IDesignerHost)new DesignSurface(typeof(Form)).GetService(typeof(IDesignerHost));
+            ObjectProvider provider = new ObjectProvider(host.Container);
+            string[] offered = null;
+            Timer timer = new Timer { Interval = 100 };
+            // Finishes the provider form as a user would, with what it preselected.
+            timer.Tick += (s, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
+                if (form != null)
+                {
+                    timer.Stop();
+                    offered = new[] { "comboBoxHelperTypes", "comboPersClass" }.Select(n => form.Controls.Find(n, true).Cast<ComboBox>().Single().Text).ToArray();
+                    form.Controls.Find("buttonFinish", true).Cast<Button>().Single().PerformClick();
+                }
+            };
+            timer.Start();
+            try
+            {
+                host.GetDesigner(provider).Verbs[0].Invoke();
+            }
+            finally
+            {
+                processWide[0].SetValue(null, before[0]);
+                processWide[1].SetValue(null, before[1]);
+            }
+
+            Assert.Equal(new[] { "Shop.ObjectScopeProvider1, Shop", "Shop.Product" }, offered);
+            Assert.Equal("Shop.ObjectScopeProvider1, Shop", provider.ObjectContextProviderTypeName);
+            Assert.Equal("Shop.Product", provider.BaseType.FullName);
+        }
+    }
+}
