@@ -23,7 +23,7 @@ namespace Host
     {
         private const string Usage = @"usage:
   Host addin <solution folder> <step> ...            load the add-in, open the solution and take the steps in turn:
-                                                    an add-in command, build, place=<component>[:<verb>]
+                                                    an add-in command, build, place=<component>[:<verb>], drop=<component>
   Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...]
   Host designer <solution folder> <command> <model> [select=<name>,...] [save]
   Host install|uninstall <target folder>            run the installer task
@@ -224,6 +224,11 @@ namespace Host
                     Place(step.Substring(6));
                     continue;
                 }
+                if (step.StartsWith("drop="))
+                {
+                    Drop(step.Substring(5));
+                    continue;
+                }
                 string longName = step.StartsWith(type.FullName + ".") ? step : type.FullName + "." + step;
                 IDTCommandTarget target = addin;
                 vsCommandStatus status = vsCommandStatus.vsCommandStatusUnsupported;
@@ -286,6 +291,46 @@ namespace Host
             foreach (PropertyDescriptor property in properties.Cast<PropertyDescriptor>().Where(p => !Equals(values[p.Name], p.GetValue(placed))))
             {
                 Console.WriteLine("  " + property.Name + " = " + property.GetValue(placed));
+            }
+        }
+
+        /// <summary>
+        /// Drops a component from the toolbox on a form as Visual Studio's toolbox does: the toolbox
+        /// item that its type names makes the components; their own properties are printed.
+        /// </summary>
+        private static void Drop(string component)
+        {
+            Type type = ToolingTypes().Concat(typeof(Telerik.OpenAccess.ObjectProvider).Assembly.GetTypes()).First(t => t.Name == component || t.FullName == component);
+            ServiceContainer services = new ServiceContainer();
+            services.AddService(typeof(ITypeResolutionService), StandIn.Of<ITypeResolutionService>(new FormDesigner()));
+            services.AddService(typeof(System.ComponentModel.Design.Serialization.INameCreationService), StandIn.Of<System.ComponentModel.Design.Serialization.INameCreationService>(new FormDesigner()));
+            IDesignerHost host = (IDesignerHost)new DesignSurface(services, typeof(System.Windows.Forms.Form)).GetService(typeof(IDesignerHost));
+            // As ToolboxService.GetToolboxItem does, which Mono does not implement.
+            System.Drawing.Design.ToolboxItem item = (System.Drawing.Design.ToolboxItem)Activator.CreateInstance(((ToolboxItemAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxItemAttribute)]).ToolboxItemType);
+            item.Initialize(type);
+            Console.WriteLine("dropped " + type.Name + ", toolbox item " + item.GetType().FullName);
+            foreach (IComponent made in item.CreateComponents(host))
+            {
+                Console.WriteLine("made " + made.GetType().Name);
+                foreach (System.Reflection.PropertyInfo property in made.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly))
+                {
+                    Console.WriteLine("  " + property.Name + " = " + property.GetValue(made));
+                }
+            }
+        }
+
+        /// <summary>Visual Studio's form designer: a new component is named after its type, and a reference that a toolbox item adds to the project is printed.</summary>
+        private sealed class FormDesigner
+        {
+            public void ReferenceAssembly(System.Reflection.AssemblyName name)
+            {
+                Console.WriteLine("reference: " + name.Name);
+            }
+
+            public string CreateName(IContainer container, Type type)
+            {
+                string name = char.ToLowerInvariant(type.Name[0]) + type.Name.Substring(1);
+                return name + Enumerable.Range(1, int.MaxValue).First(i => container.Components[name + i] == null);
             }
         }
 

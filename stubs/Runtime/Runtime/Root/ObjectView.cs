@@ -9,6 +9,7 @@ namespace Telerik.OpenAccess
 {
     /// <summary>Says where the objects of a form come from: a query, a web request or a widget enumerable.</summary>
     [Designer("Telerik.OpenAccess.Sdk.Addin.Design.ObjectProviderDesigner, Tooling")]
+    [ToolboxItem("Telerik.OpenAccess.Sdk.Addin.Design.ObjectProviderToolboxItem, Tooling")]
     public class ObjectProvider : Component
     {
         public enum ResultMethodType
@@ -44,6 +45,7 @@ namespace Telerik.OpenAccess
 
     /// <summary>Binds a list of persistent objects of a root type, as a grid or form shows them.</summary>
     [Designer("Telerik.OpenAccess.Sdk.Addin.Design.ObjectViewDesigner, Tooling")]
+    [ToolboxItem("Telerik.OpenAccess.Sdk.Addin.Design.ObjectViewToolboxItem, Tooling")]
     public class ObjectView : BindingSource
     {
         public ObjectView(IContainer container)
