@@ -147,12 +147,19 @@ namespace Telerik.OpenAccess.Config
             return string.IsNullOrEmpty(name) ? null : XPathQueries.GetBackendConfiguration(this.GetOpenAccessRootElement(), name);
         }
 
-        /// <summary>The settings of the backend configuration, one per child element; a configuration problem goes into <paramref name="exceptions"/>.</summary>
+        /// <summary>The connection's URL ("valvirel:&lt;backend&gt;:&lt;connection string&gt;") and the settings of the backend configuration, one per child element; a configuration problem goes into <paramref name="exceptions"/>.</summary>
         public Telerik.OpenAccess.SPI.PropertySet GetGenieConfigProps(string id, string backendConfigurationName, System.Collections.IList exceptions, System.Collections.IList warnings)
         {
             Telerik.OpenAccess.SPI.PropertySet props = new Telerik.OpenAccess.SPI.PropertySet();
             try
             {
+                ConnectionData data = this.GetConnectionData(id, backendConfigurationName, true);
+                string text = data == null ? null : data.ConnectionString ? data.ConnectionParams
+                    : "Server=" + data.ServerName + ";Database=" + data.DatabaseName + ";User Id=" + data.User + ";Password=" + data.Password;
+                if (text != null)
+                {
+                    props["Telerik.OpenAccess.RT.option.ConnectionURL"] = TeldaTor.common.Utils.isValvirelURL(text) ? text : TeldaTor.common.Utils.URL_PREFIX + data.Backend + ":" + text;
+                }
                 XmlNode node = this.GetBackendConfigurationNode();
                 foreach (XmlNode child in node == null ? new XmlElement[0] : node.ChildNodes.OfType<XmlElement>())
                 {

@@ -53,8 +53,15 @@ namespace Telerik.OpenAccess
     {
     }
 
+    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
     public class FetchFieldAttribute : Attribute
     {
+        public FetchFieldAttribute(string fetchGroup)
+        {
+            this.FetchGroup = fetchGroup;
+        }
+
+        public string FetchGroup { get; private set; }
     }
 
     public class FetchPlan

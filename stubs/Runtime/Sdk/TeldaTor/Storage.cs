@@ -6,7 +6,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Reflection;
 using TeldaTor.metadata;
 using TeldaTor.metadata.parser;
 using TeldaTor.Relational.metadata;
@@ -93,11 +92,12 @@ namespace TeldaTor.storagemanager
 			SqlDriver driver = new SqlDriver(SqlDriver.getNameFromURL(Config.url) ?? "mssql");
 			ModelMetaData model = new ModelMetaData();
 			List<ClassMetaData> classes = new List<ClassMetaData>();
+			Dictionary<FieldMetaData, string> fieldTypes = new Dictionary<FieldMetaData, string>();
 			foreach (DataObjectsRoot root in Config.dataObjectsMetaData)
 			{
-				if (root == null || root.rootNode == null)
+				if (root == null || root.document == null || root.document.DocumentElement == null)
 					continue;
-				foreach (object ns in Children(root.rootNode, "namespace"))
+				foreach (object ns in Children(root.document.DocumentElement, "namespace"))
 				{
 					string nsName = Attribute(ns, MDStatics.DOM_NAME);
 					foreach (object cls in Children(ns, MDStatics.DOM_CLASS))
@@ -110,15 +110,17 @@ namespace TeldaTor.storagemanager
 								break;
 							continue;
 						}
-						classes.Add(CompileClass(cls, string.IsNullOrEmpty(nsName) ? name : nsName + "." + name, driver));
+						classes.Add(CompileClass(cls, string.IsNullOrEmpty(nsName) ? name : nsName + "." + name, driver, fieldTypes));
 					}
 				}
 			}
 			model.classes = classes.ToArray();
+			foreach (KeyValuePair<FieldMetaData, string> f in fieldTypes)
+				f.Key.typeMetaData = model.getClassMetaData(f.Value);
 			return new RelationalStorageManagerFactory(model, driver) { url = Config.url };
 		}
 
-		private static ClassMetaData CompileClass(object cls, string qname, SqlDriver driver)
+		private ClassMetaData CompileClass(object cls, string qname, SqlDriver driver, Dictionary<FieldMetaData, string> fieldTypes)
 		{
 			ClassMetaData cmd = new ClassMetaData(qname);
 			RelationalClass rc = new RelationalClass(driver);
@@ -128,22 +130,23 @@ namespace TeldaTor.storagemanager
 			rc.allTables = new RelationalTable[] { rc.table };
 			rc.doNotCreateTable = MDStatics.DOM_TRUE.Equals(ExtensionValue(cls, MDStatics.JDBC_CREATE_TABLE_EXT));
 			cmd.storeClass = rc;
-			List<FieldMetaData> fields = new List<FieldMetaData>();
+			Dictionary<string, object> named = new Dictionary<string, object>();
 			foreach (object f in Children(cls, MDStatics.DOM_FIELD))
+				named[Attribute(f, MDStatics.DOM_NAME)] = f;
+			// The fields are the class's declared fields but the static ones, read through the class
+			// helper of the current mode (at design time, the IDE's code model, whose wrappers answer
+			// as the runtime's Class and Field); a field element of the metadata may make one not
+			// persistent or part of the primary key.
+			List<FieldMetaData> fields = new List<FieldMetaData>();
+			foreach (dynamic f in ((dynamic)TeldaTor.util.classhelper.ClassHelper.get().classForName(qname, false, Loader)).getDeclaredFields())
 			{
-				FieldMetaData fmd = new FieldMetaData(cmd, Attribute(f, MDStatics.DOM_NAME));
-				if (!MDStatics.DOM_NONE.Equals(Attribute(f, MDStatics.DOM_PERSMOD)))
+				object e;
+				named.TryGetValue((string)f.getName(), out e);
+				if (!Telerik.OpenAccess.Reflect.Modifier.isStatic(f.getModifiers()))
 				{
-					RelationalSimpleField rf = new RelationalSimpleField();
-					rf.fmd = fmd;
-					rf.col = new RelationalColumn(fmd.name);
-					rf.col.comment = fmd.name;
-					rf.col.pk = MDStatics.DOM_TRUE.Equals(Attribute(f, MDStatics.DOM_PK));
-					rf.mainTableCols = new RelationalColumn[] { rf.col };
-					rc.table.AddColumn(rf.col);
-					fmd.storeField = rf;
+					fields.Add(CompileField(cmd, rc, f.getName(), e == null || !MDStatics.DOM_NONE.Equals(Attribute(e, MDStatics.DOM_PERSMOD)), e != null && MDStatics.DOM_TRUE.Equals(Attribute(e, MDStatics.DOM_PK))));
+					fieldTypes[fields[fields.Count - 1]] = f.getType().getName();
 				}
-				fields.Add(fmd);
 			}
 			cmd.fields = fields.ToArray();
 			List<RelationalColumn> pk = new List<RelationalColumn>();
@@ -158,6 +161,23 @@ namespace TeldaTor.storagemanager
 			return cmd;
 		}
 
+		private static FieldMetaData CompileField(ClassMetaData cmd, RelationalClass rc, string name, bool persistent, bool pk)
+		{
+			FieldMetaData fmd = new FieldMetaData(cmd, name);
+			if (persistent)
+			{
+				RelationalSimpleField rf = new RelationalSimpleField();
+				rf.fmd = fmd;
+				rf.col = new RelationalColumn(fmd.name);
+				rf.col.comment = fmd.name;
+				rf.col.pk = pk;
+				rf.mainTableCols = new RelationalColumn[] { rf.col };
+				rc.table.AddColumn(rf.col);
+				fmd.storeField = rf;
+			}
+			return fmd;
+		}
+
 		private static string ExtensionValue(object element, int key)
 		{
 			string keyString = DataObjectsExtension.toKeyString(key);
@@ -167,19 +187,21 @@ namespace TeldaTor.storagemanager
 			return null;
 		}
 
-		// The metadata files arrive as the tools' own XML elements, read through their
-		// getChildren(name) and getAttributeValue(name) methods.
+		// The metadata files arrive as the XML the parser read (DataObjectsRoot.document).
 
 		private static IEnumerable Children(object element, string name)
 		{
-			MethodInfo m = element.GetType().GetMethod("getChildren", new Type[] { typeof(string) });
-			return (IEnumerable)m.Invoke(element, new object[] { name }) ?? new object[0];
+			List<System.Xml.XmlElement> children = new List<System.Xml.XmlElement>();
+			foreach (System.Xml.XmlNode child in ((System.Xml.XmlElement)element).ChildNodes)
+				if (child is System.Xml.XmlElement && child.LocalName == name)
+					children.Add((System.Xml.XmlElement)child);
+			return children;
 		}
 
 		private static string Attribute(object element, string name)
 		{
-			MethodInfo m = element.GetType().GetMethod("getAttributeValue", new Type[] { typeof(string) });
-			return (string)m.Invoke(element, new object[] { name });
+			System.Xml.XmlElement e = (System.Xml.XmlElement)element;
+			return e.HasAttribute(name) ? e.GetAttribute(name) : null;
 		}
 	}
 }

@@ -47,6 +47,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		}
 
 		/// <summary>
+		/// An element that has only a virtual parent joins it when it is given an attribute.
+		/// </summary>
+		public override Element setAttribute(string name, string value)
+		{
+			if (this.getParent() == null && this.virtualParent != null)
+				this.virtualParent.addContent(this);
+			return base.setAttribute(name, value);
+		}
+
+		/// <summary>
 		/// Marks an extension that counts as empty when only its value is set.
 		/// </summary>
 		public virtual void setEmptyIfExtValue(bool emptyIfExtValue)
