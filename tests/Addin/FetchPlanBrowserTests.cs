@@ -1,0 +1,78 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EnvDTE;
+using Extensibility;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Addin
+{
+    public class FetchPlanBrowserTests
+    {
+        [Fact]
+        public void TheFetchPlanBrowserShowsTheProjectsPersistentClassesAndTheirFetchGroups()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "fetchplan-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"),
+                "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><TargetFrameworkVersion>v4.0</TargetFrameworkVersion></PropertyGroup>" +
+                "<ItemGroup><Reference Include=\"System\" /><Reference Include=\"Telerik.OpenAccess\" /><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Product.cs"),
+                "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent]\n    public class Category\n    {\n        private string title;\n    }\n\n" +
+                "    [Persistent]\n    public class Product\n    {\n        private string name;\n        [FetchField(\"detail\")]\n        private Category category;\n    }\n}\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess>\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
+                "        <connectionString>Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\">\n        <mappingname>mysqlMapping</mappingname>\n      </backendconfiguration>\n    </backendconfigurations>\n" +
+                "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
+            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
+                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
+            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
+            Array.ForEach(processWide, f => f.SetValue(null, null));
+            Dte dte = new Dte(null);
+            OpenAccessAddin80 addin = new OpenAccessAddin80();
+            Array custom = new object[0];
+            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+
+            // The browser is a modal dialog: the first form it shows is read and closed.
+            string shown = null;
+            string[] classes = null, groups = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null)
+                    return;
+                timer.Stop();
+                shown = form.GetType().Name;
+                ComboBox[] combos = new[] { "comboBoxPersistentClasses", "comboBoxFetchGroups" }.Select(n => form.Controls.Find(n, true).OfType<ComboBox>().FirstOrDefault()).ToArray();
+                if (combos.All(c => c != null))
+                {
+                    classes = combos[0].Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                    groups = combos[1].Items.Cast<object>().Select(i => i.ToString()).ToArray();
+                }
+                form.Close();
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)addin).Exec(typeof(OpenAccessAddin80).FullName + ".FetchPlan_Browser", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            timer.Dispose();
+            processWide[0].SetValue(null, before[0]);
+            processWide[1].SetValue(null, before[1]);
+
+            Assert.Equal("FetchPlanForm", shown);
+            Assert.Equal(new[] { "Category", "Product" }, classes.OrderBy(c => c));
+            Assert.Contains("detail", groups);
+        }
+    }
+}
