@@ -47,7 +47,11 @@ namespace Telerik.OpenAccess.Sdk.Dom.output
 			foreach (Content c in element.getContent())
 			{
 				if (c is Element)
-					result.AppendChild(output((Element) c, xmlDoc));
+				{
+					// An element the workbench model keeps but does not write to its file is left out.
+					if (!(c is TeldaTor.DataObjects.tools.workbench.model.MdElement) || ((TeldaTor.DataObjects.tools.workbench.model.MdElement) c).SaveElement)
+						result.AppendChild(output((Element) c, xmlDoc));
+				}
 				else if (c is CDATA)
 					result.AppendChild(xmlDoc.CreateCDataSection(c.getValue()));
 				else if (c is Comment)
