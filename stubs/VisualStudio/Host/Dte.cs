@@ -320,7 +320,22 @@ namespace VisualStudioStandIn
         public int Width { get; set; }
         public int Height { get; set; }
         public void Activate() { this.Visible = true; }
-        public void Close(vsSaveChanges saveChanges) { this.Visible = false; }
+        /// <summary>The item whose document the window shows, or null.</summary>
+        internal ProjectItemStandIn Item { get; set; }
+
+        /// <summary>Closes the window; a document's window saves its text on a yes and closes the document.</summary>
+        public void Close(vsSaveChanges saveChanges)
+        {
+            this.Visible = false;
+            if (this.Item != null)
+            {
+                if (saveChanges == vsSaveChanges.vsSaveChangesYes)
+                {
+                    this.Item.Save("");
+                }
+                this.Item.Buffer = null;
+            }
+        }
     }
 
     /// <summary>

@@ -182,9 +182,13 @@ namespace VisualStudioStandIn
 
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
 
-        /// <summary>Saves the projects that changed, as Visual Studio's Save All does (and before a build, by its default).</summary>
+        /// <summary>Saves the open documents and the projects that changed, as Visual Studio's Save All does (and before a build, by its default).</summary>
         public void SaveAll()
         {
+            foreach (ProjectItemStandIn item in this.projects.SelectMany(p => ((ProjectStandIn)StandIn.Target(p)).Items.All()).Select(i => (ProjectItemStandIn)StandIn.Target(i)).Where(i => i.IsDirty))
+            {
+                item.Save("");
+            }
             foreach (Project project in this.projects.Where(p => !p.Saved))
             {
                 project.Save("");
@@ -646,7 +650,7 @@ namespace VisualStudioStandIn
             {
                 this.Buffer = File.ReadAllText(this.FullPath);
             }
-            return StandIn.Of<Window>(new WindowStandIn(null));
+            return StandIn.Of<Window>(new WindowStandIn(null) { Item = this });
         }
 
         public void Save(string fileName)
@@ -716,7 +720,7 @@ namespace VisualStudioStandIn
     }
 
     /// <summary>An item's open document: its text, read and edited between points of the buffer.</summary>
-    public class DocumentStandIn
+    public partial class DocumentStandIn
     {
         private readonly ProjectItemStandIn item;
 
@@ -732,7 +736,7 @@ namespace VisualStudioStandIn
         public TextPoint EndPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.item.Buffer.Length), typeof(TextPoint)); } }
     }
 
-    public class PointStandIn
+    public partial class PointStandIn
     {
         private readonly ProjectItemStandIn item;
 
@@ -742,7 +746,7 @@ namespace VisualStudioStandIn
             this.Offset = offset;
         }
 
-        public int Offset { get; }
+        public int Offset { get; private set; }
         public int AbsoluteCharOffset { get { return this.Offset + 1; } }
         public EditPoint CreateEditPoint() { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.Offset), typeof(TextPoint)); }
 
