@@ -87,7 +87,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 		#region connection
 		public string ConnectionName { get; set; }
 		public string InitialConnectionName { get; set; }
-		public string LogicalServerName { get; set; }
+		public string LogicalServerName { get; set; } = "";
 		public string ServerName { get; set; }
 		public string Basename { get; set; }
 		public string PhysicalBasename { get; set; }
