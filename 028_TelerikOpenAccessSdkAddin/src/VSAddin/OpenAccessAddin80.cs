@@ -635,10 +635,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             string location = Assembly.GetExecutingAssembly().Location;
             if (location != null)
             {
-                // Unlike GetInstallationDir, this strips only "\sdk", never "\bin".
+                // Unlike GetInstallationDir, this strips only "\sdk" (in any case), never "\bin".
                 FileInfo fileInfo = new FileInfo(location);
                 if (fileInfo.Directory != null)
-                    directoryName = fileInfo.Directory.ToString().ToLower().Replace("\\sdk", "");
+                    directoryName = System.Text.RegularExpressions.Regex.Replace(fileInfo.Directory.ToString(), @"\\sdk", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
             }
             return directoryName;
         }

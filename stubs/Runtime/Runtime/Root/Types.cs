@@ -64,8 +64,27 @@ namespace Telerik.OpenAccess
         public string FetchGroup { get; private set; }
     }
 
+    /// <summary>
+    /// A fetch plan as the FetchPlan browser writes it into the project: its fetch groups, the depth
+    /// of references followed and the most objects fetched (the browser reads DefaultMaxDepth back as
+    /// 3 and NoLimit as 0).
+    /// </summary>
     public class FetchPlan
     {
+        public const string Default = "Default";
+        public const int DefaultMaxDepth = 3;
+        public const int NoLimit = 0;
+
+        public FetchPlan(string[] fetchGroups, int maxDepth, int maxResultsLimit)
+        {
+            this.FetchGroups = fetchGroups;
+            this.MaxDepth = maxDepth;
+            this.MaxResultsLimit = maxResultsLimit;
+        }
+
+        public string[] FetchGroups { get; }
+        public int MaxDepth { get; }
+        public int MaxResultsLimit { get; }
     }
 
     public interface IObjectId
