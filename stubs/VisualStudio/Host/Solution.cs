@@ -59,6 +59,10 @@ namespace VisualStudioStandIn
                 {
                     this.projects.Add(new ProjectStandIn(this, path, "{" + m.Groups[1].Value + "}").Proxy);
                 }
+                else if (Directory.Exists(path) && string.Equals("{" + m.Groups[1].Value + "}", WebSiteStandIn.WebSiteKind, StringComparison.OrdinalIgnoreCase))
+                {
+                    this.projects.Add(new WebSiteStandIn(this, path, m.Groups[2].Value, null).Proxy);
+                }
             }
             // The solution's persisted globals: the lines of its ExtensibilityGlobals section.
             Match section = GlobalsSection.Match(File.ReadAllText(this.FullName));
@@ -150,7 +154,12 @@ namespace VisualStudioStandIn
             ProjectItemsStandIn.RunStarted(wizard, this.dte.Proxy, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewProject, parts[0]);
             string projectFile = Path.Combine(destination, projectName + Path.GetExtension((string)content.Attribute("File")));
             Directory.CreateDirectory(destination);
-            ProjectItemsStandIn.WriteTemplateFile(Path.Combine(Path.GetDirectoryName(parts[0]), (string)content.Attribute("File")), projectFile, content, replacements);
+            // A web site's template (of the project type "Web") makes a folder with no project file.
+            bool site = template.Descendants().Any(e => e.Name.LocalName == "ProjectType" && e.Value.Trim() == "Web");
+            if (!site)
+            {
+                ProjectItemsStandIn.WriteTemplateFile(Path.Combine(Path.GetDirectoryName(parts[0]), (string)content.Attribute("File")), projectFile, content, replacements);
+            }
             foreach (XElement item in content.Elements().Where(e => e.Name.LocalName == "ProjectItem"))
             {
                 string target = Path.Combine(destination, (string)item.Attribute("TargetFileName") ?? item.Value.Trim());
@@ -161,10 +170,11 @@ namespace VisualStudioStandIn
             }
             // The solution file lists the new project at once, with the type of its language.
             string kind = projectFile.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}" : "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}";
-            ProjectStandIn project = new ProjectStandIn(this, projectFile, kind);
+            string version;
+            ProjectStandIn project = site ? new WebSiteStandIn(this, destination, projectName, replacements.TryGetValue("$targetframeworkversion$", out version) ? version : "4.0") : new ProjectStandIn(this, projectFile, kind);
             string text = File.ReadAllText(this.FullName);
             string newLine = text.Contains("\r\n") ? "\r\n" : "\n";
-            string entry = "Project(\"" + kind + "\") = \"" + projectName + "\", \"" + project.UniqueName.Replace('/', '\\') + "\", \"" + (project.Get("ProjectGuid") ?? "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}") + "\"" + newLine + "EndProject" + newLine;
+            string entry = "Project(\"" + project.Kind + "\") = \"" + projectName + "\", \"" + project.UniqueName.Replace('/', '\\') + "\", \"" + (project.Get("ProjectGuid") ?? "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}") + "\"" + newLine + "EndProject" + newLine;
             File.WriteAllText(this.FullName, new Regex("^Global", RegexOptions.Multiline).Replace(text, entry + "Global", 1));
             this.projects.Add(project.Proxy);
             if (wizard != null)
@@ -266,13 +276,18 @@ namespace VisualStudioStandIn
         private readonly List<Reference> references = new List<Reference>();
         private CodeModelStandIn codeModel;
 
-        public ProjectStandIn(SolutionStandIn solution, string fileName, string kind)
+        public ProjectStandIn(SolutionStandIn solution, string fileName, string kind) : this(solution, fileName, kind, XDocument.Load(fileName))
+        {
+        }
+
+        /// <summary>A project whose settings <paramref name="document"/> holds in the form of a project file.</summary>
+        protected ProjectStandIn(SolutionStandIn solution, string fileName, string kind, XDocument document)
         {
             this.solution = solution;
             this.FullName = fileName;
             this.Kind = kind;
             this.Proxy = StandIn.Of<Project>(this);
-            this.document = XDocument.Load(fileName);
+            this.document = document;
             this.items = new ProjectItemsStandIn(this, null, Path.GetDirectoryName(fileName));
             XNamespace ns = this.document.Root.Name.Namespace;
             foreach (XElement item in this.document.Descendants().Where(e => e.Name == ns + "Compile" || e.Name == ns + "Content" || e.Name == ns + "None" || e.Name == ns + "EmbeddedResource"))
@@ -293,7 +308,7 @@ namespace VisualStudioStandIn
         public string FullName { get; }
         public string FileName { get { return this.FullName; } }
         public string Kind { get; }
-        public string Name { get { return Path.GetFileNameWithoutExtension(this.FullName); } }
+        public virtual string Name { get { return Path.GetFileNameWithoutExtension(this.FullName); } }
         public string UniqueName { get { return this.FullName.Substring(Path.GetDirectoryName(this.solution.FullName).Length + 1); } }
         public bool Saved { get; set; } = true;
         public bool IsDirty { get { return !this.Saved; } set { this.Saved = !value; } }
@@ -302,7 +317,7 @@ namespace VisualStudioStandIn
         public ProjectItems ProjectItems { get { return this.items.Proxy; } }
         public ProjectItemsStandIn Items { get { return this.items; } }
         public List<Reference> ReferenceList { get { return this.references; } }
-        public object Object { get { return StandIn.Of<VSProject>(new VSProjectStandIn(this)); } }
+        public virtual object Object { get { return StandIn.Of<VSProject>(new VSProjectStandIn(this)); } }
         public CodeModel CodeModel { get { return this.CodeModelObject.Proxy; } }
         public CodeModelStandIn CodeModelObject { get { return this.codeModel ?? (this.codeModel = new CodeModelStandIn(this, this.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? CodeModelLanguageConstants.vsCMLanguageVB : CodeModelLanguageConstants.vsCMLanguageCSharp)); } }
 
@@ -385,7 +400,7 @@ namespace VisualStudioStandIn
         }
 
         /// <summary>Writes the project file with the items the code added and the references it added and removed.</summary>
-        public void Save(string fileName)
+        public virtual void Save(string fileName)
         {
             XNamespace ns = this.document.Root.Name.Namespace;
             string folder = Path.GetDirectoryName(this.FullName) + Path.DirectorySeparatorChar;
