@@ -61,7 +61,7 @@ namespace VisualStudioStandIn
                 }
                 else if (Directory.Exists(path) && string.Equals("{" + m.Groups[1].Value + "}", WebSiteStandIn.WebSiteKind, StringComparison.OrdinalIgnoreCase))
                 {
-                    this.projects.Add(new WebSiteStandIn(this, path, m.Groups[2].Value, null).Proxy);
+                    this.projects.Add(new WebSiteStandIn(this, path, m.Groups[2].Value, null, null).Proxy);
                 }
             }
             // The solution's persisted globals: the lines of its ExtensibilityGlobals section.
@@ -171,7 +171,9 @@ namespace VisualStudioStandIn
             // The solution file lists the new project at once, with the type of its language.
             string kind = projectFile.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}" : "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}";
             string version;
-            ProjectStandIn project = site ? new WebSiteStandIn(this, destination, projectName, replacements.TryGetValue("$targetframeworkversion$", out version) ? version : "4.0") : new ProjectStandIn(this, projectFile, kind);
+            ProjectStandIn project = site
+                ? new WebSiteStandIn(this, destination, projectName, replacements.TryGetValue("$targetframeworkversion$", out version) ? version : "4.0", template.Descendants().Where(e => e.Name.LocalName == "ProjectSubType").Select(e => e.Value.Trim()).FirstOrDefault())
+                : new ProjectStandIn(this, projectFile, kind);
             string text = File.ReadAllText(this.FullName);
             string newLine = text.Contains("\r\n") ? "\r\n" : "\n";
             string entry = "Project(\"" + project.Kind + "\") = \"" + projectName + "\", \"" + project.UniqueName.Replace('/', '\\') + "\", \"" + (project.Get("ProjectGuid") ?? "{" + Guid.NewGuid().ToString().ToUpperInvariant() + "}") + "\"" + newLine + "EndProject" + newLine;
@@ -364,7 +366,7 @@ namespace VisualStudioStandIn
             this.Save("");
         }
 
-        public Properties Properties
+        public virtual Properties Properties
         {
             get
             {

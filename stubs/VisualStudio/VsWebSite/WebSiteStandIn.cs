@@ -23,9 +23,13 @@ namespace VisualStudioStandIn
         /// <summary>The values of the site's WebsiteProperties section, by name.</summary>
         private readonly Dictionary<string, string> properties;
 
-        /// <summary>The site in <paramref name="folder"/>: a new one targets <paramref name="framework"/>; one the solution lists (framework null) has its section's settings.</summary>
-        public WebSiteStandIn(SolutionStandIn solution, string folder, string name, string framework)
-            : this(solution, folder, name, framework == null ? Read(solution.FullName, name) : new Dictionary<string, string> { { "TargetFrameworkMoniker", ".NETFramework,Version%3Dv" + framework } })
+        /// <summary>
+        /// The site in <paramref name="folder"/>: a new one targets <paramref name="framework"/> in
+        /// the language its template is filed under (<paramref name="language"/>, e.g. "CSharp");
+        /// one the solution lists (framework null) has its section's settings.
+        /// </summary>
+        public WebSiteStandIn(SolutionStandIn solution, string folder, string name, string framework, string language)
+            : this(solution, folder, name, framework == null ? Read(solution.FullName, name) : new Dictionary<string, string> { { "TargetFrameworkMoniker", ".NETFramework,Version%3Dv" + framework }, { "DefaultWebSiteLanguage", language == "VisualBasic" ? "Visual Basic" : "Visual C#" } })
         {
             // A new site's section is written when it is saved.
             this.Saved = framework == null;
@@ -48,6 +52,11 @@ namespace VisualStudioStandIn
         }
 
         public override string Name { get { return this.name; } }
+        /// <summary>The project's properties and the site's language.</summary>
+        public override Properties Properties
+        {
+            get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "CurrentWebsiteLanguage", this.properties.ContainsKey("DefaultWebSiteLanguage") ? this.properties["DefaultWebSiteLanguage"] : "Visual C#" } }, base.Properties.Cast<Property>().ToArray()); }
+        }
         public override object Object { get { return StandIn.Of<VSWebSite>(new VSWebSiteStandIn(this)); } }
         public string BinFolder { get { return Path.Combine(this.FullName, "Bin"); } }
         public string WebConfig { get { return Directory.GetFiles(this.FullName).FirstOrDefault(f => string.Equals(Path.GetFileName(f), "web.config", StringComparison.OrdinalIgnoreCase)); } }
