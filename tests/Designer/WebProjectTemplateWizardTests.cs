@@ -63,5 +63,28 @@ namespace Tests.Designer
             Assert.Contains("Shop", references);
             Assert.DoesNotContain("EntityFramework", references);
         }
+
+        [Fact]
+        public void WebSiteBesideTheModelProjectReferencesTheModelInPlaceOfEntityFramework()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
+            {
+                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
+                Directory.CreateDirectory(Path.GetDirectoryName(target));
+                File.Copy(file, target);
+            }
+            Dte dte = new Dte(folder) { ItemTemplatesFolder = Path.GetFullPath("../../../../product/ItemTemplates") };
+            var tokens = new Dictionary<string, string> { { "$safeprojectname$", "StoreModel" }, { "$destinationdirectory$", Path.Combine(folder, "Shop") } };
+            var wizard = new WebSiteProjectTemplateWizard();
+            wizard.RunStarted(dte.Proxy, tokens, WizardRunKind.AsMultiProject, new object[0]);
+            wizard.ProjectFinishedGenerating(dte.SolutionObject.ProjectList.First());
+
+            var site = (VsWebSite.VSWebSite)dte.SolutionObject.ProjectList.Single(p => p.Name == "Store").Object;
+            string[] references = site.References.Cast<VsWebSite.AssemblyReference>().Select(r => r.Name).ToArray();
+            Assert.Contains("Shop", references);
+            Assert.DoesNotContain("EntityFramework", references);
+            Assert.False(File.Exists(Path.Combine(folder, "Store", "Store.csproj")));
+        }
     }
 }
