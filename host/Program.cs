@@ -224,7 +224,7 @@ namespace Host
             {
                 if (step == "build")
                 {
-                    Build(dte);
+                    dte.SolutionObject.SolutionBuild.Build(true);
                     continue;
                 }
                 if (step.StartsWith("place="))
@@ -253,27 +253,6 @@ namespace Host
             dte.SolutionObject.Close(true);
             Report(dte, folder, before);
             return 0;
-        }
-
-        /// <summary>
-        /// Builds the solution as Visual Studio does, raising its build events around MSBuild's
-        /// (xbuild's) build of each project's Debug configuration.
-        /// </summary>
-        private static void Build(Dte dte)
-        {
-            BuildEventsStandIn events = (BuildEventsStandIn)StandIn.Target(dte.Events.BuildEvents);
-            // Visual Studio's default before a build: save all changes.
-            dte.SolutionObject.SaveAll();
-            events.RaiseOnBuildBegin(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
-            foreach (Project project in dte.SolutionObject.ProjectList)
-            {
-                events.RaiseOnBuildProjConfigBegin(project.UniqueName, "Debug", "Any CPU", "Debug");
-                System.Diagnostics.Process build = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xbuild", "/nologo /v:q /p:Configuration=Debug \"" + project.FullName + "\"") { UseShellExecute = false });
-                build.WaitForExit();
-                Console.WriteLine("build of " + project.UniqueName + ": " + (build.ExitCode == 0 ? "succeeded" : "failed"));
-                events.RaiseOnBuildProjConfigDone(project.UniqueName, "Debug", "Any CPU", "Debug", build.ExitCode == 0);
-            }
-            events.RaiseOnBuildDone(vsBuildScope.vsBuildScopeSolution, vsBuildAction.vsBuildActionBuild);
         }
 
         /// <summary>

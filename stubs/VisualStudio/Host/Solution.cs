@@ -194,6 +194,10 @@ namespace VisualStudioStandIn
 
         public bool Saved { get { return this.projects.All(p => p.Saved); } }
 
+        /// <summary>The solution's build; one per solution, so that its last result can be read after the build.</summary>
+        public SolutionBuild SolutionBuild { get { return this.solutionBuild ?? (this.solutionBuild = StandIn.Of<SolutionBuild>(new SolutionBuildStandIn(this.dte, this))); } }
+        private SolutionBuild solutionBuild;
+
         /// <summary>Saves the open documents and the projects that changed, as Visual Studio's Save All does (and before a build, by its default).</summary>
         public void SaveAll()
         {
@@ -217,6 +221,59 @@ namespace VisualStudioStandIn
             this.projects.Clear();
             this.FullName = "";
         }
+    }
+
+    /// <summary>
+    /// Builds as Visual Studio does: its default first (save all changes), then the build events
+    /// around each project, which xbuild builds in its Debug configuration; LastBuildInfo is the
+    /// number of projects that failed.
+    /// </summary>
+    public class SolutionBuildStandIn
+    {
+        private readonly Dte dte;
+        private readonly SolutionStandIn solution;
+
+        public SolutionBuildStandIn(Dte dte, SolutionStandIn solution)
+        {
+            this.dte = dte;
+            this.solution = solution;
+        }
+
+        public int LastBuildInfo { get; private set; }
+        public SolutionConfiguration ActiveConfiguration { get { return StandIn.Of<SolutionConfiguration>(new SolutionConfigurationStandIn()); } }
+
+        public void Build(bool waitForBuildToFinish)
+        {
+            this.Run(vsBuildScope.vsBuildScopeSolution, this.solution.ProjectList.ToList());
+        }
+
+        public void BuildProject(string solutionConfiguration, string projectUniqueName, bool waitForBuildToFinish)
+        {
+            this.Run(vsBuildScope.vsBuildScopeProject, this.solution.ProjectList.Where(p => p.UniqueName == projectUniqueName).ToList());
+        }
+
+        private void Run(vsBuildScope scope, IList<Project> projects)
+        {
+            BuildEventsStandIn events = (BuildEventsStandIn)StandIn.Target(this.dte.Events.BuildEvents);
+            this.solution.SaveAll();
+            this.LastBuildInfo = 0;
+            events.RaiseOnBuildBegin(scope, vsBuildAction.vsBuildActionBuild);
+            foreach (Project project in projects)
+            {
+                events.RaiseOnBuildProjConfigBegin(project.UniqueName, "Debug", "Any CPU", "Debug");
+                System.Diagnostics.Process build = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xbuild", "/nologo /v:q /p:Configuration=Debug \"" + project.FullName + "\"") { UseShellExecute = false });
+                build.WaitForExit();
+                Console.WriteLine("build of " + project.UniqueName + ": " + (build.ExitCode == 0 ? "succeeded" : "failed"));
+                this.LastBuildInfo += build.ExitCode == 0 ? 0 : 1;
+                events.RaiseOnBuildProjConfigDone(project.UniqueName, "Debug", "Any CPU", "Debug", build.ExitCode == 0);
+            }
+            events.RaiseOnBuildDone(scope, vsBuildAction.vsBuildActionBuild);
+        }
+    }
+
+    public class SolutionConfigurationStandIn
+    {
+        public string Name { get { return "Debug"; } }
     }
 
     /// <summary>Named variables of a solution or project; those that persist are written back through the owner and read at the next start.</summary>
