@@ -15,12 +15,12 @@ namespace Telerik.OpenAccess.RT
         public static Class forName(string name)
         {
             Type type = TypeResolver.ResolveTypeName(name, true);
-            return new Class(type);
+            return new TypeClass(type);
         }
 
         public static Class FromClass(Type type)
         {
-            return new Class(type);
+            return new TypeClass(type);
         }
     }
 

@@ -1,5 +1,5 @@
-// Stands in for the data-access runtime's reflection wrappers (Java-style Class, Field, Method,
-// Constructor, Modifier) over .NET reflection.
+// Stands in for the data-access runtime's reflection wrappers (Java-style Class and Field interfaces, their
+// wrappers TypeClass and TypeField, Method, Constructor, Modifier) over .NET reflection.
 using System;
 using System.Reflection;
 
@@ -26,25 +26,73 @@ namespace Telerik.OpenAccess.Reflect
         }
     }
 
-    public class Class
+    public interface Class
+    {
+        Type ToType();
+
+        string getName();
+
+        Class getSuperclass();
+
+        Class getComponentType();
+
+        Class GetGenericTypeDefinition();
+
+        bool isAssignableFrom(Class other);
+
+        bool isArray();
+
+        bool isInterface();
+
+        bool isEnum();
+
+        bool isPrimitive();
+
+        bool IsStruct();
+
+        int getModifiers();
+
+        Field[] getFields();
+
+        Field[] getDeclaredFields();
+
+        Method[] getDeclaredMethods();
+
+        Method getDeclaredMethod(string name, Class[] parameterTypes);
+
+        Constructor getConstructor(Class[] parameterTypes);
+
+        object newInstance();
+    }
+
+    public interface Field
+    {
+        object getWrapped();
+
+        string getName();
+
+        Class getType();
+
+        int getModifiers();
+
+        object get(object target);
+    }
+
+    /// <summary>A Class over a runtime type.</summary>
+    public class TypeClass : Class
     {
         private const BindingFlags All = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static | BindingFlags.DeclaredOnly;
         private readonly Type type;
 
-        public Class(Type type)
+        public TypeClass(Type type)
         {
             this.type = type;
-        }
-
-        /// <summary>For wrappers that answer from elsewhere than a runtime type.</summary>
-        protected Class()
-        {
         }
 
         public Class getComponentType()
         {
             Type element = this.type.GetElementType();
-            return element == null ? null : new Class(element);
+            return element == null ? null : new TypeClass(element);
         }
 
         /// <summary>The declared method with that name and those parameter types, or null.</summary>
@@ -72,12 +120,12 @@ namespace Telerik.OpenAccess.Reflect
 
         public Class getSuperclass()
         {
-            return this.type.BaseType == null ? null : new Class(this.type.BaseType);
+            return this.type.BaseType == null ? null : new TypeClass(this.type.BaseType);
         }
 
         public bool isAssignableFrom(Class other)
         {
-            return other != null && this.type.IsAssignableFrom(other.type);
+            return other != null && this.type.IsAssignableFrom(other.ToType());
         }
 
         public bool isArray()
@@ -107,7 +155,7 @@ namespace Telerik.OpenAccess.Reflect
 
         public Class GetGenericTypeDefinition()
         {
-            return this.type.IsGenericType ? new Class(this.type.GetGenericTypeDefinition()) : this;
+            return this.type.IsGenericType ? new TypeClass(this.type.GetGenericTypeDefinition()) : this;
         }
 
         public int getModifiers()
@@ -130,7 +178,12 @@ namespace Telerik.OpenAccess.Reflect
 
         public Field[] getFields()
         {
-            return Array.ConvertAll(this.type.GetFields(All), f => new Field(f));
+            return Array.ConvertAll(this.type.GetFields(All), f => new TypeField(f));
+        }
+
+        public Field[] getDeclaredFields()
+        {
+            return this.getFields();
         }
 
         public Method[] getDeclaredMethods()
@@ -165,7 +218,7 @@ namespace Telerik.OpenAccess.Reflect
 
         public override bool Equals(object obj)
         {
-            Class other = obj as Class;
+            TypeClass other = obj as TypeClass;
             return other != null && other.type == this.type;
         }
 
@@ -180,20 +233,17 @@ namespace Telerik.OpenAccess.Reflect
         }
     }
 
-    public class Field
+    /// <summary>A Field over a runtime field.</summary>
+    public class TypeField : Field
     {
         private readonly FieldInfo field;
 
-        public Field(FieldInfo field)
+        public TypeField(FieldInfo field)
         {
             this.field = field;
         }
 
-        protected Field()
-        {
-        }
-
-        public FieldInfo getWrapped()
+        public object getWrapped()
         {
             return this.field;
         }
@@ -205,7 +255,7 @@ namespace Telerik.OpenAccess.Reflect
 
         public Class getType()
         {
-            return new Class(this.field.FieldType);
+            return new TypeClass(this.field.FieldType);
         }
 
         public int getModifiers()
@@ -248,7 +298,7 @@ namespace Telerik.OpenAccess.Reflect
 
         public Class[] getParameterTypes()
         {
-            return Array.ConvertAll(this.method.GetParameters(), p => new Class(p.ParameterType));
+            return Array.ConvertAll(this.method.GetParameters(), p => new TypeClass(p.ParameterType));
         }
 
         public int getModifiers()

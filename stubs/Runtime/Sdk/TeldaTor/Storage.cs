@@ -138,10 +138,10 @@ namespace TeldaTor.storagemanager
 			// as the runtime's Class and Field); a field element of the metadata may make one not
 			// persistent or part of the primary key.
 			List<FieldMetaData> fields = new List<FieldMetaData>();
-			foreach (dynamic f in ((dynamic)TeldaTor.util.classhelper.ClassHelper.get().classForName(qname, false, Loader)).getDeclaredFields())
+			foreach (Telerik.OpenAccess.Reflect.Field f in TeldaTor.util.classhelper.ClassHelper.get().classForName(qname, false, Loader).getDeclaredFields())
 			{
 				object e;
-				named.TryGetValue((string)f.getName(), out e);
+				named.TryGetValue(f.getName(), out e);
 				if (!Telerik.OpenAccess.Reflect.Modifier.isStatic(f.getModifiers()))
 				{
 					fields.Add(CompileField(cmd, rc, f.getName(), e == null || !MDStatics.DOM_NONE.Equals(Attribute(e, MDStatics.DOM_PERSMOD)), e != null && MDStatics.DOM_TRUE.Equals(Attribute(e, MDStatics.DOM_PK))));
