@@ -24,14 +24,7 @@ namespace Tests.Addin
         [Fact]
         public void AddDomainModelAddsTheModelFromTheInstalledItemTemplateToTheActiveProject()
         {
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string folder = Samples.CopyOfShop();
             string template = Path.Combine(folder, "templates", "CSharp", "EntityDiagrams.zip");
             Directory.CreateDirectory(template);
             File.WriteAllText(Path.Combine(template, "EntityDiagrams.vstemplate"), "<VSTemplate><TemplateContent><ProjectItem>Model.rlinq</ProjectItem></TemplateContent></VSTemplate>");
@@ -56,14 +49,7 @@ namespace Tests.Addin
         [Fact]
         public void UpgradeReferencesRunsTheDesignerPackagesCommandThatReplacesAnOlderRuntimeReference()
         {
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string folder = Samples.CopyOfShop();
             string runtime = typeof(Telerik.OpenAccess.Database).Assembly.GetName().Name;
             string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
             // A reference to the runtime that names no assembly file is of an older version than the installed one.

@@ -12,14 +12,7 @@ namespace Tests.Addin
         [Fact]
         public void UpgradeCheckReportsAnOutdatedRuntimeReferenceAndTheFixReplacesIt()
         {
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            string folder = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string folder = Samples.CopyOfShop();
             string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
             // A reference to the runtime that names no assembly file is of an older version than the installed one.
             File.WriteAllText(projectFile, File.ReadAllText(projectFile).Replace("<Reference Include=\"System\" />",

@@ -19,13 +19,7 @@ namespace Tests.CodeGeneration
         [Fact]
         public void CustomToolWritesTheSampleModelsContextAndEntityClassesThroughTheShippedDefaultTemplate()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string folder = Samples.CopyOfShop();
             // As the setup leaves it: the product's folder named in the registry.
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));

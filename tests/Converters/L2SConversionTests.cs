@@ -93,14 +93,7 @@ namespace Tests.Converters
         public void FinishStepsWriteTheRlinqIntoTheProjectWithTheRuntimeReferences()
         {
             // the steps of the conversion wizard's Finish after the conversion (its WPF window does not open here)
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            string source = Path.GetFullPath(Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string folder = Samples.CopyOfShop();
             string project = Path.Combine(folder, "Shop", "Shop.csproj");
             string dbml = Path.Combine(folder, "Shop", "ShopData.dbml");
             File.WriteAllText(dbml, Dbml);

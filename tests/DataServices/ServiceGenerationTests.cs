@@ -27,19 +27,12 @@ namespace Tests.DataServices
         [Fact]
         public void DataServiceEngineWritesItsTemplatesOutputIntoTheProject()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "dsw-" + Guid.NewGuid().ToString("N"));
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(folder, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
+            string folder = Samples.CopyOfShop();
             var model = new MetadataContainer("Shop");
             var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
             product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
             model.PersistentTypes.Add(product);
-            var engine = new TestEngine { Product = Path.Combine(source, "..", "..", "product") };
+            var engine = new TestEngine { Product = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "product")) };
             // the helper the extensibility manager registers (internal to the tooling assembly)
             engine.SetCodeGenerationHelper((ICodeGenerationHelper)Activator.CreateInstance(typeof(ExtensibilityManager).Assembly.GetType("Telerik.OpenAccess.Extensibility.CodeGenerationHelper")));
             Exception failure = null;

@@ -20,13 +20,7 @@ namespace Tests.Designer
         [Fact]
         public void CustomToolRunsTheModelsTemplateThroughTheTextTemplatingService()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string folder = Samples.CopyOfShop();
             string template = Path.Combine(folder, "Shop", "Entities.tt");
             File.WriteAllText(template, @"<#@ assembly name=""System.Xml"" #>
 <#@ assembly name=""System.Xml.Linq"" #>

@@ -21,13 +21,7 @@ namespace Tests.Designer
         [Fact]
         public void GlobalAsaxPatcherRegistersTheSelectedContextInPlaceOfTheCommentedSample()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string folder = Samples.CopyOfShop();
             string globalAsax = Path.Combine(folder, "Shop", "Global.asax.cs");
             File.WriteAllText(globalAsax, "    // DefaultModel.RegisterContext(typeof(YourDataContextType), new ContextConfiguration() { ScaffoldAllTables = false });\n");
             EnvDTE.Project project = new Dte(folder).SolutionObject.ProjectList.First();

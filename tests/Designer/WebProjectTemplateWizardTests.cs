@@ -32,13 +32,7 @@ namespace Tests.Designer
         [Fact]
         public void WebProjectBesideTheModelProjectGetsTheModelConnectionInPlaceOfTheEntityFrameworkEntries()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string folder = Samples.CopyOfShop();
             Dte dte = new Dte(folder) { ItemTemplatesFolder = Path.GetFullPath("../../../../product/ItemTemplates") };
             var tokens = new Dictionary<string, string> { { "$safeprojectname$", "StoreModel" }, { "$destinationdirectory$", Path.Combine(folder, "Shop") } };
             // As the model item wizard leaves them when the user finishes it.
@@ -67,13 +61,7 @@ namespace Tests.Designer
         [Fact]
         public void WebSiteBesideTheModelProjectReferencesTheModelInPlaceOfEntityFramework()
         {
-            string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            foreach (string file in Directory.GetFiles("../../../../samples/Shop", "*", SearchOption.AllDirectories))
-            {
-                string target = Path.Combine(folder, file.Substring("../../../../samples/Shop/".Length));
-                Directory.CreateDirectory(Path.GetDirectoryName(target));
-                File.Copy(file, target);
-            }
+            string folder = Samples.CopyOfShop();
             Dte dte = new Dte(folder) { ItemTemplatesFolder = Path.GetFullPath("../../../../product/ItemTemplates") };
             var tokens = new Dictionary<string, string> { { "$safeprojectname$", "StoreModel" }, { "$destinationdirectory$", Path.Combine(folder, "Shop") } };
             var wizard = new WebSiteProjectTemplateWizard();

@@ -10,23 +10,10 @@ namespace Tests.Extensibility
 {
     public class SolutionModelTests
     {
-        private static string CopyShop()
-        {
-            string source = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "samples", "Shop"));
-            string target = Path.Combine(Path.GetTempPath(), "shop-" + Guid.NewGuid().ToString("N"));
-            foreach (string file in Directory.GetFiles(source, "*", SearchOption.AllDirectories))
-            {
-                string copy = Path.Combine(target, file.Substring(source.Length + 1));
-                Directory.CreateDirectory(Path.GetDirectoryName(copy));
-                File.Copy(file, copy);
-            }
-            return target;
-        }
-
         [Fact]
         public void SolutionModelIsBuiltFromTheSolutionAndAnAddedFileIsSavedToTheProject()
         {
-            string folder = CopyShop();
+            string folder = Samples.CopyOfShop();
             Dte dte = new Dte(folder);
             using (VsSolutionModelService service = new VsSolutionModelService((IServiceProvider)dte.Proxy))
             {
