@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
-using Extensibility;
 using Microsoft.CSharp;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
@@ -33,14 +31,8 @@ namespace Tests.Addin
                 "[assembly: Telerik.OpenAccess.RT.EnhancedEx]\nnamespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Product\n    {\n        public string Name { get; set; }\n    }\n\n" +
                 "    public class ObjectScopeProvider1 : Telerik.OpenAccess.Util.IObjectScopeProvider\n    {\n    }\n}\n");
             Assert.Empty(built.Errors);
-            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
-                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
-            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
-            Array.ForEach(processWide, f => f.SetValue(null, null));
-            Dte dte = new Dte(null);
-            OpenAccessAddin80 addin = new OpenAccessAddin80();
-            Array custom = new object[0];
-            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
             dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
             // Mono's designer surface cannot be disposed, so it is left to the collector.
@@ -66,8 +58,7 @@ namespace Tests.Addin
             }
             finally
             {
-                processWide[0].SetValue(null, before[0]);
-                processWide[1].SetValue(null, before[1]);
+                start.Dispose();
             }
 
             Assert.Equal(new[] { "Shop.ObjectScopeProvider1, Shop", "Shop.Product" }, offered);

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
-using Extensibility;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 using Xunit;
@@ -33,14 +31,8 @@ namespace Tests.Addin
                 "        <connectionString>Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\">\n        <mappingname>mysqlMapping</mappingname>\n      </backendconfiguration>\n    </backendconfigurations>\n" +
                 "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
-            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
-                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
-            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
-            Array.ForEach(processWide, f => f.SetValue(null, null));
-            Dte dte = new Dte(null);
-            OpenAccessAddin80 addin = new OpenAccessAddin80();
-            Array custom = new object[0];
-            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
             dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
             // The browser is a modal dialog: the first form it shows is read and closed.
@@ -65,10 +57,9 @@ namespace Tests.Addin
             timer.Start();
             object varIn = null, varOut = null;
             bool handled = false;
-            ((IDTCommandTarget)addin).Exec(typeof(OpenAccessAddin80).FullName + ".FetchPlan_Browser", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".FetchPlan_Browser", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
             timer.Dispose();
-            processWide[0].SetValue(null, before[0]);
-            processWide[1].SetValue(null, before[1]);
+            start.Dispose();
 
             Assert.Equal("FetchPlanForm", shown);
             Assert.Equal(new[] { "Category", "Product" }, classes.OrderBy(c => c));

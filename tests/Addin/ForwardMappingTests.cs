@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
-using Extensibility;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 using Xunit;
@@ -31,20 +29,13 @@ namespace Tests.Addin
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <configSections>\n    <section name=\"openaccess\" type=\"Telerik.OpenAccess.Config.ConfigSectionHandler, Telerik.OpenAccess.Config\" requirePermission=\"false\" />\n  </configSections>\n" +
                 "  <openaccess>\n    <references />\n    <connections>\n      <connection id=\"ShopConnection\">\n        <connectionString>valvirel:mysql:Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" />\n    </backendconfigurations>\n    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
-            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
-                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
-            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
-            Array.ForEach(processWide, f => f.SetValue(null, null));
-            Dte dte = new Dte(null);
-            OpenAccessAddin80 addin = new OpenAccessAddin80();
-            Array custom = new object[0];
-            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
             dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
             object varIn = null, varOut = null;
             bool handled = false;
-            ((IDTCommandTarget)addin).Exec(typeof(OpenAccessAddin80).FullName + ".Forward_Mapping__Classes_to_Tables", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            processWide[0].SetValue(null, before[0]);
-            processWide[1].SetValue(null, before[1]);
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Forward_Mapping__Classes_to_Tables", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            start.Dispose();
 
             Control view = (Control)dte.Windows.Item("{9516231A-7B33-46c6-A50B-D8AF1BA3300A}").Object;
             TreeView tree = (TreeView)view.Controls.Find("classTreeView", true).First(c => c is TreeView);

@@ -1,9 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using EnvDTE;
-using Extensibility;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 using Xunit;
@@ -23,22 +21,13 @@ namespace Tests.Addin
                 "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
             File.WriteAllText(Path.Combine(folder, "Classic", "Classic.csproj"),
                 "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Classic</AssemblyName><TargetFrameworkVersion>v4.0</TargetFrameworkVersion></PropertyGroup></Project>");
-            // A new start of Visual Studio: the add-in's process-wide DTE and solution are not yet
-            // set; the other tests' are given back at the end.
-            FieldInfo[] processWide = { typeof(OpenAccessAddin80).GetField("theDTE", BindingFlags.NonPublic | BindingFlags.Static),
-                typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.VASolution").GetField("cachedSolution", BindingFlags.NonPublic | BindingFlags.Static) };
-            object[] before = processWide.Select(f => f.GetValue(null)).ToArray();
-            Array.ForEach(processWide, f => f.SetValue(null, null));
-            Dte dte = new Dte(null);
-            OpenAccessAddin80 addin = new OpenAccessAddin80();
-            Array custom = new object[0];
-            addin.OnConnection(dte.Proxy, ext_ConnectMode.ext_cm_AfterStartup, dte.CreateAddIn(addin, "OpenAccessAddin80"), ref custom);
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
             string prefix = typeof(OpenAccessAddin80).FullName + ".";
             bool newSetAtConnection = dte.CommandsObject.Names.Contains(prefix + "Add_Domain_M_odel");
 
             dte.SolutionObject.Open(solution);
-            processWide[0].SetValue(null, before[0]);
-            processWide[1].SetValue(null, before[1]);
+            start.Dispose();
 
             Assert.True(newSetAtConnection);
             Assert.Contains(prefix + "Enable_Project_to_use_ORM", dte.CommandsObject.Names);
