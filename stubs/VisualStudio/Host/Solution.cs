@@ -43,7 +43,7 @@ namespace VisualStudioStandIn
         public GlobalsStandIn GlobalsObject { get; private set; } = new GlobalsStandIn(new Dictionary<string, string>(), null);
         public Properties Properties { get { return PropertiesStandIn.Of(new Dictionary<string, object> { { "Path", this.FullName }, { "Name", Path.GetFileNameWithoutExtension(this.FullName) } }, this.startupProject); } }
         /// <summary>Visual Studio's installed project templates, in its own folder: one folder per language, each template unpacked in a folder named after its file.</summary>
-        public string ProjectTemplatesFolder { get; set; } = Path.Combine(Path.GetDirectoryName(typeof(SolutionStandIn).Assembly.Location), "ProjectTemplates");
+        public string ProjectTemplatesFolder { get; } = Path.Combine(Path.GetDirectoryName(typeof(SolutionStandIn).Assembly.Location), "ProjectTemplates");
         /// <summary>The project that starts on F5, kept for the session as Visual Studio keeps it in the user's options.</summary>
         private readonly Property startupProject = StandIn.Of<Property>(new PropertyStandIn("StartupProject", ""));
 
@@ -374,7 +374,6 @@ namespace VisualStudioStandIn
         public virtual string Name { get { return Path.GetFileNameWithoutExtension(this.FullName); } }
         public string UniqueName { get { return this.FullName.Substring(Path.GetDirectoryName(this.solution.FullName).Length + 1); } }
         public bool Saved { get; set; } = true;
-        public bool IsDirty { get { return !this.Saved; } set { this.Saved = !value; } }
         public DTE DTE { get { return this.solution.DTE; } }
         public Projects Collection { get { return this.solution.Projects; } }
         public ProjectItems ProjectItems { get { return this.items.Proxy; } }

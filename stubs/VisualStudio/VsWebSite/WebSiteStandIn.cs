@@ -60,7 +60,6 @@ namespace VisualStudioStandIn
         public override object Object { get { return StandIn.Of<VSWebSite>(new VSWebSiteStandIn(this)); } }
         public string BinFolder { get { return Path.Combine(this.FullName, "Bin"); } }
         public string WebConfig { get { return Directory.GetFiles(this.FullName).FirstOrDefault(f => string.Equals(Path.GetFileName(f), "web.config", StringComparison.OrdinalIgnoreCase)); } }
-        public SolutionStandIn Solution { get { return this.solution; } }
 
         /// <summary>The site's project references, as the section holds them: "{guid}|assembly file;" each.</summary>
         public string ProjectReferences
@@ -123,35 +122,7 @@ namespace VisualStudioStandIn
 
         public VSWebSiteStandIn(WebSiteStandIn site) { this.site = site; }
 
-        public Project Project { get { return this.site.Proxy; } }
         public AssemblyReferences References { get { return StandIn.Of<AssemblyReferences>(new AssemblyReferencesStandIn(this.site)); } }
-
-        /// <summary>The site's code folder, App_Code, whose code is the site's own.</summary>
-        public CodeFolders CodeFolders
-        {
-            get
-            {
-                return StandIn.Of<CodeFolders>(new CodeFoldersStandIn(Directory.Exists(Path.Combine(this.site.FullName, "App_Code")) ? new[] { StandIn.Of<CodeFolder>(new CodeFolderStandIn(this.site)) } : new CodeFolder[0]));
-            }
-        }
-    }
-
-    public class CodeFoldersStandIn
-    {
-        private readonly CodeFolder[] folders;
-
-        public CodeFoldersStandIn(CodeFolder[] folders) { this.folders = folders; }
-
-        public IEnumerator GetEnumerator() { return this.folders.GetEnumerator(); }
-    }
-
-    public class CodeFolderStandIn
-    {
-        private readonly WebSiteStandIn site;
-
-        public CodeFolderStandIn(WebSiteStandIn site) { this.site = site; }
-
-        public CodeModel CodeModel { get { return this.site.CodeModel; } }
     }
 
     /// <summary>
@@ -238,18 +209,18 @@ namespace VisualStudioStandIn
     public class AssemblyReferenceStandIn
     {
         private readonly WebSiteStandIn site;
+        private readonly string fullPath;
         private readonly string projectGuid;
 
         public AssemblyReferenceStandIn(WebSiteStandIn site, string name, string fullPath, string projectGuid)
         {
             this.site = site;
             this.Name = name;
-            this.FullPath = fullPath;
+            this.fullPath = fullPath;
             this.projectGuid = projectGuid;
         }
 
         public string Name { get; }
-        public string FullPath { get; }
         public Project ReferencedProject { get { return this.projectGuid == null ? null : this.site.ProjectOf(this.projectGuid); } }
 
         /// <summary>Takes the reference out where it is held: the section's list, the Bin folder or the web.config.</summary>
@@ -259,10 +230,10 @@ namespace VisualStudioStandIn
             {
                 this.site.ProjectReferences = string.Concat(this.site.ProjectReferences.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(p => !p.StartsWith(this.projectGuid + "|", StringComparison.OrdinalIgnoreCase)).Select(p => p + ";"));
             }
-            else if (this.FullPath != null)
+            else if (this.fullPath != null)
             {
-                File.Delete(this.FullPath);
-                File.Delete(this.FullPath + ".refresh");
+                File.Delete(this.fullPath);
+                File.Delete(this.fullPath + ".refresh");
             }
             else
             {
