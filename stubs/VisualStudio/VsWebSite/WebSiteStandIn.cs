@@ -123,6 +123,33 @@ namespace VisualStudioStandIn
         public VSWebSiteStandIn(WebSiteStandIn site) { this.site = site; }
 
         public AssemblyReferences References { get { return StandIn.Of<AssemblyReferences>(new AssemblyReferencesStandIn(this.site)); } }
+
+        /// <summary>The site's code folder, App_Code, whose code is the site's own.</summary>
+        public CodeFolders CodeFolders
+        {
+            get
+            {
+                return StandIn.Of<CodeFolders>(new CodeFoldersStandIn(Directory.Exists(Path.Combine(this.site.FullName, "App_Code")) ? new[] { StandIn.Of<CodeFolder>(new CodeFolderStandIn(this.site)) } : new CodeFolder[0]));
+            }
+        }
+    }
+
+    public class CodeFoldersStandIn
+    {
+        private readonly CodeFolder[] folders;
+
+        public CodeFoldersStandIn(CodeFolder[] folders) { this.folders = folders; }
+
+        public IEnumerator GetEnumerator() { return this.folders.GetEnumerator(); }
+    }
+
+    public class CodeFolderStandIn
+    {
+        private readonly WebSiteStandIn site;
+
+        public CodeFolderStandIn(WebSiteStandIn site) { this.site = site; }
+
+        public CodeModel CodeModel { get { return this.site.CodeModel; } }
     }
 
     /// <summary>
@@ -209,18 +236,18 @@ namespace VisualStudioStandIn
     public class AssemblyReferenceStandIn
     {
         private readonly WebSiteStandIn site;
-        private readonly string fullPath;
         private readonly string projectGuid;
 
         public AssemblyReferenceStandIn(WebSiteStandIn site, string name, string fullPath, string projectGuid)
         {
             this.site = site;
             this.Name = name;
-            this.fullPath = fullPath;
+            this.FullPath = fullPath;
             this.projectGuid = projectGuid;
         }
 
         public string Name { get; }
+        public string FullPath { get; }
         public Project ReferencedProject { get { return this.projectGuid == null ? null : this.site.ProjectOf(this.projectGuid); } }
 
         /// <summary>Takes the reference out where it is held: the section's list, the Bin folder or the web.config.</summary>
@@ -230,10 +257,10 @@ namespace VisualStudioStandIn
             {
                 this.site.ProjectReferences = string.Concat(this.site.ProjectReferences.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Where(p => !p.StartsWith(this.projectGuid + "|", StringComparison.OrdinalIgnoreCase)).Select(p => p + ";"));
             }
-            else if (this.fullPath != null)
+            else if (this.FullPath != null)
             {
-                File.Delete(this.fullPath);
-                File.Delete(this.fullPath + ".refresh");
+                File.Delete(this.FullPath);
+                File.Delete(this.FullPath + ".refresh");
             }
             else
             {
