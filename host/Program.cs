@@ -255,6 +255,12 @@ namespace Host
             return 0;
         }
 
+        /// <summary>The component type of the tooling or the runtime with that name or full name.</summary>
+        private static Type ComponentType(string name)
+        {
+            return ToolingTypes().Concat(typeof(Telerik.OpenAccess.ObjectProvider).Assembly.GetTypes()).First(t => t.Name == name || t.FullName == name);
+        }
+
         /// <summary>
         /// As a drop from the toolbox onto a form in the WinForms designer: the component is
         /// created on a design surface whose root is a form, which creates the designer that its
@@ -264,7 +270,7 @@ namespace Host
         private static void Place(string component)
         {
             string[] parts = component.Split(new[] { ':' }, 2);
-            Type type = ToolingTypes().Concat(typeof(Telerik.OpenAccess.ObjectProvider).Assembly.GetTypes()).First(t => t.Name == parts[0] || t.FullName == parts[0]);
+            Type type = ComponentType(parts[0]);
             DesignSurface surface = new DesignSurface(typeof(System.Windows.Forms.Form));
             IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
             // As Visual Studio's designer host does, a component is made through its constructor that takes the container, where it has one.
@@ -291,10 +297,11 @@ namespace Host
         /// </summary>
         private static void Drop(string component)
         {
-            Type type = ToolingTypes().Concat(typeof(Telerik.OpenAccess.ObjectProvider).Assembly.GetTypes()).First(t => t.Name == component || t.FullName == component);
+            Type type = ComponentType(component);
+            FormDesigner designer = new FormDesigner();
             ServiceContainer services = new ServiceContainer();
-            services.AddService(typeof(ITypeResolutionService), StandIn.Of<ITypeResolutionService>(new FormDesigner()));
-            services.AddService(typeof(System.ComponentModel.Design.Serialization.INameCreationService), StandIn.Of<System.ComponentModel.Design.Serialization.INameCreationService>(new FormDesigner()));
+            services.AddService(typeof(ITypeResolutionService), StandIn.Of<ITypeResolutionService>(designer));
+            services.AddService(typeof(System.ComponentModel.Design.Serialization.INameCreationService), StandIn.Of<System.ComponentModel.Design.Serialization.INameCreationService>(designer));
             IDesignerHost host = (IDesignerHost)new DesignSurface(services, typeof(System.Windows.Forms.Form)).GetService(typeof(IDesignerHost));
             // As ToolboxService.GetToolboxItem does, which Mono does not implement.
             System.Drawing.Design.ToolboxItem item = (System.Drawing.Design.ToolboxItem)Activator.CreateInstance(((ToolboxItemAttribute)TypeDescriptor.GetAttributes(type)[typeof(ToolboxItemAttribute)]).ToolboxItemType);

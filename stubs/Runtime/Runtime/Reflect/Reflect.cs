@@ -113,11 +113,6 @@ namespace Telerik.OpenAccess.Reflect
             return this.type.FullName;
         }
 
-        public string Name
-        {
-            get { return this.type.Name; }
-        }
-
         public Class getSuperclass()
         {
             return this.type.BaseType == null ? null : new TypeClass(this.type.BaseType);
@@ -189,19 +184,6 @@ namespace Telerik.OpenAccess.Reflect
         public Method[] getDeclaredMethods()
         {
             return Array.ConvertAll(this.type.GetMethods(All), m => new Method(m));
-        }
-
-        /// <summary>The declared method with that name and number of parameters, or null.</summary>
-        public Method getDeclaredMethod(string name, int parameterCount)
-        {
-            foreach (MethodInfo method in this.type.GetMethods(All))
-            {
-                if (method.Name == name && method.GetParameters().Length == parameterCount)
-                {
-                    return new Method(method);
-                }
-            }
-            return null;
         }
 
         public Constructor getConstructor(Class[] parameterTypes)

@@ -58,16 +58,13 @@ namespace Telerik.OpenAccess
     {
         public FetchFieldAttribute(string fetchGroup)
         {
-            this.FetchGroup = fetchGroup;
         }
-
-        public string FetchGroup { get; private set; }
     }
 
     /// <summary>
-    /// A fetch plan as the FetchPlan browser writes it into the project: its fetch groups, the depth
-    /// of references followed and the most objects fetched (the browser reads DefaultMaxDepth back as
-    /// 3 and NoLimit as 0).
+    /// A fetch plan as the FetchPlan browser writes it into the project (its fetch groups, the depth
+    /// of references followed and the most objects fetched); the browser reads DefaultMaxDepth back
+    /// as 3 and NoLimit as 0.
     /// </summary>
     public class FetchPlan
     {
@@ -77,14 +74,7 @@ namespace Telerik.OpenAccess
 
         public FetchPlan(string[] fetchGroups, int maxDepth, int maxResultsLimit)
         {
-            this.FetchGroups = fetchGroups;
-            this.MaxDepth = maxDepth;
-            this.MaxResultsLimit = maxResultsLimit;
         }
-
-        public string[] FetchGroups { get; }
-        public int MaxDepth { get; }
-        public int MaxResultsLimit { get; }
     }
 
     public interface IObjectId

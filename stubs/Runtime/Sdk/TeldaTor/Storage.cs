@@ -144,8 +144,9 @@ namespace TeldaTor.storagemanager
 				named.TryGetValue(f.getName(), out e);
 				if (!Telerik.OpenAccess.Reflect.Modifier.isStatic(f.getModifiers()))
 				{
-					fields.Add(CompileField(cmd, rc, f.getName(), e == null || !MDStatics.DOM_NONE.Equals(Attribute(e, MDStatics.DOM_PERSMOD)), e != null && MDStatics.DOM_TRUE.Equals(Attribute(e, MDStatics.DOM_PK))));
-					fieldTypes[fields[fields.Count - 1]] = f.getType().getName();
+					FieldMetaData fmd = CompileField(cmd, rc, f.getName(), e == null || !MDStatics.DOM_NONE.Equals(Attribute(e, MDStatics.DOM_PERSMOD)), e != null && MDStatics.DOM_TRUE.Equals(Attribute(e, MDStatics.DOM_PK)));
+					fields.Add(fmd);
+					fieldTypes[fmd] = f.getType().getName();
 				}
 			}
 			cmd.fields = fields.ToArray();
