@@ -357,10 +357,10 @@ namespace VisualStudioStandIn
         public object Service { get; }
         public ToolBoxTabs ToolBoxTabs { get { return StandIn.Of<ToolBoxTabs>(this); } }
 
-        /// <summary>A tab by its name or its place from 1; as Visual Studio does, a name that no tab has is an invalid argument.</summary>
+        /// <summary>A tab by its name; as Visual Studio does, a name that no tab has is an invalid argument.</summary>
         public ToolBoxTab Item(object index)
         {
-            ToolBoxTab tab = index is string ? this.tabs.FirstOrDefault(t => t.Name == (string)index) : this.tabs.ElementAtOrDefault((int)index - 1);
+            ToolBoxTab tab = this.tabs.FirstOrDefault(t => t.Name == (string)index);
             if (tab == null)
             {
                 throw new ArgumentException("No toolbox tab " + index, "index");

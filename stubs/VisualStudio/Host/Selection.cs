@@ -1,6 +1,5 @@
 // Stand-in for Solution Explorer's selection as Visual Studio's automation object gives it
 // (DTE.SelectedItems): the active project's node, from which Add New Item starts.
-using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using EnvDTE;
@@ -9,7 +8,7 @@ namespace VisualStudioStandIn
 {
     public partial class Dte
     {
-        public SelectedItems SelectedItems { get { return StandIn.Of<SelectedItems>(new SelectedItemsStandIn(this.solution.ProjectList.Take(1).Select(p => StandIn.Of<SelectedItem>(new SelectedItemStandIn(p))).ToList())); } }
+        public SelectedItems SelectedItems { get { return StandIn.Of<SelectedItems>(new SelectedItemsStandIn(this.solution.ProjectList.Take(1).Select(p => StandIn.Of<SelectedItem>(new SelectedItemStandIn())).ToList())); } }
     }
 
     public class SelectedItemsStandIn
@@ -20,16 +19,11 @@ namespace VisualStudioStandIn
 
         public int Count { get { return this.items.Count; } }
         public SelectedItem Item(object index) { return this.items[(int)index - 1]; }
-        public IEnumerator GetEnumerator() { return this.items.GetEnumerator(); }
     }
 
-    /// <summary>A project's node: the project, and no item.</summary>
+    /// <summary>A project's node: no item.</summary>
     public class SelectedItemStandIn
     {
-        public SelectedItemStandIn(Project project) { this.Project = project; }
-
-        public Project Project { get; }
         public ProjectItem ProjectItem { get { return null; } }
-        public string Name { get { return this.Project.Name; } }
     }
 }

@@ -20,7 +20,6 @@ namespace VisualStudioStandIn
         private readonly Dictionary<Guid, IVsPackage> packages = new Dictionary<Guid, IVsPackage>();
         private readonly List<IVsTaskProvider> taskProviders = new List<IVsTaskProvider>();
         private readonly HashSet<IVsTaskItem> printedTasks = new HashSet<IVsTaskItem>();
-        private readonly List<IVsShellPropertyEvents> propertySinks = new List<IVsShellPropertyEvents>();
 
         public ShellStandIn(Dte dte)
         {
@@ -123,21 +122,19 @@ namespace VisualStudioStandIn
             return pvar != null ? 0 : unchecked((int)0x80004001);
         }
 
-        /// <summary>Keeps the sinks told of the shell's property changes (none change while the stand-in runs).</summary>
+        /// <summary>Takes a sink for the shell's property changes; none change while the stand-in runs, so none is told.</summary>
         public int AdviseShellPropertyChanges(IVsShellPropertyEvents pSink, out uint pdwCookie)
         {
-            this.propertySinks.Add(pSink);
-            pdwCookie = (uint)this.propertySinks.Count;
+            pdwCookie = 1;
             return 0;
         }
 
         public int UnadviseShellPropertyChanges(uint dwCookie)
         {
-            this.propertySinks[(int)dwCookie - 1] = null;
             return 0;
         }
 
-        private static IEnumerable<Type> TypesOf(Assembly assembly)
+        internal static IEnumerable<Type> TypesOf(Assembly assembly)
         {
             try
             {

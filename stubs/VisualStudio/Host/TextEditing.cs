@@ -19,18 +19,11 @@ namespace VisualStudioStandIn
             get { return StandIn.Of<TextSelection>(Selections.GetValue(this.item, i => new SelectionStandIn(i))); }
         }
 
-        /// <summary>Replaces each occurrence of the text (matching case where the options ask so); true where one was found.</summary>
+        /// <summary>Replaces each occurrence of the text, matching case as the callers ask; true where one was found.</summary>
         public bool ReplacePattern(string pattern, string replace, int flags, ref TextRanges tags)
         {
-            StringComparison comparison = (flags & (int)vsFindOptions.vsFindOptionsMatchCase) != 0 ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
-            string text = this.item.Buffer;
-            bool found = false;
-            for (int at = text.IndexOf(pattern, comparison); at >= 0; at = text.IndexOf(pattern, at + (replace ?? "").Length, comparison))
-            {
-                text = text.Substring(0, at) + replace + text.Substring(at + pattern.Length);
-                found = true;
-            }
-            this.item.Buffer = text;
+            bool found = this.item.Buffer.Contains(pattern);
+            this.item.Buffer = this.item.Buffer.Replace(pattern, replace);
             return found;
         }
     }
@@ -60,12 +53,9 @@ namespace VisualStudioStandIn
             this.item = item;
         }
 
-        public VirtualPoint ActivePoint { get { return this.Point(this.active); } }
-        public VirtualPoint AnchorPoint { get { return this.Point(this.anchor); } }
-
-        private VirtualPoint Point(int offset)
+        public VirtualPoint ActivePoint
         {
-            return StandIn.Of<VirtualPoint>(new PointStandIn(this.item, Math.Min(offset, this.item.Buffer.Length)), typeof(TextPoint));
+            get { return StandIn.Of<VirtualPoint>(new PointStandIn(this.item, Math.Min(this.active, this.item.Buffer.Length)), typeof(TextPoint)); }
         }
 
         private void MoveTo(int offset, bool extend)
@@ -98,7 +88,7 @@ namespace VisualStudioStandIn
             this.active = select ? end : start;
         }
 
-        /// <summary>Inserts the text at the selection's start or end, or in its place; the selection then ends after the text.</summary>
+        /// <summary>Inserts the text at the selection's end, or in its place; the selection then ends after the text.</summary>
         public void Insert(string text, int flags)
         {
             int start = Math.Min(this.anchor, this.active);
@@ -106,10 +96,6 @@ namespace VisualStudioStandIn
             if ((flags & (int)vsInsertFlags.vsInsertFlagsInsertAtEnd) != 0)
             {
                 start = end;
-            }
-            else if ((flags & (int)vsInsertFlags.vsInsertFlagsInsertAtStart) != 0)
-            {
-                end = start;
             }
             this.item.Buffer = this.item.Buffer.Substring(0, start) + text + this.item.Buffer.Substring(end);
             this.MoveTo(start + text.Length, false);

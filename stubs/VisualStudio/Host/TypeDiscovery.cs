@@ -69,7 +69,7 @@ namespace VisualStudioStandIn
             string framework = Path.GetFullPath(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory());
             return assemblies.Distinct()
                 .Where(a => !excludeGlobalTypes || !(a.GlobalAssemblyCache || Path.GetFullPath(a.Location).StartsWith(framework, StringComparison.OrdinalIgnoreCase)))
-                .SelectMany(Types)
+                .SelectMany(ShellStandIn.TypesOf)
                 .Where(t => baseType == null || baseType.IsAssignableFrom(t))
                 .ToList();
         }
@@ -83,19 +83,6 @@ namespace VisualStudioStandIn
             catch (IOException)
             {
                 return null;
-            }
-        }
-
-        /// <summary>An assembly's types, those that load where some do not.</summary>
-        private static IEnumerable<Type> Types(Assembly assembly)
-        {
-            try
-            {
-                return assembly.GetTypes();
-            }
-            catch (ReflectionTypeLoadException e)
-            {
-                return e.Types.Where(t => t != null);
             }
         }
     }
