@@ -103,10 +103,10 @@ namespace Host
             {
                 wizard.RunStarted(dte.Proxy, replacements, item != null ? WizardRunKind.AsNewItem : WizardRunKind.AsNewProject, new object[0]);
             }
-            catch (WizardCancelledException e)
+            catch (Exception e) when (e is WizardCancelledException || e.HResult == unchecked((int)0x80004004))
             {
-                // As Visual Studio does: the template is not added.
-                Console.WriteLine(wizard.GetType().Name + " cancelled: " + e.Message);
+                // As Visual Studio does with a cancel or E_ABORT: the template is not added.
+                Console.WriteLine(wizard.GetType().Name + " cancelled: " + (e.Message.Length > 0 ? e.Message : "0x" + e.HResult.ToString("X8")));
                 return;
             }
             if (item != null && wizard.ShouldAddProjectItem(item))
@@ -243,6 +243,12 @@ namespace Host
                 object text = null;
                 target.QueryStatus(longName, vsCommandStatusTextWanted.vsCommandStatusTextWantedNone, ref status, ref text);
                 Console.WriteLine("status of " + longName + ": " + status);
+                // A user can click only a visible, enabled menu item.
+                if ((status & vsCommandStatus.vsCommandStatusEnabled) == 0 || (status & vsCommandStatus.vsCommandStatusInvisible) != 0)
+                {
+                    Console.WriteLine("not run: the command is " + ((status & vsCommandStatus.vsCommandStatusInvisible) != 0 ? "hidden" : "not enabled"));
+                    continue;
+                }
                 object varIn = null;
                 object varOut = null;
                 bool handled = false;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.TemplateWizard;
 using Telerik.VS.Data.Design;
 using VisualStudioStandIn;
@@ -22,6 +23,15 @@ namespace Tests.Designer
 
             Assert.Equal("Shop", child["$basesafeprojectpath$"]);
             Assert.Equal(typeof(MultiProjectTemplateWizardChild).Assembly.GetName().Version.ToString(), child["$productversion$"]);
+        }
+
+        [Fact]
+        public void AModelItemNotNamedRlinqAbortsTheTemplate()
+        {
+            var tokens = new Dictionary<string, string> { { "$rootname$", "Orders.txt" } };
+            IWizard wizard = new ModelItemWizard();
+            COMException e = Assert.Throws<COMException>(() => wizard.RunStarted(new Dte(Samples.CopyOfShop()).Proxy, tokens, WizardRunKind.AsNewItem, new object[0]));
+            Assert.Equal(unchecked((int)0x80004004), e.HResult);
         }
     }
 }
