@@ -65,31 +65,46 @@ namespace Host
                     item.Open(EnvDTE.Constants.vsViewKindPrimary);
                     dte.ActiveDocument = item.Document;
                 }
-                // As clicks on the shapes of the elements named, or on the empty diagram surface.
+                // As clicks on the shapes of the elements named, on a class's property in its
+                // compartment (Class.Property: the property itself is selected), or on the empty diagram surface.
                 DiagramDocView opened = new MonitorSelectionService().CurrentDocumentView as DiagramDocView;
                 if (opened != null && opened.CurrentDiagram != null)
                 {
                     string[] names = steps.Where(a => a.StartsWith("select=")).SelectMany(a => a.Substring(7).Split(',')).ToArray();
-                    List<object> selection = opened.DocData.Store.ElementDirectory.AllElements.OfType<PresentationElement>()
-                        .Where(e => { string name; return e.Subject != null && DomainClassInfo.TryGetName(e.Subject, out name) && names.Contains(name); }).Cast<object>().ToList();
-                    opened.SetSelectedComponents(names.Length > 0 ? selection : new List<object> { opened.CurrentDiagram });
-                    Console.WriteLine("selected: " + (names.Length > 0 ? selection.Count + " shapes" : "the diagram"));
+                    IEnumerable<ModelElement> elements = opened.DocData.Store.ElementDirectory.AllElements;
+                    List<object> selection = elements.OfType<PresentationElement>()
+                        .Where(e => names.Contains(NameOf(e.Subject))).Cast<object>().ToList();
+                    List<object> items = elements.Where(e => names.Contains(NameOf(DomainClassInfo.FindEmbeddingElement(e)) + "." + NameOf(e))).Cast<object>().ToList();
+                    opened.SetSelectedComponents(names.Length > 0 ? selection.Concat(items).ToList() : new List<object> { opened.CurrentDiagram });
+                    Console.WriteLine("selected: " + (names.Length > 0 ? selection.Count + " shapes, " + items.Count + " compartment items" : "the diagram"));
                 }
             }
             IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
-            CommandID id = FindCommand(types, command);
+            CommandID id = command.StartsWith("tool=") ? null : FindCommand(types, command);
             MenuCommand menu = id == null ? null : menus.FindCommand(id);
-            if (menu == null)
+            if (command.StartsWith("tool="))
+            {
+                UseTool(package, command.Substring(5));
+            }
+            else if (menu == null)
             {
                 Console.WriteLine("the command set has no " + command);
                 return 2;
             }
-            int status = menu.OleStatus;
-            Console.WriteLine(command + " (" + id + "): visible " + menu.Visible + ", enabled " + menu.Enabled);
-            if (menu.Enabled)
+            else
             {
-                menu.Invoke();
-                Console.WriteLine(command + " run");
+                int status = menu.OleStatus;
+                Console.WriteLine(command + " (" + id + "): visible " + menu.Visible + ", enabled " + menu.Enabled);
+                // A user can click only a visible, enabled menu item.
+                if (menu.Visible && menu.Enabled)
+                {
+                    menu.Invoke();
+                    Console.WriteLine(command + " run");
+                }
+                else
+                {
+                    Console.WriteLine(command + " not run: the command is " + (menu.Visible ? "not enabled" : "hidden"));
+                }
             }
             ModelingDocView active = new MonitorSelectionService().CurrentDocumentView as ModelingDocView;
             if (active != null && active.DocData != null)
@@ -112,6 +127,55 @@ namespace Host
             }
             Report(dte, folder, before);
             return 0;
+        }
+
+        private static string NameOf(ModelElement element)
+        {
+            string name;
+            return element != null && DomainClassInfo.TryGetName(element, out name) ? name : null;
+        }
+
+        /// <summary>
+        /// As a drag from the designer's toolbox, its item named after the package's registration
+        /// ("Inheritance" for its InheritanceToolToolboxItem): the item is selected in the toolbox
+        /// and the mouse enters the diagram, which takes the item's connect action; a connector
+        /// item ("Item:From,To") is then drawn from the shape of one named element to another's.
+        /// Visual Studio gets the item from the package's GetToolboxItemData through
+        /// ToolboxItemContainer, which Mono does not implement, so the package's toolbox helper
+        /// builds it here, as it does there, in a store of its own.
+        /// </summary>
+        private static void UseTool(IVsPackage package, string tool)
+        {
+            string[] parts = tool.Split(new[] { ':' }, 2);
+            string itemId = package.GetType().GetCustomAttributes(typeof(Microsoft.VisualStudio.Shell.ProvideStaticToolboxItemAttribute), true)
+                .Cast<Microsoft.VisualStudio.Shell.ProvideStaticToolboxItemAttribute>().Select(a => a.Id).FirstOrDefault(i => i == parts[0] || i.EndsWith("." + parts[0] + "ToolToolboxItem"));
+            DiagramDocView view = new MonitorSelectionService().CurrentDocumentView as DiagramDocView;
+            if (itemId == null || view == null || view.CurrentDiagram == null)
+            {
+                Console.WriteLine(itemId == null ? "the toolbox has no " + parts[0] : "no diagram is open");
+                return;
+            }
+            Store store = new Store((IServiceProvider)package, typeof(Telerik.Data.Dsl.EntityDiagramsDomainModel));
+            Microsoft.VisualStudio.Modeling.Design.ModelingToolboxItem item;
+            using (store.TransactionManager.BeginTransaction("CreateToolboxItems"))
+            {
+                item = new Telerik.Data.Dsl.EntityDiagramsToolboxHelper((IServiceProvider)package).GetToolboxItem(itemId, store);
+            }
+            Diagram diagram = view.CurrentDiagram;
+            DiagramClientView client = diagram.ActiveDiagramView.DiagramClientView;
+            diagram.ActiveDiagramView.SelectedToolboxItem = item;
+            diagram.OnViewMouseEnter(new DiagramPointEventArgs(client, new PointD(0, 0)));
+            ConnectAction action = client.ActiveMouseAction as ConnectAction;
+            Console.WriteLine("toolbox item " + itemId + ": " + (action != null ? action.GetType().Name : "no connect action"));
+            string[] ends = parts.Length > 1 ? parts[1].Split(',') : new string[0];
+            if (action != null && ends.Length == 2)
+            {
+                ShapeElement[] shapes = ends.Select(n => diagram.NestedChildShapes.FirstOrDefault(s => NameOf(s.ModelElement) == n)).ToArray();
+                string warning = null;
+                bool made = shapes.All(s => s != null) && action.DrawConnection(client, shapes[0], shapes[1], out warning);
+                Console.WriteLine(made ? "connected " + ends[0] + " to " + ends[1] : "not connected: " + (shapes.Any(s => s == null) ? "no shape for " + ends[Array.IndexOf(shapes, null)] : warning));
+            }
+            diagram.ActiveDiagramView.SelectedToolboxItem = null;
         }
 
         /// <summary>The command of a name (a field of the package's Constants, a standard command) or of an id.</summary>

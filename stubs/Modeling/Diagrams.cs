@@ -373,6 +373,28 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public ConnectAction(Diagram diagram, bool isUsingTool) : base(diagram) { this.IsUsingTool = isUsingTool; }
 		public bool IsUsingTool { get; private set; }
 		protected virtual ConnectionType[] GetConnectionTypes(ShapeElement sourceShapeElement, ShapeElement targetShapeElement) { return new ConnectionType[0]; }
+
+		/// <summary>A press on the source shape and a release on the target, as the mouse draws a connector: the first
+		/// connection type that can connect them creates the connection in a transaction, then the action ends.
+		/// Returns whether a connection was made; a refusal's warning, if any, in connectionWarning.</summary>
+		public bool DrawConnection(DiagramClientView view, ShapeElement source, ShapeElement target, out string connectionWarning)
+		{
+			string warning = string.Empty;
+			this.MouseDownHitShape = source;
+			ConnectionType type = this.GetConnectionTypes(source, target).FirstOrDefault(t => t.CanCreateConnection(source, target, ref warning));
+			if (type != null)
+			{
+				using (Transaction t = source.Store.TransactionManager.BeginTransaction("Create connection"))
+				{
+					type.CreateConnection(source, target, null);
+					t.Commit();
+				}
+			}
+			this.MouseDownHitShape = null;
+			connectionWarning = warning;
+			this.OnMouseActionDeactivated(new DiagramEventArgs(view));
+			return type != null;
+		}
 	}
 
 	public interface IShapeIterator
@@ -925,7 +947,12 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		}
 		public DiagramClientView DiagramClientView { get; private set; }
 		public System.Drawing.Design.IToolboxService Toolbox { get { return null; } }
-		public bool SelectedToolboxItemSupportsFilterString(string filter) { return false; }
+		/// <summary>The item selected in the toolbox, which a click on it sets; there is no toolbox window here.</summary>
+		public System.Drawing.Design.ToolboxItem SelectedToolboxItem { get; set; }
+		public bool SelectedToolboxItemSupportsFilterString(string filter)
+		{
+			return this.SelectedToolboxItem != null && this.SelectedToolboxItem.Filter.OfType<System.ComponentModel.ToolboxItemFilterAttribute>().Any(f => f.FilterString == filter);
+		}
 		public Diagram0Selection Selection { get { return this.DiagramClientView.Selection; } }
 	}
 
