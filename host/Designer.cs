@@ -139,7 +139,8 @@ namespace Host
         /// As a drag from the designer's toolbox, its item named after the package's registration
         /// ("Inheritance" for its InheritanceToolToolboxItem): the item is selected in the toolbox
         /// and the mouse enters the diagram, which takes the item's connect action; a connector
-        /// item ("Item:From,To") is then drawn from the shape of one named element to another's.
+        /// item ("Item:From,To") is then drawn from the shape of one named element to another's,
+        /// an element item ("Comment") dropped on the diagram.
         /// Visual Studio gets the item from the package's GetToolboxItemData through
         /// ToolboxItemContainer, which Mono does not implement, so the package's toolbox helper
         /// builds it here, as it does there, in a store of its own.
@@ -166,7 +167,7 @@ namespace Host
             diagram.ActiveDiagramView.SelectedToolboxItem = item;
             diagram.OnViewMouseEnter(new DiagramPointEventArgs(client, new PointD(0, 0)));
             ConnectAction action = client.ActiveMouseAction as ConnectAction;
-            Console.WriteLine("toolbox item " + itemId + ": " + (action != null ? action.GetType().Name : "no connect action"));
+            Console.WriteLine("toolbox item " + itemId + (action != null ? ", connect action " + action.GetType().Name : string.Empty));
             string[] ends = parts.Length > 1 ? parts[1].Split(',') : new string[0];
             if (action != null && ends.Length == 2)
             {
@@ -174,6 +175,18 @@ namespace Host
                 string warning = null;
                 bool made = shapes.All(s => s != null) && action.DrawConnection(client, shapes[0], shapes[1], out warning);
                 Console.WriteLine(made ? "connected " + ends[0] + " to " + ends[1] : "not connected: " + (shapes.Any(s => s == null) ? "no shape for " + ends[Array.IndexOf(shapes, null)] : warning));
+            }
+            else if (item.Prototype != null)
+            {
+                // The item dragged over the diagram and dropped on it, with the data a toolbox drag carries.
+                var drag = new Microsoft.VisualStudio.Modeling.Diagrams.GraphObject.DiagramDragEventArgs(client, new PointD(0, 0), new System.Windows.Forms.DataObject(ElementGroupPrototype.DefaultDataFormatName, item.Prototype));
+                drag.AllowedEffect = System.Windows.Forms.DragDropEffects.Copy;
+                diagram.OnDragOver(drag);
+                if (drag.Effect != System.Windows.Forms.DragDropEffects.None)
+                {
+                    diagram.OnDragDrop(drag);
+                }
+                Console.WriteLine(drag.Effect != System.Windows.Forms.DragDropEffects.None ? "dropped on the diagram" : "not dropped: the diagram does not take it");
             }
             diagram.ActiveDiagramView.SelectedToolboxItem = null;
         }

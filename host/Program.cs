@@ -25,7 +25,7 @@ namespace Host
   Host addin <solution folder> <step> ...            load the add-in, open the solution and take the steps in turn:
                                                     an add-in command, build, place=<component>[:<verb>], drop=<component>
   Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...]
-  Host designer <solution folder> <command> <model> [select=<name>,...] [save]
+  Host designer <solution folder> <command>|tool=<item>[:<from>,<to>] <model> [select=<name>|<class>.<property>,...] [save]
   Host install|uninstall <target folder>            run the installer task
   Host check                                        show the installer's check form";
 

@@ -846,8 +846,24 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		protected virtual ModelElement GetTargetRolePlayerForLinkMappedByConnector(BinaryLinkShape connector) { return connector.ToShape == null ? null : connector.ToShape.ModelElement; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo) { return false; }
 		public virtual bool DoHitTest(PointD point, DiagramHitTestInfo hitTestInfo, bool includeTolerance) { return false; }
-		public virtual void OnDragOver(GraphObject.DiagramDragEventArgs e) { }
-		public virtual void OnDragDrop(GraphObject.DiagramDragEventArgs e) { }
+		/// <summary>Data that the diagram's element can merge, such as a toolbox item's prototype, is copied onto it.</summary>
+		public virtual void OnDragOver(GraphObject.DiagramDragEventArgs e)
+		{
+			e.Effect = this.ElementOperations.CanMerge(this, e.Data) ? DragDropEffects.Copy : DragDropEffects.None;
+		}
+
+		/// <summary>Merges the dropped prototype into the diagram's element in a transaction.</summary>
+		public virtual void OnDragDrop(GraphObject.DiagramDragEventArgs e)
+		{
+			if (this.ElementOperations.CanMerge(this, e.Data))
+			{
+				using (Transaction t = this.Store.TransactionManager.BeginTransaction("Drop"))
+				{
+					this.ElementOperations.Merge(this, e.Data, PointF.Empty);
+					t.Commit();
+				}
+			}
+		}
 		public virtual void AutoLayoutShapeElements(ICollection shapeElementCollection)
 		{
 			this.AutoLayoutShapeElements(shapeElementCollection, GraphObject.VGRoutingStyle.VGRouteStraight, GraphObject.PlacementValueStyle.VGPlaceWE, true);
@@ -915,13 +931,41 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		public DesignSurfaceElementOperations(Diagram diagram) { this.Diagram = diagram; }
 		public Diagram Diagram { get; private set; }
-		public bool CanMerge(ModelElement targetElement, IDataObject data) { return data != null && data.GetDataPresent(ElementGroupPrototype.DefaultDataFormatName); }
+		/// <summary>Whether the target's element (a shape's subject) takes every root of the dropped prototype.</summary>
+		public bool CanMerge(ModelElement targetElement, IDataObject data)
+		{
+			ElementGroupPrototype prototype = data == null ? null : data.GetData(ElementGroupPrototype.DefaultDataFormatName) as ElementGroupPrototype;
+			ModelElement target = MergeTarget(targetElement);
+			return prototype != null && prototype.ProtoElements.All(p => target.CanMergeRoot(p, prototype));
+		}
 
-		/// <summary>Creates the elements of the dropped prototype in the target's partition.</summary>
+		/// <summary>Creates the elements of the dropped prototype in the target's partition and relates each root to the target's element.</summary>
 		public ElementGroup Merge(ModelElement targetElement, IDataObject data, PointF point)
 		{
 			ElementGroupPrototype prototype = data == null ? null : data.GetData(ElementGroupPrototype.DefaultDataFormatName) as ElementGroupPrototype;
-			return prototype == null ? null : prototype.CreateElementGroup(targetElement.Partition);
+			if (prototype == null)
+			{
+				return null;
+			}
+			ModelElement target = MergeTarget(targetElement);
+			ElementGroup group = prototype.CreateElementGroup(target.Partition);
+			foreach (ModelElement root in group.RootElements)
+			{
+				target.MergeRelateRoot(root, group);
+				// A merged element without a name gets one that its siblings do not have.
+				string name;
+				if (DomainClassInfo.TryGetName(root, out name) && string.IsNullOrEmpty(name))
+				{
+					DomainClassInfo.SetUniqueName(root);
+				}
+			}
+			return group;
+		}
+
+		private static ModelElement MergeTarget(ModelElement targetElement)
+		{
+			PresentationElement shape = targetElement as PresentationElement;
+			return shape != null && shape.Subject != null ? shape.Subject : targetElement;
 		}
 	}
 

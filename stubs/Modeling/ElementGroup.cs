@@ -89,9 +89,26 @@ namespace Microsoft.VisualStudio.Modeling
 		{
 			this.DomainClassId = element.GetDomainClass().Id;
 			this.Values = element.GetDomainClass().AllDomainProperties.Where(p => p.Kind == DomainPropertyKind.Normal).ToDictionary(p => p.Id, p => p.GetValue(element));
+			this.Children = element.GetDomainClass().AllDomainRolesPlayed.Where(r => r.IsEmbedding)
+				.SelectMany(r => r.GetLinkedElements(element).Select(c => new KeyValuePair<Guid, ProtoElement>(r.Id, new ProtoElement(c)))).ToList();
 		}
 
 		internal Dictionary<Guid, object> Values { get; private set; }
+		/// <summary>The elements it embeds, each with the role it plays in their embedding.</summary>
+		internal List<KeyValuePair<Guid, ProtoElement>> Children { get; private set; }
+
+		/// <summary>A new element with these values, and its embedded elements, in the partition.</summary>
+		internal ModelElement Create(Partition partition)
+		{
+			DomainClassInfo c = partition.DomainDataDirectory.GetDomainClass(this.DomainClassId);
+			ModelElement element = partition.ElementFactory.CreateElement(partition, c, this.Values.Select(kv => new PropertyAssignment(kv.Key, kv.Value)).ToArray());
+			foreach (KeyValuePair<Guid, ProtoElement> child in this.Children)
+			{
+				DomainRoleInfo role = partition.DomainDataDirectory.GetDomainRole(child.Key);
+				role.DomainRelationship.CreateLink(element, role, child.Value.Create(partition));
+			}
+			return element;
+		}
 	}
 
 	/// <summary>A set of elements (the roots and what they embed) to be copied or dropped.</summary>
@@ -148,15 +165,13 @@ namespace Microsoft.VisualStudio.Modeling
 			return this.CreateElementGroup(store.DefaultPartition);
 		}
 
-		/// <summary>Creates a new element for each root of the prototype with its values.</summary>
+		/// <summary>Creates a new element for each root of the prototype with its values and embedded elements.</summary>
 		public ElementGroup CreateElementGroup(Partition partition)
 		{
 			ElementGroup group = new ElementGroup(partition);
 			foreach (ProtoElement p in this.protoElements)
 			{
-				DomainClassInfo c = partition.DomainDataDirectory.GetDomainClass(p.DomainClassId);
-				PropertyAssignment[] values = p.Values.Select(kv => new PropertyAssignment(kv.Key, kv.Value)).ToArray();
-				group.AddGraph(partition.ElementFactory.CreateElement(partition, c, values), true);
+				group.AddGraph(p.Create(partition), true);
 			}
 			return group;
 		}

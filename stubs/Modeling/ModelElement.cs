@@ -201,6 +201,8 @@ namespace Microsoft.VisualStudio.Modeling
 		protected virtual bool CanMerge(ProtoElementBase rootElement, ElementGroupPrototype elementGroupPrototype) { return false; }
 		protected virtual void MergeRelate(ModelElement sourceElement, ElementGroup elementGroup) { }
 		protected virtual void MergeDisconnect(ModelElement sourceElement) { }
+		internal bool CanMergeRoot(ProtoElementBase rootElement, ElementGroupPrototype elementGroupPrototype) { return this.CanMerge(rootElement, elementGroupPrototype); }
+		internal void MergeRelateRoot(ModelElement sourceElement, ElementGroup elementGroup) { this.MergeRelate(sourceElement, elementGroup); }
 		public void Copy() { }
 
 		public override string ToString()
