@@ -1,6 +1,6 @@
 // Stands in for the data-access runtime's metadata XML serializer: writes a container's tables
-// (with their columns and constraints), views, procedures, interfaces, persistent types (with their
-// primitive and navigation members) and associations, with their plain-valued properties, as XML
+// (with their columns and constraints), views, procedures, interfaces and persistent types (with their
+// primitive and navigation members), associations, with their plain-valued properties, as XML
 // and reads them back, linking the items they refer to (a type's table, a member's column, an
 // association's ends, a constraint's tables and columns) by id.
 using System;
@@ -148,9 +148,9 @@ namespace Telerik.OpenAccess.Metadata
             {
                 return ((MetaStoredProcedure)item).Parameters.Cast<MetaItem>();
             }
-            if (item is MetaPersistentType)
+            if (item is MetaType)
             {
-                return ((MetaPersistentType)item).Members.Cast<MetaItem>();
+                return ((MetaType)item).Members.Cast<MetaItem>();
             }
             return Enumerable.Empty<MetaItem>();
         }
@@ -183,9 +183,9 @@ namespace Telerik.OpenAccess.Metadata
                 {
                     ((MetaStoredProcedure)item).Parameters.Add((MetaStoredProcedureParameter)child);
                 }
-                else if (item is MetaPersistentType)
+                else if (item is MetaType)
                 {
-                    ((MetaPersistentType)item).Members.Add((MetaMember)child);
+                    ((MetaType)item).Members.Add((MetaMember)child);
                 }
             }
             return item;
