@@ -35,7 +35,6 @@ namespace VisualStudioStandIn
         public string Language { get; }
         public Project Parent { get { return this.project.Proxy; } }
         public DTE DTE { get { return this.project.DTE; } }
-        public bool IsCaseSensitive { get { return this.Language == CodeModelLanguageConstants.vsCMLanguageCSharp; } }
 
         /// <summary>The project's sources compiled against its references; read again when a source changed.</summary>
         public CSharpCompilation Compilation
@@ -126,22 +125,10 @@ namespace VisualStudioStandIn
             return type == null ? null : (CodeType)this.Element(type);
         }
 
-        public bool IsValidID(string name) { return SyntaxFacts.IsValidIdentifier(name); }
-
-        public CodeTypeRef CreateCodeTypeRef(object type)
+        /// <summary>The element that stands for a symbol (or for one part of a partial type: its declaration in one file), seen as the interfaces of its kind.</summary>
+        internal object Element(ISymbol symbol, SyntaxReference part = null)
         {
-            ITypeSymbol symbol = type is string ? this.Compilation.GetTypeByMetadataName((string)type) : null;
-            if (symbol == null && type is vsCMTypeRef)
-            {
-                symbol = this.Compilation.GetSpecialType(SpecialTypeOf((vsCMTypeRef)type));
-            }
-            return symbol == null ? null : this.TypeRef(symbol, null);
-        }
-
-        /// <summary>The element that stands for a symbol, seen as the interfaces of its kind.</summary>
-        internal object Element(ISymbol symbol)
-        {
-            CodeElementStandIn element = new CodeElementStandIn(this, symbol);
+            CodeElementStandIn element = new CodeElementStandIn(this, symbol, part);
             Type[] kinds;
             switch (element.Kind)
             {
@@ -180,25 +167,6 @@ namespace VisualStudioStandIn
         internal ProjectItem ItemOf(Location location)
         {
             return location != null && location.IsInSource ? this.project.Find(location.SourceTree.FilePath) : null;
-        }
-
-        private static SpecialType SpecialTypeOf(vsCMTypeRef kind)
-        {
-            switch (kind)
-            {
-                case vsCMTypeRef.vsCMTypeRefString: return SpecialType.System_String;
-                case vsCMTypeRef.vsCMTypeRefInt: return SpecialType.System_Int32;
-                case vsCMTypeRef.vsCMTypeRefLong: return SpecialType.System_Int64;
-                case vsCMTypeRef.vsCMTypeRefShort: return SpecialType.System_Int16;
-                case vsCMTypeRef.vsCMTypeRefByte: return SpecialType.System_Byte;
-                case vsCMTypeRef.vsCMTypeRefBool: return SpecialType.System_Boolean;
-                case vsCMTypeRef.vsCMTypeRefChar: return SpecialType.System_Char;
-                case vsCMTypeRef.vsCMTypeRefFloat: return SpecialType.System_Single;
-                case vsCMTypeRef.vsCMTypeRefDouble: return SpecialType.System_Double;
-                case vsCMTypeRef.vsCMTypeRefDecimal: return SpecialType.System_Decimal;
-                case vsCMTypeRef.vsCMTypeRefVoid: return SpecialType.System_Void;
-                default: return SpecialType.System_Object;
-            }
         }
     }
 
@@ -248,11 +216,13 @@ namespace VisualStudioStandIn
     {
         private readonly CodeModelStandIn model;
         private readonly ISymbol symbol;
+        private readonly SyntaxReference part;
 
-        public CodeElementStandIn(CodeModelStandIn model, ISymbol symbol)
+        public CodeElementStandIn(CodeModelStandIn model, ISymbol symbol, SyntaxReference part = null)
         {
             this.model = model;
             this.symbol = symbol;
+            this.part = part;
         }
 
         internal ISymbol Symbol { get { return this.symbol; } }
@@ -295,7 +265,7 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return this.model.DTE; } }
         public bool IsCodeType { get { return this.symbol is INamedTypeSymbol; } }
         public vsCMInfoLocation InfoLocation { get { return this.symbol.Locations.Any(l => l.IsInSource) ? vsCMInfoLocation.vsCMInfoLocationProject : vsCMInfoLocation.vsCMInfoLocationExternal; } }
-        public ProjectItem ProjectItem { get { return this.model.ItemOf(this.symbol.Locations.FirstOrDefault()); } }
+        public ProjectItem ProjectItem { get { return this.model.ItemOf(this.part == null ? this.symbol.Locations.FirstOrDefault() : this.part.GetSyntax().GetLocation()); } }
         public CodeNamespace Namespace { get { return this.symbol.ContainingNamespace == null ? null : (CodeNamespace)this.model.Element(this.symbol.ContainingNamespace); } }
 
         public object Parent
@@ -316,20 +286,27 @@ namespace VisualStudioStandIn
             {
                 IEnumerable<ISymbol> members = this.symbol is INamespaceSymbol
                     ? ((INamespaceSymbol)this.symbol).GetMembers().Where(m => m.Locations.Any(l => l.IsInSource)).Cast<ISymbol>()
-                    : ((INamespaceOrTypeSymbol)this.symbol).GetMembers().Where(m => !m.IsImplicitlyDeclared && (!(m is IMethodSymbol) || ((IMethodSymbol)m).AssociatedSymbol == null));
+                    : ((INamespaceOrTypeSymbol)this.symbol).GetMembers().Where(m => !m.IsImplicitlyDeclared && (!(m is IMethodSymbol) || ((IMethodSymbol)m).AssociatedSymbol == null)
+                        && (this.part == null || m.DeclaringSyntaxReferences.Any(this.InPart)));
                 return this.model.Elements(members, this.Self);
             }
         }
 
         public CodeElements Children { get { return this.Members; } }
 
-        private object Self { get { return this.model.Element(this.symbol); } }
+        private object Self { get { return this.model.Element(this.symbol, this.part); } }
+
+        /// <summary>For a part of a partial type, whether a declaration is written inside it.</summary>
+        private bool InPart(SyntaxReference reference)
+        {
+            return reference.SyntaxTree == this.part.SyntaxTree && this.part.Span.Contains(reference.Span);
+        }
 
         public CodeElements Attributes
         {
             get
             {
-                List<object> attributes = this.symbol.GetAttributes().Where(a => a.ApplicationSyntaxReference != null)
+                List<object> attributes = this.symbol.GetAttributes().Where(a => a.ApplicationSyntaxReference != null && (this.part == null || this.InPart(a.ApplicationSyntaxReference)))
                     .Select(a => (object)StandIn.Of<CodeAttribute>(new CodeAttributeStandIn(this.model, this, a), typeof(CodeElement), typeof(CodeAttribute2))).ToList();
                 return StandIn.Of<CodeElements>(new CodeElementsStandIn(this.model, attributes, this.Self));
             }
@@ -354,9 +331,13 @@ namespace VisualStudioStandIn
         public bool IsAbstract { get { return this.symbol.IsAbstract; } }
         public bool IsConstant { get { return this.symbol is IFieldSymbol && ((IFieldSymbol)this.symbol).IsConst; } }
         public bool IsGeneric { get { return this.symbol is INamedTypeSymbol ? ((INamedTypeSymbol)this.symbol).IsGenericType : this.symbol is IMethodSymbol && ((IMethodSymbol)this.symbol).IsGenericMethod; } }
-        public vsCMDataTypeKind DataTypeKind { get { return vsCMDataTypeKind.vsCMDataTypeKindMain; } }
-        public vsCMClassKind ClassKind { get { return vsCMClassKind.vsCMClassKindMainClass; } }
-        public CodeElements Parts { get { return StandIn.Of<CodeElements>(new CodeElementsStandIn(this.model, new List<object> { this.Self }, this.Self)); } }
+        /// <summary>A type declared partial is a partial one; its parts are its declarations, one a file.</summary>
+        public vsCMDataTypeKind DataTypeKind
+        {
+            get { return this.symbol.DeclaringSyntaxReferences.Any(r => r.GetSyntax() is BaseTypeDeclarationSyntax d && d.Modifiers.Any(SyntaxKind.PartialKeyword)) ? vsCMDataTypeKind.vsCMDataTypeKindPartial : vsCMDataTypeKind.vsCMDataTypeKindMain; }
+        }
+
+        public CodeElements Parts { get { return StandIn.Of<CodeElements>(new CodeElementsStandIn(this.model, this.symbol.DeclaringSyntaxReferences.Select(r => this.model.Element(this.symbol, r)).ToList(), this.Self)); } }
 
         /// <summary>The type of a variable, property, function (its return type) or parameter.</summary>
         public CodeTypeRef Type
@@ -418,18 +399,15 @@ namespace VisualStudioStandIn
         }
 
         public CodeElements Parameters { get { return this.model.Elements(this.symbol is IMethodSymbol ? ((IMethodSymbol)this.symbol).Parameters : ((IPropertySymbol)this.symbol).Parameters, this.Self); } }
-        public CodeFunction Getter { get { IMethodSymbol m = ((IPropertySymbol)this.symbol).GetMethod; return m == null ? null : StandIn.Of<CodeFunction>(new CodeElementStandIn(this.model, m), typeof(CodeElement)); } }
         public CodeFunction Setter { get { IMethodSymbol m = ((IPropertySymbol)this.symbol).SetMethod; return m == null ? null : StandIn.Of<CodeFunction>(new CodeElementStandIn(this.model, m), typeof(CodeElement)); } }
         public vsCMPropertyKind ReadWrite { get { IPropertySymbol p = (IPropertySymbol)this.symbol; return p.SetMethod == null ? vsCMPropertyKind.vsCMPropertyKindReadOnly : p.GetMethod == null ? vsCMPropertyKind.vsCMPropertyKindWriteOnly : vsCMPropertyKind.vsCMPropertyKindReadWrite; } }
-
-        public string get_Prototype(int flags) { return this.symbol.ToDisplayString(); }
 
         /// <summary>The declaration in the source: a type's, member's or variable's.</summary>
         internal SyntaxNode Syntax
         {
             get
             {
-                SyntaxReference reference = this.symbol.DeclaringSyntaxReferences.FirstOrDefault();
+                SyntaxReference reference = this.part ?? this.symbol.DeclaringSyntaxReferences.FirstOrDefault();
                 return reference == null ? null : reference.GetSyntax();
             }
         }
@@ -437,7 +415,6 @@ namespace VisualStudioStandIn
         public TextPoint StartPoint { get { return this.Point(true); } }
         public TextPoint EndPoint { get { return this.Point(false); } }
         public TextPoint GetStartPoint(vsCMPart part) { return this.Point(true); }
-        public TextPoint GetEndPoint(vsCMPart part) { return this.Point(false); }
 
         private TextPoint Point(bool start)
         {
