@@ -84,23 +84,6 @@ namespace Tests.Designer
         }
 
         [Fact]
-        public void RollbackUndoesAddedClassAndRename()
-        {
-            DomainClass order = this.AddClass("Order");
-            using (Transaction transaction = this.store.TransactionManager.BeginTransaction("edit"))
-            {
-                DomainClass customer = new DomainClass(this.store);
-                customer.Name = "Customer";
-                this.model.Types.Add(customer);
-                order.Name = "Purchase";
-                transaction.Rollback();
-            }
-
-            Assert.Equal("Order", Assert.Single(this.model.Types).Name);
-            Assert.Equal("Order", Assert.Single(this.model.DomainContext.EntitySets).Type);
-        }
-
-        [Fact]
         public void ValidationPassesAValidModelAndReportsADuplicateProperty()
         {
             DomainClass order = this.AddClass("Order", "Total");

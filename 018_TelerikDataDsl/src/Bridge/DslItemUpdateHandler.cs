@@ -119,9 +119,6 @@ namespace Telerik.Data.Dsl.Bridge
             return null;
         }
 
-        /// <summary>
-        /// Collects the added and changed entries for TRelationalItem found under the given entry.
-        /// </summary>
         public virtual void UpdateDslItems(ISortedChanges changes)
         {
             foreach (TConceptualItem conceptualItem in this.GetConceptualItems().ToList())
@@ -165,6 +162,9 @@ namespace Telerik.Data.Dsl.Bridge
             }
         }
 
+        /// <summary>
+        /// Collects the added and changed entries for TRelationalItem found under the given entry.
+        /// </summary>
         public static ISortedChanges GetSortedChanges(ChangeSetEntry changeEntry)
         {
             FindChangesForTypeVisitor<TRelationalItem> visitor = new FindChangesForTypeVisitor<TRelationalItem>();

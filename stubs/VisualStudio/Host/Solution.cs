@@ -820,7 +820,6 @@ namespace VisualStudioStandIn
         }
 
         public int Offset { get; private set; }
-        public int AbsoluteCharOffset { get { return this.Offset + 1; } }
         public EditPoint CreateEditPoint() { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.Offset), typeof(TextPoint)); }
 
         public string GetText(object point)

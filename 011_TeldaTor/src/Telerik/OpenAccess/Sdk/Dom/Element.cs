@@ -73,11 +73,6 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			return sb.ToString();
 		}
 
-		public virtual string getTextTrim()
-		{
-			return getText().Trim();
-		}
-
 		/// <summary>
 		/// Replaces the whole content with the text.
 		/// </summary>
@@ -268,14 +263,6 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		{
 			Element child = getChild(name);
 			return child != null && removeContent(child);
-		}
-
-		public virtual bool removeChildren(string name)
-		{
-			IList children = getChildren(name);
-			foreach (Element child in children)
-				removeContent(child);
-			return children.Count > 0;
 		}
 
 		#endregion

@@ -55,25 +55,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 	[Serializable]
 	public class MdDsTypeChangedEvent : MdEvent
 	{
-		private readonly int oldType;
-		private readonly int newType;
-
 		public MdDsTypeChangedEvent(object source, MdProject project, MdDataStore dataStore, int oldType, int newType, int flags)
 			: base(source, project, dataStore)
 		{
-			this.oldType = oldType;
-			this.newType = newType;
 			this.flags = flags;
-		}
-
-		public virtual int getOldType()
-		{
-			return oldType;
-		}
-
-		public virtual int getNewType()
-		{
-			return newType;
 		}
 	}
 }

@@ -31,11 +31,6 @@ namespace Telerik.OpenAccess.Sdk.Dom.input
 			this.factory = factory;
 		}
 
-		public virtual DOMFactory getFactory()
-		{
-			return factory;
-		}
-
 		public virtual Document build(XmlElement root)
 		{
 			return factory.document(buildElement(root));

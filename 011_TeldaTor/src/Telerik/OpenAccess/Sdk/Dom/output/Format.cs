@@ -41,12 +41,6 @@ namespace Telerik.OpenAccess.Sdk.Dom.output
 			return indent;
 		}
 
-		public virtual Format setEncoding(string encoding)
-		{
-			this.encoding = encoding;
-			return this;
-		}
-
 		public virtual string getEncoding()
 		{
 			return encoding;
