@@ -34,6 +34,11 @@ namespace System.Windows
     /// <summary>WPF's message box, shown as the WinForms one that Mono has (their values are the same).</summary>
     public static class MessageBox
     {
+        public static MessageBoxResult Show(string messageBoxText)
+        {
+            return (MessageBoxResult)System.Windows.Forms.MessageBox.Show(messageBoxText);
+        }
+
         public static MessageBoxResult Show(string messageBoxText, string caption, MessageBoxButton button, MessageBoxImage icon)
         {
             return (MessageBoxResult)System.Windows.Forms.MessageBox.Show(messageBoxText, caption, (System.Windows.Forms.MessageBoxButtons)button, (System.Windows.Forms.MessageBoxIcon)icon);

@@ -1,10 +1,13 @@
 using System;
+using System.CodeDom.Compiler;
 using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.CSharp;
+using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
 using Telerik.Data.Dsl;
@@ -28,10 +31,16 @@ namespace Tests.Designer
 
         // As Visual Studio loads the package: the setup's plug-in folder named in the registry,
         // the package sited on the shell, whose Initialize registers its editor factory and command set.
-        private static IVsPackage LoadPackage(Dte dte)
+        // A plug-in source given is built into that folder, as a user lays a plug-in there.
+        private static IVsPackage LoadPackage(Dte dte, string plugin = null)
         {
             string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            if (plugin != null)
+            {
+                CompilerParameters options = new CompilerParameters(new[] { Tooling.Location, "System.dll", "System.ComponentModel.Composition.dll" }, Path.Combine(install, "dsl2010", "Extensibility", Path.GetFileNameWithoutExtension(plugin) + ".dll"));
+                Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromFile(options, plugin).Errors);
+            }
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Guid guid = Tooling.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
             IVsPackage package;
@@ -127,6 +136,36 @@ namespace Tests.Designer
             RectangleD connector = docView.CurrentDiagram.NestedChildShapes.OfType<AssociationConnector>().Single().AbsoluteBounds;
             Assert.Equal(Math.Min(classes[0].Right, classes[1].Right), connector.Left, 6);
             Assert.Equal(Math.Max(classes[0].Left, classes[1].Left), connector.Right, 6);
+        }
+
+        [Fact]
+        public void PluginCommandRunsOnTheItemSelectedInSolutionExplorer()
+        {
+            // The user has the model open, so Solution Explorer selects its item, and runs the plug-in's command from its menu.
+            string shop = Samples.CopyOfShop();
+            Dte dte = new Dte(shop);
+            IVsPackage package = LoadPackage(dte, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../samples/Plugin/ShowSelection.cs"));
+            EnvDTE.ProjectItem item = dte.Solution.FindProjectItem(Path.Combine(shop, "Shop", "Shop.rlinq"));
+            item.Open(EnvDTE.Constants.vsViewKindPrimary);
+            dte.ActiveDocument = item.Document;
+            IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
+            Guid group = (Guid)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("guidEntityDiagramsCommandSet").GetValue(null);
+            OleMenuCommand command = Enumerable.Range(0x0900, 16).Select(id => menus.FindCommand(new CommandID(group, id)) as OleMenuCommand)
+                .First(c => c != null && c.OleStatus != 0 && c.Text.StartsWith("Show selection"));
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                command.Invoke();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+
+            Assert.Equal("Show selection of Shop.rlinq", command.Text);
+            Assert.Contains("plug-in: Shop.rlinq in " + Path.Combine(shop, "Shop"), printed.ToString());
         }
     }
 }

@@ -288,8 +288,9 @@ namespace VisualStudioStandIn
             Window window;
             if (!this.windows.TryGetValue(key, out window))
             {
-                // The output window, the task list and the toolbox show their content; other kinds are empty windows.
+                // The output window, the task list, the toolbox and Solution Explorer show their content; other kinds are empty windows.
                 object content = key == EnvDTE.Constants.vsWindowKindOutput ? (object)this.dte.OutputWindow
+                    : key == EnvDTE.Constants.vsWindowKindSolutionExplorer ? this.dte.SolutionExplorer
                     : key == EnvDTE.Constants.vsWindowKindTaskList ? StandIn.Of<TaskList>(new TaskListStandIn())
                     : key == EnvDTE.Constants.vsWindowKindToolbox ? this.dte.ToolBoxObject.Proxy : null;
                 window = StandIn.Of<Window>(new WindowStandIn(content), typeof(EnvDTE80.Window2));
@@ -315,6 +316,8 @@ namespace VisualStudioStandIn
         }
 
         public object Object { get; }
+        /// <summary>What is selected in the window: in Solution Explorer its selected nodes; other windows here have none.</summary>
+        public object Selection { get { return this.Object is UIHierarchy ? ((UIHierarchy)this.Object).SelectedItems : null; } }
         public bool Visible { get; set; }
         public IntPtr HWnd { get { return IntPtr.Zero; } }
         public int Width { get; set; }
