@@ -23,7 +23,8 @@ namespace Host
     {
         private const string Usage = @"usage:
   Host addin <solution folder> <step> ...            load the add-in, open the solution and take the steps in turn:
-                                                    an add-in command, build, place=<component>[:<verb>], drop=<component>
+                                                    an add-in command, build, place=<component>[:<verb>], drop=<component>,
+                                                    properties (the active project's Properties window)
   Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...]
   Host designer <solution folder> <command> <model> [select=<name>,...] [save]
   Host install|uninstall <target folder>            run the installer task
@@ -235,6 +236,11 @@ namespace Host
                 if (step.StartsWith("drop="))
                 {
                     Drop(step.Substring(5));
+                    continue;
+                }
+                if (step == "properties")
+                {
+                    ShowProperties(dte);
                     continue;
                 }
                 string longName = step.StartsWith(type.FullName + ".") ? step : type.FullName + "." + step;

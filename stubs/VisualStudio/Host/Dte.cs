@@ -447,17 +447,46 @@ namespace VisualStudioStandIn
         public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
     }
 
+    /// <summary>
+    /// The extender providers registered per category and name; as Visual Studio does, an object of a
+    /// category has the extenders whose provider says it can extend it, made by that provider.
+    /// </summary>
     public class ObjectExtendersStandIn
     {
-        private readonly List<object> providers = new List<object>();
+        private readonly List<Tuple<string, string, IExtenderProvider>> providers = new List<Tuple<string, string, IExtenderProvider>>();
 
         public int RegisterExtenderProvider(string catId, string extenderName, IExtenderProvider provider, string localizedName)
         {
-            this.providers.Add(provider);
+            this.providers.Add(Tuple.Create(catId, extenderName, provider));
             return this.providers.Count;
         }
 
         public void UnregisterExtenderProvider(int cookie) { this.providers[cookie - 1] = null; }
+
+        private IEnumerable<Tuple<string, string, IExtenderProvider>> Providers(string catId, object extendee)
+        {
+            return this.providers.Where(p => p != null && string.Equals(p.Item1, catId, StringComparison.OrdinalIgnoreCase) && p.Item3.CanExtend(catId, p.Item2, extendee));
+        }
+
+        public IEnumerable<string> Names(string catId, object extendee) { return this.Providers(catId, extendee).Select(p => p.Item2).Distinct(); }
+
+        /// <summary>The extender of that name, from its provider with a site whose object is the automation object.</summary>
+        public object GetExtender(string catId, string extenderName, object extendee, DTE dte)
+        {
+            Tuple<string, string, IExtenderProvider> provider = this.Providers(catId, extendee).FirstOrDefault(p => p.Item2 == extenderName);
+            return provider == null ? null : provider.Item3.GetExtender(catId, extenderName, extendee, StandIn.Of<IExtenderSite>(new ExtenderSiteStandIn(dte)), this.providers.IndexOf(provider) + 1);
+        }
+    }
+
+    public class ExtenderSiteStandIn
+    {
+        private readonly DTE dte;
+
+        public ExtenderSiteStandIn(DTE dte) { this.dte = dte; }
+
+        public object GetObject(string name) { return this.dte; }
+        /// <summary>An extender gone: the stand-in keeps none, so there is nothing to drop.</summary>
+        public void NotifyDelete(int cookie) { }
     }
 
     /// <summary>The host's command table: named commands that the add-in adds and the package offers.</summary>

@@ -396,7 +396,11 @@ namespace VisualStudioStandIn
         public Globals Globals { get { return StandIn.Of<Globals>(this.GlobalsObject); } }
         /// <summary>A web application project (its type GUIDs name one) carries the WebApplication extender.</summary>
         public bool IsWebApplication { get { return (this.Get("ProjectTypeGuids") ?? "").IndexOf("349C5851-65DF-11DA-9384-00065B846F21", StringComparison.OrdinalIgnoreCase) >= 0; } }
-        public object ExtenderNames { get { return this.IsWebApplication ? new object[] { "WebApplication" } : new object[0]; } }
+        /// <summary>The category of the project's browse object, by its language, under which extender providers register.</summary>
+        public string ExtenderCATID { get { return this.FullName.EndsWith(".vbproj", StringComparison.OrdinalIgnoreCase) ? PrjBrowseObjectCATID.prjCATIDVBProjectBrowseObject : PrjBrowseObjectCATID.prjCATIDCSharpProjectBrowseObject; } }
+        private ObjectExtendersStandIn Extenders { get { return (ObjectExtendersStandIn)StandIn.Target(this.DTE.ObjectExtenders); } }
+        public object ExtenderNames { get { return (this.IsWebApplication ? new[] { "WebApplication" } : new string[0]).Concat(this.Extenders.Names(this.ExtenderCATID, this.Proxy)).ToArray<object>(); } }
+        public object get_Extender(string extenderName) { return this.Extenders.GetExtender(this.ExtenderCATID, extenderName, this.Proxy, this.DTE); }
 
         /// <summary>The project file's ProjectExtensions/VisualStudio/UserProperties, where Visual Studio keeps a project's persisted globals.</summary>
         private XElement UserProperties(bool create)
