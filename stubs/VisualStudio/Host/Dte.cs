@@ -1,5 +1,5 @@
 // Stand-in for Visual Studio's automation object (DTE2) with its commands, command bars, status
-// bar, output window, windows, toolbox, source control and add-in object, as far as the add-in and
+// bar, output window, windows, toolbox, source control, object extenders and add-in object, as far as the add-in and
 // the designer call them.
 // What they receive is kept, so a run can show it (see host/).
 using System;
