@@ -1,5 +1,5 @@
 // Stand-in for Visual Studio's automation object (DTE2) with its commands, command bars, status
-// bar, output window, windows, toolbox, source control and add-in object, as far as the add-in and
+// bar, output window, windows, toolbox, source control, object extenders and add-in object, as far as the add-in and
 // the designer call them.
 // What they receive is kept, so a run can show it (see host/).
 using System;
@@ -288,8 +288,9 @@ namespace VisualStudioStandIn
             Window window;
             if (!this.windows.TryGetValue(key, out window))
             {
-                // The output window, the task list and the toolbox show their content; other kinds are empty windows.
+                // The output window, the task list, the toolbox and Solution Explorer show their content; other kinds are empty windows.
                 object content = key == EnvDTE.Constants.vsWindowKindOutput ? (object)this.dte.OutputWindow
+                    : key == EnvDTE.Constants.vsWindowKindSolutionExplorer ? this.dte.SolutionExplorer
                     : key == EnvDTE.Constants.vsWindowKindTaskList ? StandIn.Of<TaskList>(new TaskListStandIn())
                     : key == EnvDTE.Constants.vsWindowKindToolbox ? this.dte.ToolBoxObject.Proxy : null;
                 window = StandIn.Of<Window>(new WindowStandIn(content), typeof(EnvDTE80.Window2));
@@ -315,6 +316,8 @@ namespace VisualStudioStandIn
         }
 
         public object Object { get; }
+        /// <summary>What is selected in the window: in Solution Explorer its selected nodes; other windows here have none.</summary>
+        public object Selection { get { return this.Object is UIHierarchy ? ((UIHierarchy)this.Object).SelectedItems : null; } }
         public bool Visible { get; set; }
         public IntPtr HWnd { get { return IntPtr.Zero; } }
         public int Width { get; set; }
@@ -444,17 +447,46 @@ namespace VisualStudioStandIn
         public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
     }
 
+    /// <summary>
+    /// The extender providers registered per category and name; as Visual Studio does, an object of a
+    /// category has the extenders whose provider says it can extend it, made by that provider.
+    /// </summary>
     public class ObjectExtendersStandIn
     {
-        private readonly List<object> providers = new List<object>();
+        private readonly List<Tuple<string, string, IExtenderProvider>> providers = new List<Tuple<string, string, IExtenderProvider>>();
 
         public int RegisterExtenderProvider(string catId, string extenderName, IExtenderProvider provider, string localizedName)
         {
-            this.providers.Add(provider);
+            this.providers.Add(Tuple.Create(catId, extenderName, provider));
             return this.providers.Count;
         }
 
         public void UnregisterExtenderProvider(int cookie) { this.providers[cookie - 1] = null; }
+
+        private IEnumerable<Tuple<string, string, IExtenderProvider>> Providers(string catId, object extendee)
+        {
+            return this.providers.Where(p => p != null && string.Equals(p.Item1, catId, StringComparison.OrdinalIgnoreCase) && p.Item3.CanExtend(catId, p.Item2, extendee));
+        }
+
+        public IEnumerable<string> Names(string catId, object extendee) { return this.Providers(catId, extendee).Select(p => p.Item2).Distinct(); }
+
+        /// <summary>The extender of that name, from its provider with a site whose object is the automation object.</summary>
+        public object GetExtender(string catId, string extenderName, object extendee, DTE dte)
+        {
+            Tuple<string, string, IExtenderProvider> provider = this.Providers(catId, extendee).FirstOrDefault(p => p.Item2 == extenderName);
+            return provider == null ? null : provider.Item3.GetExtender(catId, extenderName, extendee, StandIn.Of<IExtenderSite>(new ExtenderSiteStandIn(dte)), this.providers.IndexOf(provider) + 1);
+        }
+    }
+
+    public class ExtenderSiteStandIn
+    {
+        private readonly DTE dte;
+
+        public ExtenderSiteStandIn(DTE dte) { this.dte = dte; }
+
+        public object GetObject(string name) { return this.dte; }
+        /// <summary>An extender gone: the stand-in keeps none, so there is nothing to drop.</summary>
+        public void NotifyDelete(int cookie) { }
     }
 
     /// <summary>The host's command table: named commands that the add-in adds and the package offers.</summary>
