@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Runtime.InteropServices;
 using Microsoft.VisualStudio.TemplateWizard;
+using Microsoft.Win32;
 using Telerik.VS.Data.Design;
 using VisualStudioStandIn;
 using Xunit;
@@ -28,6 +30,10 @@ namespace Tests.Designer
         [Fact]
         public void AModelItemNotNamedRlinqAbortsTheTemplate()
         {
+            // The wizard loads the designer package first, which reads the setup's plug-in folder.
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             var tokens = new Dictionary<string, string> { { "$rootname$", "Orders.txt" } };
             IWizard wizard = new ModelItemWizard();
             COMException e = Assert.Throws<COMException>(() => wizard.RunStarted(new Dte(Samples.CopyOfShop()).Proxy, tokens, WizardRunKind.AsNewItem, new object[0]));
