@@ -441,7 +441,16 @@ namespace VisualStudioStandIn
     public class ItemOperationsStandIn
     {
         public vsPromptResult PromptToSave { get { return vsPromptResult.vsPromptResultYes; } }
-        public Window OpenFile(string fileName, string viewKind) { return StandIn.Of<Window>(new WindowStandIn(null)); }
+        /// <summary>Opens the file in an editor window: printed with its text, as the user sees it.</summary>
+        public Window OpenFile(string fileName, string viewKind)
+        {
+            Console.WriteLine("editor: " + fileName);
+            foreach (string line in System.IO.File.ReadAllLines(fileName))
+            {
+                Console.WriteLine("  " + line);
+            }
+            return StandIn.Of<Window>(new WindowStandIn(null));
+        }
     }
 
     public class ObjectExtendersStandIn

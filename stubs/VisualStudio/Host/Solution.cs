@@ -697,10 +697,31 @@ namespace VisualStudioStandIn
         public DTE DTE { get { return this.project.DTE; } }
         public object Object { get { return null; } }
         public Project SubProject { get { return null; } }
-        /// <summary>The open editor's text; null until the item is opened.</summary>
-        public string Buffer { get; set; }
+        /// <summary>
+        /// The open editor's text; null until the item is opened. As in Visual Studio, a buffer that
+        /// nobody edited follows its file when the file changes on disk; only an edit makes it dirty.
+        /// </summary>
+        public string Buffer
+        {
+            get
+            {
+                if (this.buffer != null && File.Exists(this.FullPath))
+                {
+                    string text = File.ReadAllText(this.FullPath);
+                    if (this.buffer == this.unedited || this.buffer == text)
+                    {
+                        this.buffer = this.unedited = text;
+                    }
+                }
+                return this.buffer;
+            }
+            set { this.buffer = value; }
+        }
+        private string buffer;
+        /// <summary>The file's text that the buffer last agreed with.</summary>
+        private string unedited;
         public Document Document { get { return this.Buffer == null ? null : StandIn.Of<Document>(new DocumentStandIn(this)); } }
-        public bool IsDirty { get { return this.Buffer != null && this.Buffer != File.ReadAllText(this.FullPath); } }
+        public bool IsDirty { get { return this.Buffer != null && this.Buffer != this.unedited; } }
         public FileCodeModel FileCodeModel { get { return this.ItemType == "Compile" && this.FullPath.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) ? StandIn.Of<FileCodeModel>(new FileCodeModelStandIn(this.project.CodeModelObject, this), typeof(EnvDTE80.FileCodeModel2)) : null; } }
 
         public Properties Properties

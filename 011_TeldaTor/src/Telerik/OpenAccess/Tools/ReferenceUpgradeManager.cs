@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
-using System.Diagnostics;
+using System.IO;
+using System.Linq;
 using System.Reflection;
 using EnvDTE;
 using Telerik.OpenAccess.Tools.Interfaces;
@@ -22,6 +23,7 @@ namespace Telerik.OpenAccess.Tools
         private readonly UpgradeToolLoggerService logger = new UpgradeToolLoggerService();
         private readonly List<Reference> outdated = new List<Reference>();
         private readonly string projectName;
+        private Project logProject;
 
         public ReferenceUpgradeManager(Project project)
         {
@@ -67,6 +69,7 @@ namespace Telerik.OpenAccess.Tools
             {
                 return;
             }
+            this.logProject = this.logProject ?? project;
             foreach (Reference reference in vsProject.References)
             {
                 Version version;
@@ -102,12 +105,20 @@ namespace Telerik.OpenAccess.Tools
             return ok;
         }
 
+        /// <summary>
+        /// Saves the log beside the (first) project and opens it in the editor, as the converters
+        /// show theirs.
+        /// </summary>
         public void ShowLog()
         {
-            foreach (LogItem item in this.logger.GetLogItems)
+            if (this.logProject == null)
             {
-                Trace.WriteLine(string.Join("\t", item.ActionType, item.EventType, item.SourceItem, item.ItemName, item.Message));
+                return;
             }
+            string logFilePath = Path.Combine(VisualStudioHelper.Instance.GetProjectDirectory(this.logProject), "ReferenceUpgradeLog.txt");
+            File.WriteAllLines(logFilePath, new[] { "Reference upgrade of " + this.projectName }.Concat(
+                this.logger.GetLogItems.Select(item => string.Join("\t", item.ActionType, item.EventType, item.SourceItem, item.ItemName, item.Message))));
+            VisualStudioHelper.Instance.ShowLog(this.logProject, logFilePath);
         }
 
         public static VisualStudioProjectSystem GetApplicationType(IServiceProvider serviceProvider, Project project)

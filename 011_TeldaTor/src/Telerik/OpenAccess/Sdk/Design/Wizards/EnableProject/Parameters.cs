@@ -142,7 +142,17 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 		#endregion
 
 		#region what to generate
-		public string ConfigName { get; set; }
+		/// <summary>
+		/// The config file the enabler adds or updates: the one the project names, else the one its
+		/// template makes, Web.config for a web project and App.config for any other.
+		/// </summary>
+		public string ConfigName
+		{
+			get { return this.configName ?? (this.IsWebProject ? "Web.config" : "App.config"); }
+			set { this.configName = value; }
+		}
+		private string configName;
+
 		public bool AddConfigFile { get; set; }
 		public bool GenerateConfigfile { get; set; }
 		public bool UseEnhancer { get; set; }

@@ -1,0 +1,83 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using EnvDTE;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Addin
+{
+    public class EnableProjectTests
+    {
+        [Fact]
+        public void EnablingAPlainProjectWithConfigTickedWritesTheConfigSectionAndTheProjectProperties()
+        {
+            string folder = Samples.CopyOfShop();
+            // A plain project: no domain model, and the old menu switched on for the solution.
+            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<None Include=\"Shop.rlinq[^>]*>.*?</None>", "", RegexOptions.Singleline));
+            string solutionFile = Path.Combine(folder, "Shop.sln");
+            File.WriteAllText(solutionFile, File.ReadAllText(solutionFile).Replace("\nGlobal\n",
+                "\nGlobal\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\n"));
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
+            dte.SolutionObject.Open(solutionFile);
+
+            // The wizard is modal: Config is ticked, the connection named, each page left by Next and
+            // the last by Finish; any other form shown (an error) is noted and
+            // dismissed.
+            List<string> others = new List<string>();
+            Form wizard = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null)
+                    return;
+                if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
+                {
+                    others.Add(form.Text);
+                    form.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                wizard = form;
+                foreach (CheckBox config in All(form).OfType<CheckBox>().Where(c => c.Text == "Config" && c.Visible))
+                    config.Checked = true;
+                TextBox connectionId = form.Controls.Find("textBoxConnectionId", true).OfType<TextBox>().FirstOrDefault(t => t.Visible);
+                if (connectionId != null)
+                {
+                    connectionId.Text = "ShopConnection";
+                    form.Controls.Find("textBoxDataBaseName", true)[0].Text = "shop";
+                }
+                Button[] buttons = All(form).OfType<Button>().ToArray();
+                Button next = buttons.First(b => b.Text == "&Next >");
+                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Enable_Project_to_use_ORM", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            // Visual Studio's Save All, as closing the solution with a yes does.
+            dte.SolutionObject.SaveAll();
+            timer.Dispose();
+            start.Dispose();
+
+            Assert.Empty(others);
+            string config = File.ReadAllText(Path.Combine(folder, "Shop", "App.config"));
+            Assert.Contains("<section name=\"openaccess\"", config);
+            Assert.Contains("<connection id=\"ShopConnection\">", config);
+            Assert.Contains("<databasename>shop</databasename>", config);
+            string project = File.ReadAllText(projectFile);
+            Assert.Contains("OpenAccess_ConfigFile=\"App.config\"", project);
+            Assert.Contains("OpenAccess_ConnectionId=\"ShopConnection\"", project);
+        }
+
+        private static IEnumerable<Control> All(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+        }
+    }
+}
