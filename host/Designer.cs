@@ -90,6 +90,7 @@ namespace Host
             {
                 menu.Invoke();
                 Console.WriteLine(command + " run");
+                WaitForWindows();
             }
             ModelingDocView active = new MonitorSelectionService().CurrentDocumentView as ModelingDocView;
             if (active != null && active.DocData != null)
@@ -112,6 +113,24 @@ namespace Host
             }
             Report(dte, folder, before);
             return 0;
+        }
+
+        /// <summary>
+        /// A tool window that a command showed stays on the screen, and the run waits, as for a
+        /// dialog, until the user has closed every one (closing a tool window hides it).
+        /// </summary>
+        private static void WaitForWindows()
+        {
+            Func<List<System.Windows.Forms.Form>> shown = () => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToList();
+            foreach (System.Windows.Forms.Form form in shown())
+            {
+                Console.WriteLine("window shown: " + form.Text);
+            }
+            while (shown().Count > 0)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
         }
 
         /// <summary>The command of a name (a field of the package's Constants, a standard command) or of an id.</summary>

@@ -248,6 +248,7 @@ namespace Host
                 bool handled = false;
                 target.Exec(longName, vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
                 Console.WriteLine("handled: " + handled);
+                WaitForWindows();
             }
             // Visual Studio asks to save what changed when it closes the solution; its default answer is yes.
             dte.SolutionObject.Close(true);

@@ -1,6 +1,6 @@
 // Stand-in for the VS DSL modeling framework, shell part: the package, editor factory, document
-// data and views, tool windows, command helpers and registration attributes, running over the
-// VS shell package types without a real IDE behind them.
+// data and views, tool windows (each in a frame shown as a window on the screen), command helpers
+// and registration attributes, running over the VS shell package types without a real IDE behind them.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -204,6 +204,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 			}
 			w = (ToolWindow)Activator.CreateInstance(toolWindowType, new object[] { (IServiceProvider)this });
 			this.toolWindows[toolWindowType] = w;
+			// As the shell does for a new tool window: a frame, hidden until shown, holds the pane.
+			((ToolWindowPane)w).Frame = new ToolWindowFrame(w);
 			return w;
 		}
 
@@ -239,6 +241,98 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				frame.Show();
 			}
 		}
+
+		/// <summary>The frame is made: the window creates its control, then hears of the document
+		/// view that is active and of its selection, as the shell's selection tracking tells a new window.</summary>
+		public override void OnToolWindowCreated()
+		{
+			this.OnToolWindowCreate();
+			ModelingDocView view = ModelingDocView.Active;
+			if (view != null)
+			{
+				this.OnDocumentWindowChanged(null, view);
+				view.RaiseSelectionChanged();
+			}
+		}
+	}
+
+	/// <summary>
+	/// The shell's frame of a tool window: a window on the screen holding the pane's control under
+	/// a bar with the pane's title and the frame's close button. Closing it hides it, as the shell
+	/// hides a tool window, so that showing it again shows the same pane.
+	/// </summary>
+	internal sealed class ToolWindowFrame : IVsWindowFrame
+	{
+		private readonly ToolWindow pane;
+		private Form form;
+		private Label caption;
+
+		public ToolWindowFrame(ToolWindow pane)
+		{
+			this.pane = pane;
+		}
+
+		private Form Form
+		{
+			get
+			{
+				if (this.form == null)
+				{
+					this.form = new Form { Text = this.pane.WindowTitle, Width = 640, Height = 600 };
+					Control control = this.pane.Window as Control;
+					if (control != null)
+					{
+						control.Dock = DockStyle.Fill;
+						this.form.Controls.Add(control);
+					}
+					Panel bar = new Panel { Dock = DockStyle.Top, Height = 26 };
+					Button close = new Button { Text = "Close", Dock = DockStyle.Right };
+					close.Click += (sender, e) => this.form.Hide();
+					this.caption = new Label { Text = this.form.Text, Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleLeft };
+					bar.Controls.Add(this.caption);
+					bar.Controls.Add(close);
+					this.form.Controls.Add(bar);
+					this.form.FormClosing += (sender, e) =>
+					{
+						if (e.CloseReason == CloseReason.UserClosing)
+						{
+							e.Cancel = true;
+							this.form.Hide();
+						}
+					};
+				}
+				return this.form;
+			}
+		}
+
+		public int Show() { this.Form.Show(); this.Form.Activate(); return VSConstants.S_OK; }
+		public int ShowNoActivate() { this.Form.Show(); return VSConstants.S_OK; }
+		public int Hide() { this.Form.Hide(); return VSConstants.S_OK; }
+		public int IsVisible() { return this.form != null && this.form.Visible ? VSConstants.S_OK : VSConstants.S_FALSE; }
+		public int IsOnScreen(out int pfOnScreen) { pfOnScreen = this.IsVisible() == VSConstants.S_OK ? 1 : 0; return VSConstants.S_OK; }
+		public int CloseFrame(uint grfSaveOptions) { return this.Hide(); }
+
+		public int SetProperty(int propid, object var)
+		{
+			if (propid != (int)__VSFPROPID.VSFPROPID_Caption)
+			{
+				return VSConstants.E_NOTIMPL;
+			}
+			this.Form.Text = this.caption.Text = (string)var;
+			return VSConstants.S_OK;
+		}
+
+		public int GetProperty(int propid, out object pvar)
+		{
+			pvar = propid == (int)__VSFPROPID.VSFPROPID_Caption ? this.Form.Text : null;
+			return pvar != null ? VSConstants.S_OK : VSConstants.E_NOTIMPL;
+		}
+
+		public int SetFramePos(VSSETFRAMEPOS dwSFP, ref Guid rguidRelativeTo, int x, int y, int cx, int cy) { return VSConstants.E_NOTIMPL; }
+		public int GetFramePos(VSSETFRAMEPOS[] pdwSFP, out Guid pguidRelativeTo, out int px, out int py, out int pcx, out int pcy) { pguidRelativeTo = Guid.Empty; px = py = pcx = pcy = 0; return VSConstants.E_NOTIMPL; }
+		public int GetGuidProperty(int propid, out Guid pguid) { pguid = Guid.Empty; return VSConstants.E_NOTIMPL; }
+		public int SetGuidProperty(int propid, ref Guid rguid) { return VSConstants.E_NOTIMPL; }
+		public int QueryViewInterface(ref Guid riid, out IntPtr ppv) { ppv = IntPtr.Zero; return VSConstants.E_NOINTERFACE; }
 	}
 
 	/// <summary>The tree of model elements shown in a model explorer tool window.</summary>
@@ -464,6 +558,7 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		public System.Collections.ICollection GetSelectedComponents() { return this.selection; }
 		public virtual void SetSelectedComponents(System.Collections.ICollection components) { this.selection = components ?? new object[0]; this.OnSelectionChanged(EventArgs.Empty); }
 		protected virtual void OnSelectionChanged(EventArgs e) { Active = this; if (this.SelectionChanged != null) this.SelectionChanged(this, e); }
+		internal void RaiseSelectionChanged() { this.OnSelectionChanged(EventArgs.Empty); }
 		protected internal virtual bool LoadView() { return true; }
 		public object GetService(Type serviceType) { return this.ServiceProvider == null ? null : this.ServiceProvider.GetService(serviceType); }
 		public ISelectionService SelectionService { get { return this.GetService(typeof(ISelectionService)) as ISelectionService; } }

@@ -301,25 +301,72 @@ namespace VisualStudioStandIn
         public Window CreateToolWindow2(AddIn addin, string assemblyLocation, string progId, string caption, string guidPosition, ref object controlObject)
         {
             controlObject = Activator.CreateInstance(Type.GetType(progId + ", " + System.Reflection.AssemblyName.GetAssemblyName(assemblyLocation).FullName));
-            Window window = StandIn.Of<Window>(new WindowStandIn(controlObject));
+            Window window = StandIn.Of<Window>(new WindowStandIn(controlObject) { Caption = caption });
             this.windows[guidPosition.ToUpperInvariant()] = window;
             return window;
         }
     }
 
+    /// <summary>
+    /// A window. A tool window holding a control is shown on the screen while visible: the control
+    /// under a bar with the caption and the frame's close button, which hides it, as Visual Studio
+    /// hides a closed tool window.
+    /// </summary>
     public class WindowStandIn
     {
+        private System.Windows.Forms.Form form;
+        private bool visible;
+        private int width;
+        private int height;
+
         public WindowStandIn(object content)
         {
             this.Object = content;
         }
 
         public object Object { get; }
-        public bool Visible { get; set; }
+        public string Caption { get; set; } = "";
         public IntPtr HWnd { get { return IntPtr.Zero; } }
-        public int Width { get; set; }
-        public int Height { get; set; }
+        public int Width { get { return this.Form != null ? this.Form.Width : this.width; } set { this.width = value; if (this.Form != null) this.Form.Width = value; } }
+        public int Height { get { return this.Form != null ? this.Form.Height : this.height; } set { this.height = value; if (this.Form != null) this.Form.Height = value; } }
         public void Activate() { this.Visible = true; }
+        /// <summary>Makes the tool window a floating one, which it is here.</summary>
+        public void Detach() { }
+
+        public bool Visible
+        {
+            get { return this.Form != null ? this.Form.Visible : this.visible; }
+            set
+            {
+                this.visible = value;
+                if (this.Form != null)
+                {
+                    this.Form.Visible = value;
+                }
+            }
+        }
+
+        private System.Windows.Forms.Form Form
+        {
+            get
+            {
+                System.Windows.Forms.Control control = this.Object as System.Windows.Forms.Control;
+                if (this.form == null && control != null)
+                {
+                    this.form = new System.Windows.Forms.Form { Text = this.Caption };
+                    control.Dock = System.Windows.Forms.DockStyle.Fill;
+                    this.form.Controls.Add(control);
+                    System.Windows.Forms.Panel bar = new System.Windows.Forms.Panel { Dock = System.Windows.Forms.DockStyle.Top, Height = 26 };
+                    System.Windows.Forms.Button close = new System.Windows.Forms.Button { Text = "Close", Dock = System.Windows.Forms.DockStyle.Right };
+                    close.Click += (sender, e) => this.form.Hide();
+                    bar.Controls.Add(new System.Windows.Forms.Label { Text = this.Caption, Dock = System.Windows.Forms.DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleLeft });
+                    bar.Controls.Add(close);
+                    this.form.Controls.Add(bar);
+                }
+                return this.form;
+            }
+        }
+
         /// <summary>The item whose document the window shows, or null.</summary>
         internal ProjectItemStandIn Item { get; set; }
 

@@ -99,6 +99,8 @@ namespace Telerik.OpenAccess.Metadata
                     association.AssociationParts.Add(part);
                 }
             }
+            // The schemas are those that the tables, views and procedures read name.
+            MetadataWorker.UpdateSchemasCollection(container);
             return container;
         }
 
