@@ -508,6 +508,16 @@ namespace VisualStudioStandIn
             }
         }
 
+        /// <summary>A command by its group and number: a package's as above; Visual Studio's own (such as the task list's view of a category) only change what a window shows, and the stand-in's windows print everything.</summary>
+        public void Raise(string guid, int id, ref object customIn, ref object customOut)
+        {
+            string name = new System.ComponentModel.Design.CommandID(new Guid(guid), id).ToString();
+            if (this.commands.Any(c => c.Name == name))
+            {
+                this.Raise(name);
+            }
+        }
+
         internal void Remove(string name) { this.commands.RemoveAll(c => c.Name == name); }
     }
 

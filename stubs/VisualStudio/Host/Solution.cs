@@ -361,9 +361,12 @@ namespace VisualStudioStandIn
             this.GlobalsObject = new GlobalsStandIn(this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value), this.WriteGlobals);
             foreach (XElement reference in this.document.Descendants(ns + "Reference"))
             {
-                // Visual Studio gives a reference's full path; the project file holds it relative to the project.
+                // Visual Studio gives a reference's full path; the project file holds it relative to the project,
+                // or names a framework assembly, found in the framework's folder.
                 string hintPath = (string)reference.Element(ns + "HintPath");
-                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, ((string)reference.Attribute("Include")).Split(',')[0], hintPath == null ? null : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar)))) { Element = reference }));
+                string name = ((string)reference.Attribute("Include")).Split(',')[0];
+                string framework = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), name + ".dll");
+                this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, name, hintPath == null ? (File.Exists(framework) ? framework : null) : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar)))) { Element = reference }));
             }
         }
 

@@ -131,12 +131,15 @@ namespace Telerik.OpenAccess.SPI
         {
             MySqlConnectionStringBuilder builder = string.IsNullOrEmpty(creationProperties.Params)
                 ? new MySqlConnectionStringBuilder { Server = creationProperties.Server, UserID = creationProperties.User, Password = creationProperties.Pass }
-                : new MySqlConnectionStringBuilder(creationProperties.Params) { Database = "" };
+                : new MySqlConnectionStringBuilder(creationProperties.Params);
+            // A connection string names the database itself.
+            string database = string.IsNullOrEmpty(creationProperties.DatabaseName) ? builder.Database : creationProperties.DatabaseName;
+            builder.Database = "";
             using (MySqlConnection connection = new MySqlConnection(builder.ConnectionString))
             {
                 connection.Open();
                 MySqlCommand command = new MySqlCommand("SELECT COUNT(*) FROM information_schema.SCHEMATA WHERE SCHEMA_NAME = @name", connection);
-                command.Parameters.AddWithValue("@name", creationProperties.DatabaseName);
+                command.Parameters.AddWithValue("@name", database);
                 creationProperties.DatabaseExisted = Convert.ToInt32(command.ExecuteScalar()) > 0;
                 if (creationProperties.DatabaseExisted && !creationProperties.CheckOnly)
                 {
@@ -144,7 +147,7 @@ namespace Telerik.OpenAccess.SPI
                 }
                 if (!creationProperties.CheckOnly)
                 {
-                    new MySqlCommand("CREATE DATABASE `" + creationProperties.DatabaseName.Replace("`", "``") + "`", connection).ExecuteNonQuery();
+                    new MySqlCommand("CREATE DATABASE `" + database.Replace("`", "``") + "`", connection).ExecuteNonQuery();
                 }
             }
             return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
