@@ -1,9 +1,16 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using EnvDTE;
+using Microsoft.CSharp;
 using MySqlConnector;
 using Telerik.OpenAccess;
-using Telerik.OpenAccess.SPI;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using Tests.Addin;
+using VisualStudioStandIn;
 using Xunit;
 
 namespace Tests.Runtime
@@ -11,50 +18,82 @@ namespace Tests.Runtime
     public class SchemaCreationTests
     {
         [Fact]
-        public void CreateSchemaMakesTheTableOfAPersistentClass()
+        public void CreateDatabaseMakesATableOfTheFieldsOfEachPersistentClass()
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
-            string database = "rt_test";
-            string config = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".config");
-            File.WriteAllText(config, "<configuration><openaccess><connections><connection id=\"rt\"><databasename>" + database + "</databasename><servername>" + server
-                + "</servername><user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>"
-                + "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
+            string database = "rt_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string folder = Path.Combine(Path.GetTempPath(), "schema-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop", "bin", "Debug"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"),
+                "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_UpdateDatabase=\"True\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess>\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
+                "        <connectionString>Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
+            // The project's output as its build leaves it.
+            CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "namespace Shop\n{\n    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Category\n    {\n        private int id;\n        private string title;\n    }\n\n" +
+                "    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private decimal price;\n        private Category category;\n\n" +
+                "        public string Name { get { return this.name; } }\n    }\n}\n");
+            Assert.False(built.Errors.HasErrors);
             string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
-            using (MySqlConnection connection = new MySqlConnection(admin))
-            {
-                connection.Open();
-                new MySqlCommand("DROP DATABASE IF EXISTS " + database, connection).ExecuteNonQuery();
-            }
-            ISchemaAdapter adapter = Backends.GetGenieBackend().GetSchemaAdapter();
-            SchemaProperties properties = new SchemaProperties { Config = config, ConnectionId = "rt", Direct = true };
-            adapter.CreateDatabase(null, null, properties, new DatabaseCreationProperties { DatabaseName = database, Server = server, User = "tooling", Pass = "tooling" }, null);
 
-            adapter.Create(typeof(Customer).Assembly, new List<string>(), properties, new SchemaCreateProperties(), null);
-
+            NewStart start = new NewStart();
+            List<string> shown = new List<string>();
             List<string> columns = new List<string>();
-            using (MySqlConnection connection = new MySqlConnection(admin))
+            // Each message box the command shows is read and closed.
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
             {
-                connection.Open();
-                MySqlCommand command = new MySqlCommand("SELECT TABLE_NAME, COLUMN_NAME, COLUMN_KEY FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);
-                command.Parameters.AddWithValue("@database", database);
-                using (MySqlDataReader reader = command.ExecuteReader())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
-                    while (reader.Read())
+                    shown.Add(string.Join(" ", form.Controls.Cast<Control>().Select(c => c.Text).Concat(new[] { form.Text })));
+                    form.Close();
+                }
+            };
+            timer.Start();
+            try
+            {
+                start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+                object varIn = null, varOut = null;
+                bool handled = false;
+                ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Create_Database", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+
+                using (MySqlConnection connection = new MySqlConnection(admin))
+                {
+                    connection.Open();
+                    MySqlCommand command = new MySqlCommand("SELECT TABLE_NAME, COLUMN_NAME, COLUMN_KEY FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);
+                    command.Parameters.AddWithValue("@database", database);
+                    using (MySqlDataReader reader = command.ExecuteReader())
                     {
-                        columns.Add(reader.GetString(0) + "." + reader.GetString(1) + " " + reader.GetString(2));
+                        while (reader.Read())
+                        {
+                            columns.Add(reader.GetString(0) + "." + reader.GetString(1) + " " + reader.GetString(2));
+                        }
                     }
                 }
             }
-            Assert.Equal(new[] { "Customer.Id PRI", "Customer.Name " }, columns);
-        }
+            finally
+            {
+                timer.Dispose();
+                start.Dispose();
+                using (MySqlConnection connection = new MySqlConnection(admin))
+                {
+                    connection.Open();
+                    new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
+                }
+            }
 
-        [Persistent(IdentityField = "id")]
-        public class Customer
-        {
-            public int Id { get; set; }
-
-            public string Name { get; set; }
+            Assert.Equal(new[] { "Category.id PRI", "Category.title ", "Product.id PRI", "Product.name ", "Product.price ", "Product.category " }, columns);
+            // The command's information box, not an error box.
+            Assert.Equal(new[] { "OK Telerik Data Access Message" }, shown);
         }
     }
 }
