@@ -272,7 +272,7 @@ namespace Telerik.OpenAccess.Config.Connection
                 {
                     return element.GetAttribute(name);
                 }
-                XmlNode child = element.SelectSingleNode(name);
+                XmlNode child = element[name, element.NamespaceURI];
                 return child == null ? null : child.InnerText;
             };
             bool integrated;

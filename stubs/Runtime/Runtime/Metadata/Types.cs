@@ -73,6 +73,8 @@ namespace Telerik.OpenAccess.Metadata
         Oracle,
         VISTADB,
         MySql,
+        // The design tools name it both ways: the config's "mysql" parses to MySql, and the migration's backend kinds list MYSQL.
+        MYSQL = MySql,
         SqlAnywhere,
         Ads,
         SQLite,
@@ -91,7 +93,6 @@ namespace Telerik.OpenAccess.Metadata
         UNDEFINED,
         MSSQL,
         ORACLE,
-        MYSQL,
         ADS,
         SQLANYWHERE,
         FIREBIRD,

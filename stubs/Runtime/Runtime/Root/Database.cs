@@ -52,7 +52,9 @@ namespace Telerik.OpenAccess
                 document.Load(assembly.Location + ".config");
                 root = document.DocumentElement.LocalName == "openaccess" ? document.DocumentElement : document.DocumentElement["openaccess"];
             }
-            XmlElement element = root == null ? null : root.SelectNodes("connections/connection").Cast<XmlElement>().FirstOrDefault(e => e.GetAttribute("id") == connectionId);
+            // The section is read in its own namespace, if it has one (the enable project wizard writes one).
+            XmlElement connections = root == null ? null : root["connections", root.NamespaceURI];
+            XmlElement element = connections == null ? null : connections.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName == "connection" && e.GetAttribute("id") == connectionId);
             if (element == null)
             {
                 throw new OpenAccessException("No connection '" + connectionId + "' is configured for " + assembly.GetName().Name + ".", null);

@@ -119,9 +119,9 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			{
 				if (String.IsNullOrEmpty(projectDirectory))
 				{
-					// Everything before the last backslash. A path with no backslash makes
+					// Everything before the last directory separator. A path with none makes
 					// LastIndexOf return -1, and Substring then throws.
-					projectDirectory = FullPath.Substring(0, FullPath.LastIndexOf('\\'));
+					projectDirectory = FullPath.Substring(0, FullPath.LastIndexOf(Path.DirectorySeparatorChar));
 				}
 				return projectDirectory;
 			}

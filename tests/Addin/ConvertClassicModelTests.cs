@@ -1,0 +1,80 @@
+using System;
+using System.CodeDom.Compiler;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Telerik.VS.Data.Design;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Addin
+{
+    public class ConvertClassicModelTests
+    {
+        [Fact]
+        public void AReverseMappedClassicProjectBecomesARlinqModelWhenTheUpgradeViewIsConfirmed()
+        {
+            string folder = Samples.CopyOfShop();
+            string project = Path.Combine(folder, "Shop");
+            File.WriteAllText(Path.Combine(project, "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><RootNamespace>Shop</RootNamespace><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Reference Include=\"System\" /></ItemGroup><ItemGroup><Compile Include=\"Product.cs\" /></ItemGroup>" +
+                "<ItemGroup><EmbeddedResource Include=\"App.config\" /><None Include=\"reversemapping.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(project, "Product.cs"),
+                "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent(IdentityField = \"id\")]\n    public class Product\n    {\n        private int id;\n        private string name;\n" +
+                "        public int Id { get { return id; } set { id = value; } }\n        public string Name { get { return name; } set { name = value; } }\n    }\n}\n");
+            File.WriteAllText(Path.Combine(project, "App.config"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess xmlns=\"http://www.vendor.example/OpenAccess\">\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
+                "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
+            File.WriteAllText(Path.Combine(project, "reversemapping.config"), "<reversemapping />");
+            // The project as built: its classes and, embedded, its config.
+            CompilerParameters build = new CompilerParameters(new[] { typeof(Telerik.OpenAccess.Database).Assembly.Location }, Path.Combine(project, "bin", "Debug", "Shop.dll"));
+            build.EmbeddedResources.Add(Path.Combine(project, "App.config"));
+            Directory.CreateDirectory(Path.GetDirectoryName(build.OutputAssembly));
+            Assert.False(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(build, Path.Combine(project, "Product.cs")).Errors.HasErrors);
+
+            Dte dte = new Dte(folder);
+            IServiceProvider before = ServiceLocator.ServiceProvider;
+            ServiceLocator.ServiceProvider = (IServiceProvider)dte.Proxy;
+            Type controllerType = typeof(ServiceLocator).Assembly.GetType("Telerik.Data.Dsl.DslPackage.UpdateModelFormController");
+            object controller = Activator.CreateInstance(controllerType, dte.Solution.Projects.Item(1));
+            // The upgrade view is modal: its items are read and it is confirmed.
+            string[] listed = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null)
+                    return;
+                timer.Stop();
+                listed = form.Controls.OfType<CheckedListBox>().Single().Items.Cast<object>().Select(i => i.ToString().Trim()).ToArray();
+                ((Button)form.AcceptButton).PerformClick();
+            };
+            timer.Start();
+            try
+            {
+                controllerType.GetMethod("ShuwUpgradeProjectView").Invoke(controller, null);
+            }
+            finally
+            {
+                timer.Dispose();
+                ServiceLocator.ServiceProvider = before;
+            }
+
+            Assert.Equal(new[] { "Shop.csproj", "App.config", "Product.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
+            Assert.Contains("Name=\"Product\"", File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq")));
+            Assert.False(File.Exists(Path.Combine(project, "Product.cs")) || File.Exists(Path.Combine(project, "reversemapping.config")));
+            string projectFile = File.ReadAllText(Path.Combine(project, "Shop.csproj"));
+            Assert.Contains("<OpenAccessDeploy Include=\"ShopConnection.rlinq\">", projectFile);
+            Assert.DoesNotContain("Product.cs", projectFile);
+            Assert.DoesNotContain("OpenAccess_ConnectionId", projectFile);
+            string config = File.ReadAllText(Path.Combine(project, "App.config"));
+            Assert.DoesNotContain("<openaccess", config);
+            Assert.Contains("<add name=\"ShopConnection\" connectionString=\"server=localhost;database=shop;user id=shop;password=shop\"", config);
+            Assert.Contains("Creating rlinq model", File.ReadAllText(Path.Combine(project, "Log_OpenAccessUpdate.xml")));
+        }
+    }
+}
