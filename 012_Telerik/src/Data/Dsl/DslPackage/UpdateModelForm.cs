@@ -90,6 +90,7 @@ namespace Telerik.Data.Dsl.DslPackage
             this.Controls.Add(this.descriptionBox);
             this.Controls.Add(this.itemsList);
             this.Controls.Add(buttons);
+            this.ActiveControl = this.itemsList;
             this.AcceptButton = this.okButton;
             this.CancelButton = this.cancelButton;
             this.ClientSize = new System.Drawing.Size(600, 460);
