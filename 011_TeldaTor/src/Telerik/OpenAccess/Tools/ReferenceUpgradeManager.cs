@@ -87,12 +87,15 @@ namespace Telerik.OpenAccess.Tools
             bool ok = true;
             foreach (Reference reference in this.outdated)
             {
-                string projectName = reference.ContainingProject.Name;
+                Project project = reference.ContainingProject;
+                string projectName = project.Name;
                 try
                 {
-                    References references = ((VSProject)reference.ContainingProject.Object).References;
+                    References references = ((VSProject)project.Object).References;
                     reference.Remove();
                     references.Add(typeof(ILoggerService).Assembly.Location);
+                    // Saved at once: the model migration reads the upgraded references back from the project file.
+                    project.Save();
                     this.logger.Log(ActionType.UPGRADE, EventType.Information, reference.Name, projectName, Current.Version.ToString());
                 }
                 catch (Exception ex)
