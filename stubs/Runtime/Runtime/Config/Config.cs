@@ -215,9 +215,10 @@ namespace Telerik.OpenAccess.Config.Xml
             return Find(root, "backendconfigurations/backendconfiguration", name);
         }
 
+        /// <summary>The mapping of that id, in no namespace or in the one the tooling saves it in.</summary>
         public static XmlNode GetMapping(XmlNode root, string name)
         {
-            return Find(root, "mappings/mapping", name);
+            return Find(root, "mappings/*[local-name()='mapping']", name);
         }
 
         private static XmlElement Find(XmlNode root, string path, string id)
