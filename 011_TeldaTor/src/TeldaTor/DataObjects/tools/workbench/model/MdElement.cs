@@ -47,13 +47,21 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		}
 
 		/// <summary>
-		/// An element that has only a virtual parent joins it when it is given an attribute.
+		/// An element that has only a virtual parent joins it when it is given an attribute or
+		/// content.
 		/// </summary>
 		public override Element setAttribute(string name, string value)
 		{
 			if (this.getParent() == null && this.virtualParent != null)
 				this.virtualParent.addContent(this);
 			return base.setAttribute(name, value);
+		}
+
+		public override Element addContent(int index, Content child)
+		{
+			if (this.getParent() == null && this.virtualParent != null)
+				this.virtualParent.addContent(this);
+			return base.addContent(index, child);
 		}
 
 		/// <summary>
