@@ -12,7 +12,7 @@ namespace Tests.Addin
     public class ForwardMappingTests
     {
         [Fact]
-        public void TheMappingWindowListsTheProjectsPersistentClassWithItsFields()
+        public void TheMappingWindowListsTheProjectsPersistentClassWithItsFieldsAndMapsAClickedClass()
         {
             string folder = Path.Combine(Path.GetTempPath(), "forward-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop"));
@@ -28,14 +28,13 @@ namespace Tests.Addin
             File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <configSections>\n    <section name=\"openaccess\" type=\"Telerik.OpenAccess.Config.ConfigSectionHandler, Telerik.OpenAccess.Config\" requirePermission=\"false\" />\n  </configSections>\n" +
                 "  <openaccess>\n    <references />\n    <connections>\n      <connection id=\"ShopConnection\">\n        <connectionString>valvirel:mysql:Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
-                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" />\n    </backendconfigurations>\n    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\"><mappingname>mysqlMapping</mappingname></backendconfiguration>\n    </backendconfigurations>\n    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
             NewStart start = new NewStart();
             Dte dte = start.Dte;
             dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
             object varIn = null, varOut = null;
             bool handled = false;
             ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Forward_Mapping__Classes_to_Tables", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            start.Dispose();
 
             Control view = (Control)dte.Windows.Item("{9516231A-7B33-46c6-A50B-D8AF1BA3300A}").Object;
             TreeView tree = (TreeView)view.Controls.Find("classTreeView", true).First(c => c is TreeView);
@@ -43,6 +42,18 @@ namespace Tests.Addin
             TreeNode product = persistent.Nodes.Cast<TreeNode>().Single();
             Assert.Contains("Product", product.Text);
             Assert.Equal(new[] { "id", "name" }, product.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+
+            // A click on the class shows its mapping; a new table name goes into the config's mapping.
+            tree.SelectedNode = product;
+            Control classPage = view.Controls.Find("classMappingUserControl", true).Single();
+            TextBox tableName = (TextBox)classPage.Controls.Find("textBoxTableName", true).Single();
+            Assert.Equal("Product", tableName.Text);
+            Assert.Equal("internal", classPage.Controls.Find("comboBoxIdentityType", true).Single().Text);
+            Assert.Equal("HIGHLOW", classPage.Controls.Find("comboBoxKeyGenerator", true).Single().Text);
+            tableName.Text = "ProductTable";
+            dte.SolutionObject.Close(true);
+            start.Dispose();
+            Assert.Contains("<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
         }
     }
 }

@@ -5,40 +5,75 @@ using System.Windows.Forms;
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
 {
 	/// <summary>
-	/// Binds a radio button to one text of a metadata value: checked while the value has that
-	/// text; checking it stores the text.
+	/// Binds radio buttons to the texts of a metadata value: a button is checked while the value
+	/// has its text; checking it stores the text. In a group each button's Tag is its text, and the
+	/// button tagged "CustomName" stands for any other text, edited in the custom text box.
 	/// </summary>
 	class MdRadioButton
 	{
 		public delegate IMdValue GetMdValueCallback();
 		public delegate void SetMdValueCallback(IMdValue mdValue);
 
-		private RadioButton radioButton;
+		private RadioButton[] radioButtons;
+		private string[] checkedTexts;
+		private TextBox customText;
 		private GetMdValueCallback getMdValue;
 		private SetMdValueCallback setMdValue;
-		private string checkedText;
 
 		public event EventHandler changedEventHandler;
 
 		public MdRadioButton(RadioButton radioButton, GetMdValueCallback getMdValue, SetMdValueCallback setMdValue, string checkedText)
+			: this(new RadioButton[] { radioButton }, new string[] { checkedText }, null, getMdValue, setMdValue)
 		{
-			this.radioButton = radioButton;
-			this.getMdValue = getMdValue;
-			this.setMdValue = setMdValue;
-			this.checkedText = checkedText;
-			IMdValue mdValue = getMdValue();
-			string text = String.IsNullOrEmpty(mdValue.getText()) ? mdValue.getDefText() : mdValue.getText();
-			radioButton.Enabled = !mdValue.isReadOnly();
-			radioButton.Checked = text == checkedText;
-			radioButton.CheckedChanged += CheckedChangedEvent;
 		}
 
+		public MdRadioButton(RadioButton[] radioButtons, TextBox customText, GetMdValueCallback getMdValue, SetMdValueCallback setMdValue)
+			: this(radioButtons, Array.ConvertAll(radioButtons, r => (string)r.Tag), customText, getMdValue, setMdValue)
+		{
+		}
+
+		private MdRadioButton(RadioButton[] radioButtons, string[] checkedTexts, TextBox customText, GetMdValueCallback getMdValue, SetMdValueCallback setMdValue)
+		{
+			this.radioButtons = radioButtons;
+			this.checkedTexts = checkedTexts;
+			this.customText = customText;
+			this.getMdValue = getMdValue;
+			this.setMdValue = setMdValue;
+			IMdValue mdValue = getMdValue();
+			string text = String.IsNullOrEmpty(mdValue.getText()) ? mdValue.getDefText() : mdValue.getText();
+			int custom = customText == null ? -1 : Array.IndexOf(checkedTexts, "CustomName");
+			bool known = Array.IndexOf(checkedTexts, text) >= 0;
+			for (int i = 0; i < radioButtons.Length; i++)
+			{
+				radioButtons[i].Enabled = !mdValue.isReadOnly();
+				radioButtons[i].Checked = i == custom ? !known && !String.IsNullOrEmpty(text) : text == checkedTexts[i];
+				radioButtons[i].CheckedChanged += CheckedChangedEvent;
+			}
+			if (custom >= 0)
+			{
+				customText.Text = radioButtons[custom].Checked ? text : "";
+				customText.Enabled = radioButtons[custom].Checked;
+				customText.TextChanged += CheckedChangedEvent;
+			}
+		}
+
+		/// <summary>
+		/// Stores the text of the checked button (the custom text for the custom button; an empty
+		/// custom text stores nothing).
+		/// </summary>
 		void CheckedChangedEvent(Object sender, EventArgs e)
 		{
-			IMdValue mdValue = getMdValue();
-			if (!radioButton.Checked || mdValue.getText() == checkedText)
+			int i = Array.FindIndex(radioButtons, r => r.Checked);
+			if (i < 0)
 				return;
-			mdValue.setText(checkedText == mdValue.getDefText() ? "" : checkedText);
+			bool custom = customText != null && checkedTexts[i] == "CustomName";
+			if (customText != null)
+				customText.Enabled = custom;
+			string text = custom ? customText.Text : checkedTexts[i];
+			IMdValue mdValue = getMdValue();
+			if (String.IsNullOrEmpty(text) || text == (String.IsNullOrEmpty(mdValue.getText()) ? mdValue.getDefText() : mdValue.getText()))
+				return;
+			mdValue.setText(text == mdValue.getDefText() ? "" : text);
 			if (setMdValue != null)
 				setMdValue(mdValue);
 			if (changedEventHandler != null)
@@ -47,7 +82,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
 
 		public void Dispose()
 		{
-			radioButton.CheckedChanged -= CheckedChangedEvent;
+			foreach (RadioButton radioButton in radioButtons)
+				radioButton.CheckedChanged -= CheckedChangedEvent;
+			if (customText != null)
+				customText.TextChanged -= CheckedChangedEvent;
 		}
 	}
 }

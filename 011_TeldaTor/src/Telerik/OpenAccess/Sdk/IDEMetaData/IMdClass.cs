@@ -34,6 +34,7 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         IMdValue _getIdentityType();
         void _setIdentityType(IMdValue v);
         IMdValue _getObjectIdClass();
+        void _setObjectIdClass(IMdValue v);
         IMdValue _getSingleIdField();
         void _setPrimaryKeyFields();
         IMdValue _getJdbcTableName();
@@ -46,5 +47,17 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         void _setJdbcOptimisticLocking(IMdValue v);
         IMdValue _getJdbcOptimsticLockingField();
         void _setJdbcOptimsticLockingField(IMdValue v);
+        IMdValue _getPcSuperclass();
+        void _setPcSuperclass(IMdValue v);
+        IMdValue _getJdbcInheritance();
+        void _setJdbcInheritance(IMdValue v);
+        IMdValue _getJdbcClassId();
+        void _setJdbcClassId(IMdValue v);
+        bool isJdbcClassIdNo();
+        void setJdbcClassIdNo(bool no);
+        IMdValue GetClassId();
+        void SetClassId(IMdValue v);
+        IMdValue _getReadOnly();
+        void _setReadOnly(IMdValue v);
     }
 }

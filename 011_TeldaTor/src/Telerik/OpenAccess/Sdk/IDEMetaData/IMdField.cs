@@ -26,6 +26,18 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         IMdField _getFieldWeAreInverseFor();
         IMdValue _getInverseOneToMany();
         void _setInverseOneToMany(IMdValue v);
+        IMdValue _getOtherSideOfManyToMany();
+        void _setOtherSideOfManyToMany(IMdValue v);
+        IMdValue _getJdbcUseJoin();
+        void _setJdbcUseJoin(IMdValue v);
+        IMdValue _getJdbcConstraint();
+        void _setJdbcConstraint(IMdValue v);
+        IMdValue _getJdbcLinkTableName();
+        void _setJdbcLinkTableName(IMdValue v);
+        IMdValue _getDependent();
+        void _setDependent(IMdValue v);
+        IMdValue _getKeysDependent();
+        void _setKeysDependent(IMdValue v);
         IMdRelationalRef _getJdbcRef();
         void _initMdLinkTable(IMdLinkTable t);
         bool _removeLinkTable();
@@ -37,6 +49,16 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
     /// </summary>
     public interface IMdColumn
     {
+        IMdValue _getColumnName();
+        void _setColumnName(IMdValue v);
+        IMdValue _getJdbcType();
+        void _setJdbcType(IMdValue v);
+        IMdValue _getSqlType();
+        void _setSqlType(IMdValue v);
+        IMdValue _getLength();
+        void _setLength(IMdValue v);
+        IMdValue _getScale();
+        void _setScale(IMdValue v);
     }
 
     /// <summary>
@@ -45,6 +67,12 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
     public interface IMdLinkTable
     {
         Hashtable _getLinkTableCols();
+        IMdValue _getJdbcDoNotCreateTable();
+        void _setJdbcDoNotCreateTable(IMdValue v);
+        IMdValue _getJdbcUseJoin();
+        void _setJdbcUseJoin(IMdValue v);
+        IMdValue _getJdbcConstraint();
+        void _setJdbcConstraint(IMdValue v);
     }
 
     /// <summary>
