@@ -9,6 +9,8 @@ using Telerik.OpenAccess.Sdk.Addin.Core;
 using Telerik.OpenAccess.Sdk.Addin.Model;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
+using Telerik.OpenAccess.Sdk.Addin.UserControls;
+using Telerik.OpenAccess.SPI;
 
 namespace Telerik.OpenAccess.Sdk.Addin
 {
@@ -44,7 +46,7 @@ namespace Telerik.OpenAccess.Sdk.Addin
             props.Base = ConfigHelper.GetDatabaseName(project);
             props.User = ConfigHelper.GetUser(project);
             props.Password = ConfigHelper.GetPassword(project);
-            props.Url = GetConnectionString(project);
+            props.Url = GetConnectionUrl(project);
             using (MainForm form = new MainForm(props, project))
             {
                 form.ShowDialog();
@@ -52,14 +54,17 @@ namespace Telerik.OpenAccess.Sdk.Addin
         }
 
         /// <summary>
-        /// The connection string of the project's connection (the connection named by the
+        /// The runtime's database URL of the project's connection (the connection named by the
         /// ConnectionId property in the openaccess section of the project's config file), or null.
         /// </summary>
-        private static string GetConnectionString(VAProject project)
+        private static string GetConnectionUrl(VAProject project)
         {
             try
             {
-                return ConfigHelper.GetConnectionParams(project);
+                PropertySet props = MappingXmlHelper.GetConfigManager(project).GetGenieConfigProps(null, null, null, null);
+                object url;
+                props.TryGetValue("Telerik.OpenAccess.RT.option.ConnectionURL", out url);
+                return url as string;
             }
             catch (Exception)
             {

@@ -1,0 +1,88 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using EnvDTE;
+using MySqlConnector;
+using Telerik.OpenAccess.Sdk.Addin.VSAddin;
+using Xunit;
+
+namespace Tests.Addin
+{
+    public class ReverseMappingTests
+    {
+        [Fact]
+        public void TheReverseMappingListsTheTablesOfTheProjectsDatabase()
+        {
+            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
+            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
+            string database = "reverse_test";
+            using (MySqlConnection connection = new MySqlConnection(new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString))
+            {
+                connection.Open();
+                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (id INT PRIMARY KEY, title VARCHAR(50));"
+                    + " CREATE TABLE " + database + ".product (id INT PRIMARY KEY, name VARCHAR(50))", connection).ExecuteNonQuery();
+            }
+            string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"),
+                "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><RootNamespace>Shop</RootNamespace></PropertyGroup>" +
+                "<ItemGroup><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
+                "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + server + "</servername>" +
+                "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
+                "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
+            NewStart start = new NewStart();
+            start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+
+            // No window manager activates the forms: each is activated once, as it would be, the
+            // schema choice is taken as offered, and the main form's list is read once loaded.
+            MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
+            HashSet<Form> activated = new HashSet<Form>();
+            string[] tables = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (form.GetType().Name == "OptionsForm")
+                        form.DialogResult = DialogResult.OK;
+                    else if (activated.Add(form))
+                    {
+                        // A form is activated after the tick, as the main form loads the schema
+                        // then, in the progress form's modal loop.
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            onActivated.Invoke(form, new object[] { EventArgs.Empty });
+                            if (form.GetType().Name == "MainForm" && !form.IsDisposed)
+                            {
+                                DataGridView grid = Descendants(form).OfType<DataGridView>().First();
+                                tables = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
+                                form.Close();
+                            }
+                        }));
+                    }
+                }
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Reverse_Mapping__Tables_to_Classes", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            timer.Dispose();
+            start.Dispose();
+
+            Assert.Equal(new[] { database + ".category", database + ".product" }, tables);
+        }
+
+        private static IEnumerable<Control> Descendants(Control control)
+        {
+            return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
+        }
+    }
+}
