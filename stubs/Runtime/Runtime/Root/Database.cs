@@ -2,7 +2,8 @@
 // (Telerik.OpenAccess.Database, IObjectScope, IQuery, IQueryResult): a connection string of the
 // runtime's form ("Backend=...;Server=...;Database=...;USER=...;PASSWORD=..." or
 // "Backend=...;ConnectionString=...") is opened through MySqlConnector and SQL queries run there.
-// OQL is compiled by the runtime's query engine, which the stand-in has not; such a query fails.
+// OQL is compiled by the runtime's query engine, which the stand-in has not: only "SELECT * FROM
+// <Class>Extent" is answered, from the class's table; any other query fails.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +12,7 @@ using System.Data.Common;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Xml;
 using MySqlConnector;
 using Telerik.OpenAccess.Config.Connection;
@@ -226,9 +228,33 @@ namespace Telerik.OpenAccess
             return new SqlQuery(this.database, sql);
         }
 
+        /// <summary>
+        /// Only the simplest OQL form, "SELECT * FROM &lt;Class&gt;Extent" with or without an alias:
+        /// the class's objects, read from the table that its default mapping gives; any other form
+        /// fails, as the stand-in has no OQL compiler.
+        /// </summary>
         public IQuery GetOqlQuery(string oql)
         {
-            throw new NotSupportedException("No OQL query compiler is present.");
+            Match match = Regex.Match(oql ?? string.Empty, @"^\s*SELECT\s+\*\s+FROM\s+(\w+)Extent(\s+(AS\s+)?\w+)?\s*;?\s*$", RegexOptions.IgnoreCase);
+            if (!match.Success)
+            {
+                throw new OpenAccessException("Only 'SELECT * FROM <Class>Extent [AS alias]' is understood: no OQL query compiler is present for '" + oql + "'.");
+            }
+            Type type = this.database.PersistentTypes.FirstOrDefault(t => t.Name == match.Groups[1].Value);
+            if (type == null)
+            {
+                throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
+            }
+            MetaPersistentType metaType = new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.database.MetaData, null)
+                .DefaultRelationalModel.PersistentTypes.First(p => p.FullName == type.FullName);
+            List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
+            string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM " + Quote(metaType.Table.Name);
+            return new SqlQuery(this.database, sql, type, members.Select(m => m.Name).ToArray());
+        }
+
+        private static string Quote(string name)
+        {
+            return "`" + name.Replace("`", "``") + "`";
         }
 
         public void Dispose()
@@ -236,10 +262,15 @@ namespace Telerik.OpenAccess
         }
     }
 
-    /// <summary>A SQL statement run as written; each row comes back as an array of its values.</summary>
+    /// <summary>
+    /// A SQL statement run as written; each row comes back as an array of its values, or for a
+    /// root type as an object of it whose members, named in the order of the columns, hold them.
+    /// </summary>
     internal class SqlQuery : IQuery
     {
         private readonly Database database;
+        private readonly Type rootType;
+        private readonly string[] members;
 
         public SqlQuery(Database database, string sql)
         {
@@ -247,11 +278,18 @@ namespace Telerik.OpenAccess
             this.BackendQuery = sql;
         }
 
+        public SqlQuery(Database database, string sql, Type rootType, string[] members)
+            : this(database, sql)
+        {
+            this.rootType = rootType;
+            this.members = members;
+        }
+
         public string BackendQuery { get; private set; }
 
         public Type RootType
         {
-            get { return typeof(object[]); }
+            get { return this.rootType ?? typeof(object[]); }
         }
 
         public IQueryResult Execute()
@@ -268,7 +306,7 @@ namespace Telerik.OpenAccess
                         {
                             object[] row = new object[reader.FieldCount];
                             reader.GetValues(row);
-                            rows.Add(row);
+                            rows.Add(this.rootType == null ? row : this.ToObject(row));
                         }
                     }
                 }
@@ -278,6 +316,36 @@ namespace Telerik.OpenAccess
                 }
             }
             return rows;
+        }
+
+        private object ToObject(object[] row)
+        {
+            object item = Activator.CreateInstance(this.rootType, true);
+            for (int i = 0; i < this.members.Length; i++)
+            {
+                const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
+                PropertyInfo property = this.rootType.GetProperty(this.members[i], flags);
+                FieldInfo field = property == null ? this.rootType.GetField(this.members[i], flags) : null;
+                Type memberType = property != null ? property.PropertyType : field != null ? field.FieldType : null;
+                if (memberType == null)
+                {
+                    continue;
+                }
+                object value = row[i] is DBNull ? null : row[i];
+                if (value != null && !memberType.IsInstanceOfType(value))
+                {
+                    value = Convert.ChangeType(value, Nullable.GetUnderlyingType(memberType) ?? memberType);
+                }
+                if (property != null)
+                {
+                    property.SetValue(item, value, null);
+                }
+                else
+                {
+                    field.SetValue(item, value);
+                }
+            }
+            return item;
         }
     }
 
