@@ -668,9 +668,11 @@ namespace Telerik.OpenAccess.Metadata
             member.Column = null;
         }
 
+        /// <summary>The type keeps no table and no columns, and the default mapping leaves it so.</summary>
         public void UnmapClassFromTable(MetaPersistentType type)
         {
             type.Table = null;
+            this.RemoveDefaultMappingFlag(type);
             foreach (MetaPrimitiveMember member in GetPrimitiveMembers(type))
             {
                 member.Column = null;
