@@ -343,10 +343,25 @@ namespace Telerik.OpenAccess.Metadata
             return text != null && suffix != null && text.EndsWith(suffix, StringComparison.Ordinal) ? text.Substring(0, text.Length - suffix.Length) : text;
         }
 
-        /// <summary>The folder the runtime assembly was loaded from.</summary>
+        /// <summary>
+        /// The product's install folder as the setup registers it (OPENACCESSINSTALLDIR, the
+        /// native view first, then the 32-bit one), ending in a separator; empty when none is.
+        /// </summary>
         public static string GetInstallDir()
         {
-            return Path.GetDirectoryName(typeof(Inflector).Assembly.Location);
+            string dir = null;
+            foreach (string key in new[] { "SOFTWARE\\Telerik\\OpenAccess\\5.0", "SOFTWARE\\Wow6432Node\\Telerik\\OpenAccess\\5.0" })
+            {
+                using (Microsoft.Win32.RegistryKey registryKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(key))
+                {
+                    dir = registryKey == null ? null : registryKey.GetValue("OPENACCESSINSTALLDIR") as string;
+                }
+                if (!string.IsNullOrEmpty(dir))
+                {
+                    return dir.EndsWith(Path.DirectorySeparatorChar.ToString()) ? dir : dir + Path.DirectorySeparatorChar;
+                }
+            }
+            return string.Empty;
         }
     }
 }
