@@ -246,7 +246,7 @@ namespace Telerik.OpenAccess
                 throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
             }
             MetaPersistentType metaType = new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.database.MetaData, null)
-                .DefaultRelationalModel.PersistentTypes.First(p => p.FullName == type.FullName);
+                .DefaultRelationalModel.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
             List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
             string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM " + Quote(metaType.Table.Name);
             return new SqlQuery(this.database, sql, type, members.Select(m => m.Name).ToArray());
@@ -321,9 +321,9 @@ namespace Telerik.OpenAccess
         private object ToObject(object[] row)
         {
             object item = Activator.CreateInstance(this.rootType, true);
+            const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
             for (int i = 0; i < this.members.Length; i++)
             {
-                const BindingFlags flags = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance;
                 PropertyInfo property = this.rootType.GetProperty(this.members[i], flags);
                 FieldInfo field = property == null ? this.rootType.GetField(this.members[i], flags) : null;
                 Type memberType = property != null ? property.PropertyType : field != null ? field.FieldType : null;
