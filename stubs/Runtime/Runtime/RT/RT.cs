@@ -184,6 +184,16 @@ namespace Telerik.OpenAccess.RT
         }
     }
 
+
+    [AttributeUsage(AttributeTargets.Assembly)]
+    public class EnhancedExAttribute : Attribute
+    {
+    }
+}
+
+namespace Telerik.OpenAccess
+{
+    // The runtime declares the attribute that generated classes name as Telerik.OpenAccess.FieldAlias.
     [AttributeUsage(AttributeTargets.Property)]
     public class FieldAliasAttribute : Attribute
     {
@@ -193,10 +203,5 @@ namespace Telerik.OpenAccess.RT
         }
 
         public string FieldName { get; private set; }
-    }
-
-    [AttributeUsage(AttributeTargets.Assembly)]
-    public class EnhancedExAttribute : Attribute
-    {
     }
 }
