@@ -42,6 +42,10 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         void _initMdLinkTable(IMdLinkTable t);
         bool _removeLinkTable();
         bool _isFetchGroupField(IMdFetchGroup fgp, bool isHasKey);
+        bool isAutoSetCreated();
+        void setAutoSetCreated(bool on);
+        bool isAutoSetModified();
+        void setAutoSetModified(bool on);
     }
 
     /// <summary>
