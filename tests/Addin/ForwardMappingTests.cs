@@ -51,9 +51,14 @@ namespace Tests.Addin
             Assert.Equal("internal", classPage.Controls.Find("comboBoxIdentityType", true).Single().Text);
             Assert.Equal("HIGHLOW", classPage.Controls.Find("comboBoxKeyGenerator", true).Single().Text);
             tableName.Text = "ProductTable";
+            // A click on a field shows its page, not covered by the (empty) embedded-reference area.
+            tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");
+            Assert.False(view.Controls.Find("embeddedReferenceUserControl", true).Single().Visible);
+            ((CheckBox)view.Controls.Find("CheckBoxCurrentDateCreate", true).Single(c => c.Visible)).Checked = true;
             dte.SolutionObject.Close(true);
             start.Dispose();
             Assert.Contains("<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
+            Assert.Contains("<extension vendor-name=\"valvirel\" key=\"auto-set-value\" value=\"created\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
         }
     }
 }
