@@ -58,6 +58,8 @@ namespace Tests.Addin
             }
             finally
             {
+                // The surface's root form stays among the open forms until disposed.
+                host.RootComponent.Dispose();
                 start.Dispose();
             }
 

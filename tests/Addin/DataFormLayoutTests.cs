@@ -36,9 +36,11 @@ namespace Tests.Addin
             // Mono's designer surface cannot be disposed, so it is left to the collector.
             DesignSurface surface = new DesignSurface();
             surface.BeginLoad(typeof(Form));
+            IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
+            // Its root form stays among the open forms until disposed.
+            using (host.RootComponent)
             using (Form form = new Form())
             {
-                IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
                 ObjectView view = new ObjectView(new Container());
                 PropertyDescriptorCollection pds = TypeDescriptor.GetProperties(typeof(Order));
                 IList props = new ArrayList { pds["Paid"], pds["Lines"], pds["Customer"], pds["Link"] };
