@@ -198,7 +198,7 @@ namespace Host
         /// </summary>
         private static void WaitForWindows()
         {
-            Func<List<System.Windows.Forms.Form>> shown = () => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible).ToList();
+            Func<List<System.Windows.Forms.Form>> shown = () => System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f.Visible && f.TopLevel).ToList();
             foreach (System.Windows.Forms.Form form in shown())
             {
                 Console.WriteLine("window shown: " + form.Text);

@@ -372,6 +372,7 @@ namespace VisualStudioStandIn
 
         /// <summary>The item whose document the window shows, or null.</summary>
         internal ProjectItemStandIn Item { get; set; }
+        public Document Document { get { return this.Item != null ? this.Item.Document : null; } }
 
         /// <summary>Closes the window; a document's window saves its text on a yes and closes the document.</summary>
         public void Close(vsSaveChanges saveChanges)

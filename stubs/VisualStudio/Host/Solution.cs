@@ -499,12 +499,12 @@ namespace VisualStudioStandIn
             XElement references = this.document.Descendants(ns + "Reference").Select(e => e.Parent).FirstOrDefault();
             foreach (ReferenceStandIn reference in this.references.Select(r => (ReferenceStandIn)StandIn.Target(r)).Where(r => r.Element == null))
             {
-                bool file = reference.Path != null && File.Exists(reference.Path);
+                bool file = reference.Path != null && File.Exists(reference.Path) && reference.Path != Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), reference.Name + ".dll");
                 Project source = file ? null : reference.SourceProject;
                 reference.Element = source != null
                     ? new XElement(ns + "ProjectReference", new XAttribute("Include", Uri.UnescapeDataString(new Uri(folder).MakeRelativeUri(new Uri(source.FullName)).ToString()).Replace('/', '\\')), new XElement(ns + "Name", source.Name))
                     : new XElement(ns + "Reference", new XAttribute("Include", file ? System.Reflection.AssemblyName.GetAssemblyName(reference.Path).FullName : reference.Name));
-                if (reference.Path != null)
+                if (file)
                 {
                     reference.Element.Add(new XElement(ns + "HintPath", Uri.UnescapeDataString(new Uri(folder).MakeRelativeUri(new Uri(reference.Path)).ToString()).Replace('/', '\\')));
                 }
@@ -751,7 +751,8 @@ namespace VisualStudioStandIn
             {
                 this.Buffer = File.ReadAllText(this.FullPath);
             }
-            return StandIn.Of<Window>(new WindowStandIn(null) { Item = this });
+            FormsDesigner designer = viewKind == Constants.vsViewKindDesigner ? FormsDesigner.Of(this, true) : null;
+            return designer != null ? designer.Window : StandIn.Of<Window>(new WindowStandIn(null) { Item = this });
         }
 
         public void Save(string fileName)
@@ -943,7 +944,9 @@ namespace VisualStudioStandIn
             Reference reference = this.Find(name);
             if (reference == null)
             {
-                reference = StandIn.Of<Reference>(new ReferenceStandIn(this.project, name, File.Exists(path) ? path : null));
+                // As the project file's references, a framework assembly added by its name is found in the framework's folder.
+                string framework = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), name + ".dll");
+                reference = StandIn.Of<Reference>(new ReferenceStandIn(this.project, name, File.Exists(path) ? path : File.Exists(framework) ? framework : null));
                 this.project.ReferenceList.Add(reference);
                 this.project.Saved = false;
             }

@@ -71,5 +71,11 @@ namespace Telerik.OpenAccess
         public bool AllowUpdates { get; set; }
 
         public bool ReferencesAsCollections { get; set; }
+
+        /// <summary>The view's objects are of its root type: their properties are its columns, as a grid or a binding reads them.</summary>
+        public override PropertyDescriptorCollection GetItemProperties(PropertyDescriptor[] listAccessors)
+        {
+            return this.RootType != null && (listAccessors == null || listAccessors.Length == 0) ? TypeDescriptor.GetProperties(this.RootType) : base.GetItemProperties(listAccessors);
+        }
     }
 }
