@@ -39,6 +39,7 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         IMdValue _getKeysDependent();
         void _setKeysDependent(IMdValue v);
         IMdRelationalRef _getJdbcRef();
+        IMdColumn _getCol();
         void _initMdLinkTable(IMdLinkTable t);
         bool _removeLinkTable();
         bool _isFetchGroupField(IMdFetchGroup fgp, bool isHasKey);
@@ -89,6 +90,7 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         bool _isValidClass(IMdClass mdClass);
         IMdValue _getValidClassId(IMdClass clazz);
         void _setValidClassId(IMdClass clazz, IMdValue v);
+        IMdColumn[] _getRefCols();
     }
 
     /// <summary>
