@@ -24,20 +24,30 @@ namespace Tests.Addin
             Directory.CreateDirectory(dir + @"AddIn");
             string file = dir + @"AddIn\Telerik.OpenAccess.2013.AddIn";
             File.WriteAllText(file, "<LoadBehavior>0</LoadBehavior>");
+            // The install folder the other tests registered is given back: this one has no designer files.
+            object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
             Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
             AddinMsiInstallerTask task = new AddinMsiInstallerTask();
             task.Context = new InstallContext();
-            task.Install(new Hashtable());
+            try
+            {
+                task.Install(new Hashtable());
 
-            string content = File.ReadAllText(file);
-            Assert.Contains("<Version>12.0</Version>", content);
-            Assert.Contains("<Assembly>" + dir + @"sdk\Telerik.OpenAccess.SDK.Addin.dll</Assembly>", content);
-            Assert.Contains("<LoadBehavior>5</LoadBehavior>", content);
-            Assert.True(File.Exists(dir + @"AddIn\Telerik.OpenAccess.2005.AddIn"));
-            Assert.Equal(AddinGuid, Registry.GetValue(ProgIdKey, "", null));
+                string content = File.ReadAllText(file);
+                Assert.Contains("<Version>12.0</Version>", content);
+                Assert.Contains("<Assembly>" + dir + @"sdk\Telerik.OpenAccess.SDK.Addin.dll</Assembly>", content);
+                Assert.Contains("<LoadBehavior>5</LoadBehavior>", content);
+                Assert.True(File.Exists(dir + @"AddIn\Telerik.OpenAccess.2005.AddIn"));
+                Assert.Equal(AddinGuid, Registry.GetValue(ProgIdKey, "", null));
 
-            task.Uninstall(new Hashtable());
-            Assert.Null(Registry.GetValue(ProgIdKey, "", null));
+                task.Uninstall(new Hashtable());
+                Assert.Null(Registry.GetValue(ProgIdKey, "", null));
+            }
+            finally
+            {
+                if (installed != null)
+                    Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
+            }
         }
     }
 }

@@ -41,7 +41,8 @@ namespace Tests.Addin
             NewStart start = new NewStart();
             start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
-            // No window manager activates the forms: each is activated once, as it would be, the
+            // No window manager activates the windows (forms with a handle; a designer's root form has
+            // none): each is activated once, as it would be, the
             // schema choice is taken as offered, and the main form's list is read once loaded.
             MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
             HashSet<Form> activated = new HashSet<Form>();
@@ -49,7 +50,7 @@ namespace Tests.Addin
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated).ToArray())
                 {
                     if (form.GetType().Name == "OptionsForm")
                         form.DialogResult = DialogResult.OK;
