@@ -7,9 +7,9 @@ using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
 using Telerik.OpenAccess.Sdk.Addin.Config;
 using Telerik.OpenAccess.Sdk.Addin.Core;
 using Telerik.OpenAccess.Sdk.Addin.Model;
+using Telerik.OpenAccess.Sdk.Addin.UserControls;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse;
 using Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility;
-using Telerik.OpenAccess.Sdk.Addin.UserControls;
 using Telerik.OpenAccess.SPI;
 
 namespace Telerik.OpenAccess.Sdk.Addin

@@ -199,14 +199,12 @@ namespace Microsoft.VisualStudio.Modeling.Design
 	{
 		public ModelingToolboxItem(string id, int position, string displayName, Bitmap bitmap, string tabNameId, string tabName, string f1Keyword, string tooltip, ElementGroupPrototype prototype, ICollection<ToolboxItemFilterAttribute> filter)
 		{
-			this.Id = id;
 			this.DisplayName = displayName;
 			this.Bitmap = bitmap;
 			this.Filter = filter.ToArray();
 			this.Prototype = prototype;
 		}
 
-		public string Id { get; private set; }
 		/// <summary>The elements that a drop of the item creates; none for a connector tool.</summary>
 		public ElementGroupPrototype Prototype { get; private set; }
 	}

@@ -27,8 +27,7 @@ namespace Tests.Addin
             dte.SolutionObject.Open(solutionFile);
 
             // The wizard is modal: Config is ticked, the connection named, each page left by Next and
-            // the last by Finish; any other form shown (an error) is noted and
-            // dismissed.
+            // the last by Finish; any other form shown (an error) is noted and dismissed.
             List<string> others = new List<string>();
             Form wizard = null;
             Timer timer = new Timer { Interval = 200 };

@@ -42,8 +42,8 @@ namespace Tests.Addin
             start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
             // No window manager activates the windows (forms with a handle; a designer's root form has
-            // none): each is activated once, as it would be, the
-            // schema choice is taken as offered, and the main form's list is read once loaded.
+            // none): each is activated once, as it would be, the schema choice is taken as offered,
+            // and the main form's list is read once loaded.
             MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
             HashSet<Form> activated = new HashSet<Form>();
             string[] tables = null;

@@ -22,11 +22,6 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
 
 		public event EventHandler changedEventHandler;
 
-		public MdRadioButton(RadioButton radioButton, GetMdValueCallback getMdValue, SetMdValueCallback setMdValue, string checkedText)
-			: this(new RadioButton[] { radioButton }, new string[] { checkedText }, null, getMdValue, setMdValue)
-		{
-		}
-
 		public MdRadioButton(RadioButton[] radioButtons, TextBox customText, GetMdValueCallback getMdValue, SetMdValueCallback setMdValue)
 			: this(radioButtons, Array.ConvertAll(radioButtons, r => (string)r.Tag), customText, getMdValue, setMdValue)
 		{

@@ -153,7 +153,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
 		}
 		private string configName;
 
-		public bool AddConfigFile { get; set; }
+		public bool AddConfigFile { get; set; } = true;
 		public bool GenerateConfigfile { get; set; }
 		public bool UseEnhancer { get; set; }
 		public int EnhancementOutputLevel { get; set; }

@@ -571,8 +571,6 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject.Expert
 			this.parameters.IntegratedSecurity = this.getValue(propTable, propTable.Properties["integratedSecurity"]).ToLower().Equals("true"); 
 
 			this.parameters.ConnectionName = this.getValue(propTable, propTable.Properties["ConnectionId"]);
-			// The form edits the connection and has no config choice: the config is always written.
-			this.parameters.AddConfigFile = true;
 			// Boolean.Parse accepts the "True"/"False" text that the bool converter produces in
 			// getValue.
 			this.parameters.UseEnhancer = Boolean.Parse(this.getValue(propTable, propTable.Properties["Enhancer"]));
