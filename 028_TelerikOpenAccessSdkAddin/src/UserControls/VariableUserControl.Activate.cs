@@ -6,13 +6,21 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
     {
         /// <summary>
         /// Shows the field the metadata describes: the transient box, and for a persistent field
-        /// its item type, blob state and mapping editor. Loading writes nothing back.
+        /// its item type, blob state, behaviour and mapping editor. Loading writes nothing back.
         /// </summary>
         public void ActivateUserControl(VSMetadata metadata)
         {
             this.metadata = metadata;
             this.suppressCheckChangedEvent = true;
             SetUserControls();
+            if (fieldBehavior != null)
+                fieldBehavior.Dispose();
+            fieldBehavior = null;
+            if (!CheckBoxTransient.Checked && metadata.MdField != null)
+            {
+                fieldBehavior = new MdWrapper.MdComboBox(comboBoxFieldBehavior, metadata.MdField.GetBehavior, metadata.MdField.SetBehavior);
+                fieldBehavior.changedEventHandler += ControlChangedEvent;
+            }
             if (!CheckBoxTransient.Checked)
                 mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
             this.suppressCheckChangedEvent = false;

@@ -40,6 +40,8 @@ namespace Telerik.OpenAccess.Sdk.IDEMetaData
         void _setKeysDependent(IMdValue v);
         IMdRelationalRef _getJdbcRef();
         IMdColumn _getCol();
+        IMdValue GetBehavior();
+        void SetBehavior(IMdValue v);
         void _initMdLinkTable(IMdLinkTable t);
         bool _removeLinkTable();
         bool _isFetchGroupField(IMdFetchGroup fgp, bool isHasKey);
