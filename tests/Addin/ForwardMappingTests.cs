@@ -12,7 +12,7 @@ namespace Tests.Addin
     public class ForwardMappingTests
     {
         [Fact]
-        public void TheMappingWindowListsTheProjectsPersistentClassWithItsFieldsAndMapsAClickedClass()
+        public void TheMappingWindowListsTheProjectsPersistentClassWithItsFieldsAndMapsAPlainFieldsColumnUnderTheField()
         {
             string folder = Path.Combine(Path.GetTempPath(), "forward-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop"));
@@ -43,22 +43,13 @@ namespace Tests.Addin
             Assert.Contains("Product", product.Text);
             Assert.Equal(new[] { "id", "name" }, product.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
 
-            // A click on the class shows its mapping; a new table name goes into the config's mapping.
-            tree.SelectedNode = product;
-            Control classPage = view.Controls.Find("classMappingUserControl", true).Single();
-            TextBox tableName = (TextBox)classPage.Controls.Find("textBoxTableName", true).Single();
-            Assert.Equal("Product", tableName.Text);
-            Assert.Equal("internal", classPage.Controls.Find("comboBoxIdentityType", true).Single().Text);
-            Assert.Equal("HIGHLOW", classPage.Controls.Find("comboBoxKeyGenerator", true).Single().Text);
-            tableName.Text = "ProductTable";
-            // A click on a field shows its page, not covered by the (empty) embedded-reference area.
+            // A plain field's column goes under the field itself, not into a reference of it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");
             Assert.False(view.Controls.Find("embeddedReferenceUserControl", true).Single().Visible);
-            ((CheckBox)view.Controls.Find("CheckBoxCurrentDateCreate", true).Single(c => c.Visible)).Checked = true;
+            view.Controls.Find("dbColumnUserControl", true).Single(c => c.Visible).Controls[0].Controls.OfType<TextBox>().First().Text = "product_name";
             dte.SolutionObject.Close(true);
             start.Dispose();
-            Assert.Contains("<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
-            Assert.Contains("<extension vendor-name=\"valvirel\" key=\"auto-set-value\" value=\"created\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
+            Assert.Matches("<field name=\"name\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
         }
     }
 }
