@@ -630,6 +630,7 @@ namespace Microsoft.VisualStudio.Modeling
 				return;
 			}
 			HashSet<SimpleMonikerResolver> filled = new HashSet<SimpleMonikerResolver>();
+			List<KeyValuePair<Moniker, SimpleMonikerResolver>> connectors = new List<KeyValuePair<Moniker, SimpleMonikerResolver>>();
 			foreach (Moniker m in pending)
 			{
 				store.RemoveMoniker(m);
@@ -650,19 +651,45 @@ namespace Microsoft.VisualStudio.Modeling
 				{
 					DomainRoleInfo.SetRolePlayer(m.Link, m.DomainRole.Id, element);
 				}
+				else if (m.Link.GetRolePlayer(Diagrams.PresentationViewsSubject.PresentationDomainRoleId) is Diagrams.BinaryLinkShape)
+				{
+					connectors.Add(new KeyValuePair<Moniker, SimpleMonikerResolver>(m, simple));
+				}
 				else
 				{
-					if (simple != null)
-					{
-						simple.OnUnresolvedMoniker(context == null ? new SerializationResult() : context.Result, m);
-					}
-					m.Link.Delete();
+					Unresolved(context, m, simple);
+				}
+			}
+			// A connector whose link was read in short form (a new id) shows, as the framework finds it,
+			// the link of its class between its two shapes' subjects that no other connector shows.
+			foreach (KeyValuePair<Moniker, SimpleMonikerResolver> pair in connectors)
+			{
+				Diagrams.BinaryLinkShape connector = (Diagrams.BinaryLinkShape)pair.Key.Link.GetRolePlayer(Diagrams.PresentationViewsSubject.PresentationDomainRoleId);
+				ModelElement from = connector.FromShape == null ? null : connector.FromShape.ModelElement, to = connector.ToShape == null ? null : connector.ToShape.ModelElement;
+				ElementLink shown = store.ElementDirectory.AllElements.OfType<ElementLink>().FirstOrDefault(l => l.GetDomainClass().IsDerivedFrom(pair.Key.Key.DomainClassId)
+					&& l.LinkedElements.Contains(from) && l.LinkedElements.Contains(to) && Diagrams.PresentationViewsSubject.GetPresentation(l).Count == 0);
+				if (shown != null)
+				{
+					DomainRoleInfo.SetRolePlayer(pair.Key.Link, pair.Key.DomainRole.Id, shown);
+				}
+				else
+				{
+					Unresolved(context, pair.Key, pair.Value);
 				}
 			}
 			foreach (SimpleMonikerResolver s in filled)
 			{
 				s.Reset();
 			}
+		}
+
+		private static void Unresolved(SerializationContext context, Moniker m, SimpleMonikerResolver simple)
+		{
+			if (simple != null)
+			{
+				simple.OnUnresolvedMoniker(context == null ? new SerializationResult() : context.Result, m);
+			}
+			m.Link.Delete();
 		}
 
 		public void Dispose()

@@ -24,8 +24,9 @@ namespace Tests.CodeGeneration
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
-            // An interface of the model, with a property.
-            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + Guid.NewGuid() + "\" Name=\"IPriced\">"
+            // An interface of the model, with a property, that Product implements.
+            Guid priced = Guid.NewGuid();
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + priced + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + priced + "\" Name=\"IPriced\">"
                 + "<Item Kind=\"Telerik.OpenAccess.Metadata.MetaPrimitiveMember\" PropertyName=\"Price\" Id=\"" + Guid.NewGuid() + "\" Name=\"_price\" ClrType=\"" + typeof(decimal).AssemblyQualifiedName + "\" /></Item>\n  </orm>"));
             EnvDTE.ProjectItem item = new Dte(folder).Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
             PackageManager.Package = new LoadedPackage();
@@ -42,7 +43,7 @@ namespace Tests.CodeGeneration
 
             Assert.Contains("public partial class ShopModel : OpenAccessContext", code);
             Assert.Contains("public IQueryable<Product> Products", code);
-            Assert.Contains("public partial class Product\n", code);
+            Assert.Contains("public partial class Product : IPriced\n", code);
             Assert.Contains("public virtual string Name { get; set; }", code);
             Assert.Contains("public partial class Category\n", code);
             Assert.Contains("public partial interface IPriced\n    {\n        decimal Price { get; set; }\n    }", code);

@@ -1,6 +1,6 @@
 // Stands in for the data-access runtime's metadata XML serializer: writes a container's tables
 // (with their columns and constraints), views, procedures, interfaces and persistent types (with their
-// primitive and navigation members), associations, with their plain-valued properties, as XML
+// primitive and navigation members and the interfaces they implement), associations, with their plain-valued properties, as XML
 // and reads them back, linking the items they refer to (a type's table, a member's column, an
 // association's ends, a constraint's tables and columns) by id.
 using System;
@@ -91,6 +91,11 @@ namespace Telerik.OpenAccess.Metadata
                     constraint.DestinationColumns.AddRange(ReadReferenceList(pair.Value.GetAttribute("DestinationColumns"), byId).OfType<MetaColumn>());
                     container.Constraints.Add(constraint);
                 }
+                IList<MetaInterface> interfaces = InterfacesOf(pair.Key);
+                foreach (MetaInterface implemented in interfaces == null ? new MetaInterface[0] : ReadReferenceList(pair.Value.GetAttribute("Interfaces"), byId).OfType<MetaInterface>())
+                {
+                    interfaces.Add(implemented);
+                }
                 MetaAssociation association = pair.Key as MetaAssociation;
                 foreach (XmlElement partElement in association == null ? new XmlElement[0] : pair.Value.ChildNodes.OfType<XmlElement>().Where(e => e.Name == PartElement))
                 {
@@ -116,6 +121,11 @@ namespace Telerik.OpenAccess.Metadata
                 writer.WriteAttributeString("SourceColumns", string.Join(" ", constraint.SourceColumns.Select(c => c.Id)));
                 writer.WriteAttributeString("DestinationColumns", string.Join(" ", constraint.DestinationColumns.Select(c => c.Id)));
             }
+            IList<MetaInterface> interfaces = InterfacesOf(item);
+            if (interfaces != null && interfaces.Count > 0)
+            {
+                writer.WriteAttributeString("Interfaces", string.Join(" ", interfaces.Select(i => i.Id)));
+            }
             MetaAssociation association = item as MetaAssociation;
             foreach (MetaAssociationPart part in association == null ? new MetaAssociationPart[0] : association.AssociationParts.ToArray())
             {
@@ -138,6 +148,12 @@ namespace Telerik.OpenAccess.Metadata
                 WriteItem(child, item, writer, writeDefaults);
             }
             writer.WriteEndElement();
+        }
+
+        /// <summary>The interfaces that a persistent type or an interface implements.</summary>
+        private static IList<MetaInterface> InterfacesOf(MetaItem item)
+        {
+            return item is MetaPersistentType ? ((MetaPersistentType)item).Interfaces : item is MetaInterface ? ((MetaInterface)item).Interfaces : null;
         }
 
         private static IEnumerable<MetaItem> ChildrenOf(MetaItem item)
