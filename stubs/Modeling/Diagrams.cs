@@ -974,7 +974,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 	{
 		private Diagram diagram;
 
-		public DiagramView() { this.DiagramClientView = new DiagramClientView(this); }
+		/// <summary>No window frame sizes the view here: it has the size of a document window.</summary>
+		public DiagramView() { this.DiagramClientView = new DiagramClientView(this); this.Size = new System.Drawing.Size(1024, 768); }
 
 		/// <summary>The diagram shown; this view becomes its active view.</summary>
 		public Diagram Diagram
@@ -1013,7 +1014,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public Diagram Diagram { get { return this.DiagramView.Diagram; } }
 		public Diagram0Selection Selection { get; private set; }
 		public float ZoomFactor { get; set; }
-		public RectangleD ViewBounds { get; set; }
+		/// <summary>The diagram's area visible in the view: from the origin (the view does not scroll here), the view's client size in inches (96 pixels each) at the zoom factor.</summary>
+		public RectangleD ViewBounds { get { return new RectangleD(0, 0, this.DiagramView.ClientSize.Width / (96.0 * this.ZoomFactor), this.DiagramView.ClientSize.Height / (96.0 * this.ZoomFactor)); } }
 		public MouseAction ActiveMouseAction { get; set; }
 		public Diagram0Selection HighlightedShapes { get; private set; } = new Diagram0Selection();
 		public void ZoomToFit() { this.ZoomFactor = 1; }
