@@ -8,7 +8,8 @@
 // The designer's type resolution service adds references to the project; writing the form references
 // the assemblies that its code names (the components' types and the types of their values).
 // Mono's CodeDom serializers lack three things that Visual Studio's have, given here: a Type value
-// (typeof), a data binding (new Binding(...)) and a component made with its container's constructor.
+// (typeof), a data binding (new Binding(...)) and a component made with its container's constructor;
+// and its System.Design lacks the designer of a DataGridView column (the plain component designer here).
 using System;
 using System.CodeDom;
 using System.CodeDom.Compiler;
@@ -34,6 +35,9 @@ namespace VisualStudioStandIn
         private static readonly ConditionalWeakTable<ProjectItemStandIn, FormsDesigner> Opened = new ConditionalWeakTable<ProjectItemStandIn, FormsDesigner>();
         private readonly ProjectItemStandIn item;
         private readonly Loader loader;
+
+        /// <summary>Without a designer (Mono has none for it) the host destroys a DataGridView column it creates.</summary>
+        static FormsDesigner() { TypeDescriptor.AddAttributes(typeof(System.Windows.Forms.DataGridViewColumn), new DesignerAttribute(typeof(ComponentDesigner))); }
 
         private FormsDesigner(ProjectItemStandIn item)
         {

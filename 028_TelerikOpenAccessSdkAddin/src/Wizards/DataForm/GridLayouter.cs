@@ -21,10 +21,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 			DataGrid ctrl = (DataGrid) formDesigner.CreateComponent(typeof(DataGrid), "grid");
 			ctrl.Dock = DockStyle.Fill;
 			ctrl.CaptionVisible = false;
-			DataGridTableStyle style = new DataGridTableStyle();
+			DataGridTableStyle style = (DataGridTableStyle) formDesigner.CreateComponent(typeof(DataGridTableStyle));
 			foreach(PropertyDescriptor pd in props)
 			{
-				DataGridTextBoxColumn column = new DataGridTextBoxColumn();
+				DataGridTextBoxColumn column = (DataGridTextBoxColumn) formDesigner.CreateComponent(typeof(DataGridTextBoxColumn));
 				column.MappingName = pd.Name;
 				column.HeaderText = pd.DisplayName;
 				style.GridColumnStyles.Add(column);
@@ -41,7 +41,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 			ctrl.AutoGenerateColumns = false;
 			foreach(PropertyDescriptor pd in props)
 			{
-				DataGridViewTextBoxColumn column = new DataGridViewTextBoxColumn();
+				DataGridViewTextBoxColumn column = (DataGridViewTextBoxColumn) formDesigner.CreateComponent(typeof(DataGridViewTextBoxColumn));
 				column.DataPropertyName = pd.Name;
 				column.HeaderText = pd.DisplayName;
 				ctrl.Columns.Add(column);
