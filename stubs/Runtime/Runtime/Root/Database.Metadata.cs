@@ -1,13 +1,16 @@
 // Stands in for the data-access runtime's database (Telerik.OpenAccess.Database): the metadata of
-// the persistent classes of the assembly it was opened for (their fields), and opening it from
-// several assemblies.
+// the persistent classes of the assembly it was opened for (their fields), their tables as the
+// config's mapping names them, and opening it from several assemblies.
 using System;
 using System.Collections.Generic;
+using System.Data.Common;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Telerik.OpenAccess.Metadata;
+using Telerik.OpenAccess.Metadata.Relational;
+using Telerik.OpenAccess.SPI;
 
 namespace Telerik.OpenAccess
 {
@@ -38,16 +41,59 @@ namespace Telerik.OpenAccess
         }
 
         /// <summary>
+        /// The tables of the persistent classes of the assembly: their default mapping under the names
+        /// that the config's mapping elements give (a class's "jdbc-table-name", a field's
+        /// "jdbc-column-name"), with the columns the mapping has by default: the internal key
+        /// "&lt;class&gt;_id" of a class without identity field and the version column "voa_version".
+        /// </summary>
+        internal static MetadataContainer GetSchema(Assembly assembly, XmlElement[] mappings)
+        {
+            MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(GetMetaData(assembly), null).DefaultRelationalModel;
+            foreach (MetaPersistentType type in model.PersistentTypes)
+            {
+                XmlElement mapped = mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
+                    .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
+                type.Table.Name = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
+                {
+                    XmlElement field = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
+                    member.Column.Name = Extension(field == null ? new XmlElement[0] : field.GetElementsByTagName("*").OfType<XmlElement>(), "jdbc-column-name") ?? member.Column.Name;
+                }
+                if (!type.Members.OfType<MetaPrimitiveMember>().Any(m => m.IsIdentity))
+                {
+                    type.Table.Columns.Insert(0, new MetaColumn(type.Name.ToLowerInvariant() + "_id", "int", false, null, null, null, true, false, false, null, null));
+                }
+                new MetaColumn("voa_version", "smallint", false, null, null, type.Table, false, false, false, null, null);
+            }
+            return model;
+        }
+
+        private static IEnumerable<XmlElement> Children(XmlElement element, string name)
+        {
+            return element == null ? new XmlElement[0] : element.ChildNodes.OfType<XmlElement>().Where(e => e.LocalName == name);
+        }
+
+        private static string Extension(IEnumerable<XmlElement> elements, string key)
+        {
+            XmlElement extension = elements.FirstOrDefault(e => e.LocalName == "extension" && e.GetAttribute("key") == key);
+            return extension == null ? null : extension.GetAttribute("value");
+        }
+
+        /// <summary>
         /// One persistent type per persistent class, with a member per persistent field (its declared
         /// instance fields but the transient and compiler-made ones), as the classic model maps a class:
         /// the field the class names as its identity field is the identity; a reference to a persistent
-        /// class is held in a column of that class's identity type.
+        /// class is held in a column of that class's identity type. The container has the connection's backend.
         /// </summary>
         public MetadataContainer MetaData
         {
             get
             {
-                MetadataContainer container = new MetadataContainer();
+                DbConnectionStringBuilder url = new DbConnectionStringBuilder { ConnectionString = this.ConnectionURL };
+                object backend;
+                Backend backendType;
+                Enum.TryParse(url.TryGetValue("Backend", out backend) ? (string)backend : null, true, out backendType);
+                MetadataContainer container = new MetadataContainer { BackendType = backendType };
                 List<Type> persistentTypes = this.PersistentTypes.ToList();
                 foreach (Type type in persistentTypes)
                 {

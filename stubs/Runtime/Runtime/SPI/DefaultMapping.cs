@@ -55,8 +55,8 @@ namespace Telerik.OpenAccess.SPI
 
         /// <summary>
         /// A copy of the container in which each persistent type without a table, or with one the
-        /// default mapping made, maps to a table named after it, one column per primitive member;
-        /// identity members make the primary key.
+        /// default mapping made, maps to a table named after it, one column per primitive member
+        /// (a decimal one with precision 20 and scale 10); identity members make the primary key.
         /// </summary>
         public IDefaultMappedSchema GetDefaultMappedSchema(DefaultMappingSettings settings)
         {
@@ -80,7 +80,7 @@ namespace Telerik.OpenAccess.SPI
                     Type clrType = Nullable.GetUnderlyingType(memberType.ClrType) ?? memberType.ClrType;
                     string sqlType;
                     bool nullable = !clrType.IsValueType || clrType != memberType.ClrType;
-                    member.Column = new MetaColumn(member.PropertyName ?? member.Name, SqlTypes.TryGetValue(clrType, out sqlType) ? sqlType : "varchar", nullable && !member.IsIdentity, clrType == typeof(string) ? 255 : (int?)null, null, table, member.IsIdentity, false, member.IsVersion, null, null);
+                    member.Column = new MetaColumn(member.PropertyName ?? member.Name, SqlTypes.TryGetValue(clrType, out sqlType) ? sqlType : "varchar", nullable && !member.IsIdentity, clrType == typeof(string) ? 255 : clrType == typeof(decimal) ? 20 : (int?)null, clrType == typeof(decimal) ? 10 : (int?)null, table, member.IsIdentity, false, member.IsVersion, null, null);
                 }
                 if (type.Table != null)
                 {

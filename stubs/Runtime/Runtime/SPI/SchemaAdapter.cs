@@ -92,7 +92,7 @@ namespace Telerik.OpenAccess.SPI
 
     /// <summary>
     /// The schema of a project follows the persistent classes of its assembly: their default
-    /// mapping gives the tables, which are created (or the database migrated to them) on the
+    /// mapping, under the names the config's mapping gives, gives the tables, which are created (or the database migrated to them) on the
     /// connection that the project's config names. A database is looked up on the server and
     /// created when it is missing.
     /// </summary>
@@ -116,14 +116,15 @@ namespace Telerik.OpenAccess.SPI
             return new Dictionary<string, object> { { "WARNINGS", new ArrayList() } };
         }
 
-        /// <summary>The schema handler of the connection that the config names, for the default mapping of the assembly's persistent classes.</summary>
+        /// <summary>The schema handler of the connection that the config names, for the tables of the assembly's persistent classes as its mapping names them.</summary>
         private static ISchemaHandler GetSchemaHandler(Assembly assembly, SchemaProperties properties)
         {
-            ConnectionData data = new ConfigManager(properties.Config, false, assembly, null, properties.ConnectionId).GetConnectionData(null, null, false);
+            ConfigManager manager = new ConfigManager(properties.Config, false, assembly, null, properties.ConnectionId);
+            ConnectionData data = manager.GetConnectionData(null, null, false);
             MySqlConnectionStringBuilder builder = data.ConnectionString
                 ? new MySqlConnectionStringBuilder(data.ConnectionParams)
                 : new MySqlConnectionStringBuilder { Server = data.ServerName, Database = data.DatabaseName, UserID = data.User, Password = data.Password };
-            MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(Database.GetMetaData(assembly), null).DefaultRelationalModel;
+            MetadataContainer model = Database.GetSchema(assembly, manager.GetMappingNodesFromBackendConfiguration(manager.GetBackendConfigurationNode(), true));
             return Database.Get(builder.ConnectionString, null, model).GetSchemaHandler();
         }
 
