@@ -62,6 +62,9 @@ namespace Telerik.OpenAccess
                 throw new OpenAccessException("No connection '" + connectionId + "' is configured for " + assembly.GetName().Name + ".", null);
             }
             ConnectionData data = ConnectionData.FromElement(element);
+            // A connection that names no backend has its backend configuration's.
+            XmlElement configuration = root.GetElementsByTagName("backendconfiguration", root.NamespaceURI).OfType<XmlElement>().FirstOrDefault(e => e.GetAttribute("id") == data.BackendConfigurationName);
+            data.Backend = data.Backend ?? (configuration == null ? null : configuration.GetAttribute("backend"));
             string url = data.ConnectionString
                 ? "Backend=" + data.Backend + ";ConnectionString=" + data.ConnectionParams
                 : "Backend=" + data.Backend + ";Server=" + data.ServerName + ";Database=" + data.DatabaseName + ";USER=" + data.User + ";PASSWORD=" + data.Password;
