@@ -35,11 +35,14 @@ namespace Tests.Runtime
             File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess>\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
                 "        <connectionString>Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
-                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\"><mappingname>mysqlMapping</mappingname></backendconfiguration>\n    </backendconfigurations>\n" +
+                // The mapping as the mapping window writes it: a table name and a column name.
+                "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" xmlns=\"http://www.telerik.com/OpenAccess\"><namespace name=\"Shop\"><class name=\"Product\"><field name=\"name\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\">" +
+                "<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" /></extension></field><extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" /></class></namespace></mapping>\n    </mappings>\n  </openaccess>\n</configuration>\n");
             // The project's output as its build leaves it.
             CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
-                "namespace Shop\n{\n    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Category\n    {\n        private int id;\n        private string title;\n    }\n\n" +
+                "namespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Category\n    {\n        private string title;\n    }\n\n" +
                 "    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private decimal price;\n        private Category category;\n\n" +
                 "        public string Name { get { return this.name; } }\n    }\n}\n");
             Assert.False(built.Errors.HasErrors);
@@ -91,7 +94,8 @@ namespace Tests.Runtime
                 }
             }
 
-            Assert.Equal(new[] { "Category.id PRI", "Category.title ", "Product.id PRI", "Product.name ", "Product.price ", "Product.category " }, columns);
+            // A class without identity field has the internal key; each class has the version column.
+            Assert.Equal(new[] { "Category.category_id PRI", "Category.title ", "Category.voa_version ", "ProductTable.id PRI", "ProductTable.product_name ", "ProductTable.price ", "ProductTable.category ", "ProductTable.voa_version " }, columns);
             // The command's information box, not an error box.
             Assert.Equal(new[] { "OK Telerik Data Access Message" }, shown);
         }

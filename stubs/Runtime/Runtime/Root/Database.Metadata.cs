@@ -34,10 +34,10 @@ namespace Telerik.OpenAccess
             throw last ?? new ArgumentException("No assembly given.", "assemblies");
         }
 
-        /// <summary>The metadata of the persistent classes of the assembly.</summary>
-        internal static MetadataContainer GetMetaData(Assembly assembly)
+        /// <summary>The tables of the persistent classes of the assembly, as the mapping elements of its config name them.</summary>
+        internal static MetadataContainer GetSchema(Assembly assembly, XmlElement[] mappings)
         {
-            return new Database(null) { assembly = assembly }.MetaData;
+            return new Database(null) { assembly = assembly, mappings = mappings }.Schema;
         }
 
         /// <summary>
@@ -46,26 +46,29 @@ namespace Telerik.OpenAccess
         /// "jdbc-column-name"), with the columns the mapping has by default: the internal key
         /// "&lt;class&gt;_id" of a class without identity field and the version column "voa_version".
         /// </summary>
-        internal static MetadataContainer GetSchema(Assembly assembly, XmlElement[] mappings)
+        internal MetadataContainer Schema
         {
-            MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(GetMetaData(assembly), null).DefaultRelationalModel;
-            foreach (MetaPersistentType type in model.PersistentTypes)
+            get
             {
-                XmlElement mapped = mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
-                    .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
-                type.Table.Name = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
-                foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
+                MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.MetaData, null).DefaultRelationalModel;
+                foreach (MetaPersistentType type in model.PersistentTypes)
                 {
-                    XmlElement field = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
-                    member.Column.Name = Extension(field == null ? new XmlElement[0] : field.GetElementsByTagName("*").OfType<XmlElement>(), "jdbc-column-name") ?? member.Column.Name;
+                    XmlElement mapped = this.mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
+                        .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
+                    type.Table.Name = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                    foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
+                    {
+                        XmlElement mappedField = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
+                        member.Column.Name = Extension(mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>(), "jdbc-column-name") ?? member.Column.Name;
+                    }
+                    if (!type.Members.OfType<MetaPrimitiveMember>().Any(m => m.IsIdentity))
+                    {
+                        type.Table.Columns.Insert(0, new MetaColumn(type.Name.ToLowerInvariant() + "_id", "int", false, null, null, null, true, false, false, null, null));
+                    }
+                    new MetaColumn("voa_version", "smallint", false, null, null, type.Table, false, false, false, null, null);
                 }
-                if (!type.Members.OfType<MetaPrimitiveMember>().Any(m => m.IsIdentity))
-                {
-                    type.Table.Columns.Insert(0, new MetaColumn(type.Name.ToLowerInvariant() + "_id", "int", false, null, null, null, true, false, false, null, null));
-                }
-                new MetaColumn("voa_version", "smallint", false, null, null, type.Table, false, false, false, null, null);
+                return model;
             }
-            return model;
         }
 
         private static IEnumerable<XmlElement> Children(XmlElement element, string name)

@@ -24,6 +24,7 @@ namespace Telerik.OpenAccess
     public partial class Database : IDisposable
     {
         private Assembly assembly;
+        private XmlElement[] mappings = new XmlElement[0];
 
         private Database(string connectionUrl)
         {
@@ -68,7 +69,10 @@ namespace Telerik.OpenAccess
             string url = data.ConnectionString
                 ? "Backend=" + data.Backend + ";ConnectionString=" + data.ConnectionParams
                 : "Backend=" + data.Backend + ";Server=" + data.ServerName + ";Database=" + data.DatabaseName + ";USER=" + data.User + ";PASSWORD=" + data.Password;
-            return new Database(url) { assembly = assembly };
+            // The mappings that the backend configuration names.
+            IEnumerable<string> names = configuration == null ? new string[0] : configuration.ChildNodes.OfType<XmlElement>().Where(n => n.LocalName == "mappingname").Select(n => n.InnerText);
+            XmlElement[] mappings = root.GetElementsByTagName("*").OfType<XmlElement>().Where(m => m.LocalName == "mapping" && names.Contains(m.GetAttribute("id"))).ToArray();
+            return new Database(url) { assembly = assembly, mappings = mappings };
         }
 
         public IObjectScope GetObjectScope()
@@ -235,7 +239,7 @@ namespace Telerik.OpenAccess
 
         /// <summary>
         /// Only the simplest OQL form, "SELECT * FROM &lt;Class&gt;Extent" with or without an alias:
-        /// the class's objects, read from the table that its default mapping gives; any other form
+        /// the class's objects, read from its table as the schema names it; any other form
         /// fails, as the stand-in has no OQL compiler.
         /// </summary>
         public IQuery GetOqlQuery(string oql)
@@ -250,8 +254,7 @@ namespace Telerik.OpenAccess
             {
                 throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
             }
-            MetaPersistentType metaType = new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.database.MetaData, null)
-                .DefaultRelationalModel.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
+            MetaPersistentType metaType = this.database.Schema.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
             List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
             string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM " + Quote(metaType.Table.Name);
             return new SqlQuery(this.database, sql, type, members.Select(m => m.Name).ToArray());
