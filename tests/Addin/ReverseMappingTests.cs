@@ -1,10 +1,12 @@
 using System;
+using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
+using Microsoft.CSharp;
 using MySqlConnector;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using Xunit;
@@ -22,8 +24,8 @@ namespace Tests.Addin
             using (MySqlConnection connection = new MySqlConnection(new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString))
             {
                 connection.Open();
-                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (id INT PRIMARY KEY, title VARCHAR(50));"
-                    + " CREATE TABLE " + database + ".product (id INT PRIMARY KEY, name VARCHAR(50))", connection).ExecuteNonQuery();
+                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50));"
+                    + " CREATE TABLE " + database + ".product (ProductID INT PRIMARY KEY, Name VARCHAR(50), CategoryID INT, FOREIGN KEY (CategoryID) REFERENCES " + database + ".category (CategoryID))", connection).ExecuteNonQuery();
             }
             string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop"));
@@ -43,7 +45,7 @@ namespace Tests.Addin
 
             // No window manager activates the windows (forms with a handle; a designer's root form has
             // none): each is activated once, as it would be, the
-            // schema choice is taken as offered, and the main form's list is read once loaded.
+            // schema choice is taken as offered, the main form's list is read once loaded and its classes generated.
             MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
             HashSet<Form> activated = new HashSet<Form>();
             string[] tables = null;
@@ -54,6 +56,8 @@ namespace Tests.Addin
                 {
                     if (form.GetType().Name == "OptionsForm")
                         form.DialogResult = DialogResult.OK;
+                    else if (form.GetType().Name == "ConfirmationForm")
+                        form.DialogResult = DialogResult.Yes;
                     else if (activated.Add(form))
                     {
                         // A form is activated after the tick, as the main form loads the schema
@@ -65,6 +69,7 @@ namespace Tests.Addin
                             {
                                 DataGridView grid = Descendants(form).OfType<DataGridView>().First();
                                 tables = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
+                                Descendants(form).OfType<Button>().First(b => b.Name == "buttonGenerate").PerformClick();
                                 form.Close();
                             }
                         }));
@@ -79,6 +84,11 @@ namespace Tests.Addin
             start.Dispose();
 
             Assert.Equal(new[] { database + ".category", database + ".product" }, tables);
+            // The generated classes build, the product with its category's reference.
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromFile(new CompilerParameters(new[] { typeof(Telerik.OpenAccess.PersistentAttribute).Assembly.Location }) { GenerateInMemory = true },
+                Directory.GetFiles(Path.Combine(folder, "Shop"), "*.cs"));
+            Assert.False(built.Errors.HasErrors);
+            Assert.Equal("Category", built.CompiledAssembly.GetType("Shop.Product").GetProperty("Category").PropertyType.Name);
         }
 
         private static IEnumerable<Control> Descendants(Control control)

@@ -102,7 +102,8 @@ namespace Telerik.OpenAccess.Sdk.Template
 				convertedData[iter.Key] = replace(iter.Value, extraMapping);
 			}
 
-            var writer = new StreamWriter(outputStream, Encoding.Default);
+            // UTF-8 as the callers read it back, without a byte order mark (it would land inside the merged class).
+            var writer = new StreamWriter(outputStream, new UTF8Encoding(false));
 
             try
             {

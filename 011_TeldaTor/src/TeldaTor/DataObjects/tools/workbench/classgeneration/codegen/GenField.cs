@@ -48,7 +48,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
         /// <summary> A field of a class; it adds itself to the class. A column makes it a basic field.</summary>
         public GenField(GenClass genClass, String name, RelationalColumn column)
         {
-            this.name = name;
+            // The field starts lower case, so that its property (first letter capitalised) differs.
+            this.name = WorkbenchUtils.fixFieldName(name, false);
             this.column = column;
             if (column != null)
             {
@@ -366,12 +367,21 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
                 props["propertyName"] = getFirstCap(name, false);
                 props["isPk"] = pk;
                 props["isVersion"] = version;
+                props["isNullable"] = props["isArrayType"] = false;
                 String templateDir = Model.getTemplateDir();
                 GenTypeBase type = genType as GenTypeBase;
-                if (type == null)
+                GenClass refClass = genType as GenClass;
+                if (type == null && refClass == null)
                     return new String[] { "", "" };
-                type.putParams(props);
+                genType.putParams(props);
                 generated = new String[2];
+                if (refClass != null)
+                {
+                    // A reference field: the referenced class gives the templates of a single field.
+                    generated[0] = TemplateUtils.templateMerge(templateDir + refClass.getDeclareTemplateDir(), refClass.getDeclareTemplateDescr(), props);
+                    generated[1] = TemplateUtils.templateMerge(templateDir + refClass.getAccessTemplateDir(), refClass.getAccessTemplateDescr(), props);
+                    return generated;
+                }
                 generated[0] = TemplateUtils.templateMerge(templateDir + type.getDeclareTemplateDir(), type.getDeclareTemplateDescr(), props);
                 generated[1] = TemplateUtils.templateMerge(templateDir + type.getAccessTemplateDir(), type.getAccessTemplateDescr(), props);
             }
