@@ -40,6 +40,8 @@ namespace Tests.Addin
                 "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + server + "</servername>" +
                 "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
                 "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
+            // The class generator's templates are below the install folder that the setup registers.
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             NewStart start = new NewStart();
             start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
