@@ -660,12 +660,13 @@ namespace Microsoft.VisualStudio.Modeling
 					Unresolved(context, m, simple);
 				}
 			}
-			// A connector whose link was read in short form (a new id) shows, as the framework finds it,
-			// the link of its class between its two shapes' subjects that no other connector shows.
+			// A connector whose link was read in short form (a new id) is given the link of its class
+			// between its two shapes' subjects that no other connector shows.
 			foreach (KeyValuePair<Moniker, SimpleMonikerResolver> pair in connectors)
 			{
 				Diagrams.BinaryLinkShape connector = (Diagrams.BinaryLinkShape)pair.Key.Link.GetRolePlayer(Diagrams.PresentationViewsSubject.PresentationDomainRoleId);
-				ModelElement from = connector.FromShape == null ? null : connector.FromShape.ModelElement, to = connector.ToShape == null ? null : connector.ToShape.ModelElement;
+				ModelElement from = connector.FromShape.ModelElement;
+				ModelElement to = connector.ToShape.ModelElement;
 				ElementLink shown = store.ElementDirectory.AllElements.OfType<ElementLink>().FirstOrDefault(l => l.GetDomainClass().IsDerivedFrom(pair.Key.Key.DomainClassId)
 					&& l.LinkedElements.Contains(from) && l.LinkedElements.Contains(to) && Diagrams.PresentationViewsSubject.GetPresentation(l).Count == 0);
 				if (shown != null)

@@ -46,7 +46,7 @@ namespace Tests.Addin
             // A plain field's column goes under the field itself, not into a reference of it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");
             Assert.False(view.Controls.Find("embeddedReferenceUserControl", true).Single().Visible);
-            view.Controls.Find("dbColumnUserControl", true).Single(c => c.Visible).Controls[0].Controls.OfType<TextBox>().First().Text = "product_name";
+            view.Controls.Find("dbColumnUserControl", true).Single(c => c.Visible).Controls.Find("textBoxColumnName", true).Single().Text = "product_name";
             dte.SolutionObject.Close(true);
             start.Dispose();
             Assert.Matches("<field name=\"name\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));

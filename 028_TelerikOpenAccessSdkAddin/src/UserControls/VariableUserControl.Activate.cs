@@ -1,4 +1,6 @@
+using System;
 using Telerik.OpenAccess.Sdk.Addin.Model;
+using Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 {
@@ -16,13 +18,14 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
             if (fieldBehavior != null)
                 fieldBehavior.Dispose();
             fieldBehavior = null;
-            if (!CheckBoxTransient.Checked && metadata.MdField != null)
-            {
-                fieldBehavior = new MdWrapper.MdComboBox(comboBoxFieldBehavior, metadata.MdField.GetBehavior, metadata.MdField.SetBehavior);
-                fieldBehavior.changedEventHandler += ControlChangedEvent;
-            }
             if (!CheckBoxTransient.Checked)
+            {
+                fieldBehavior = new MdComboBox(comboBoxFieldBehavior,
+                    new MdComboBox.GetMdValueCallback(metadata.MdField.GetBehavior),
+                    new MdComboBox.SetMdValueCallback(metadata.MdField.SetBehavior));
+                fieldBehavior.changedEventHandler += new EventHandler(ControlChangedEvent);
                 mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
+            }
             this.suppressCheckChangedEvent = false;
         }
     }

@@ -1,8 +1,8 @@
 // Stands in for the data-access runtime's metadata XML serializer: writes a container's tables
-// (with their columns and constraints), views, procedures, interfaces and persistent types (with their
-// primitive and navigation members and the interfaces they implement), associations, with their plain-valued properties, as XML
-// and reads them back, linking the items they refer to (a type's table, a member's column, an
-// association's ends, a constraint's tables and columns) by id.
+// (with their columns and constraints), views, procedures, interfaces and persistent types (with
+// their primitive and navigation members and the interfaces they implement), associations, with
+// their plain-valued properties, as XML and reads them back, linking the items they refer to (a
+// type's table, a member's column, an association's ends, a constraint's tables and columns) by id.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

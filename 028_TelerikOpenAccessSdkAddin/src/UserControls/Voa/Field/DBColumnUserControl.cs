@@ -48,6 +48,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
 			this.comboBoxColumns.SelectedIndexChanged += new EventHandler(this.comboBoxColumns_SelectedIndexChanged);
 			this.labelColumnName = this.AddLabel("Name:", 50);
 			this.textBoxColumnName = this.AddTextBox(50, "ColumnName");
+			this.textBoxColumnName.Name = "textBoxColumnName";
 			this.labelType = this.AddLabel("Type:", 80);
 			this.comboBoxType = this.AddComboBox(80, "ColumnType");
 			this.labelSqlType = this.AddLabel("SQL Type:", 110);
@@ -112,7 +113,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
 			this.cols = new IMdColumn[0];
 			if (mdField != null)
 			{
-				IMdRelationalRef jdbcRef = mdField._getJdbcRef();
+				int category = mdField.getCategory();
+				bool isRef = category == (int)MapCategories.RefType || category == (int)MapCategories.InterfaceType;
+				IMdRelationalRef jdbcRef = isRef ? mdField._getJdbcRef() : null;
 				if (jdbcRef != null && jdbcRef._getRefCols() != null && jdbcRef._getRefCols().Length > 0)
 				{
 					this.cols = jdbcRef._getRefCols();

@@ -3612,7 +3612,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
 
         /// <summary>
         /// Builds a reference view from the runtime columns: polymorphic references get no
-        /// referenced class, and a field that is no reference gets none (null).
+        /// referenced class, and fields that are not references get neither a class nor columns.
         /// </summary>
         public virtual IMdRelationalRef _getJdbcRef() {
             RelationalField rf = getJdbcField();
@@ -3624,8 +3624,6 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
                 refCls = null;
             } else if (rf is RelationalRefField) {
                 cols = relationalField == null ? null : rf.mainTableCols;
-            } else if (category != MdStatics.CATEGORY_REFERENCE && category != MdStatics.CATEGORY_POLY_REFERENCE) {
-                return null;
             } else {
                 cols = null;
                 refCls = null;

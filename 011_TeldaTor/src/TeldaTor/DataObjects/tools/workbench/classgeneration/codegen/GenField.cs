@@ -48,7 +48,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
         /// <summary> A field of a class; it adds itself to the class. A column makes it a basic field.</summary>
         public GenField(GenClass genClass, String name, RelationalColumn column)
         {
-            // The field starts lower case, so that its property (first letter capitalised) differs.
+            // The field name as the workbench fixes it: first letter lower case (so that its property,
+            // first letter capitalised, differs), voaVersion and voaClass renamed, a reserved word + "1".
             this.name = WorkbenchUtils.fixFieldName(name, false);
             this.column = column;
             if (column != null)
@@ -374,16 +375,14 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
                 if (type == null && refClass == null)
                     return new String[] { "", "" };
                 genType.putParams(props);
+                // A reference field: the referenced class gives the templates of a single field.
+                String declareDir = refClass != null ? refClass.getDeclareTemplateDir() : type.getDeclareTemplateDir();
+                String declareDescr = refClass != null ? refClass.getDeclareTemplateDescr() : type.getDeclareTemplateDescr();
+                String accessDir = refClass != null ? refClass.getAccessTemplateDir() : type.getAccessTemplateDir();
+                String accessDescr = refClass != null ? refClass.getAccessTemplateDescr() : type.getAccessTemplateDescr();
                 generated = new String[2];
-                if (refClass != null)
-                {
-                    // A reference field: the referenced class gives the templates of a single field.
-                    generated[0] = TemplateUtils.templateMerge(templateDir + refClass.getDeclareTemplateDir(), refClass.getDeclareTemplateDescr(), props);
-                    generated[1] = TemplateUtils.templateMerge(templateDir + refClass.getAccessTemplateDir(), refClass.getAccessTemplateDescr(), props);
-                    return generated;
-                }
-                generated[0] = TemplateUtils.templateMerge(templateDir + type.getDeclareTemplateDir(), type.getDeclareTemplateDescr(), props);
-                generated[1] = TemplateUtils.templateMerge(templateDir + type.getAccessTemplateDir(), type.getAccessTemplateDescr(), props);
+                generated[0] = TemplateUtils.templateMerge(templateDir + declareDir, declareDescr, props);
+                generated[1] = TemplateUtils.templateMerge(templateDir + accessDir, accessDescr, props);
             }
             return generated;
         }
