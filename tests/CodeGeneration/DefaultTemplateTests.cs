@@ -1,12 +1,17 @@
 using System;
+using System.CodeDom.Compiler;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using Microsoft.CSharp;
 using Microsoft.VisualStudio.OLE.Interop;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.Win32;
+using Mono.TextTemplating;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
+using Telerik.OpenAccess;
+using Telerik.OpenAccess.CodeGeneration;
 using Telerik.VS.Data.Design;
 using VisualStudioStandIn;
 using Xunit;
@@ -24,10 +29,10 @@ namespace Tests.CodeGeneration
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
-            // An interface of the model, with a property, that Product implements.
-            Guid priced = Guid.NewGuid();
-            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + priced + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + priced + "\" Name=\"IPriced\">"
-                + "<Item Kind=\"Telerik.OpenAccess.Metadata.MetaPrimitiveMember\" PropertyName=\"Price\" Id=\"" + Guid.NewGuid() + "\" Name=\"_price\" ClrType=\"" + typeof(decimal).AssemblyQualifiedName + "\" /></Item>\n  </orm>"));
+            // An interface of the model, with Product's property, that Product implements.
+            Guid named = Guid.NewGuid();
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + named + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + named + "\" Name=\"INamed\">"
+                + "<Item Kind=\"Telerik.OpenAccess.Metadata.MetaPrimitiveMember\" PropertyName=\"Name\" Id=\"" + Guid.NewGuid() + "\" Name=\"_name\" ClrType=\"" + typeof(string).AssemblyQualifiedName + "\" /></Item>\n  </orm>"));
             EnvDTE.ProjectItem item = new Dte(folder).Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
             PackageManager.Package = new LoadedPackage();
 
@@ -43,10 +48,17 @@ namespace Tests.CodeGeneration
 
             Assert.Contains("public partial class ShopModel : OpenAccessContext", code);
             Assert.Contains("public IQueryable<Product> Products", code);
-            Assert.Contains("public partial class Product : IPriced\n", code);
+            Assert.Contains("public partial class Product : INamed\n", code);
             Assert.Contains("public virtual string Name { get; set; }", code);
             Assert.Contains("public partial class Category\n", code);
-            Assert.Contains("public partial interface IPriced\n    {\n        decimal Price { get; set; }\n    }", code);
+            Assert.Contains("public partial interface INamed\n    {\n        string Name { get; set; }\n    }", code);
+            // The code builds against the runtime, and part 015's host (I1), which imports EnvDTE into
+            // every template, writes the same.
+            var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
+            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(options, code).Errors);
+            string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
+            var host = new TextTemplatingHost { TemplateFile = Path.Combine(folder, "Shop", "Shop.tt") };
+            Assert.Equal(code, new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), host)?.Replace("\r", ""));
         }
 
         private class LoadedPackage : IDataPackage

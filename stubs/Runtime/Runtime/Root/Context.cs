@@ -1,5 +1,5 @@
-// Stands in for the data-access runtime's context types (metadata side only: the context's model
-// and the CLR types of its persistent classes) and its inheritance worker.
+// Stands in for the data-access runtime's context types (the context's model, the CLR types of its
+// persistent classes and their objects, read as a list) and its inheritance worker.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +46,19 @@ namespace Telerik.OpenAccess
                 throw new OpenAccessException("'" + fullName + "' is not a persistent type of the model.");
             }
             return Telerik.OpenAccess.RT.TypeResolver.ResolveTypeName(fullName, false);
+        }
+
+        /// <summary>
+        /// The objects of a persistent class, read through the context's connection from its table
+        /// and columns as the model's metadata names them, as the extent query reads them.
+        /// </summary>
+        public IQueryable<T> GetAll<T>()
+        {
+            MetaPersistentType type = this.Metadata.PersistentTypes.First(p => p.FullName == typeof(T).FullName);
+            List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(type).Where(m => m.Column != null).ToList();
+            string sql = "SELECT " + string.Join(", ", members.Select(m => "`" + m.Column.Name + "`")) + " FROM `" + type.Table.Name + "`";
+            Database database = Database.Get(this.ConnectionString, this.BackendConfiguration, this.Metadata);
+            return new SqlQuery(database, sql, typeof(T), members.Select(m => m.PropertyName).ToArray()).Execute().Cast<T>().AsQueryable();
         }
     }
 
