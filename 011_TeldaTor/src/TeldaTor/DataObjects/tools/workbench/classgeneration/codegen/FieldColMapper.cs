@@ -7,13 +7,21 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
     /// <summary> Maps one field (or the part of it a <see cref="GenMapper"/> names) to a column.</summary>
     public class FieldColMapper
     {
+        private readonly GenMapper mapper;
         private RelationalColumn mappedCol;
         private readonly MdValue column;
 
         public FieldColMapper(GenMapper mapper, RelationalColumn mappedCol)
         {
+            this.mapper = mapper;
             this.mappedCol = mappedCol;
             this.column = new MdValue(mappedCol == null ? null : mappedCol.name);
+        }
+
+        /// <summary> The field of the mapped column: for a reference, the referenced class's key field.</summary>
+        public virtual GenMapper getMapper()
+        {
+            return mapper;
         }
 
         public virtual RelationalColumn getMappedCol()

@@ -409,6 +409,12 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
                 createExtElement(fieldEle, MDStatics.DOM_AUTOINC, "true");
             if (column != null && action == ACTION_ADD)
                 addColumn(fieldEle, column, Model.SqlDriver, Model.Backend.ToString());
+            // A reference: a jdbc-ref per referenced key field, holding the column that refers to it.
+            if (action == ACTION_REF && genType is GenClass)
+            {
+                foreach (FieldColMapper mapper in mapping)
+                    addColumn(createExtElement(fieldEle, "jdbc-ref", mapper.getMapper().getMappingShortDescr()), mapper.getMappedCol(), Model.SqlDriver, Model.Backend.ToString());
+            }
             return fieldEle;
         }
 
