@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using System.Xml;
 using EnvDTE;
 using Microsoft.CSharp;
 using MySqlConnector;
@@ -40,7 +41,9 @@ namespace Tests.Addin
                 "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + server + "</servername>" +
                 "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
                 "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
-            // The class generator's templates are below the install folder that the setup registers.
+            // The class generator's templates are below the install folder that the setup registers
+            // (in a registry of the test's own).
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             NewStart start = new NewStart();
             start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
@@ -83,6 +86,7 @@ namespace Tests.Addin
             bool handled = false;
             ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Reverse_Mapping__Tables_to_Classes", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
             timer.Dispose();
+            start.Dte.SolutionObject.Close(true);
             start.Dispose();
 
             Assert.Equal(new[] { database + ".category", database + ".product" }, tables);
@@ -91,6 +95,11 @@ namespace Tests.Addin
                 Directory.GetFiles(Path.Combine(folder, "Shop"), "*.cs"));
             Assert.False(built.Errors.HasErrors);
             Assert.Equal("Category", built.CompiledAssembly.GetType("Shop.Product").GetProperty("Category").PropertyType.Name);
+            // The config maps them, in the mapping its backend configuration now names.
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(folder, "Shop", "App.config"));
+            Assert.Equal("mysqlMapping", config.SelectSingleNode("//backendconfiguration/mappingname").InnerText);
+            Assert.Equal(new[] { database + ".category", database + ".product" }, config.SelectNodes("//mapping[@id='mysqlMapping']/namespace[@name='Shop']/class/extension[@key='jdbc-table-name']/@value").Cast<XmlNode>().Select(n => n.Value));
         }
 
         private static IEnumerable<Control> Descendants(Control control)

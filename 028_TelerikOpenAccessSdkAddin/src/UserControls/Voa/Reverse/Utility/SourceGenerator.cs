@@ -2,20 +2,24 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows.Forms;
+using System.Xml;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.codegen;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree;
 using TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure;
+using Telerik.OpenAccess.Sdk.Addin.Config;
 using Telerik.OpenAccess.Sdk.Addin.Model;
+using Telerik.OpenAccess.Sdk.Dom.output;
 
 namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
 {
     /// <summary>
     /// Writes what the reverse engineering window decided: the source files of the selected
-    /// classes (backing up the files of removed and renamed classes), a static method per stored
-    /// procedure to generate, the settings file as a project item, and the project items and
-    /// assembly references the generated code needs.
+    /// classes (backing up the files of removed and renamed classes) and their mapping in the
+    /// project's config, a static method per stored procedure to generate, the settings file as a
+    /// project item, and the project items and assembly references the generated code needs.
     /// </summary>
     internal class SourceGenerator
     {
@@ -97,7 +101,43 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
                     }
                 }
             }
+            if (project != null)
+            {
+                UpdateConfig(mapped);
+            }
             return true;
+        }
+
+        /// <summary>
+        /// Puts each generated class's mapping element (a locked class's merged one) into the first
+        /// mapping that the project's backend configuration names, under its namespace, in place of
+        /// the class's earlier element; a backend configuration naming none gets one, as the
+        /// forward mapping saves it.
+        /// </summary>
+        private void UpdateConfig(ArrayList mapped)
+        {
+            XmlDocument doc = project.Config.Load();
+            XmlNode backend = MappingXmlHelper.GetBackendConfigurationXmlNode(doc, ConnectionDataManager.GetConnectionData(project).BackendConfigurationName);
+            XmlElement mapping = MappingXmlHelper.GetMappingXmlElements(backend.ParentNode.ParentNode, MappingXmlHelper.GetMappingNames(backend)).FirstOrDefault(m => m != null);
+            if (mapping == null)
+            {
+                string id = MappingXmlHelper.DefaultMappingname((XmlElement)backend);
+                MappingXmlHelper.CreateMappingnameXmlElement(backend, id);
+                mapping = (XmlElement)MappingXmlHelper.GetMappingsXmlElement(backend.ParentNode.ParentNode, true).AppendChild(doc.CreateElement("mapping", backend.NamespaceURI));
+                mapping.SetAttribute("id", id);
+            }
+            MappingXmlHelper.RemoveClassNodesFromBackendConfiguration(backend, new ArrayList(mapped.Cast<ReverseAction>().Select(a => a.GenClass.getFullName()).ToArray()));
+            foreach (ReverseAction action in mapped)
+            {
+                XmlElement ns = mapping.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName == "namespace" && e.GetAttribute("name") == action.GenClass.getPackageName());
+                if (ns == null)
+                {
+                    ns = (XmlElement)mapping.AppendChild(doc.CreateElement("namespace", mapping.NamespaceURI));
+                    ns.SetAttribute("name", action.GenClass.getPackageName());
+                }
+                ns.AppendChild(new DotNetDOMOutputter(mapping.NamespaceURI).output(action.GenClass.getTreeLevel2().getElement(), doc));
+            }
+            project.Config.Update(doc);
         }
 
         public bool GenerateProcedures()
