@@ -72,9 +72,11 @@ namespace Host
                 {
                     string[] names = steps.Where(a => a.StartsWith("select=")).SelectMany(a => a.Substring(7).Split(',')).ToArray();
                     IEnumerable<ModelElement> elements = opened.DocData.Store.ElementDirectory.AllElements;
-                    List<object> selection = elements.OfType<PresentationElement>()
-                        .Where(e => names.Contains(NameOf(e.Subject))).Cast<object>().ToList();
-                    List<object> items = elements.Where(e => names.Contains(NameOf(DomainClassInfo.FindEmbeddingElement(e)) + "." + NameOf(e))).Cast<object>().ToList();
+                    // In the order named: the first is the selection's primary item.
+                    List<object> selection = names.SelectMany(n => elements.OfType<PresentationElement>()
+                        .Where(e => NameOf(e.Subject) == n)).Cast<object>().ToList();
+                    List<object> items = names.SelectMany(n => elements
+                        .Where(e => NameOf(DomainClassInfo.FindEmbeddingElement(e)) + "." + NameOf(e) == n)).Cast<object>().ToList();
                     opened.SetSelectedComponents(names.Length > 0 ? selection.Concat(items).ToList() : new List<object> { opened.CurrentDiagram });
                     Console.WriteLine("selected: " + (names.Length > 0 ? selection.Count + " shapes, " + items.Count + " compartment items" : "the diagram"));
                 }

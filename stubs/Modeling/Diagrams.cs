@@ -1014,7 +1014,8 @@ namespace Microsoft.VisualStudio.Modeling.Diagrams
 		public Diagram Diagram { get { return this.DiagramView.Diagram; } }
 		public Diagram0Selection Selection { get; private set; }
 		public float ZoomFactor { get; set; }
-		/// <summary>The diagram's area visible in the view: from the origin (the view does not scroll here), the view's client size in inches (96 pixels each) at the zoom factor.</summary>
+		/// <summary>The diagram's area visible in the view: from the origin (the view does not scroll
+		/// here), the view's client size in inches (96 pixels each) at the zoom factor.</summary>
 		public RectangleD ViewBounds { get { return new RectangleD(0, 0, this.DiagramView.ClientSize.Width / (96.0 * this.ZoomFactor), this.DiagramView.ClientSize.Height / (96.0 * this.ZoomFactor)); } }
 		public MouseAction ActiveMouseAction { get; set; }
 		public Diagram0Selection HighlightedShapes { get; private set; } = new Diagram0Selection();

@@ -89,7 +89,8 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 		protected DiagramDocView CurrentDocView { get { return ModelingDocView.Active as DiagramDocView; } }
 		protected ModelingDocData CurrentDocData { get { return this.CurrentDocView == null ? null : this.CurrentDocView.DocData; } }
 		protected System.Collections.ICollection CurrentSelection { get { return this.CurrentDocView == null ? new object[0] : this.CurrentDocView.GetSelectedComponents(); } }
-		protected object SingleSelection { get { return this.CurrentSelection.Count == 1 ? this.CurrentSelection.OfType<object>().First() : null; } }
+		/// <summary>The selection's primary item (its first), however many items are selected.</summary>
+		protected object SingleSelection { get { return this.CurrentDocView == null ? null : this.CurrentDocView.PrimarySelection; } }
 
 		public void Initialize()
 		{

@@ -118,7 +118,7 @@ namespace Tests.Designer
         }
 
         [Fact]
-        public void LayoutCommandMovesTheOverlappingShapesApartAndRoutesTheConnectorBetweenThem()
+        public void LayoutCommandMovesTheOverlappingShapesApartAndAlignLeftLinesThemUpOnThePrimary()
         {
             // The sample's two class shapes lie on each other at the origin.
             string file = CopyShopModel();
@@ -136,6 +136,16 @@ namespace Tests.Designer
             RectangleD connector = docView.CurrentDiagram.NestedChildShapes.OfType<AssociationConnector>().Single().AbsoluteBounds;
             Assert.Equal(Math.Min(classes[0].Right, classes[1].Right), connector.Left, 6);
             Assert.Equal(Math.Max(classes[0].Left, classes[1].Left), connector.Right, 6);
+
+            // Both shapes selected, the second first: the command is enabled (status 3), and the
+            // primary's left edge is taken by both.
+            ClassShape[] shapes = docView.CurrentDiagram.NestedChildShapes.OfType<ClassShape>().Reverse().ToArray();
+            docView.SetSelectedComponents(shapes);
+            OleMenuCommand alignLeft = (OleMenuCommand)((IMenuCommandService)((IServiceProvider)package)
+                .GetService(typeof(IMenuCommandService))).FindCommand(StandardCommands.AlignLeft);
+            Assert.Equal(3, alignLeft.OleStatus & 3);
+            alignLeft.Invoke();
+            Assert.Equal(new[] { classes[1].Left, classes[1].Left }, shapes.Select(s => s.AbsoluteBounds.Left));
         }
 
         [Fact]
