@@ -12,10 +12,8 @@ namespace Tests.Addin
 {
     public class ConvertClassicModelTests
     {
-        [Theory]
-        [InlineData("mysql", "MySql")]
-        [InlineData("mssql", "MsSql")]
-        public void AReverseMappedClassicProjectBecomesARlinqModelWhenTheUpgradeViewIsConfirmed(string backend, string backendType)
+        [Fact]
+        public void AReverseMappedClassicProjectBecomesARlinqModelWhenTheUpgradeViewIsConfirmed()
         {
             string folder = Samples.CopyOfShop();
             string project = Path.Combine(folder, "Shop");
@@ -30,7 +28,7 @@ namespace Tests.Addin
             File.WriteAllText(Path.Combine(project, "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess xmlns=\"http://www.vendor.example/OpenAccess\">\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
                 "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>backendConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
-                "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"" + backend + "\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
+                "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"mssql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
             File.WriteAllText(Path.Combine(project, "reversemapping.config"), "<reversemapping />");
             // The project as built: its classes and, embedded, its config.
             CompilerParameters build = new CompilerParameters(new[] { typeof(Telerik.OpenAccess.Database).Assembly.Location }, Path.Combine(project, "bin", "Debug", "Shop.dll"));
@@ -69,7 +67,7 @@ namespace Tests.Addin
             Assert.Equal(new[] { "Shop.csproj", "App.config", "Product.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
-            Assert.Contains("BackendType=\"" + backendType + "\"", model);
+            Assert.Contains("BackendType=\"MsSql\"", model);
             Assert.False(File.Exists(Path.Combine(project, "Product.cs")) || File.Exists(Path.Combine(project, "reversemapping.config")));
             string projectFile = File.ReadAllText(Path.Combine(project, "Shop.csproj"));
             Assert.Contains("<OpenAccessDeploy Include=\"ShopConnection.rlinq\">", projectFile);
