@@ -36,9 +36,11 @@ namespace Tests.Runtime
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess>\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
                 "        <connectionString>Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\"><mappingname>mysqlMapping</mappingname></backendconfiguration>\n    </backendconfigurations>\n" +
-                // The mapping as the mapping window writes it: a table name and a column name.
+                // The mapping as the mapping window writes it: a table name, a column's name, length and scale.
                 "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" xmlns=\"http://www.telerik.com/OpenAccess\"><namespace name=\"Shop\"><class name=\"Product\"><field name=\"name\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\">" +
-                "<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" /></extension></field><extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" /></class></namespace></mapping>\n    </mappings>\n  </openaccess>\n</configuration>\n");
+                "<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" /><extension vendor-name=\"valvirel\" key=\"jdbc-length\" value=\"80\" /></extension></field>" +
+                "<field name=\"price\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\"><extension vendor-name=\"valvirel\" key=\"jdbc-scale\" value=\"2\" /></extension></field>" +
+                "<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" /></class></namespace></mapping>\n    </mappings>\n  </openaccess>\n</configuration>\n");
             // The project's output as its build leaves it.
             CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
@@ -72,13 +74,16 @@ namespace Tests.Runtime
                 using (MySqlConnection connection = new MySqlConnection(admin))
                 {
                     connection.Open();
-                    MySqlCommand command = new MySqlCommand("SELECT TABLE_NAME, COLUMN_NAME, COLUMN_KEY FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);
+                    // An update of the unchanged project alters no column: one altered would lose its comment.
+                    new MySqlCommand("ALTER TABLE `" + database + "`.Category MODIFY category_id int NOT NULL COMMENT 'kept'", connection).ExecuteNonQuery();
+                    ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Update_Database", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+                    MySqlCommand command = new MySqlCommand("SELECT TABLE_NAME, COLUMN_NAME, COLUMN_KEY, COLUMN_TYPE, COLUMN_COMMENT FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);
                     command.Parameters.AddWithValue("@database", database);
                     using (MySqlDataReader reader = command.ExecuteReader())
                     {
                         while (reader.Read())
                         {
-                            columns.Add(reader.GetString(0) + "." + reader.GetString(1) + " " + reader.GetString(2));
+                            columns.Add(reader.GetString(0) + "." + reader.GetString(1) + " " + reader.GetString(2) + " " + reader.GetString(3) + " " + reader.GetString(4));
                         }
                     }
                 }
@@ -95,9 +100,10 @@ namespace Tests.Runtime
             }
 
             // A class without identity field has the internal key; each class has the version column.
-            Assert.Equal(new[] { "Category.category_id PRI", "Category.title ", "Category.voa_version ", "ProductTable.id PRI", "ProductTable.product_name ", "ProductTable.price ", "ProductTable.category ", "ProductTable.voa_version " }, columns);
-            // The command's information box, not an error box.
-            Assert.Equal(new[] { "OK Telerik Data Access Message" }, shown);
+            Assert.Equal(new[] { "Category.category_id PRI int(11) kept", "Category.title  varchar(255) ", "Category.voa_version  smallint(6) ", "ProductTable.id PRI int(11) ",
+                "ProductTable.product_name  varchar(80) ", "ProductTable.price  decimal(20,2) ", "ProductTable.category  int(11) ", "ProductTable.voa_version  smallint(6) " }, columns);
+            // The commands' information boxes, not error boxes.
+            Assert.Equal(new[] { "OK Telerik Data Access Message", "OK Telerik Data Access Message" }, shown);
         }
     }
 }

@@ -76,6 +76,12 @@ namespace Telerik.OpenAccess.Config
             this.connectionId = connectionId;
         }
 
+        /// <summary>A reader of a section already read (as an assembly embeds it).</summary>
+        internal ConfigManager(XmlElement root)
+        {
+            this.root = root;
+        }
+
         public static string[] SupportedProviderNames
         {
             get { return ConfigDefs.ProviderNamesForBackendMap.Values.SelectMany(v => v).Distinct().ToArray(); }
@@ -179,7 +185,7 @@ namespace Telerik.OpenAccess.Config
             List<XmlElement> nodes = new List<XmlElement>();
             if (backendConfigurationNode != null)
             {
-                foreach (XmlNode name in backendConfigurationNode.SelectNodes("mappingname"))
+                foreach (XmlNode name in backendConfigurationNode.SelectNodes("*[local-name()='mappingname']"))
                 {
                     XmlNode mapping = XPathQueries.GetMapping(this.GetOpenAccessRootElement(), name.InnerText);
                     if (mapping != null)
@@ -215,10 +221,10 @@ namespace Telerik.OpenAccess.Config.Xml
             return Find(root, "backendconfigurations/backendconfiguration", name);
         }
 
-        /// <summary>The mapping of that id, in no namespace or in the one the tooling saves it in.</summary>
+        /// <summary>The mapping of that id, in the section's namespace or in the one the tooling saves it in.</summary>
         public static XmlNode GetMapping(XmlNode root, string name)
         {
-            return Find(root, "mappings/*[local-name()='mapping']", name);
+            return Find(root, "*[local-name()='mappings']/*[local-name()='mapping']", name);
         }
 
         private static XmlElement Find(XmlNode root, string path, string id)

@@ -42,9 +42,11 @@ namespace Telerik.OpenAccess
 
         /// <summary>
         /// The tables of the persistent classes of the assembly: their default mapping under the names
-        /// that the config's mapping elements give (a class's "jdbc-table-name", a field's
-        /// "jdbc-column-name"), with the columns the mapping has by default: the internal key
-        /// "&lt;class&gt;_id" of a class without identity field and the version column "voa_version".
+        /// and sizes that the config's mapping elements give (a class's "jdbc-table-name", a field's
+        /// "jdbc-column-name", "jdbc-length" and "jdbc-scale"), with the columns the mapping has by
+        /// default: the internal key "&lt;class&gt;_id" of a class without identity field and, unless
+        /// its "jdbc-optimistic-locking" is other than version, the version column "voa_version". A
+        /// class marked "jdbc-do-not-create-table" does not update its table.
         /// </summary>
         internal MetadataContainer Schema
         {
@@ -56,16 +58,25 @@ namespace Telerik.OpenAccess
                     XmlElement mapped = this.mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
                         .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
                     type.Table.Name = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                    type.ShouldUpdateSchema = Extension(Children(mapped, "extension"), "jdbc-do-not-create-table") != "true";
                     foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
                     {
                         XmlElement mappedField = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
-                        member.Column.Name = Extension(mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>(), "jdbc-column-name") ?? member.Column.Name;
+                        IEnumerable<XmlElement> extensions = mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>();
+                        member.Column.Name = Extension(extensions, "jdbc-column-name") ?? member.Column.Name;
+                        int size;
+                        member.Column.Length = int.TryParse(Extension(extensions, "jdbc-length"), out size) ? size : member.Column.Length;
+                        member.Column.Scale = int.TryParse(Extension(extensions, "jdbc-scale"), out size) ? size : member.Column.Scale;
                     }
                     if (!type.Members.OfType<MetaPrimitiveMember>().Any(m => m.IsIdentity))
                     {
                         type.Table.Columns.Insert(0, new MetaColumn(type.Name.ToLowerInvariant() + "_id", "int", false, null, null, null, true, false, false, null, null));
                     }
-                    new MetaColumn("voa_version", "smallint", false, null, null, type.Table, false, false, false, null, null);
+                    string locking = Extension(Children(mapped, "extension"), "jdbc-optimistic-locking");
+                    if (string.IsNullOrEmpty(locking) || locking == "version")
+                    {
+                        type.Table.Columns.Add(new MetaColumn("voa_version", "smallint", false, null, null, null, false, false, false, null, null));
+                    }
                 }
                 return model;
             }

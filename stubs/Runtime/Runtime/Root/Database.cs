@@ -15,6 +15,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml;
 using MySqlConnector;
+using Telerik.OpenAccess.Config;
 using Telerik.OpenAccess.Config.Connection;
 using Telerik.OpenAccess.Exceptions;
 using Telerik.OpenAccess.Metadata;
@@ -69,9 +70,7 @@ namespace Telerik.OpenAccess
             string url = data.ConnectionString
                 ? "Backend=" + data.Backend + ";ConnectionString=" + data.ConnectionParams
                 : "Backend=" + data.Backend + ";Server=" + data.ServerName + ";Database=" + data.DatabaseName + ";USER=" + data.User + ";PASSWORD=" + data.Password;
-            // The mappings that the backend configuration names.
-            IEnumerable<string> names = configuration == null ? new string[0] : configuration.ChildNodes.OfType<XmlElement>().Where(n => n.LocalName == "mappingname").Select(n => n.InnerText);
-            XmlElement[] mappings = root.GetElementsByTagName("*").OfType<XmlElement>().Where(m => m.LocalName == "mapping" && names.Contains(m.GetAttribute("id"))).ToArray();
+            XmlElement[] mappings = new ConfigManager(root).GetMappingNodesFromBackendConfiguration(configuration, true);
             return new Database(url) { assembly = assembly, mappings = mappings };
         }
 

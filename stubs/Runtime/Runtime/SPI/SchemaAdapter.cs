@@ -91,10 +91,10 @@ namespace Telerik.OpenAccess.SPI
     }
 
     /// <summary>
-    /// The schema of a project follows the persistent classes of its assembly: their default
-    /// mapping, under the names the config's mapping gives, gives the tables, which are created (or the database migrated to them) on the
-    /// connection that the project's config names. A database is looked up on the server and
-    /// created when it is missing.
+    /// The schema of a project follows the persistent classes of its assembly: their tables are
+    /// their default mapping under the names and sizes that the config's mapping gives. These
+    /// tables are created, or the database migrated to them, on the connection that the project's
+    /// config names. A database is looked up on the server and created when it is missing.
     /// </summary>
     internal class SchemaAdapter : ISchemaAdapter
     {
