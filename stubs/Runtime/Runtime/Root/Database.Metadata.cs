@@ -57,7 +57,10 @@ namespace Telerik.OpenAccess
                 {
                     XmlElement mapped = this.mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
                         .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
-                    type.Table.Name = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                    // A table name may name its schema ("shop.Product", as reverse mapping writes it).
+                    string tableName = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                    type.Table.SchemaName = tableName.Contains('.') ? tableName.Substring(0, tableName.LastIndexOf('.')) : type.Table.SchemaName;
+                    type.Table.Name = tableName.Substring(tableName.LastIndexOf('.') + 1);
                     type.ShouldUpdateSchema = Extension(Children(mapped, "extension"), "jdbc-do-not-create-table") != "true";
                     foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
                     {
@@ -129,12 +132,12 @@ namespace Telerik.OpenAccess
             }
         }
 
-        private static string IdentityField(Type type)
+        internal static string IdentityField(Type type)
         {
             return ((PersistentAttribute)type.GetCustomAttributes(typeof(PersistentAttribute), false)[0]).IdentityField;
         }
 
-        private static IEnumerable<FieldInfo> PersistentFields(Type type)
+        internal static IEnumerable<FieldInfo> PersistentFields(Type type)
         {
             return type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
                 .Where(f => !f.IsDefined(typeof(TransientAttribute), false) && !f.IsDefined(typeof(CompilerGeneratedAttribute), false));

@@ -255,7 +255,8 @@ namespace Telerik.OpenAccess
             }
             MetaPersistentType metaType = this.database.Schema.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
             List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
-            string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM " + Quote(metaType.Table.Name);
+            string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM "
+                + (string.IsNullOrEmpty(metaType.Table.SchemaName) ? "" : Quote(metaType.Table.SchemaName) + ".") + Quote(metaType.Table.Name);
             return new SqlQuery(this.database, sql, type, members.Select(m => m.Name).ToArray());
         }
 
@@ -339,7 +340,18 @@ namespace Telerik.OpenAccess
                     continue;
                 }
                 object value = row[i] is DBNull ? null : row[i];
-                if (value != null && !memberType.IsInstanceOfType(value))
+                if (value != null && this.database.PersistentTypes.Contains(memberType))
+                {
+                    // A reference: the referenced object, its identity field holding the key read.
+                    object referenced = Activator.CreateInstance(memberType, true);
+                    FieldInfo key = Database.PersistentFields(memberType).FirstOrDefault(f => string.Equals(f.Name, Database.IdentityField(memberType), StringComparison.OrdinalIgnoreCase));
+                    if (key != null)
+                    {
+                        key.SetValue(referenced, Convert.ChangeType(value, key.FieldType));
+                    }
+                    value = referenced;
+                }
+                else if (value != null && !memberType.IsInstanceOfType(value))
                 {
                     value = Convert.ChangeType(value, Nullable.GetUnderlyingType(memberType) ?? memberType);
                 }
