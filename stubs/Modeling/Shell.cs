@@ -675,6 +675,9 @@ namespace Microsoft.VisualStudio.Modeling.Shell
 				return VSConstants.E_FAIL;
 			}
 			docData.EditorFactory = this;
+			// As the shell registers the document: with its project's hierarchy and item id.
+			docData.Hierarchy = pvHier;
+			docData.ItemId = itemid;
 			docData.LoadFile(pszMkDocument);
 			ModelingDocView view = this.CreateDocView(docData, pszPhysicalView ?? string.Empty, out pbstrEditorCaption);
 			view.LoadView();
