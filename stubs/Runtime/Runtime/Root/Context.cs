@@ -55,10 +55,8 @@ namespace Telerik.OpenAccess
         public IQueryable<T> GetAll<T>()
         {
             MetaPersistentType type = this.Metadata.PersistentTypes.First(p => p.FullName == typeof(T).FullName);
-            List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(type).Where(m => m.Column != null).ToList();
-            string sql = "SELECT " + string.Join(", ", members.Select(m => "`" + m.Column.Name + "`")) + " FROM `" + type.Table.Name + "`";
             Database database = Database.Get(this.ConnectionString, this.BackendConfiguration, this.Metadata);
-            return new SqlQuery(database, sql, typeof(T), members.Select(m => m.PropertyName).ToArray()).Execute().Cast<T>().AsQueryable();
+            return SqlQuery.Extent(database, type, typeof(T), m => m.PropertyName).Execute().Cast<T>().AsQueryable();
         }
     }
 

@@ -163,12 +163,12 @@ namespace Telerik.OpenAccess
             return Quote(column.Name) + " " + type + (column.IsNullable == false ? " NOT NULL" : " NULL");
         }
 
-        private static string Quote(MetaTable table)
+        internal static string Quote(MetaTable table)
         {
             return string.IsNullOrEmpty(table.SchemaName) ? Quote(table.Name) : Quote(table.SchemaName) + "." + Quote(table.Name);
         }
 
-        private static string Quote(string name)
+        internal static string Quote(string name)
         {
             return "`" + name.Replace("`", "``") + "`";
         }

@@ -254,15 +254,7 @@ namespace Telerik.OpenAccess
                 throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
             }
             MetaPersistentType metaType = this.database.Schema.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
-            List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
-            string sql = "SELECT " + string.Join(", ", members.Select(m => Quote(m.Column.Name))) + " FROM "
-                + (string.IsNullOrEmpty(metaType.Table.SchemaName) ? "" : Quote(metaType.Table.SchemaName) + ".") + Quote(metaType.Table.Name);
-            return new SqlQuery(this.database, sql, type, members.Select(m => m.Name).ToArray());
-        }
-
-        private static string Quote(string name)
-        {
-            return "`" + name.Replace("`", "``") + "`";
+            return SqlQuery.Extent(this.database, metaType, type, m => m.Name);
         }
 
         public void Dispose()
@@ -291,6 +283,17 @@ namespace Telerik.OpenAccess
         {
             this.rootType = rootType;
             this.members = members;
+        }
+
+        /// <summary>
+        /// The objects of a persistent type: the columns of its table, as its metadata names them,
+        /// into the members that memberName names.
+        /// </summary>
+        internal static SqlQuery Extent(Database database, MetaPersistentType metaType, Type type, Func<MetaPrimitiveMember, string> memberName)
+        {
+            List<MetaPrimitiveMember> members = MetadataWorker.GetPrimitiveMembers(metaType).Where(m => m.Column != null).ToList();
+            string sql = "SELECT " + string.Join(", ", members.Select(m => SchemaHandler.Quote(m.Column.Name))) + " FROM " + SchemaHandler.Quote(metaType.Table);
+            return new SqlQuery(database, sql, type, members.Select(memberName).ToArray());
         }
 
         public string BackendQuery { get; private set; }
