@@ -24,7 +24,7 @@ namespace Tests.Addin
                 "<ItemGroup><Reference Include=\"System\" /><Reference Include=\"Telerik.OpenAccess\" /><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
             File.WriteAllText(Path.Combine(folder, "Shop", "Product.cs"),
-                "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent]\n    public class Product\n    {\n        private int id;\n        private string name;\n    }\n\n    public class Helper\n    {\n    }\n}\n");
+                "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private Helper helper;\n    }\n\n    public class Helper\n    {\n    }\n}\n");
             File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <configSections>\n    <section name=\"openaccess\" type=\"Telerik.OpenAccess.Config.ConfigSectionHandler, Telerik.OpenAccess.Config\" requirePermission=\"false\" />\n  </configSections>\n" +
                 "  <openaccess>\n    <references />\n    <connections>\n      <connection id=\"ShopConnection\">\n        <connectionString>valvirel:mysql:Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
@@ -41,7 +41,11 @@ namespace Tests.Addin
             TreeNode persistent = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Persistent");
             TreeNode product = persistent.Nodes.Cast<TreeNode>().Single();
             Assert.Contains("Product", product.Text);
-            Assert.Equal(new[] { "id", "name" }, product.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+            Assert.Equal(new[] { "helper", "id", "name" }, product.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
+
+            // A field the metadata holds nothing for still opens its page.
+            tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "helper");
+            Assert.True(view.Controls.Find("variableUserControl", true).Single().Visible);
 
             // A plain field's column goes under the field itself, not into a reference of it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");

@@ -18,14 +18,15 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
             if (fieldBehavior != null)
                 fieldBehavior.Dispose();
             fieldBehavior = null;
-            if (!CheckBoxTransient.Checked)
+            if (!CheckBoxTransient.Checked && metadata.MdField != null)
             {
                 fieldBehavior = new MdComboBox(comboBoxFieldBehavior,
                     new MdComboBox.GetMdValueCallback(metadata.MdField.GetBehavior),
                     new MdComboBox.SetMdValueCallback(metadata.MdField.SetBehavior));
                 fieldBehavior.changedEventHandler += new EventHandler(ControlChangedEvent);
-                mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
             }
+            if (!CheckBoxTransient.Checked)
+                mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
             this.suppressCheckChangedEvent = false;
         }
     }
