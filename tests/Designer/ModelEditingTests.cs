@@ -99,7 +99,7 @@ namespace Tests.Designer
             ValidationController controller = new ValidationController();
 
             Assert.False(controller.Validate(this.store, ValidationCategories.Menu));
-            Assert.Contains(controller.ErrorMessages, m => m.Code == "ClassDiagramError 02" && m.Elements.Contains(order));
+            Assert.Contains(controller.ErrorMessages, m => m.Code == "ClassDiagramError 02" && m.Elements.Contains(order) && m.Description.Contains("'Order'") && m.Description.Contains("'Total'"));
         }
 
         [Fact]
