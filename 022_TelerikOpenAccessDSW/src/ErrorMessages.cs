@@ -2,23 +2,24 @@ namespace Telerik.OpenAccess.DSW
 {
     /// <summary>
     /// The wizard's error messages, looked up by name in its resources. The resources are not
-    /// part of this build: a lookup gives back the name it was asked for.
+    /// part of this build: a lookup gives back the name it was asked for; the messages that the
+    /// code fills in with arguments carry their own text.
     /// </summary>
     public static class ErrorMessages
     {
         public static string CannotGenerateService
         {
-            get { return GetString("CannotGenerateService"); }
+            get { return "The service could not be generated with {0}: {1}"; }
         }
 
         public static string CannotGenerateServiceCaption
         {
-            get { return GetString("CannotGenerateServiceCaption"); }
+            get { return "Service generation with {0}"; }
         }
 
         public static string CannotInitializeAddIn
         {
-            get { return GetString("CannotInitializeAddIn"); }
+            get { return "The step {0} could not be initialized: {1}"; }
         }
 
         public static string CannotInitializeAddInCaption
@@ -28,7 +29,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string CannotLoadDomainModels
         {
-            get { return GetString("CannotLoadDomainModels"); }
+            get { return "The domain models could not be loaded: {0}"; }
         }
 
         public static string CannotLoadDomainModelsCaption
@@ -38,7 +39,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string CannotLoadEntities
         {
-            get { return GetString("CannotLoadEntities"); }
+            get { return "The entities could not be loaded: {0}"; }
         }
 
         public static string CannotLoadEntitiesCaption
@@ -48,7 +49,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string CannotResetAddInData
         {
-            get { return GetString("CannotResetAddInData"); }
+            get { return "The data of the step {0} could not be reset: {1}"; }
         }
 
         public static string CannotResetAddInDataCaption
@@ -58,7 +59,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string CannotSaveAddInData
         {
-            get { return GetString("CannotSaveAddInData"); }
+            get { return "The data of the step {0} could not be saved: {1}"; }
         }
 
         public static string CannotSaveAddInDataCaption
@@ -68,7 +69,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string CannotValidateEntities
         {
-            get { return GetString("CannotValidateEntities"); }
+            get { return "The entities could not be validated: {0}"; }
         }
 
         public static string CannotValidateEntitiesCaption
@@ -88,7 +89,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string FileNotGeneratedSuccessfully
         {
-            get { return GetString("FileNotGeneratedSuccessfully"); }
+            get { return "The file '{0}' was not generated successfully."; }
         }
 
         public static string FileNotGeneratedSuccessfullyCaption
@@ -98,7 +99,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string InvalidFrameworkVersionForVersionFormat
         {
-            get { return GetString("InvalidFrameworkVersionForVersionFormat"); }
+            get { return "A data service of version {0} needs projects that target .NET Framework 4 or later."; }
         }
 
         public static string NoCodeBehindProjectSelected
@@ -143,7 +144,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string WebOutputProjectFrmVerLessThanCodeBehinds
         {
-            get { return GetString("WebOutputProjectFrmVerLessThanCodeBehinds"); }
+            get { return "The web project '{0}' targets an older framework than the project '{1}'."; }
         }
 
         public static string WebOutputProjectFrmVerLessThanCodeBehindsCaption
@@ -153,7 +154,7 @@ namespace Telerik.OpenAccess.DSW
 
         public static string WebOutputProjectFrmVerLessThanDals
         {
-            get { return GetString("WebOutputProjectFrmVerLessThanDals"); }
+            get { return "The web project '{0}' targets an older framework than the model project '{1}'."; }
         }
 
         public static string WebOutputProjectFrmVerLessThanDalsCaption

@@ -4,7 +4,8 @@ namespace Telerik.OpenAccess.Common.UI.ExceptionHandling
 {
     /// <summary>
     /// The exception texts of the tools. Their resources are not part of this build, so each
-    /// lookup gives back the resource name, as a lookup of a missing entry does.
+    /// lookup gives back the resource name, as a lookup of a missing entry does; the texts that
+    /// the code fills in with arguments are written here.
     /// </summary>
     internal static class ExceptionMessages
     {
@@ -13,7 +14,7 @@ namespace Telerik.OpenAccess.Common.UI.ExceptionHandling
             return name;
         }
 
-        internal static string AddCodeBehindProjectAlreadyExists { get { return Lookup(); } }
+        internal static string AddCodeBehindProjectAlreadyExists { get { return "The project '{0}' already exists in the solution."; } }
         internal static string ArgumentNull { get { return Lookup(); } }
         internal static string ArgumentNullOrEmptyString { get { return Lookup(); } }
         internal static string CheckSettingsCodeBehindProjectIsNull { get { return Lookup(); } }
@@ -28,7 +29,7 @@ namespace Telerik.OpenAccess.Common.UI.ExceptionHandling
         internal static string CodeBehindProjectFolderMissingInState { get { return Lookup(); } }
         internal static string CodeBehindProjectMissingInState { get { return Lookup(); } }
         internal static string ContextMissingInState { get { return Lookup(); } }
-        internal static string NoExceptionDescriptionFound { get { return Lookup(); } }
+        internal static string NoExceptionDescriptionFound { get { return "No description is known for this error: {0}"; } }
         internal static string ODBCErrorCode_01S00 { get { return Lookup(); } }
         internal static string ODBCErrorCode_01S01 { get { return Lookup(); } }
         internal static string ODBCErrorCode_01S02 { get { return Lookup(); } }
@@ -58,7 +59,7 @@ namespace Telerik.OpenAccess.Common.UI.ExceptionHandling
         internal static string ODBCErrorCode_22019 { get { return Lookup(); } }
         internal static string ODBCErrorCode_22025 { get { return Lookup(); } }
         internal static string ODBCErrorCode_22026 { get { return Lookup(); } }
-        internal static string ODBCErrorCode_23000 { get { return Lookup(); } }
+        internal static string ODBCErrorCode_23000 { get { return "Integrity constraint violation (SQL state {0}, native error {1})."; } }
         internal static string ODBCErrorCode_24000 { get { return Lookup(); } }
         internal static string ODBCErrorCode_25000 { get { return Lookup(); } }
         internal static string ODBCErrorCode_25S01 { get { return Lookup(); } }
@@ -146,13 +147,13 @@ namespace Telerik.OpenAccess.Common.UI.ExceptionHandling
         internal static string ODBCErrorCode_IM013 { get { return Lookup(); } }
         internal static string ODBCErrorCode_IM014 { get { return Lookup(); } }
         internal static string ODBCErrorCode_IM015 { get { return Lookup(); } }
-        internal static string ODBCNativeErrorMessageFormat { get { return Lookup(); } }
+        internal static string ODBCNativeErrorMessageFormat { get { return "ODBC error {0} (native error {1}): {2}"; } }
         internal static string SelectDomainModelSaveSelectedCodeBehindProjectIsNull { get { return Lookup(); } }
         internal static string SolutionMissingInState { get { return Lookup(); } }
         internal static string System_Data_Odbc_OdbcException { get { return Lookup(); } }
         internal static string System_OutOfMemoryException { get { return Lookup(); } }
-        internal static string TemplateGenerationNotSupported { get { return Lookup(); } }
-        internal static string TemplatePathDoesNotExists { get { return Lookup(); } }
+        internal static string TemplateGenerationNotSupported { get { return "Generating from templates is not supported for {0}."; } }
+        internal static string TemplatePathDoesNotExists { get { return "The template '{0}' does not exist."; } }
         internal static string WebOutputProjectMissingInState { get { return Lookup(); } }
     }
 }
