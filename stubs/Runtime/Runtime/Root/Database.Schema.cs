@@ -6,6 +6,7 @@
 // MySqlConnector.
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data.Common;
 using System.Linq;
 using System.Text;
@@ -21,9 +22,11 @@ namespace Telerik.OpenAccess
         private string connectionString;
         private MetadataContainer metadataContainer;
 
-        /// <summary>The database that the ADO.NET connection string names, for the given model metadata.</summary>
+        /// <summary>The database that the ADO.NET connection string (or the name of one in the application's config) names, for the given model metadata.</summary>
         public static Database Get(string connectionString, BackendConfiguration configuration, MetadataContainer metadata)
         {
+            ConnectionStringSettings named = ConfigurationManager.ConnectionStrings[connectionString];
+            connectionString = named == null ? connectionString : named.ConnectionString;
             DbConnectionStringBuilder url = new DbConnectionStringBuilder();
             url["Backend"] = configuration == null ? null : configuration.Backend;
             url["ConnectionString"] = connectionString ?? string.Empty;
