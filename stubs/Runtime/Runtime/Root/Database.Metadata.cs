@@ -121,7 +121,7 @@ namespace Telerik.OpenAccess
                         Type memberType = persistentField.FieldType;
                         if (persistentTypes.Contains(memberType))
                         {
-                            FieldInfo key = PersistentFields(memberType).FirstOrDefault(f => string.Equals(f.Name, IdentityField(memberType), StringComparison.OrdinalIgnoreCase));
+                            FieldInfo key = IdentityKey(memberType);
                             memberType = key == null ? typeof(int?) : key.FieldType.IsValueType ? typeof(Nullable<>).MakeGenericType(key.FieldType) : key.FieldType;
                         }
                         metaType.Members.Add(new MetaPrimitiveMember(persistentField.Name, null, new MetaPrimitiveType(memberType)) { IsIdentity = string.Equals(persistentField.Name, identityField, StringComparison.OrdinalIgnoreCase) });
@@ -132,12 +132,18 @@ namespace Telerik.OpenAccess
             }
         }
 
-        internal static string IdentityField(Type type)
+        /// <summary>The field that the persistent class names as its identity field, or null.</summary>
+        internal static FieldInfo IdentityKey(Type type)
+        {
+            return PersistentFields(type).FirstOrDefault(f => string.Equals(f.Name, IdentityField(type), StringComparison.OrdinalIgnoreCase));
+        }
+
+        private static string IdentityField(Type type)
         {
             return ((PersistentAttribute)type.GetCustomAttributes(typeof(PersistentAttribute), false)[0]).IdentityField;
         }
 
-        internal static IEnumerable<FieldInfo> PersistentFields(Type type)
+        private static IEnumerable<FieldInfo> PersistentFields(Type type)
         {
             return type.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly)
                 .Where(f => !f.IsDefined(typeof(TransientAttribute), false) && !f.IsDefined(typeof(CompilerGeneratedAttribute), false));

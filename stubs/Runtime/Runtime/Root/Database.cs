@@ -347,7 +347,7 @@ namespace Telerik.OpenAccess
                 {
                     // A reference: the referenced object, its identity field holding the key read.
                     object referenced = Activator.CreateInstance(memberType, true);
-                    FieldInfo key = Database.PersistentFields(memberType).FirstOrDefault(f => string.Equals(f.Name, Database.IdentityField(memberType), StringComparison.OrdinalIgnoreCase));
+                    FieldInfo key = Database.IdentityKey(memberType);
                     if (key != null)
                     {
                         key.SetValue(referenced, Convert.ChangeType(value, key.FieldType));
