@@ -128,6 +128,8 @@ namespace Host
                     Console.WriteLine("model: " + group.Count() + " " + group.Key);
                 }
             }
+            // Visual Studio asks to save what changed when it closes the solution; its default answer is yes.
+            dte.SolutionObject.Close(true);
             Report(dte, folder, before);
             return 0;
         }

@@ -33,7 +33,8 @@ namespace Tests.CodeGeneration
             Guid named = Guid.NewGuid();
             File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + named + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + named + "\" Name=\"INamed\">"
                 + "<Item Kind=\"Telerik.OpenAccess.Metadata.MetaPrimitiveMember\" PropertyName=\"Name\" Id=\"" + Guid.NewGuid() + "\" Name=\"_name\" ClrType=\"" + typeof(string).AssemblyQualifiedName + "\" /></Item>\n  </orm>"));
-            EnvDTE.ProjectItem item = new Dte(folder).Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
+            Dte dte = new Dte(folder);
+            EnvDTE.ProjectItem item = dte.Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
             PackageManager.Package = new LoadedPackage();
 
             var generator = new MetaModelTemplatedCodeGenerator();
@@ -53,12 +54,17 @@ namespace Tests.CodeGeneration
             Assert.Contains("public partial class Category\n", code);
             Assert.Contains("public partial interface INamed\n    {\n        string Name { get; set; }\n    }", code);
             // The code builds against the runtime, and part 015's host (I1), which imports EnvDTE into
-            // every template, writes the same.
+            // every template, writes the same, as on a designer save into the file named, which the
+            // project lists under the model's item.
             var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
             Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(options, code).Errors);
             string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
-            var host = new TextTemplatingHost { TemplateFile = Path.Combine(folder, "Shop", "Shop.tt") };
+            var host = new TextTemplatingHost((System.IServiceProvider)dte.Proxy) { TemplateFile = rlinq };
+            host.CreateSession();
+            host.Session["newItemFullName"] = Path.Combine(folder, "Shop", "Shop.cs");
             Assert.Equal(code, new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), host)?.Replace("\r", ""));
+            Assert.Equal(code, File.ReadAllText(Path.Combine(folder, "Shop", "Shop.cs")).Replace("\r", ""));
+            Assert.NotNull(item.ProjectItems.Item("Shop.cs"));
         }
 
         private class LoadedPackage : IDataPackage

@@ -572,7 +572,8 @@ namespace VisualStudioStandIn
             string full = Path.GetFullPath(fileName);
             string root = Path.GetDirectoryName(this.project.FullName) + Path.DirectorySeparatorChar;
             string type = full.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) || full.EndsWith(".vb", StringComparison.OrdinalIgnoreCase) ? "Compile" : "Content";
-            return full.StartsWith(root, StringComparison.OrdinalIgnoreCase)
+            // An item's collection takes the file as a dependent item of it, as Visual Studio does.
+            return full.StartsWith(root, StringComparison.OrdinalIgnoreCase) && (this.parent == null || this.parent.IsFolder)
                 ? this.project.Items.AddPath(full.Substring(root.Length), type, true)
                 : this.AddPath(Path.GetFileName(full), type, true);
         }
@@ -791,7 +792,6 @@ namespace VisualStudioStandIn
             string target = Path.ChangeExtension(this.FullPath, extension);
             File.WriteAllBytes(target, bytes);
             this.Children.AddPath(Path.GetFileName(target), target.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) || target.EndsWith(".vb", StringComparison.OrdinalIgnoreCase) ? "Compile" : "None", true);
-            this.project.Save("");
         }
 
         /// <summary>
