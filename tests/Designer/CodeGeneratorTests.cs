@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
+using System.Text.RegularExpressions;
 using ProjectItem = EnvDTE.ProjectItem;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.OLE.Interop;
@@ -34,7 +35,7 @@ public partial class <#= c.Attribute(""name"").Value #>
 <# } #>
 }
 <# } #>");
-            string rlinq = Path.Combine(folder, "Shop", "Model.rlinq");
+            string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
             Store store = new Store(typeof(EntityDiagramsDomainModel));
             DomainModel model;
             using (Transaction transaction = store.TransactionManager.BeginTransaction("build"))
@@ -52,7 +53,8 @@ public partial class <#= c.Attribute(""name"").Value #>
             }
             SerializationResult saved = new SerializationResult();
             EntityDiagramsSerializationHelper.Instance.SaveModel(saved, model, rlinq);
-            ProjectItem item = new Dte(folder).Solution.Projects.Item(1).ProjectItems.AddFromFile(rlinq);
+            Dte dte = new Dte(folder);
+            ProjectItem item = dte.Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
             PackageManager.Package = new LoadedPackage();
 
             var generator = new MetaModelTemplatedCodeGenerator();
@@ -63,9 +65,25 @@ public partial class <#= c.Attribute(""name"").Value #>
             byte[] bytes = new byte[size];
             Marshal.Copy(output[0], bytes, 0, (int)size);
             string code = Encoding.UTF8.GetString(bytes);
+            // A template that does not compile: the item's custom tool (the sample's MetaModelCodeGenerator,
+            // as the package registers it) lists its error in the Error List.
+            File.WriteAllText(template, "<#= NoSuchThing.Value #>");
+            dte.Shell.CodeGenerators[MetaModelTemplatedCodeGenerator.CodeGenToolName] = typeof(MetaModelTemplatedCodeGenerator);
+            TextWriter console = Console.Out;
+            StringWriter printed = new StringWriter();
+            Console.SetOut(printed);
+            try
+            {
+                ((ProjectItemStandIn)StandIn.Target(item)).RunCustomTool();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
             PackageManager.Package = null;
 
             Assert.Equal("public partial class Product\n{\n    public object Price { get; set; }\n}\n", code.Replace("\r", ""));
+            Assert.Matches("error list: EC_ERROR " + Regex.Escape(rlinq) + @"\(\d+\): .*NoSuchThing", printed.ToString());
         }
 
         private class LoadedPackage : IDataPackage

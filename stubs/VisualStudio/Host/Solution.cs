@@ -770,7 +770,8 @@ namespace VisualStudioStandIn
         /// Runs the item's custom tool as the project system does when the item is saved: the
         /// single-file generator that a loaded package registers under the tool's name, sited on
         /// the item, writes its output beside the item (the extension is the generator's), which
-        /// the project lists as an item depending on this one.
+        /// the project lists as an item depending on this one; the generator's errors go to the
+        /// Error List through the project system's progress.
         /// </summary>
         public void RunCustomTool()
         {
@@ -785,13 +786,27 @@ namespace VisualStudioStandIn
             generator.DefaultExtension(out extension);
             IntPtr[] output = new IntPtr[1];
             uint size;
-            generator.Generate(this.FullPath, File.ReadAllText(this.FullPath), this.project.Get("RootNamespace") ?? this.project.Name, output, out size, null);
+            generator.Generate(this.FullPath, File.ReadAllText(this.FullPath), this.project.Get("RootNamespace") ?? this.project.Name, output, out size, StandIn.Of<Microsoft.VisualStudio.Shell.Interop.IVsGeneratorProgress>(this));
             byte[] bytes = new byte[size];
             Marshal.Copy(output[0], bytes, 0, (int)size);
             Marshal.FreeCoTaskMem(output[0]);
             string target = Path.ChangeExtension(this.FullPath, extension);
             File.WriteAllBytes(target, bytes);
             this.Children.AddPath(Path.GetFileName(target), target.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) || target.EndsWith(".vb", StringComparison.OrdinalIgnoreCase) ? "Compile" : "None", true);
+        }
+
+        /// <summary>An error of the item's custom tool, listed in the Error List at the item.</summary>
+        public int GeneratorError(int fWarning, uint dwLevel, string bstrError, uint dwLine, uint dwColumn)
+        {
+            new Microsoft.VisualStudio.Shell.ErrorListProvider((IServiceProvider)this.Proxy).Tasks.Add(new Microsoft.VisualStudio.Shell.ErrorTask
+            {
+                ErrorCategory = fWarning != 0 ? Microsoft.VisualStudio.Shell.TaskErrorCategory.Warning : Microsoft.VisualStudio.Shell.TaskErrorCategory.Error,
+                Text = bstrError,
+                Document = this.FullPath,
+                Line = (int)dwLine,
+                Column = (int)dwColumn
+            });
+            return 0;
         }
 
         /// <summary>
