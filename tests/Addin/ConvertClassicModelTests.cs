@@ -19,7 +19,7 @@ namespace Tests.Addin
             string project = Path.Combine(folder, "Shop");
             File.WriteAllText(Path.Combine(project, "Shop.csproj"),
                 "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><RootNamespace>Shop</RootNamespace><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
-                "<ItemGroup><Reference Include=\"System\" /></ItemGroup><ItemGroup><Compile Include=\"Product.cs\" /></ItemGroup>" +
+                "<ItemGroup><Reference Include=\"System\" /></ItemGroup><ItemGroup><Compile Include=\"Product.cs\" /><Compile Include=\"ObjectScopeProvider1.cs\" /></ItemGroup>" +
                 "<ItemGroup><EmbeddedResource Include=\"App.config\" /><None Include=\"reversemapping.config\" /></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
             File.WriteAllText(Path.Combine(project, "Product.cs"),
@@ -30,6 +30,10 @@ namespace Tests.Addin
                 "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>backendConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"mssql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
             File.WriteAllText(Path.Combine(project, "reversemapping.config"), "<reversemapping />");
+            // The classic scope provider, known by its four methods.
+            File.WriteAllText(Path.Combine(project, "ObjectScopeProvider1.cs"), "namespace Shop\n{\n    public class ObjectScopeProvider1\n    {\n" +
+                "        public static void AdjustForDynamicLoad() { }\n        public static object Database() { return null; }\n" +
+                "        public static object ObjectScope() { return null; }\n        public static object GetNewObjectScope() { return null; }\n    }\n}\n");
             // The project as built: its classes and, embedded, its config.
             CompilerParameters build = new CompilerParameters(new[] { typeof(Telerik.OpenAccess.Database).Assembly.Location }, Path.Combine(project, "bin", "Debug", "Shop.dll"));
             build.EmbeddedResources.Add(Path.Combine(project, "App.config"));
@@ -64,11 +68,15 @@ namespace Tests.Addin
                 ServiceLocator.ServiceProvider = before;
             }
 
-            Assert.Equal(new[] { "Shop.csproj", "App.config", "Product.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
+            Assert.Equal(new[] { "Shop.csproj", "App.config", "Product.cs", "ObjectScopeProvider1.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
             Assert.Contains("BackendType=\"MsSql\"", model);
             Assert.False(File.Exists(Path.Combine(project, "Product.cs")) || File.Exists(Path.Combine(project, "reversemapping.config")));
+            string provider = File.ReadAllText(Path.Combine(project, "ObjectScopeProvider1.cs"));
+            Assert.Contains("public class ObjectScopeProvider1 : IObjectScopeProvider", provider);
+            Assert.Contains("Shop.ShopConnection context = new Shop.ShopConnection();", provider);
+            Assert.Contains("Database.Get(\"ShopConnection\", context.BackendConfiguration, context.Metadata)", provider);
             string projectFile = File.ReadAllText(Path.Combine(project, "Shop.csproj"));
             Assert.Contains("<OpenAccessDeploy Include=\"ShopConnection.rlinq\">", projectFile);
             Assert.DoesNotContain("Product.cs", projectFile);

@@ -115,10 +115,23 @@ namespace Telerik.OpenAccess
             return connection;
         }
 
-        /// <summary>The persistent types of the assembly the database was opened for.</summary>
+        /// <summary>The persistent types of the assembly the database was opened for, else of the model it was opened with.</summary>
         internal IEnumerable<Type> PersistentTypes
         {
-            get { return this.assembly == null ? new Type[0] : this.assembly.GetTypes().Where(t => t.IsDefined(typeof(PersistentAttribute), false)); }
+            get
+            {
+                if (this.assembly == null && this.metadataContainer != null)
+                {
+                    return this.metadataContainer.PersistentTypes.Select(p => RT.TypeResolver.ResolveTypeName(p.FullName, false)).Where(t => t != null);
+                }
+                return this.assembly == null ? new Type[0] : this.assembly.GetTypes().Where(t => t.IsDefined(typeof(PersistentAttribute), false));
+            }
+        }
+
+        /// <summary>The tables of the model the database was opened with (mapped by default where it names none), else of the assembly's classes.</summary>
+        internal MetadataContainer Mapping
+        {
+            get { return this.metadataContainer == null ? this.Schema : new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.metadataContainer, null).DefaultRelationalModel; }
         }
     }
 
@@ -253,7 +266,7 @@ namespace Telerik.OpenAccess
             {
                 throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
             }
-            MetaPersistentType metaType = this.database.Schema.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
+            MetaPersistentType metaType = this.database.Mapping.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
             return SqlQuery.Extent(this.database, metaType, type, m => m.Name);
         }
 
