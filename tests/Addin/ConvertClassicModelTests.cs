@@ -68,7 +68,7 @@ namespace Tests.Addin
                 ServiceLocator.ServiceProvider = before;
             }
 
-            Assert.Equal(new[] { "Shop.csproj", "App.config", "Product.cs", "ObjectScopeProvider1.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
+            Assert.Equal(new[] { "Shop.csproj", "App.config", "ObjectScopeProvider1.cs", "Product.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
             Assert.Contains("BackendType=\"MsSql\"", model);
