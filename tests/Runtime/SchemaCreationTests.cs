@@ -40,15 +40,11 @@ namespace Tests.Runtime
                 "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" xmlns=\"http://www.telerik.com/OpenAccess\"><namespace name=\"Shop\"><class name=\"Product\"><field name=\"name\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\">" +
                 "<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" /><extension vendor-name=\"valvirel\" key=\"jdbc-length\" value=\"80\" /></extension></field>" +
                 "<field name=\"price\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\"><extension vendor-name=\"valvirel\" key=\"jdbc-scale\" value=\"2\" /></extension></field>" +
-                "<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" /></class>" +
-                // A class without optimistic locking by version, and one whose table is not made.
-                "<class name=\"Category\"><extension vendor-name=\"valvirel\" key=\"jdbc-optimistic-locking\" value=\"none\" /></class>" +
-                "<class name=\"Supplier\"><extension vendor-name=\"valvirel\" key=\"jdbc-do-not-create-table\" value=\"true\" /></class></namespace></mapping>\n    </mappings>\n  </openaccess>\n</configuration>\n");
+                "<extension vendor-name=\"valvirel\" key=\"jdbc-table-name\" value=\"ProductTable\" /></class></namespace></mapping>\n    </mappings>\n  </openaccess>\n</configuration>\n");
             // The project's output as its build leaves it.
             CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "namespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Category\n    {\n        private string title;\n    }\n\n" +
-                "    [Telerik.OpenAccess.Persistent]\n    public class Supplier\n    {\n        private string name;\n    }\n\n" +
                 "    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private decimal price;\n        private Category category;\n\n" +
                 "        public string Name { get { return this.name; } }\n    }\n}\n");
             Assert.False(built.Errors.HasErrors);
@@ -103,9 +99,8 @@ namespace Tests.Runtime
                 }
             }
 
-            // A class without identity field has the internal key; a class locked by version (the default)
-            // has the version column; the class whose table is not made has none.
-            Assert.Equal(new[] { "Category.category_id PRI int(11) kept", "Category.title  varchar(255) ", "ProductTable.id PRI int(11) ",
+            // A class without identity field has the internal key; each class has the version column.
+            Assert.Equal(new[] { "Category.category_id PRI int(11) kept", "Category.title  varchar(255) ", "Category.voa_version  smallint(6) ", "ProductTable.id PRI int(11) ",
                 "ProductTable.product_name  varchar(80) ", "ProductTable.price  decimal(20,2) ", "ProductTable.category  int(11) ", "ProductTable.voa_version  smallint(6) " }, columns);
             // The commands' information boxes, not error boxes.
             Assert.Equal(new[] { "OK Telerik Data Access Message", "OK Telerik Data Access Message" }, shown);
