@@ -43,9 +43,15 @@ namespace Tests.Addin
             Assert.Contains("Product", product.Text);
             Assert.Equal(new[] { "helper", "id", "name" }, product.Nodes.Cast<TreeNode>().Select(n => n.Text).OrderBy(t => t));
 
-            // A field the metadata holds nothing for still opens its page.
+            // A field the metadata holds nothing for (its class is not persistent) opens its page with
+            // the transient box alone and the reason to tick it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "helper");
-            Assert.True(view.Controls.Find("variableUserControl", true).Single().Visible);
+            Control page = view.Controls.Find("variableUserControl", true).Single();
+            Assert.True(page.Visible);
+            Assert.False(page.Controls.Find("mainFieldUserControl", false).Single().Visible);
+            Control warning = page.Controls.Find("LabelErrorText", false).Single();
+            Assert.True(warning.Visible);
+            Assert.StartsWith("Make this field [Transient]", warning.Text);
 
             // A plain field's column goes under the field itself, not into a reference of it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");

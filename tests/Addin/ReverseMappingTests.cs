@@ -25,7 +25,7 @@ namespace Tests.Addin
             using (MySqlConnection connection = new MySqlConnection(new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString))
             {
                 connection.Open();
-                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50));"
+                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50), Notes LONGTEXT);"
                     + " CREATE TABLE " + database + ".product (ProductID INT PRIMARY KEY, Name VARCHAR(50), Price DECIMAL(10,2), CategoryID INT, FOREIGN KEY (CategoryID) REFERENCES " + database + ".category (CategoryID))", connection).ExecuteNonQuery();
             }
             string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
@@ -101,7 +101,7 @@ namespace Tests.Addin
             Assert.Equal("mysqlMapping", config.SelectSingleNode("//backendconfiguration/mappingname").InnerText);
             Assert.Equal(new[] { database + ".category", database + ".product" }, config.SelectNodes("//mapping[@id='mysqlMapping']/namespace[@name='Shop']/class/extension[@key='jdbc-table-name']/@value").Cast<XmlNode>().Select(n => n.Value));
             // Each column has its data type's code; the reference holds its column under the referenced key field.
-            Assert.Equal(new[] { "categoryID INTEGER", "title VARCHAR", "productID INTEGER", "categoryID INTEGER", "name VARCHAR", "price DECIMAL" }, config.SelectNodes("//class/field/extension[@key='jdbc-column']/extension[@key='jdbc-type']/@value").Cast<XmlAttribute>().Select(a => ((XmlElement)a.OwnerElement.ParentNode.ParentNode).GetAttribute("name") + " " + a.Value));
+            Assert.Equal(new[] { "categoryID INTEGER", "notes LONGVARCHAR", "title VARCHAR", "productID INTEGER", "categoryID INTEGER", "name VARCHAR", "price DECIMAL" }, config.SelectNodes("//class/field/extension[@key='jdbc-column']/extension[@key='jdbc-type']/@value").Cast<XmlAttribute>().Select(a => ((XmlElement)a.OwnerElement.ParentNode.ParentNode).GetAttribute("name") + " " + a.Value));
             Assert.Equal("CategoryID", config.SelectSingleNode("//class[@name='Product']/field[@name='category']/extension[@key='jdbc-ref' and @value='categoryID']/extension/extension[@key='jdbc-column-name']/@value").Value);
         }
 

@@ -8,7 +8,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
     {
         /// <summary>
         /// Shows the field the metadata describes: the transient box, and for a persistent field
-        /// its item type, blob state, behaviour and mapping editor. Loading writes nothing back.
+        /// its item type, blob state, behaviour and mapping editor; for a field the metadata holds
+        /// nothing for, the transient box alone. Loading writes nothing back.
         /// </summary>
         public void ActivateUserControl(VSMetadata metadata)
         {
@@ -27,6 +28,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
             }
             if (!CheckBoxTransient.Checked)
                 mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
+            if (metadata.MdField == null)
+                ShowTransientOnly(false);
             this.suppressCheckChangedEvent = false;
         }
     }

@@ -378,9 +378,9 @@ namespace Telerik.OpenAccess.Metadata
             return GetAllPrimitiveMembers(type).FirstOrDefault(m => m.Column == column);
         }
 
-        public static MetaMember FindMetaMemberByName(string propertyName, MetaPersistentType type)
+        public static MetaMember FindMetaMemberByName(string name, MetaPersistentType type)
         {
-            return type == null ? null : type.GetMembers(true).FirstOrDefault(m => m.PropertyName == propertyName);
+            return type == null ? null : type.GetMembers(true).FirstOrDefault(m => m.PropertyName == name || m.Name == name);
         }
 
         public static MetaPersistentType FindMetaPersistentTypeByFullName(MetadataContainer container, string fullName)
