@@ -104,12 +104,15 @@ namespace VisualStudioStandIn
         internal CodeElements ElementsIn(string file)
         {
             INamespaceSymbol global = this.Compilation.Assembly.GlobalNamespace;
-            return this.Elements(global.GetMembers().Where(m => m.Locations.Any(l => l.IsInSource && (file == null || string.Equals(l.SourceTree.FilePath, file, StringComparison.OrdinalIgnoreCase)))), this.Proxy);
+            Func<SyntaxReference, bool> inFile = file == null ? null : (Func<SyntaxReference, bool>)(r => string.Equals(r.SyntaxTree.FilePath, file, StringComparison.OrdinalIgnoreCase));
+            return this.Elements(global.GetMembers().Where(m => m.Locations.Any(l => l.IsInSource && (file == null || string.Equals(l.SourceTree.FilePath, file, StringComparison.OrdinalIgnoreCase)))), this.Proxy, inFile);
         }
 
-        internal CodeElements Elements(IEnumerable<ISymbol> symbols, object parent)
+        /// <summary>The elements of the symbols; given where to look (a file, a namespace's declaration), a namespace is one element per declaration there, which holds only what that declaration holds.</summary>
+        internal CodeElements Elements(IEnumerable<ISymbol> symbols, object parent, Func<SyntaxReference, bool> declaredIn = null)
         {
-            return StandIn.Of<CodeElements>(new CodeElementsStandIn(this, symbols.Select(s => this.Element(s)).Where(e => e != null).ToList(), parent));
+            return StandIn.Of<CodeElements>(new CodeElementsStandIn(this, symbols.SelectMany(s => declaredIn != null && s is INamespaceSymbol
+                ? s.DeclaringSyntaxReferences.Where(declaredIn).Select(r => this.Element(s, r)) : new[] { this.Element(s) }).Where(e => e != null).ToList(), parent));
         }
 
         public CodeType CodeTypeFromFullName(string name)
@@ -125,7 +128,7 @@ namespace VisualStudioStandIn
             return type == null ? null : (CodeType)this.Element(type);
         }
 
-        /// <summary>The element that stands for a symbol (or for one part of a partial type: its declaration in one file), seen as the interfaces of its kind.</summary>
+        /// <summary>The element that stands for a symbol (or for one part of a partial type or namespace: one declaration of it), seen as the interfaces of its kind.</summary>
         internal object Element(ISymbol symbol, SyntaxReference part = null)
         {
             CodeElementStandIn element = new CodeElementStandIn(this, symbol, part);
@@ -280,16 +283,16 @@ namespace VisualStudioStandIn
 
         public CodeElements Collection { get { return StandIn.Of<CodeElements>(new CodeElementsStandIn(this.model, new List<object>(), this.Parent)); } }
 
-        /// <summary>The members: of a namespace, those the project declares (its own namespaces and types); of a type, what it declares but the compiler's own.</summary>
+        /// <summary>The members: of a namespace, those the project declares (its own namespaces and types; of one declaration of it, a file's, those written inside); of a type, what it declares but the compiler's own.</summary>
         public CodeElements Members
         {
             get
             {
                 IEnumerable<ISymbol> members = this.symbol is INamespaceSymbol
-                    ? ((INamespaceSymbol)this.symbol).GetMembers().Where(m => m.Locations.Any(l => l.IsInSource)).Cast<ISymbol>()
+                    ? ((INamespaceSymbol)this.symbol).GetMembers().Where(m => m.Locations.Any(l => l.IsInSource) && (this.part == null || m.DeclaringSyntaxReferences.Any(this.InPart))).Cast<ISymbol>()
                     : ((INamespaceOrTypeSymbol)this.symbol).GetMembers().Where(m => !m.IsImplicitlyDeclared && (!(m is IMethodSymbol) || ((IMethodSymbol)m).AssociatedSymbol == null)
                         && (this.part == null || m.DeclaringSyntaxReferences.Any(this.InPart)));
-                return this.model.Elements(members, this.Self);
+                return this.model.Elements(members, this.Self, this.symbol is INamespaceSymbol && this.part != null ? this.InPart : (Func<SyntaxReference, bool>)null);
             }
         }
 
@@ -297,10 +300,11 @@ namespace VisualStudioStandIn
 
         private object Self { get { return this.model.Element(this.symbol, this.part); } }
 
-        /// <summary>For a part of a partial type, whether a declaration is written inside it.</summary>
+        /// <summary>For a part of a partial type or of a namespace, whether a declaration is written inside it.</summary>
         private bool InPart(SyntaxReference reference)
         {
-            return reference.SyntaxTree == this.part.SyntaxTree && this.part.Span.Contains(reference.Span);
+            // A dotted namespace's outer part is its name's span; its syntax is the whole declaration.
+            return reference.SyntaxTree == this.part.SyntaxTree && this.part.GetSyntax().Span.Contains(reference.Span);
         }
 
         public CodeElements Attributes
