@@ -68,6 +68,8 @@ namespace Tests.Addin
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
             Assert.Contains("BackendType=\"MsSql\"", model);
+            // Each member has the name of the class's property over its field.
+            Assert.Contains("PropertyName=\"Id\"", model);
             Assert.False(File.Exists(Path.Combine(project, "Product.cs")) || File.Exists(Path.Combine(project, "reversemapping.config")));
             string projectFile = File.ReadAllText(Path.Combine(project, "Shop.csproj"));
             Assert.Contains("<OpenAccessDeploy Include=\"ShopConnection.rlinq\">", projectFile);

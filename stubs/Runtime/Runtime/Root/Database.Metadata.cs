@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 using System.Runtime.CompilerServices;
 using System.Xml;
 using Telerik.OpenAccess.Metadata;
@@ -66,7 +67,7 @@ namespace Telerik.OpenAccess
                     {
                         XmlElement mappedField = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
                         IEnumerable<XmlElement> extensions = mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>();
-                        member.Column.Name = Extension(extensions, "jdbc-column-name") ?? member.Column.Name;
+                        member.Column.Name = Extension(extensions, "jdbc-column-name") ?? member.Name;
                         int size;
                         member.Column.Length = int.TryParse(Extension(extensions, "jdbc-length"), out size) ? size : member.Column.Length;
                         member.Column.Scale = int.TryParse(Extension(extensions, "jdbc-scale"), out size) ? size : member.Column.Scale;
@@ -98,7 +99,8 @@ namespace Telerik.OpenAccess
 
         /// <summary>
         /// One persistent type per persistent class, with a member per persistent field (its declared
-        /// instance fields but the transient and compiler-made ones), as the classic model maps a class:
+        /// instance fields but the transient and compiler-made ones) under the name of the property over
+        /// it, as the classic model maps a class:
         /// the field the class names as its identity field is the identity; a reference to a persistent
         /// class is held in a column of that class's identity type. The container has the connection's backend.
         /// </summary>
@@ -124,12 +126,31 @@ namespace Telerik.OpenAccess
                             FieldInfo key = IdentityKey(memberType);
                             memberType = key == null ? typeof(int?) : key.FieldType.IsValueType ? typeof(Nullable<>).MakeGenericType(key.FieldType) : key.FieldType;
                         }
-                        metaType.Members.Add(new MetaPrimitiveMember(persistentField.Name, null, new MetaPrimitiveType(memberType)) { IsIdentity = string.Equals(persistentField.Name, identityField, StringComparison.OrdinalIgnoreCase) });
+                        metaType.Members.Add(new MetaPrimitiveMember(persistentField.Name, PropertyOver(persistentField), new MetaPrimitiveType(memberType)) { IsIdentity = string.Equals(persistentField.Name, identityField, StringComparison.OrdinalIgnoreCase) });
                     }
                     container.PersistentTypes.Add(metaType);
                 }
                 return container;
             }
+        }
+
+        /// <summary>The name of the property over a persistent field: the first of its class whose getter reads the field (an ldfld of the field's token in the getter's IL), or null.</summary>
+        private static string PropertyOver(FieldInfo field)
+        {
+            byte[] load = new[] { (byte)OpCodes.Ldfld.Value }.Concat(BitConverter.GetBytes(field.MetadataToken)).ToArray();
+            foreach (PropertyInfo property in field.DeclaringType.GetProperties(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+            {
+                MethodInfo getter = property.GetGetMethod(true);
+                byte[] il = getter == null || getter.GetMethodBody() == null ? new byte[0] : getter.GetMethodBody().GetILAsByteArray();
+                for (int i = 0; i + load.Length <= il.Length; i++)
+                {
+                    if (il.Skip(i).Take(load.Length).SequenceEqual(load))
+                    {
+                        return property.Name;
+                    }
+                }
+            }
+            return null;
         }
 
         /// <summary>The field that the persistent class names as its identity field, or null.</summary>
