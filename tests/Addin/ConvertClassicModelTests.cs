@@ -72,6 +72,8 @@ namespace Tests.Addin
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
             Assert.Contains("BackendType=\"MsSql\"", model);
+            // Each member has the name of the class's property over its field.
+            Assert.Contains("PropertyName=\"Id\"", model);
             Assert.False(File.Exists(Path.Combine(project, "Product.cs")) || File.Exists(Path.Combine(project, "reversemapping.config")));
             string provider = File.ReadAllText(Path.Combine(project, "ObjectScopeProvider1.cs"));
             Assert.Contains("public class ObjectScopeProvider1 : IObjectScopeProvider", provider);
