@@ -159,12 +159,15 @@ namespace Host
         }
 
         /// <summary>
-        /// The stand-in as the user finds it: the product installed (see InstallProduct) and
-        /// its item templates among Visual Studio's.
+        /// The stand-in as the user finds it: the product installed (see InstallProduct), its
+        /// item templates among Visual Studio's and its build targets (MSBuild/OpenAccess.targets)
+        /// in the builds' extensions folder (MSBuildExtensionsPath, which xbuild takes from the
+        /// environment).
         /// </summary>
         private static Dte NewDte(string folder)
         {
             string install = InstallProduct(Path.Combine(Path.GetTempPath(), "Host.install"));
+            Environment.SetEnvironmentVariable("MSBuildExtensionsPath", Path.Combine(install, "MSBuild"));
             return new Dte(folder) { ItemTemplatesFolder = Path.Combine(install, "ItemTemplates") };
         }
 

@@ -18,7 +18,7 @@ namespace Tests.Addin
             string folder = Samples.CopyOfShop();
             // A plain project: no domain model, and the old menu switched on for the solution.
             string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
-            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<None Include=\"Shop.rlinq[^>]*>.*?</None>", "", RegexOptions.Singleline));
+            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<(\\w+) Include=\"Shop.rlinq[^>]*>.*?</\\1>", "", RegexOptions.Singleline));
             string solutionFile = Path.Combine(folder, "Shop.sln");
             File.WriteAllText(solutionFile, File.ReadAllText(solutionFile).Replace("\nGlobal\n",
                 "\nGlobal\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\n"));

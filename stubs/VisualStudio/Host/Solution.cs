@@ -353,7 +353,9 @@ namespace VisualStudioStandIn
             this.document = document;
             this.items = new ProjectItemsStandIn(this, null, Path.GetDirectoryName(fileName));
             XNamespace ns = this.document.Root.Name.Namespace;
-            foreach (XElement item in this.document.Descendants().Where(e => e.Name == ns + "Compile" || e.Name == ns + "Content" || e.Name == ns + "None" || e.Name == ns + "EmbeddedResource"))
+            // Every file item of the project file, of any item type (e.g. OpenAccessDeploy), as Visual Studio lists
+            // them; references and folders are not file items.
+            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference") && e.Name != ns + "Folder"))
             {
                 ProjectItem added = this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
                 ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
