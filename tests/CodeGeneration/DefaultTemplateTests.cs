@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Text;
 using Microsoft.CSharp;
@@ -65,6 +66,24 @@ namespace Tests.CodeGeneration
             Assert.Equal(code, new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), host)?.Replace("\r", ""));
             Assert.Equal(code, File.ReadAllText(Path.Combine(folder, "Shop", "Shop.cs")).Replace("\r", ""));
             Assert.NotNull(item.ProjectItems.Item("Shop.cs"));
+        }
+
+        [Fact]
+        public void TheDefaultTemplatesContextOpensWithoutArgumentsOnTheModelFileThatItsAssemblyHolds()
+        {
+            string folder = Samples.CopyOfShop();
+            string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("<ModelSettings xmlns=\"\">", "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName>"));
+            string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
+            var host = new TextTemplatingHost((System.IServiceProvider)new Dte(folder).Proxy) { TemplateFile = rlinq };
+            string code = new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), host);
+
+            // Built as the project's build builds it: the model file a resource named after the file.
+            var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
+            options.EmbeddedResources.Add(rlinq);
+            var context = (OpenAccessContext)Activator.CreateInstance(new CSharpCodeProvider().CompileAssemblyFromSource(options, code).CompiledAssembly.GetType("ShopModelNS.ShopModel"));
+            Assert.Equal("ShopConnection", context.ConnectionString);
+            Assert.Equal(new[] { "ShopModelNS.Product", "ShopModelNS.Category" }, context.Metadata.PersistentTypes.Select(t => t.FullName));
         }
 
         private class LoadedPackage : IDataPackage
