@@ -24,7 +24,7 @@ namespace Tests.Addin
             Directory.CreateDirectory(dir + @"AddIn");
             string file = dir + @"AddIn\Telerik.OpenAccess.2013.AddIn";
             File.WriteAllText(file, "<LoadBehavior>0</LoadBehavior>");
-            // The install folder the other tests registered is given back: this one has no designer files.
+            // The install folder the other tests registered is given back (or none left registered): this one has no designer files.
             object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
             Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
             AddinMsiInstallerTask task = new AddinMsiInstallerTask();
@@ -47,6 +47,8 @@ namespace Tests.Addin
             {
                 if (installed != null)
                     Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
             }
         }
     }
