@@ -120,11 +120,11 @@ namespace Telerik.OpenAccess
         {
             get
             {
-                if (this.assembly == null && this.metadataContainer != null)
+                if (this.assembly != null)
                 {
-                    return this.metadataContainer.PersistentTypes.Select(p => RT.TypeResolver.ResolveTypeName(p.FullName, false)).Where(t => t != null);
+                    return this.assembly.GetTypes().Where(t => t.IsDefined(typeof(PersistentAttribute), false));
                 }
-                return this.assembly == null ? new Type[0] : this.assembly.GetTypes().Where(t => t.IsDefined(typeof(PersistentAttribute), false));
+                return this.metadataContainer == null ? new Type[0] : this.metadataContainer.PersistentTypes.Select(p => RT.TypeResolver.ResolveTypeName(p.FullName, false)).Where(t => t != null);
             }
         }
 
