@@ -1,6 +1,6 @@
 // Stand-in for Visual Studio's text templating service (STextTemplating): the template is turned into
 // a C# class by Mono.TextTemplating's engine, compiled in memory by CodeDom's C# compiler and run;
-// errors go to the caller's callback.
+// errors, and an exception the template throws, go to the caller's callback.
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
@@ -39,9 +39,16 @@ namespace VisualStudioStandIn
                     {
                         hostProperty.SetValue(transformation, host);
                     }
-                    type.GetMethod("Initialize").Invoke(transformation, null);
-                    output = (string)type.GetMethod("TransformText").Invoke(transformation, null);
                     errors = (CompilerErrorCollection)type.GetProperty("Errors", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(transformation);
+                    try
+                    {
+                        type.GetMethod("Initialize").Invoke(transformation, null);
+                        output = (string)type.GetMethod("TransformText").Invoke(transformation, null);
+                    }
+                    catch (TargetInvocationException e)
+                    {
+                        errors.Add(new CompilerError(inputFile, 0, 0, null, e.InnerException.ToString()));
+                    }
                 }
             }
             foreach (CompilerError error in errors)
