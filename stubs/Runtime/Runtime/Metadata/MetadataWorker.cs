@@ -63,6 +63,7 @@ namespace Telerik.OpenAccess.Metadata
         public MetadataWorker(MetaWorkerContext context)
         {
             this.Context = context;
+            context.DefaultMapper = context.DefaultMapper ?? new PlainDefaultMapper(this);
         }
 
         public MetaWorkerContext Context { get; private set; }
