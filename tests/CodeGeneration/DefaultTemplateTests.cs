@@ -86,6 +86,20 @@ namespace Tests.CodeGeneration
             Assert.Equal(new[] { "ShopModelNS.Product", "ShopModelNS.Category" }, context.Metadata.PersistentTypes.Select(t => t.FullName));
         }
 
+        [Fact]
+        public void TheDefaultTemplatesCodeOfAModelWithAToManyAssociationBuilds()
+        {
+            string folder = Samples.CopyOfShop();
+            string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
+            // Category's Products: an IList<Product>, whose System.Collections.Generic only the code namespace imports.
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Category\" UseDefaultMapping=\"True\" />", "Name=\"Category\" UseDefaultMapping=\"True\"><Item Kind=\"Telerik.OpenAccess.Metadata.MetaNavigationMember\" Multiplicity=\"Many\" PropertyName=\"Products\" Id=\"" + Guid.NewGuid() + "\" Name=\"_products\" MemberType=\"2c1d69e6-1d60-4218-9c50-7d1b08ff1a01\" /></Item>"));
+            string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
+            string code = new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), new TextTemplatingHost((System.IServiceProvider)new Dte(folder).Proxy) { TemplateFile = rlinq });
+
+            Assert.Contains("IList<Product> Products", code);
+            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location }), code).Errors);
+        }
+
         private class LoadedPackage : IDataPackage
         {
             public IDslServiceLocator DslPackageServiceLocator { get { return null; } }
