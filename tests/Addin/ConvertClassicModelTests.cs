@@ -12,13 +12,13 @@ namespace Tests.Addin
 {
     public class ConvertClassicModelTests
     {
-        [Fact]
-        public void AReverseMappedClassicProjectBecomesARlinqModelWhenTheUpgradeViewIsConfirmed()
+        /// <summary>A classic reverse-mapped copy of the sample, its backend configuration and mappings as given, built and converted; the upgrade view's items.</summary>
+        private static string[] Convert(string backendConfiguration, string mappings, out string project)
         {
             string folder = Samples.CopyOfShop();
-            string project = Path.Combine(folder, "Shop");
+            project = Path.Combine(folder, "Shop");
             File.WriteAllText(Path.Combine(project, "Shop.csproj"),
-                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><RootNamespace>Shop</RootNamespace><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><RootNamespace>Shop</RootNamespace><AssemblyName>" + Path.GetFileName(folder) + "</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
                 "<ItemGroup><Reference Include=\"System\" /></ItemGroup><ItemGroup><Compile Include=\"Product.cs\" /><Compile Include=\"ObjectScopeProvider1.cs\" /></ItemGroup>" +
                 "<ItemGroup><EmbeddedResource Include=\"App.config\" /><None Include=\"reversemapping.config\" /></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
@@ -28,14 +28,15 @@ namespace Tests.Addin
             File.WriteAllText(Path.Combine(project, "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess xmlns=\"http://www.vendor.example/OpenAccess\">\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
                 "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>backendConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
-                "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"mssql\" />\n    </backendconfigurations>\n  </openaccess>\n</configuration>\n");
+                "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"mssql\">" + backendConfiguration + "</backendconfiguration>\n    </backendconfigurations>" + mappings + "\n  </openaccess>\n</configuration>\n");
             File.WriteAllText(Path.Combine(project, "reversemapping.config"), "<reversemapping />");
             // The classic scope provider, known by its four methods.
             File.WriteAllText(Path.Combine(project, "ObjectScopeProvider1.cs"), "namespace Shop\n{\n    public class ObjectScopeProvider1\n    {\n" +
                 "        public static void AdjustForDynamicLoad() { }\n        public static object Database() { return null; }\n" +
                 "        public static object ObjectScope() { return null; }\n        public static object GetNewObjectScope() { return null; }\n    }\n}\n");
-            // The project as built: its classes and, embedded, its config.
-            CompilerParameters build = new CompilerParameters(new[] { typeof(Telerik.OpenAccess.Database).Assembly.Location }, Path.Combine(project, "bin", "Debug", "Shop.dll"));
+            // The project as built: its classes and, embedded, its config; named after its folder, as the
+            // migration loads a copy of it from one temporary path per name.
+            CompilerParameters build = new CompilerParameters(new[] { typeof(Telerik.OpenAccess.Database).Assembly.Location }, Path.Combine(project, "bin", "Debug", Path.GetFileName(folder) + ".dll"));
             build.EmbeddedResources.Add(Path.Combine(project, "App.config"));
             Directory.CreateDirectory(Path.GetDirectoryName(build.OutputAssembly));
             Assert.False(new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromFile(build, Path.Combine(project, "Product.cs")).Errors.HasErrors);
@@ -67,7 +68,14 @@ namespace Tests.Addin
                 timer.Dispose();
                 ServiceLocator.ServiceProvider = before;
             }
+            return listed;
+        }
 
+        [Fact]
+        public void AReverseMappedClassicProjectBecomesARlinqModelWhenTheUpgradeViewIsConfirmed()
+        {
+            string project;
+            string[] listed = Convert("", "", out project);
             Assert.Equal(new[] { "Shop.csproj", "App.config", "ObjectScopeProvider1.cs", "Product.cs", "reversemapping.config", "ShopConnection.rlinq" }, listed.Where(i => i.Contains('.')));
             string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
             Assert.Contains("Name=\"Product\"", model);
@@ -87,6 +95,17 @@ namespace Tests.Addin
             Assert.DoesNotContain("<openaccess", config);
             Assert.Contains("<add name=\"ShopConnection\" connectionString=\"server=localhost;database=shop;user id=shop;password=shop\"", config);
             Assert.Contains("Creating rlinq model", File.ReadAllText(Path.Combine(project, "Log_OpenAccessUpdate.xml")));
+        }
+
+        [Fact]
+        public void TheConvertedModelHoldsTheTableAndColumnNamesOfTheClassicMapping()
+        {
+            string project;
+            Convert("<mappingname>m</mappingname>", "<mappings><mapping id=\"m\"><namespace name=\"Shop\"><class name=\"Product\"><extension key=\"jdbc-table-name\" value=\"tbl_product\" />" +
+                "<field name=\"name\"><extension key=\"jdbc-column-name\" value=\"product_name\" /></field></class></namespace></mapping></mappings>", out project);
+            string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
+            Assert.Contains("Name=\"tbl_product\"", model);
+            Assert.Contains("Name=\"product_name\"", model);
         }
     }
 }

@@ -42,36 +42,20 @@ namespace Telerik.OpenAccess
         }
 
         /// <summary>
-        /// The tables of the persistent classes of the assembly: their default mapping under the names
-        /// and sizes that the config's mapping elements give (a class's "jdbc-table-name", a field's
-        /// "jdbc-column-name", "jdbc-length" and "jdbc-scale"), with the columns the mapping has by
-        /// default: the internal key "&lt;class&gt;_id" of a class without identity field and, unless
-        /// its "jdbc-optimistic-locking" is other than version, the version column "voa_version". A
-        /// class marked "jdbc-do-not-create-table" does not update its table.
+        /// The tables of the persistent classes of the assembly, as their metadata maps them, with the
+        /// columns the mapping has by default: the internal key "&lt;class&gt;_id" of a class without
+        /// identity field and, unless its "jdbc-optimistic-locking" is other than version, the version
+        /// column "voa_version". A class marked "jdbc-do-not-create-table" does not update its table.
         /// </summary>
         internal MetadataContainer Schema
         {
             get
             {
-                MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.MetaData, null).DefaultRelationalModel;
+                MetadataContainer model = this.MetaData;
                 foreach (MetaPersistentType type in model.PersistentTypes)
                 {
-                    XmlElement mapped = this.mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
-                        .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
-                    // A table name may name its schema ("shop.Product", as reverse mapping writes it).
-                    string tableName = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
-                    type.Table.SchemaName = tableName.Contains('.') ? tableName.Substring(0, tableName.LastIndexOf('.')) : type.Table.SchemaName;
-                    type.Table.Name = tableName.Substring(tableName.LastIndexOf('.') + 1);
+                    XmlElement mapped = this.Mapped(type);
                     type.ShouldUpdateSchema = Extension(Children(mapped, "extension"), "jdbc-do-not-create-table") != "true";
-                    foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
-                    {
-                        XmlElement mappedField = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
-                        IEnumerable<XmlElement> extensions = mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>();
-                        member.Column.Name = Extension(extensions, "jdbc-column-name") ?? member.Name;
-                        int size;
-                        member.Column.Length = int.TryParse(Extension(extensions, "jdbc-length"), out size) ? size : member.Column.Length;
-                        member.Column.Scale = int.TryParse(Extension(extensions, "jdbc-scale"), out size) ? size : member.Column.Scale;
-                    }
                     if (!type.Members.OfType<MetaPrimitiveMember>().Any(m => m.IsIdentity))
                     {
                         type.Table.Columns.Insert(0, new MetaColumn(type.Name.ToLowerInvariant() + "_id", "int", false, null, null, null, true, false, false, null, null));
@@ -84,6 +68,13 @@ namespace Telerik.OpenAccess
                 }
                 return model;
             }
+        }
+
+        /// <summary>The config's mapping element of the persistent type's class, or null.</summary>
+        private XmlElement Mapped(MetaPersistentType type)
+        {
+            return this.mappings.SelectMany(m => Children(m, "namespace")).Where(n => n.GetAttribute("name") == type.Namespace)
+                .SelectMany(n => Children(n, "class")).FirstOrDefault(c => c.GetAttribute("name") == type.Name);
         }
 
         private static IEnumerable<XmlElement> Children(XmlElement element, string name)
@@ -100,9 +91,12 @@ namespace Telerik.OpenAccess
         /// <summary>
         /// One persistent type per persistent class, with a member per persistent field (its declared
         /// instance fields but the transient and compiler-made ones) under the name of the property over
-        /// it, as the classic model maps a class:
+        /// it (else its own), as the classic model maps a class:
         /// the field the class names as its identity field is the identity; a reference to a persistent
-        /// class is held in a column of that class's identity type. The container has the connection's backend.
+        /// class is held in a column of that class's identity type. Each type has its table and each
+        /// member its column, by default under the names and sizes that the config's mapping elements
+        /// give (a class's "jdbc-table-name", a field's "jdbc-column-name", "jdbc-length" and
+        /// "jdbc-scale"). The container has the connection's backend.
         /// </summary>
         public MetadataContainer MetaData
         {
@@ -126,11 +120,31 @@ namespace Telerik.OpenAccess
                             FieldInfo key = IdentityKey(memberType);
                             memberType = key == null ? typeof(int?) : key.FieldType.IsValueType ? typeof(Nullable<>).MakeGenericType(key.FieldType) : key.FieldType;
                         }
-                        metaType.Members.Add(new MetaPrimitiveMember(persistentField.Name, PropertyOver(persistentField), new MetaPrimitiveType(memberType)) { IsIdentity = string.Equals(persistentField.Name, identityField, StringComparison.OrdinalIgnoreCase) });
+                        metaType.Members.Add(new MetaPrimitiveMember(persistentField.Name, PropertyOver(persistentField) ?? persistentField.Name, new MetaPrimitiveType(memberType)) { IsIdentity = string.Equals(persistentField.Name, identityField, StringComparison.OrdinalIgnoreCase) });
                     }
                     container.PersistentTypes.Add(metaType);
                 }
-                return container;
+                MetadataContainer model = new DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(container, null).DefaultRelationalModel;
+                foreach (MetaPersistentType type in model.PersistentTypes)
+                {
+                    XmlElement mapped = this.Mapped(type);
+                    // A table name may name its schema ("shop.Product", as reverse mapping writes it).
+                    string tableName = Extension(Children(mapped, "extension"), "jdbc-table-name") ?? type.Table.Name;
+                    type.Table.SchemaName = tableName.Contains('.') ? tableName.Substring(0, tableName.LastIndexOf('.')) : type.Table.SchemaName;
+                    type.Table.Name = tableName.Substring(tableName.LastIndexOf('.') + 1);
+                    // The table is the mapping's: a model that holds it is not mapped again by default.
+                    type.Table.UseDefaultMapping = false;
+                    foreach (MetaPrimitiveMember member in type.Members.OfType<MetaPrimitiveMember>().Where(m => m.Column != null))
+                    {
+                        XmlElement mappedField = Children(mapped, "field").FirstOrDefault(f => f.GetAttribute("name") == member.Name);
+                        IEnumerable<XmlElement> extensions = mappedField == null ? new XmlElement[0] : mappedField.GetElementsByTagName("*").OfType<XmlElement>();
+                        member.Column.Name = Extension(extensions, "jdbc-column-name") ?? member.Name;
+                        int size;
+                        member.Column.Length = int.TryParse(Extension(extensions, "jdbc-length"), out size) ? size : member.Column.Length;
+                        member.Column.Scale = int.TryParse(Extension(extensions, "jdbc-scale"), out size) ? size : member.Column.Scale;
+                    }
+                }
+                return model;
             }
         }
 
