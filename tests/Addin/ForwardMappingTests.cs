@@ -53,8 +53,9 @@ namespace Tests.Addin
             Assert.True(warning.Visible);
             Assert.StartsWith("Make this field [Transient]", warning.Text);
 
-            // A plain field's column goes under the field itself, not into a reference of it.
+            // A plain field's page after it shows no warning; its column goes under the field itself, not into a reference of it.
             tree.SelectedNode = product.Nodes.Cast<TreeNode>().Single(n => n.Text == "name");
+            Assert.False(warning.Visible);
             Assert.False(view.Controls.Find("embeddedReferenceUserControl", true).Single().Visible);
             view.Controls.Find("dbColumnUserControl", true).Single(c => c.Visible).Controls.Find("textBoxColumnName", true).Single().Text = "product_name";
             dte.SolutionObject.Close(true);

@@ -9,7 +9,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
         /// <summary>
         /// Shows the field the metadata describes: the transient box, and for a persistent field
         /// its item type, blob state, behaviour and mapping editor; for a field the metadata holds
-        /// nothing for, the transient box alone. Loading writes nothing back.
+        /// nothing for, or whose item type is neither persistent nor basic, the transient box alone
+        /// and the reason to tick it; an item type left empty is flagged. Loading writes nothing back.
         /// </summary>
         public void ActivateUserControl(VSMetadata metadata)
         {
@@ -28,7 +29,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
             }
             if (!CheckBoxTransient.Checked)
                 mainFieldUserControl.ActivateUserControl(metadata, metadata.MdField, LabelItemTypeName.Text);
-            if (metadata.MdField == null)
+            errorProvider2.SetError(CheckBoxTransient, "");
+            LabelErrorText.Visible = false;
+            errorProvider1.SetError(ButtonItemTypeForm, !CheckBoxTransient.Checked && showItemTypeError ? "Select an ItemType" : "");
+            if (metadata.MdField == null || !CheckBoxTransient.Checked && showTransientChkBox)
                 ShowTransientOnly(false);
             this.suppressCheckChangedEvent = false;
         }
