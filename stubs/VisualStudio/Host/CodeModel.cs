@@ -311,7 +311,9 @@ namespace VisualStudioStandIn
         {
             get
             {
-                List<object> attributes = this.symbol.GetAttributes().Where(a => a.ApplicationSyntaxReference != null && (this.part == null || this.InPart(a.ApplicationSyntaxReference)))
+                // Read from the source as it now is, as Visual Studio does: an attribute written or removed since shows so.
+                CodeElementStandIn current = this.Current;
+                List<object> attributes = current.symbol.GetAttributes().Where(a => a.ApplicationSyntaxReference != null && (current.part == null || current.InPart(a.ApplicationSyntaxReference)))
                     .Select(a => (object)StandIn.Of<CodeAttribute>(new CodeAttributeStandIn(this.model, this, a), typeof(CodeElement), typeof(CodeAttribute2))).ToList();
                 return StandIn.Of<CodeElements>(new CodeElementsStandIn(this.model, attributes, this.Self));
             }
@@ -441,7 +443,7 @@ namespace VisualStudioStandIn
         /// <summary>Writes the attribute into the source above the declaration, as Visual Studio does, and gives the new attribute.</summary>
         public CodeAttribute AddAttribute(string name, string value, object position)
         {
-            SyntaxNode node = this.Syntax;
+            SyntaxNode node = this.Current.Syntax;
             node = node is VariableDeclaratorSyntax ? node.Parent.Parent : node;
             string path = node.SyntaxTree.FilePath;
             string text = File.ReadAllText(path);
@@ -451,16 +453,24 @@ namespace VisualStudioStandIn
             string attribute = "[" + name + (string.IsNullOrEmpty(value) ? "" : "(" + value + ")") + "]";
             this.model.Write(path, text.Substring(0, start) + attribute + Environment.NewLine + indent + text.Substring(start));
             // The model is read again from the edited source: the element's attribute of that name.
-            ISymbol renewed = this.Renewed();
-            CodeElementStandIn element = new CodeElementStandIn(this.model, renewed);
-            return element.Attributes.Cast<CodeAttribute>().LastOrDefault(a => a.Name == name || a.FullName == name);
+            return this.Attributes.Cast<CodeAttribute>().LastOrDefault(a => a.Name == name || a.FullName == name);
         }
 
         /// <summary>The same declaration in the model read again.</summary>
         private ISymbol Renewed()
         {
             string id = this.symbol.GetDocumentationCommentId();
-            return DocumentationCommentId.GetFirstSymbolForDeclarationId(id, this.model.Compilation);
+            return id == null ? null : DocumentationCommentId.GetFirstSymbolForDeclarationId(id, this.model.Compilation);
+        }
+
+        /// <summary>The same declaration (of a part, the same part) as the source now is.</summary>
+        private CodeElementStandIn Current
+        {
+            get
+            {
+                ISymbol symbol = this.Renewed() ?? this.symbol;
+                return new CodeElementStandIn(this.model, symbol, this.part == null ? null : symbol.DeclaringSyntaxReferences[this.symbol.DeclaringSyntaxReferences.IndexOf(this.part)]);
+            }
         }
     }
 
