@@ -42,28 +42,24 @@ namespace Host
             if (model != null)
             {
                 string path = Path.GetFullPath(Path.Combine(folder, model));
-                // As the shell opens a project's document: with the project's hierarchy and the item's id in it.
-                IVsSolution solution = dte.GetService(typeof(SVsSolution)) as IVsSolution;
-                IVsHierarchy hierarchy = null;
-                uint itemId = 0;
                 EnvDTE.ProjectItem item = dte.Solution.FindProjectItem(path);
-                if (solution != null && item != null)
-                {
-                    solution.GetProjectOfUniqueName(item.ContainingProject.UniqueName, out hierarchy);
-                    hierarchy.ParseCanonicalName(path, out itemId);
-                }
-                IVsEditorFactory factory = dte.Shell.EditorFactories.Values.Single();
-                IntPtr view, data;
-                string caption;
-                Guid commandUI;
-                int flags;
-                int hr = factory.CreateEditorInstance(0, path, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
-                Console.WriteLine("opened " + model + " (" + hr + "): " + caption);
                 if (item != null)
                 {
-                    // The editor's window shows the document, which becomes the active one.
+                    // As the shell opens a project's document, through the package's editor; the
+                    // editor's window shows the document, which becomes the active one.
                     item.Open(EnvDTE.Constants.vsViewKindPrimary);
                     dte.ActiveDocument = item.Document;
+                    Console.WriteLine("opened " + model);
+                }
+                else
+                {
+                    IVsEditorFactory factory = dte.Shell.EditorFactories.Values.Single();
+                    IntPtr view, data;
+                    string caption;
+                    Guid commandUI;
+                    int flags;
+                    int hr = factory.CreateEditorInstance(0, path, string.Empty, null, 0, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
+                    Console.WriteLine("opened " + model + " (" + hr + "): " + caption);
                 }
                 // As clicks on the shapes of the elements named, on a class's property in its
                 // compartment (Class.Property: the property itself is selected), or on the empty diagram surface.

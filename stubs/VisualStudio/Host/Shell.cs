@@ -40,6 +40,9 @@ namespace VisualStudioStandIn
         /// <summary>The single-file generators (custom tools) that the loaded packages register, by name.</summary>
         public Dictionary<string, Type> CodeGenerators { get; } = new Dictionary<string, Type>();
 
+        /// <summary>The editor factory that the loaded packages register for a file extension, by extension.</summary>
+        public Dictionary<string, Guid> EditorExtensions { get; } = new Dictionary<string, Guid>(StringComparer.OrdinalIgnoreCase);
+
         public object GetService(Type serviceType)
         {
             object service;
@@ -106,6 +109,11 @@ namespace VisualStudioStandIn
             foreach (CustomAttributeData registration in type.GetCustomAttributesData().Where(a => a.AttributeType.Name == "ProvideCodeGeneratorAttribute"))
             {
                 this.CodeGenerators[(string)registration.ConstructorArguments[1].Value] = (Type)registration.ConstructorArguments[0].Value;
+            }
+            // As its registration (ProvideEditorExtension, also on its base classes) names the editor of a file extension.
+            foreach (Microsoft.VisualStudio.Shell.ProvideEditorExtensionAttribute registration in type.GetCustomAttributes(typeof(Microsoft.VisualStudio.Shell.ProvideEditorExtensionAttribute), true))
+            {
+                this.EditorExtensions[registration.Extension] = registration.Factory;
             }
             ppPackage.SetSite((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)this.dte.Proxy);
             return 0;

@@ -1,7 +1,8 @@
 // Stand-in for Visual Studio's solution and project model (EnvDTE Solution, Project, ProjectItems,
 // ProjectItem, Properties; VSLangProj references), built from a solution folder on disk: the .sln
 // names the projects, each project file lists its items and references. What the code adds or removes is
-// written back to the project file when the project or the solution is saved.
+// written back to the project file when the project or the solution is saved. An item opens in the
+// editor that a loaded package registered for its extension, else as text.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -748,11 +749,35 @@ namespace VisualStudioStandIn
         }
 
         public string get_FileNames(short index) { return this.FullPath; }
+
+        /// <summary>The document data of the package's editor that opened the item; null where a text editor did.</summary>
+        public object DocData { get; private set; }
+
         public Window Open(string viewKind)
         {
             if (!this.IsFolder && this.Buffer == null)
             {
                 this.Buffer = File.ReadAllText(this.FullPath);
+                // As the shell opens a file: with the editor that a loaded package registered for its
+                // extension, given the project's hierarchy and the item's id in it.
+                Dte dte = (Dte)StandIn.Target(this.DTE);
+                Guid editor;
+                if (dte.Shell.EditorExtensions.TryGetValue(Path.GetExtension(this.FullPath), out editor) && dte.Shell.EditorFactories.ContainsKey(editor))
+                {
+                    Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
+                    uint itemId;
+                    dte.VsSolution.GetProjectOfUniqueName(this.project.Proxy.UniqueName, out hierarchy);
+                    hierarchy.ParseCanonicalName(this.FullPath, out itemId);
+                    IntPtr view, data;
+                    string caption;
+                    Guid commandUI;
+                    int flags;
+                    if (dte.Shell.EditorFactories[editor].CreateEditorInstance(0, this.FullPath, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags) == 0)
+                    {
+                        // The modeling editor hands out no pointers: the view it made is the current one.
+                        this.DocData = ((Microsoft.VisualStudio.Modeling.Shell.ModelingDocView)new Microsoft.VisualStudio.Modeling.Shell.MonitorSelectionService().CurrentDocumentView).DocData;
+                    }
+                }
             }
             FormsDesigner designer = viewKind == Constants.vsViewKindDesigner ? FormsDesigner.Of(this, true) : null;
             return designer != null ? designer.Window : StandIn.Of<Window>(new WindowStandIn(null) { Item = this });
@@ -850,7 +875,17 @@ namespace VisualStudioStandIn
         public string Path { get { return System.IO.Path.GetDirectoryName(this.item.FullPath) + System.IO.Path.DirectorySeparatorChar; } }
         public ProjectItem ProjectItem { get { return this.item.Proxy; } }
         public bool Saved { get { return !this.item.IsDirty; } }
-        public object Object(string modelKind) { return StandIn.Of<TextDocument>(this); }
+        /// <summary>The automation object that the editor's document data gives for the kind; a text editor's document is a TextDocument.</summary>
+        public object Object(string modelKind)
+        {
+            object automation = StandIn.Of<TextDocument>(this);
+            Microsoft.VisualStudio.Shell.Interop.IVsExtensibleObject data = this.item.DocData as Microsoft.VisualStudio.Shell.Interop.IVsExtensibleObject;
+            if (data != null)
+            {
+                data.GetAutomationObject(modelKind, out automation);
+            }
+            return automation;
+        }
         public TextPoint StartPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, 0), typeof(TextPoint)); } }
         public TextPoint EndPoint { get { return StandIn.Of<EditPoint>(new PointStandIn(this.item, this.item.Buffer.Length), typeof(TextPoint)); } }
     }

@@ -1,0 +1,171 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using EnvDTE;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.VisualStudio.TemplateWizard;
+using Microsoft.Win32;
+using MySqlConnector;
+using Telerik.Data.Dsl;
+using Telerik.Data.Dsl.DslPackage;
+using Telerik.OpenAccess.Common.UI;
+using Telerik.OpenAccess.Metadata;
+using Telerik.OpenAccess.Metadata.Relational;
+using Telerik.OpenAccess.SPI;
+using Telerik.VS.Data.Design;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Designer
+{
+    public class ModelItemWizardTests
+    {
+        /// <summary>The wizard's window (WPF does not run here): showing it runs what the user does.</summary>
+        private class WizardWindow
+        {
+            public Action UserAction;
+
+            public object DataContext { get; set; }
+
+            public void Close()
+            {
+            }
+
+            public void Hide()
+            {
+            }
+
+            public bool? ShowDialog()
+            {
+                this.UserAction();
+                return null;
+            }
+        }
+
+        /// <summary>The new model wizard without its pages (their views need WPF): the user's answers go where the pages leave them.</summary>
+        private class NewModelWizard : AddNewItemWizardViewModel
+        {
+            public NewModelWizard(IContainerView view)
+                : base(view)
+            {
+            }
+
+            public IStoreDataContainer Pages
+            {
+                get { return this.Session; }
+            }
+
+            public override IList<IViewModelRegistration> RegisterViews()
+            {
+                return new List<IViewModelRegistration>();
+            }
+        }
+
+        /// <summary>
+        /// The package's editor service showing the new model wizard, where the user sets up the
+        /// connection, chooses tables of the schema that the pages' reader gives, and clicks Finish.
+        /// </summary>
+        private class EditorService
+        {
+            public Project Project;
+            public string ConnectionString;
+            public string[] Tables;
+
+            public bool? GetAddNewItemWizard(ModelSettings modelSettings, MetadataContainer metadataContainer, WizardSettings wizardSettings)
+            {
+                WizardWindow window = new WizardWindow();
+                NewModelWizard wizard = new NewModelWizard(StandIn.Of<IContainerView>(window));
+                wizard.SetWizardSettings(modelSettings, metadataContainer, this.Project, null, wizardSettings);
+                window.UserAction = () =>
+                {
+                    ModelSettings settings = wizard.Pages.GetData<ModelSettings>("ModelSettings");
+                    settings.BackendConfigurationSettings.BackendConfiguration.Backend = "MySql";
+                    settings.BackendConfigurationSettings.BackendConfiguration.ProviderName = "MySql.Data.MySqlClient";
+                    settings.AppConfigConnectionString = this.ConnectionString;
+                    settings.AppConfigConnectionPropertyName = "OrdersConnection";
+                    settings.SaveConnectionStringInAppConfig = true;
+                    ISchemaReader reader = (ISchemaReader)typeof(ModelItemWizard).Assembly.GetType("Telerik.VS.Data.Design.CommonHelpers.SchemaReaderHelper")
+                        .GetMethod("GetReaderFromModelSettings", new[] { typeof(Project), typeof(ModelSettings) }).Invoke(null, new object[] { this.Project, settings });
+                    string database = new MySqlConnectionStringBuilder(this.ConnectionString).Database;
+                    MetadataContainer chosen = wizard.Pages.GetData<MetadataContainer>("MetadataContainer");
+                    chosen.Schemas.Add(database);
+                    foreach (MetaTable table in reader.GetSchema(new SchemaReadParameters(new[] { database }) { TablesAndViews = true }).Tables.Where(t => this.Tables.Contains(t.Name)))
+                    {
+                        chosen.Tables.Add(table);
+                    }
+                    wizard.Finish();
+                };
+                wizard.View.ShowDialog();
+                return wizard.DialogResult;
+            }
+        }
+
+        [Fact]
+        public void ModelOfTheChosenTablesOpensInTheDesignerWithItsConnectionInAppConfig()
+        {
+            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
+            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
+            string database = "mw_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
+            string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
+            using (MySqlConnection connection = new MySqlConnection(admin))
+            {
+                connection.Open();
+                new MySqlCommand("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Category (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(50) NOT NULL);" +
+                    " CREATE TABLE Product (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(80) NOT NULL, Price decimal(10,2), CategoryId int);" +
+                    " CREATE TABLE Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))", connection).ExecuteNonQuery();
+            }
+            // The template's model file, as Visual Studio writes it for the item name given.
+            string folder = Samples.CopyOfShop();
+            string model = Path.Combine(folder, "Shop", "Orders.rlinq");
+            File.WriteAllText(model, File.ReadAllText("../../../../product/ItemTemplates/CSharp/EntityDiagrams.zip/EntitiesModel.rlinq").Replace("$safeitemname$", "Orders"));
+            // As the setup leaves the builds: its targets in their extensions folder, which the wizard finds the project importing.
+            string extensions = Environment.GetEnvironmentVariable("MSBuildExtensionsPath");
+            Environment.SetEnvironmentVariable("MSBuildExtensionsPath", Path.GetFullPath("../../../../product/MSBuild"));
+            // As Visual Studio has the designer package: loaded from the setup's install folder.
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
+            Dte dte = new Dte(folder);
+            Guid guid = typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            Project project = dte.SolutionObject.ProjectList.First();
+            IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
+            IDslEditorService editors = locator.EditorService;
+            locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = project, ConnectionString = connectionString, Tables = new[] { "Category", "Product" } }));
+            ProjectItem item;
+            try
+            {
+                // As Visual Studio runs the item template.
+                IWizard wizard = new ModelItemWizard();
+                var tokens = new Dictionary<string, string> { { "$rootname$", "Orders.rlinq" }, { "$itemname$", "Orders.rlinq" }, { "$safeitemname$", "Orders" } };
+                wizard.RunStarted(dte.Proxy, tokens, WizardRunKind.AsNewItem, new object[0]);
+                item = project.ProjectItems.AddFromFile(model);
+                wizard.ProjectItemFinishedGenerating(item);
+                wizard.BeforeOpeningFile(item);
+                wizard.RunFinished();
+            }
+            finally
+            {
+                locator.RegisterService<IDslEditorService>(editors);
+                Environment.SetEnvironmentVariable("MSBuildExtensionsPath", extensions);
+                using (MySqlConnection connection = new MySqlConnection(admin))
+                {
+                    connection.Open();
+                    new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
+                }
+            }
+
+            XElement entry = XDocument.Load(Path.Combine(folder, "Shop", "App.config")).Descendants("add").Single(e => (string)e.Attribute("name") == "OrdersConnection");
+            Assert.Equal(connectionString, (string)entry.Attribute("connectionString"));
+            Assert.Equal("MySql.Data.MySqlClient", (string)entry.Attribute("providerName"));
+            // The model open in the designer holds a class of each table chosen, a property of each column.
+            DomainModel opened = ((DslExtensibleObject)item.Document.Object("MetaModel")).MetaModel;
+            Assert.Equal(new[] { "Category: Id, Name", "Product: Id, CategoryId, Name, Price" },
+                opened.Types.OfType<DomainClass>().Select(c => c.Name + ": " + string.Join(", ", c.Properties.Select(p => p.Name))));
+        }
+    }
+}
