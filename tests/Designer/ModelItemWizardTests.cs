@@ -65,7 +65,8 @@ namespace Tests.Designer
 
         /// <summary>
         /// The package's editor service showing the new model wizard, where the user sets up the
-        /// connection, chooses tables of the schema that the pages' reader gives, and clicks Finish.
+        /// connection and the model's namespace, chooses tables of the schema that the pages' reader
+        /// gives, and clicks Finish.
         /// </summary>
         private class EditorService
         {
@@ -90,6 +91,7 @@ namespace Tests.Designer
                         .GetMethod("GetReaderFromModelSettings", new[] { typeof(Project), typeof(ModelSettings) }).Invoke(null, new object[] { this.Project, settings });
                     string database = new MySqlConnectionStringBuilder(this.ConnectionString).Database;
                     MetadataContainer chosen = wizard.Pages.GetData<MetadataContainer>("MetadataContainer");
+                    chosen.DefaultNamespace = "OrdersModel";
                     chosen.Schemas.Add(database);
                     foreach (MetaTable table in reader.GetSchema(new SchemaReadParameters(new[] { database }) { TablesAndViews = true }).Tables.Where(t => this.Tables.Contains(t.Name)))
                     {
