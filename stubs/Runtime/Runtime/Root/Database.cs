@@ -131,7 +131,20 @@ namespace Telerik.OpenAccess
         /// <summary>The tables of the model the database was opened with (mapped by default where it names none), else of the assembly's classes.</summary>
         internal MetadataContainer Mapping
         {
-            get { return this.metadataContainer == null ? this.Schema : new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(this.metadataContainer, null).DefaultRelationalModel; }
+            get
+            {
+                if (this.metadataContainer == null)
+                {
+                    return this.Schema;
+                }
+                // A table the model names is read as it is, though the designer marks it for its own default mapping.
+                MetadataContainer model = MetadataWorker.CloneMetadataContainer(this.metadataContainer);
+                foreach (Metadata.Relational.MetaTable table in model.Tables)
+                {
+                    table.UseDefaultMapping = false;
+                }
+                return new SPI.DefaultSchemaMapper(Backend.MySql).GetDefaultMappedSchema(model, null).DefaultRelationalModel;
+            }
         }
     }
 
