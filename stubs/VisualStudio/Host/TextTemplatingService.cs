@@ -1,6 +1,6 @@
 // Stand-in for Visual Studio's text templating service (STextTemplating): the template is turned into
 // a C# class by Mono.TextTemplating's engine, compiled in memory by CodeDom's C# compiler and run;
-// errors, and an exception the template throws, go to the caller's callback.
+// errors, and an exception the template's directives or the template throw, go to the caller's callback.
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
@@ -19,9 +19,17 @@ namespace VisualStudioStandIn
         public string ProcessTemplate(string inputFile, string content, ITextTemplatingCallback callback = null, IVsHierarchy hierarchy = null)
         {
             Host host = new Host(inputFile);
-            string language;
-            string[] references;
-            string code = new TemplatingEngine().PreprocessTemplate(content, host, "GeneratedTextTransformation", "Microsoft.VisualStudio.TextTemplating", out language, out references);
+            string language = null;
+            string[] references = null;
+            string code = null;
+            try
+            {
+                code = new TemplatingEngine().PreprocessTemplate(content, host, "GeneratedTextTransformation", "Microsoft.VisualStudio.TextTemplating", out language, out references);
+            }
+            catch (Exception e)
+            {
+                host.Errors.Add(new CompilerError(inputFile, 0, 0, null, e.ToString()));
+            }
             CompilerErrorCollection errors = host.Errors;
             string output = string.Empty;
             if (!errors.HasErrors)

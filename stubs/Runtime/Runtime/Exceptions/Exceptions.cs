@@ -4,6 +4,7 @@ using System.Collections.Generic;
 
 namespace Telerik.OpenAccess
 {
+    [Serializable]
     public class OpenAccessException : Exception
     {
         public OpenAccessException()
@@ -36,6 +37,7 @@ namespace Telerik.OpenAccess
 
 namespace Telerik.OpenAccess.Exceptions
 {
+    [Serializable]
     public class ConfigurationException : OpenAccessException
     {
         public enum ConfigErrorType
@@ -78,6 +80,7 @@ namespace Telerik.OpenAccess.Exceptions
     }
 
     /// <summary>A metadata error with a message template; {3} is replaced by the class and {4} by the field name.</summary>
+    [Serializable]
     public class MetadataException : OpenAccessException
     {
         private readonly string template;
@@ -102,6 +105,7 @@ namespace Telerik.OpenAccess.Exceptions
         }
     }
 
+    [Serializable]
     public class BackendError
     {
         public BackendError(int code, string description)
@@ -115,6 +119,7 @@ namespace Telerik.OpenAccess.Exceptions
         public string Description { get; private set; }
     }
 
+    [Serializable]
     public class DataStoreException : OpenAccessException
     {
         public DataStoreException(string message, Exception innerException, BackendError backendError)
@@ -126,6 +131,7 @@ namespace Telerik.OpenAccess.Exceptions
         public BackendError BackendError { get; private set; }
     }
 
+    [Serializable]
     public class SQLException : DataStoreException
     {
         public SQLException(string message, int errorCode)
@@ -137,6 +143,7 @@ namespace Telerik.OpenAccess.Exceptions
         public int ErrorCode { get; private set; }
     }
 
+    [Serializable]
     public class DatabaseNotFoundException : DataStoreException
     {
         public DatabaseNotFoundException(string message, Exception innerException)
@@ -145,11 +152,13 @@ namespace Telerik.OpenAccess.Exceptions
         }
     }
 
+    [Serializable]
     public class AuthorizationException : OpenAccessException
     {
     }
 
     /// <summary>Raised when no licence allows an operation.</summary>
+    [Serializable]
     public class LicensingException : OpenAccessException
     {
     }
