@@ -12,19 +12,19 @@ namespace TeldaTor.Relational
     {
         /// <summary>
         /// The reader of the database a settings text "Backend=X[;Driver=D];connectionstring=C"
-        /// names; only MySQL/MariaDB databases are read.
+        /// names, C being the whole rest of the text; only MySQL/MariaDB databases are read.
         /// </summary>
         public static ISchemaReader GetSchemaReader(string settings, string providerName)
         {
-            DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = settings };
-            object backend, connection;
+            int connection = settings.IndexOf(";connectionstring=", StringComparison.OrdinalIgnoreCase);
+            DbConnectionStringBuilder builder = new DbConnectionStringBuilder { ConnectionString = settings.Substring(0, connection) };
+            object backend;
             builder.TryGetValue("Backend", out backend);
-            builder.TryGetValue("connectionstring", out connection);
             if (!string.Equals(Convert.ToString(backend), "mysql", StringComparison.OrdinalIgnoreCase))
             {
                 throw new NotSupportedException("No schema reader for backend '" + backend + "'");
             }
-            return new MySqlSchemaReader(Convert.ToString(connection));
+            return new MySqlSchemaReader(settings.Substring(connection + ";connectionstring=".Length));
         }
 
         /// <summary>The resolver of the CLR types of a driver's columns.</summary>

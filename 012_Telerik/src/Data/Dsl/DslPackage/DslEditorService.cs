@@ -39,7 +39,7 @@ namespace Telerik.Data.Dsl.DslPackage
 
         private static Project ActiveProject
         {
-            get { return DteHelper2.GetActiveDocumentProject(ServiceLocator.DTEObject); }
+            get { return DteHelper2.GetActiveDocumentProject(ServiceLocator.DTEObject) ?? DomainModelHelper.GetActiveSolutionProject(); }
         }
 
         /// <summary>
