@@ -1,7 +1,8 @@
 // Stand-in for the services of Visual Studio that the add-in and the wizards ask for by GUID beside
 // the shell's: the solution (SVsSolution: a project's hierarchy with its aggregate project types,
 // and the solution events, raised when the solution opens), the help viewer (SVsHelp), whose
-// addresses are printed and kept, and the task list window's content.
+// addresses are printed and kept, the running document table (RunningDocumentTable.cs), and the
+// task list window's content.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +21,7 @@ namespace VisualStudioStandIn
         public HelpStandIn Help { get { return this.help ?? (this.help = new HelpStandIn()); } }
         public VsSolutionStandIn VsSolution { get { return this.vsSolution ?? (this.vsSolution = new VsSolutionStandIn(this)); } }
 
-        /// <summary>The solution, help and dynamic type services, asked for by the GUID of their service type.</summary>
+        /// <summary>The solution, help, dynamic type and running document table services, asked for by the GUID of their service type.</summary>
         public object GetOwnService(Guid serviceGuid)
         {
             if (serviceGuid == typeof(SVsSolution).GUID)
@@ -34,6 +35,10 @@ namespace VisualStudioStandIn
             if (serviceGuid == typeof(Microsoft.VisualStudio.Shell.Design.DynamicTypeService).GUID)
             {
                 return new DynamicTypeServiceStandIn();
+            }
+            if (serviceGuid == typeof(SVsRunningDocumentTable).GUID)
+            {
+                return StandIn.Of<IVsRunningDocumentTable>(new RunningDocumentTableStandIn());
             }
             return null;
         }

@@ -96,11 +96,26 @@ namespace VisualStudioStandIn
             }
         }
 
-        /// <summary>The .vstemplate of the named item template for a language, among the installed ones.</summary>
+        /// <summary>Visual Studio's own item templates, in its own folder, laid out as its project templates.</summary>
+        public string OwnItemTemplatesFolder { get; } = Path.Combine(Path.GetDirectoryName(typeof(SolutionStandIn).Assembly.Location), "ItemTemplates");
+        /// <summary>The language of the projects of a kind (C#, Visual Basic, and their web applications).</summary>
+        private static readonly Dictionary<string, string> KindLanguages = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", "CSharp" }, { "{349C5853-65DF-11DA-9384-00065B846F21}", "CSharp" },
+            { "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}", "VisualBasic" }, { "{349C5854-65DF-11DA-9384-00065B846F21}", "VisualBasic" },
+        };
+
+        /// <summary>
+        /// The .vstemplate of the named item template for a language, or for a project kind the
+        /// language of its projects, among the installed ones and then Visual Studio's own.
+        /// </summary>
         public string GetProjectItemTemplate(string templateName, string language)
         {
-            string folder = Path.Combine(this.dte.ItemTemplatesFolder ?? "", language, templateName);
-            string template = Directory.Exists(folder) ? Directory.GetFiles(folder, "*.vstemplate").FirstOrDefault() : null;
+            string kindLanguage;
+            language = KindLanguages.TryGetValue(language, out kindLanguage) ? kindLanguage : language;
+            string template = new[] { this.dte.ItemTemplatesFolder ?? "", this.OwnItemTemplatesFolder }.Select(f => Path.Combine(f, language)).Where(Directory.Exists)
+                .SelectMany(d => Directory.GetDirectories(d, "*", SearchOption.AllDirectories)).Where(d => Path.GetFileName(d) == templateName)
+                .SelectMany(d => Directory.GetFiles(d, "*.vstemplate")).FirstOrDefault();
             if (template == null)
             {
                 throw new FileNotFoundException("No item template " + templateName + " for " + language, templateName);
