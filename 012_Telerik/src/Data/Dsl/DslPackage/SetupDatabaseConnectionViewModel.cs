@@ -15,7 +15,8 @@ namespace Telerik.Data.Dsl.DslPackage
     /// Wizard page shown before the shared pages when the model's connection settings do not
     /// validate, so that the user sets up the database connection first: a Server Explorer
     /// connection gives the backend, the connection string and the database, which the page
-    /// writes to the model settings and the session for the next page.
+    /// writes to the model settings, with the name of the connection in the application's
+    /// config, and the session for the next page.
     /// </summary>
     public class SetupDatabaseConnectionViewModel : PartViewModel<ISetupDatabaseConnectionView>
     {
@@ -27,6 +28,7 @@ namespace Telerik.Data.Dsl.DslPackage
         private string backend;
         private string connectionString;
         private string initialCatalog;
+        private string connectionStringName;
 
         public SetupDatabaseConnectionViewModel()
             : base(new SetupDatabaseConnectionView())
@@ -108,6 +110,13 @@ namespace Telerik.Data.Dsl.DslPackage
             set { this.initialCatalog = value; this.OnPropertyChanged("InitialCatalog"); }
         }
 
+        /// <summary>The name under which the connection string is saved in the application's config.</summary>
+        public string ConnectionStringName
+        {
+            get { return this.connectionStringName; }
+            set { this.connectionStringName = value; this.OnPropertyChanged("ConnectionStringName"); }
+        }
+
         public override bool IsDataValid
         {
             get { return !string.IsNullOrEmpty(this.Backend) && !string.IsNullOrEmpty(this.ConnectionString); }
@@ -139,6 +148,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 this.Backend = this.modelSettings.BackendConfigurationSettings.BackendConfiguration.Backend;
                 this.ConnectionString = this.modelSettings.AppConfigConnectionString;
                 this.InitialCatalog = this.modelSettings.InitialCatalog;
+                this.ConnectionStringName = this.modelSettings.AppConfigConnectionPropertyName;
             }
             base.Activate(session);
         }
@@ -156,6 +166,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 configuration.ProviderName = ConnectionManager.GetProviderNameForBackend(this.Backend, this.providerName ?? configuration.ProviderName);
                 this.modelSettings.AppConfigConnectionString = this.ConnectionString;
                 this.modelSettings.InitialCatalog = this.InitialCatalog;
+                this.modelSettings.AppConfigConnectionPropertyName = this.ConnectionStringName;
             }
             session.SetData("InitialCatalog", this.InitialCatalog);
             base.Deactivate(session);
