@@ -110,14 +110,7 @@ namespace Host
             {
                 if (steps.Contains("save"))
                 {
-                    active.DocData.SaveAs(active.DocData.FileName);
-                    Console.WriteLine("saved " + active.DocData.FileName);
-                    // As the project system does after the save: the item's custom tool writes its code.
-                    EnvDTE.ProjectItem saved = dte.Solution.FindProjectItem(active.DocData.FileName);
-                    if (saved != null)
-                    {
-                        ((ProjectItemStandIn)StandIn.Target(saved)).RunCustomTool();
-                    }
+                    SaveModel(dte, active.DocData);
                 }
                 foreach (var group in active.DocData.Store.ElementDirectory.AllElements.GroupBy(e => e.GetType().Name).OrderBy(g => g.Key))
                 {
@@ -128,6 +121,19 @@ namespace Host
             dte.SolutionObject.Close(true);
             Report(dte, folder, before);
             return 0;
+        }
+
+        /// <summary>Saves the open model as the user does.</summary>
+        private static void SaveModel(Dte dte, ModelingDocData model)
+        {
+            model.SaveAs(model.FileName);
+            Console.WriteLine("saved " + model.FileName);
+            // As the project system does after the save: the item's custom tool writes its code.
+            EnvDTE.ProjectItem saved = dte.Solution.FindProjectItem(model.FileName);
+            if (saved != null)
+            {
+                ((ProjectItemStandIn)StandIn.Target(saved)).RunCustomTool();
+            }
         }
 
         private static string NameOf(ModelElement element)

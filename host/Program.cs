@@ -12,6 +12,7 @@ using System.IO;
 using System.Linq;
 using EnvDTE;
 using Extensibility;
+using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.TemplateWizard;
 using Telerik.OpenAccess.AddinInstaller;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
@@ -25,7 +26,7 @@ namespace Host
   Host addin <solution folder> <step> ...            load the add-in, open the solution and take the steps in turn:
                                                     an add-in command, build, place=<component>[:<verb>], drop=<component>,
                                                     properties (the active project's Properties window)
-  Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...]
+  Host wizard <solution folder> <wizard class> ... [item=<file>] [$token$=value ...] [save]
   Host designer <solution folder> <command>|tool=<item>[:<from>,<to>] <model> [select=<name>|<class>.<property>,...] [save]
   Host install|uninstall <target folder>            run the installer task
   Host check                                        show the installer's check form";
@@ -75,7 +76,7 @@ namespace Host
             Dictionary<string, DateTime> before = Snapshot(folder);
             Dte dte = NewDte(folder);
             Type[] types = ToolingTypes();
-            List<IWizard> wizards = args.Where(a => !a.Contains("=")).Select(n => (IWizard)Activator.CreateInstance(types.First(t => t.Name == n || t.FullName == n))).ToList();
+            List<IWizard> wizards = args.Where(a => !a.Contains("=") && a != "save").Select(n => (IWizard)Activator.CreateInstance(types.First(t => t.Name == n || t.FullName == n))).ToList();
             string item = args.Where(a => a.StartsWith("item=")).Select(a => Path.GetFullPath(Path.Combine(folder, a.Substring(5)))).FirstOrDefault();
             IEnumerable<string> tokens = args.Where(a => a.StartsWith("$"));
             List<Project> projects = dte.SolutionObject.ProjectList.ToList();
@@ -92,6 +93,14 @@ namespace Host
                     RunTemplate(dte, wizards[i], projects[(i - 1) % projects.Count], null, tokens);
                 }
                 wizards[0].RunFinished();
+            }
+            // "save": the user saves the model that the item's wizard left open in the designer, and
+            // closes the solution with a yes to saving the project its code joined.
+            ModelingDocView opened = new MonitorSelectionService().CurrentDocumentView as ModelingDocView;
+            if (args.Contains("save") && opened != null && opened.DocData != null)
+            {
+                SaveModel(dte, opened.DocData);
+                dte.SolutionObject.Close(true);
             }
             Report(dte, folder, before);
             return 0;
@@ -112,7 +121,8 @@ namespace Host
             }
             if (item != null && wizard.ShouldAddProjectItem(item))
             {
-                ProjectItem added = project.ProjectItems.AddFromFile(item);
+                // As Visual Studio adds the file its item template wrote: cloned from the template.
+                ProjectItem added = ((ProjectItemsStandIn)StandIn.Target(project.ProjectItems)).Add(item, (uint)Microsoft.VisualStudio.Shell.Interop.__EFNFLAGS.EFN_ClonedFromTemplate);
                 wizard.ProjectItemFinishedGenerating(added);
                 wizard.BeforeOpeningFile(added);
             }

@@ -164,6 +164,8 @@ namespace Tests.Designer
             XElement entry = XDocument.Load(Path.Combine(folder, "Shop", "App.config")).Descendants("add").Single(e => (string)e.Attribute("name") == "OrdersConnection");
             Assert.Equal(connectionString, (string)entry.Attribute("connectionString"));
             Assert.Equal("MySql.Data.MySqlClient", (string)entry.Attribute("providerName"));
+            // Told of the added item, the model's editor made it a deployed model with the model's code generator.
+            Assert.Equal(new object[] { "OpenAccessDeploy", "MetaModelCodeGenerator" }, new[] { "ItemType", "CustomTool" }.Select(n => item.Properties.Item(n).Value));
             // The model open in the designer holds a class of each table chosen, a property of each column.
             DomainModel opened = ((DslExtensibleObject)item.Document.Object("MetaModel")).MetaModel;
             Assert.Equal(new[] { "Category: Id, Name", "Product: Id, CategoryId, Name, Price" },

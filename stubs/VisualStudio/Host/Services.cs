@@ -1,5 +1,5 @@
 // Stand-in for the services of Visual Studio that the add-in and the wizards ask for by GUID beside
-// the shell's: the solution (SVsSolution: a project's hierarchy with its aggregate project types,
+// the shell's: the solution (SVsSolution: a project's hierarchy with its aggregate project types, its items and its site,
 // and the solution events, raised when the solution opens), the help viewer (SVsHelp), whose
 // addresses are printed and kept, the running document table (RunningDocumentTable.cs), and the
 // task list window's content.
@@ -123,6 +123,13 @@ namespace VisualStudioStandIn
             List<ProjectItem> items = this.project.Items.All().ToList();
             itemid = (uint)(items.FindIndex(i => string.Equals(((ProjectItemStandIn)StandIn.Target(i)).FullPath, Path.GetFullPath(name), StringComparison.OrdinalIgnoreCase)) + 1);
             return itemid == 0 ? -2147467259 : 0;
+        }
+
+        /// <summary>The hierarchy's site: Visual Studio's services.</summary>
+        public int GetSite(out Microsoft.VisualStudio.OLE.Interop.IServiceProvider site)
+        {
+            site = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)this.project.DTE;
+            return 0;
         }
 
         /// <summary>The automation object of an item (VSHPROPID_ExtObject), or of the project for the root.</summary>

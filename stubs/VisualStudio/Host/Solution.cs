@@ -1,8 +1,9 @@
 // Stand-in for Visual Studio's solution and project model (EnvDTE Solution, Project, ProjectItems,
 // ProjectItem, Properties; VSLangProj references), built from a solution folder on disk: the .sln
 // names the projects, each project file lists its items and references. What the code adds or removes is
-// written back to the project file when the project or the solution is saved. An item opens in the
-// editor that a loaded package registered for its extension, else as text.
+// written back to the project file when the project or the solution is saved (an item's build action
+// and custom tool as its entry's name and Generator). An item opens in the editor that a loaded package
+// registered for its extension, else as text; that editor is told when an item is added.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -375,6 +376,7 @@ namespace VisualStudioStandIn
             {
                 ProjectItem added = this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
                 ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
+                ((ProjectItemStandIn)StandIn.Target(added)).Element = item;
             }
             this.GlobalsObject = new GlobalsStandIn(this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value), this.WriteGlobals);
             foreach (XElement reference in this.document.Descendants(ns + "Reference"))
@@ -505,12 +507,18 @@ namespace VisualStudioStandIn
                         group = new XElement(ns + "ItemGroup");
                         this.document.Root.Add(group);
                     }
-                    XElement element = new XElement(ns + item.ItemType, new XAttribute("Include", include));
+                    item.Element = new XElement(ns + item.ItemType, new XAttribute("Include", include));
                     if (item.DependsOn != null)
                     {
-                        element.Add(new XElement(ns + "DependentUpon", item.DependsOn.Name));
+                        item.Element.Add(new XElement(ns + "DependentUpon", item.DependsOn.Name));
                     }
-                    group.Add(element);
+                    group.Add(item.Element);
+                }
+                // The item's build action is its entry's name, its custom tool the entry's Generator.
+                if (item.Element != null)
+                {
+                    item.Element.Name = ns + item.ItemType;
+                    item.Element.SetElementValue(ns + "Generator", item.CustomTool.Length > 0 ? item.CustomTool : null);
                 }
             }
             // As Visual Studio writes an added reference: the assembly's full name and its path relative to the project (a project of the solution by its project file), among the other references.
@@ -587,13 +595,35 @@ namespace VisualStudioStandIn
 
         public ProjectItem AddFromFile(string fileName)
         {
+            return this.Add(fileName, (uint)Microsoft.VisualStudio.Shell.Interop.__EFNFLAGS.EFN_ItemAdded);
+        }
+
+        /// <summary>
+        /// Adds a file as an item and, as the project system does, tells the editor that a loaded
+        /// package registered for its extension how the item came (<paramref name="howAdded"/>, an
+        /// EFN flag: an existing file added, or one cloned from a template).
+        /// </summary>
+        public ProjectItem Add(string fileName, uint howAdded)
+        {
             string full = Path.GetFullPath(fileName);
             string root = Path.GetDirectoryName(this.project.FullName) + Path.DirectorySeparatorChar;
             string type = full.EndsWith(".cs", StringComparison.OrdinalIgnoreCase) || full.EndsWith(".vb", StringComparison.OrdinalIgnoreCase) ? "Compile" : "Content";
             // An item's collection takes the file as a dependent item of it, as Visual Studio does.
-            return full.StartsWith(root, StringComparison.OrdinalIgnoreCase) && (this.parent == null || this.parent.IsFolder)
+            ProjectItem added = full.StartsWith(root, StringComparison.OrdinalIgnoreCase) && (this.parent == null || this.parent.IsFolder)
                 ? this.project.Items.AddPath(full.Substring(root.Length), type, true)
                 : this.AddPath(Path.GetFileName(full), type, true);
+            Dte dte = (Dte)StandIn.Target(this.project.DTE);
+            Guid editor;
+            Microsoft.VisualStudio.Shell.Interop.IVsEditorFactory factory;
+            if (dte.Shell.EditorExtensions.TryGetValue(Path.GetExtension(full), out editor) && dte.Shell.EditorFactories.TryGetValue(editor, out factory) && factory is Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify)
+            {
+                Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
+                uint itemId;
+                dte.VsSolution.GetProjectOfUniqueName(this.project.UniqueName, out hierarchy);
+                hierarchy.ParseCanonicalName(full, out itemId);
+                ((Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify)factory).NotifyItemAdded(howAdded, hierarchy, itemId, full);
+            }
+            return added;
         }
 
         public ProjectItem AddFromTemplate(string fileName, string name)
@@ -602,7 +632,7 @@ namespace VisualStudioStandIn
             if (!fileName.EndsWith(".vstemplate", StringComparison.OrdinalIgnoreCase))
             {
                 File.Copy(fileName, target, true);
-                return this.AddFromFile(target);
+                return this.Add(target, (uint)Microsoft.VisualStudio.Shell.Interop.__EFNFLAGS.EFN_ClonedFromTemplate);
             }
             // An item template: the template's wizard (its WizardExtension) starts with the
             // replacements, the file of its item is written under the name given, its parameters
@@ -626,7 +656,7 @@ namespace VisualStudioStandIn
             Microsoft.VisualStudio.TemplateWizard.IWizard wizard = TemplateWizard(template);
             RunStarted(wizard, this.project.DTE, replacements, Microsoft.VisualStudio.TemplateWizard.WizardRunKind.AsNewItem, fileName);
             WriteTemplateFile(Path.Combine(Path.GetDirectoryName(fileName), item.Value.Trim()), target, item, replacements);
-            ProjectItem added = this.AddFromFile(target);
+            ProjectItem added = this.Add(target, (uint)Microsoft.VisualStudio.Shell.Interop.__EFNFLAGS.EFN_ClonedFromTemplate);
             if (wizard != null)
             {
                 wizard.ProjectItemFinishedGenerating(added);
@@ -707,9 +737,11 @@ namespace VisualStudioStandIn
 
         public ProjectItem Proxy { get; }
         public string FullPath { get; }
-        public string ItemType { get; }
+        public string ItemType { get; private set; }
         /// <summary>The item's custom tool: the Generator of its project file entry.</summary>
         public string CustomTool { get; set; } = "";
+        /// <summary>The item's entry in the project file; null until the project is saved after the item was added.</summary>
+        public XElement Element { get; set; }
         /// <summary>The file item this one depends on, or null.</summary>
         public ProjectItemStandIn DependsOn { get { return this.owner.ParentItem != null && !this.owner.ParentItem.IsFolder ? this.owner.ParentItem : null; } }
         public bool IsFolder { get { return this.ItemType == null; } }
@@ -757,9 +789,11 @@ namespace VisualStudioStandIn
                 return PropertiesStandIn.Of(new Dictionary<string, object>
                 {
                     { "FullPath", this.FullPath }, { "LocalPath", this.FullPath }, { "FileName", this.Name },
-                    { "Extension", Path.GetExtension(this.FullPath) }, { "ItemType", this.ItemType }, { "BuildAction", this.ItemType == "Compile" ? 1 : 2 },
-                    { "CustomTool", this.CustomTool }, { "CustomToolNamespace", "" },
-                });
+                    { "Extension", Path.GetExtension(this.FullPath) }, { "BuildAction", this.ItemType == "Compile" ? 1 : 2 }, { "CustomToolNamespace", "" },
+                },
+                // As Visual Studio's: setting the build action or the custom tool changes the item, written when the project is saved.
+                StandIn.Of<Property>(new PropertyStandIn("ItemType", this.ItemType, v => { this.ItemType = (string)v; this.project.Saved = false; })),
+                StandIn.Of<Property>(new PropertyStandIn("CustomTool", this.CustomTool, v => { this.CustomTool = (string)v; this.project.Saved = false; })));
             }
         }
 
@@ -975,14 +1009,31 @@ namespace VisualStudioStandIn
 
     public class PropertyStandIn
     {
-        public PropertyStandIn(string name, object value)
+        private readonly Action<object> changed;
+        private object value;
+
+        /// <summary>A property whose value, when set, <paramref name="changed"/> (if given) hands to its owner.</summary>
+        public PropertyStandIn(string name, object value, Action<object> changed = null)
         {
             this.Name = name;
-            this.Value = value;
+            this.value = value;
+            this.changed = changed;
         }
 
         public string Name { get; }
-        public object Value { get; set; }
+
+        public object Value
+        {
+            get { return this.value; }
+            set
+            {
+                this.value = value;
+                if (this.changed != null)
+                {
+                    this.changed(value);
+                }
+            }
+        }
     }
 
     public class VSProjectStandIn
