@@ -1,7 +1,6 @@
 // Stands in for WPF's PresentationCore types under Mono, which has no WPF: the types that members
 // of the tooling assembly name, which the designer package's MEF catalog loads as it reflects over
-// every member of that assembly. Declarations only, without behaviour, but for the command
-// manager, which the wizard pages ask to query the commands again.
+// every member of that assembly. Declarations only, without behaviour.
 namespace System.Windows
 {
     public class RoutedEventArgs : EventArgs
@@ -46,14 +45,11 @@ namespace System.Windows.Input
     {
     }
 
-    /// <summary>WPF's command manager: asked to query the commands again, it raises RequerySuggested.</summary>
+    /// <summary>WPF's command manager, which the wizard pages ask to query the commands again.</summary>
     public static class CommandManager
     {
-        public static event EventHandler RequerySuggested;
-
         public static void InvalidateRequerySuggested()
         {
-            RequerySuggested?.Invoke(null, EventArgs.Empty);
         }
     }
 }

@@ -612,16 +612,12 @@ namespace VisualStudioStandIn
             ProjectItem added = full.StartsWith(root, StringComparison.OrdinalIgnoreCase) && (this.parent == null || this.parent.IsFolder)
                 ? this.project.Items.AddPath(full.Substring(root.Length), type, true)
                 : this.AddPath(Path.GetFileName(full), type, true);
-            Dte dte = (Dte)StandIn.Target(this.project.DTE);
-            Guid editor;
-            Microsoft.VisualStudio.Shell.Interop.IVsEditorFactory factory;
-            if (dte.Shell.EditorExtensions.TryGetValue(Path.GetExtension(full), out editor) && dte.Shell.EditorFactories.TryGetValue(editor, out factory) && factory is Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify)
+            Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
+            uint itemId;
+            Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify notify = ((ProjectItemStandIn)StandIn.Target(added)).Editor(out hierarchy, out itemId) as Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify;
+            if (notify != null)
             {
-                Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
-                uint itemId;
-                dte.VsSolution.GetProjectOfUniqueName(this.project.UniqueName, out hierarchy);
-                hierarchy.ParseCanonicalName(full, out itemId);
-                ((Microsoft.VisualStudio.Shell.Interop.IVsEditorFactoryNotify)factory).NotifyItemAdded(howAdded, hierarchy, itemId, full);
+                notify.NotifyItemAdded(howAdded, hierarchy, itemId, full);
             }
             return added;
         }
@@ -802,6 +798,26 @@ namespace VisualStudioStandIn
         /// <summary>The document data of the package's editor that opened the item; null where a text editor did.</summary>
         public object DocData { get; private set; }
 
+        /// <summary>
+        /// The editor that a loaded package registered for the item's extension (null if none), with
+        /// the project's hierarchy and the item's id in it, as the shell hands them to the editor.
+        /// </summary>
+        internal Microsoft.VisualStudio.Shell.Interop.IVsEditorFactory Editor(out Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy, out uint itemId)
+        {
+            Dte dte = (Dte)StandIn.Target(this.DTE);
+            Guid guid;
+            Microsoft.VisualStudio.Shell.Interop.IVsEditorFactory editor;
+            hierarchy = null;
+            itemId = 0;
+            if (!dte.Shell.EditorExtensions.TryGetValue(Path.GetExtension(this.FullPath), out guid) || !dte.Shell.EditorFactories.TryGetValue(guid, out editor))
+            {
+                return null;
+            }
+            dte.VsSolution.GetProjectOfUniqueName(this.project.Proxy.UniqueName, out hierarchy);
+            hierarchy.ParseCanonicalName(this.FullPath, out itemId);
+            return editor;
+        }
+
         public Window Open(string viewKind)
         {
             if (!this.IsFolder && this.Buffer == null)
@@ -809,19 +825,16 @@ namespace VisualStudioStandIn
                 this.Buffer = File.ReadAllText(this.FullPath);
                 // As the shell opens a file: with the editor that a loaded package registered for its
                 // extension, given the project's hierarchy and the item's id in it.
-                Dte dte = (Dte)StandIn.Target(this.DTE);
-                Guid editor;
-                if (dte.Shell.EditorExtensions.TryGetValue(Path.GetExtension(this.FullPath), out editor) && dte.Shell.EditorFactories.ContainsKey(editor))
+                Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
+                uint itemId;
+                Microsoft.VisualStudio.Shell.Interop.IVsEditorFactory editor = this.Editor(out hierarchy, out itemId);
+                if (editor != null)
                 {
-                    Microsoft.VisualStudio.Shell.Interop.IVsHierarchy hierarchy;
-                    uint itemId;
-                    dte.VsSolution.GetProjectOfUniqueName(this.project.Proxy.UniqueName, out hierarchy);
-                    hierarchy.ParseCanonicalName(this.FullPath, out itemId);
                     IntPtr view, data;
                     string caption;
                     Guid commandUI;
                     int flags;
-                    if (dte.Shell.EditorFactories[editor].CreateEditorInstance(0, this.FullPath, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags) == 0)
+                    if (editor.CreateEditorInstance(0, this.FullPath, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags) == 0)
                     {
                         // The modeling editor hands out no pointers: the view it made is the current one.
                         this.DocData = ((Microsoft.VisualStudio.Modeling.Shell.ModelingDocView)new Microsoft.VisualStudio.Modeling.Shell.MonitorSelectionService().CurrentDocumentView).DocData;
