@@ -2,6 +2,7 @@
 // (an item added, removed or updated) with their attribute details.
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 
 namespace Telerik.OpenAccess.Metadata
 {
@@ -31,7 +32,7 @@ namespace Telerik.OpenAccess.Metadata
 
     public class ChangeSetEntry : ChangeSetItem
     {
-        private readonly List<ChangeSetEntry> childrenChanges = new List<ChangeSetEntry>();
+        private readonly Children childrenChanges;
         private readonly List<ChangeSetDetail> changes = new List<ChangeSetDetail>();
 
         public ChangeSetEntry(IMetaItemAttribute attribute, MetaItem toItem, MetaItem fromItem, ChangeType changeType)
@@ -39,6 +40,24 @@ namespace Telerik.OpenAccess.Metadata
         {
             this.ToItem = toItem;
             this.FromItem = fromItem;
+            this.childrenChanges = new Children(this);
+        }
+
+        /// <summary>The entry's children: an entry added to them has the entry as its parent.</summary>
+        private sealed class Children : Collection<ChangeSetEntry>
+        {
+            private readonly ChangeSetEntry parent;
+
+            public Children(ChangeSetEntry parent)
+            {
+                this.parent = parent;
+            }
+
+            protected override void InsertItem(int index, ChangeSetEntry item)
+            {
+                item.Parent = this.parent;
+                base.InsertItem(index, item);
+            }
         }
 
         public MetaItem ToItem { get; set; }

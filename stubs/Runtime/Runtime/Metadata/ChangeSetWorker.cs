@@ -185,12 +185,11 @@ namespace Telerik.OpenAccess.Metadata
         private static void Traverse(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
         {
             visitor.Visit(entry);
-            foreach (ChangeSetEntry child in entry.ChildrenChanges.ToList())
+            // The visitor is asked about all the children right after their parent's visit (it may
+            // take the item it made last as their parent), then they are traversed.
+            foreach (ChangeSetEntry child in entry.ChildrenChanges.Where(visitor.CanProcessChildChangeEntry).ToList())
             {
-                if (visitor.CanProcessChildChangeEntry(child))
-                {
-                    Traverse(child, visitor);
-                }
+                Traverse(child, visitor);
             }
         }
 
@@ -341,7 +340,8 @@ namespace Telerik.OpenAccess.Metadata
             foreach (T toItem in to)
             {
                 T fromItem = Match(from, toItem);
-                ChangeSetEntry entry = new ChangeSetEntry(new MetaItemAttribute(KeyOf(toItem), toItem, MetaAttributeKind.MetaItem), toItem, fromItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
+                // An item's entry has no attribute: it is known by its items, under its folder's attribute.
+                ChangeSetEntry entry = new ChangeSetEntry(null, toItem, fromItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
                 if (fromItem != null)
                 {
                     compareItems(entry, fromItem, toItem);
@@ -353,7 +353,7 @@ namespace Telerik.OpenAccess.Metadata
             }
             foreach (T fromItem in from.Where(f => Match(to, f) == null))
             {
-                folder.AddChild(new ChangeSetEntry(new MetaItemAttribute(KeyOf(fromItem), fromItem, MetaAttributeKind.MetaItem), null, fromItem, ChangeType.Deleted));
+                folder.AddChild(new ChangeSetEntry(null, null, fromItem, ChangeType.Deleted));
             }
             if (folder.ChildrenChanges.Count > 0)
             {
@@ -462,7 +462,7 @@ namespace Telerik.OpenAccess.Metadata
 
         public void Visit(ChangeSetEntry changeSetEntry)
         {
-            if (changeSetEntry.Attribute == null || changeSetEntry.Attribute.Kind != MetaAttributeKind.MetaItem)
+            if (changeSetEntry.Attribute != null && changeSetEntry.Attribute.Kind != MetaAttributeKind.MetaItem)
             {
                 return;
             }

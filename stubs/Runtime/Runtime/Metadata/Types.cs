@@ -124,7 +124,7 @@ namespace Telerik.OpenAccess.Metadata
         NotSet,
         Deleted,
         Updated,
-        Changed,
+        Changed = Updated,
         ChangedAndMoved,
         added = Added,
         deleted = Deleted,

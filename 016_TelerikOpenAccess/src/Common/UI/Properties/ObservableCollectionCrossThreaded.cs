@@ -21,7 +21,7 @@ namespace Telerik.OpenAccess.Common.UI.Properties
             }
             else
             {
-                dispatcher.Invoke(new System.Action(() => base.OnCollectionChanged(e)));
+                dispatcher.Invoke(DispatcherPriority.Send, new System.Action(() => base.OnCollectionChanged(e)));
             }
         }
 
@@ -33,7 +33,7 @@ namespace Telerik.OpenAccess.Common.UI.Properties
             }
             else
             {
-                dispatcher.Invoke(new System.Action(() => base.OnPropertyChanged(e)));
+                dispatcher.Invoke(DispatcherPriority.Send, new System.Action(() => base.OnPropertyChanged(e)));
             }
         }
     }
