@@ -283,10 +283,10 @@ namespace Telerik.OpenAccess.Metadata
         {
             MetaNavigationMember reference = new MetaNavigationMember(
                 this.Context.NamingStrategy.GetScalarFieldName(target.Name, string.Empty, source), target.Name, true, target, false,
-                DataAccessKind.ReadWrite, NullValueBehavior.Allow, LoadBehavior.Default, false, targetMultiplicity == Multiplicity.Many ? Multiplicity.Many : Multiplicity.ZeroOne, null, true, false, false, null);
+                DataAccessKind.ReadWrite, NullValueBehavior.Allow, LoadBehavior.Default, false, sourceMultiplicity, null, true, false, false, null);
             MetaNavigationMember collection = new MetaNavigationMember(
                 this.Context.NamingStrategy.GetScalarFieldName(Inflector.Pluralize(source.Name), string.Empty, target), Inflector.Pluralize(source.Name), true, source, false,
-                DataAccessKind.ReadWrite, NullValueBehavior.Allow, LoadBehavior.Default, false, Multiplicity.Many, null, false, true, false, null);
+                DataAccessKind.ReadWrite, NullValueBehavior.Allow, LoadBehavior.Default, false, targetMultiplicity, null, false, true, false, null);
             source.Members.Add(reference);
             target.Members.Add(collection);
             association.SourceEnd = reference;
