@@ -1,6 +1,6 @@
 // Stand-in for the services of Visual Studio that the add-in and the wizards ask for by GUID beside
 // the shell's: the solution (SVsSolution: a project's hierarchy with its aggregate project types, its items and its site,
-// and the solution events, raised when the solution opens), the help viewer (SVsHelp), whose
+// the loaded projects' hierarchies, and the solution events, raised when the solution opens), the help viewer (SVsHelp), whose
 // addresses are printed and kept, the running document table (RunningDocumentTable.cs), and the
 // task list window's content.
 using System;
@@ -82,6 +82,18 @@ namespace VisualStudioStandIn
             return project == null ? unchecked((int)0x80070057) : 0;
         }
 
+        /// <summary>The loaded projects, each as the hierarchy GetProjectOfUniqueName gives.</summary>
+        public int GetProjectEnum(uint flags, ref Guid onlyThisType, out IEnumHierarchies projects)
+        {
+            projects = StandIn.Of<IEnumHierarchies>(new HierarchiesStandIn(this.dte.SolutionObject.ProjectList.Select(p =>
+            {
+                IVsHierarchy hierarchy;
+                this.GetProjectOfUniqueName(p.UniqueName, out hierarchy);
+                return hierarchy;
+            }).ToList()));
+            return 0;
+        }
+
         public int AdviseSolutionEvents(IVsSolutionEvents sink, out uint cookie)
         {
             cookie = (uint)this.sinks.Count + 1;
@@ -101,6 +113,30 @@ namespace VisualStudioStandIn
             {
                 sink.OnAfterOpenSolution(null, 0);
             }
+        }
+    }
+
+    /// <summary>An enumeration of hierarchies: Next fetches from where the last fetch stopped, S_FALSE when fewer remain.</summary>
+    public class HierarchiesStandIn
+    {
+        private readonly List<IVsHierarchy> hierarchies;
+        private int next;
+
+        public HierarchiesStandIn(List<IVsHierarchy> hierarchies) { this.hierarchies = hierarchies; }
+
+        public int Reset()
+        {
+            this.next = 0;
+            return 0;
+        }
+
+        public int Next(uint count, IVsHierarchy[] fetched, out uint fetchedCount)
+        {
+            for (fetchedCount = 0; fetchedCount < count && this.next < this.hierarchies.Count; fetchedCount++)
+            {
+                fetched[fetchedCount] = this.hierarchies[this.next++];
+            }
+            return fetchedCount == count ? 0 : 1;
         }
     }
 

@@ -75,6 +75,14 @@ namespace VisualStudioStandIn
                     args = args.Select(a => a is Delegate ? Sink.Of((Delegate)a) : a).ToArray();
                 }
                 object result = caller != null ? caller.Call(this.interfaces[0].Name, call.MethodName, ref args) : Call(this.target, this.interfaces[0].Name, call.MethodName, args);
+                for (int i = 0; i < args.Length; i++)
+                {
+                    // An array the object filled in its own domain comes back into the caller's array, as COM marshals an out array.
+                    if (args[i] is Array && call.Args[i] is Array && args[i] != call.Args[i])
+                    {
+                        Array.Copy((Array)args[i], (Array)call.Args[i], ((Array)args[i]).Length);
+                    }
+                }
                 return new ReturnMessage(result, args, args.Length, call.LogicalCallContext, call);
             }
             catch (Exception e)
@@ -85,6 +93,11 @@ namespace VisualStudioStandIn
 
         private static object Call(object target, string interfaceName, string methodName, object[] args)
         {
+            if (methodName == "Equals" && args.Length == 1)
+            {
+                // As Visual Studio's COM objects: a stand-in equals a stand-in of the same object.
+                args = new[] { Target(args[0]) };
+            }
             MethodInfo method = target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
                 .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == args.Length);
             if (method == null)

@@ -672,14 +672,14 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
         }
 
         /// <summary>
-        /// Returns null when either argument is null, the project is not cached, or the name is
+        /// Returns null when an argument is null, the project is not cached, or the name is
         /// absent.
         /// </summary>
         internal static ConnectionString GetConnectionStringObject(Project project, string containerName, ConnectionManager connectionManager)
         {
             Dictionary<string, ConnectionString> connStrings = null;
             ConnectionString connStringObj = null;
-            if (project != null && connectionManager != null)
+            if (project != null && containerName != null && connectionManager != null)
             {
                 if (!connectionManager.connStringsByProject.TryGetValue(project, out connStrings))
                 {
