@@ -47,9 +47,16 @@ namespace Host
                 {
                     // As the shell opens a project's document, through the package's editor; the
                     // editor's window shows the document, which becomes the active one.
-                    item.Open(EnvDTE.Constants.vsViewKindPrimary);
-                    dte.ActiveDocument = item.Document;
-                    Console.WriteLine("opened " + model);
+                    try
+                    {
+                        item.Open(EnvDTE.Constants.vsViewKindPrimary);
+                        dte.ActiveDocument = item.Document;
+                        Console.WriteLine("opened " + model);
+                    }
+                    catch (System.Runtime.InteropServices.COMException e)
+                    {
+                        Console.WriteLine("opened " + model + " (" + e.ErrorCode + "): " + e.Message);
+                    }
                 }
                 else
                 {

@@ -145,7 +145,7 @@ namespace Tests.Designer
                 IWizard wizard = new ModelItemWizard();
                 var tokens = new Dictionary<string, string> { { "$rootname$", "Orders.rlinq" }, { "$itemname$", "Orders.rlinq" }, { "$safeitemname$", "Orders" } };
                 wizard.RunStarted(dte.Proxy, tokens, WizardRunKind.AsNewItem, new object[0]);
-                item = project.ProjectItems.AddFromFile(model);
+                item = ((ProjectItemsStandIn)StandIn.Target(project.ProjectItems)).Add(model, (uint)__EFNFLAGS.EFN_ClonedFromTemplate);
                 wizard.ProjectItemFinishedGenerating(item);
                 wizard.BeforeOpeningFile(item);
                 wizard.RunFinished();

@@ -114,27 +114,24 @@ namespace VisualStudioStandIn
         public string GetProjectItemTemplate(string templateName, string language)
         {
             string kindLanguage;
-            language = KindLanguages.TryGetValue(language, out kindLanguage) ? kindLanguage : language;
-            string template = new[] { this.dte.ItemTemplatesFolder ?? "", this.OwnItemTemplatesFolder }.Select(f => Path.Combine(f, language)).Where(Directory.Exists)
-                .SelectMany(d => Directory.GetDirectories(d, "*", SearchOption.AllDirectories)).Where(d => Path.GetFileName(d) == templateName)
+            return FindTemplate("item", templateName, KindLanguages.TryGetValue(language, out kindLanguage) ? kindLanguage : language, this.dte.ItemTemplatesFolder ?? "", this.OwnItemTemplatesFolder);
+        }
+
+        /// <summary>The .vstemplate of the named project template for a language, among the installed ones.</summary>
+        public string GetProjectTemplate(string templateName, string language)
+        {
+            return FindTemplate("project", templateName, language, this.ProjectTemplatesFolder);
+        }
+
+        /// <summary>The .vstemplate of the named template (its folder's name, with or without ".zip") for a language, in the first of the folders that has it.</summary>
+        private static string FindTemplate(string kind, string templateName, string language, params string[] folders)
+        {
+            string template = folders.Select(f => Path.Combine(f, language.Replace('\\', Path.DirectorySeparatorChar))).Where(Directory.Exists)
+                .SelectMany(d => Directory.GetDirectories(d, "*", SearchOption.AllDirectories)).Where(d => Path.GetFileName(d) == templateName || Path.GetFileName(d) == templateName + ".zip")
                 .SelectMany(d => Directory.GetFiles(d, "*.vstemplate")).FirstOrDefault();
             if (template == null)
             {
-                throw new FileNotFoundException("No item template " + templateName + " for " + language, templateName);
-            }
-            return template;
-        }
-
-        /// <summary>The .vstemplate of the named project template (its file name, with or without ".zip") for a language, among the installed ones.</summary>
-        public string GetProjectTemplate(string templateName, string language)
-        {
-            string folder = Path.Combine(this.ProjectTemplatesFolder, language.Replace('\\', Path.DirectorySeparatorChar));
-            string template = Directory.Exists(folder)
-                ? Directory.GetDirectories(folder, "*", SearchOption.AllDirectories).Where(d => Path.GetFileName(d) == templateName || Path.GetFileName(d) == templateName + ".zip").SelectMany(d => Directory.GetFiles(d, "*.vstemplate")).FirstOrDefault()
-                : null;
-            if (template == null)
-            {
-                throw new FileNotFoundException("No project template " + templateName + " for " + language, templateName);
+                throw new FileNotFoundException("No " + kind + " template " + templateName + " for " + language, templateName);
             }
             return template;
         }
@@ -834,11 +831,14 @@ namespace VisualStudioStandIn
                     string caption;
                     Guid commandUI;
                     int flags;
-                    if (editor.CreateEditorInstance(0, this.FullPath, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags) == 0)
+                    int hr = editor.CreateEditorInstance(0, this.FullPath, string.Empty, hierarchy, itemId, IntPtr.Zero, out view, out data, out caption, out commandUI, out flags);
+                    if (hr == 0)
                     {
                         // The modeling editor hands out no pointers: the view it made is the current one.
                         this.DocData = ((Microsoft.VisualStudio.Modeling.Shell.ModelingDocView)new Microsoft.VisualStudio.Modeling.Shell.MonitorSelectionService().CurrentDocumentView).DocData;
                     }
+                    // As Visual Studio's, an item the editor failed to open fails the call.
+                    Marshal.ThrowExceptionForHR(hr);
                 }
             }
             FormsDesigner designer = viewKind == Constants.vsViewKindDesigner ? FormsDesigner.Of(this, true) : null;

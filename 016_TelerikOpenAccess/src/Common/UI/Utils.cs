@@ -777,10 +777,9 @@ namespace Telerik.OpenAccess.Common.UI
             ProjectItem configFile = FindFirstProjectItemWithName(project.ProjectItems, configFileName);
             DirectoryInfo root = GetProjectRoot(project);
             // The on-disk check is separate from the project item lookup. A project item without a
-            // file, or a file that is not in the project, are handled differently below. The file's
-            // name is matched ignoring case, as on Windows ("App.config" is the App.Config asked for).
+            // file, or a file that is not in the project, are handled differently below.
             var configFileInfo = root.EnumerateFiles().FirstOrDefault(f => string.Equals(f.Name, configFileName, StringComparison.OrdinalIgnoreCase))
-                ?? new FileInfo(root.FullName + Path.DirectorySeparatorChar + configFileName);
+                ?? new FileInfo(root.FullName + @"\" + configFileName);
 
             // - 1) If an app.config is found, return it
             if (configFile != null && configFileInfo.Exists)
