@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -72,6 +73,59 @@ namespace Tests.Addin
             string project = File.ReadAllText(projectFile);
             Assert.Contains("OpenAccess_ConfigFile=\"App.config\"", project);
             Assert.Contains("OpenAccess_ConnectionId=\"ShopConnection\"", project);
+        }
+
+        [Fact]
+        public void AddingAContextProviderWithTheContainerBoxTickedAddsAHelperThatBuildsAndImplementsIObjectContainerProvider()
+        {
+            string folder = Samples.CopyOfShop();
+            // An enabled classic project that references the runtime, with the old menu.
+            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<(\\w+) Include=\"Shop.rlinq[^>]*>.*?</\\1>", "", RegexOptions.Singleline)
+                .Replace("<Reference Include=\"System\" />", "<Reference Include=\"Runtime\"><HintPath>" + typeof(Telerik.OpenAccess.Database).Assembly.Location + "</HintPath></Reference>")
+                .Replace("</Project>", "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>"));
+            string solutionFile = Path.Combine(folder, "Shop.sln");
+            File.WriteAllText(solutionFile, File.ReadAllText(solutionFile).Replace("\nGlobal\n",
+                "\nGlobal\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\n"));
+            NewStart start = new NewStart();
+            start.Dte.SolutionObject.Open(solutionFile);
+
+            // The modal wizard: the name typed and the container box ticked on its second page, Next, then
+            // Finish once; any other form shown (an error) is noted and closed.
+            List<string> others = new List<string>();
+            bool finished = false;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
+                foreach (Form other in forms.Where(f => !f.Text.Contains("Provider Wizard")))
+                {
+                    others.Add(other.Text);
+                    other.Close();
+                }
+                if (finished || forms.Length != 1)
+                    return;
+                Form form = forms[0];
+                form.Controls.Find("textBoxCreateNew", true)[0].Text = "ShedContainer";
+                ((CheckBox)form.Controls.Find("checkBoxUseContainer", true)[0]).Checked = true;
+                Button[] buttons = All(form).OfType<Button>().ToArray();
+                Button next = buttons.First(b => b.Text == "&Next >");
+                finished = !next.Enabled;
+                // Clicked after the tick, so that the timer ticks again while the click runs.
+                form.BeginInvoke((Action)(next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick);
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Add__Context_Provider", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            timer.Dispose();
+            start.Dispose();
+
+            Assert.Empty(others);
+            Assert.Contains("<Compile Include=\"ShedContainer.cs\" />", File.ReadAllText(projectFile));
+            // The wizard builds the project.
+            System.Type helper = System.Reflection.Assembly.Load(File.ReadAllBytes(Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"))).GetType("Shop.ShedContainer");
+            Assert.True(typeof(Telerik.OpenAccess.Util.IObjectContainerProvider).IsAssignableFrom(helper));
         }
 
         private static IEnumerable<Control> All(Control parent)
