@@ -91,21 +91,21 @@ namespace Tests.Addin
             start.Dte.SolutionObject.Open(solutionFile);
 
             // The modal wizard: the name typed and the container box ticked on its second page, Next, then
-            // Finish once; any other form shown (an error) is noted and closed.
+            // Finish once; any other dialog shown (an error) is noted and closed.
             List<string> others = new List<string>();
             bool finished = false;
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                Form[] forms = Application.OpenForms.Cast<Form>().ToArray();
-                foreach (Form other in forms.Where(f => !f.Text.Contains("Provider Wizard")))
+                Form[] forms = Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray();
+                Form form = forms.FirstOrDefault(f => f.Text.Contains("Provider Wizard"));
+                foreach (Form other in forms.Where(f => f != form))
                 {
                     others.Add(other.Text);
                     other.Close();
                 }
-                if (finished || forms.Length != 1)
+                if (finished || form == null || forms.Length > 1)
                     return;
-                Form form = forms[0];
                 form.Controls.Find("textBoxCreateNew", true)[0].Text = "ShedContainer";
                 ((CheckBox)form.Controls.Find("checkBoxUseContainer", true)[0]).Checked = true;
                 Button[] buttons = All(form).OfType<Button>().ToArray();
