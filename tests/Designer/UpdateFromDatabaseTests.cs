@@ -1,0 +1,244 @@
+using System;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using EnvDTE;
+using Microsoft.VisualStudio.Modeling.Shell;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.Win32;
+using MySqlConnector;
+using Telerik.Data.Dsl;
+using Telerik.Data.Dsl.DslPackage;
+using Telerik.OpenAccess.Common.UI;
+using Telerik.OpenAccess.Metadata;
+using Telerik.OpenAccess.Metadata.Relational;
+using Telerik.VS.Data.Design;
+using VisualStudioStandIn;
+using Xunit;
+
+namespace Tests.Designer
+{
+    public class UpdateFromDatabaseTests
+    {
+        private static readonly Assembly Tooling = typeof(EntityDiagramsDomainModel).Assembly;
+
+        /// <summary>A WPF view (which does not run here): what its bindings read is the view model it is given.</summary>
+        private class View
+        {
+            public Action UserAction;
+
+            public object DataContext { get; set; }
+
+            public void Close()
+            {
+            }
+
+            public void Hide()
+            {
+            }
+
+            public bool? ShowDialog()
+            {
+                this.UserAction();
+                return null;
+            }
+        }
+
+        /// <summary>The schema list's view: each change of the selected schemas is reported through the list's command.</summary>
+        private class SchemaListView
+        {
+            private object model;
+
+            public object DataContext
+            {
+                get
+                {
+                    return this.model;
+                }
+
+                set
+                {
+                    this.model = value;
+                    SchemaListViewModel list = (SchemaListViewModel)value;
+                    list.SelectedSchemas.CollectionChanged += (sender, e) => list.SelectionChangedCommand.Execute(null);
+                }
+            }
+        }
+
+        /// <summary>The choose-items page whose schema list and table tree have their views answered too.</summary>
+        private class ChooseItemsPage : ChooseDatabaseItemsViewModel
+        {
+            private SchemaListViewModel schemas;
+            private RelationalTreeViewModel tree;
+
+            public ChooseItemsPage()
+                : base(StandIn.Of<IChooseDatabaseItemsView>(new View()))
+            {
+            }
+
+            public override SchemaListViewModel SchemaListViewModel
+            {
+                get { return this.schemas ?? (this.schemas = new SchemaListViewModel(StandIn.Of<ISchemaListView>(new SchemaListView()))); }
+                set { this.schemas = value; }
+            }
+
+            public override RelationalTreeViewModel RelationalTreeViewModel
+            {
+                get { return this.tree ?? (this.tree = new RelationalTreeViewModel(StandIn.Of<IRelationalTreeView>(new View()))); }
+                set { this.tree = value; }
+            }
+        }
+
+        /// <summary>
+        /// The view model of type T made as its constructor makes it, with the view given in place of
+        /// the WPF view that its constructor creates (its base class's constructor takes the view).
+        /// </summary>
+        private static T WithView<T>(object view)
+        {
+            T model = (T)FormatterServices.GetUninitializedObject(typeof(T));
+            typeof(T).BaseType.GetConstructors().Single(c => c.GetParameters().Length == 1).Invoke(model, new[] { view });
+            return model;
+        }
+
+        /// <summary>
+        /// The user waits for what the view shows while Visual Studio's UI thread takes its messages:
+        /// the pages' workers end on it.
+        /// </summary>
+        private static void WaitFor(Func<bool> shown)
+        {
+            for (int i = 0; i < 600 && !shown(); i++)
+            {
+                System.Threading.Thread.Sleep(50);
+                System.Windows.Forms.Application.DoEvents();
+            }
+            Assert.True(shown());
+        }
+
+        /// <summary>
+        /// The package's editor service showing the update wizard as its own does, with the wizard's
+        /// and its pages' views answered: the user waits for the database's tables, ticks them all
+        /// (with a class selected the wizard has ticked its table), goes on to the changes, which the
+        /// wizard has ticked, and finishes past their preview.
+        /// </summary>
+        private class EditorService
+        {
+            public Project Project;
+
+            public bool? ShowUpdateFromDatabaseWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetaTable selectedTable, WizardSettings wizardSettings, out ChangeSetEntry selectedChanges)
+            {
+                Type type = Tooling.GetType("Telerik.Data.Dsl.DslPackage.UpdateFromDatabaseViewModel");
+                View window = new View();
+                var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
+                typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
+                IList<IViewModelRegistration> pages = wizard.RegisterViews();
+                ChooseItemsPage choose = new ChooseItemsPage();
+                SelectChangesViewModel changes = WithView<SelectChangesViewModel>(StandIn.Of<ISelectChangesView>(new View()));
+                // The rest of the changes page's constructor: its worker that compares the model with the database.
+                BackgroundWorker diff = new BackgroundWorker { WorkerSupportsCancellation = true };
+                diff.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), changes, "diffBgWorker_DoWork");
+                diff.RunWorkerCompleted += (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(RunWorkerCompletedEventHandler), changes, "diffBgWorker_RunWorkerCompleted");
+                typeof(SelectChangesViewModel).GetField("diffBgWorker", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changes, diff);
+                object[] instances = { choose, changes, WithView<PreviewChangesViewModel>(StandIn.Of<IPreviewChangesView>(new View())) };
+                for (int i = 0; i < pages.Count; i++)
+                {
+                    pages[i].GetType().GetField("viewModelInstance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages[i], instances[i]);
+                }
+                type.GetMethod("Initialize").Invoke(wizard, new object[] { actualModel, modelSettings, selectedTable, this.Project, wizardSettings });
+                window.UserAction = () =>
+                {
+                    Assert.Same(choose, wizard.CurrentPageViewModel);
+                    WaitFor(() => choose.IsDataValid && choose.RelationalTreeViewModel.RelationalItemRoots.Any(r => r.Name == "Tables" && r.Items.Count > 0));
+                    if (selectedTable == null)
+                    {
+                        choose.RelationalTreeViewModel.RelationalItemRoots.Single(r => r.Name == "Tables").IsChecked = true;
+                    }
+                    wizard.NextCommand.Execute(null);
+                    Assert.Same(changes, wizard.CurrentPageViewModel);
+                    WaitFor(() => changes.ChangeSetModel != null);
+                    wizard.NextCommand.Execute(null);
+                    wizard.FinishCommand.Execute(null);
+                };
+                wizard.View.ShowDialog();
+                selectedChanges = wizard.DialogResult ? (ChangeSetEntry)type.GetMethod("GetSelectedChanges").Invoke(wizard, null) : null;
+                return wizard.DialogResult;
+            }
+        }
+
+        [Fact]
+        public void UpdateFromDatabaseBringsANewTableAndANewColumnIntoTheModel()
+        {
+            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
+            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
+            string database = "h66a_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
+            Action<string> run = sql =>
+            {
+                using (MySqlConnection connection = new MySqlConnection(admin))
+                {
+                    connection.Open();
+                    new MySqlCommand(sql, connection).ExecuteNonQuery();
+                }
+            };
+            run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Category (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
+            // The sample's model made an empty one over MariaDB, whose connection App.config holds.
+            string folder = Samples.CopyOfShop();
+            string model = Path.Combine(folder, "Shop", "Shop.rlinq");
+            File.Delete(model + ".diagram");
+            File.WriteAllText(model, "<DomainModel dslVersion=\"2.0.0.0\" name=\"ShopModel\" namespace=\"ShopModelNS\" xmlns=\"http://www.telerik.com/ORM\"><orm BackendType=\"MySql\" Name=\"ShopModel\" />" +
+                "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName><BackendConfigurationSettings><BackendConfiguration>" +
+                "<Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration></BackendConfigurationSettings></ModelSettings></DomainModel>");
+            string config = Path.Combine(folder, "Shop", "App.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling").Replace("\"Npgsql\"", "\"MySql.Data.MySqlClient\""));
+            // As Visual Studio has the designer package: loaded from the setup's install folder, the model open in its editor.
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
+            Dte dte = new Dte(folder);
+            Guid guid = Tooling.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            Project project = dte.SolutionObject.ProjectList.First();
+            ProjectItem item = dte.Solution.FindProjectItem(model);
+            item.Open(EnvDTE.Constants.vsViewKindPrimary);
+            dte.ActiveDocument = item.Document;
+            DiagramDocView view = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
+            DomainModel opened = (DomainModel)view.DocData.RootElement;
+            IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
+            Func<string[]> classes = () => opened.Types.OfType<DomainClass>().Select(c => c.Name + ": " + string.Join(", ", c.Properties.Select(p => p.Name))).ToArray();
+            Func<string, MenuCommand> command = name => menus.FindCommand((CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField(name).GetValue(null));
+            IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
+            IDslEditorService editors = locator.EditorService;
+            locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = project }));
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
+            try
+            {
+                // The whole model, from the diagram.
+                view.SetSelectedComponents(new object[] { view.CurrentDiagram });
+                command("UpdateModelFromDatabase").Invoke();
+                Assert.Equal(new[] { "Category: Id, Name" }, classes());
+
+                run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
+                command("UpdateModelFromDatabase").Invoke();
+                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name" }, classes());
+
+                // The class selected on the diagram: only its table is compared.
+                run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");
+                view.SetSelectedComponents(new object[] { view.CurrentDiagram.NestedChildShapes.Single(s => ((DomainClass)s.ModelElement).Name == "Supplier") });
+                command("UpdateClassFromDatabaseCommandId").Invoke();
+                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name, Phone" }, classes());
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(context);
+                locator.RegisterService<IDslEditorService>(editors);
+                run("DROP DATABASE IF EXISTS `" + database + "`");
+            }
+        }
+    }
+}
