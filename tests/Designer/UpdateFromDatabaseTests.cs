@@ -209,7 +209,9 @@ namespace Tests.Designer
             DiagramDocView view = (DiagramDocView)new MonitorSelectionService().CurrentDocumentView;
             DomainModel opened = (DomainModel)view.DocData.RootElement;
             IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
-            Func<string[]> classes = () => opened.Types.OfType<DomainClass>().Select(c => c.Name + ": " + string.Join(", ", c.Properties.Select(p => p.Name))).ToArray();
+            // The model's classes and their properties, and the persistent types of its metadata.
+            Func<string[]> classes = () => opened.Types.OfType<DomainClass>().Select(c => c.Name + ": " + string.Join(", ", c.Properties.Select(p => p.Name)))
+                .Concat(new[] { string.Join(", ", opened.Bridge.MetaModel.PersistentTypes.Select(t => t.Name)) }).ToArray();
             Func<string, MenuCommand> command = name => menus.FindCommand((CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField(name).GetValue(null));
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;
@@ -221,17 +223,17 @@ namespace Tests.Designer
                 // The whole model, from the diagram.
                 view.SetSelectedComponents(new object[] { view.CurrentDiagram });
                 command("UpdateModelFromDatabase").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name" }, classes());
+                Assert.Equal(new[] { "Category: Id, Name", "Category" }, classes());
 
                 run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
                 command("UpdateModelFromDatabase").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name" }, classes());
+                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name", "Category, Supplier" }, classes());
 
                 // The class selected on the diagram: only its table is compared.
                 run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");
                 view.SetSelectedComponents(new object[] { view.CurrentDiagram.NestedChildShapes.Single(s => ((DomainClass)s.ModelElement).Name == "Supplier") });
                 command("UpdateClassFromDatabaseCommandId").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name, Phone" }, classes());
+                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name, Phone", "Category, Supplier" }, classes());
             }
             finally
             {

@@ -30,6 +30,7 @@ namespace Telerik.OpenAccess.Metadata
             foreach (MetaTable table in unmapped.Where(t => !t.IsJoinTable))
             {
                 MetaPersistentType type = this.worker.MapTableToPersistentType(table);
+                this.worker.AddPersistentType(type);
                 foreach (MetaColumn column in table.Columns)
                 {
                     MetaPrimitiveMember member = this.worker.MapPrimitiveMember(column);

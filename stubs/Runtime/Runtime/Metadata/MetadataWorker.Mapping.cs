@@ -10,13 +10,16 @@ namespace Telerik.OpenAccess.Metadata
 {
     public partial class MetadataWorker
     {
-        /// <summary>A persistent type named after the table (singular, a valid identifier), mapped to it and added to the container.</summary>
+        /// <summary>
+        /// A persistent type named after the table (singular, a valid identifier; unique among the
+        /// container's types while the naming strategy generates unique names), mapped to it; callers
+        /// add it to the container (AddPersistentType), a mapping made only to compare with is not.
+        /// </summary>
         public MetaPersistentType MapTableToPersistentType(MetaTable table)
         {
             string name = Inflector.CreateValidIdentifier(Inflector.Singularize(table.Name), this.Language);
             string @namespace = this.Context.UseSchemaAsNamespace && !string.IsNullOrEmpty(table.SchemaName) ? this.Context.DefaultNamespace + "." + table.SchemaName : this.Context.DefaultNamespace;
-            MetaPersistentType type = new MetaPersistentType(DefaultNamingStrategy.SuggestNameWithANumberSuffix(name, this.Container.PersistentTypes.Select(t => t.Name)), @namespace, table);
-            this.AddPersistentType(type);
+            MetaPersistentType type = new MetaPersistentType(this.Context.NamingStrategy.GenerateUniqueNames ? DefaultNamingStrategy.SuggestNameWithANumberSuffix(name, this.Container.PersistentTypes.Select(t => t.Name)) : name, @namespace, table);
             return type;
         }
 
