@@ -174,7 +174,8 @@ namespace Telerik.OpenAccess.Metadata
             }
         }
 
-        /// <summary>Visits the entry, then every child the visitor accepts, depth first, between StartTraverse and EndTraverse.</summary>
+        /// <summary>Visits the entry, then every child the visitor accepts, depth first, between StartTraverse and EndTraverse;
+        /// an entry's children are all offered to the visitor before the first is visited.</summary>
         public static void TraverseChangeSetEntry(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
         {
             visitor.StartTraverse();
@@ -185,12 +186,9 @@ namespace Telerik.OpenAccess.Metadata
         private static void Traverse(ChangeSetEntry entry, IChangeSetEntryVisitor visitor)
         {
             visitor.Visit(entry);
-            foreach (ChangeSetEntry child in entry.ChildrenChanges.ToList())
+            foreach (ChangeSetEntry child in entry.ChildrenChanges.Where(visitor.CanProcessChildChangeEntry).ToList())
             {
-                if (visitor.CanProcessChildChangeEntry(child))
-                {
-                    Traverse(child, visitor);
-                }
+                Traverse(child, visitor);
             }
         }
 

@@ -209,9 +209,9 @@ namespace Telerik.VS.Data.Design
             if (string.IsNullOrEmpty(fullPath))
                 return string.Empty;
 
-            // Cuts at the last backslash, e.g. "C:\a\b.csproj" becomes "C:\a". A path with no
-            // backslash makes LastIndexOf return -1, and Remove(-1) throws.
-            return fullPath.Remove(fullPath.LastIndexOf("\\"));
+            // Cuts at the last separator, e.g. "C:\a\b.csproj" becomes "C:\a". A path with no
+            // separator makes LastIndexOf return -1, and Remove(-1) throws.
+            return fullPath.Remove(fullPath.LastIndexOf(Path.DirectorySeparatorChar));
         }
         
         /// <summary>

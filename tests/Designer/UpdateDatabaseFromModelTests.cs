@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.ComponentModel.Design;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Threading;
+using EnvDTE;
+using Microsoft.VisualStudio.Modeling;
+using Microsoft.VisualStudio.Shell.Interop;
+using Microsoft.Win32;
+using MySqlConnector;
+using Telerik.Data.Dsl;
+using Telerik.Data.Dsl.DslPackage;
+using Telerik.OpenAccess.Common.UI;
+using Telerik.OpenAccess.Metadata;
+using Telerik.VS.Data.Design;
+using VisualStudioStandIn;
+using Xunit;
+using DomainModel = Telerik.Data.Dsl.DomainModel;
+using Property = Telerik.Data.Dsl.Property;
+
+namespace Tests.Designer
+{
+    public class UpdateDatabaseFromModelTests
+    {
+        /// <summary>The wizard's window and its pages' views (WPF does not run here): showing the window runs what the user does.</summary>
+        private class View
+        {
+            public Action UserAction;
+
+            public object DataContext { get; set; }
+
+            public void Close()
+            {
+            }
+
+            public void Hide()
+            {
+            }
+
+            public bool? ShowDialog()
+            {
+                this.UserAction();
+                return null;
+            }
+        }
+
+        /// <summary>The window's thread, to which the pages' background work reports, as to WPF's dispatcher.</summary>
+        private class WindowThread : SynchronizationContext
+        {
+            private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                this.posted.Add(() => d(state));
+            }
+
+            public void RunUntil(Func<bool> done)
+            {
+                Action action;
+                while (!done())
+                {
+                    Assert.True(this.posted.TryTake(out action, 60000), "the wizard's background work did not end");
+                    action();
+                }
+            }
+        }
+
+        /// <summary>A page of the wizard, made with its view answered.</summary>
+        private class Page : IViewModelRegistration
+        {
+            public IPartViewModel ViewModelInstance { get; set; }
+
+            public Action SequenceTransitionAction { get; set; }
+
+            public IList<IViewModelRegistration> ChildRegistrations { get; } = new List<IViewModelRegistration>();
+
+            public string Title { get; set; }
+        }
+
+        /// <summary>The wizard with its two pages made with their views answered.</summary>
+        private class Wizard : UpdateDatabaseFromModelViewModel
+        {
+            public UpdateDatabaseSetupViewModel Setup;
+            public UpdateDatabaseSummaryViewModel Summary;
+
+            public override IList<IViewModelRegistration> RegisterViews()
+            {
+                return new List<IViewModelRegistration> { new Page { ViewModelInstance = this.Setup }, new Page { ViewModelInstance = this.Summary } };
+            }
+        }
+
+        /// <summary>
+        /// An object made by its base's constructor that takes the view, with the view answered:
+        /// its own constructor makes the WPF view, which needs WPF.
+        /// </summary>
+        private static T Made<T>(Type constructorOf, object view)
+        {
+            T made = (T)FormatterServices.GetUninitializedObject(typeof(T));
+            constructorOf.GetConstructors().Single(c => c.GetParameters().Length == 1).Invoke(made, new[] { view });
+            return made;
+        }
+
+        /// <summary>
+        /// The package's editor service showing the wizard, where the user takes the changes that
+        /// the Select Changes page lists for the database the model's connection names, and on the
+        /// summary page has the script file created in the folder given and executed.
+        /// </summary>
+        private class EditorService
+        {
+            public Project Project;
+            public string Folder;
+
+            public bool? ShowUpdateDatabaseFromModelWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetadataWorker worker)
+            {
+                View window = new View();
+                WindowThread thread = new WindowThread();
+                SynchronizationContext previous = SynchronizationContext.Current;
+                SynchronizationContext.SetSynchronizationContext(thread);
+                try
+                {
+                    Wizard wizard = Made<Wizard>(typeof(WizardViewModelBase<IContainerView>), StandIn.Of<IContainerView>(window));
+                    wizard.Setup = new UpdateDatabaseSetupViewModel(StandIn.Of<IUpdateDatabaseSetupView>(new View()));
+                    // The summary page as its constructor makes it: its deployment options, and the
+                    // background work that executes the script (whose end it tells in a message box,
+                    // left out here).
+                    wizard.Summary = Made<UpdateDatabaseSummaryViewModel>(typeof(PartViewModel<IUpdateDatabaseSummaryView>), StandIn.Of<IUpdateDatabaseSummaryView>(new View()));
+                    wizard.Summary.DeploymentOptionsViewModel = new UpdateDatabaseDeploymentOptionsViewModel(StandIn.Of<IUpdateDatabaseDeploymentOptionsView>(new View()));
+                    BackgroundWorker execute = new BackgroundWorker();
+                    execute.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), wizard.Summary, "BackgroundWorkerDoWork");
+                    typeof(UpdateDatabaseSummaryViewModel).GetField("executeScriptBgWorker", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(wizard.Summary, execute);
+                    wizard.SetWizardSettings(this.Project, actualModel, modelSettings, worker);
+                    window.UserAction = () =>
+                    {
+                        // Select Changes (Migrate, as the model's settings keep it): the changes
+                        // shown once the database is read; Next.
+                        thread.RunUntil(() => wizard.Setup.ChangeSetEntryItems != null);
+                        wizard.NextAction();
+                        // Summary: create the script file without a time stamp, in the folder
+                        // given, and execute it; Finish.
+                        wizard.Summary.DeploymentOptionsViewModel.ShouldCreateFileAndExecuteScript = true;
+                        wizard.Summary.DeploymentOptionsViewModel.AppendDateTimeStamp = false;
+                        wizard.Summary.DeploymentOptionsViewModel.DeploymentFolder = this.Folder;
+                        bool executed = false;
+                        execute.RunWorkerCompleted += (s, e) =>
+                        {
+                            Assert.Null(e.Error);
+                            executed = true;
+                        };
+                        wizard.Finish();
+                        thread.RunUntil(() => executed);
+                    };
+                    window.ShowDialog();
+                    return wizard.DialogResult;
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
+            }
+        }
+
+        private static void AddProperty(DomainClass owner, string name, string type, bool identity)
+        {
+            Property property = new Property(owner.Store) { Name = name };
+            owner.Properties.Add(property);
+            property.Type = type;
+            property.Identity = identity;
+        }
+
+        [Fact]
+        public void ScriptOfANewPropertyAndClassIsSavedWhereTheOptionSaysAndRunOnTheModelsDatabase()
+        {
+            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
+            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
+            string database = "h66c_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
+            string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
+            using (MySqlConnection connection = new MySqlConnection(admin))
+            {
+                connection.Open();
+                new MySqlCommand("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Product (Id int NOT NULL PRIMARY KEY, Name varchar(255));" +
+                    " CREATE TABLE Category (Id int NOT NULL PRIMARY KEY)", connection).ExecuteNonQuery();
+            }
+            // The sample's model over that database, its connection in App.config.
+            string folder = Samples.CopyOfShop();
+            string config = Path.Combine(folder, "Shop", "App.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", connectionString).Replace("Npgsql", "MySql.Data.MySqlClient"));
+            string model = Path.Combine(folder, "Shop", "Shop.rlinq");
+            File.WriteAllText(model, File.ReadAllText(model).Replace("BackendType=\"MsSql\"", "BackendType=\"MySql\"")
+                .Replace("<ModelSettings xmlns=\"\">", "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName>")
+                .Replace("<SchemaUpdateSettings />", "<SchemaUpdateSettings><UpdateDatabaseOperation>Migrate</UpdateDatabaseOperation></SchemaUpdateSettings>")
+                .Replace("<BackendConfiguration />", "<BackendConfiguration><Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration>"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop", "Scripts"));
+            // As Visual Studio has the designer package, the model open in it.
+            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
+            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
+            Dte dte = new Dte(folder);
+            Guid guid = typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
+            IVsPackage package;
+            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            ProjectItem item = dte.Solution.FindProjectItem(model);
+            item.Open(EnvDTE.Constants.vsViewKindPrimary);
+            dte.ActiveDocument = item.Document;
+            DomainModel opened = ((DslExtensibleObject)item.Document.Object("MetaModel")).MetaModel;
+            // The classes' keys, as the database has them; then the user adds a property and a class.
+            using (Transaction transaction = opened.Store.TransactionManager.BeginTransaction("edit"))
+            {
+                DomainClass product = opened.Types.OfType<DomainClass>().Single(c => c.Name == "Product");
+                AddProperty(product, "Id", "Int32", true);
+                AddProperty(opened.Types.OfType<DomainClass>().Single(c => c.Name == "Category"), "Id", "Int32", true);
+                AddProperty(product, "Price", "Decimal", false);
+                DomainClass supplier = new DomainClass(opened.Store) { Name = "Supplier" };
+                opened.Types.Add(supplier);
+                AddProperty(supplier, "Id", "Int32", true);
+                AddProperty(supplier, "Name", "String", false);
+                transaction.Commit();
+            }
+            IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
+            IDslEditorService editors = locator.EditorService;
+            locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = dte.SolutionObject.ProjectList.First(), Folder = "Scripts" }));
+            List<string> columns = new List<string>();
+            try
+            {
+                // Update Database from Model on the designer's menu.
+                CommandID id = (CommandID)typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("UpdateDatabaseFromModelId").GetValue(null);
+                ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(id).Invoke();
+            }
+            finally
+            {
+                locator.RegisterService<IDslEditorService>(editors);
+                using (MySqlConnection connection = new MySqlConnection(admin))
+                {
+                    connection.Open();
+                    MySqlCommand command = new MySqlCommand("SELECT CONCAT(TABLE_NAME, '.', COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);
+                    command.Parameters.AddWithValue("@database", database);
+                    using (MySqlDataReader reader = command.ExecuteReader())
+                    {
+                        while (reader.Read())
+                        {
+                            columns.Add(reader.GetString(0));
+                        }
+                    }
+                    new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
+                }
+            }
+
+            Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
+            string script = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts"))));
+            Assert.Contains("ALTER TABLE `Product` ADD `Price`", script);
+            Assert.Contains("CREATE TABLE `Supplier`", script);
+        }
+    }
+}
