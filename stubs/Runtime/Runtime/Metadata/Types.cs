@@ -23,11 +23,12 @@ namespace Telerik.OpenAccess.Metadata
         VersionOnUpdate,
     }
 
+    // The default (first) value is one of the sources the metadata source page describes.
     public enum DomainServiceMetadataSource
     {
+        RlinqFile,
         Database,
         OpenAccessContext,
-        RlinqFile,
         FluentMetadataSource,
         EdmModel,
     }
