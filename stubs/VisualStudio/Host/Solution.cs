@@ -371,20 +371,20 @@ namespace VisualStudioStandIn
             this.items = new ProjectItemsStandIn(this, null, Path.GetDirectoryName(fileName));
             XNamespace ns = this.document.Root.Name.Namespace;
             // Every file item of the project file, of any item type (e.g. OpenAccessDeploy), as Visual Studio lists
-            // them; references and folders are not file items.
-            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference") && e.Name != ns + "Folder"))
+            // them, and its folder entries (e.g. an empty folder) as folders; references are not items.
+            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference")))
             {
-                ProjectItem added = this.items.AddPath((string)item.Attribute("Include"), item.Name.LocalName, false);
+                ProjectItem added = this.items.AddPath(((string)item.Attribute("Include")).TrimEnd('\\'), item.Name == ns + "Folder" ? null : item.Name.LocalName, false);
                 ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
                 ((ProjectItemStandIn)StandIn.Target(added)).Element = item;
             }
             this.GlobalsObject = new GlobalsStandIn(this.UserProperties(false).Attributes().ToDictionary(a => a.Name.LocalName, a => a.Value), this.WriteGlobals);
-            foreach (XElement reference in this.document.Descendants(ns + "Reference"))
+            foreach (XElement reference in this.document.Descendants().Where(e => e.Name == ns + "Reference" || e.Name == ns + "ProjectReference"))
             {
                 // Visual Studio gives a reference's full path; the project file holds it relative to the project,
-                // or names a framework assembly, found in the framework's folder.
+                // or names a framework assembly, found in the framework's folder; a project reference is named by its project.
                 string hintPath = (string)reference.Element(ns + "HintPath");
-                string name = ((string)reference.Attribute("Include")).Split(',')[0];
+                string name = reference.Name == ns + "ProjectReference" ? Path.GetFileNameWithoutExtension(((string)reference.Attribute("Include")).Replace('\\', '/')) : ((string)reference.Attribute("Include")).Split(',')[0];
                 string framework = Path.Combine(System.Runtime.InteropServices.RuntimeEnvironment.GetRuntimeDirectory(), name + ".dll");
                 this.references.Add(StandIn.Of<Reference>(new ReferenceStandIn(this, name, hintPath == null ? (File.Exists(framework) ? framework : null) : Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fileName), hintPath.Replace('\\', Path.DirectorySeparatorChar)))) { Element = reference }));
             }
