@@ -57,14 +57,17 @@ namespace Tests.Designer
         }
 
         [Fact]
-        public void FinishWritesTheChosenEntitiesPagesIntoTheWebProjectsEmptyCustomPagesFolderFromTheReferencedProjectsModel()
+        public void FinishWritesTheChosenEntitiesPagesIntoTheWebProjectsEmptyCustomPagesFolderAndCopiesTheReferencedModelsConnection()
         {
-            // A web project with Dynamic Data's empty CustomPages folder, the solution's first (selected) project, referencing the model's project.
+            // A web project with Dynamic Data's empty CustomPages folder, the solution's first (selected) project, referencing the model's project, whose App.config holds the model's connection.
             string folder = Samples.CopyOfShop();
             string web = Path.Combine(folder, "Web");
             Directory.CreateDirectory(Path.Combine(web, "DynamicData", "CustomPages"));
             File.WriteAllText(Path.Combine(web, "Web.csproj"), "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><ProjectTypeGuids>{349C5851-65DF-11DA-9384-00065B846F21};{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}</ProjectTypeGuids><RootNamespace>Web</RootNamespace></PropertyGroup>" +
-                "<ItemGroup><Compile Include=\"Global.asax.cs\" /><Folder Include=\"DynamicData\\CustomPages\\\" /><ProjectReference Include=\"..\\Shop\\Shop.csproj\" /></ItemGroup></Project>");
+                "<ItemGroup><Compile Include=\"Global.asax.cs\" /><Content Include=\"Web.config\" /><Folder Include=\"DynamicData\\CustomPages\\\" /><ProjectReference Include=\"..\\Shop\\Shop.csproj\" /></ItemGroup></Project>");
+            File.WriteAllText(Path.Combine(web, "Web.config"), "<configuration />");
+            string model = Path.Combine(folder, "Shop", "Shop.rlinq");
+            File.WriteAllText(model, File.ReadAllText(model).Replace("<ModelSettings xmlns=\"\">", "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName>"));
             File.WriteAllText(Path.Combine(web, "Global.asax.cs"), "// DefaultModel.RegisterContext(typeof(YourDataContextType), new ContextConfiguration() { ScaffoldAllTables = false });\n");
             string solution = Path.Combine(folder, "Shop.sln");
             File.WriteAllText(solution, File.ReadAllText(solution).Replace("Project(", "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Web\", \"Web\\Web.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A02}\"\nEndProject\nProject("));
@@ -106,6 +109,7 @@ namespace Tests.Designer
             Assert.True(wizard.DialogResult);
             Assert.Equal(new[] { "Details.aspx", "Details.aspx.cs", "List.aspx", "List.aspx.cs" }, Directory.GetFiles(Path.Combine(web, "DynamicData", "CustomPages", "Products")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             Assert.Contains("new ShopModelNS.ShopModel()", File.ReadAllText(Path.Combine(web, "Global.asax.cs")));
+            Assert.Contains("name=\"ShopConnection\"", File.ReadAllText(Path.Combine(web, "Web.config")));
         }
 
         [Fact]
