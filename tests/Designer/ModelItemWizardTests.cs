@@ -22,28 +22,6 @@ namespace Tests.Designer
 {
     public class ModelItemWizardTests
     {
-        /// <summary>The wizard's window (WPF does not run here): showing it runs what the user does.</summary>
-        private class WizardWindow
-        {
-            public Action UserAction;
-
-            public object DataContext { get; set; }
-
-            public void Close()
-            {
-            }
-
-            public void Hide()
-            {
-            }
-
-            public bool? ShowDialog()
-            {
-                this.UserAction();
-                return null;
-            }
-        }
-
         /// <summary>The new model wizard without its pages (their views need WPF): the user's answers go where the pages leave them.</summary>
         private class NewModelWizard : AddNewItemWizardViewModel
         {
@@ -76,7 +54,7 @@ namespace Tests.Designer
 
             public bool? GetAddNewItemWizard(ModelSettings modelSettings, MetadataContainer metadataContainer, WizardSettings wizardSettings)
             {
-                WizardWindow window = new WizardWindow();
+                AnsweredView window = new AnsweredView();
                 NewModelWizard wizard = new NewModelWizard(StandIn.Of<IContainerView>(window));
                 wizard.SetWizardSettings(modelSettings, metadataContainer, this.Project, null, wizardSettings);
                 window.UserAction = () =>

@@ -6,7 +6,6 @@ using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Serialization;
 using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling;
@@ -27,28 +26,6 @@ namespace Tests.Designer
 {
     public class UpdateDatabaseFromModelTests
     {
-        /// <summary>The wizard's window and its pages' views (WPF does not run here): showing the window runs what the user does.</summary>
-        private class View
-        {
-            public Action UserAction;
-
-            public object DataContext { get; set; }
-
-            public void Close()
-            {
-            }
-
-            public void Hide()
-            {
-            }
-
-            public bool? ShowDialog()
-            {
-                this.UserAction();
-                return null;
-            }
-        }
-
         /// <summary>The window's thread, to which the pages' background work reports, as to WPF's dispatcher.</summary>
         private class WindowThread : SynchronizationContext
         {
@@ -95,17 +72,6 @@ namespace Tests.Designer
         }
 
         /// <summary>
-        /// An object made by its base's constructor that takes the view, with the view answered:
-        /// its own constructor makes the WPF view, which needs WPF.
-        /// </summary>
-        private static T Made<T>(Type constructorOf, object view)
-        {
-            T made = (T)FormatterServices.GetUninitializedObject(typeof(T));
-            constructorOf.GetConstructors().Single(c => c.GetParameters().Length == 1).Invoke(made, new[] { view });
-            return made;
-        }
-
-        /// <summary>
         /// The package's editor service showing the wizard, where the user takes the changes that
         /// the Select Changes page lists for the database the model's connection names, and on the
         /// summary page has the script file created in the folder given and executed.
@@ -117,19 +83,19 @@ namespace Tests.Designer
 
             public bool? ShowUpdateDatabaseFromModelWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetadataWorker worker)
             {
-                View window = new View();
+                AnsweredView window = new AnsweredView();
                 WindowThread thread = new WindowThread();
                 SynchronizationContext previous = SynchronizationContext.Current;
                 SynchronizationContext.SetSynchronizationContext(thread);
                 try
                 {
-                    Wizard wizard = Made<Wizard>(typeof(WizardViewModelBase<IContainerView>), StandIn.Of<IContainerView>(window));
-                    wizard.Setup = new UpdateDatabaseSetupViewModel(StandIn.Of<IUpdateDatabaseSetupView>(new View()));
+                    Wizard wizard = AnsweredView.Made<Wizard>(StandIn.Of<IContainerView>(window), typeof(WizardViewModelBase<IContainerView>));
+                    wizard.Setup = new UpdateDatabaseSetupViewModel(StandIn.Of<IUpdateDatabaseSetupView>(new AnsweredView()));
                     // The summary page as its constructor makes it: its deployment options, and the
                     // background work that executes the script (whose end it tells in a message box,
                     // left out here).
-                    wizard.Summary = Made<UpdateDatabaseSummaryViewModel>(typeof(PartViewModel<IUpdateDatabaseSummaryView>), StandIn.Of<IUpdateDatabaseSummaryView>(new View()));
-                    wizard.Summary.DeploymentOptionsViewModel = new UpdateDatabaseDeploymentOptionsViewModel(StandIn.Of<IUpdateDatabaseDeploymentOptionsView>(new View()));
+                    wizard.Summary = AnsweredView.Made<UpdateDatabaseSummaryViewModel>(StandIn.Of<IUpdateDatabaseSummaryView>(new AnsweredView()), typeof(PartViewModel<IUpdateDatabaseSummaryView>));
+                    wizard.Summary.DeploymentOptionsViewModel = new UpdateDatabaseDeploymentOptionsViewModel(StandIn.Of<IUpdateDatabaseDeploymentOptionsView>(new AnsweredView()));
                     BackgroundWorker execute = new BackgroundWorker();
                     execute.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), wizard.Summary, "BackgroundWorkerDoWork");
                     typeof(UpdateDatabaseSummaryViewModel).GetField("executeScriptBgWorker", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(wizard.Summary, execute);

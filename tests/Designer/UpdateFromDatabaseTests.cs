@@ -27,28 +27,6 @@ namespace Tests.Designer
     {
         private static readonly Assembly Tooling = typeof(EntityDiagramsDomainModel).Assembly;
 
-        /// <summary>A WPF view (which does not run here): what its bindings read is the view model it is given.</summary>
-        private class View
-        {
-            public Action UserAction;
-
-            public object DataContext { get; set; }
-
-            public void Close()
-            {
-            }
-
-            public void Hide()
-            {
-            }
-
-            public bool? ShowDialog()
-            {
-                this.UserAction();
-                return null;
-            }
-        }
-
         /// <summary>The schema list's view: each change of the selected schemas is reported through the list's command.</summary>
         private class SchemaListView
         {
@@ -77,7 +55,7 @@ namespace Tests.Designer
             private RelationalTreeViewModel tree;
 
             public ChooseItemsPage()
-                : base(StandIn.Of<IChooseDatabaseItemsView>(new View()))
+                : base(StandIn.Of<IChooseDatabaseItemsView>(new AnsweredView()))
             {
             }
 
@@ -89,20 +67,9 @@ namespace Tests.Designer
 
             public override RelationalTreeViewModel RelationalTreeViewModel
             {
-                get { return this.tree ?? (this.tree = new RelationalTreeViewModel(StandIn.Of<IRelationalTreeView>(new View()))); }
+                get { return this.tree ?? (this.tree = new RelationalTreeViewModel(StandIn.Of<IRelationalTreeView>(new AnsweredView()))); }
                 set { this.tree = value; }
             }
-        }
-
-        /// <summary>
-        /// The view model of type T made as its constructor makes it, with the view given in place of
-        /// the WPF view that its constructor creates (its base class's constructor takes the view).
-        /// </summary>
-        private static T WithView<T>(object view)
-        {
-            T model = (T)FormatterServices.GetUninitializedObject(typeof(T));
-            typeof(T).BaseType.GetConstructors().Single(c => c.GetParameters().Length == 1).Invoke(model, new[] { view });
-            return model;
         }
 
         /// <summary>
@@ -132,18 +99,18 @@ namespace Tests.Designer
             public bool? ShowUpdateFromDatabaseWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetaTable selectedTable, WizardSettings wizardSettings, out ChangeSetEntry selectedChanges)
             {
                 Type type = Tooling.GetType("Telerik.Data.Dsl.DslPackage.UpdateFromDatabaseViewModel");
-                View window = new View();
+                AnsweredView window = new AnsweredView();
                 var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
                 typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
                 IList<IViewModelRegistration> pages = wizard.RegisterViews();
                 ChooseItemsPage choose = new ChooseItemsPage();
-                SelectChangesViewModel changes = WithView<SelectChangesViewModel>(StandIn.Of<ISelectChangesView>(new View()));
+                SelectChangesViewModel changes = AnsweredView.Made<SelectChangesViewModel>(StandIn.Of<ISelectChangesView>(new AnsweredView()));
                 // The rest of the changes page's constructor: its worker that compares the model with the database.
                 BackgroundWorker diff = new BackgroundWorker { WorkerSupportsCancellation = true };
                 diff.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), changes, "diffBgWorker_DoWork");
                 diff.RunWorkerCompleted += (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(RunWorkerCompletedEventHandler), changes, "diffBgWorker_RunWorkerCompleted");
                 typeof(SelectChangesViewModel).GetField("diffBgWorker", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changes, diff);
-                object[] instances = { choose, changes, WithView<PreviewChangesViewModel>(StandIn.Of<IPreviewChangesView>(new View())) };
+                object[] instances = { choose, changes, AnsweredView.Made<PreviewChangesViewModel>(StandIn.Of<IPreviewChangesView>(new AnsweredView())) };
                 for (int i = 0; i < pages.Count; i++)
                 {
                     pages[i].GetType().GetField("viewModelInstance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages[i], instances[i]);
