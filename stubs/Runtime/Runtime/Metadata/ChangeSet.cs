@@ -78,7 +78,6 @@ namespace Telerik.OpenAccess.Metadata
 
         public void AddChild(ChangeSetEntry child)
         {
-            child.Parent = this;
             this.childrenChanges.Add(child);
         }
 
