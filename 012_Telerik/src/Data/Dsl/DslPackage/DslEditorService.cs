@@ -115,7 +115,12 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             var viewModel = new UpdateDatabaseFromModelViewModel();
             viewModel.SetWizardSettings(ActiveProject, actualModel, modelSettings, worker);
-            return this.Show(viewModel);
+            bool? result = this.Show(viewModel);
+            if (result == true)
+            {
+                viewModel.IncludeDDLScriptInProject();
+            }
+            return result;
         }
 
         public bool? GetRemoteContextWizard(out IContextData selectedData)
