@@ -141,7 +141,7 @@ namespace Tests.Designer
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
-            string database = "h66a_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string database = "ufd_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
             Action<string> run = sql =>
             {
@@ -152,13 +152,13 @@ namespace Tests.Designer
                 }
             };
             run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Category (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
-            // The sample's model made an empty one over MariaDB, whose connection App.config holds.
+            // The sample's model (its classes' tables named without schema, as the designer makes them) over MariaDB, whose connection App.config holds.
             string folder = Samples.CopyOfShop();
             string model = Path.Combine(folder, "Shop", "Shop.rlinq");
             File.Delete(model + ".diagram");
-            File.WriteAllText(model, "<DomainModel dslVersion=\"2.0.0.0\" name=\"ShopModel\" namespace=\"ShopModelNS\" xmlns=\"http://www.telerik.com/ORM\"><orm BackendType=\"MySql\" Name=\"ShopModel\" />" +
-                "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName><BackendConfigurationSettings><BackendConfiguration>" +
-                "<Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration></BackendConfigurationSettings></ModelSettings></DomainModel>");
+            File.WriteAllText(model, File.ReadAllText(model).Replace("BackendType=\"MsSql\"", "BackendType=\"MySql\"")
+                .Replace("<ModelSettings xmlns=\"\">", "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName>")
+                .Replace("<BackendConfiguration />", "<BackendConfiguration><Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration>"));
             string config = Path.Combine(folder, "Shop", "App.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling").Replace("\"Npgsql\"", "\"MySql.Data.MySqlClient\""));
             // As Visual Studio has the designer package: loaded from the setup's install folder, the model open in its editor.
@@ -190,17 +190,17 @@ namespace Tests.Designer
                 // The whole model, from the diagram.
                 view.SetSelectedComponents(new object[] { view.CurrentDiagram });
                 command("UpdateModelFromDatabase").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name", "Category" }, classes());
+                Assert.Equal(new[] { "Product: Name", "Category: Id, Name", "Product, Category" }, classes());
 
                 run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
                 command("UpdateModelFromDatabase").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name", "Category, Supplier" }, classes());
+                Assert.Equal(new[] { "Product: Name", "Category: Id, Name, Description", "Supplier: Id, Name", "Product, Category, Supplier" }, classes());
 
                 // The class selected on the diagram: only its table is compared.
                 run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");
                 view.SetSelectedComponents(new object[] { view.CurrentDiagram.NestedChildShapes.Single(s => ((DomainClass)s.ModelElement).Name == "Supplier") });
                 command("UpdateClassFromDatabaseCommandId").Invoke();
-                Assert.Equal(new[] { "Category: Id, Name, Description", "Supplier: Id, Name, Phone", "Category, Supplier" }, classes());
+                Assert.Equal(new[] { "Product: Name", "Category: Id, Name, Description", "Supplier: Id, Name, Phone", "Product, Category, Supplier" }, classes());
             }
             finally
             {

@@ -362,10 +362,14 @@ namespace Telerik.OpenAccess.Metadata
         }
 
         /// <summary>The item of <paramref name="items"/> that is <paramref name="item"/>: the same id (a working copy
-        /// keeps its original's id, so a renamed item stays one item), else the same name.</summary>
+        /// keeps its original's id, so a renamed item stays one item), else the same name, else, where one of the two
+        /// names no schema, the same name in the other's schema (on MySQL a table named without schema is the connection's
+        /// database's, the schema the database's items are read in).</summary>
         private static T Match<T>(IList<T> items, T item) where T : MetaItem
         {
-            return items.FirstOrDefault(i => i.Id == item.Id) ?? items.FirstOrDefault(i => MetaItemComparer.Instance.Compare(i, item) == 0);
+            return items.FirstOrDefault(i => i.Id == item.Id) ?? items.FirstOrDefault(i => MetaItemComparer.Instance.Compare(i, item) == 0)
+                ?? items.FirstOrDefault(i => i is MetaSchemaItem && (string.IsNullOrEmpty((i as MetaSchemaItem).SchemaName) || string.IsNullOrEmpty((item as MetaSchemaItem).SchemaName))
+                    && string.Equals(i.Name, item.Name, StringComparison.OrdinalIgnoreCase));
         }
 
         private static void CompareTables(ChangeSetEntry entry, MetaTable from, MetaTable to)
