@@ -100,7 +100,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Design
                 Type t = TypeResolver.ResolveTypeName("Telerik.OpenAccess.Sdk.Addin.API.RuntimeSupport", true);
                 MethodInfo method = t.GetMethod("GetWebMethods");
 
-                Object o = method.Invoke(null, new Object[] {});
+                Object o = method.Invoke(null, new Object[] { null });
                 ArrayList names =null;
                 
 
