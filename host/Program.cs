@@ -234,6 +234,11 @@ namespace Host
             {
                 Console.WriteLine("command: " + name);
             }
+            // As Visual Studio's form designer for a form of the solution (place=): an assembly named by a type
+            // name (the helper that the verb's form checks) is a project's build output.
+            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => dte.SolutionObject.ProjectList.Select(TypeDiscoveryStandIn.OutputOf)
+                .Where(f => File.Exists(f) && Path.GetFileNameWithoutExtension(f) == new System.Reflection.AssemblyName(e.Name).Name)
+                .Select(System.Reflection.Assembly.LoadFrom).FirstOrDefault();
             foreach (string step in steps)
             {
                 if (step == "build")
@@ -243,7 +248,7 @@ namespace Host
                 }
                 if (step.StartsWith("place="))
                 {
-                    Place(dte, step.Substring(6));
+                    Place(step.Substring(6));
                     continue;
                 }
                 if (step.StartsWith("drop="))
@@ -293,14 +298,8 @@ namespace Host
         /// type names; the designer's verb named after a colon (or its first) is invoked, then the
         /// component's properties that the designer set are printed.
         /// </summary>
-        private static void Place(Dte dte, string component)
+        private static void Place(string component)
         {
-            // As Visual Studio's form designer for a form of the solution: an assembly named by a type
-            // name (the helper that the verb's form checks) is a project's build output.
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => dte.SolutionObject.ProjectList.Select(p => (ProjectStandIn)StandIn.Target(p))
-                .Select(p => Path.Combine(Path.GetDirectoryName(p.FullName), ((string)p.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value).Replace('\\', Path.DirectorySeparatorChar), (string)p.Properties.Item("OutputFileName").Value))
-                .Where(f => File.Exists(f) && Path.GetFileNameWithoutExtension(f) == new System.Reflection.AssemblyName(e.Name).Name)
-                .Select(System.Reflection.Assembly.LoadFrom).FirstOrDefault();
             string[] parts = component.Split(new[] { ':' }, 2);
             Type type = ComponentType(parts[0]);
             DesignSurface surface = new DesignSurface(typeof(System.Windows.Forms.Form));

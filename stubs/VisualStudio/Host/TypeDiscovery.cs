@@ -57,8 +57,7 @@ namespace VisualStudioStandIn
         public ICollection GetTypes(Type baseType, bool excludeGlobalTypes)
         {
             List<Assembly> assemblies = new List<Assembly>();
-            string outputPath = (string)this.project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value;
-            string output = Path.Combine(Path.GetDirectoryName(this.project.FullName), outputPath.Replace('\\', Path.DirectorySeparatorChar), (string)this.project.Properties.Item("OutputFileName").Value);
+            string output = OutputOf(this.project.Proxy);
             if (File.Exists(output))
             {
                 Assembly built = Assembly.LoadFrom(output);
@@ -72,6 +71,13 @@ namespace VisualStudioStandIn
                 .SelectMany(ShellStandIn.TypesOf)
                 .Where(t => baseType == null || baseType.IsAssignableFrom(t))
                 .ToList();
+        }
+
+        /// <summary>The project's build output of its active configuration.</summary>
+        public static string OutputOf(EnvDTE.Project project)
+        {
+            string outputPath = (string)project.ConfigurationManager.ActiveConfiguration.Properties.Item("OutputPath").Value;
+            return Path.Combine(Path.GetDirectoryName(project.FullName), outputPath.Replace('\\', Path.DirectorySeparatorChar), (string)project.Properties.Item("OutputFileName").Value);
         }
 
         private static Assembly Load(AssemblyName name)
