@@ -22,11 +22,11 @@ namespace Telerik.Data.Dsl.DslPackage
         }
 
         /// <summary>
-        /// The folder of a project or file path, as UpdateDatabaseUtils.GetParentDirectory gives it for a Windows path.
+        /// The folder of a project or file path, as UpdateDatabaseUtils.GetParentDirectory gives it.
         /// </summary>
         internal static string GetParentDirectory(this string fullPath)
         {
-            return string.IsNullOrEmpty(fullPath) ? string.Empty : System.IO.Path.GetDirectoryName(fullPath);
+            return Telerik.VS.Data.Design.UpdateDatabaseUtils.GetParentDirectory(fullPath);
         }
 
         /// <summary>
