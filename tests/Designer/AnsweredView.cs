@@ -11,12 +11,15 @@ namespace Tests.Designer
 
         public object DataContext { get; set; }
 
+        public bool Hidden { get; private set; }
+
         public void Close()
         {
         }
 
         public void Hide()
         {
+            this.Hidden = true;
         }
 
         public bool? ShowDialog()

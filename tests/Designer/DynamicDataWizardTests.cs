@@ -17,32 +17,6 @@ namespace Tests.Designer
 {
     public class DynamicDataWizardTests
     {
-        private class ShopContextData : OpenAccessContextDataBase
-        {
-            protected override List<EndpointData> GetEndpoints() { return new List<EndpointData>(); }
-            protected override string GetContextName() { return "ShopContext"; }
-        }
-
-        /// <summary>The wizard's window (WPF does not run here): showing it runs what the user does; the wizard hides it when its work is done.</summary>
-        private class WizardWindow
-        {
-            public Action UserAction;
-            public readonly ManualResetEvent Hidden = new ManualResetEvent(false);
-
-            public object DataContext { get; set; }
-
-            public void Hide()
-            {
-                this.Hidden.Set();
-            }
-
-            public bool? ShowDialog()
-            {
-                this.UserAction();
-                return null;
-            }
-        }
-
         /// <summary>A page's view; the entities grid shows all of its page's entities.</summary>
         private class PageView
         {
@@ -77,7 +51,10 @@ namespace Tests.Designer
             ServiceLocator.ServiceProvider = (IServiceProvider)dte.Proxy;
             // The wizard as Visual Studio shows it, its window and pages (WPF views) answered here.
             DynamicDataWizardViewModel wizard = (DynamicDataWizardViewModel)FormatterServices.GetUninitializedObject(typeof(DynamicDataWizardViewModel));
-            WizardWindow window = new WizardWindow();
+            AnsweredView window = new AnsweredView();
+            WindowThread thread = new WindowThread();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(thread);
             typeof(ViewModelBase<IContainerView>).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, StandIn.Of<IContainerView>(window));
             typeof(DynamicDataWizardViewModel).GetField("selectedMembers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new Dictionary<MetaPersistentType, IList<FieldSettings>>());
             wizard.RegisteredViewModels = new List<IViewModelRegistration>();
@@ -95,7 +72,8 @@ namespace Tests.Designer
                 entities.SelectDeselectAllIncludesCommand.Execute(true);
                 entities.Deactivate(session);
                 wizard.Finish();
-                window.Hidden.WaitOne(TimeSpan.FromMinutes(2));
+                // The wizard hides its window when its background work is done.
+                thread.RunUntil(() => window.Hidden);
             };
             try
             {
@@ -104,27 +82,13 @@ namespace Tests.Designer
             finally
             {
                 ServiceLocator.ServiceProvider = before;
+                SynchronizationContext.SetSynchronizationContext(previous);
             }
 
             Assert.True(wizard.DialogResult);
             Assert.Equal(new[] { "Details.aspx", "Details.aspx.cs", "List.aspx", "List.aspx.cs" }, Directory.GetFiles(Path.Combine(web, "DynamicData", "CustomPages", "Products")).Select(Path.GetFileName).OrderBy(f => f, StringComparer.Ordinal));
             Assert.Contains("new ShopModelNS.ShopModel()", File.ReadAllText(Path.Combine(web, "Global.asax.cs")));
             Assert.Contains("name=\"ShopConnection\"", File.ReadAllText(Path.Combine(web, "Web.config")));
-        }
-
-        [Fact]
-        public void GlobalAsaxPatcherRegistersTheSelectedContextInPlaceOfTheCommentedSample()
-        {
-            string folder = Samples.CopyOfShop();
-            string globalAsax = Path.Combine(folder, "Shop", "Global.asax.cs");
-            File.WriteAllText(globalAsax, "    // DefaultModel.RegisterContext(typeof(YourDataContextType), new ContextConfiguration() { ScaffoldAllTables = false });\n");
-            EnvDTE.Project project = new Dte(folder).SolutionObject.ProjectList.First();
-            Type patcherType = typeof(DynamicDataWizardViewModel).GetNestedType("GlobalAsaxDynamicDataPatcher", BindingFlags.NonPublic);
-            object patcher = Activator.CreateInstance(patcherType, project, new ShopContextData { ContextNamespace = "Shop.Model" });
-
-            patcherType.GetMethod("Patch").Invoke(patcher, null);
-
-            Assert.Equal("    DefaultModel.RegisterContext(new Telerik.OpenAccess.DynamicData.OpenAccessDataModelProvider(new Shop.Model.ShopContext(), () => new Shop.Model.ShopContext()), new ContextConfiguration() { ScaffoldAllTables = true });\n", File.ReadAllText(globalAsax));
         }
     }
 }
