@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
 using EnvDTE;
+using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TemplateWizard;
 using Microsoft.Win32;
@@ -83,7 +85,7 @@ namespace Tests.Designer
         }
 
         [Fact]
-        public void ModelOfTheChosenTablesOpensInTheDesignerWithItsConnectionInAppConfig()
+        public void ModelOfTheChosenTablesOpensInTheDesignerWithItsConnectionInAppConfigAndSavesWithTheVbProjectsRootNamespace()
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
@@ -94,13 +96,16 @@ namespace Tests.Designer
             {
                 connection.Open();
                 new MySqlCommand("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Category (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(50) NOT NULL);" +
-                    " CREATE TABLE Product (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(80) NOT NULL, Price decimal(10,2), CategoryId int);" +
+                    " CREATE TABLE Product (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(80) NOT NULL, Price decimal(10,2), CategoryId int, FOREIGN KEY (CategoryId) REFERENCES Category (Id));" +
                     " CREATE TABLE Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))", connection).ExecuteNonQuery();
             }
-            // The template's model file, as Visual Studio writes it for the item name given.
+            // A Visual Basic copy of the sample, its project file a .vbproj.
             string folder = Samples.CopyOfShop();
+            File.Move(Path.Combine(folder, "Shop", "Shop.csproj"), Path.Combine(folder, "Shop", "Shop.vbproj"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"), File.ReadAllText(Path.Combine(folder, "Shop.sln")).Replace("Shop.csproj", "Shop.vbproj"));
+            // The template's model file, as Visual Studio writes it for the item name given.
             string model = Path.Combine(folder, "Shop", "Orders.rlinq");
-            File.WriteAllText(model, File.ReadAllText("../../../../product/ItemTemplates/CSharp/EntityDiagrams.zip/EntitiesModel.rlinq").Replace("$safeitemname$", "Orders"));
+            File.WriteAllText(model, File.ReadAllText("../../../../product/ItemTemplates/VisualBasic/EntityDiagrams.zip/EntitiesModel.rlinq").Replace("$safeitemname$", "Orders"));
             // As the setup leaves the builds: its targets in their extensions folder, which the wizard finds the project importing.
             string extensions = Environment.GetEnvironmentVariable("MSBuildExtensionsPath");
             Environment.SetEnvironmentVariable("MSBuildExtensionsPath", Path.GetFullPath("../../../../product/MSBuild"));
@@ -127,6 +132,9 @@ namespace Tests.Designer
                 wizard.ProjectItemFinishedGenerating(item);
                 wizard.BeforeOpeningFile(item);
                 wizard.RunFinished();
+                // The user saves the model that the wizard opened.
+                ModelingDocData data = (ModelingDocData)((ProjectItemStandIn)StandIn.Target(item)).DocData;
+                data.SaveAs(data.FileName);
             }
             finally
             {
@@ -148,6 +156,31 @@ namespace Tests.Designer
             DomainModel opened = ((DslExtensibleObject)item.Document.Object("MetaModel")).MetaModel;
             Assert.Equal(new[] { "Category: Id, Name", "Product: Id, CategoryId, Name, Price" },
                 opened.Types.OfType<DomainClass>().Select(c => c.Name + ": " + string.Join(", ", c.Properties.Select(p => p.Name))));
+            // Product's foreign key gives Product its reference to its Category, Category its collection of Products.
+            Association association = Assert.Single(opened.Store.ElementDirectory.FindElements<Association>());
+            Assert.Equal("Product.Category ZeroOne -> Category.Products ZeroMany", association.Source.Name + "." + association.Source.NavigationalProperties.Single().Name + " " + association.SourceMultiplicity
+                + " -> " + association.Target.Name + "." + association.Target.NavigationalProperties.Single().Name + " " + association.TargetMultiplicity);
+            // Saved in the Visual Basic project, the model has the project's root namespace.
+            Assert.Equal("Shop", (string)XDocument.Load(model).Root.Element(XName.Get("orm", "http://www.telerik.com/ORM")).Attribute("RootNamespace"));
+        }
+
+        [Fact]
+        public void AnEmptiedModelNameLeavesTheBackendAndModelPageInvalidWithItsMessage()
+        {
+            // The wizard's Backend and Model page, opened on the new model's settings.
+            BackendModelViewModel page = new BackendModelViewModel(StandIn.Of<IBackendModelView>(new AnsweredView()));
+            Dte dte = new Dte(Samples.CopyOfShop());
+            StoreDataContainer session = new StoreDataContainer();
+            session.SetData("Project", dte.SolutionObject.ProjectList.First());
+            session.SetData("ModelSettings", new ModelSettings());
+            session.SetData("MetadataContainer", new MetadataContainer("Orders"));
+            page.Initialize(session);
+
+            // The user empties the name's box; its binding sets the name and asks the page for the name's error.
+            page.ModelName = "";
+
+            Assert.Equal("EmptyModelName", ((IDataErrorInfo)page)["ModelName"]);
+            Assert.False(page.IsDataValid);
         }
     }
 }

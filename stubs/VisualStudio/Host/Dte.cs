@@ -332,7 +332,8 @@ namespace VisualStudioStandIn
         public IntPtr HWnd { get { return IntPtr.Zero; } }
         public int Width { get { return this.Form != null ? this.Form.Width : this.width; } set { this.width = value; if (this.Form != null) this.Form.Width = value; } }
         public int Height { get { return this.Form != null ? this.Form.Height : this.height; } set { this.height = value; if (this.Form != null) this.Form.Height = value; } }
-        public void Activate() { this.Visible = true; }
+        /// <summary>Shows the window; a document's window becomes the active document, as in Visual Studio.</summary>
+        public void Activate() { this.Visible = true; if (this.Item != null) ((Dte)StandIn.Target(this.Item.DTE)).ActiveDocument = this.Document; }
         /// <summary>Makes the tool window a floating one, which it is here.</summary>
         public void Detach() { }
 
