@@ -16,6 +16,7 @@ using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Metadata;
+using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.VS.Data.Design;
 using VisualStudioStandIn;
 using Xunit;
@@ -74,7 +75,8 @@ namespace Tests.Designer
         /// <summary>
         /// The package's editor service showing the wizard, where the user takes the changes that
         /// the Select Changes page lists for the database the model's connection names, and on the
-        /// summary page has the script file created in the folder given and executed.
+        /// summary page has the script file created in the folder given and executed; the script
+        /// is then added to the project.
         /// </summary>
         private class EditorService
         {
@@ -106,10 +108,11 @@ namespace Tests.Designer
                         // shown once the database is read; Next.
                         thread.RunUntil(() => wizard.Setup.ChangeSetEntryItems != null);
                         wizard.NextAction();
-                        // Summary: create the script file without a time stamp, in the folder
-                        // given, and execute it; Finish.
+                        // Summary: create the script file without a time stamp, in the project and
+                        // folder given, and execute it; Finish.
                         wizard.Summary.DeploymentOptionsViewModel.ShouldCreateFileAndExecuteScript = true;
                         wizard.Summary.DeploymentOptionsViewModel.AppendDateTimeStamp = false;
+                        wizard.Summary.DeploymentOptionsViewModel.DeploymentProject = this.Project.Name;
                         wizard.Summary.DeploymentOptionsViewModel.DeploymentFolder = this.Folder;
                         bool executed = false;
                         execute.RunWorkerCompleted += (s, e) =>
@@ -121,6 +124,10 @@ namespace Tests.Designer
                         thread.RunUntil(() => executed);
                     };
                     window.ShowDialog();
+                    if (wizard.DialogResult == true)
+                    {
+                        wizard.IncludeDDLScriptInProject();
+                    }
                     return wizard.DialogResult;
                 }
                 finally
@@ -143,7 +150,7 @@ namespace Tests.Designer
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
-            string database = "h66c_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string database = "udm_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
             string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
             using (MySqlConnection connection = new MySqlConnection(admin))
@@ -187,6 +194,13 @@ namespace Tests.Designer
                 AddProperty(supplier, "Name", "String", false);
                 transaction.Commit();
             }
+            // The model's tables name the database as their schema, as the model item wizard and
+            // update from database leave a MySQL model.
+            foreach (MetaTable table in opened.Bridge.MetaModel.Tables)
+            {
+                table.SchemaName = database;
+            }
+            MetadataWorker.UpdateSchemasCollection(opened.Bridge.MetaModel);
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;
             locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = dte.SolutionObject.ProjectList.First(), Folder = "Scripts" }));
@@ -217,9 +231,11 @@ namespace Tests.Designer
             }
 
             Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
-            string script = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts"))));
-            Assert.Contains("ALTER TABLE `Product` ADD `Price`", script);
+            string file = Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts")));
+            string script = File.ReadAllText(file);
+            Assert.Contains("ALTER TABLE `" + database + "`.`Product` ADD `Price`", script);
             Assert.Contains("CREATE TABLE `Supplier`", script);
+            Assert.NotNull(dte.Solution.FindProjectItem(file));
         }
     }
 }

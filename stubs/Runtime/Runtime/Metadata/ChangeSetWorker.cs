@@ -99,11 +99,13 @@ namespace Telerik.OpenAccess.Metadata
     {
         /// <summary>
         /// The changes that turn <paramref name="from"/> into <paramref name="to"/> (two containers or two tables):
-        /// a tree of entries, one folder entry per kind of child item, each child Added, Deleted or Updated.
+        /// a tree of entries, one folder entry per kind of child item, each child Added, Deleted or Updated. An
+        /// entry's ToItem is <paramref name="from"/>'s item, the one the changes go to, and its FromItem
+        /// <paramref name="to"/>'s, the one they come from; an item on one side only is both.
         /// </summary>
         public ChangeSetEntry Create(MetaItem from, MetaItem to)
         {
-            ChangeSetEntry root = new ChangeSetEntry(new MetaItemAttribute(KeyOf(to ?? from), to, MetaAttributeKind.MetaItem), to, from, ChangeType.Updated);
+            ChangeSetEntry root = new ChangeSetEntry(new MetaItemAttribute(KeyOf(to ?? from), to, MetaAttributeKind.MetaItem), from, to, ChangeType.Updated);
             MetadataContainer fromContainer = from as MetadataContainer;
             MetadataContainer toContainer = to as MetadataContainer;
             if (fromContainer != null && toContainer != null)
@@ -122,8 +124,8 @@ namespace Telerik.OpenAccess.Metadata
         public void Apply(ChangeSetEntry entry, MetadataContainer container)
         {
             MetadataWorker worker = MetadataWorker.With(container);
-            MetaTable fromTable = entry.FromItem as MetaTable;
-            if (fromTable != null && !(entry.ToItem is MetadataContainer))
+            MetaTable fromTable = entry.ToItem as MetaTable;
+            if (fromTable != null && !(entry.FromItem is MetadataContainer))
             {
                 MetaTable target = MetadataWorker.FindTableByName(container, fromTable.Name, fromTable.SchemaName) ?? fromTable;
                 ApplyTable(entry, target);
@@ -131,8 +133,8 @@ namespace Telerik.OpenAccess.Metadata
             }
             foreach (ChangeSetEntry child in FolderChildren(entry, MetadataConstants.Table))
             {
-                MetaTable to = child.ToItem as MetaTable;
-                MetaTable from = child.FromItem as MetaTable;
+                MetaTable to = child.FromItem as MetaTable;
+                MetaTable from = child.ToItem as MetaTable;
                 if (child.ChangeType == ChangeType.Added)
                 {
                     worker.AddTable(MetadataWorker.CloneMetaTable(to, container));
@@ -156,18 +158,18 @@ namespace Telerik.OpenAccess.Metadata
             {
                 if (child.ChangeType == ChangeType.Added)
                 {
-                    worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.ToItem));
+                    worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.FromItem));
                 }
                 else
                 {
-                    MetaStoredProcedure from = (MetaStoredProcedure)child.FromItem;
+                    MetaStoredProcedure from = (MetaStoredProcedure)child.ToItem;
                     MetaStoredProcedure target = container.StoredProcedures.FirstOrDefault(p => MetaItemComparer.Instance.Compare(p, from) == 0);
                     if (target != null)
                     {
                         worker.RemoveStoredProcedure(target);
                         if (child.ChangeType != ChangeType.Deleted)
                         {
-                            worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.ToItem));
+                            worker.AddStoredProcedure(MetadataWorker.CloneMetaStoredProcedure((MetaStoredProcedure)child.FromItem));
                         }
                     }
                 }
@@ -216,7 +218,7 @@ namespace Telerik.OpenAccess.Metadata
             }
             foreach (ChangeSetEntry child in folder.ChildrenChanges.ToList())
             {
-                T item = (child.ToItem ?? child.FromItem) as T;
+                T item = child.FromItem as T;
                 if (child.ChangeType == changeType && item != null && items.Any(i => comparer.Compare(i, item) == 0))
                 {
                     folder.ChildrenChanges.Remove(child);
@@ -294,7 +296,7 @@ namespace Telerik.OpenAccess.Metadata
                 }
                 foreach (ChangeSetEntry child in folder.ChildrenChanges.ToList())
                 {
-                    MetaItem item = child.ToItem ?? child.FromItem;
+                    MetaItem item = child.FromItem;
                     if (!selectedItems.Any(i => MetaItemComparer.Instance.Compare(i, item) == 0))
                     {
                         folder.ChildrenChanges.Remove(child);
@@ -306,7 +308,7 @@ namespace Telerik.OpenAccess.Metadata
 
         public static IEnumerable<T> GetSelectedItems<T>(ChangeSetEntry entry, MetadataConstants folderKey) where T : MetaItem
         {
-            return FolderChildren(entry, folderKey).Select(c => (c.ToItem ?? c.FromItem) as T).Where(i => i != null).ToList();
+            return FolderChildren(entry, folderKey).Select(c => c.FromItem as T).Where(i => i != null).ToList();
         }
 
         private static IEnumerable<ChangeSetEntry> FolderChildren(ChangeSetEntry entry, MetadataConstants key)
@@ -327,10 +329,6 @@ namespace Telerik.OpenAccess.Metadata
         {
             return item is MetaView ? MetadataConstants.MetaView
                 : item is MetaTable ? MetadataConstants.MetaTable
-                : item is MetaColumn ? MetadataConstants.Column
-                : item is MetaStoredProcedure ? MetadataConstants.MetaStoredProcedure
-                : item is MetaConstraint ? MetadataConstants.Constraint
-                : item is MetaIndex ? MetadataConstants.Index
                 : MetadataConstants.NoConstant;
         }
 
@@ -341,7 +339,7 @@ namespace Telerik.OpenAccess.Metadata
             {
                 T fromItem = Match(from, toItem);
                 // An item's entry has no attribute: it is known by its items, under its folder's attribute.
-                ChangeSetEntry entry = new ChangeSetEntry(null, toItem, fromItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
+                ChangeSetEntry entry = new ChangeSetEntry(null, fromItem ?? toItem, toItem, fromItem == null ? ChangeType.Added : ChangeType.Updated);
                 if (fromItem != null)
                 {
                     compareItems(entry, fromItem, toItem);
@@ -353,7 +351,7 @@ namespace Telerik.OpenAccess.Metadata
             }
             foreach (T fromItem in from.Where(f => Match(to, f) == null))
             {
-                folder.AddChild(new ChangeSetEntry(null, null, fromItem, ChangeType.Deleted));
+                folder.AddChild(new ChangeSetEntry(null, fromItem, fromItem, ChangeType.Deleted));
             }
             if (folder.ChildrenChanges.Count > 0)
             {
@@ -405,9 +403,8 @@ namespace Telerik.OpenAccess.Metadata
         {
             foreach (ChangeSetEntry child in FolderChildren(entry, MetadataConstants.RelationalColumns))
             {
-                MetaColumn to = child.ToItem as MetaColumn;
-                MetaColumn from = child.FromItem as MetaColumn;
-                MetaColumn existing = target.Columns.FirstOrDefault(c => c.Name == (from ?? to).Name);
+                MetaColumn to = child.FromItem as MetaColumn;
+                MetaColumn existing = target.Columns.FirstOrDefault(c => c.Name == child.ToItem.Name);
                 if (child.ChangeType == ChangeType.Deleted)
                 {
                     if (existing != null)
