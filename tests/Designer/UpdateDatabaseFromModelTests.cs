@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -27,27 +26,6 @@ namespace Tests.Designer
 {
     public class UpdateDatabaseFromModelTests
     {
-        /// <summary>The window's thread, to which the pages' background work reports, as to WPF's dispatcher.</summary>
-        private class WindowThread : SynchronizationContext
-        {
-            private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                this.posted.Add(() => d(state));
-            }
-
-            public void RunUntil(Func<bool> done)
-            {
-                Action action;
-                while (!done())
-                {
-                    Assert.True(this.posted.TryTake(out action, 60000), "the wizard's background work did not end");
-                    action();
-                }
-            }
-        }
-
         /// <summary>A page of the wizard, made with its view answered.</summary>
         private class Page : IViewModelRegistration
         {
