@@ -8,7 +8,6 @@ using EnvDTE;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio.TemplateWizard;
-using Microsoft.Win32;
 using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
@@ -110,13 +109,8 @@ namespace Tests.Designer
             string extensions = Environment.GetEnvironmentVariable("MSBuildExtensionsPath");
             Environment.SetEnvironmentVariable("MSBuildExtensionsPath", Path.GetFullPath("../../../../product/MSBuild"));
             // As Visual Studio has the designer package: loaded from the setup's install folder.
-            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
-            Guid guid = typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
-            IVsPackage package;
-            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            PackageTests.LoadPackage(dte);
             Project project = dte.SolutionObject.ProjectList.First();
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;

@@ -32,7 +32,7 @@ namespace Tests.Designer
         // As Visual Studio loads the package: the setup's plug-in folder named in the registry,
         // the package sited on the shell, whose Initialize registers its editor factory and command set.
         // A plug-in source given is built into that folder, as a user lays a plug-in there.
-        private static IVsPackage LoadPackage(Dte dte, string plugin = null)
+        internal static IVsPackage LoadPackage(Dte dte, string plugin = null)
         {
             string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));

@@ -9,7 +9,6 @@ using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.Win32;
 using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
@@ -148,13 +147,8 @@ namespace Tests.Designer
                 .Replace("<BackendConfiguration />", "<BackendConfiguration><Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration>"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop", "Scripts"));
             // As Visual Studio has the designer package, the model open in it.
-            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
-            Guid guid = typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
-            IVsPackage package;
-            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            IVsPackage package = PackageTests.LoadPackage(dte);
             ProjectItem item = dte.Solution.FindProjectItem(model);
             item.Open(EnvDTE.Constants.vsViewKindPrimary);
             dte.ActiveDocument = item.Document;
