@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.ComponentModel.Design;
@@ -10,12 +9,12 @@ using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.Win32;
 using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Common.UI;
 using Telerik.OpenAccess.Metadata;
+using Telerik.OpenAccess.Metadata.Relational;
 using Telerik.VS.Data.Design;
 using VisualStudioStandIn;
 using Xunit;
@@ -26,27 +25,6 @@ namespace Tests.Designer
 {
     public class UpdateDatabaseFromModelTests
     {
-        /// <summary>The window's thread, to which the pages' background work reports, as to WPF's dispatcher.</summary>
-        private class WindowThread : SynchronizationContext
-        {
-            private readonly BlockingCollection<Action> posted = new BlockingCollection<Action>();
-
-            public override void Post(SendOrPostCallback d, object state)
-            {
-                this.posted.Add(() => d(state));
-            }
-
-            public void RunUntil(Func<bool> done)
-            {
-                Action action;
-                while (!done())
-                {
-                    Assert.True(this.posted.TryTake(out action, 60000), "the wizard's background work did not end");
-                    action();
-                }
-            }
-        }
-
         /// <summary>A page of the wizard, made with its view answered.</summary>
         private class Page : IViewModelRegistration
         {
@@ -74,7 +52,8 @@ namespace Tests.Designer
         /// <summary>
         /// The package's editor service showing the wizard, where the user takes the changes that
         /// the Select Changes page lists for the database the model's connection names, and on the
-        /// summary page has the script file created in the folder given and executed.
+        /// summary page has the script file created in the folder given and executed; the script
+        /// is then added to the project.
         /// </summary>
         private class EditorService
         {
@@ -106,10 +85,11 @@ namespace Tests.Designer
                         // shown once the database is read; Next.
                         thread.RunUntil(() => wizard.Setup.ChangeSetEntryItems != null);
                         wizard.NextAction();
-                        // Summary: create the script file without a time stamp, in the folder
-                        // given, and execute it; Finish.
+                        // Summary: create the script file without a time stamp, in the project and
+                        // folder given, and execute it; Finish.
                         wizard.Summary.DeploymentOptionsViewModel.ShouldCreateFileAndExecuteScript = true;
                         wizard.Summary.DeploymentOptionsViewModel.AppendDateTimeStamp = false;
+                        wizard.Summary.DeploymentOptionsViewModel.DeploymentProject = this.Project.Name;
                         wizard.Summary.DeploymentOptionsViewModel.DeploymentFolder = this.Folder;
                         bool executed = false;
                         execute.RunWorkerCompleted += (s, e) =>
@@ -121,6 +101,10 @@ namespace Tests.Designer
                         thread.RunUntil(() => executed);
                     };
                     window.ShowDialog();
+                    if (wizard.DialogResult == true)
+                    {
+                        wizard.IncludeDDLScriptInProject();
+                    }
                     return wizard.DialogResult;
                 }
                 finally
@@ -143,7 +127,7 @@ namespace Tests.Designer
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
-            string database = "h66c_" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            string database = "udm_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
             string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
             using (MySqlConnection connection = new MySqlConnection(admin))
@@ -163,13 +147,8 @@ namespace Tests.Designer
                 .Replace("<BackendConfiguration />", "<BackendConfiguration><Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration>"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop", "Scripts"));
             // As Visual Studio has the designer package, the model open in it.
-            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
-            Guid guid = typeof(EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
-            IVsPackage package;
-            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            IVsPackage package = PackageTests.LoadPackage(dte);
             ProjectItem item = dte.Solution.FindProjectItem(model);
             item.Open(EnvDTE.Constants.vsViewKindPrimary);
             dte.ActiveDocument = item.Document;
@@ -187,6 +166,13 @@ namespace Tests.Designer
                 AddProperty(supplier, "Name", "String", false);
                 transaction.Commit();
             }
+            // The model's tables name the database as their schema, as the model item wizard and
+            // update from database leave a MySQL model.
+            foreach (MetaTable table in opened.Bridge.MetaModel.Tables)
+            {
+                table.SchemaName = database;
+            }
+            MetadataWorker.UpdateSchemasCollection(opened.Bridge.MetaModel);
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;
             locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = dte.SolutionObject.ProjectList.First(), Folder = "Scripts" }));
@@ -217,9 +203,11 @@ namespace Tests.Designer
             }
 
             Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
-            string script = File.ReadAllText(Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts"))));
-            Assert.Contains("ALTER TABLE `Product` ADD `Price`", script);
+            string file = Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts")));
+            string script = File.ReadAllText(file);
+            Assert.Contains("ALTER TABLE `" + database + "`.`Product` ADD `Price`", script);
             Assert.Contains("CREATE TABLE `Supplier`", script);
+            Assert.NotNull(dte.Solution.FindProjectItem(file));
         }
     }
 }
