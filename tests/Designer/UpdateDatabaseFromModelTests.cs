@@ -59,6 +59,7 @@ namespace Tests.Designer
         {
             public Project Project;
             public string Folder;
+            public IList<ChangeSetEntryItem> Listed;
 
             public bool? ShowUpdateDatabaseFromModelWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetadataWorker worker)
             {
@@ -84,6 +85,7 @@ namespace Tests.Designer
                         // Select Changes (Migrate, as the model's settings keep it): the changes
                         // shown once the database is read; Next.
                         thread.RunUntil(() => wizard.Setup.ChangeSetEntryItems != null);
+                        this.Listed = wizard.Setup.ChangeSetEntryItems;
                         wizard.NextAction();
                         // Summary: create the script file without a time stamp, in the project and
                         // folder given, and execute it; Finish.
@@ -122,8 +124,10 @@ namespace Tests.Designer
             property.Identity = identity;
         }
 
-        [Fact]
-        public void ScriptOfANewPropertyAndClassIsSavedWhereTheOptionSaysAndRunOnTheModelsDatabase()
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void ScriptOfANewPropertyAndClassIsSavedWhereTheOptionSaysAndRunOnTheModelsDatabase(bool tablesNameTheSchema)
         {
             // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
             string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
@@ -167,15 +171,16 @@ namespace Tests.Designer
                 transaction.Commit();
             }
             // The model's tables name the database as their schema, as the model item wizard and
-            // update from database leave a MySQL model.
-            foreach (MetaTable table in opened.Bridge.MetaModel.Tables)
+            // update from database leave a MySQL model, or none, as the designer leaves them.
+            foreach (MetaTable table in opened.Bridge.MetaModel.Tables.Where(t => tablesNameTheSchema))
             {
                 table.SchemaName = database;
             }
             MetadataWorker.UpdateSchemasCollection(opened.Bridge.MetaModel);
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;
-            locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = dte.SolutionObject.ProjectList.First(), Folder = "Scripts" }));
+            EditorService shown = new EditorService { Project = dte.SolutionObject.ProjectList.First(), Folder = "Scripts" };
+            locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(shown));
             List<string> columns = new List<string>();
             try
             {
@@ -202,10 +207,14 @@ namespace Tests.Designer
                 }
             }
 
+            // Select Changes listed the existing tables as changed (a table named without schema is the
+            // database's), the new class's table as new.
+            Assert.Equal(new[] { "Create Supplier", "Updated Category", "Updated Product" },
+                ((ChangeSetEntryItem)Assert.Single(shown.Listed)).Children.Select(t => t.Operation + " " + t.DatabaseItemName.Split('.').Last()));
             Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
             string file = Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts")));
             string script = File.ReadAllText(file);
-            Assert.Contains("ALTER TABLE `" + database + "`.`Product` ADD `Price`", script);
+            Assert.Contains("ALTER TABLE " + (tablesNameTheSchema ? "`" + database + "`." : "") + "`Product` ADD `Price`", script);
             Assert.Contains("CREATE TABLE `Supplier`", script);
             Assert.NotNull(dte.Solution.FindProjectItem(file));
         }

@@ -373,7 +373,11 @@ namespace Telerik.OpenAccess.Metadata
         private static void CompareTables(ChangeSetEntry entry, MetaTable from, MetaTable to)
         {
             AddDetail(entry, MetadataConstants.SqlName, from.Name, to.Name);
-            AddDetail(entry, MetadataConstants.SchemaName, from.SchemaName, to.SchemaName);
+            // A table named without schema is in the other's (see Match): no change of schema.
+            if (!string.IsNullOrEmpty(from.SchemaName) && !string.IsNullOrEmpty(to.SchemaName))
+            {
+                AddDetail(entry, MetadataConstants.SchemaName, from.SchemaName, to.SchemaName);
+            }
             CompareFolder(entry, MetadataConstants.RelationalColumns, from.Columns, to.Columns, CompareColumns);
             CompareFolder(entry, MetadataConstants.Constraint, from.Constraints, to.Constraints, (e, f, t) => { });
             CompareFolder(entry, MetadataConstants.Index, from.Indexes, to.Indexes, (e, f, t) => { });
