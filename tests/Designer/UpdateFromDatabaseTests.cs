@@ -10,7 +10,6 @@ using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.Win32;
 using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
@@ -162,13 +161,8 @@ namespace Tests.Designer
             string config = Path.Combine(folder, "Shop", "App.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling").Replace("\"Npgsql\"", "\"MySql.Data.MySqlClient\""));
             // As Visual Studio has the designer package: loaded from the setup's install folder, the model open in its editor.
-            string install = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-            Directory.CreateDirectory(Path.Combine(install, "dsl2010", "Extensibility\\"));
-            Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", install);
             Dte dte = new Dte(folder);
-            Guid guid = Tooling.GetType("Telerik.Data.Dsl.DslPackage.EntityDiagramsPackage").GUID;
-            IVsPackage package;
-            ((IVsShell)dte.Shell.GetService(typeof(SVsShell))).LoadPackage(ref guid, out package);
+            IVsPackage package = PackageTests.LoadPackage(dte);
             Project project = dte.SolutionObject.ProjectList.First();
             ProjectItem item = dte.Solution.FindProjectItem(model);
             item.Open(EnvDTE.Constants.vsViewKindPrimary);
