@@ -207,9 +207,9 @@ namespace Tests.Designer
                 }
             }
 
-            // Select Changes listed the existing tables as changed (a table named without schema is the
-            // database's), the new class's table as new.
-            Assert.Equal(new[] { "Create Supplier", "Updated Category", "Updated Product" },
+            // Select Changes listed the existing table with the new column as changed (a table named without
+            // schema is the database's), the new class's table as new.
+            Assert.Equal(new[] { "Create Supplier", "Updated Product" },
                 ((ChangeSetEntryItem)Assert.Single(shown.Listed)).Children.Select(t => t.Operation + " " + t.DatabaseItemName.Split('.').Last()));
             Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
             string file = Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts")));
