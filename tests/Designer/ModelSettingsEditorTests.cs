@@ -18,31 +18,6 @@ namespace Tests.Designer
 {
     public class ModelSettingsEditorTests
     {
-        /// <summary>The dialog's window (WPF does not run here): showing it runs what the user does.</summary>
-        private class SettingsWindow
-        {
-            public Action UserAction;
-
-            public object DataContext { get; set; }
-            public bool Hidden { get; private set; }
-
-            public void Close()
-            {
-            }
-
-            public void Hide()
-            {
-                this.Hidden = true;
-            }
-
-            public bool? ShowDialog()
-            {
-                this.UserAction();
-                // A window hidden by its view model ends its dialog with no result of its own.
-                return null;
-            }
-        }
-
         /// <summary>The model settings dialog without its tab pages (their views need WPF).</summary>
         private class SettingsDialog : ModelSettingsDialogViewModel
         {
@@ -105,7 +80,7 @@ namespace Tests.Designer
                 model = new DomainModel(store) { OpenAccessMetadata = new MetadataContainer("Shop") { BackendType = Backend.MsSql } };
                 transaction.Commit();
             }
-            SettingsWindow window = new SettingsWindow();
+            AnsweredView window = new AnsweredView();
             SettingsDialog dialog = new SettingsDialog(StandIn.Of<IContainerView>(window));
             window.UserAction = () =>
             {
