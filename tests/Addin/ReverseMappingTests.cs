@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Xml;
 using EnvDTE;
 using Microsoft.CSharp;
-using MySqlConnector;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using Xunit;
 
@@ -19,15 +18,9 @@ namespace Tests.Addin
         [Fact]
         public void TheReverseMappingListsTheTablesOfTheProjectsDatabase()
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "reverse_test";
-            using (MySqlConnection connection = new MySqlConnection(new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString))
-            {
-                connection.Open();
-                new MySqlCommand("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50), Notes LONGTEXT);"
-                    + " CREATE TABLE " + database + ".product (ProductID INT PRIMARY KEY, Name VARCHAR(50), Price DECIMAL(10,2), CategoryID INT, FOREIGN KEY (CategoryID) REFERENCES " + database + ".category (CategoryID))", connection).ExecuteNonQuery();
-            }
+            MariaDb.Run("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50), Notes LONGTEXT);"
+                + " CREATE TABLE " + database + ".product (ProductID INT PRIMARY KEY, Name VARCHAR(50), Price DECIMAL(10,2), CategoryID INT, FOREIGN KEY (CategoryID) REFERENCES " + database + ".category (CategoryID))");
             string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop"));
             File.WriteAllText(Path.Combine(folder, "Shop.sln"),
@@ -38,7 +31,7 @@ namespace Tests.Addin
                 "<ItemGroup><None Include=\"App.config\" /></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>");
             File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
-                "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + server + "</servername>" +
+                "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + MariaDb.Server + "</servername>" +
                 "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
                 "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
             // The class generator's templates are below the install folder that the setup registers

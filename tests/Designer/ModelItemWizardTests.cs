@@ -86,18 +86,11 @@ namespace Tests.Designer
         [Fact]
         public void ModelOfTheChosenTablesOpensInTheDesignerWithItsConnectionInAppConfigAndSavesWithTheVbProjectsRootNamespace()
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "mw_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
-            string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
-            using (MySqlConnection connection = new MySqlConnection(admin))
-            {
-                connection.Open();
-                new MySqlCommand("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Category (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(50) NOT NULL);" +
-                    " CREATE TABLE Product (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(80) NOT NULL, Price decimal(10,2), CategoryId int, FOREIGN KEY (CategoryId) REFERENCES Category (Id));" +
-                    " CREATE TABLE Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))", connection).ExecuteNonQuery();
-            }
+            string connectionString = MariaDb.ConnectionString(database);
+            MariaDb.Run("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Category (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(50) NOT NULL);" +
+                " CREATE TABLE Product (Id int NOT NULL AUTO_INCREMENT PRIMARY KEY, Name varchar(80) NOT NULL, Price decimal(10,2), CategoryId int, FOREIGN KEY (CategoryId) REFERENCES Category (Id));" +
+                " CREATE TABLE Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
             // A Visual Basic copy of the sample, its project file a .vbproj.
             string folder = Samples.CopyOfShop();
             File.Move(Path.Combine(folder, "Shop", "Shop.csproj"), Path.Combine(folder, "Shop", "Shop.vbproj"));
@@ -134,11 +127,7 @@ namespace Tests.Designer
             {
                 locator.RegisterService<IDslEditorService>(editors);
                 Environment.SetEnvironmentVariable("MSBuildExtensionsPath", extensions);
-                using (MySqlConnection connection = new MySqlConnection(admin))
-                {
-                    connection.Open();
-                    new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
-                }
+                MariaDb.Run("DROP DATABASE IF EXISTS `" + database + "`");
             }
 
             XElement entry = XDocument.Load(Path.Combine(folder, "Shop", "App.config")).Descendants("add").Single(e => (string)e.Attribute("name") == "OrdersConnection");

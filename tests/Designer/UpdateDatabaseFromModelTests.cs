@@ -129,17 +129,10 @@ namespace Tests.Designer
         [InlineData(false)]
         public void ScriptOfANewPropertyAndClassIsSavedWhereTheOptionSaysAndRunOnTheModelsDatabase(bool tablesNameTheSchema)
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "udm_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
-            string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
-            using (MySqlConnection connection = new MySqlConnection(admin))
-            {
-                connection.Open();
-                new MySqlCommand("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Product (Id int NOT NULL PRIMARY KEY, Name varchar(255));" +
-                    " CREATE TABLE Category (Id int NOT NULL PRIMARY KEY)", connection).ExecuteNonQuery();
-            }
+            string connectionString = MariaDb.ConnectionString(database);
+            MariaDb.Run("CREATE DATABASE `" + database + "`; USE `" + database + "`; CREATE TABLE Product (Id int NOT NULL PRIMARY KEY, Name varchar(255));" +
+                " CREATE TABLE Category (Id int NOT NULL PRIMARY KEY)");
             // The sample's model over that database, its connection in App.config.
             string folder = Samples.CopyOfShop();
             string config = Path.Combine(folder, "Shop", "App.config");
@@ -191,7 +184,7 @@ namespace Tests.Designer
             finally
             {
                 locator.RegisterService<IDslEditorService>(editors);
-                using (MySqlConnection connection = new MySqlConnection(admin))
+                using (MySqlConnection connection = new MySqlConnection(MariaDb.ConnectionString()))
                 {
                     connection.Open();
                     MySqlCommand command = new MySqlCommand("SELECT CONCAT(TABLE_NAME, '.', COLUMN_NAME) FROM information_schema.COLUMNS WHERE TABLE_SCHEMA = @database ORDER BY TABLE_NAME, ORDINAL_POSITION", connection);

@@ -10,7 +10,6 @@ using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
-using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Common.UI;
@@ -138,19 +137,8 @@ namespace Tests.Designer
         [Fact]
         public void UpdateFromDatabaseBringsANewTableAndANewColumnIntoTheModel()
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "ufd_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
-            Action<string> run = sql =>
-            {
-                using (MySqlConnection connection = new MySqlConnection(admin))
-                {
-                    connection.Open();
-                    new MySqlCommand(sql, connection).ExecuteNonQuery();
-                }
-            };
-            run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Category (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
+            MariaDb.Run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Category (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
             // The sample's model (its classes' tables named without schema, as the designer makes them) over MariaDB, whose connection App.config holds.
             string folder = Samples.CopyOfShop();
             string model = Path.Combine(folder, "Shop", "Shop.rlinq");
@@ -159,7 +147,7 @@ namespace Tests.Designer
                 .Replace("<ModelSettings xmlns=\"\">", "<ModelSettings xmlns=\"\"><AppConfigConnectionPropertyName>ShopConnection</AppConfigConnectionPropertyName>")
                 .Replace("<BackendConfiguration />", "<BackendConfiguration><Backend>MySql</Backend><ProviderName>MySql.Data.MySqlClient</ProviderName></BackendConfiguration>"));
             string config = Path.Combine(folder, "Shop", "App.config");
-            File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling").Replace("\"Npgsql\"", "\"MySql.Data.MySqlClient\""));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("Host=localhost;Database=shop;Username=shop", MariaDb.ConnectionString(database)).Replace("\"Npgsql\"", "\"MySql.Data.MySqlClient\""));
             // As Visual Studio has the designer package: loaded from the setup's install folder, the model open in its editor.
             Dte dte = new Dte(folder);
             IVsPackage package = PackageTests.LoadPackage(dte);
@@ -186,12 +174,12 @@ namespace Tests.Designer
                 command("UpdateModelFromDatabase").Invoke();
                 Assert.Equal(new[] { "Product: Name", "Category: Id, Name", "Product, Category" }, classes());
 
-                run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
+                MariaDb.Run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
                 command("UpdateModelFromDatabase").Invoke();
                 Assert.Equal(new[] { "Product: Name", "Category: Id, Name, Description", "Supplier: Id, Name", "Product, Category, Supplier" }, classes());
 
                 // The class selected on the diagram: only its table is compared.
-                run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");
+                MariaDb.Run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");
                 view.SetSelectedComponents(new object[] { view.CurrentDiagram.NestedChildShapes.Single(s => ((DomainClass)s.ModelElement).Name == "Supplier") });
                 command("UpdateClassFromDatabaseCommandId").Invoke();
                 Assert.Equal(new[] { "Product: Name", "Category: Id, Name, Description", "Supplier: Id, Name, Phone", "Product, Category, Supplier" }, classes());
@@ -200,7 +188,7 @@ namespace Tests.Designer
             {
                 SynchronizationContext.SetSynchronizationContext(context);
                 locator.RegisterService<IDslEditorService>(editors);
-                run("DROP DATABASE IF EXISTS `" + database + "`");
+                MariaDb.Run("DROP DATABASE IF EXISTS `" + database + "`");
             }
         }
     }

@@ -8,7 +8,6 @@ using Microsoft.CSharp;
 using Microsoft.VisualStudio.TemplateWizard;
 using Microsoft.Win32;
 using Mono.TextTemplating;
-using MySqlConnector;
 using Telerik.Data.Dsl;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.CodeGeneration;
@@ -26,10 +25,7 @@ namespace Tests.Runtime
         [Fact]
         public void AModelWhoseTableIsNamedApartFromItsClassReadsItsRowsThroughTheGeneratedContext()
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "rt_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
             string folder = Samples.CopyOfShop();
             string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
             // Product's table "product" and its name's column "title", as the designer saves them (its table marked for default mapping).
@@ -42,66 +38,57 @@ namespace Tests.Runtime
             var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
             options.EmbeddedResources.Add(rlinq);
             Type model = new CSharpCodeProvider().CompileAssemblyFromSource(options, code).CompiledAssembly.GetType("ShopModelNS.ShopModel");
-            using (MySqlConnection connection = new MySqlConnection(admin))
+            MariaDb.Run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.product (title varchar(255)); INSERT INTO `" + database + "`.product VALUES ('Tea'), ('Milk')");
+            try
             {
-                connection.Open();
-                new MySqlCommand("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.product (title varchar(255)); INSERT INTO `" + database + "`.product VALUES ('Tea'), ('Milk')", connection).ExecuteNonQuery();
-                try
-                {
-                    // The generated context on the model its assembly holds, through a connection of the database.
-                    object context = Activator.CreateInstance(model, "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling", ((OpenAccessContext)Activator.CreateInstance(model)).Metadata);
-                    IEnumerable products = (IEnumerable)model.GetProperty("Products").GetValue(context, null);
-                    Assert.Equal(new object[] { "Tea", "Milk" }, products.Cast<object>().Select(p => p.GetType().GetProperty("Name").GetValue(p, null)));
-                }
-                finally
-                {
-                    new MySqlCommand("DROP DATABASE `" + database + "`", connection).ExecuteNonQuery();
-                }
+                // The generated context on the model its assembly holds, through a connection of the database.
+                object context = Activator.CreateInstance(model, MariaDb.ConnectionString(database), ((OpenAccessContext)Activator.CreateInstance(model)).Metadata);
+                IEnumerable products = (IEnumerable)model.GetProperty("Products").GetValue(context, null);
+                Assert.Equal(new object[] { "Tea", "Milk" }, products.Cast<object>().Select(p => p.GetType().GetProperty("Name").GetValue(p, null)));
+            }
+            finally
+            {
+                MariaDb.Run("DROP DATABASE `" + database + "`");
             }
         }
 
         [Fact]
         public void AFluentModelOverATableNamedApartFromItsClassReadsItsRowsThroughTheGeneratedContext()
         {
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "rt_" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            string connectionString = "Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling";
+            string connectionString = MariaDb.ConnectionString(database);
             string folder = Samples.CopyOfShop();
             // The fluent template is below the install folder that the setup registers (in a registry of the test's own).
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
-            using (MySqlConnection connection = new MySqlConnection(new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString))
+            // A table Products, whose class the wizard's default mapping names Product.
+            MariaDb.Run("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Products (ProductID int PRIMARY KEY, ProductName varchar(255)); INSERT INTO `" + database + "`.Products VALUES (1, 'Tea'), (2, 'Milk')");
+            try
             {
-                connection.Open();
-                // A table Products, whose class the wizard's default mapping names Product.
-                new MySqlCommand("CREATE DATABASE `" + database + "`; CREATE TABLE `" + database + "`.Products (ProductID int PRIMARY KEY, ProductName varchar(255)); INSERT INTO `" + database + "`.Products VALUES (1, 'Tea'), (2, 'Milk')", connection).ExecuteNonQuery();
-                try
-                {
-                    // What RunStarted and the wizard's pages leave in a C# project: the settings, the tables read from the
-                    // database; then the item the item template adds.
-                    var wizard = new FluentModelItemWizard();
-                    ModelSettings settings = new ModelSettings { NamingSettings = ModelNamingSettings.GetDefaultNamingSettings(EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp) };
-                    settings.BackendConfigurationSettings.BackendConfiguration.Backend = "MySql";
-                    MetadataContainer container = new MetadataContainer { Name = "ShopModel", DefaultNamespace = "ShopModel" };
-                    foreach (var table in new MySqlSchemaReader(connectionString).GetSchema(new SchemaReadParameters(new[] { database }) { TablesAndViews = true }).Tables) container.Tables.Add(table);
-                    EnvDTE.Project project = new Dte(folder).Solution.Projects.Item(1);
-                    Action<string, object> set = (field, value) => typeof(FluentModelItemWizard).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(wizard, value);
-                    set("modelSettings", settings);
-                    set("metadataContainer", container);
-                    set("projectLanguage", EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp);
-                    set("activeSolutionProject", project);
-                    ((IWizard)wizard).ProjectItemFinishedGenerating(project.ProjectItems.AddFromFile(Path.Combine(folder, "Shop", "ShopModel.cs")));
-                    // What RunFinished calls: the wizard's default mapping, then its template, which writes the new item.
-                    typeof(FluentModelItemWizard).GetMethod("OnNewItemCreated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(wizard, null);
-                    var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
-                    Type model = new CSharpCodeProvider().CompileAssemblyFromFile(options, Path.Combine(folder, "Shop", "ShopModel.cs")).CompiledAssembly.GetType("ShopModel.ShopModel");
-                    IEnumerable products = (IEnumerable)model.GetProperty("Products").GetValue(Activator.CreateInstance(model, connectionString), null);
-                    Assert.Equal(new object[] { "Tea", "Milk" }, products.Cast<object>().Select(p => p.GetType().GetProperty("ProductName").GetValue(p, null)));
-                }
-                finally
-                {
-                    new MySqlCommand("DROP DATABASE `" + database + "`", connection).ExecuteNonQuery();
-                }
+                // What RunStarted and the wizard's pages leave in a C# project: the settings, the tables read from the
+                // database; then the item the item template adds.
+                var wizard = new FluentModelItemWizard();
+                ModelSettings settings = new ModelSettings { NamingSettings = ModelNamingSettings.GetDefaultNamingSettings(EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp) };
+                settings.BackendConfigurationSettings.BackendConfiguration.Backend = "MySql";
+                MetadataContainer container = new MetadataContainer { Name = "ShopModel", DefaultNamespace = "ShopModel" };
+                foreach (var table in new MySqlSchemaReader(connectionString).GetSchema(new SchemaReadParameters(new[] { database }) { TablesAndViews = true }).Tables) container.Tables.Add(table);
+                EnvDTE.Project project = new Dte(folder).Solution.Projects.Item(1);
+                Action<string, object> set = (field, value) => typeof(FluentModelItemWizard).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(wizard, value);
+                set("modelSettings", settings);
+                set("metadataContainer", container);
+                set("projectLanguage", EnvDTE.CodeModelLanguageConstants.vsCMLanguageCSharp);
+                set("activeSolutionProject", project);
+                ((IWizard)wizard).ProjectItemFinishedGenerating(project.ProjectItems.AddFromFile(Path.Combine(folder, "Shop", "ShopModel.cs")));
+                // What RunFinished calls: the wizard's default mapping, then its template, which writes the new item.
+                typeof(FluentModelItemWizard).GetMethod("OnNewItemCreated", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(wizard, null);
+                var options = new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location });
+                Type model = new CSharpCodeProvider().CompileAssemblyFromFile(options, Path.Combine(folder, "Shop", "ShopModel.cs")).CompiledAssembly.GetType("ShopModel.ShopModel");
+                IEnumerable products = (IEnumerable)model.GetProperty("Products").GetValue(Activator.CreateInstance(model, connectionString), null);
+                Assert.Equal(new object[] { "Tea", "Milk" }, products.Cast<object>().Select(p => p.GetType().GetProperty("ProductName").GetValue(p, null)));
+            }
+            finally
+            {
+                MariaDb.Run("DROP DATABASE `" + database + "`");
             }
         }
     }

@@ -20,8 +20,6 @@ namespace Tests.Runtime
         [Fact]
         public void CreateDatabaseMakesATableOfTheFieldsOfEachPersistentClass()
         {
-            // The server is this machine unless MARIADB_SERVER names another; .ci/run makes the user.
-            string server = Environment.GetEnvironmentVariable("MARIADB_SERVER") ?? "localhost";
             string database = "rt_" + Guid.NewGuid().ToString("N").Substring(0, 12);
             string folder = Path.Combine(Path.GetTempPath(), "schema-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop", "bin", "Debug"));
@@ -34,7 +32,7 @@ namespace Tests.Runtime
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_UpdateDatabase=\"True\" /></VisualStudio></ProjectExtensions></Project>");
             File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess>\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
-                "        <connectionString>Server=" + server + ";Database=" + database + ";User=tooling;Password=tooling</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "        <connectionString>" + MariaDb.ConnectionString(database) + "</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\"><mappingname>mysqlMapping</mappingname></backendconfiguration>\n    </backendconfigurations>\n" +
                 // The mapping as the mapping window writes it: a table name, a column's name, length and scale.
                 "    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" xmlns=\"http://www.telerik.com/OpenAccess\"><namespace name=\"Shop\"><class name=\"Product\"><field name=\"name\"><extension vendor-name=\"valvirel\" key=\"jdbc-column\">" +
@@ -48,7 +46,6 @@ namespace Tests.Runtime
                 "    [Telerik.OpenAccess.Persistent(IdentityField = \"id\")]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private decimal price;\n        private Category category;\n\n" +
                 "        public string Name { get { return this.name; } }\n    }\n}\n");
             Assert.False(built.Errors.HasErrors);
-            string admin = new MySqlConnectionStringBuilder { Server = server, UserID = "tooling", Password = "tooling" }.ConnectionString;
 
             NewStart start = new NewStart();
             List<string> shown = new List<string>();
@@ -71,7 +68,7 @@ namespace Tests.Runtime
                 bool handled = false;
                 ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Create_Database", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
 
-                using (MySqlConnection connection = new MySqlConnection(admin))
+                using (MySqlConnection connection = new MySqlConnection(MariaDb.ConnectionString()))
                 {
                     connection.Open();
                     // An update of the unchanged project alters no column: one altered would lose its comment.
@@ -92,11 +89,7 @@ namespace Tests.Runtime
             {
                 timer.Dispose();
                 start.Dispose();
-                using (MySqlConnection connection = new MySqlConnection(admin))
-                {
-                    connection.Open();
-                    new MySqlCommand("DROP DATABASE IF EXISTS `" + database + "`", connection).ExecuteNonQuery();
-                }
+                MariaDb.Run("DROP DATABASE IF EXISTS `" + database + "`");
             }
 
             // A class without identity field has the internal key; each class has the version column.
