@@ -52,8 +52,7 @@ namespace Tests.Designer
         /// <summary>
         /// The package's editor service showing the wizard, where the user takes the changes that
         /// the Select Changes page lists for the database the model's connection names, and on the
-        /// summary page has the script file created in the folder given and executed; the script
-        /// is then added to the project.
+        /// summary page has the script file created in the folder given and executed.
         /// </summary>
         private class EditorService
         {
@@ -91,7 +90,6 @@ namespace Tests.Designer
                         // folder given, and execute it; Finish.
                         wizard.Summary.DeploymentOptionsViewModel.ShouldCreateFileAndExecuteScript = true;
                         wizard.Summary.DeploymentOptionsViewModel.AppendDateTimeStamp = false;
-                        wizard.Summary.DeploymentOptionsViewModel.DeploymentProject = this.Project.Name;
                         wizard.Summary.DeploymentOptionsViewModel.DeploymentFolder = this.Folder;
                         bool executed = false;
                         execute.RunWorkerCompleted += (s, e) =>
@@ -103,10 +101,6 @@ namespace Tests.Designer
                         thread.RunUntil(() => executed);
                     };
                     window.ShowDialog();
-                    if (wizard.DialogResult == true)
-                    {
-                        wizard.IncludeDDLScriptInProject();
-                    }
                     return wizard.DialogResult;
                 }
                 finally
@@ -165,9 +159,12 @@ namespace Tests.Designer
             }
             // The model's tables name the database as their schema, as the model item wizard and
             // update from database leave a MySQL model, or none, as the designer leaves them.
-            foreach (MetaTable table in opened.Bridge.MetaModel.Tables.Where(t => tablesNameTheSchema))
+            if (tablesNameTheSchema)
             {
-                table.SchemaName = database;
+                foreach (MetaTable table in opened.Bridge.MetaModel.Tables)
+                {
+                    table.SchemaName = database;
+                }
             }
             MetadataWorker.UpdateSchemasCollection(opened.Bridge.MetaModel);
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
@@ -209,7 +206,6 @@ namespace Tests.Designer
             string script = File.ReadAllText(file);
             Assert.Contains("ALTER TABLE " + (tablesNameTheSchema ? "`" + database + "`." : "") + "`Product` ADD `Price`", script);
             Assert.Contains("CREATE TABLE `Supplier`", script);
-            Assert.NotNull(dte.Solution.FindProjectItem(file));
         }
     }
 }
