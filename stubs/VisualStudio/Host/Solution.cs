@@ -368,10 +368,12 @@ namespace VisualStudioStandIn
             this.items = new ProjectItemsStandIn(this, null, Path.GetDirectoryName(fileName));
             XNamespace ns = this.document.Root.Name.Namespace;
             // Every file item of the project file, of any item type (e.g. OpenAccessDeploy), as Visual Studio lists
-            // them, and its folder entries (e.g. an empty folder) as folders; references are not items.
-            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference")))
+            // them, and its folder entries (e.g. an empty folder) as folders; references are not items. An item that
+            // depends on another of its folder is listed under it, after it.
+            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference")).OrderBy(e => e.Element(ns + "DependentUpon") != null))
             {
-                ProjectItem added = this.items.AddPath(((string)item.Attribute("Include")).TrimEnd('\\'), item.Name == ns + "Folder" ? null : item.Name.LocalName, false);
+                string include = ((string)item.Attribute("Include")).TrimEnd('\\');
+                ProjectItem added = this.items.AddPath(item.Element(ns + "DependentUpon") == null ? include : include.Insert(include.LastIndexOf('\\') + 1, (string)item.Element(ns + "DependentUpon") + "\\"), item.Name == ns + "Folder" ? null : item.Name.LocalName, false);
                 ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
                 ((ProjectItemStandIn)StandIn.Target(added)).Element = item;
             }
