@@ -16,20 +16,28 @@ namespace Tests.Addin
     public class BindingDesignerTests
     {
         [Fact]
-        public void TheProviderVerbOffersTheBuiltProjectsPersistentClassAndHelperAndSetsThem()
+        public void TheProviderVerbOffersTheBuiltProjectsPersistentClassHelperAndWebMethodsAndSetsThem()
         {
             string folder = Path.Combine(Path.GetTempPath(), "binding-" + Guid.NewGuid().ToString("N"));
+            // The output is named after its folder: the form resolves a helper's type by its assembly's name, which other tests' outputs share.
+            string name = Path.GetFileName(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "Shop", "Web References", "BarnService"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop", "bin", "Debug"));
             File.WriteAllText(Path.Combine(folder, "Shop.sln"), "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n");
             File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
-                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
-                "<ItemGroup><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>" + name + "</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Compile Include=\"Product.cs\" /><None Include=\"App.config\" />" +
+                "<Compile Include=\"Web References\\BarnService\\Reference.cs\"><DependentUpon>Reference.map</DependentUpon></Compile>" +
+                "<None Include=\"Web References\\BarnService\\Reference.map\"><Generator>MSDiscoCodeGenerator</Generator><LastGenOutput>Reference.cs</LastGenOutput></None></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_Enhancing=\"True\" /></VisualStudio></ProjectExtensions></Project>");
+            // The web reference's proxy as Visual Studio generates it: two web methods (they give a ChangeSet and take nothing) and two other methods.
+            File.WriteAllText(Path.Combine(folder, "Shop", "Web References", "BarnService", "Reference.cs"), "namespace Shop.BarnService\n{\n    public partial class ObjectContainerService\n    {\n" +
+                "        public ChangeSet GetBarns() { return null; }\n        public ChangeSet GetProducts() { return null; }\n        public void Commit(ChangeSet changes) { }\n        public string Ping() { return null; }\n    }\n\n    public partial class ChangeSet\n    {\n    }\n}\n");
             // The project's output as the build and the enhancer leave it.
-            CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"));
+            CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location }, Path.Combine(folder, "Shop", "bin", "Debug", name + ".dll"));
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
                 "[assembly: Telerik.OpenAccess.RT.EnhancedEx]\nnamespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Product\n    {\n        public string Name { get; set; }\n    }\n\n" +
-                "    public class ObjectScopeProvider1 : Telerik.OpenAccess.Util.IObjectScopeProvider\n    {\n    }\n}\n");
+                "    public class ObjectContainerProvider1 : Telerik.OpenAccess.Util.IObjectScopeProvider, Telerik.OpenAccess.Util.IObjectContainerProvider\n    {\n    }\n}\n");
             Assert.Empty(built.Errors);
             NewStart start = new NewStart();
             Dte dte = start.Dte;
@@ -39,8 +47,9 @@ namespace Tests.Addin
             IDesignerHost host = (IDesignerHost)new DesignSurface(typeof(Form)).GetService(typeof(IDesignerHost));
             ObjectProvider provider = new ObjectProvider(host.Container);
             string[] offered = null;
+            string[] webMethods = null;
             Timer timer = new Timer { Interval = 100 };
-            // Finishes the provider form as a user would, with what it preselected.
+            // Finishes the provider form as a user would: with what it preselected, but Request's second web method.
             timer.Tick += (s, e) =>
             {
                 Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
@@ -48,10 +57,18 @@ namespace Tests.Addin
                 {
                     timer.Stop();
                     offered = new[] { "comboBoxHelperTypes", "comboPersClass" }.Select(n => form.Controls.Find(n, true).Cast<ComboBox>().Single().Text).ToArray();
-                    form.Controls.Find("buttonFinish", true).Cast<Button>().Single().PerformClick();
+                    form.Controls.Find("comboBoxResultType", true).Cast<ComboBox>().Single().SelectedItem = "Request";
+                    ComboBox webMethod = form.Controls.Find("comboBoxWebMethod", true).Cast<ComboBox>().Single();
+                    webMethods = webMethod.Items.Cast<string>().ToArray();
+                    webMethod.SelectedItem = "Shop.BarnService.ObjectContainerService.GetProducts";
+                    // Finish is refused while no web method is chosen: the form is cancelled then.
+                    form.Controls.Find(webMethod.SelectedIndex < 0 ? "buttonCancel" : "buttonFinish", true).Cast<Button>().Single().PerformClick();
                 }
             };
             timer.Start();
+            // As Visual Studio's form designer, the form's check of a helper type reads it from the project's output.
+            ResolveEventHandler output = (s, e) => new System.Reflection.AssemblyName(e.Name).Name == name ? System.Reflection.Assembly.LoadFrom(options.OutputAssembly) : null;
+            AppDomain.CurrentDomain.AssemblyResolve += output;
             try
             {
                 host.GetDesigner(provider).Verbs[0].Invoke();
@@ -61,11 +78,15 @@ namespace Tests.Addin
                 // The surface's root form stays among the open forms until disposed.
                 host.RootComponent.Dispose();
                 start.Dispose();
+                AppDomain.CurrentDomain.AssemblyResolve -= output;
             }
 
-            Assert.Equal(new[] { "Shop.ObjectScopeProvider1, Shop", "Shop.Product" }, offered);
-            Assert.Equal("Shop.ObjectScopeProvider1, Shop", provider.ObjectContextProviderTypeName);
+            Assert.Equal(new[] { "Shop.ObjectContainerProvider1, " + name, "Shop.Product" }, offered);
+            Assert.Equal(new[] { "Shop.BarnService.ObjectContainerService.GetBarns", "Shop.BarnService.ObjectContainerService.GetProducts" }, webMethods);
+            Assert.Equal("Shop.ObjectContainerProvider1, " + name, provider.ObjectContextProviderTypeName);
             Assert.Equal("Shop.Product", provider.BaseType.FullName);
+            Assert.Equal(ObjectProvider.ResultMethodType.Request, provider.ResultMethod);
+            Assert.Equal("Shop.BarnService.ObjectContainerService.GetProducts", provider.RequestName);
         }
     }
 }

@@ -112,7 +112,14 @@ namespace VisualStudioStandIn
         internal CodeElements Elements(IEnumerable<ISymbol> symbols, object parent, Func<SyntaxReference, bool> declaredIn = null)
         {
             return StandIn.Of<CodeElements>(new CodeElementsStandIn(this, symbols.SelectMany(s => declaredIn != null && s is INamespaceSymbol
-                ? s.DeclaringSyntaxReferences.Where(declaredIn).Select(r => this.Element(s, r)) : new[] { this.Element(s) }).Where(e => e != null).ToList(), parent));
+                ? s.DeclaringSyntaxReferences.Where(declaredIn).Select(r => this.Declared(r.GetSyntax())) : new[] { this.Element(s) }).Where(e => e != null).ToList(), parent));
+        }
+
+        /// <summary>The element of one namespace declaration, named as written: `namespace A.B { }`, a reference of A and of B, is B's part, named `A.B`.</summary>
+        private object Declared(SyntaxNode declaration)
+        {
+            ISymbol symbol = this.Compilation.GetSemanticModel(declaration.SyntaxTree).GetDeclaredSymbol(declaration);
+            return this.Element(symbol, symbol.DeclaringSyntaxReferences.First(r => r.SyntaxTree == declaration.SyntaxTree && r.GetSyntax().Span == declaration.Span));
         }
 
         public CodeType CodeTypeFromFullName(string name)
@@ -263,7 +270,7 @@ namespace VisualStudioStandIn
             }
         }
 
-        public string Name { get { return this.symbol.Kind == SymbolKind.Method && ((IMethodSymbol)this.symbol).MethodKind == MethodKind.Constructor ? this.symbol.ContainingType.Name : this.symbol.Name; } }
+        public string Name { get { return this.part != null && this.symbol is INamespaceSymbol ? ((NamespaceDeclarationSyntax)this.part.GetSyntax()).Name.ToString() : this.symbol.Kind == SymbolKind.Method && ((IMethodSymbol)this.symbol).MethodKind == MethodKind.Constructor ? this.symbol.ContainingType.Name : this.symbol.Name; } }
         public string FullName { get { return this.symbol.ToDisplayString(FullNameFormat); } }
         public string Language { get { return this.model.Language; } }
         public DTE DTE { get { return this.model.DTE; } }
