@@ -71,20 +71,6 @@ namespace Tests.Designer
         }
 
         /// <summary>
-        /// The user waits for what the view shows while Visual Studio's UI thread takes its messages:
-        /// the pages' workers end on it.
-        /// </summary>
-        private static void WaitFor(Func<bool> shown)
-        {
-            for (int i = 0; i < 600 && !shown(); i++)
-            {
-                System.Threading.Thread.Sleep(50);
-                System.Windows.Forms.Application.DoEvents();
-            }
-            Assert.True(shown());
-        }
-
-        /// <summary>
         /// The package's editor service showing the update wizard as its own does, with the wizard's
         /// and its pages' views answered: the user waits for the database's tables, ticks them all
         /// (with a class selected the wizard has ticked its table), goes on to the changes, which the
@@ -98,6 +84,8 @@ namespace Tests.Designer
             {
                 Type type = Tooling.GetType("Telerik.Data.Dsl.DslPackage.UpdateFromDatabaseViewModel");
                 AnsweredView window = new AnsweredView();
+                WindowThread thread = new WindowThread();
+                SynchronizationContext.SetSynchronizationContext(thread);
                 var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
                 typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
                 IList<IViewModelRegistration> pages = wizard.RegisterViews();
@@ -117,14 +105,14 @@ namespace Tests.Designer
                 window.UserAction = () =>
                 {
                     Assert.Same(choose, wizard.CurrentPageViewModel);
-                    WaitFor(() => choose.IsDataValid && choose.RelationalTreeViewModel.RelationalItemRoots.Any(r => r.Name == "Tables" && r.Items.Count > 0));
+                    thread.RunUntil(() => choose.IsDataValid && choose.RelationalTreeViewModel.RelationalItemRoots.Any(r => r.Name == "Tables" && r.Items.Count > 0));
                     if (selectedTable == null)
                     {
                         choose.RelationalTreeViewModel.RelationalItemRoots.Single(r => r.Name == "Tables").IsChecked = true;
                     }
                     wizard.NextCommand.Execute(null);
                     Assert.Same(changes, wizard.CurrentPageViewModel);
-                    WaitFor(() => changes.ChangeSetModel != null);
+                    thread.RunUntil(() => changes.ChangeSetModel != null);
                     wizard.NextCommand.Execute(null);
                     wizard.FinishCommand.Execute(null);
                 };
@@ -166,7 +154,6 @@ namespace Tests.Designer
             IDslEditorService editors = locator.EditorService;
             locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = project }));
             SynchronizationContext context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new System.Windows.Forms.WindowsFormsSynchronizationContext());
             try
             {
                 // The whole model, from the diagram.
@@ -177,6 +164,7 @@ namespace Tests.Designer
                 MariaDb.Run("ALTER TABLE `" + database + "`.Category ADD Description varchar(200); CREATE TABLE `" + database + "`.Supplier (Id int NOT NULL PRIMARY KEY, Name varchar(50))");
                 command("UpdateModelFromDatabase").Invoke();
                 Assert.Equal(new[] { "Product: Name", "Category: Id, Name, Description", "Supplier: Id, Name", "Product, Category, Supplier" }, classes());
+                Assert.Equal(new[] { "Product", "Category" }, opened.Bridge.MetaModel.Tables.Where(t => string.IsNullOrEmpty(t.SchemaName)).Select(t => t.Name));
 
                 // The class selected on the diagram: only its table is compared.
                 MariaDb.Run("ALTER TABLE `" + database + "`.Supplier ADD Phone varchar(20); CREATE TABLE `" + database + "`.Customer (Id int NOT NULL PRIMARY KEY)");

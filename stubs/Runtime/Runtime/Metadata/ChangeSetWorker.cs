@@ -149,7 +149,11 @@ namespace Telerik.OpenAccess.Metadata
                     if (target != null)
                     {
                         target.Name = to.Name;
-                        target.SchemaName = to.SchemaName;
+                        // A table named without schema keeps none: it is in the other's (see Match).
+                        if (!string.IsNullOrEmpty(target.SchemaName))
+                        {
+                            target.SchemaName = to.SchemaName;
+                        }
                         ApplyTable(child, target);
                     }
                 }
