@@ -204,7 +204,7 @@ namespace Tests.Designer
             Assert.Equal(new[] { "Category.Id", "Product.Id", "Product.Name", "Product.Price", "Supplier.Id", "Supplier.Name" }, columns);
             string file = Assert.Single(Directory.GetFiles(Path.Combine(folder, "Shop", "Scripts")));
             string script = File.ReadAllText(file);
-            Assert.Contains("ALTER TABLE " + (tablesNameTheSchema ? "`" + database + "`." : "") + "`Product` ADD `Price`", script);
+            Assert.Contains("ALTER TABLE `" + database + "`.`Product` ADD `Price`", script);
             Assert.Contains("CREATE TABLE `Supplier`", script);
         }
     }

@@ -149,8 +149,8 @@ namespace Telerik.OpenAccess.Metadata
                     if (target != null)
                     {
                         target.Name = to.Name;
-                        // A table named without schema keeps none: it is in the other's (see Match).
-                        if (!string.IsNullOrEmpty(target.SchemaName))
+                        // Its schema changes where the change set lists that change: both name one (see CompareTables).
+                        if (!string.IsNullOrEmpty(from.SchemaName) && !string.IsNullOrEmpty(to.SchemaName))
                         {
                             target.SchemaName = to.SchemaName;
                         }
