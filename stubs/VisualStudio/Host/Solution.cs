@@ -369,11 +369,23 @@ namespace VisualStudioStandIn
             XNamespace ns = this.document.Root.Name.Namespace;
             // Every file item of the project file, of any item type (e.g. OpenAccessDeploy), as Visual Studio lists
             // them, and its folder entries (e.g. an empty folder) as folders; references are not items. An item that
-            // depends on another of its folder is listed under it, after it.
-            foreach (XElement item in this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference")).OrderBy(e => e.Element(ns + "DependentUpon") != null))
+            // depends on another of its folder is listed under it once that one is listed (a chain nests in order);
+            // one whose item the folder does not hold stays at its own path.
+            List<XElement> pending = this.document.Root.Elements(ns + "ItemGroup").Elements().Where(e => e.Attribute("Include") != null && !e.Name.LocalName.EndsWith("Reference")).ToList();
+            Func<XElement, string> path = e => ((string)e.Attribute("Include")).TrimEnd('\\');
+            Func<XElement, string> named = e => e.Element(ns + "DependentUpon") == null ? null : path(e).Substring(0, path(e).LastIndexOf('\\') + 1) + (string)e.Element(ns + "DependentUpon");
+            HashSet<string> includes = new HashSet<string>(pending.Select(path), StringComparer.OrdinalIgnoreCase);
+            Dictionary<string, ProjectItem> listed = new Dictionary<string, ProjectItem>(StringComparer.OrdinalIgnoreCase);
+            while (pending.Count > 0)
             {
-                string include = ((string)item.Attribute("Include")).TrimEnd('\\');
-                ProjectItem added = this.items.AddPath(item.Element(ns + "DependentUpon") == null ? include : include.Insert(include.LastIndexOf('\\') + 1, (string)item.Element(ns + "DependentUpon") + "\\"), item.Name == ns + "Folder" ? null : item.Name.LocalName, false);
+                XElement item = pending.FirstOrDefault(e => named(e) == null || listed.ContainsKey(named(e)) || !includes.Contains(named(e))) ?? pending[0];
+                pending.Remove(item);
+                string include = path(item);
+                ProjectItem dependsOn;
+                ProjectItem added = named(item) != null && listed.TryGetValue(named(item), out dependsOn)
+                    ? ((ProjectItemStandIn)StandIn.Target(dependsOn)).Children.AddPath(include.Substring(include.LastIndexOf('\\') + 1), item.Name.LocalName, false)
+                    : this.items.AddPath(include, item.Name == ns + "Folder" ? null : item.Name.LocalName, false);
+                listed[include] = added;
                 ((ProjectItemStandIn)StandIn.Target(added)).CustomTool = (string)item.Element(ns + "Generator") ?? "";
                 ((ProjectItemStandIn)StandIn.Target(added)).Element = item;
             }
@@ -499,7 +511,7 @@ namespace VisualStudioStandIn
             foreach (ProjectItemStandIn item in this.items.All().Select(i => (ProjectItemStandIn)StandIn.Target(i)).Where(i => !i.IsFolder))
             {
                 string include = item.FullPath.Substring(folder.Length).Replace('/', '\\');
-                if (listed.Add(include))
+                if (item.Element == null && listed.Add(include))
                 {
                     if (group == null)
                     {
