@@ -86,8 +86,8 @@ namespace Tests.Designer
                         thread.RunUntil(() => wizard.Setup.ChangeSetEntryItems != null);
                         this.Listed = wizard.Setup.ChangeSetEntryItems;
                         wizard.NextAction();
-                        // Summary: create the script file without a time stamp, in the project and
-                        // folder given, and execute it; Finish.
+                        // Summary: create the script file without a time stamp, in the folder
+                        // given, and execute it; Finish.
                         wizard.Summary.DeploymentOptionsViewModel.ShouldCreateFileAndExecuteScript = true;
                         wizard.Summary.DeploymentOptionsViewModel.AppendDateTimeStamp = false;
                         wizard.Summary.DeploymentOptionsViewModel.DeploymentFolder = this.Folder;

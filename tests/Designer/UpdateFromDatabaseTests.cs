@@ -85,40 +85,48 @@ namespace Tests.Designer
                 Type type = Tooling.GetType("Telerik.Data.Dsl.DslPackage.UpdateFromDatabaseViewModel");
                 AnsweredView window = new AnsweredView();
                 WindowThread thread = new WindowThread();
+                SynchronizationContext previous = SynchronizationContext.Current;
                 SynchronizationContext.SetSynchronizationContext(thread);
-                var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
-                typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
-                IList<IViewModelRegistration> pages = wizard.RegisterViews();
-                ChooseItemsPage choose = new ChooseItemsPage();
-                SelectChangesViewModel changes = AnsweredView.Made<SelectChangesViewModel>(StandIn.Of<ISelectChangesView>(new AnsweredView()));
-                // The rest of the changes page's constructor: its worker that compares the model with the database.
-                BackgroundWorker diff = new BackgroundWorker { WorkerSupportsCancellation = true };
-                diff.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), changes, "diffBgWorker_DoWork");
-                diff.RunWorkerCompleted += (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(RunWorkerCompletedEventHandler), changes, "diffBgWorker_RunWorkerCompleted");
-                typeof(SelectChangesViewModel).GetField("diffBgWorker", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changes, diff);
-                object[] instances = { choose, changes, AnsweredView.Made<PreviewChangesViewModel>(StandIn.Of<IPreviewChangesView>(new AnsweredView())) };
-                for (int i = 0; i < pages.Count; i++)
+                try
                 {
-                    pages[i].GetType().GetField("viewModelInstance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages[i], instances[i]);
-                }
-                type.GetMethod("Initialize").Invoke(wizard, new object[] { actualModel, modelSettings, selectedTable, this.Project, wizardSettings });
-                window.UserAction = () =>
-                {
-                    Assert.Same(choose, wizard.CurrentPageViewModel);
-                    thread.RunUntil(() => choose.IsDataValid && choose.RelationalTreeViewModel.RelationalItemRoots.Any(r => r.Name == "Tables" && r.Items.Count > 0));
-                    if (selectedTable == null)
+                    var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
+                    typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
+                    IList<IViewModelRegistration> pages = wizard.RegisterViews();
+                    ChooseItemsPage choose = new ChooseItemsPage();
+                    SelectChangesViewModel changes = AnsweredView.Made<SelectChangesViewModel>(StandIn.Of<ISelectChangesView>(new AnsweredView()));
+                    // The rest of the changes page's constructor: its worker that compares the model with the database.
+                    BackgroundWorker diff = new BackgroundWorker { WorkerSupportsCancellation = true };
+                    diff.DoWork += (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), changes, "diffBgWorker_DoWork");
+                    diff.RunWorkerCompleted += (RunWorkerCompletedEventHandler)Delegate.CreateDelegate(typeof(RunWorkerCompletedEventHandler), changes, "diffBgWorker_RunWorkerCompleted");
+                    typeof(SelectChangesViewModel).GetField("diffBgWorker", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(changes, diff);
+                    object[] instances = { choose, changes, AnsweredView.Made<PreviewChangesViewModel>(StandIn.Of<IPreviewChangesView>(new AnsweredView())) };
+                    for (int i = 0; i < pages.Count; i++)
                     {
-                        choose.RelationalTreeViewModel.RelationalItemRoots.Single(r => r.Name == "Tables").IsChecked = true;
+                        pages[i].GetType().GetField("viewModelInstance", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(pages[i], instances[i]);
                     }
-                    wizard.NextCommand.Execute(null);
-                    Assert.Same(changes, wizard.CurrentPageViewModel);
-                    thread.RunUntil(() => changes.ChangeSetModel != null);
-                    wizard.NextCommand.Execute(null);
-                    wizard.FinishCommand.Execute(null);
-                };
-                wizard.View.ShowDialog();
-                selectedChanges = wizard.DialogResult ? (ChangeSetEntry)type.GetMethod("GetSelectedChanges").Invoke(wizard, null) : null;
-                return wizard.DialogResult;
+                    type.GetMethod("Initialize").Invoke(wizard, new object[] { actualModel, modelSettings, selectedTable, this.Project, wizardSettings });
+                    window.UserAction = () =>
+                    {
+                        Assert.Same(choose, wizard.CurrentPageViewModel);
+                        thread.RunUntil(() => choose.IsDataValid && choose.RelationalTreeViewModel.RelationalItemRoots.Any(r => r.Name == "Tables" && r.Items.Count > 0));
+                        if (selectedTable == null)
+                        {
+                            choose.RelationalTreeViewModel.RelationalItemRoots.Single(r => r.Name == "Tables").IsChecked = true;
+                        }
+                        wizard.NextCommand.Execute(null);
+                        Assert.Same(changes, wizard.CurrentPageViewModel);
+                        thread.RunUntil(() => changes.ChangeSetModel != null);
+                        wizard.NextCommand.Execute(null);
+                        wizard.FinishCommand.Execute(null);
+                    };
+                    wizard.View.ShowDialog();
+                    selectedChanges = wizard.DialogResult ? (ChangeSetEntry)type.GetMethod("GetSelectedChanges").Invoke(wizard, null) : null;
+                    return wizard.DialogResult;
+                }
+                finally
+                {
+                    SynchronizationContext.SetSynchronizationContext(previous);
+                }
             }
         }
 
@@ -153,7 +161,6 @@ namespace Tests.Designer
             IDslServiceLocator locator = PackageManager.Package.DslPackageServiceLocator;
             IDslEditorService editors = locator.EditorService;
             locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = project }));
-            SynchronizationContext context = SynchronizationContext.Current;
             try
             {
                 // The whole model, from the diagram.
@@ -174,7 +181,6 @@ namespace Tests.Designer
             }
             finally
             {
-                SynchronizationContext.SetSynchronizationContext(context);
                 locator.RegisterService<IDslEditorService>(editors);
                 MariaDb.Run("DROP DATABASE IF EXISTS `" + database + "`");
             }

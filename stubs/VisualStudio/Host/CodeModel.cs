@@ -119,7 +119,7 @@ namespace VisualStudioStandIn
         private object Declared(SyntaxNode declaration)
         {
             ISymbol symbol = this.Compilation.GetSemanticModel(declaration.SyntaxTree).GetDeclaredSymbol(declaration);
-            return this.Element(symbol, symbol.DeclaringSyntaxReferences.First(r => r.SyntaxTree == declaration.SyntaxTree && r.GetSyntax().Span == declaration.Span));
+            return this.Element(symbol, declaration.GetReference());
         }
 
         public CodeType CodeTypeFromFullName(string name)
