@@ -234,11 +234,6 @@ namespace Host
             {
                 Console.WriteLine("command: " + name);
             }
-            // As Visual Studio's form designer for a form of the solution (place=): an assembly named by a type
-            // name (the helper that the verb's form checks) is a project's build output.
-            AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => dte.SolutionObject.ProjectList.Select(TypeDiscoveryStandIn.OutputOf)
-                .Where(f => File.Exists(f) && Path.GetFileNameWithoutExtension(f) == new System.Reflection.AssemblyName(e.Name).Name)
-                .Select(System.Reflection.Assembly.LoadFrom).FirstOrDefault();
             foreach (string step in steps)
             {
                 if (step == "build")

@@ -66,9 +66,6 @@ namespace Tests.Addin
                 }
             };
             timer.Start();
-            // As Visual Studio's form designer, the form's check of a helper type reads it from the project's output.
-            ResolveEventHandler output = (s, e) => new System.Reflection.AssemblyName(e.Name).Name == name ? System.Reflection.Assembly.LoadFrom(options.OutputAssembly) : null;
-            AppDomain.CurrentDomain.AssemblyResolve += output;
             try
             {
                 host.GetDesigner(provider).Verbs[0].Invoke();
@@ -78,7 +75,6 @@ namespace Tests.Addin
                 // The surface's root form stays among the open forms until disposed.
                 host.RootComponent.Dispose();
                 start.Dispose();
-                AppDomain.CurrentDomain.AssemblyResolve -= output;
             }
 
             Assert.Equal(new[] { "Shop.ObjectContainerProvider1, " + name, "Shop.Product" }, offered);

@@ -70,7 +70,8 @@ namespace VisualStudioStandIn
             Match section = GlobalsSection.Match(File.ReadAllText(this.FullName));
             this.GlobalsObject = new GlobalsStandIn(Regex.Matches(section.Groups[1].Value, "^[ \\t]*([^=\\r\\n]*?)\\s*=\\s*(.*?)\\s*$", RegexOptions.Multiline).Cast<Match>()
                 .ToDictionary(g => g.Groups[1].Value, g => g.Groups[2].Value), this.WriteGlobals);
-            // Visual Studio tells the advised sinks and the automation event's handlers.
+            // Visual Studio tells its dynamic type service, the advised sinks and the automation event's handlers.
+            TypeDiscoveryStandIn.Opened(this);
             this.dte.VsSolution.Opened();
             if (this.dte.Events != null)
             {

@@ -80,6 +80,25 @@ namespace VisualStudioStandIn
             return Path.Combine(Path.GetDirectoryName(project.FullName), outputPath.Replace('\\', Path.DirectorySeparatorChar), (string)project.Properties.Item("OutputFileName").Value);
         }
 
+        /// <summary>The solution open in the stand-in (the one opened last), whose projects' outputs the designers' types come from.</summary>
+        private static SolutionStandIn opened;
+
+        /// <summary>
+        /// As the dynamic type service for Visual Studio's designers (e.g. a form's check of a helper type): an
+        /// assembly named by a type name is the build output of a project of the open solution. Visual
+        /// Studio tells it of each solution it opens; the resolver is added to the AppDomain once.
+        /// </summary>
+        public static void Opened(SolutionStandIn solution)
+        {
+            if (opened == null)
+            {
+                AppDomain.CurrentDomain.AssemblyResolve += (sender, e) => opened.ProjectList.Select(OutputOf)
+                    .Where(f => File.Exists(f) && Path.GetFileNameWithoutExtension(f) == new AssemblyName(e.Name).Name)
+                    .Select(Assembly.LoadFrom).FirstOrDefault();
+            }
+            opened = solution;
+        }
+
         private static Assembly Load(AssemblyName name)
         {
             try
