@@ -21,6 +21,7 @@ namespace Tests.Runtime
             container.PersistentTypes.Add(product);
             MetaTable working = MetadataWorker.CloneMetaTable(table, container);
             working.Name = "Products";
+            working.SchemaName = "sales";
 
             // What the table editor's OK runs on the model (DomainModelHelper.InvokeTableEditor).
             typeof(Telerik.Data.Dsl.EntityDiagramsDomainModel).Assembly.GetType("Telerik.Data.Dsl.DslPackage.DomainModelHelper")
@@ -29,6 +30,7 @@ namespace Tests.Runtime
 
             Assert.Same(table, Assert.Single(container.Tables));
             Assert.Equal("Products", product.Table.Name);
+            Assert.Equal("sales", product.Table.SchemaName);
             Assert.Same(id, ((MetaPrimitiveMember)product.Members.Single()).Column);
             Assert.Same(table, id.Table);
         }

@@ -148,9 +148,10 @@ namespace Telerik.OpenAccess.Metadata
                     MetaTable target = MetadataWorker.FindTableByName(container, from.Name, from.SchemaName);
                     if (target != null)
                     {
-                        target.Name = to.Name;
-                        // Its schema changes where the change set lists that change: both name one (see CompareTables).
-                        if (!string.IsNullOrEmpty(from.SchemaName) && !string.IsNullOrEmpty(to.SchemaName))
+                        // Its full name follows its name and schema (a model read back names it explicitly).
+                        MetadataWorker.SetNameForTable(target, to.Name);
+                        // Its schema changes where the change set lists that change (see CompareTables).
+                        if (child.Changes.Any(d => d.Attribute.Key == MetadataConstants.SchemaName))
                         {
                             target.SchemaName = to.SchemaName;
                         }
@@ -377,10 +378,11 @@ namespace Telerik.OpenAccess.Metadata
         private static void CompareTables(ChangeSetEntry entry, MetaTable from, MetaTable to)
         {
             AddDetail(entry, MetadataConstants.SqlName, from.Name, to.Name);
-            // A table named without schema is in the other's (see Match): no change of schema.
-            if (!string.IsNullOrEmpty(from.SchemaName) && !string.IsNullOrEmpty(to.SchemaName))
+            // One table (a working copy keeps its original's id) changes schema as given, no schema being none;
+            // of two tables, one named without schema is in the other's (see Match): no change of schema.
+            if (from.Id == to.Id || (!string.IsNullOrEmpty(from.SchemaName) && !string.IsNullOrEmpty(to.SchemaName)))
             {
-                AddDetail(entry, MetadataConstants.SchemaName, from.SchemaName, to.SchemaName);
+                AddDetail(entry, MetadataConstants.SchemaName, from.SchemaName ?? string.Empty, to.SchemaName ?? string.Empty);
             }
             CompareFolder(entry, MetadataConstants.RelationalColumns, from.Columns, to.Columns, CompareColumns);
             CompareFolder(entry, MetadataConstants.Constraint, from.Constraints, to.Constraints, (e, f, t) => { });
