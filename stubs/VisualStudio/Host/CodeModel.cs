@@ -112,14 +112,14 @@ namespace VisualStudioStandIn
         internal CodeElements Elements(IEnumerable<ISymbol> symbols, object parent, Func<SyntaxReference, bool> declaredIn = null)
         {
             return StandIn.Of<CodeElements>(new CodeElementsStandIn(this, symbols.SelectMany(s => declaredIn != null && s is INamespaceSymbol
-                ? s.DeclaringSyntaxReferences.Where(declaredIn).Select(r => this.Declared(r.GetSyntax())) : new[] { this.Element(s) }).Where(e => e != null).ToList(), parent));
+                ? s.DeclaringSyntaxReferences.Where(declaredIn).Select(this.Declared) : new[] { this.Element(s) }).Where(e => e != null).ToList(), parent));
         }
 
         /// <summary>The element of one namespace declaration, named as written: `namespace A.B { }`, a reference of A and of B, is B's part, named `A.B`.</summary>
-        private object Declared(SyntaxNode declaration)
+        private object Declared(SyntaxReference declaration)
         {
-            ISymbol symbol = this.Compilation.GetSemanticModel(declaration.SyntaxTree).GetDeclaredSymbol(declaration);
-            return this.Element(symbol, declaration.GetReference());
+            ISymbol symbol = this.Compilation.GetSemanticModel(declaration.SyntaxTree).GetDeclaredSymbol(declaration.GetSyntax());
+            return this.Element(symbol, declaration);
         }
 
         public CodeType CodeTypeFromFullName(string name)
