@@ -5,7 +5,6 @@ using System.ComponentModel.Design;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -63,10 +62,7 @@ namespace Tests.Designer
             public bool? ShowUpdateDatabaseFromModelWizard(MetadataContainer actualModel, ModelSettings modelSettings, MetadataWorker worker)
             {
                 AnsweredView window = new AnsweredView();
-                WindowThread thread = new WindowThread();
-                SynchronizationContext previous = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(thread);
-                try
+                using (WindowThread thread = new WindowThread())
                 {
                     Wizard wizard = AnsweredView.Made<Wizard>(StandIn.Of<IContainerView>(window), typeof(WizardViewModelBase<IContainerView>));
                     wizard.Setup = new UpdateDatabaseSetupViewModel(StandIn.Of<IUpdateDatabaseSetupView>(new AnsweredView()));
@@ -102,10 +98,6 @@ namespace Tests.Designer
                     };
                     window.ShowDialog();
                     return wizard.DialogResult;
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(previous);
                 }
             }
         }

@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Threading;
 using EnvDTE;
 using Microsoft.VisualStudio.Modeling.Shell;
 using Microsoft.VisualStudio.Shell.Interop;
@@ -84,10 +83,7 @@ namespace Tests.Designer
             {
                 Type type = Tooling.GetType("Telerik.Data.Dsl.DslPackage.UpdateFromDatabaseViewModel");
                 AnsweredView window = new AnsweredView();
-                WindowThread thread = new WindowThread();
-                SynchronizationContext previous = SynchronizationContext.Current;
-                SynchronizationContext.SetSynchronizationContext(thread);
-                try
+                using (WindowThread thread = new WindowThread())
                 {
                     var wizard = (WizardViewModelBase<IContainerView>)FormatterServices.GetUninitializedObject(type);
                     typeof(WizardViewModelBase<IContainerView>).GetConstructors().Single().Invoke(wizard, new object[] { StandIn.Of<IContainerView>(window) });
@@ -122,10 +118,6 @@ namespace Tests.Designer
                     wizard.View.ShowDialog();
                     selectedChanges = wizard.DialogResult ? (ChangeSetEntry)type.GetMethod("GetSelectedChanges").Invoke(wizard, null) : null;
                     return wizard.DialogResult;
-                }
-                finally
-                {
-                    SynchronizationContext.SetSynchronizationContext(previous);
                 }
             }
         }
