@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
-using System.Threading;
 using Microsoft.Win32;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Common.UI;
@@ -53,8 +52,6 @@ namespace Tests.Designer
             DynamicDataWizardViewModel wizard = (DynamicDataWizardViewModel)FormatterServices.GetUninitializedObject(typeof(DynamicDataWizardViewModel));
             AnsweredView window = new AnsweredView();
             WindowThread thread = new WindowThread();
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(thread);
             typeof(ViewModelBase<IContainerView>).GetField("view", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, StandIn.Of<IContainerView>(window));
             typeof(DynamicDataWizardViewModel).GetField("selectedMembers", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(wizard, new Dictionary<MetaPersistentType, IList<FieldSettings>>());
             wizard.RegisteredViewModels = new List<IViewModelRegistration>();
@@ -82,7 +79,7 @@ namespace Tests.Designer
             finally
             {
                 ServiceLocator.ServiceProvider = before;
-                SynchronizationContext.SetSynchronizationContext(previous);
+                thread.Dispose();
             }
 
             Assert.True(wizard.DialogResult);
