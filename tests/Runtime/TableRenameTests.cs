@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
 using Xunit;
@@ -13,7 +15,7 @@ namespace Tests.Runtime
         public void ATableRenamedInTheTableEditorStaysTheTableOfItsClass()
         {
             MetadataContainer container = new MetadataContainer();
-            MetaTable table = new MetaTable("Product");
+            MetaTable table = new MetaTable("Product") { FullName = "Product" };
             MetaColumn id = new MetaColumn("Id", "int", false, null, null, table, true, false, false, null, null);
             container.Tables.Add(table);
             MetaPersistentType product = new MetaPersistentType("Product", "Shop", table);
@@ -31,8 +33,27 @@ namespace Tests.Runtime
             Assert.Same(table, Assert.Single(container.Tables));
             Assert.Equal("Products", product.Table.Name);
             Assert.Equal("sales", product.Table.SchemaName);
+            Assert.Equal("sales.Products", product.Table.FullName);
             Assert.Same(id, ((MetaPrimitiveMember)product.Members.Single()).Column);
             Assert.Same(table, id.Table);
+        }
+
+        [Fact]
+        public void TheTableEditorRefusesARenameToTheNameOfATableThatNamesNoSchema()
+        {
+            MetadataContainer container = new MetadataContainer();
+            MetaTable table = new MetaTable("product");
+            new MetaColumn("id", "int", false, null, null, table, true, false, false, null, null);
+            container.Tables.Add(table);
+            container.Tables.Add(new MetaTable("category"));
+            MetaTable working = MetadataWorker.CloneMetaTable(table, container);
+            TableEditorController editor = new TableEditorController(working, container);
+            BindingFlags flags = BindingFlags.NonPublic | BindingFlags.Instance;
+            ((TextBox)typeof(TableEditor).GetProperty("TextBoxTableName", flags).GetValue(editor.View, null)).Text = "category";
+
+            // What the table editor's OK runs before it closes (buttonOK_Click); the Schema box is left empty.
+            typeof(TableEditorController).GetMethod("UpdateSettingsFromGui", flags).Invoke(editor, null);
+            Assert.False((bool)typeof(TableEditorController).GetMethod("IsTableNameValid", flags).Invoke(editor, new object[] { working }));
         }
     }
 }

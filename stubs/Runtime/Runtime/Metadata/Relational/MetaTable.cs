@@ -9,8 +9,14 @@ namespace Telerik.OpenAccess.Metadata.Relational
     public abstract class MetaSchemaItem : MetaItem
     {
         private string fullName;
+        private string schemaName;
 
-        public string SchemaName { get; set; }
+        /// <summary>The schema; none (null) however it is given, an empty one included.</summary>
+        public string SchemaName
+        {
+            get { return this.schemaName; }
+            set { this.schemaName = string.IsNullOrEmpty(value) ? null : value; }
+        }
 
         public bool ShouldUpdateSchema { get; set; }
 
