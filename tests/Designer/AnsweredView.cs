@@ -1,6 +1,8 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
+using Telerik.OpenAccess.Common.UI;
 
 namespace Tests.Designer
 {
@@ -37,6 +39,19 @@ namespace Tests.Designer
             T made = (T)FormatterServices.GetUninitializedObject(typeof(T));
             (constructorOf ?? typeof(T).BaseType).GetConstructors().Single(c => c.GetParameters().Length == 1).Invoke(made, new[] { view });
             return made;
+        }
+    }
+
+    /// <summary>A page's view; the entities grid shows all of its page's entities.</summary>
+    internal class PageView
+    {
+        public object DataContext { get; set; }
+
+        public event EventHandler GridFiltersChanged { add { } remove { } }
+
+        public System.Collections.IEnumerable VisibleItemsAfterFiltering
+        {
+            get { return ((AddDomainServiceViewModel)this.DataContext).Endpoints ?? new List<EndpointData>(); }
         }
     }
 }

@@ -48,19 +48,6 @@ namespace Tests.Designer
             }
         }
 
-        /// <summary>The endpoints page's view; its grid shows all of the page's types.</summary>
-        private class PageView
-        {
-            public object DataContext { get; set; }
-
-            public event EventHandler GridFiltersChanged { add { } remove { } }
-
-            public System.Collections.IEnumerable VisibleItemsAfterFiltering
-            {
-                get { return ((AddDomainServiceViewModel)this.DataContext).Endpoints; }
-            }
-        }
-
         /// <summary>The package's editor service showing the domain context wizard, where the user keeps the first model and the proposed name, ticks all types and clicks Finish.</summary>
         private class EditorService
         {

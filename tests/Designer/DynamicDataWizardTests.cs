@@ -16,19 +16,6 @@ namespace Tests.Designer
 {
     public class DynamicDataWizardTests
     {
-        /// <summary>A page's view; the entities grid shows all of its page's entities.</summary>
-        private class PageView
-        {
-            public object DataContext { get; set; }
-
-            public event EventHandler GridFiltersChanged { add { } remove { } }
-
-            public System.Collections.IEnumerable VisibleItemsAfterFiltering
-            {
-                get { return ((AddDomainServiceViewModel)this.DataContext).Endpoints ?? new List<EndpointData>(); }
-            }
-        }
-
         [Fact]
         public void FinishWritesTheChosenEntitiesPagesIntoTheWebProjectsEmptyCustomPagesFolderAndCopiesTheReferencedModelsConnection()
         {
