@@ -5,8 +5,6 @@ using System.IO;
 using System.Linq;
 using EnvDTE;
 using Microsoft.CSharp;
-using Microsoft.VisualStudio.Shell.Interop;
-using Microsoft.VisualStudio.TemplateWizard;
 using Telerik.Data.Dsl;
 using Telerik.Data.Dsl.DslPackage;
 using Telerik.OpenAccess;
@@ -48,7 +46,7 @@ namespace Tests.Designer
             }
         }
 
-        /// <summary>The package's editor service showing the domain context wizard, where the user keeps the first model and the proposed name, ticks all types and clicks Finish.</summary>
+        /// <summary>The package's editor service showing the domain context wizard, where the user keeps the first model and the proposed name, ticks Product (not Category) and clicks Finish.</summary>
         private class EditorService
         {
             public Project Project;
@@ -71,7 +69,7 @@ namespace Tests.Designer
                     AddDomainServiceViewModel page = new AddDomainServiceViewModel(StandIn.Of<IAddDomainServiceView>(new PageView()));
                     page.Initialize(wizard.Pages);
                     page.Activate(wizard.Pages);
-                    page.SelectDeselectAllIncludesCommand.Execute(true);
+                    page.Endpoints.Single(e => e.PersistentType.Name == "Product").IsIncluded = true;
                     page.Deactivate(wizard.Pages);
                     wizard.Finish();
                 };
@@ -84,12 +82,10 @@ namespace Tests.Designer
         [Fact]
         public void TheItemDeclaresTheNamedContextOfTheTickedTypesWhichBuildsBesideTheModelsCode()
         {
-            // The sample's project with its model's code, and the item's template as Visual Studio writes it for the file name given.
+            // The sample's project with its model's code.
             string folder = Samples.CopyOfShop();
             string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
             string modelCode = new TextTemplatingService().ProcessTemplate(rlinq, File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt").Replace("$ModelFile$", rlinq));
-            string file = Path.Combine(folder, "Shop", "DomainContext1.tt");
-            File.Copy("../../../../product/ItemTemplates/CSharp/RlinqDomainService.zip/RlinqDomainContextCS.tt", file);
             Dte dte = new Dte(folder);
             PackageTests.LoadPackage(dte);
             Project project = dte.SolutionObject.ProjectList.First();
@@ -98,25 +94,22 @@ namespace Tests.Designer
             locator.RegisterService<IDslEditorService>(StandIn.Of<IDslEditorService>(new EditorService { Project = project }));
             try
             {
-                // As Visual Studio runs the item template.
-                IWizard wizard = new DomainContextWizard();
-                wizard.RunStarted(dte.Proxy, new Dictionary<string, string> { { "$rootname$", "DomainContext1.tt" }, { "$itemname$", "DomainContext1.tt" }, { "$safeitemname$", "DomainContext1" } }, WizardRunKind.AsNewItem, new object[0]);
-                ProjectItem item = ((ProjectItemsStandIn)StandIn.Target(project.ProjectItems)).Add(file, (uint)__EFNFLAGS.EFN_ClonedFromTemplate);
-                wizard.ProjectItemFinishedGenerating(item);
-                wizard.RunFinished();
+                // As Visual Studio adds the item template's item under the file name the user typed, which is not the proposed class name.
+                project.ProjectItems.AddFromTemplate("../../../../product/ItemTemplates/CSharp/RlinqDomainService.zip/RlinqDomainService.vstemplate", "Context.tt");
             }
             finally
             {
                 locator.RegisterService<IDslEditorService>(editors);
             }
+            string file = Path.Combine(folder, "Shop", "Context.tt");
             string code = new TextTemplatingService().ProcessTemplate(file, File.ReadAllText(file));
 
-            // Built with the project's code and the model's code, the context of the proposed name exposes the ticked types of the model.
+            // Built with the project's code and the model's code, the context of the proposed name exposes the ticked type of the model only.
             CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location }),
                 File.ReadAllText(Path.Combine(folder, "Shop", "Product.cs")), modelCode, code);
             Assert.Empty(built.Errors);
-            Assert.Equal(new[] { "Category: IQueryable`1[ShopModelNS.Category]", "Product: IQueryable`1[ShopModelNS.Product]" },
-                built.CompiledAssembly.GetType("Shop.DomainContext1").GetProperties().Where(p => p.DeclaringType.Name == "DomainContext1").Select(p => p.Name + ": " + p.PropertyType.Name + "[" + p.PropertyType.GetGenericArguments()[0] + "]"));
+            Assert.Equal(new[] { "Product: IQueryable`1[ShopModelNS.Product]" },
+                built.CompiledAssembly.GetType("Shop.DomainContext1", true).GetProperties().Where(p => p.DeclaringType.Name == "DomainContext1").Select(p => p.Name + ": " + p.PropertyType.Name + "[" + p.PropertyType.GetGenericArguments()[0] + "]"));
         }
     }
 }
