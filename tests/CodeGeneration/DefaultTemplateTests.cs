@@ -30,9 +30,9 @@ namespace Tests.CodeGeneration
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
-            // An interface of the model, with Product's property, that Product implements.
+            // An interface of the model, with Product's property, that Product implements; Product names no namespace.
             Guid named = Guid.NewGuid();
-            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + named + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + named + "\" Name=\"INamed\">"
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace("Namespace=\"ShopModelNS\" Id=\"2c1d", "Id=\"2c1d").Replace("Name=\"Product\" UseDefaultMapping=\"True\">", "Name=\"Product\" UseDefaultMapping=\"True\" Interfaces=\"" + named + "\">").Replace("  </orm>", "    <Item Kind=\"Telerik.OpenAccess.Metadata.MetaInterface\" TypeAccessModifier=\"Public\" Namespace=\"ShopModelNS\" Id=\"" + named + "\" Name=\"INamed\">"
                 + "<Item Kind=\"Telerik.OpenAccess.Metadata.MetaPrimitiveMember\" PropertyName=\"Name\" Id=\"" + Guid.NewGuid() + "\" Name=\"_name\" ClrType=\"" + typeof(string).AssemblyQualifiedName + "\" /></Item>\n  </orm>"));
             Dte dte = new Dte(folder);
             EnvDTE.ProjectItem item = dte.Solution.Projects.Item(1).ProjectItems.Item("Shop.rlinq");
@@ -50,7 +50,7 @@ namespace Tests.CodeGeneration
 
             Assert.Contains("public partial class ShopModel : OpenAccessContext", code);
             Assert.Contains("public IQueryable<Product> Products", code);
-            Assert.Contains("public partial class Product : INamed\n", code);
+            Assert.Contains("namespace ShopModelNS\n{\n    public partial class Product : INamed\n", code);
             Assert.Contains("public virtual string Name { get; set; }", code);
             Assert.Contains("public partial class Category\n", code);
             Assert.Contains("public partial interface INamed\n    {\n        string Name { get; set; }\n    }", code);

@@ -18,7 +18,14 @@ namespace Telerik.OpenAccess.Metadata
             this.members = MetaItemCollection<MetaMember>.OwnedBy(this, owner => ((MetaType)owner).Members);
         }
 
-        public string Namespace { get; set; }
+        private string @namespace;
+
+        /// <summary>A type that names no namespace has the empty one.</summary>
+        public string Namespace
+        {
+            get { return this.@namespace ?? string.Empty; }
+            set { this.@namespace = value; }
+        }
 
         public virtual string FullName
         {

@@ -262,7 +262,8 @@ namespace Telerik.OpenAccess.Metadata
             foreach (PropertyInfo property in PlainProperties(item.GetType()))
             {
                 object value = property.GetValue(item, null);
-                if (value == null || (!writeDefaults && property.PropertyType.IsValueType && value.Equals(Activator.CreateInstance(property.PropertyType))))
+                // A type's empty namespace is not written: it reads back so.
+                if (value == null || (item is MetaType && property.Name == "Namespace" && value.Equals(string.Empty)) || (!writeDefaults && property.PropertyType.IsValueType && value.Equals(Activator.CreateInstance(property.PropertyType))))
                 {
                     continue;
                 }
