@@ -230,9 +230,10 @@ namespace Telerik.OpenAccess.Metadata
             {
                 container.Tables.Add(table);
             }
-            if (!string.IsNullOrEmpty(table.SchemaName) && !container.Schemas.Contains(table.SchemaName))
+            // A table without schema is in the default one, listed as "".
+            if (!container.Schemas.Contains(table.SchemaName ?? string.Empty))
             {
-                container.Schemas.Add(table.SchemaName);
+                container.Schemas.Add(table.SchemaName ?? string.Empty);
             }
         }
 
@@ -295,6 +296,10 @@ namespace Telerik.OpenAccess.Metadata
             {
                 container.StoredProcedures.Add(procedure);
             }
+            if (!container.Schemas.Contains(procedure.SchemaName ?? string.Empty))
+            {
+                container.Schemas.Add(procedure.SchemaName ?? string.Empty);
+            }
         }
 
         public void RemoveStoredProcedure(MetaStoredProcedure procedure)
@@ -320,15 +325,15 @@ namespace Telerik.OpenAccess.Metadata
         public void RemoveSchemaItemsFromContainer(IEnumerable<string> schemas)
         {
             List<string> names = schemas.ToList();
-            foreach (MetaTable table in this.Container.Tables.Where(t => names.Contains(t.SchemaName)).ToList())
+            foreach (MetaTable table in this.Container.Tables.Where(t => names.Contains(t.SchemaName ?? string.Empty)).ToList())
             {
                 this.RemoveTable(table);
             }
-            foreach (MetaView view in this.Container.Views.Where(t => names.Contains(t.SchemaName)).ToList())
+            foreach (MetaView view in this.Container.Views.Where(t => names.Contains(t.SchemaName ?? string.Empty)).ToList())
             {
                 this.RemoveTable(view);
             }
-            foreach (MetaStoredProcedure procedure in this.Container.StoredProcedures.Where(t => names.Contains(t.SchemaName)).ToList())
+            foreach (MetaStoredProcedure procedure in this.Container.StoredProcedures.Where(t => names.Contains(t.SchemaName ?? string.Empty)).ToList())
             {
                 this.RemoveStoredProcedure(procedure);
             }
@@ -489,7 +494,8 @@ namespace Telerik.OpenAccess.Metadata
         {
             IEnumerable<string> used = container.Tables.Concat(container.Views).Select(t => t.SchemaName)
                 .Concat(container.StoredProcedures.Select(p => p.SchemaName));
-            foreach (string schema in used.Where(s => !string.IsNullOrEmpty(s)).Distinct().ToList())
+            // Items without schema are in the default one, listed as "".
+            foreach (string schema in used.Select(s => s ?? string.Empty).Distinct().ToList())
             {
                 if (!container.Schemas.Contains(schema))
                 {
@@ -538,22 +544,22 @@ namespace Telerik.OpenAccess.Metadata
 
         public static IEnumerable<MetaTable> GetSchemaTables(string schemaName, MetadataContainer container)
         {
-            return container.Tables.Where(t => t.SchemaName == schemaName);
+            return container.Tables.Where(t => (t.SchemaName ?? string.Empty) == schemaName);
         }
 
         public static IEnumerable<MetaView> GetSchemaViews(string schemaName, MetadataContainer container)
         {
-            return container.Views.Where(t => t.SchemaName == schemaName);
+            return container.Views.Where(t => (t.SchemaName ?? string.Empty) == schemaName);
         }
 
         public static IEnumerable<MetaStoredProcedure> GetSchemaStoredProcedures(string schemaName, MetadataContainer container)
         {
-            return container.StoredProcedures.Where(t => t.SchemaName == schemaName);
+            return container.StoredProcedures.Where(t => (t.SchemaName ?? string.Empty) == schemaName);
         }
 
         public static IEnumerable<MetaConstraint> GetSchemaConstraints(string schemaName, MetadataContainer container)
         {
-            return container.Tables.Where(t => t.SchemaName == schemaName).SelectMany(t => t.Constraints);
+            return container.Tables.Where(t => (t.SchemaName ?? string.Empty) == schemaName).SelectMany(t => t.Constraints);
         }
 
         public static IList<string> CloneStringList(IEnumerable<string> list)
