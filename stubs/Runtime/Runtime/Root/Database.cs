@@ -279,7 +279,7 @@ namespace Telerik.OpenAccess
             {
                 throw new OpenAccessException("No persistent class '" + match.Groups[1].Value + "' for the extent '" + match.Groups[1].Value + "Extent'.");
             }
-            MetaPersistentType metaType = this.database.Mapping.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == type.Namespace);
+            MetaPersistentType metaType = this.database.Mapping.PersistentTypes.First(p => p.Name == type.Name && p.Namespace == (type.Namespace ?? string.Empty));
             // Into the field a member names, else (a class the model generated) into its property.
             return SqlQuery.Extent(this.database, metaType, type, m => type.GetField(m.Name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) != null ? m.Name : m.PropertyName);
         }
