@@ -53,13 +53,13 @@ namespace Telerik.OpenAccess
         /// and columns as the model's metadata names them (mapped by default where it names none),
         /// as the extent query reads them. The class is named below the model's root namespace (a
         /// Visual Basic project's), where it has one, and one that names no namespace in the model's
-        /// default namespace, as the model's code declares it.
+        /// default namespace where the model has one, else by its bare name, as the model's code declares it.
         /// </summary>
         public IQueryable<T> GetAll<T>()
         {
             string rootNamespace = string.IsNullOrEmpty(this.Metadata.RootNamespace) ? string.Empty : this.Metadata.RootNamespace + ".";
             Database database = Database.Get(this.ConnectionString, this.BackendConfiguration, this.Metadata);
-            MetaPersistentType type = database.Mapping.PersistentTypes.First(p => rootNamespace + (p.Namespace.Length > 0 ? p.FullName : this.Metadata.DefaultNamespace + "." + p.Name) == typeof(T).FullName);
+            MetaPersistentType type = database.Mapping.PersistentTypes.First(p => rootNamespace + (p.Namespace.Length > 0 || string.IsNullOrEmpty(this.Metadata.DefaultNamespace) ? p.FullName : this.Metadata.DefaultNamespace + "." + p.Name) == typeof(T).FullName);
             return SqlQuery.Extent(database, type, typeof(T), m => m.PropertyName).Execute().Cast<T>().AsQueryable();
         }
     }
