@@ -100,6 +100,19 @@ namespace Tests.CodeGeneration
             Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location }), code).Errors);
         }
 
+        [Fact]
+        public void TheDefaultTemplatesCodeOfAModelWithoutDefaultNamespaceWhoseTypesNameNoneBuilds()
+        {
+            string folder = Samples.CopyOfShop();
+            string rlinq = Path.Combine(folder, "Shop", "Shop.rlinq");
+            // As a converted classic model of classes outside any namespace: the context in the project's root namespace.
+            File.WriteAllText(rlinq, File.ReadAllText(rlinq).Replace(" Namespace=\"ShopModelNS\"", "").Replace(" DefaultNamespace=\"ShopModelNS\"", "").Replace("<domainContainer name=\"ShopModel\"", "<domainContainer name=\"ShopModel\" namespace=\"Shop\""));
+            string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
+            string code = new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), new TextTemplatingHost((System.IServiceProvider)new Dte(folder).Proxy) { TemplateFile = rlinq });
+
+            Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location }), code).Errors);
+        }
+
         private class LoadedPackage : IDataPackage
         {
             public IDslServiceLocator DslPackageServiceLocator { get { return null; } }
