@@ -53,7 +53,8 @@ namespace Telerik.OpenAccess
         /// and columns as the model's metadata names them (mapped by default where it names none),
         /// as the extent query reads them. The class is named below the model's root namespace (a
         /// Visual Basic project's), where it has one, and one that names no namespace in the model's
-        /// default namespace where the model has one, else by its bare name, as the model's code declares it.
+        /// default namespace where the model has one, else by its bare name, as the model's code
+        /// declares it.
         /// </summary>
         public IQueryable<T> GetAll<T>()
         {
