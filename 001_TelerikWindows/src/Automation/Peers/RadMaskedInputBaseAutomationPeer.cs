@@ -30,7 +30,7 @@ namespace Telerik.Windows.Automation.Peers
         {
             get
             {
-                return this.OwnerCasted.GetValue(this.OwnerCasted.BindableValueProperty).ToString();
+                return Convert.ToString(this.OwnerCasted.GetValue(this.OwnerCasted.BindableValueProperty));
             }
         }
 
