@@ -157,8 +157,10 @@ namespace Telerik.OpenAccess.Extensibility
             {
                 ConfigFileModel cfgModel = new ConfigFileModel();
                 cfgModel.ConnectionStrings.Add(new ConnectionString(toCopy));
-                // When the first config has no model, a new model is assigned but
-                // SubmitModelChanges is not called, unlike the other branches.
+                // When the first config has no model, a new model is assigned. As in the other
+                // branches the source is set to the model first, or the setter refuses it; the
+                // assignment itself marks the file changed, as SubmitModelChanges does.
+                candidateConfigFile.DefaultContentSource = DefaultContentSource.DesignTimeConfigFilesInAnyProject;
                 candidateConfigFile.Model = cfgModel;
             }
         }
