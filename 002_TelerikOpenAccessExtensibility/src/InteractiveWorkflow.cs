@@ -22,6 +22,7 @@ namespace Telerik.OpenAccess.Extensibility
         private readonly Stack<IAddIn> stepBackList;
         private readonly Dispatcher dispatcher;
         private bool addinFinishIsComplete = true;
+        private bool currentAddInIsFinished;
 
         #endregion
 
@@ -149,10 +150,13 @@ namespace Telerik.OpenAccess.Extensibility
                         addin.CanNavigateForwardChanged -= this.currentAddIn_CanNavigateForwardChanged;
                     }
                 }
-                workflowHost.NavigateBack -= this.workflowHost_NavigateBack;
-                workflowHost.NavigateForward -= this.workflowHost_NavigateForward;
-                workflowHost.RequestFinish -= this.workflowHost_RequestFinish;
-                workflowHost.RequestCancel -= this.workflowHost_RequestCancel;
+                if (workflowHost != null)
+                {
+                    workflowHost.NavigateBack -= this.workflowHost_NavigateBack;
+                    workflowHost.NavigateForward -= this.workflowHost_NavigateForward;
+                    workflowHost.RequestFinish -= this.workflowHost_RequestFinish;
+                    workflowHost.RequestCancel -= this.workflowHost_RequestCancel;
+                }
 
                 workflowHost = null;
             }
@@ -212,6 +216,11 @@ namespace Telerik.OpenAccess.Extensibility
                     {
                         addinIndex = 0;
                     }
+                    else if (this.currentAddInIsFinished)
+                    {
+                        // The current add-in has already finished, so the search resumes after it.
+                        addinIndex++;
+                    }
 
                     for (var counter = addinIndex; counter < addinCollection.Count; counter++)
                     {
@@ -232,8 +241,10 @@ namespace Telerik.OpenAccess.Extensibility
                         // AdvanceToTheNext.
                         if (!newAddin.HasNextState)
                         {
+                            this.SetCurrentSlotAndAddIn(slot, newAddin);
                             this.addinFinishIsComplete = false;
-                            new TaskFactory<bool>().StartNew(() => newAddin.Finish()).ContinueWith(AdvanceToTheNext);
+                            this.UpdateUIState();
+                            new TaskFactory<bool>().StartNew(() => newAddin.Finish()).ContinueWith(t => this.dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action<Task<bool>>(AdvanceToTheNext), t));
                             return;
                         }
 
@@ -269,18 +280,25 @@ namespace Telerik.OpenAccess.Extensibility
         }
 
         /// <summary>
-        /// Continuation of the background Finish, running on a thread-pool thread. Calls that touch
-        /// the host are sent back to the UI thread through the dispatcher.
+        /// Continuation of the background Finish, sent to the UI thread through the dispatcher, so
+        /// calls that touch the host run on the UI thread.
         /// </summary>
         private void AdvanceToTheNext(Task<bool> task)
         {
+            // A failed Finish re-enables the buttons before its exception is rethrown below.
+            if (task.IsFaulted)
+            {
+                this.addinFinishIsComplete = true;
+                this.UpdateUIState();
+            }
+
             // Reading Result rethrows if Finish threw. A false result leaves the current slot and
             // add-in unchanged and only re-enables the buttons.
             if (!task.Result)
             {
                 var ex = task.Exception;
                 this.addinFinishIsComplete = true;
-                this.dispatcher.Invoke(new Action(UpdateUIState), null);
+                this.UpdateUIState();
                 return;
             }
 
@@ -290,19 +308,33 @@ namespace Telerik.OpenAccess.Extensibility
                 currentSlotIndex = 0;
             }
 
-            // When the finished add-in sat in the last slot, the current slot does not change.
-            // DoPerformNext then starts again from that slot.
-            if (currentSlotIndex < this.slots.Count - 1)
+            // In a Multiple slot the search goes on after the finished add-in while later add-ins
+            // remain. Otherwise the next slot follows, or the workflow finishes after the last slot.
+            var addinCollection = this.currentSlot.AvailableAddIns.OrderBy(t => t.Priority).ToList();
+            if (this.currentSlot.AddInMultiplicity == AddInMultiplicity.Multiple &&
+                addinCollection.IndexOf(this.currentAddIn) < addinCollection.Count - 1)
+            {
+                this.currentAddInIsFinished = true;
+            }
+            else if (currentSlotIndex < this.slots.Count - 1)
             {
                 var nextSlot = this.slots[currentSlotIndex + 1];
                 // The add-in is cleared, so DoPerformNext in the next slot starts at that slot's
                 // lowest-priority add-in.
                 this.SetCurrentSlotAndAddIn(nextSlot, null);
             }
+            else
+            {
+                this.addinFinishIsComplete = true;
+                this.finishEngine.Finish(workflowHost);
+                return;
+            }
 
             this.addinFinishIsComplete = true;
-            // Invoke blocks this background thread until the next step has run on the UI thread.
-            this.dispatcher.Invoke(new Action(DoPerformNext), null);
+            // The buttons are enabled again here, as the next step may stop before it updates them.
+            this.UpdateUIState();
+            // This method already runs on the UI thread, so the next step runs at once.
+            this.DoPerformNext();
            
 
         }
@@ -466,6 +498,7 @@ namespace Telerik.OpenAccess.Extensibility
 
             this.currentSlot = slot;
             this.currentAddIn = addIn;
+            this.currentAddInIsFinished = false;
 
             // register
             if (this.currentAddIn != null)
