@@ -783,10 +783,10 @@ namespace Telerik.OpenAccess.Extensibility
         /// </returns>
         public virtual bool DeleteProjectFile(string name)
         {
-            // The match is case-insensitive and takes the first hit even if it is already
-            // PendingDelete, in which case it is re-marked and true is returned again.
+            // The match is case-insensitive and skips entries already marked PendingDelete.
             VsProjectFile existingItem = this.projectFiles.FirstOrDefault(t => (t.Name != null)
-                    && (t.Name.Equals(name, StringComparison.OrdinalIgnoreCase)));
+                    && (t.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+                    && (t.State != SolutionModelState.PendingDelete));
             if (existingItem == null)
             {
                 return false;
@@ -908,10 +908,10 @@ namespace Telerik.OpenAccess.Extensibility
         /// </returns>
         public virtual bool DeleteSolutionItem(string name)
         {
-            // The match is case-insensitive and takes the first hit even if it is already
-            // PendingDelete, in which case it is re-marked and true is returned again.
+            // The match is case-insensitive and skips entries already marked PendingDelete.
             VsSolutionItem existingItem = this.solutionItems.FirstOrDefault(t => (t.Name != null)
-                    && (t.Name.Equals(name, StringComparison.OrdinalIgnoreCase)));
+                    && (t.Name.Equals(name, StringComparison.OrdinalIgnoreCase))
+                    && (t.State != SolutionModelState.PendingDelete));
             if (existingItem == null)
             {
                 return false;
