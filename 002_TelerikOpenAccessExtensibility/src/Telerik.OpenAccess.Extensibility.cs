@@ -635,10 +635,10 @@ namespace Telerik.OpenAccess.Extensibility
 
             List<T> instances = new List<T>();
 
-            // The filter also matches T itself, interfaces and abstract types when assignable;
+            // The filter matches T itself and assignable types but skips interfaces and abstract types;
             // every match is passed to Activator.CreateInstance, so each needs a public
             // parameterless constructor or this call throws.
-            IEnumerable<Type> types = assembly.GetTypes().Where(t => typeof(T).IsAssignableFrom(t));
+            IEnumerable<Type> types = assembly.GetTypes().Where(t => typeof(T).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface);
             foreach (Type type in types)
             {
                 // Any constructor exception or a failed cast stops the loop and is not caught, so
