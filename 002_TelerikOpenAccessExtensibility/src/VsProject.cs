@@ -164,7 +164,7 @@ namespace Telerik.OpenAccess.Extensibility
                     return PathUtility.Instance.Combine(this.OutputFolder, this.OutputFileName);
                 }
 
-                string directoryName = PathUtility.Instance.GetDirectoryName(base.FullPath);
+                string directoryName = PathUtility.Instance.GetDirectoryName(this.FullPath);
                 // For example "C:\Src\Shop\Shop.csproj" with "bin\Debug" gives
                 // "C:\Src\Shop\bin\Debug\Model.dll".
                 return PathUtility.Instance.Combine(PathUtility.Instance.Combine(directoryName, this.OutputFolder), this.OutputFileName);
