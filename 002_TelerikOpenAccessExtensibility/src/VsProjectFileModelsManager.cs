@@ -64,7 +64,7 @@ namespace Telerik.OpenAccess.Extensibility
 						TextFileManager.SaveFile(projectFile.FullPath, projectFile.StringContent);
 					}
 					break;
-				case DefaultContentSource.Byte:
+				case DefaultContentSource.Bytes:
 					if (projectFile.BytesContent != null)
 					{
 						BinaryFileManager.SaveFile(projectFile.FullPath, projectFile.BytesContent);
