@@ -307,9 +307,8 @@ namespace Telerik.OpenAccess.Extensibility
 
         public virtual bool DeleteProjectItem(string name)
         {
-            // The first match by name, ignoring case, is taken even when it is already marked
-            // Deleted.
-            VsProjectItem item = this.projectItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            // The first match by name, ignoring case, that is not already marked Deleted.
+            VsProjectItem item = this.projectItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase) && t.State != SolutionModelState.Deleted);
             if (item == null)
             {
                 return false;
@@ -411,9 +410,8 @@ namespace Telerik.OpenAccess.Extensibility
 
         public virtual bool DeleteProjectReference(string name)
         {
-            // Ignores case and can return a reference already marked Deleted, which is then
-            // reported as deleted again.
-            VsProjectReference item = this.projectReferences.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            // Ignores case and skips a reference already marked Deleted.
+            VsProjectReference item = this.projectReferences.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase) && t.State != SolutionModelState.Deleted);
             if (item == null)
             {
                 return false;

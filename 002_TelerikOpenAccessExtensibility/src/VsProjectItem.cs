@@ -157,8 +157,8 @@ namespace Telerik.OpenAccess.Extensibility
         /// </summary>
         public virtual bool DeleteProjectItem(string name)
         {
-            // Takes the first case-insensitive match, which may already be a Deleted item.
-            VsProjectItem itemToDelete = projectItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            // Takes the first case-insensitive match that is not already a Deleted item.
+            VsProjectItem itemToDelete = projectItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase) && t.State != SolutionModelState.Deleted);
 
             if (itemToDelete == null)
                 return false;
