@@ -31,11 +31,11 @@ namespace Telerik.OpenAccess.Extensibility
 				throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
 			}
 			 
-			// The || short-circuits, so once a setter returns true, the setters after it are not
-			// called in this save.
-			return DteProjectUtility.SetDefaultNamespace(originalProject, silverlightProject.DefaultNamespace) ||
-            DteProjectUtility.SetOutputFolder(originalProject, silverlightProject.OutputFolder) ||
-            DteProjectUtility.SetOutputAssemblyName(originalProject, silverlightProject.AssemblyName) ||
+			// The | does not short-circuit, so every setter is called in this save, even after one
+			// returns true.
+			return DteProjectUtility.SetDefaultNamespace(originalProject, silverlightProject.DefaultNamespace) |
+            DteProjectUtility.SetOutputFolder(originalProject, silverlightProject.OutputFolder) |
+            DteProjectUtility.SetOutputAssemblyName(originalProject, silverlightProject.AssemblyName) |
             DteProjectUtility.SetTargetFrameworkVersion(originalProject, silverlightProject.TargetFrameworkVersion);
 		}
 	}
