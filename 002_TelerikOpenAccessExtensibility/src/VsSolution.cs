@@ -126,8 +126,8 @@ namespace Telerik.OpenAccess.Extensibility
 
         public virtual bool DeleteSolutionItem(string name)
         {
-            // Matches the first item by name ignoring case, even one already marked Deleted.
-            VsSolutionItem item = this.solutionItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase));
+            // Matches the first item by name ignoring case, skipping items already marked Deleted.
+            VsSolutionItem item = this.solutionItems.FirstOrDefault(t => t.Name != null && t.Name.Equals(name, StringComparison.OrdinalIgnoreCase) && t.State != SolutionModelState.Deleted);
             if (item == null)
             {
                 return false;
