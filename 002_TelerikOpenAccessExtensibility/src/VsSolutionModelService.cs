@@ -19,8 +19,9 @@ namespace Telerik.OpenAccess.Extensibility
         #region Construction
         /// <summary>
         /// The solution is captured once here, but the project cache stays null until GetSolution,
-        /// SaveSolution or ResetDteProjectsCache fills it. FindDteProject, and with it BuildProject
-        /// and the GetTypes methods, rely on one of those having run first.
+        /// SaveSolution, ResetDteProjectsCache or the first FindDteProject lookup fills it.
+        /// FindDteProject, and with it BuildProject and the GetTypes methods, fill it on first use
+        /// if none of those has run.
         /// </summary>
         public VsSolutionModelService(IServiceProvider serviceContainer)
         {
@@ -217,11 +218,16 @@ namespace Telerik.OpenAccess.Extensibility
 
         #region Internal members
         /// <summary>
-        /// The lookup goes through the cache built by ResetDteProjectsCache, so it needs that cache
-        /// filled first. An unknown name returns null rather than throwing.
+        /// The lookup goes through the cache built by ResetDteProjectsCache, and builds that cache
+        /// first if it is still empty. An unknown name returns null rather than throwing.
         /// </summary>
         internal EnvDTE.Project FindDteProject(string projectUniqueName)
         {
+            if (this.dteSolutionProjects == null)
+            {
+                this.ResetDteProjectsCache();
+            }
+
             if (this.dteSolutionProjects.ContainsKey(projectUniqueName))
             {
                 return this.dteSolutionProjects[projectUniqueName];
