@@ -29,11 +29,11 @@ namespace Telerik.OpenAccess.Extensibility
 			{
 				throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
 			}
-            // Short-circuit ||: the setters after the first one that returns true are skipped in
-            // this save, so their values are not written.
-            return DteProjectUtility.SetDefaultNamespace(originalProject, wcfProject.DefaultNamespace) ||
-            DteProjectUtility.SetOutputFolder(originalProject, wcfProject.OutputFolder) ||
-            DteProjectUtility.SetOutputAssemblyName(originalProject, wcfProject.AssemblyName) ||
+            // Non-short-circuit |: every setter runs in this save, and the result is true
+            // if any of them returned true.
+            return DteProjectUtility.SetDefaultNamespace(originalProject, wcfProject.DefaultNamespace) |
+            DteProjectUtility.SetOutputFolder(originalProject, wcfProject.OutputFolder) |
+            DteProjectUtility.SetOutputAssemblyName(originalProject, wcfProject.AssemblyName) |
             DteProjectUtility.SetTargetFrameworkVersion(originalProject, wcfProject.TargetFrameworkVersion);
 		}
 	}
