@@ -68,13 +68,14 @@ namespace Telerik.OpenAccess.Extensibility
 			{
 				throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
 			}
-            // Short-circuit ||: if the namespace setter returns true, for example, the output
-            // folder, assembly name, framework and port are not set in this save.
-            return DteProjectUtility.SetDefaultNamespace(originalProject, webApplicationProject.DefaultNamespace) ||
-            DteProjectUtility.SetOutputFolder(originalProject, webApplicationProject.OutputFolder) ||
-            DteProjectUtility.SetOutputAssemblyName(originalProject, webApplicationProject.AssemblyName) ||
-            DteProjectUtility.SetTargetFrameworkVersion(originalProject, webApplicationProject.TargetFrameworkVersion) ||
-            DteProjectUtility.SetPort(originalProject, webApplicationProject.Port);
+            // Non-short-circuit |: every setter runs, and the result is true if any of them
+            // reports a change. The framework goes last, as changing it can leave the DTE project
+            // object stale.
+            return DteProjectUtility.SetDefaultNamespace(originalProject, webApplicationProject.DefaultNamespace) |
+            DteProjectUtility.SetOutputFolder(originalProject, webApplicationProject.OutputFolder) |
+            DteProjectUtility.SetOutputAssemblyName(originalProject, webApplicationProject.AssemblyName) |
+            DteProjectUtility.SetPort(originalProject, webApplicationProject.Port) |
+            DteProjectUtility.SetTargetFrameworkVersion(originalProject, webApplicationProject.TargetFrameworkVersion);
 		}
 
 		/// <summary>

@@ -65,10 +65,10 @@ namespace Telerik.OpenAccess.Extensibility
 			{
 				throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
 			}
-			// Short-circuit ||: if the framework setter returns true, the port is not set in this
-			// save.
-			return DteProjectUtility.SetTargetFrameworkVersion(originalProject, webSiteProject.TargetFrameworkVersion) ||
-			DteProjectUtility.SetPort(originalProject, webSiteProject.Port);
+			// Non-short-circuit |: both setters run in this save. The framework goes last, as
+			// changing it can leave the DTE project object stale.
+			return DteProjectUtility.SetPort(originalProject, webSiteProject.Port) |
+			DteProjectUtility.SetTargetFrameworkVersion(originalProject, webSiteProject.TargetFrameworkVersion);
 		}
 
 		/// <summary>

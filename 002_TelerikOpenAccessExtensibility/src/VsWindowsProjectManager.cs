@@ -30,11 +30,11 @@ namespace Telerik.OpenAccess.Extensibility
             {
                 throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
             }
-            // Short-circuit ||: the setters after the first one that returns true are not called
-            // in this save.
-            return DteProjectUtility.SetDefaultNamespace(originalProject, windowsProject.DefaultNamespace) ||
-            DteProjectUtility.SetOutputFolder(originalProject, windowsProject.OutputFolder) ||
-            DteProjectUtility.SetOutputAssemblyName(originalProject, windowsProject.AssemblyName) ||
+            // Non-short-circuit |: every setter runs in this save, and the result is true if any
+            // of them returned true.
+            return DteProjectUtility.SetDefaultNamespace(originalProject, windowsProject.DefaultNamespace) |
+            DteProjectUtility.SetOutputFolder(originalProject, windowsProject.OutputFolder) |
+            DteProjectUtility.SetOutputAssemblyName(originalProject, windowsProject.AssemblyName) |
             DteProjectUtility.SetTargetFrameworkVersion(originalProject, windowsProject.TargetFrameworkVersion);
 		}
 	}

@@ -29,11 +29,11 @@ namespace Telerik.OpenAccess.Extensibility
             {
                 throw new InvalidOperationException(string.Format("You cannot use '{0}' to save project of type '{1}", this.GetType().ToString(), project.GetType().ToString()));
             }
-            // Short-circuit ||: the setters after the first one that returns true are not called
-            // in this save.
-            return DteProjectUtility.SetDefaultNamespace(originalProject, wpfProject.DefaultNamespace) ||
-            DteProjectUtility.SetOutputFolder(originalProject, wpfProject.OutputFolder) ||
-            DteProjectUtility.SetOutputAssemblyName(originalProject, wpfProject.AssemblyName) ||
+            // Non-short-circuit |: every setter runs in this save, and the result is true if any
+            // of them returned true.
+            return DteProjectUtility.SetDefaultNamespace(originalProject, wpfProject.DefaultNamespace) |
+            DteProjectUtility.SetOutputFolder(originalProject, wpfProject.OutputFolder) |
+            DteProjectUtility.SetOutputAssemblyName(originalProject, wpfProject.AssemblyName) |
             DteProjectUtility.SetTargetFrameworkVersion(originalProject, wpfProject.TargetFrameworkVersion);
 		}
 	}
