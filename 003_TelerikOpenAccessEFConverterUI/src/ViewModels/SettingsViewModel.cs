@@ -623,6 +623,11 @@ namespace Telerik.OpenAccess.EFConverter.UI.ViewModels
 
         protected virtual string GetDestinationPathDefaultValue(UpdateItem value)
         {
+            if (value == null)
+            {
+                return string.Empty;
+            }
+
             // Example: "C:\Proj\Model.edmx" gives "C:\Proj".
             return System.IO.Path.GetDirectoryName(value.FullPath);
         }
