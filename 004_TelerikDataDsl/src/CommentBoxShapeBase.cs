@@ -278,7 +278,7 @@ namespace Telerik.Data.Dsl
 		/// </summary>
 		[DisplayNameResource("Telerik.Data.Dsl.CommentBoxShape/FillColor.DisplayName", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DescriptionResource("Telerik.Data.Dsl.CommentBoxShape/FillColor.Description", typeof(EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
-		[System.ComponentModel.DefaultValue(typeof(Color), "255, 161, 255, 17")]
+		[System.ComponentModel.DefaultValue(typeof(Color), "255, 161, 255, 171")]
 		[DomainProperty(Kind = DomainPropertyKind.CustomStorage)]
 		[DomainObjectId("474a061b-3436-41db-90ae-67bfcfd7c709")]
 		public Color FillColor
