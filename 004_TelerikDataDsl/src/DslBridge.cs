@@ -2095,13 +2095,12 @@ namespace Telerik.Data.Dsl
             if (inheritance.BaseType is DomainClass && inheritance.Inheritor is DomainClass)
             {
                 CreateInheritanceBetweenPersistentTypes(inheritance);
+                SynchronizeGuidsForNewImplementedMembers(inheritance.BaseType, new List<DomainType>() { inheritance.Inheritor });
             }
             else if (inheritance.BaseType is Interface && inheritance.Inheritor is Interface)
             {
                 CreateInheritanceBetweenInterfaces(inheritance);
             }
-
-            SynchronizeGuidsForNewImplementedMembers(inheritance.BaseType, new List<DomainType>() { inheritance.Inheritor });
         }
 
         private void CreateInheritanceBetweenInterfaces(Inheritance inheritance)
@@ -4031,8 +4030,8 @@ namespace Telerik.Data.Dsl
             if (dslClass == null)
                 return;
 
-            // The cast relies on IdentityType and IdentityMechanism sharing underlying values.
-            dslClass.IdentityMechanism = (IdentityMechanism)persistentType.IdentityType;
+            // The cast relies on KeyGenerator and IdentityMechanism sharing underlying values.
+            dslClass.IdentityMechanism = (IdentityMechanism)persistentType.KeyGeneratorName;
         }
 
         internal void OnPersistentTypeIdentityMechanismMemberChanged(MetaPersistentType persistentType)
