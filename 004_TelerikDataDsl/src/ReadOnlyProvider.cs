@@ -104,6 +104,7 @@ namespace Telerik.Data.Dsl
 		private readonly object instance;
 		private readonly TypeDescriptionProvider parentTypeDescriptionProvider;
 		public ReadOnlyShapeTypeDescriptor(object instance,TypeDescriptionProvider parent)
+			: base(parent.GetTypeDescriptor(instance))
 		{
 			this.instance = instance;
 			this.parentTypeDescriptionProvider = parent;
