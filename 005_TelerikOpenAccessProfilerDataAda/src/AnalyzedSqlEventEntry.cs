@@ -303,11 +303,11 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
                 // A computed 0 is published as null, so "no data" and "zero" look the same to
                 // bindings. For example, a total of 0 rows gives RowsTotal = null.
                 this.DurationMax = maxDuration != 0 ? maxDuration : (int?)null;
-                this.DurationMin = minDuration != 0 ? minDuration : (int?)null;
+                this.DurationMin = minDuration != 0 && minDuration != int.MaxValue ? minDuration : (int?)null;
                 this.DurationAverage = avgDuration != 0 ? avgDuration : (int?)null;
                 this.DurationTotal = totalDuration != 0 ? totalDuration : (int?)null;
 
-                this.RowsMin = minRowsFetched != 0 ? minRowsFetched : (int?)null;
+                this.RowsMin = minRowsFetched != 0 && minRowsFetched != int.MaxValue ? minRowsFetched : (int?)null;
                 this.RowsMax = maxRowsFetched != 0 ? maxRowsFetched : (int?)null;
                 this.RowsAverage = avgRowsFetched != 0 ? avgRowsFetched : (int?)null;
                 this.RowsTotal = totalRowsFetched != 0 ? totalRowsFetched : (int?)null;
@@ -347,7 +347,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
         {
             if (!right.HasValue)
             {
-                return 0;
+                return left;
             }
 
             // Returns the smaller of the two operands.
