@@ -40,6 +40,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
             if (linqEvent.IsClientSide)
             {
                 this.curentEventEntry = linqEvent;
+                this.alertDescription = null;
                 // Client-side queries always alert at High severity. The threshold value is never
                 // consulted here.
                 var alert = CreateEventAlert(linqEvent, AlertSeverity.High);
@@ -66,8 +67,8 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
         /// <see cref="Telerik.OpenAccess.ProfilerDataAdapter.EventAnalysisRuleBase.GetAlertDescription"/>
         protected override string GetAlertDescription(bool value)
         {
-            // The description is built once and then cached for the lifetime of the rule. Later
-            // alerts reuse the first event's text.
+            // The description is built once per client-side event and then cached until the next
+            // client-side event arrives.
             if (!string.IsNullOrEmpty(alertDescription))
             {
                 return alertDescription;
