@@ -120,7 +120,6 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
                 alert.Title = GetAlertTitle();
                 alert.Description = GetAlertDescription(GetValueFromLinqEvent(linqEventEntry));
                 alert.LinqEvent = linqEventEntry;
-                alert.SqlEvents = linqEventEntry.SqlEvents;
                 alert.EventAnalysisRuleType = GetType();
                 alert.ContextId = linqEventEntry.ContextId;
                 alert.ContextName = linqEventEntry.ContextName;
