@@ -118,9 +118,11 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
 
         public override void OnStopped()
         {
-            if (this.onStoppedAction != null)
+            Action action = this.onStoppedAction;
+            this.onStoppedAction = null;
+            if (action != null)
             {
-                this.onStoppedAction();
+                action();
             }
         }
 
