@@ -81,7 +81,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
 		        // dropped.
 		        this.DisabledCharts.Clear();
 
-		        foreach (var chart in config.DisabledCharts)
+		        foreach (var chart in config.DisabledCharts ?? new List<string>())
 		        {
 		            if (!string.IsNullOrEmpty(chart))
 		            {
