@@ -227,6 +227,8 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
         {
             this.Exceptions.Clear();
             Information.Reset();
+            FirstTimestamp = DateTime.MaxValue;
+            LastTimestamp = DateTime.MinValue;
             CRUDOperationsMetricManager.Reset();
             foreach (ProfilerGenericMetricManager metricManager in MetricManagers)
                 metricManager.Reset();
