@@ -338,9 +338,8 @@ namespace Telerik.Windows.Controls
                 double yOffset = curPoint.Y - this.initialPosition.Y;
 
                 // Once scrolling starts, it stays on until touch up. It starts only when the
-                // finger moves more than 5 units right or down from where it started, because the
-                // offsets are signed.
-                if (this.IsToucScrollingInProgress || xOffset > 5 || yOffset > 5)
+                // finger moves more than 5 units in any direction from where it started.
+                if (this.IsToucScrollingInProgress || Math.Abs(xOffset) > 5 || Math.Abs(yOffset) > 5)
                 {
                     this.IsToucScrollingInProgress = true;
                 }
