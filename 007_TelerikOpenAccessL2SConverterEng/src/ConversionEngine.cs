@@ -1195,7 +1195,7 @@ namespace Telerik.OpenAccess.L2SConverter.Engine
 					parameter = OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureParameter(CrudUtility.Instance.ConstructOldParameterName(metaColumn.Name), ParameterMode.In, metaColumn.AdoType, metaColumn.SqlType, metaColumn.Length, metaColumn.Scale, null, string.Empty);
 					parameter.DeclaringProcedure = newProcedure;
 					newProcedure.Parameters.Add(parameter);
-					oldValueMappings.Add(OpenAccessEntityFactory.Instance.CreateMetaParameterMapping(CrudUtility.Instance.ConstructOldParameterName(metaColumn.Name), metaColumn.Name, ParameterMappingTarget.NewValue));
+					oldValueMappings.Add(OpenAccessEntityFactory.Instance.CreateMetaParameterMapping(CrudUtility.Instance.ConstructOldParameterName(metaColumn.Name), metaColumn.Name, ParameterMappingTarget.OldValue));
 				}
 			}
 

@@ -59,6 +59,7 @@ namespace Telerik.OpenAccess.Metadata.Relational
     {
         Parameter,
         NewValue,
+        OldValue,
     }
 
     public class StoredProcedureWithNameIssuesAction : Telerik.OpenAccess.Metadata.Validation.ItemWithMissingNameAction<MetaStoredProcedure>
