@@ -79,7 +79,7 @@ namespace Telerik.OpenAccess.L2SConverter.Engine.Dbml {
         }
 
         public bool TableContainsPrimaryKey(Table table) {
-            return TablesWithoutPrimaryKey.Contains(table);
+            return !TablesWithoutPrimaryKey.Contains(table);
         }
  
         /// <summary>
