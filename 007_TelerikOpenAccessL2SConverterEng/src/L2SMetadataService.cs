@@ -275,13 +275,13 @@ namespace Telerik.OpenAccess.L2SConverter.Engine
                 throw new ArgumentNullException("declaringFuntion", "Cannot be null.");
             }
 
-            // Unlike the member helpers, an empty parameter DbType is passed to ParseExpression
-            // and throws ArgumentNullException.
+            // Like the member helpers, an empty parameter DbType gives an empty SQL type instead
+            // of reaching ParseExpression.
             return new LogSettings
             {
                 Name = metaParameter.Name,
                 DeclaringTypeName = declaringFuntion.Name,
-                SqlType = DbTypeService.Instance.ParseExpression(metaParameter.DbType).TypeName,
+                SqlType = string.IsNullOrEmpty(metaParameter.DbType) ? string.Empty : DbTypeService.Instance.ParseExpression(metaParameter.DbType).TypeName,
                 ParameterMode = this.TryGetParameterMode(metaParameter)
             };
         }
