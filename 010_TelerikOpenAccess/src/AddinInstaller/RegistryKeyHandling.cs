@@ -330,9 +330,9 @@ namespace Telerik.OpenAccess.AddinInstaller
             }
             // An empty name skips deletion, so the default value is never deleted one by one.
             if (!String.IsNullOrEmpty(key)) { DeleteValue(folder); }
-            // The key is deleted only when it has no subkeys and at most one value left, such as a
+            // The key is deleted only when it has no subkeys and no value left other than a
             // default value that was not removed separately.
-            if (folder.SubKeyCount == 0 && folder.ValueCount <= 1 && parent != null) 
+            if (folder.SubKeyCount == 0 && (folder.ValueCount == 0 || (folder.ValueCount == 1 && folder.GetValue("") != null)) && parent != null) 
             {
                 DeleteSubKey(paths, parent);
             } 
