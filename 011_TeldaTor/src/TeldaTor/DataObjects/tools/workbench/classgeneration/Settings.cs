@@ -33,8 +33,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration
         public const bool DEFAULT_MAPTABLES=true;
 
 		/// <summary>
-		/// Despite the name, this copies from other into this instance. mapTables is not copied,
-		/// and the schema arrays are shared by reference, not duplicated.
+		/// Despite the name, this copies from other into this instance. The schema arrays are
+		/// shared by reference, not duplicated.
 		/// </summary>
 		public virtual void  CopyTo(Settings other)
 		{
@@ -48,6 +48,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration
 			this.allSchemata=other.allSchemata;
 			this.usedSchemata=other.usedSchemata;
 			this.mapViews= other.mapViews;
+			this.mapTables= other.mapTables;
 		}
 		
 		public virtual string[] getAllSchemata()
