@@ -199,9 +199,9 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             }
             if (type == typeof(bool))
             {
-                // The bool comparison lowercases only the hyphen-bounded segment. The last segment
-                // is compared exactly as it is.
-                return "\"true\" == (s.Substring(p" + (hasNext ? ", i-p)).ToLower()" : "))");
+                // The bool comparison lowercases the hyphen-bounded segment. The last segment
+                // is lowercased the same way.
+                return "\"true\" == (s.Substring(p" + (hasNext ? ", i-p)).ToLower()" : ")).ToLower()");
             }
             // String and object fields take the raw substring and need no conversion.
             if (type == typeof(string) || type == typeof(Object))
