@@ -87,7 +87,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type
             }
 
             if (!GenTypeValueEditor.IsBasicType(this.type) && !string.IsNullOrEmpty(typeForAsm.AssemblyQualifiedName)) {
-                int indexOfComma = typeForAsm.AssemblyQualifiedName.IndexOf(',');
+                int indexOfComma = typeForAsm.AssemblyQualifiedName.IndexOf(',', typeForAsm.FullName.Length);
                 if (indexOfComma > -1) {
                     string remainder = typeForAsm.AssemblyQualifiedName.Substring(indexOfComma + 1).Trim();
                     // Types from mscorlib are always available, so no assembly is recorded for
