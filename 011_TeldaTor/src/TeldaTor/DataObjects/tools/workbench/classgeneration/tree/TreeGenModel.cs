@@ -812,6 +812,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
         private void LoadUDTs(Element classGeneratorNode)
         {
             Element udtListNode = classGeneratorNode.getChild("UserDefinedTypes");
+            userDefinedTypes.Clear();
             if (udtListNode != null)
             {
                 foreach (Element udtNode in udtListNode.getChildren())
