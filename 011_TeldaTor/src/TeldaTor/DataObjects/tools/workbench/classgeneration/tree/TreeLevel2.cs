@@ -240,7 +240,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 				case ACTION_LINK: 
 				
 					// use linkField as visual replacement
-					treeNode = tableNode;
+					treeNode = getLinkField();
 					treeLevel1.getAllClasses().Remove(genClass);
 					if (mapField != null)
 						mapField.setGenClass(null);
@@ -250,7 +250,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 				case ACTION_MAP: 
 				
 					// use mapField as visual replacement
-					treeNode = tableNode;
+					treeNode = getMapField();
 					treeLevel1.getAllClasses().Remove(genClass);
 					if (linkField != null)
 						linkField.setGenClass(null);
@@ -797,8 +797,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 			
 			
 			// The loop reads cols.Length on every pass while RemoveColumn shrinks the array, so a
-			// removed column shifts the next one into the current index and that column is not
-			// checked in this pass.
+			// removed column shifts the next one into the current index and the index steps back
+			// to check that column too.
 			for (int i = 0; i < tableColumnsToRemove.cols.Length; i++)
 			{
 				RelationalColumn colOfTable = tableColumnsToRemove.cols[i];
@@ -811,6 +811,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 					tableColumnsToRemove.RemoveColumn(colOfTable);
 					MergeItem mergeColumn = new MergeColumn(MergeItem.ACTION_DELETE, colOfTable.name);
 					parentMergeItem.addChildMergeItem(mergeColumn);
+					i--;
 				}
 			}
 			
