@@ -45,9 +45,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
 
 		public int GetHashCode(RelationalProcedureParameter obj)
 		{
-			// This hash does not follow Equals, so two parameters that are equal here can land in
-			// different hash buckets.
-			return obj.GetHashCode();
+			// The hash uses the name ignoring case, so parameters that are equal here share a bucket.
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(obj.Name);
 		}
 
 		#endregion
