@@ -291,10 +291,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
             string createString = element.getAttributeValue(MDStatics.DOM_CREATE);
 
             bool create;
-            if (bool.TryParse(createString, out create))
-            {
-                this.CreateSP = create;
-            }
+            bool.TryParse(createString, out create);
+            this.CreateSP = create;
 
             // Create mode and a mapped procedure exclude each other. Clearing the mapped procedure
             // also empties the parameter map through the setter.
@@ -437,7 +435,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
             string procedureName = (this.MappedProcedure != null) ? this.MappedProcedure.Name : string.Empty;
             bool createStoredProcedure = this.createSP;
             Dictionary<RelationalProcedureParameter, RelationalProcedureParameter> parameterMap =
-                new Dictionary<RelationalProcedureParameter, RelationalProcedureParameter>(this.parameterMapping);
+                new Dictionary<RelationalProcedureParameter, RelationalProcedureParameter>(this.parameterMapping, this.parameterMapping.Comparer);
 
             //// Re-initializes the mapping
             ResetMapping();
