@@ -174,7 +174,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			// Items are sorted by their own CompareTo, which uses the ordinal name. They are not
 			// sorted by display order.
-			ArrayList infos = new ArrayList(infoMap.Values);
+			ArrayList infos = new ArrayList();
+			for (System.Collections.IEnumerator ie = getClassInfos(); ie.MoveNext(); )
+			{
+				infos.Add(ie.Current);
+			}
 			infos.Sort();
 			int classCount = infos.Count;
 			p.add(base_Renamed + ".class.count", classCount);
@@ -498,6 +502,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				y = s.y;
 				diagram = s.diagram;
 			}
+			
+			/// <summary>
+			/// Copies the position from the source entry but binds the entry to the given diagram.
+			/// </summary>
+			public Info(ClassDiagram d, Info s):this(s)
+			{
+				diagram = d;
+			}
 
 			public virtual int getX()
 			{
@@ -590,7 +602,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				this.mdClass = mdClass;
 			}
 			
-			public ClassInfo(ClassDiagram enclosingInstance, ClassInfo s):base(s)
+			public ClassInfo(ClassDiagram enclosingInstance, ClassInfo s):base(enclosingInstance, s)
 			{
 				mdClass = s.mdClass;
 			}
@@ -646,7 +658,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				this.table = table;
 			}
 			
-			public TableInfo(ClassDiagram enclosingInstance, TableInfo s):base(s)
+			public TableInfo(ClassDiagram enclosingInstance, TableInfo s):base(enclosingInstance, s)
 			{
 				table = s.table;
 			}

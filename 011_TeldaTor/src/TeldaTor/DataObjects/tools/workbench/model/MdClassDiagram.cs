@@ -159,10 +159,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			settings.save(p, base_Renamed);
 			
-			// Sorting uses Info.CompareTo, which casts the other entry to its own type, so a
-			// diagram mixing classes and tables would throw here; the loop below also casts every
-			// entry to ClassInfo, so only class entries can be saved.
-			System.Collections.ArrayList sorted = new System.Collections.ArrayList(infoMap.Values);
+			// Only class entries are saved; table entries are left out.
+			System.Collections.ArrayList sorted = new System.Collections.ArrayList();
+			for (System.Collections.IEnumerator ie = getClassInfos(); ie.MoveNext(); )
+			{
+				sorted.Add(ie.Current);
+			}
 			// Classes are written in ordinal order of qualified name, so the saved output does not
 			// depend on hashtable order.
 			sorted.Sort();
