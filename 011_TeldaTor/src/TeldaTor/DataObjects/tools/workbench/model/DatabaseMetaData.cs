@@ -169,7 +169,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 
 			// Keys are stored lower case, so the name is lowered before the lookup.
-			tableName = tableName.ToLower();
+			tableName = tableName.ToLowerInvariant();
 			if (classToColumns[tableName] == null)
 			{
 				return new ArrayList();
@@ -196,7 +196,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				return null;
 			}
-			tableName = tableName.ToLower();
+			tableName = tableName.ToLowerInvariant();
 			if (classToColumns[tableName] == null)
 			{
 				return null;
@@ -219,7 +219,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				return false;
 			}
-			tableName = tableName.ToLower();
+			tableName = tableName.ToLowerInvariant();
 			Object obj2 = classToTable[tableName];
 			if (obj2 == null)
 			{
@@ -237,7 +237,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		{
 			if (tableName != null)
 			{
-				tableName = tableName.ToLower();
+				tableName = tableName.ToLowerInvariant();
 			}
 			if (tableName == null || classToColumns[tableName] == null)
 			{
@@ -430,7 +430,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				// Padding is the widest entry's length minus this one's, plus four spaces. With a
 				// widest length of 12 and this entry at 7, that gives 9 spaces, which lines the
 				// trailing text up across entries.
-				int num = (BIGGEST_LENGHT - this.getLenght()) + 4;
+				int num = (Math.Max(BIGGEST_LENGHT, this.getLenght()) - this.getLenght()) + 4;
 				char[] array = new char[num];
 				for (int i = 0; i < array.Length; i++)
 				{
