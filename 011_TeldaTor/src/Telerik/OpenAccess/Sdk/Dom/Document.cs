@@ -39,6 +39,17 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		}
 
 		/// <summary>
+		/// Detaches the root element when it is the one given.
+		/// </summary>
+		public virtual bool removeContent(Element element)
+		{
+			if (element == null || element != rootElement)
+				return false;
+			setRootElement(null);
+			return true;
+		}
+
+		/// <summary>
 		/// The new root must not have a parent; the old root is detached.
 		/// </summary>
 		public virtual Document setRootElement(Element rootElement)

@@ -1298,7 +1298,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                         int pm;
                         pm = f.getPersistenceModifierInt();
                         /* Remove Many-Many and One-Many fields from table fields. */
-                        if (pm != MdField.PERSISTENT || f.getCategory() != MdField.MANY || f.getInverseStr() != null || f.getFieldWeAreInverseFor() != null)
+                        if (pm != MdField.PERSISTENT || f.getCategory() == MdField.MANY || f.getInverseStr() != null || f.getFieldWeAreInverseFor() != null)
                         {
                             if (f.isEmbeddedRef())
                             {
@@ -2180,8 +2180,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     str = mdDataStore.getJdbcOptimisticLockingStr();
                 }
 
-                // v is still null if str is null, so the default text call below throws when
-                // neither class nor store sets a locking mode.
+                // v is still null if str is null, so no field value applies when neither class
+                // nor store sets a locking mode.
                 MdValue v = null;
                 if (str != null)
                 {
@@ -2201,6 +2201,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     {
                         return MdValue.NA;
                     }
+                }
+                if (v == null)
+                {
+                    return MdValue.NA;
                 }
                 v.setDefText("<internal-version>");
                 return v;
@@ -2254,18 +2258,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             Parent parent;
             parent = fg.getElement().getParent();
-            // Detaches the element from a different parent before adding it here. The re-add to
-            // the same parent shown is kept as it stands.
+            // Detaches the element from a different parent before adding it here.
             if ((object)parent != (object)element)
             {
                 if (parent != null)
                 {
                     if (parent is Document)
                     {
-                        ((Document)parent).addContent(fg.getElement());
+                        ((Document)parent).removeContent(fg.getElement());
                     }
                     else
-                        ((Element)parent).addContent(fg.getElement());
+                        ((Element)parent).removeContent(fg.getElement());
                 }
                 element.addContent(fg.getElement());
             }
