@@ -436,6 +436,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				diag = s.diag;
 			}
 			
+			/// <summary>
+			/// Copies position from the source entry but binds the entry to the given diagram.
+			/// </summary>
+			public Info(MdClassDiagram d, Info s):this(s)
+			{
+				diag = d;
+			}
+			
 			public virtual int getX()
 			{
 				return x;
@@ -517,10 +525,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				this.mdClass = mdClass;
 			}
 			/// <summary>
-			/// The enclosingInstance argument is ignored; the owner comes from the source entry, so
-			/// a copied ClassInfo still marks the source diagram dirty.
+			/// The copy is bound to enclosingInstance, so moving it marks that diagram dirty.
 			/// </summary>
-			public ClassInfo(MdClassDiagram enclosingInstance, ClassInfo s):base(s)
+			public ClassInfo(MdClassDiagram enclosingInstance, ClassInfo s):base(enclosingInstance, s)
 			{
 				mdClass = s.mdClass;
 			}
@@ -552,7 +559,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				this.table = table;
 			}
-			public TableInfo(MdClassDiagram enclosingInstance, TableInfo s):base(s)
+			public TableInfo(MdClassDiagram enclosingInstance, TableInfo s):base(enclosingInstance, s)
 			{
 				table = s.table;
 			}
