@@ -85,7 +85,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			MdValue v = new MdValue(getJdbcDoNotCreateTableStr());
 			v.setPickList(PickLists.BOOLEAN);
 			// The default shown comes from the data store, matching the fallback in isDoNotCreate.
-			v.setDefText(mdClass.getMdDataStore().getJdbcDoNotCreateTableStr());
+			if (mdClass != null && mdClass.getMdDataStore() != null)
+				v.setDefText(mdClass.getMdDataStore().getJdbcDoNotCreateTableStr());
 			return v;
 		}
 		
