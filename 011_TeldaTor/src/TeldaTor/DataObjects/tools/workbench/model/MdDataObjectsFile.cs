@@ -110,7 +110,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				if (url.Scheme.Equals("file"))
 				{
-					System.String path = url.PathAndQuery;
+					System.String path = url.LocalPath;
 					if (MdUtils.isStringNotEmpty(path))
 					{
 						System.IO.FileInfo f = new System.IO.FileInfo(path);
