@@ -171,7 +171,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             MdDsTypeChangedEvent eventParam = new MdDsTypeChangedEvent(this, this.getProject(), this, oldType, newType, 0);
             this.OnMdDsTypeChanged(eventParam);
-            IEnumerator listeners = listenerList.getListeners(typeof(MdChangeListener));
+            IEnumerator listeners = listenerList.getListeners(typeof(MdDsTypeChangedListener));
             while (listeners.MoveNext() && !eventParam.isConsumed())
             {
                 MdDsTypeChangedListener listener = (MdDsTypeChangedListener)listeners.Current;
@@ -2079,7 +2079,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
             finally
             {
-                this.sqlDriver.cleanupForGetQueryPlan(conn);
+                try
+                {
+                    this.sqlDriver.cleanupForGetQueryPlan(conn);
+                }
+                finally
+                {
+                    conn.close(false);
+                }
             }
             return javaString;
         }
