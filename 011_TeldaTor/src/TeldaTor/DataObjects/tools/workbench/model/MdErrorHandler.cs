@@ -273,6 +273,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			/// </summary>
 			public virtual System.String extractName()
 			{
+				getDescription();
 				if (description != null && description.Length > 0)
 				{
 					System.String[] desc = description.Split("'".ToCharArray());
@@ -297,8 +298,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					}
 					
 					case MISSING_FIELD:  {
-						// extractName reads the cached description, so getDescription must run
-						// before this or the name comes back empty.
+						// extractName reads the description, loading it first when it is not yet
+						// cached.
 						jdoFieldName = extractName();
 						res = "Can be fixed automatically by clicking on the Fix Button. The mapping entry" + "$" + "<" + "<field name=\"" + jdoFieldName + "\">" + ">" + "..." + "<" + "</field>" + ">" + "$" + "will be removed from the project's  config file.";
 						resList.Add(res);
@@ -390,10 +391,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					
 					case MISSING_FIELD: 
 					{
-						// extractName never returns null; an empty name is passed on to
-						// removeField unchanged.
+						// extractName never returns null; an empty name means nothing can be
+						// removed, so false is returned.
 						jdoFieldName = extractName();
-						if (jdoFieldName == null || mdClass == null)
+						if (System.String.IsNullOrEmpty(jdoFieldName) || mdClass == null)
 							return false;
 						mdClass.removeField(jdoFieldName);
 						return true;
