@@ -222,9 +222,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					if (parent != null)
 					{
 						if (parent is Document)
-							((Document) parent).addContent(f.getElement());
+							((Document) parent).removeContent(f.getElement());
 						else
-							((Element) parent).addContent(f.getElement());
+							((Element) parent).removeContent(f.getElement());
 					}
 					// A field with no main element is attached through its map-key element
 					// instead, so one of the two must be non-null.
@@ -239,9 +239,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					if (parent != null)
 					{
 						if (parent is Document)
-							((Document) parent).addContent(f.getMapKeyElement());
+							((Document) parent).removeContent(f.getMapKeyElement());
 						else
-							((Element) parent).addContent(f.getMapKeyElement());
+							((Element) parent).removeContent(f.getMapKeyElement());
 					}
 					element.addContent(f.getMapKeyElement());
 				}
