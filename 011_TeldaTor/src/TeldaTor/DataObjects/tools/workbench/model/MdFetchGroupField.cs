@@ -227,8 +227,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				element.setAttribute(MDStatics.DOM_NAME, name);
 				if (hashKeyElement != null)
 				{
-					// The key element receives the bare name, with no "#key" suffix.
-					hashKeyElement.setAttribute(MDStatics.DOM_NAME, name);
+					// The key element receives the name with the "#key" suffix.
+					hashKeyElement.setAttribute(MDStatics.DOM_NAME, name + "#key");
 				}
 			}
 			XmlUtils.makeDirty(element);
