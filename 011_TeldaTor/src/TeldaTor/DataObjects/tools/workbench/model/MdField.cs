@@ -171,7 +171,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
 		
 		/// <summary>
 		/// Decides whether this field owns a single column in the class table. Collections, maps,
-		/// transactional and non-persistent fields never do. An array has one only when it is
+		/// polymorphic references, transactional and non-persistent fields never do. An array has one only when it is
 		/// stored embedded. A reference has one unless it is embedded or points to a class with a
 		/// composite primary key; those take several columns, handled elsewhere. Every other
 		/// category gets a column.
@@ -190,6 +190,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
 				case MdStatics.CATEGORY_MAP: 
 				case MdStatics.CATEGORY_TRANSACTIONAL_FIELD: 
 				case MdStatics.CATEGORY_NOT_PERSISTENT_FIELD: 
+				case MdStatics.CATEGORY_POLY_REFERENCE: 
 					b = false;
 					break;
 				
