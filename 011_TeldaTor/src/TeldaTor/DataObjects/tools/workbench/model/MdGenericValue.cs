@@ -58,7 +58,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			int i = packageName.Length;
 			// Strips the package only when no further '.' follows it. For example, with package
 			// "p.", "p.T" becomes "T" but "p.q.T" is kept.
-			if (text != null && text.StartsWith(packageName, System.StringComparison.Ordinal) == true && (text.LastIndexOf('.') == i))
+			if (text != null && text.StartsWith(packageName, System.StringComparison.Ordinal) == true && (text.LastIndexOf('.') == i - 1))
 			{
 				text = text.Substring(i);
 			}
