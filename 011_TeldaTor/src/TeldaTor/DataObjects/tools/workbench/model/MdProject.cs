@@ -2456,7 +2456,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				if (fileexists)
 				{
-					wr.load(new System.IO.FileStream(file.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read));
+					using (System.IO.FileStream fs = new System.IO.FileStream(file.FullName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+					{
+						wr.load(fs);
+					}
 				}
 			}
 			
