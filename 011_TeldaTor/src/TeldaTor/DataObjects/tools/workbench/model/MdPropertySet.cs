@@ -166,7 +166,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     // in that order the description is left as is.
                     int num = str.LastIndexOf('{');
                     int num2 = str.LastIndexOf('}');
-                    if (num < num2)
+                    if ((num >= 0) && (num < num2))
                     {
                         ArrayList list = new ArrayList();
                         SupportClass.Tokenizer tokenizer = new SupportClass.Tokenizer(str.Substring(num + 1, num2 - (num + 1)), ",", false);
