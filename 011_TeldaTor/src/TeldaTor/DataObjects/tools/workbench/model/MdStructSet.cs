@@ -142,9 +142,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			else if (type == ClassHelper.@get().FromClass(typeof(System.String)))
 			{
-				// For a string field with no HELP_ constant the help is null, and this call would
-				// then throw.
+				// For a string field with no HELP_ constant the help is null, and there is no
+				// choice list to read.
 				System.String help = p.getHelp();
+				if (help == null)
+					return ;
 				int b = help.LastIndexOf('{');
 				if (b < 0)
 					return ;
@@ -166,7 +168,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		/// <summary>
 		/// Copies every entry of p whose key starts with the prefix and a dot, and stores it under
-		/// the key with that part removed.
+		/// the key with that dot removed.
 		/// </summary>
 		public virtual void  parseProperties(System.Collections.IDictionary p)
 		{
@@ -176,7 +178,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			
 			// These stored keys drop the dot. FieldWrapper full names join the prefix and field
-			// name with no dot, so the two key forms differ.
+			// name with no dot, so the two key forms match.
 			System.String p0 = propertyPrefix + '.';
 			System.Collections.IEnumerator keys = p.Keys.GetEnumerator();
 			while (keys.MoveNext())
@@ -185,7 +187,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				if (key.StartsWith(p0, System.StringComparison.Ordinal))
 				{
 					System.String key2 = key.Substring(p0.Length);
-					values[key2] = (System.String) ClassDiagram.getProperty(p, key);
+					values[propertyPrefix + key2] = (System.String) ClassDiagram.getProperty(p, key);
 				}
 			}
 		}
