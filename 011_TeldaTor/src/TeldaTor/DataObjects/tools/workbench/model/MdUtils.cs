@@ -459,6 +459,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				}
 			}
 			
+			if (i == pathLen && i < dirLen && dir[i] != '/')
+			{
+				i = path.LastIndexOf('/', i - 1) + 1;
+			}
+			
 			if (i == 0)
 			{
 				return path;
@@ -626,6 +631,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					result--;
 				}
 				while (result > 0 && chars[0][result] != sep);
+				if (result < 0)
+				{
+					result = 0;
+				}
 			}
 			
 			return result;
@@ -687,10 +696,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 							// walk through the list and find the corresponding 'MdXxxx' object:
 							for (int j = allClasses.Count - 1; j >= 0; j--)
 							{
-								// Every element is cast to MdClass here, so a list that mixes in
-								// other types throws at this point.
-								MdClass md = (MdClass) allClasses[j];
-								if (md.getQName().Equals(superclassStr))
+								// Elements that are not MdClass are skipped here, as in the
+								// outer loop.
+								MdClass md = allClasses[j] as MdClass;
+								if (md != null && md.getQName().Equals(superclassStr))
 								{
 									// Inside the same package the short name is enough. Otherwise
 									// the qualified name is kept.
