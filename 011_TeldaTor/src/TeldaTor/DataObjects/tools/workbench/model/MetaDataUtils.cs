@@ -148,7 +148,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual bool isEmbeddedType(CMWClass type)
 		{
 			Class cType = CMWClass.unwrap(type);
-			if (DFG_TYPES.Contains(cType) || externalizedTypes.Contains(cType))
+			if (DFG_TYPES.Contains(cType) || externalizedTypes.Contains(type))
 			{
 				return true;
 			}
