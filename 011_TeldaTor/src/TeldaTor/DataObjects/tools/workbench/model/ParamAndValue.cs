@@ -189,7 +189,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 							return "Date " + name + (value_Renamed == null?" = null;\n":" = new java.text.SimpleDateFormat(\"" + dateFormat + "\").parse(\"" + strvalue.Trim() + "\");\n");
 						
 						case 19: 
-							return "BigInteger " + name + (value_Renamed == null?" = null;\n":" = new BigInteger(" + strvalue.Trim() + ");\n");
+							return "BigInteger " + name + (value_Renamed == null?" = null;\n":" = new BigInteger(\"" + strvalue.Trim() + "\");\n");
 						
 						case 18: 
 							return "BigDecimal " + name + (value_Renamed == null?" = null;\n":" = new BigDecimal(" + strvalue.Trim() + ");\n");
