@@ -45,6 +45,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                         if (propSaver.values.Contains(key))
                         {
                             String value_Renamed = (String)propSaver.values[key];
+                            if (value_Renamed == null)
+                                return line;
                             return
                             propSaver.saveConvert(key, true) + "=" + propSaver.saveConvert(value_Renamed, false);
                         }
@@ -118,7 +120,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			private System.String filter(System.String value_Renamed)
 			{
-				if (filterTokens != null)
+				if (filterTokens != null && value_Renamed != null)
 				{
 					if (value_Renamed.StartsWith("@", StringComparison.Ordinal) && value_Renamed.EndsWith("@", StringComparison.Ordinal))
 					{
@@ -244,7 +246,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                             {
                                 PropLine propLine = (PropLine)lines[i];
                                 
-                                if (propLine.line != null && propLine.line.StartsWith(property, StringComparison.Ordinal))
+                                if ((propLine.line != null && propLine.line.StartsWith(property, StringComparison.Ordinal))
+                                    || (propLine.key != null && propLine.key.StartsWith(property, StringComparison.Ordinal)))
                                 {
                                     removeLine(propLine);
                                     i--;
