@@ -483,10 +483,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		{
 			// Older files may hold the filter as an attribute; reading moves it into a child
 			// "filter" element and blanks the attribute, so a getter call also mutates the
-			// element. The attribute stays present but empty, so later calls move an empty string
-			// rather than skip.
+			// element. The attribute stays present but empty, and later calls skip an empty
+			// attribute.
 			string text = queryElement.getAttributeValue("filter");
-			if (text != null)
+			if (!string.IsNullOrEmpty(text))
 			{
 				setFilter(text);
 				queryElement.setAttribute("filter", "");
