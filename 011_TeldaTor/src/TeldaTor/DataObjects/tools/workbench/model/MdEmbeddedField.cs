@@ -280,8 +280,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
       {
          System.String def = defaultField == null ? null : defaultField.getDefaultFetchGroupStr();
          // If this field is in the default fetch group by default, a cleared value becomes "true",
-         // otherwise "none".
-         s = fixDefaultString(def, s, isDFGFieldByDefault() ? "true" : "none");
+         // otherwise "false".
+         s = fixDefaultString(def, s, isDFGFieldByDefault() ? "true" : "false");
          XmlUtils.setExtension(element, Key.DEFAULTFETCHGROUP, s);
       }
 

@@ -191,8 +191,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             string def = (defaultField == null ? null : defaultField.getDefaultFetchGroupStr());
             // The forced value depends on whether the field is in the default fetch group by
-            // default: "true" if it is, otherwise "none".
-            s = fixDefaultString(def, s, isDFGFieldByDefault() ? "true" : "none");
+            // default: "true" if it is, otherwise "false".
+            s = fixDefaultString(def, s, isDFGFieldByDefault() ? "true" : "false");
             base.setDefaultFetchGroupStr(s);
         }
 
