@@ -1571,15 +1571,15 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
 						types[i] = args[i].classBehind.ToType();
 					}
 				}
-				return new CMWConstructor(this.classBehind.ToType().GetConstructor(System.Reflection.BindingFlags.DeclaredOnly, null, types, null));
+				return new CMWConstructor(this.classBehind.ToType().GetConstructor(System.Reflection.BindingFlags.DeclaredOnly | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, types, null));
 			}
 
 			throw new System.MethodAccessException();
 		}
 
 		/// <summary>
-		/// Code-model methods are matched by name ignoring case. The first overload with that name
-		/// whose parameter types differ throws instead of moving on to the next overload.
+		/// Code-model methods are matched by name ignoring case. An overload with that name whose
+		/// parameter types differ is skipped and the next overload is checked.
 		/// </summary>
 		public CMWMethod getDeclaredMethod(string nameParam, CMWClass[] args)
 		{
@@ -1622,10 +1622,12 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
 								CodeParameter p = (CodeParameter)en.Current;
 								CodeTypeRef pt = p.Type;
 								CMWClass ptc = loadClass(pt.AsFullName, getCodeModels());
-								if (!args[i++].Equals(ptc))
+								if (i >= args.Length || !args[i].Equals(ptc))
 								{
-									throw new System.MethodAccessException();
+									i = -1;
+									break;
 								}
+								i++;
 							}
 							// if any of the types do not match, proceed
 							if (args.Length == i)
