@@ -321,8 +321,8 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
             }
             if (isGeneric == true)
             {
-                // itemLanguage is still null on the generic path, so getGenericTypes does no
-                // language-specific alias lookup here.
+                // On the generic path the language is taken from the containing type.
+                itemLanguage = codeType.Language;
                 IList<string> parts = getGenericTypes(typeName, itemLanguage);
                 if (parts == null)
                 {
