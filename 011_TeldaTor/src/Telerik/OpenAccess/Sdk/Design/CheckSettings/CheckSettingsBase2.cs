@@ -335,9 +335,9 @@ namespace Telerik.OpenAccess.Sdk.Design.CheckSettings
             ArrayList messageList = new ArrayList();
             foreach (Validator validator in validatorWithLogMessageMap.Keys)
             {
-                // Each value must really be an ArrayList, or the cast throws. Messages come out in
-                // the map's key order.
-                messageList.AddRange((ArrayList)validatorWithLogMessageMap[validator]);
+                // Messages come out in the map's key order.
+                foreach (LogMessage message in validatorWithLogMessageMap[validator])
+                    messageList.Add(message);
             }
             return messageList;
         }
