@@ -33,10 +33,9 @@ namespace Telerik.OpenAccess.Sdk.Design.CheckSettings
         public RichTextLogger(RichTextBox output, LogLevel level)
         {
             this.logLevel = level;
-            // Only the box matching the level is assigned; the other stays null.
-            if(logLevel == LogLevel.Info)
-                this.output = output;
-            else if(logLevel == LogLevel.Error)
+            // The writers target output, so it is always assigned; outputError is assigned only at the Error level.
+            this.output = output;
+            if(logLevel == LogLevel.Error)
                 this.outputError = output; 
         }
 
