@@ -112,7 +112,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Images
                 // again from scratch.
                 allBitmaps = null;
             }
-            return allBitmaps[(int)pos];
+            return allBitmaps == null ? null : allBitmaps[(int)pos];
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Images
                 imageList = new ImageList();
                 for (int i = 0; i < (int)Image.MaxBitmap; i++)
                 {
-                    imageList.Images.Add((System.Drawing.Image)GetBitmap((Image)i));
+                    imageList.Images.Add((System.Drawing.Image)GetBitmap((Image)i) ?? new Bitmap(16, 16));
                 }
 
             } 
