@@ -227,8 +227,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
         }
 
         /// <summary>
-        /// Reading this first pulls values from the grid. Once the table is built, that overwrites
-        /// values assigned through the property setters below.
+        /// Reading this first pulls values from the grid. The property setters below keep the
+        /// table in step once it is built, so their values are kept.
         /// </summary>
         public bool Dirty
         {
@@ -242,13 +242,15 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
         }
 
         /// <summary>
-        /// These setters change only the field. They neither mark dirty nor update the grid table.
+        /// These setters change the field and, once it is built, the grid table. They do not mark dirty.
         /// </summary>
         public string ConfigFile
         {
             set
             {
                 this.configFile = value;
+                if (table.Properties.Count == 5)
+                    table[configFileKey] = value;
             }
             get
             {
@@ -261,6 +263,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
             set
             {
                 verboseMode = value;
+                if (table.Properties.Count == 5)
+                    table[verboseModeKey] = value;
             }
             get
             {
@@ -273,6 +277,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
             set
             {
                 connectionId = value;
+                if (table.Properties.Count == 5)
+                    table[connectionIdKey] = value;
             }
             get
             {
@@ -285,6 +291,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
             set
             {
                 schemaUpdate = value;
+                if (table.Properties.Count == 5)
+                    table[schemaUpdateKey] = value;
             }
             get
             {
@@ -297,6 +305,8 @@ namespace Telerik.OpenAccess.Sdk.Design.Property
             set
             {
                 enhancer = value;
+                if (table.Properties.Count == 5)
+                    table[enhancerKey] = value;
             }
             get
             {
