@@ -111,6 +111,8 @@ namespace Telerik.OpenAccess.Sdk.Design.UIBinding.Controls
 
 				if(l==null)
 				{
+					if(links.Count>=source.List.Count)
+						RemoveStaleLinks(source.List);
 					l=AddLinkControl(bounds,o,o,txt);
 				}
 
@@ -200,6 +202,28 @@ namespace Telerik.OpenAccess.Sdk.Design.UIBinding.Controls
 			foreach(LinkLabel l in links.Values)
 			{
 				l.Visible=false;
+			}
+		}
+
+		private void RemoveStaleLinks(IList rows)
+		{
+			Hashtable current=new Hashtable();
+			foreach(object row in rows)
+			{
+				if(row!=null)
+					current[row]=row;
+			}
+			ArrayList stale=new ArrayList();
+			foreach(object key in links.Keys)
+			{
+				if(!current.ContainsKey(key))
+					stale.Add(key);
+			}
+			foreach(object key in stale)
+			{
+				LinkLabel old=(LinkLabel)links[key];
+				links.Remove(key);
+				old.Dispose();
 			}
 		}
 
