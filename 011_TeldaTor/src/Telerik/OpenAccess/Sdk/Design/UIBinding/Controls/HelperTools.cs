@@ -32,7 +32,9 @@ namespace Telerik.OpenAccess.Sdk.Design.UIBinding.Controls
 						break;
 					}
 				}
+				bmpGraphics.Dispose();
 			}
+			bmp.Dispose();
 			return new SizeF(width,oSize.Height);
 		}
 
