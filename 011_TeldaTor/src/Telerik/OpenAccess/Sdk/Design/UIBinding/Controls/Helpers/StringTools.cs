@@ -34,7 +34,9 @@ namespace Telerik.OpenAccess.Sdk.Design.UIBinding.Controls.Helpers
 						break;
 					}
 				}
+				bmpGraphics.Dispose();
 			}
+			bmp.Dispose();
 			return new SizeF(width,oSize.Height);
 		}
 
