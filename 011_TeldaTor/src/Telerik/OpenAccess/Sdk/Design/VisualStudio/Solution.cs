@@ -26,7 +26,7 @@ namespace Telerik.OpenAccess.Sdk.Design.VisualStudio {
 		}
 
 		/// <summary>
-		/// Each trimmed line that begins with "Project" is parsed as one project entry.
+		/// Each trimmed line that begins with "Project(" is parsed as one project entry.
 		/// </summary>
 		private void LoadSolution() {
 			if (fileName == null)
@@ -38,7 +38,7 @@ namespace Telerik.OpenAccess.Sdk.Design.VisualStudio {
 				string line = reader.ReadLine();
 				while (line != null) {
 					line = line.Trim();
-					if (line.StartsWith("Project", StringComparison.Ordinal)) {
+					if (line.StartsWith("Project(", StringComparison.Ordinal)) {
 						projects.Add(new Project(line, this));
 					}
 					line = reader.ReadLine();
