@@ -413,8 +413,9 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
 
         /// <summary>
         /// Replaces this project's cached entries with those now in the config file. Every add
-        /// element must carry name, connectionString and providerName attributes, or the attribute
-        /// lookup throws. Two entries with the same name make Dictionary.Add throw.
+        /// element must carry name and connectionString attributes, or the attribute lookup
+        /// throws. A missing providerName is kept as null. A later entry with the same name
+        /// replaces an earlier one.
         /// </summary>
         internal void ExtractConnStringsIntoManager(Project project, bool createConfig)
         {
@@ -441,8 +442,9 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
             foreach (XmlNode node in nodes)
             {
                 ConnectionString connStringObj = new ConnectionString(node.Attributes.GetNamedItem(xmlAttrNameConnectionString).Value);
-                connStringObj.DesignTimeProviderInvariantName = node.Attributes.GetNamedItem(xmlAttrNameProviderName).Value;
-                connStrings.Add(node.Attributes.GetNamedItem(xmlAttrNameContainerName).Value, connStringObj);
+                XmlNode providerNameAttr = node.Attributes.GetNamedItem(xmlAttrNameProviderName);
+                connStringObj.DesignTimeProviderInvariantName = providerNameAttr != null ? providerNameAttr.Value : null;
+                connStrings[node.Attributes.GetNamedItem(xmlAttrNameContainerName).Value] = connStringObj;
             }
             connStringsByProject[project] = connStrings;
         }
@@ -790,7 +792,10 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
                 XmlElement addElement = configXmlDoc.CreateElement("add");
                 addElement.SetAttribute(xmlAttrNameContainerName, entry.Key);
                 addElement.SetAttribute(xmlAttrNameConnectionString, entry.Value.Text);
-                addElement.SetAttribute(xmlAttrNameProviderName, entry.Value.DesignTimeProviderInvariantName);
+                if (!string.IsNullOrEmpty(entry.Value.DesignTimeProviderInvariantName))
+                {
+                    addElement.SetAttribute(xmlAttrNameProviderName, entry.Value.DesignTimeProviderInvariantName);
+                }
                 connectionStringsNode.AppendChild(addElement);
                 added = true;
             }
