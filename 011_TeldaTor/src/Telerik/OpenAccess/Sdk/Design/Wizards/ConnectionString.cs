@@ -73,7 +73,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
             // Without a builder or text, this falls back to the reference-based hash.
             if (this.builder != null && this.builder.ConnectionString != null)
             {
-                return this.builder.ConnectionString.GetHashCode();
+                return StringComparer.CurrentCultureIgnoreCase.GetHashCode(this.builder.ConnectionString);
             }
             return base.GetHashCode();
         }
