@@ -134,7 +134,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
                         result = System.IO.Path.GetFileNameWithoutExtension(result);
                     }
                 }
-                else if (@"Microsoft.SqlServerCe.Client.3.5".Equals(providerName))
+                else if (@"System.Data.SqlServerCe.3.5".Equals(providerName))
                 {
                     object value = null;
                     properties.TryGetValue("Data Source", out value);
