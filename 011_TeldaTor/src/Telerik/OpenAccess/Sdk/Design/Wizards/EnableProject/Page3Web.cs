@@ -691,7 +691,10 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards.EnableProject
                     item.ConnectionString = textBoxConnectionString.Text;
                     // The backend is looked up by position in AddinDefs.BackendKinds, so that list
                     // must follow the order of the backend combo items.
-                    item.Backend = AddinDefs.BackendKinds[comboBoxDBBackend.SelectedIndex];
+                    if (comboBoxDBBackend.SelectedIndex >= 0)
+                    {
+                        item.Backend = AddinDefs.BackendKinds[comboBoxDBBackend.SelectedIndex];
+                    }
                 }
             }
         }
