@@ -377,7 +377,7 @@ namespace InsideVSNet.WizardLibrary
 
 		/// <summary>
 		/// Every page runs PerformWork1 before any page runs PerformWork2. If either phase throws,
-		/// the result becomes Failure and the dialog stays open.
+		/// the error is shown, the result becomes Failure and the dialog closes.
 		/// </summary>
 		private void finishButton_Click(object sender, System.EventArgs e)
 		{
@@ -405,9 +405,11 @@ namespace InsideVSNet.WizardLibrary
 				wizardResult = WizardResult.wizardResultSuccess;
 				this.Close();
 			}
-			catch (System.Exception)
+			catch (System.Exception ex)
 			{
 				wizardResult = WizardResult.wizardResultFailure;
+				MessageBox.Show(this, ex.Message, wizardTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				this.Close();
 			}
 		}
 
