@@ -375,8 +375,8 @@ namespace Telerik.Data.Dsl.DslPackage
 
         /// <summary>
         /// Returns false for the same instance and true when either list is null or the counts
-        /// differ. Otherwise each item of the second list must sit at its first index in the first
-        /// list, so [a, b] against [b, a] counts as different. Assigning back the list that is
+        /// differ. Otherwise the items are compared slot by slot, so [a, b] against [b, a] counts
+        /// as different. Assigning back the list that is
         /// already held never notifies, even after it was edited in place.
         /// </summary>
         private bool AreCollectionsDifferent<T>(IList<T> firstCollection, IList<T> secondCollection)
@@ -390,9 +390,9 @@ namespace Telerik.Data.Dsl.DslPackage
                 && secondCollection != null
                 && firstCollection.Count == secondCollection.Count)
             {
-                foreach (T item in secondCollection)
+                for (int i = 0; i < secondCollection.Count; i++)
                 {
-                    if (!firstCollection.Contains(item) || firstCollection.IndexOf(item) != secondCollection.IndexOf(item))
+                    if (!EqualityComparer<T>.Default.Equals(firstCollection[i], secondCollection[i]))
                     {
                         return true;
                     }
