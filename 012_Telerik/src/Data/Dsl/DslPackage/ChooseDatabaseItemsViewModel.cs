@@ -613,7 +613,7 @@ namespace Telerik.Data.Dsl.DslPackage
                                 if ( schema != defaultSchema && !FullDatabaseSchema.Schemas.Contains(schema))
                                 {
                                     emptySchemas.Add(schema);
-                                } else if (!FullDatabaseSchema.Schemas.Contains(String.Empty))
+                                } else if (schema == defaultSchema && !FullDatabaseSchema.Schemas.Contains(String.Empty))
                                 {
                                     emptySchemas.Add(String.Empty);
                                 }
