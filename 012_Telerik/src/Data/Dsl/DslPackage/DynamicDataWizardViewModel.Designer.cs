@@ -235,6 +235,11 @@ namespace Telerik.Data.Dsl.DslPackage
 
         private void OnFinishCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+          if (e.Error != null)
+          {
+              DialogResult = false;
+              this.ShowError(e.Error.Message);
+          }
           View.Hide();
           this.IsBusy = false;
             this.canExecuteFinishAction = true;
