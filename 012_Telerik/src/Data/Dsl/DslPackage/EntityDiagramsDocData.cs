@@ -673,7 +673,7 @@ namespace Telerik.Data.Dsl.DslPackage
             }
 
             Project project = extObject as Project;
-            if (project != null)
+            if (project != null && project.CodeModel != null)
             {
                 return project.CodeModel.Language;
             }
