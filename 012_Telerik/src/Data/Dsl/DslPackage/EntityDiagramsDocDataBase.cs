@@ -498,25 +498,25 @@ namespace Telerik.Data.Dsl.DslPackage
                 return true;
             }
 
-            // Do OnSave validation. Violations of OnSave constraints appear as errors in the error
-            // list.
-            bool hasValidationErrors = !validationController.Validate(GetAllElementsForValidation(), ValidationCategories.Save) && validationController.ErrorMessages.Count != 0;
+            // Do OnLoad validation first. Violations of OnLoad constraints make the saved file
+            // unloadable and appear as errors in the error list.
+            bool hasValidationErrors = !validationController.Validate(GetAllElementsForValidation(), ValidationCategories.Load) && validationController.ErrorMessages.Count != 0;
 
-            // Save-category failure counts as an error only when ErrorMessages is non-empty.
+            // Load-category failure counts as an error only when ErrorMessages is non-empty.
             if (allowUserInterface)
             {
-                // Re-validate any constraints that are OnOpen, but NOT OnSave, to show warnings in the
+                // Validate the OnSave constraints to show warnings in the
                 // user interface.
-                validationController.Validate(GetAllElementsForValidation(), ValidationCategories.Menu);
+                validationController.Validate(GetAllElementsForValidation(), ValidationCategories.Save);
 
                 // If there are any errors, we want to return false (so the save is aborted), whether or not
                 // the user selects Yes. However, if there are no errors, returning false aborts the save,
                 // so we want to control the return value manually.
                 if (validationController.ErrorMessages.Count != 0)
                 {
-                    // The message depends on whether Save-category errors exist. The default
+                    // The message depends on whether Load-category errors exist. The default
                     // button is No. The result depends only on the answer, so Yes continues the
-                    // save even when Save-category errors exist.
+                    // save even when Load-category errors exist.
                     string message = hasValidationErrors ? "UnloadableSaveValidationFailed" : "SaveValidationFailed";
                     DialogResult result = PackageUtility.ShowMessageBox(this.ServiceProvider, EntityDiagramsDomainModel.SingletonResourceManager.GetString(message),
                         OLEMSGBUTTON.OLEMSGBUTTON_YESNO,
