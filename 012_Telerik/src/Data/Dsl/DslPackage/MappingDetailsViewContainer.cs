@@ -257,19 +257,19 @@ namespace Telerik.Data.Dsl.DslPackage
         /// </summary>
         internal void ActivatePageView(IDetailsPageController page)
         {
-            // Passing null clears the active page, but execution continues below and dereferences
-            // the page.
+            // Passing null clears the active page and shows the null text.
             if (page == null)
             {
                 this.editorControl = null;
                 this.nullText.Visible = true;
+                return;
             }
 
-            // Tests the previous page, before it is replaced, to decide whether to hide the null
-            // text.
-            if (this.editorControl != null)
+            // Hides the null text and every page view before the requested page is shown.
+            this.nullText.Visible = false;
+            foreach (IDetailsPageController controller in this.pagesControllers)
             {
-                this.nullText.Visible = false;
+                controller.View.Visible = false;
             }
 
             this.editorControl = page;
@@ -399,9 +399,9 @@ namespace Telerik.Data.Dsl.DslPackage
                     this.tableMappingsButton.Select();
                 }
             }
-            else
+            else if (this.editorControl != null)
             {
-                // Assumes a page is active; editorControl must be non-null here.
+                // Selects the active page view, if a page is active.
                 this.editorControl.View.Select();
             }
 
