@@ -302,6 +302,7 @@ namespace Telerik.Data.Dsl.DslPackage
 					}
 
 					// Hook the selection changed event handler to the new active view.
+					newView.SelectionChanged -= this.OnDocumentSelectionChanged;
 					newView.SelectionChanged += this.OnDocumentSelectionChanged;
 
 					// Hook the DocumentClosing event handler when activating a new view.
