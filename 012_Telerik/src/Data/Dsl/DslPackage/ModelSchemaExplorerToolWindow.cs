@@ -376,9 +376,9 @@ namespace Telerik.Data.Dsl.DslPackage
                 // matching member already on the class. It is created outside any transaction and
                 // then dropped.
                 MetaPrimitiveMember tempPrimitive = this.treeContainer.MetaModel.Bridge.Worker.MapPrimitiveMember(mcolumn);
-                // A match is found by case-insensitive prefix and exact type name, and it is not
-                // limited to unmapped members. A member that is already mapped can therefore be
-                // pointed at this column.
+                // A match is found by case-insensitive prefix and exact type name, and it is
+                // limited to unmapped members, so a member that is already mapped keeps its
+                // column.
                 MetaPrimitiveMember existingPrimitive = this.FindPrimitiveMemberFromClass(persistType, tempPrimitive);
                 if (existingPrimitive != null)
                 {
@@ -1228,6 +1228,7 @@ namespace Telerik.Data.Dsl.DslPackage
                 // The match is a prefix check: a probe named "NameX" matches an existing member
                 // named "Name" of the same type. The first member in order that matches wins.
                 if (primMmeber != null
+                    && primMmeber.Column == null
                     && primitiveMember.Name.ToLower().StartsWith(primMmeber.Name.ToLower())
                     && member.MemberType.FullName == primitiveMember.MemberType.FullName)
                 {
