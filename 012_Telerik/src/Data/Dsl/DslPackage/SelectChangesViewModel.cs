@@ -42,6 +42,7 @@ namespace Telerik.Data.Dsl.DslPackage
 
         private IList<ChangeType> operationSource;
         private BackgroundWorker diffBgWorker;
+        private bool rerunDiff;
 
         public SelectChangesViewModel()
             : base(new SelectChangesView())
@@ -133,7 +134,13 @@ namespace Telerik.Data.Dsl.DslPackage
                 this.ShowError("Could not find the selected database model.");
             }
             // The worker is started even when a model is missing, after the error is shown; a
-            // failure then arrives through the completed handler as an error.
+            // failure then arrives through the completed handler as an error. A diff still running
+            // from an earlier selection is rerun from the completed handler instead.
+            if (this.diffBgWorker.IsBusy)
+            {
+                this.rerunDiff = true;
+                return;
+            }
             this.diffBgWorker.RunWorkerAsync();   
         }
 
@@ -195,6 +202,13 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             try
             {
+                if (this.rerunDiff)
+                {
+                    this.rerunDiff = false;
+                    this.diffBgWorker.RunWorkerAsync();
+                    return;
+                }
+
                 if (!args.Cancelled)
                 {
                     if (args.Error != null)
