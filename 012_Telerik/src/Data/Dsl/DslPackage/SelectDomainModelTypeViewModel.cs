@@ -160,13 +160,13 @@ namespace Telerik.Data.Dsl.DslPackage
 
         /// <summary>
         /// Selects the option whose workflow matches the session's. If none matches, the previous
-        /// selection stays. This throws if the session held no DomainModelTypeOption.
+        /// selection stays. If the session held no DomainModelTypeOption, the selection is left as is.
         /// </summary>
         internal void UpdateViewFromSettings()
         {
             foreach (DomainModelTypeOption option in DomainModelTypeOptions)
             {
-                if (option.ModelGenerationWorkflow == domainModelType.ModelGenerationWorkflow)
+                if (domainModelType != null && option.ModelGenerationWorkflow == domainModelType.ModelGenerationWorkflow)
                 {
                     SelectedDomainModelTypeOption = option;
                     break;
