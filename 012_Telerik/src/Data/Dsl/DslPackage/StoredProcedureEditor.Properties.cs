@@ -78,6 +78,7 @@ namespace Telerik.Data.Dsl.DslPackage
             {
                 this.parameters = value;
 
+                this.listBoxParameters.Items.Clear();
                 this.listBoxParameters.Items.AddRange(value.ToArray());
                 // Shows each parameter's Name property in the list instead of its ToString().
                 this.listBoxParameters.DisplayMember = "Name";
