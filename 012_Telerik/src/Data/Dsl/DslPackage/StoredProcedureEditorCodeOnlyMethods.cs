@@ -65,6 +65,10 @@ namespace Telerik.Data.Dsl.DslPackage
             listBoxParameters.Items.Remove(temp);
 
             listBoxParameters.Items.Insert(newIndex, temp);
+
+            MetaStoredProcedureParameter moved = this.parameters[oldIndex];
+            this.parameters.RemoveAt(oldIndex);
+            this.parameters.Insert(newIndex, moved);
             // Reselecting the moved item lets repeated clicks keep moving it. This also raises
             // SelectedIndexChanged.
             listBoxParameters.SelectedIndex = newIndex;
