@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Telerik.OpenAccess;
 using Telerik.OpenAccess.Metadata;
 using Telerik.OpenAccess.Metadata.Relational;
@@ -40,6 +41,8 @@ namespace Telerik.Data.Dsl.DslPackage
             // SubscribeToEvents goes through the View property, so the editor form is created here
             // during construction rather than on first outside access.
             SubscribeToEvents();
+            InitializeGuiControls();
+            UpdateGuiFromSettings();
         }
 
         #endregion // Constructors
@@ -124,7 +127,9 @@ namespace Telerik.Data.Dsl.DslPackage
 
         private void UpdateSettingsFromParameterGui()
         {
-            procedure.Parameters.AddRange(View.Parameters);
+            List<MetaStoredProcedureParameter> parameters = new List<MetaStoredProcedureParameter>(View.Parameters);
+            procedure.Parameters.Clear();
+            procedure.Parameters.AddRange(parameters);
         }
 
         private void SubscribeToEvents()
