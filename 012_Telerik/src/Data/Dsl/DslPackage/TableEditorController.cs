@@ -361,7 +361,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				{
 					return true;
 				}
-				namesCount = 0;
+				namesCount = this.container.Tables.Contains(metaTable) ? -1 : 0;
 			}
 
 			foreach (var tab in this.container.Tables)
