@@ -636,7 +636,9 @@ namespace Telerik.Data.Dsl.DslPackage
         /// </summary>
         internal void UpdateComboBoxItems()
         {
+            this.processListViewComboIndexChanged = false;
             this.View.ListViewDetails.ComboBox.Items.Clear();
+            this.processListViewComboIndexChanged = true;
 
             TableMappingListViewItem listViewItem = null;
             if (this.View.ListViewDetails.SelectedItems.Count > 0)
