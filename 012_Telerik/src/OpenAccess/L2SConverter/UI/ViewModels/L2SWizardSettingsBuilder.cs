@@ -125,8 +125,8 @@ namespace Telerik.OpenAccess.L2SConverter.UI.ViewModels {
                     tableName = item.Class.Name;
 
                 var selectionViewItem = new SchemaViewEntity(false, tableName);
-                // IsView is set from TableContainsPrimaryKey as the code stands.
-                selectionViewItem.IsView = metadataWorker.TableContainsPrimaryKey(item);
+                // A table without a primary key is treated as a view by default.
+                selectionViewItem.IsView = !metadataWorker.TableContainsPrimaryKey(item);
 
                 l.Add(selectionViewItem);
             }
