@@ -625,7 +625,7 @@ namespace Telerik.OpenAccess.Web.Design
 
         private void SetOrderByValidationToTrue()
         {
-            if (ActionName.Equals("OrderBy", StringComparison.InvariantCultureIgnoreCase))
+            if (string.Equals(ActionName, "OrderBy", StringComparison.InvariantCultureIgnoreCase))
             {
                 this.validOrderByParameterClause = true;
                 this.ParameterClause = string.Empty;
