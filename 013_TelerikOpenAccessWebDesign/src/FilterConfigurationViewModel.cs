@@ -318,8 +318,9 @@ namespace Telerik.OpenAccess.Web.Design
 
         private void ConfigureRegularWhereExpression(WhereConfiguration whereConfiguration)
         {
-            // Only WhereStatement is written in regular mode; the custom clause and custom
-            // parameters saved earlier stay as they were.
+            // Only the custom flag and WhereStatement are written in regular mode; the custom clause
+            // and custom parameters saved earlier stay as they were.
+            whereConfiguration.IsCustomWhereClause = false;
             whereConfiguration.WhereStatement = this.GetWhereStatement();
         }
 
