@@ -330,7 +330,7 @@ namespace Telerik.OpenAccess.Web.Design
         internal static MetaPersistentType GetPersistentTypeForEntitySetPropertyType(string contextTypeName, string tableName, MetadataContainer container, IServiceProvider serviceProvider)
         {
             var selectedEntitySetPropertyInfo = GetEntitySetPropertyType(contextTypeName, tableName, serviceProvider);
-            return GetPersistentTypeForEntitySetPropertyType(selectedEntitySetPropertyInfo.Item2, container);
+            return GetPersistentTypeForEntitySetPropertyType(selectedEntitySetPropertyInfo == null ? null : selectedEntitySetPropertyInfo.Item2, container);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace Telerik.OpenAccess.Web.Design
         internal static MetaPersistentType GetPersistentTypeForEntitySetPropertyType(Type contextType, string tableName, MetadataContainer container)
         {
             var selectedEntitySetPropertyInfo = GetEntitySetPropertyType(contextType, tableName);
-            return GetPersistentTypeForEntitySetPropertyType(selectedEntitySetPropertyInfo.Item2, container);
+            return GetPersistentTypeForEntitySetPropertyType(selectedEntitySetPropertyInfo == null ? null : selectedEntitySetPropertyInfo.Item2, container);
         }
 
         /// <summary>
@@ -1191,7 +1191,7 @@ namespace Telerik.OpenAccess.Web.Design
 
 
             // This holds null when GroupBy names no property (compared case-insensitively). A
-            // projection of the group key would then pass null to AddDataColumn.
+            // projection of the group key then gets a read-only column of type object.
             OpenAccessLinqDataSourcePropertyItem key = GetKeyColumn(properties, GroupBy);
             OpenAccessLinqDataSourcePropertyItem itColumn = endpoint;
 
@@ -1215,7 +1215,10 @@ namespace Telerik.OpenAccess.Web.Design
                     // only when the parser returned exactly those objects.
                     if (projection.Column == OpenAccessLinqDataSourceSelectBuilder.KeyField)
                     {
-                        AddDataColumn(dataTable, key, columnName, isSelectNew);
+                        if (key != null)
+                            AddDataColumn(dataTable, key, columnName, isSelectNew);
+                        else
+                            dataTable.Columns.Add(MakeAggregateColumn(typeof(object), true, columnName));
                     }
                     else if (projection.Column == OpenAccessLinqDataSourceSelectBuilder.ItField)
                     {
