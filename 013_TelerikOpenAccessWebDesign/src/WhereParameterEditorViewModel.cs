@@ -347,6 +347,8 @@ namespace Telerik.OpenAccess.Web.Design {
             if (this.SelectedOperator != null) {
                 this.IsSelectParameterTypeEnabled = true;
             }
+
+            this.ValidateAddButton();
         }
 
         #endregion // Update Operators Methods
