@@ -565,11 +565,16 @@ namespace Telerik.OpenAccess.L2SConverter.UI.ViewModels
       }
 
       /// <summary>
-      /// Example: C:\Proj\Data\Northwind.dbml gives C:\Proj\Data. Unlike the name default, this
-      /// reads value.FullPath directly.
+      /// Example: C:\Proj\Data\Northwind.dbml gives C:\Proj\Data. A null item gives an empty
+      /// string.
       /// </summary>
       protected virtual string GetDestinationPathDefaultValue(UpdateItem value)
       {
+         if (value == null)
+         {
+            return string.Empty;
+         }
+
          return System.IO.Path.GetDirectoryName(value.FullPath);
       }
 
