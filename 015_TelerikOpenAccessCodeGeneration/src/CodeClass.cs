@@ -349,14 +349,13 @@ namespace Telerik.OpenAccess.CodeGeneration
 		/// </summary>
 		protected internal override CodeTypeDeclaration GetStatement() {
 			CodeTypeDeclaration type = base.GetStatement();
-			// Partial and double derived exclude each other through their setters, so at most one
-			// branch applies.
+			// Partial and double derived exclude each other through their setters.
 			if (this.Partial) {
 				type.IsPartial = true;
 			}
-			else if (this.DoubleDerived) {
-				// The base type is added only here, so when neither flag is set BaseClass is not
-				// emitted at all.
+			if (this.BaseClass != null) {
+				// The base type is emitted whenever a base class is assigned, including the
+				// double derivation base.
 				type.BaseTypes.Add(new CodeTypeReference(this.BaseClass.Name));
 			}
 			return type;
@@ -383,12 +382,11 @@ namespace Telerik.OpenAccess.CodeGeneration
 					break;
 				case TypeInheritanceModifier.None:
 				default:
-					// XOR toggles: with Sealed already cleared above, this sets Sealed again, and
-					// Abstract flips whichever way it was.
-					type.TypeAttributes = type.TypeAttributes ^
-						TypeAttributes.Sealed;
-					type.TypeAttributes = type.TypeAttributes ^
-						TypeAttributes.Abstract;
+					// Clears both Sealed and Abstract so a plain class is emitted.
+					type.TypeAttributes = type.TypeAttributes &
+						~TypeAttributes.Sealed;
+					type.TypeAttributes = type.TypeAttributes &
+						~TypeAttributes.Abstract;
 					break;
 			}
 
