@@ -275,11 +275,10 @@ namespace Telerik.OpenAccess.CodeGeneration
         internal CodeTypeMember GetVirtualStatement()
         {
             CodeTypeMember p = GetStatement();
-            // Clearing ScopeMask and then XOR-ing Final sets the Final bit, because the masked
-            // value never has it. This matches the reset at the start of SetPropertyModifiers. Any
-            // inheritance setting chosen on the property is replaced by the non-virtual default
-            // scope.
-            p.Attributes = (p.Attributes & ~MemberAttributes.ScopeMask) ^ MemberAttributes.Final;
+            // Clearing ScopeMask removes the Final bit and any other scope value, so the member is
+            // emitted virtual. Any inheritance setting chosen on the property is replaced by the
+            // virtual default scope.
+            p.Attributes = p.Attributes & ~MemberAttributes.ScopeMask;
             return p;
         }
 
