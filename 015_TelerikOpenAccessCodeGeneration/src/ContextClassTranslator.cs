@@ -711,10 +711,11 @@ namespace Telerik.OpenAccess.CodeGeneration
                     {
                         if (!object.Equals(value, defaultValue))
                         {
-                            // value is non-null here. It can differ from the default only when it
-                            // is not null, or, for a string, when the default is non-null, in
-                            // which case value.ToString() would throw on a null value.
-                            var val = this.GetValueString(property.PropertyType, value.ToString());
+                            // value can be null here only for a string whose default is non-null.
+                            // It is then emitted as the project language's null literal.
+                            var val = value == null
+                                ? (this.ProjectLanguage == ProjectLanguage.CSharp ? "null" : "Nothing")
+                                : this.GetValueString(property.PropertyType, value.ToString());
                             contextClass.BackendConfigurationSettings.Add(objectName + '.' + property.Name, val);
                         }
                     }
@@ -731,7 +732,7 @@ namespace Telerik.OpenAccess.CodeGeneration
         }
 
         /// <summary>
-        /// Formats a value as source text: strings are quoted without escaping, booleans are
+        /// Formats a value as source text: strings are escaped and quoted, booleans are
         /// lowercased ("True" becomes "true"), and enums are qualified by their type's simple name,
         /// for example "Backend.MsSql".
         /// </summary>
@@ -739,7 +740,10 @@ namespace Telerik.OpenAccess.CodeGeneration
         {
             if (objectType == typeof(string))
             {
-                return "\"" + value + "\"";
+                var escaped = this.ProjectLanguage == ProjectLanguage.CSharp
+                    ? value.Replace("\\", "\\\\").Replace("\"", "\\\"")
+                    : value.Replace("\"", "\"\"");
+                return "\"" + escaped + "\"";
             }
 
             if (objectType == typeof(bool))
