@@ -263,7 +263,7 @@ namespace Telerik.OpenAccess.CodeGeneration
         /// <summary>
         /// The code type gives indications about required modifiers for inheritance.
         /// It produces the string that corresponds to the required modifiers.
-        /// Final default for CSharp is sealed. VB uses NonInheritable.
+        /// Final default for CSharp is sealed. VB uses NotInheritable.
         /// </summary>
         /// <param name="modifier"></param>
         /// <returns></returns>
@@ -289,7 +289,7 @@ namespace Telerik.OpenAccess.CodeGeneration
                     case TypeInheritanceModifier.Abstract:
                         return " MustInherit";
                     case TypeInheritanceModifier.Final:
-                        return " NonInheritable";
+                        return " NotInheritable";
                     case TypeInheritanceModifier.None:
                     default:         
                         return "";

@@ -153,7 +153,7 @@ namespace Telerik.OpenAccess.CodeGeneration.VisualBasic
                 case TypeInheritanceModifier.Abstract:
                     return " MustInherit";
                 case TypeInheritanceModifier.Final:
-                    return " NonInheritable";
+                    return " NotInheritable";
                 case TypeInheritanceModifier.None: default: return "";
             }
         }
