@@ -10,7 +10,8 @@ namespace Telerik.OpenAccess.CodeGeneration
         /// <summary>
         /// Case-insensitive. Splits only on Path.DirectorySeparatorChar, so '/' is not a separator.
         /// Rooted paths on different roots, or paths with no common first segment, return toPath
-        /// unchanged. Example: from C:\a\b to the directory C:\a\c gives "..\c".
+        /// unchanged. Example: from C:\a\b to the directory C:\a\c gives "..\c". A fromDirectory that
+        /// names an existing file, such as the model file, counts from the file's folder.
         /// </summary>
         public static string RelativePathTo(string fromDirectory, string toPath)
         {
@@ -52,8 +53,8 @@ namespace Telerik.OpenAccess.CodeGeneration
             }
 
             // add relative folders in from path
-            bool toPathIsFile = ((File.GetAttributes(toPath) & System.IO.FileAttributes.Directory) != System.IO.FileAttributes.Directory);
-            for (int x = lastCommonRoot + 1; x < fromDirectories.Length - (toPathIsFile ? 1 : 0); x++)
+            bool fromPathIsFile = File.Exists(fromDirectory);
+            for (int x = lastCommonRoot + 1; x < fromDirectories.Length - (fromPathIsFile ? 1 : 0); x++)
             {
                 // Skips empty segments, so a trailing separator on fromDirectory adds no "..".
                 if (fromDirectories[x].Length > 0)
