@@ -542,7 +542,7 @@ namespace Telerik.OpenAccess.CodeGeneration
         /// <param name="keepFileNames">Final file names to add to project</param>
         private void ProjectSynchronization(EnvDTE.ProjectItem templateProjectItem, IEnumerable<string> keepFileNames)
         {
-            if (templateProjectItem.ProjectItems == null)
+            if (templateProjectItem == null || templateProjectItem.ProjectItems == null)
                 return;
 
             // resolve project context
@@ -564,10 +564,10 @@ namespace Telerik.OpenAccess.CodeGeneration
             var project = ResolveProjectContext(templateProjectItem);
 
             var shouldSynchronizeProjectCustomToolItems = false;
-            // OutputPath ends with a separator, so GetDirectoryName returns the folder itself:
-            // "C:\p\Model\" gives "C:\p\Model". Dependent items are only synchronized when output
-            // goes to the template's own folder.
-            if (containerProjectFolder == System.IO.Path.GetDirectoryName(this.OutputPath))
+            // OutputPath may or may not end with a separator, so "." is appended and GetDirectoryName
+            // returns the folder itself: "C:\p\Model\" and "C:\p\Model" both give "C:\p\Model".
+            // Dependent items are only synchronized when output goes to the template's own folder.
+            if (containerProjectFolder == System.IO.Path.GetDirectoryName(System.IO.Path.Combine(this.OutputPath, ".")))
             {
                 shouldSynchronizeProjectCustomToolItems = true;
             }
@@ -783,7 +783,7 @@ namespace Telerik.OpenAccess.CodeGeneration
         protected string GetSafeCodeGenPath()
         {
             string path = string.Empty;
-            string rlinqFullName = this.templateProjectItem.Document.Path;
+            string rlinqFullName = this.templateProjectItem.Document != null ? this.templateProjectItem.Document.Path : this.templateProjectItem.FileNames[0];
             if (!string.IsNullOrEmpty(rlinqFullName))
             {
                 var extension = System.IO.Path.GetExtension(rlinqFullName);
@@ -809,14 +809,15 @@ namespace Telerik.OpenAccess.CodeGeneration
         protected override void MakeFileWritable(string fileName)
         {
             var sc = this.dte.SourceControl;
-            // This version only asks source control to check the file out, and only for items
-            // under control that are not already checked out. It does not clear the read-only
-            // attribute.
+            // This version asks source control to check the file out, and only for items
+            // under control that are not already checked out. The read-only attribute is then
+            // cleared by the base implementation.
             if (sc != null && sc.IsItemUnderSCC(fileName) && !sc.IsItemCheckedOut(fileName))
             {
                 // NOTE: It appears that this operations are not thread safe meaning we must perform it synchronously from any other tasks.
                 this.checkOutAction.EndInvoke(this.checkOutAction.BeginInvoke(fileName, null, null));
             }
+            base.MakeFileWritable(fileName);
         }
     }
 
