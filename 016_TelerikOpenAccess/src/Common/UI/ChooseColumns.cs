@@ -261,7 +261,7 @@ namespace Telerik.OpenAccess.Common.UI
 
         public FieldSettings Clone()
         {
-            return new FieldSettings(this.PropertyName, this.IsEnabled, true);
+            return new FieldSettings(this.PropertyName, this.IsEnabled, this.IsValid);
         }
 
     }
