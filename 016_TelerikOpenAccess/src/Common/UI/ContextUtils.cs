@@ -313,7 +313,7 @@ namespace Telerik.OpenAccess.Common.UI
 
         internal static IList<OpenAccessContextDataBase> GetReflectionContextDataFrom(Project activeProject)
         {
-            var candidateTypes = ContextUtils.GetContextCandidateTypes(activeProject);
+            var candidateTypes = activeProject != null ? ContextUtils.GetContextCandidateTypes(activeProject) : Enumerable.Empty<Type>();
             IList<OpenAccessContextDataBase> pageDataList = new List<OpenAccessContextDataBase>();
             foreach (Type candidateType in candidateTypes)
             {
@@ -349,10 +349,10 @@ namespace Telerik.OpenAccess.Common.UI
 
         internal static IList<OpenAccessContextDataBase> GetFluentContextDataFromProject(Project activeProject)
         {
-            var candidateTypes = ContextUtils.GetFluentCandidateTypes(activeProject);
+            var candidateTypes = activeProject != null ? ContextUtils.GetFluentCandidateTypes(activeProject) : Enumerable.Empty<Type>();
 
             // This is the default language identifier used when there is no active project. Note
-            // that GetFluentCandidateTypes above has already dereferenced activeProject.
+            // that GetFluentCandidateTypes above is skipped when there is no active project.
             string projectLanguage = "{B5E9BD34-6D3E-4B5D-925E-8A43B79820B4}";
             if (activeProject != null)
             {
