@@ -36,12 +36,10 @@ namespace Telerik.OpenAccess.Common.UI
 			{
 				try
 				{
-					// The settings are captured before the container is prepared, so they refer to
-					// the container as it is passed in.
-					DefaultMappingSettings map = DefaultMappingSettings.GetDefaultMappingSettings(container, configuration, true);
-					// The returned clone is discarded here, so the caller's container is not
-					// replaced by this call.
-					PrepareContainerForDefaultMapping(container);
+					// The settings are built from the prepared clone, so the caller's container
+					// is not replaced by this call.
+					MetadataContainer preparedContainer = PrepareContainerForDefaultMapping(container);
+					DefaultMappingSettings map = DefaultMappingSettings.GetDefaultMappingSettings(preparedContainer, configuration, true);
 
 					defaultMappedContainer = GetDefaultMappedContainer(map);
 
@@ -400,11 +398,12 @@ namespace Telerik.OpenAccess.Common.UI
 		internal static MetaPersistentType GetPersistentTypeAfterDefaultMap(MetaPersistentType persistentType, MetadataContainer container, BackendConfiguration settings)
 		{
 			// We need this because we do not know if the table has some constraints and is not able to know if we default map all persistent types.
-			DefaultMappingSettings options = DefaultMappingSettings.GetDefaultMappingSettings(container, settings, true);
-			// The type is unmapped after the settings are built but before mapping, so the
-			// generator sees it with no table and creates a fresh one; the caller's type loses its
-			// table and columns even if mapping fails.
-			UnmapPersistentType(persistentType);
+			MetadataContainer containerClone = MetadataWorker.CloneMetadataContainer(container);
+			DefaultMappingSettings options = DefaultMappingSettings.GetDefaultMappingSettings(containerClone, settings, true);
+			// The cloned type is unmapped after the settings are built but before mapping, so the
+			// generator sees it with no table and creates a fresh one; the caller's type keeps its
+			// table and columns.
+			UnmapPersistentType(containerClone.PersistentTypes.FirstOrDefault(x => string.Equals(x.FullName, persistentType.FullName)));
 			MetadataContainer defaultMappedContainer = GetDefaultMappedContainer(options);
 
 			if (defaultMappedContainer == null)
@@ -413,7 +412,7 @@ namespace Telerik.OpenAccess.Common.UI
 			}
 
 			// The result comes from the generated model, not the caller's container; the passed
-			// type stays unmapped.
+			// type keeps its mapping.
 			return defaultMappedContainer.PersistentTypes.FirstOrDefault(x => string.Equals(x.FullName, persistentType.FullName));
 		}
 
@@ -637,9 +636,8 @@ namespace Telerik.OpenAccess.Common.UI
 			IDictionary<string, IList<KeyValuePair<string, int>>> tableList = GetOrderedColumns(container.Tables);
 			IDictionary<string, IList<KeyValuePair<string, int>>> viewList = GetOrderedColumns(container.Views);
 
-			// The caller in ProccessDefaultMapModel ignores this returned clone, so only the
-			// discriminator clearing and reordering below affect that clone and not the passed
-			// container.
+			// The discriminator clearing and reordering below affect the returned clone and not
+			// the passed container.
 			MetadataContainer containerClone = MetadataWorker.CloneMetadataContainer(container);
 
 			// If cloning returned null, the RestoreColumnsOrder calls below would throw on
