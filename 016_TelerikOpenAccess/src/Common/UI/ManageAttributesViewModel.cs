@@ -202,8 +202,9 @@ namespace Telerik.OpenAccess.Common.UI
             MetaItem metaItem = session.GetData<MetaItem>("SelectedMembers");
             if (!(metaItem is ICustomAttributable))
             {
-                // Execution continues after the error, leaving CurrentAttributableItem null.
+                // Execution stops after the error, as the item has no attributes to edit.
                 this.ShowError("This items does not support Attributes Editor");
+                return;
             }
 
             CurrentAttributableItem = metaItem as ICustomAttributable;
