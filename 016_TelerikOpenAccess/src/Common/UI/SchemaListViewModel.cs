@@ -372,6 +372,13 @@ namespace Telerik.OpenAccess.Common.UI
                     // If error occurred
                     if (e.Error != null)
                     {
+                        if (runWorkerAgain)
+                        {
+                            // Do not update the UI.
+                            RunBackgroundWorker();
+                            return;
+                        }
+
                         string errorMessage = ErrorHelper.GetInnerExceptionMessage(e.Error);
                         string message = string.Format(Resources.UnableToReadSchema, errorMessage);
 
