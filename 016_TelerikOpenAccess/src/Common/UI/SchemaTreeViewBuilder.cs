@@ -206,8 +206,9 @@ namespace Telerik.OpenAccess.Common.UI
                 {
                     tables = new GroupTablesTreeNode(relationalData, schemaName, "Tables");
                 }
-                // The existing children of a reused group are not cleared here, so rebuilding an
-                // already populated group adds its items a second time.
+                // The existing children of a reused group are cleared here, so rebuilding an
+                // already populated group does not add its items a second time.
+                tables.Items.Clear();
                 this.BuildMetaSubTree(tables, relationalData, groupBySchemas);
                 resultGroups.Add(tables);
             }
@@ -224,6 +225,7 @@ namespace Telerik.OpenAccess.Common.UI
                 {
                     views = new GroupViewsTreeNode(relationalData, schemaName, "Views");
                 }
+                views.Items.Clear();
                 this.BuildMetaSubTree(views, relationalData, groupBySchemas);
                 resultGroups.Add(views);
             }
@@ -240,6 +242,7 @@ namespace Telerik.OpenAccess.Common.UI
                 {
                     procedures = new GroupStoredProceduresTreeNode(relationalData, schemaName, "Stored Procedures and Functions");
                 }
+                procedures.Items.Clear();
                 this.BuildMetaSubTree(procedures, relationalData, groupBySchemas);
                 resultGroups.Add(procedures);
             }
