@@ -26,11 +26,22 @@ namespace Telerik.OpenAccess.Common.UI
             {
                 return;
             }
-            var command = args.NewValue as ICommand;
+            if ((args.NewValue != null) && (args.OldValue == null))
+            {
+                control.SelectedItemChanged += ItemSelected;
+            }
+            else if ((args.NewValue == null) && (args.OldValue != null))
+            {
+                control.SelectedItemChanged -= ItemSelected;
+            }
+        }
+
+        private static void ItemSelected(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            var command = GetItemSelected((DependencyObject)sender);
             if (command != null)
             {
-                control.SelectedItemChanged +=
-                    (sender, e) => command.Execute(e.NewValue);
+                command.Execute(e.NewValue);
             }
         }
 
