@@ -249,7 +249,7 @@ namespace Telerik.OpenAccess.Common.UI
             }
             else if (System.IO.Path.IsPathRooted(path2Upper))
             {
-                return this.Combine(new System.IO.DirectoryInfo(path1), path2);
+                return this.Combine(new System.IO.DirectoryInfo(path2), path1);
             }
             else
             {
