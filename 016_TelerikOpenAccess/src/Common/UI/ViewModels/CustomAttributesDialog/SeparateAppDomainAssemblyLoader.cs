@@ -16,6 +16,7 @@ namespace Telerik.OpenAccess.Common.UI.ViewModels.CustomAttributesDialog
 
         private AppDomain localDomain;
         private T assemblyLoaderProxy;
+        private bool resolving;
 
         protected internal AppDomain LocalDomain
         {
@@ -111,6 +112,12 @@ namespace Telerik.OpenAccess.Common.UI.ViewModels.CustomAttributesDialog
 
         private System.Reflection.Assembly CurrentDomain_AssemblyResolve(object sender, ResolveEventArgs args)
         {
+            if (this.resolving)
+            {
+                return null;
+            }
+
+            this.resolving = true;
             try
             {
                 var assemblyLoaded = System.Reflection.Assembly.Load(args.Name);
@@ -121,6 +128,10 @@ namespace Telerik.OpenAccess.Common.UI.ViewModels.CustomAttributesDialog
             }
             catch
             {
+            }
+            finally
+            {
+                this.resolving = false;
             }
 
             // Fallback looks beside this assembly for the simple name, e.g. "Foo, Version=..."
