@@ -69,7 +69,7 @@ namespace Telerik.OpenAccess.ExceptionHandling
     public class StringPersistenceUtility
     {
         /// <summary>
-        /// Separates the number of string length of the Base64 string from the Base64 content. 
+        /// Separates the number of serialized bytes from the Base64 content. 
         /// </summary>
         /// <remarks>
         /// The string format becomes: length + charSeparator + Base64-content
@@ -122,14 +122,14 @@ namespace Telerik.OpenAccess.ExceptionHandling
                 return null;
             }
 
-            if (bytesCount != str.Length - (separationIndex + 1))
+            string content = str.Substring(separationIndex + 1);
+
+            byte[] memoryContent = Convert.FromBase64String(content);
+
+            if (bytesCount != memoryContent.Length)
             {
                 return null;
             }
-
-            string content = str.Substring(separationIndex + 1, bytesCount);
-
-            byte[] memoryContent = Convert.FromBase64String(content);
 
             object result = null;
             using (MemoryStream memoryStream = new MemoryStream(memoryContent, 0, bytesCount))
