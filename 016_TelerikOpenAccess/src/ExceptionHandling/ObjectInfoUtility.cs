@@ -47,7 +47,7 @@ namespace Telerik.OpenAccess.ExceptionHandling
             var type = obj.GetType();
 
             // Strings are treated as values so they are not walked as character collections below.
-            if (type.IsPrimitive || obj is string)
+            if (type.IsPrimitive || obj is string || obj is decimal || obj is Guid)
             {
                 PrimitiveObjectInfo result = new PrimitiveObjectInfo() { Type = type.FullName, AssemblyQualifiedName = type.AssemblyQualifiedName, Value = (obj == null ? "NULL" : obj.ToString()) };
                 return result;
