@@ -96,7 +96,7 @@ namespace Telerik.OpenAccess.ExceptionHandling
         {
             // Null xml makes the encoder throw before any reading starts.
             using (MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xml)))
-            using (XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, Encoding.UTF8))
+            using (XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, new UTF8Encoding(false)))
             using (XmlReader reader = XmlReader.Create(memoryStream, CreateSafeReaderSettings()))
             {
                 XmlSerializer x = new XmlSerializer(aTypeOfDeserializedObject);
