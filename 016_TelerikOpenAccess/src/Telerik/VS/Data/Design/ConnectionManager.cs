@@ -189,17 +189,17 @@ namespace Telerik.VS.Data.Design
                 
                 // if this attribute can't be found, then this isn't a correct node
                 if (null == connStringNameAttr)
-                    return;
+                    continue;
 
                 XmlNode providerNameAttr = node.Attributes.GetNamedItem(xmlAttrNameProviderName);
                 
                 if(null == providerNameAttr)
-                    return;
+                    continue;
 
                 XmlNode containerAttr = node.Attributes.GetNamedItem(xmlAttrNameContainerName);
                 
                 if (null == containerAttr)
-                    return;
+                    continue;
 
                 ConnectionString connString = new ConnectionString(connStringNameAttr.Value);
 
