@@ -100,8 +100,14 @@ namespace Telerik.OpenAccess.Converters.Common
         {
             string originalPath = Path.GetFullPath(fileName);
             string backupFilePath = GetBackupPath(originalPath);
-            // The backup is copied back over the original. Unlike RestoreDirectory, the read-only
-            // flag is not cleared here first.
+            // The backup is copied back over the original. As in RestoreDirectory, the read-only
+            // flag is cleared here first.
+            if (File.Exists(originalPath))
+            {
+                FileAttributes attributes = File.GetAttributes(originalPath);
+                File.SetAttributes(originalPath, attributes & ~FileAttributes.ReadOnly);
+            }
+
             File.Copy(backupFilePath, originalPath, true);
         }
 
@@ -147,8 +153,9 @@ namespace Telerik.OpenAccess.Converters.Common
         public void RestoreDirectory(string directoryName)
         {
             string originalPath = Path.GetFullPath(directoryName);
-            // Directory.GetFiles throws if the original directory does not exist, even though its
-            // result is never used.
+            // The original directory is recreated if it was deleted, so that Directory.GetFiles and
+            // the copies below succeed. The listing's result is never used.
+            Directory.CreateDirectory(originalPath);
             string[] originalFiles = Directory.GetFiles(originalPath);
             string backupPath = this.GetBackupPath(originalPath);
 
