@@ -21,8 +21,8 @@ namespace Telerik.OpenAccess.Converters.Common
         private IBackupService backupService;
         private ILoggerService loggerService;
         /// <summary>
-        /// This list may be null. It is only read in the event handler, where a null list would
-        /// throw.
+        /// This list may be null. It is only read in the event handler, where a null list matches
+        /// no file.
         /// </summary>
         private List<string> projectFilesRelativePaths;
 
@@ -116,7 +116,7 @@ namespace Telerik.OpenAccess.Converters.Common
         {
             // Files are matched by file name only, so two project files with the same name in
             // different folders log against the first one listed.
-            string projectFileRelativePath = this.projectFilesRelativePaths.FirstOrDefault(f => Path.GetFileName(f) == Path.GetFileName(e.OriginalPath));
+            string projectFileRelativePath = this.projectFilesRelativePaths == null ? null : this.projectFilesRelativePaths.FirstOrDefault(f => Path.GetFileName(f) == Path.GetFileName(e.OriginalPath));
             if (!string.IsNullOrEmpty(projectFileRelativePath))
             {
                 // Only file backups are logged, and only for files found in the project list.
