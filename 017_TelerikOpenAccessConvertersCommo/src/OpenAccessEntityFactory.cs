@@ -145,7 +145,7 @@ namespace Telerik.OpenAccess.Converters.Common
 
         public MetaParameterMapping CreateMetaParameterMapping(string requiredParameter, string mappedParameter, ParameterMappingTarget mappingTarget)
         {
-            MetaParameterMapping metaParameterMapping = new MetaParameterMapping(requiredParameter, mappedParameter, ParameterMappingTarget.Parameter);
+            MetaParameterMapping metaParameterMapping = new MetaParameterMapping(requiredParameter, mappedParameter, mappingTarget);
             return metaParameterMapping;
         }
 
