@@ -70,15 +70,9 @@ namespace Telerik.OpenAccess.Converters.Common
                 return new List<ProjectReference>();
             }
 
-            // Throws when the root has no xmlns attribute, because Value is read before any null
-            // check.
-            var defaultNamespace = root.Attribute("xmlns").Value;
-            if (!string.IsNullOrEmpty(defaultNamespace))
-            {
-                // The namespace is stored on the instance, so later element lookups and created
-                // elements use the project's own namespace.
-                this.NS = XNamespace.Get(defaultNamespace);
-            }
+            // The namespace is stored on the instance, so later element lookups and created
+            // elements use the project's own namespace (none when the root has no xmlns).
+            this.NS = root.GetDefaultNamespace();
 
             var references = from el in root.Elements(this.NS + "ItemGroup").Elements(this.NS + "Reference")
                              select el;
@@ -114,11 +108,7 @@ namespace Telerik.OpenAccess.Converters.Common
             var document = XDocument.Load(this.ProjectFileFullName);
             var root = document.Root;
 
-            var defaultNamespace = root.Attribute("xmlns").Value;
-            if (!string.IsNullOrEmpty(defaultNamespace))
-            {
-                this.NS = XNamespace.Get(defaultNamespace);
-            }
+            this.NS = root.GetDefaultNamespace();
 
             // The deploy item is added once per relative path, so running again does not duplicate
             // it.
@@ -495,6 +485,7 @@ namespace Telerik.OpenAccess.Converters.Common
                         else
                         {
                             // remove the reference with the same name - we want to use the assembly versions we have added to the VS project
+                            var referencesParent = firstRefNodeInXml.Parent;
                             var elementToRemove = this.GetReferenceToBeRemoved(referencesNodes, missingRef.Name);
                             if (elementToRemove != null)
                             {
@@ -502,7 +493,7 @@ namespace Telerik.OpenAccess.Converters.Common
                             }
 
                             // add the missing reference
-                            firstRefNodeInXml.Parent.Add(this.CreateReferenceElement(missingRef));
+                            referencesParent.Add(this.CreateReferenceElement(missingRef));
                         }
                     }
 
