@@ -50,7 +50,7 @@ namespace Telerik.OpenAccess.Converters.Common
             
             if (File.Exists(aFileName))
             {
-                using (System.IO.Stream stream = System.IO.File.Open(aFileName, System.IO.FileMode.Open))
+                using (System.IO.Stream stream = System.IO.File.Open(aFileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read))
                 {
                     return Deserialize(stream, aTypeOfDeserializedObject);
                 }
@@ -98,7 +98,7 @@ namespace Telerik.OpenAccess.Converters.Common
             }
 
             using (var memoryStream = new MemoryStream())
-            using (var xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8))
+            using (var xmlTextWriter = new XmlTextWriter(memoryStream, new System.Text.UTF8Encoding(false)))
             {
                 var xmlSerializer = new XmlSerializer(aToBeSerialized.GetType());
                 xmlSerializer.Serialize(xmlTextWriter, aToBeSerialized);
@@ -119,7 +119,7 @@ namespace Telerik.OpenAccess.Converters.Common
             // Deserializes straight from the memory stream, so the reader settings used for the
             // stream overload are not applied here.
             using (var memoryStream = new MemoryStream(XmlPersistenceUtility.StringToUTF8ByteArray(xml)))
-            using (var xmlTextWriter = new XmlTextWriter(memoryStream, System.Text.Encoding.UTF8))
+            using (var xmlTextWriter = new XmlTextWriter(memoryStream, new System.Text.UTF8Encoding(false)))
             {
                 var xmlSerializer = new XmlSerializer(aTypeOfDeserializedObject);
                 return xmlSerializer.Deserialize(memoryStream);
