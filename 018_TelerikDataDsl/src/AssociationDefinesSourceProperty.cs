@@ -18,7 +18,7 @@ namespace Telerik.Data.Dsl {
 		/// null partition to the base.
 		/// </summary>
 		public AssociationDefinesSourceProperty(Association source, NavigationalProperty target) : 
-				base(source==null ? null : source.Partition, new global::Microsoft.VisualStudio.Modeling.RoleAssignment(global::Telerik.Data.Dsl.AssociationDefinesSourceProperty.AssociationDomainRoleId, source), new global::Microsoft.VisualStudio.Modeling.RoleAssignment(global::Telerik.Data.Dsl.AssociationDefinesSourceProperty.NavigationalPropertyDomainRoleId, target)) {
+				base(source==null ? null : source.Partition, new global::Microsoft.VisualStudio.Modeling.RoleAssignment[] { new global::Microsoft.VisualStudio.Modeling.RoleAssignment(global::Telerik.Data.Dsl.AssociationDefinesSourceProperty.AssociationDomainRoleId, source), new global::Microsoft.VisualStudio.Modeling.RoleAssignment(global::Telerik.Data.Dsl.AssociationDefinesSourceProperty.NavigationalPropertyDomainRoleId, target) }, ((global::Microsoft.VisualStudio.Modeling.PropertyAssignment[])(null))) {
 		}
 		/// <summary>
 		/// Uses the store's default partition for this relationship class; both role players must
