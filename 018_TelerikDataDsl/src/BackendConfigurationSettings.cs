@@ -337,17 +337,15 @@ namespace Telerik.Data.Dsl
         IList<string> ReadInitSql(XmlNode connectionPoolNode)
         {
             List<string> sqlQueries = new List<String>(0);
-            // An XPath that begins with "//" is evaluated from the document root, not from
-            // connectionPoolNode. The first InitSQL element anywhere in the document is the one
-            // used.
-            string xPathInitSqlNode = string.Format("//descendant::{0}", BackendConstants.InitSQL);
+            // The XPath is evaluated from connectionPoolNode. The first InitSQL element below it is
+            // the one used.
+            string xPathInitSqlNode = string.Format("descendant::{0}", BackendConstants.InitSQL);
             XmlNode initSqlNode = connectionPoolNode.SelectSingleNode(xPathInitSqlNode);
 
             if (initSqlNode != null)
             {
-                // Also root-based, so this selects every SqlQuery element in the document that has
-                // a parent, not only the children of initSqlNode.
-                string xPathSqlQueryNode = string.Format("//child::{0}", BackendConstants.SqlQuery);
+                // Evaluated from initSqlNode, so this selects only its SqlQuery children.
+                string xPathSqlQueryNode = string.Format("child::{0}", BackendConstants.SqlQuery);
                 XmlNodeList sqlQueryNodes = initSqlNode.SelectNodes(xPathSqlQueryNode);
                 foreach (XmlNode sqlQueryNode in sqlQueryNodes)
                 {
@@ -359,12 +357,12 @@ namespace Telerik.Data.Dsl
         }
 
         /// <summary>
-        /// True when an element with this name exists. Because the XPath starts with "//", the
-        /// search covers the whole document and is not limited to parent.
+        /// True when an element with this name exists below parent. The search is limited to
+        /// parent.
         /// </summary>
         bool IsSubNode(string nodeName, XmlNode parent)
         {
-            string xpath = string.Format("//descendant::{0}", nodeName);
+            string xpath = string.Format("descendant::{0}", nodeName);
             XmlNode node = parent.SelectSingleNode(xpath);
 
             return node != null;
@@ -396,12 +394,12 @@ namespace Telerik.Data.Dsl
         }
 
         /// <summary>
-        /// Same root-based lookup as IsSubNode. It returns the element itself, or null when no
+        /// Same parent-based lookup as IsSubNode. It returns the element itself, or null when no
         /// element has this name.
         /// </summary>
         XmlNode GetSubNode(string nodeName, XmlNode parent)
         {
-            string xpath = string.Format("//descendant::{0}", nodeName);
+            string xpath = string.Format("descendant::{0}", nodeName);
             XmlNode node = parent.SelectSingleNode(xpath);
 
             return node;

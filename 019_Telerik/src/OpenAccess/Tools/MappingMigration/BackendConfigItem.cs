@@ -235,17 +235,15 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 
         private bool IsNodePartOfBackendConfiguration(string xmlNodeName)
         {
-            // The leading // makes the search cover the whole owning document, not only
-            // descendants of backendNode, so a same-named element elsewhere in the config also
-            // counts as present.
-            string xpath = string.Format("//descendant::oa:{0}", xmlNodeName);
+            // The search covers the descendants of backendNode only.
+            string xpath = string.Format("descendant::oa:{0}", xmlNodeName);
             XmlNode node = backendNode.SelectSingleNode(xpath, this.UpdateContext.ConfigFileManager);
             return node != null;
         }
 
         private T GetBackendItemValue<T>(string nodeName)
         {
-            string xpath = string.Format("//descendant::oa:{0}", nodeName);
+            string xpath = string.Format("descendant::oa:{0}", nodeName);
 
             XmlNode node = backendNode.SelectSingleNode(xpath, this.UpdateContext.ConfigFileManager);
             return GetBackendItemValue<T>(node);
