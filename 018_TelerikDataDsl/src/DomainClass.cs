@@ -48,8 +48,7 @@ namespace Telerik.Data.Dsl
         /// <summary>
         /// Reports an error for every property whose name is already used by another property of this class.
         /// </summary>
-        [global::Microsoft.VisualStudio.Modeling.Validation.ValidationMethod(global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Save)]
-        [global::Microsoft.VisualStudio.Modeling.Validation.ValidationMethod(global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Open | global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Menu)]
+        [global::Microsoft.VisualStudio.Modeling.Validation.ValidationMethod(global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Open | global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Save | global::Microsoft.VisualStudio.Modeling.Validation.ValidationCategories.Menu)]
         private void ValidateAttributeUniqueName(global::Microsoft.VisualStudio.Modeling.Validation.ValidationContext context)
         {
             // Keeps the first property seen under each name. Every later property with that name
