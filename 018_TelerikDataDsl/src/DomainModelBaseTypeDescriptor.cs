@@ -222,11 +222,10 @@ namespace Telerik.Data.Dsl
         {
             PropertyDescriptorCollection filteredDescriptors = FilterProperties(base.GetProperties(attributes));
 
-            // This assumes the selected element is a DomainModel; anything else throws at the
-            // Settings check.
+            // The selected element may not be a DomainModel; then no settings row is added.
             DomainModel model = ModelElement as DomainModel;
             // The settings row is added only when the model has settings.
-            if (model.Settings != null)
+            if (model != null && model.Settings != null)
             {
                 ModelSettingsPropertyDescriptor settingsPropertyDescriptor = new ModelSettingsPropertyDescriptor(model, model.Settings, ModelSettingsPropertyAttributes);
                 filteredDescriptors.Add(settingsPropertyDescriptor);
