@@ -107,7 +107,7 @@ namespace Telerik.Data.Dsl
 			{
 				global::Microsoft.VisualStudio.Modeling.DomainClassXmlSerializer embeddingSerializer = directory.GetSerializer(embeddingElement.GetDomainClass().Id);
 				
-                return embeddingSerializer.GetMonikerQualifier(directory, embeddingElement);
+                return embeddingSerializer.CalculateQualifiedName(directory, embeddingElement);
             }
 
 			// Returned for an element that is not embedded in anything.
