@@ -445,6 +445,8 @@ namespace Telerik.Data.Dsl
 				return;
 			foreach (var item in items)
 			{
+				if (IsItemValidForDrop(item, domainModel.OpenAccessMetadata, diagram) == false)
+					continue;
 				if (MetadataWorker.IsMapped(item, domainModel.OpenAccessMetadata) == false)
 				{
 					// An unmapped table only gets a new persistent type here, and the loop then
