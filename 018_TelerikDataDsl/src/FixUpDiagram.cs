@@ -202,8 +202,8 @@ namespace Telerik.Data.Dsl
                         parent1 = parent1.ParentShape;
                     }
 
-                    // Throws if no diagram or swimlane was reached, because parent1 is then null.
-                    return ( (PresentationElement)parent1 ).ModelElement;
+                    // Returns null if no diagram or swimlane was reached, because parent1 is then null.
+                    return ( parent1 != null ) ? ( (PresentationElement)parent1 ).ModelElement : null;
                 }
             }
 			
