@@ -68,6 +68,17 @@ namespace Telerik.Data.Dsl
             return key.Equals(entry.Key);
         }
 
+        public override bool Equals(object obj)
+        {
+            DomainDictionaryEntry<V> other = obj as DomainDictionaryEntry<V>;
+            return other != null && this.Equals(other);
+        }
+
+        public override int GetHashCode()
+        {
+            return key == null ? 0 : key.GetHashCode();
+        }
+
         public MonikerKey Key
         {
             [DebuggerStepThrough]
