@@ -601,7 +601,7 @@ namespace Telerik.Data.Dsl
 			if (modelElement != null)
 			{
 				DomainClassXmlSerializer domainClassXmlSerializer = directory.GetSerializer(modelElement.GetDomainClass().Id);
-				return domainClassXmlSerializer.GetMonikerQualifier(directory, modelElement);
+				return domainClassXmlSerializer.CalculateQualifiedName(directory, modelElement);
 			}
 			return string.Empty;
 		}
