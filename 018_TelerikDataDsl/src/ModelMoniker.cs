@@ -172,9 +172,10 @@ namespace Telerik.Data.Dsl
                     resolved = false;
                 }
             }
-            finally
+            catch
             {
                 this.resolved = false;
+                throw;
             }
         }
 
