@@ -112,9 +112,9 @@ namespace Telerik.Data.Dsl
 
         public override int GetHashCode()
         {
-            // A nameless key contributes 0 for its name. Example: hashes 12, 10 and 3 combine to
+            // Every key contributes its stored name hash, even a nameless one. Example: hashes 12, 10 and 3 combine to
             // 12 ^ 10 ^ 3 = 5.
-            int hashCodeForName = this.MonikerName == null ? 0 : this.monikerNameHash;
+            int hashCodeForName = this.monikerNameHash;
             int hashCodeForDomainElement = this.domainElementHash;
             int hashCodeForMetaItem = this.metaItemHash;
             return hashCodeForName ^ hashCodeForDomainElement ^ hashCodeForMetaItem;
