@@ -15,10 +15,11 @@ namespace Telerik.Data.Dsl {
 		/// </summary>
 		private static string[] hiddenProperties = new string[] { "Nullable"};
 		/// <summary>
-		/// Built on first use and then reused for every later call, so it keeps the descriptors of
-		/// the first association's target even when the converter serves another context.
+		/// Built on first use and reused while the target navigational property stays the same;
+		/// it is rebuilt when another target is served.
 		/// </summary>
 		private global::System.ComponentModel.PropertyDescriptorCollection filteredCollection;
+		private object filteredTarget;
 		public override bool CanConvertTo(global::System.ComponentModel.ITypeDescriptorContext context, global::System.Type destinationType) {
 			return destinationType == typeof(global::System.String) || base.CanConvertTo(context, destinationType);
 		}
@@ -41,10 +42,11 @@ namespace Telerik.Data.Dsl {
 		}
 		/// <summary>
 		/// Only descriptors of the target navigational property are gathered, and they are read
-		/// once, when the cache is empty.
+		/// again whenever the cache is empty or the target differs from the cached one.
 		/// </summary>
 		private global::System.ComponentModel.PropertyDescriptorCollection GetFilteredCollection(Association association) {
-			if (filteredCollection == null) {
+			if (filteredCollection == null || !object.ReferenceEquals(filteredTarget, association.TargetNavigationalProperty)) {
+				filteredTarget = association.TargetNavigationalProperty;
 				filteredCollection = new global::System.ComponentModel.PropertyDescriptorCollection(null);
 				foreach (System.ComponentModel.PropertyDescriptor property in global::System.ComponentModel.TypeDescriptor.GetProperties(association.TargetNavigationalProperty)) {
 					// Case-sensitive match, so a descriptor named "nullable" in lower case would
