@@ -23,7 +23,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             : base(context, fullPath)
         {
             // A missing file leaves document and connections null; Update returns early in that
-            // case, but GetItemsForUpdate reads the document unconditionally.
+            // case, and GetItemsForUpdate adds no connections or backend item.
             if (File.Exists(this.FullPath))
             {
                 document = new XmlDocument();
@@ -52,7 +52,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             }
 
             // Only the first backend configuration in the file is migrated.
-            XmlNode backendNode = document.SelectSingleNode(backendNodeXPath, UpdateContext.ConfigFileManager);
+            XmlNode backendNode = document == null ? null : document.SelectSingleNode(backendNodeXPath, UpdateContext.ConfigFileManager);
             if (backendNode != null)
             {
                 BackendConfigItem backend = new BackendConfigItem(UpdateContext, backendNode);
