@@ -196,9 +196,11 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             backendProps.Add("retryIntervalMs", b => b.ConnectionPool.Integrated.ConnectRetryIntervalMSec = GetBackendItemValue<int>("retryIntervalMs"));
             backendProps.Add("initSql", b =>
             {
-                // Concat returns a new sequence that is discarded here, so this entry does not
-                // change InitSQL.
-                b.ConnectionPool.InitSQL.Concat(GetBackendItemValue<string>("initSql").Split(new char[] { ',' }));
+                // Each comma-separated statement is appended to InitSQL.
+                foreach (string sql in GetBackendItemValue<string>("initSql").Split(new char[] { ',' }))
+                {
+                    b.ConnectionPool.InitSQL.Add(sql);
+                }
             }
                 );
             backendProps.Add("lockSqlSuffix", b => b.Runtime.LockSqlSuffix = GetBackendItemValue<string>("lockSqlSuffix"));
