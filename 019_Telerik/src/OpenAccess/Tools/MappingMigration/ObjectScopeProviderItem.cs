@@ -41,7 +41,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			if (IsVbNetProject(updateContext.UpdatedProject.Project))
 			{
 				string rootNamespace = DteHelper2.GetProjectRootNamespace(updateContext.UpdatedProject.Project);
-				if (!String.IsNullOrEmpty(rootNamespace) && contextName.StartsWith(rootNamespace))
+				if (!String.IsNullOrEmpty(rootNamespace) && contextName.StartsWith(rootNamespace + "."))
 				{
 					// VB context names are made relative to the root namespace. For example, root
 					// "App" and "App.Ctx" give "Ctx". The +1 skips the dot.
@@ -102,10 +102,11 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			template = template.Replace(ConnectionIdToken, connectionStringId);
 
 			// Opened with append false, so the existing file is overwritten entirely.
-			StreamWriter writer = new StreamWriter(FullPath, false);
+			StreamWriter writer = null;
 
 			try
 			{
+				writer = new StreamWriter(FullPath, false);
 				writer.Write(template);
 				LogEvent(EventType.Info, FullPath, String.Format("Editing the {0} class", FileName));
 			}
@@ -115,8 +116,11 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			}
 			finally
 			{
-				writer.Close();
-				writer.Dispose();
+				if (writer != null)
+				{
+					writer.Close();
+					writer.Dispose();
+				}
 			}
 			base.Update();
 		}
