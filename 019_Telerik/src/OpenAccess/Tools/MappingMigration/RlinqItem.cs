@@ -38,7 +38,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			DomainModel domainModel = null;
 			try
 			{
-				// The model is built and saved inside one store transaction.
+				// The model is built inside one store transaction, which is committed before saving.
 				using (Transaction transaction = store.TransactionManager.BeginTransaction())
 				{
 					domainModel = new DomainModel(store);
@@ -56,6 +56,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 					domainModel.Bridge.ImportPersistentTypesToDomainModel(container);
 					domainModel.EnsureDomainContext();
 					domainModel.UpdateDomainContext();
+					transaction.Commit();
 					EntityDiagramsSerializationHelper.Instance.SaveModel(domainModel, FullPath);
 				}
 
