@@ -1037,10 +1037,16 @@ namespace Telerik.VS.Data.Design.CommonHelpers
 			{
 				if (project.ProjectItems != null)
 				{
-					// Each item of ProjectItems is cast straight to Project, so an ordinary file
-					// item here throws an invalid cast when enumeration reaches it.
-					foreach (EnvDTE.Project pjSub in project.ProjectItems)
+					// Only items that wrap a project or whose object is a Project are returned;
+					// ordinary file items are skipped.
+					foreach (ProjectItem item in project.ProjectItems)
 					{
+						EnvDTE.Project pjSub = item.SubProject ?? item.Object as EnvDTE.Project;
+						if (pjSub == null)
+						{
+							continue;
+						}
+
 						yield return pjSub;
 
 						foreach (var result in this.GetSubprojects(pjSub))
