@@ -38,8 +38,11 @@ namespace Telerik.VS.Data.Design.CommonHelpers
                         break;
                     }
                 }
+
+                bitmapGraphics.Dispose();
             }
 
+            bitmap.Dispose();
             return new SizeF(shiftedSize, stringSizef.Height);
         }
 
