@@ -233,7 +233,7 @@ namespace Telerik.VS.Data.Design
 		{
 			IList<EntityDesignerCollection> collections = docData.Collections;
 			// At most one collection is added, and only when none exist.
-			if (collections == null || collections.Count == 0)
+			if (collections != null && collections.Count == 0)
 			{
 				EntityDesignerCollection newCollection = CreateNewCollection(docData);
 				docData.Collections.Add(newCollection);
