@@ -90,8 +90,11 @@ namespace Telerik.VS.Data.Design
             Backend backendType = EnumerationHelper.GetEnumValue(backend, Backend.NONE);
             this.metadataContainer.BackendType = backendType;
             IDefaultSchemaMapper mapper = MappingHandler.GetDefaultSchemaMapper(backendType);
-            // Unlike UpdateDslModel, there is no null check here, so a backend without a schema
-            // mapper throws.
+            // A backend without a schema mapper gets no default mapping.
+            if (mapper == null)
+            {
+                return;
+            }
             ITypeResolver typeResolver = mapper.GetTypeResolver(this.metadataContainer); 
             INamingStrategy strategy = new DefaultNamingStrategy(this.modelSettings.NamingSettings);
             MetaWorkerContext context = new MetaWorkerContext(this.metadataContainer,
