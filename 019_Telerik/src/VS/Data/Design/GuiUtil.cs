@@ -168,7 +168,12 @@ namespace Telerik.VS.Data.Design
                 (uint)Marshal.SizeOf(shinfo),
                 Win32.SHGFI_ICON | Win32.SHGFI_SMALLICON);
 
-            Icon icon = Icon.FromHandle(shinfo.hIcon);
+            if (shinfo.hIcon == IntPtr.Zero)
+                return myImageList;
+
+            Icon icon = (Icon)Icon.FromHandle(shinfo.hIcon).Clone();
+
+            NativeMethods.DestroyIcon(shinfo.hIcon);
 
             myImageList.Images.Add(icon);
 
