@@ -36,9 +36,12 @@ namespace Telerik.VS.Data.Design
             {
                 webProjectName = replacementsDictionary[SafeProjectName];
                 // Strips the five characters of the last "Model" in the safe project name, e.g.
-                // "ShopModel" gives "Shop". If the name has no "Model", LastIndexOf returns -1 and
-                // Remove throws.
-                webProjectName = webProjectName.Remove(webProjectName.LastIndexOf("Model"), 5);
+                // "ShopModel" gives "Shop". If the name has no "Model", it is kept as is.
+                int modelIndex = webProjectName.LastIndexOf("Model");
+                if (modelIndex >= 0)
+                {
+                    webProjectName = webProjectName.Remove(modelIndex, 5);
+                }
             }
             if (replacementsDictionary.ContainsKey(DestinationDirectory))
             {
