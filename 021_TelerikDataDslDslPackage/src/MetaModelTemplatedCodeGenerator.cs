@@ -97,7 +97,7 @@ namespace Telerik.Data.Dsl.DslPackage
                     }
                     else
                     {
-                        templatePath = thisProjectItem.get_FileNames(0);
+                        templatePath = Path.GetDirectoryName(thisProjectItem.get_FileNames(0));
                     }
 
                     inputFileContent = this.PreProccessTemplateContent(inputFileName, inputFileContent, templatePath);
