@@ -417,9 +417,9 @@ namespace Telerik.OpenAccess.DSW
             // PersistentType is null.
             this.validationErrors.Clear();
             this.Generate = true;
-            this.update = true;
-            this.delete = true;
-            this.insert = true;
+            this.update = this.UpdateEnabled;
+            this.delete = this.DeleteEnabled;
+            this.insert = this.InsertEnabled;
             this.OnPropertyChanged("Insert");
             this.OnPropertyChanged("Update");
             this.OnPropertyChanged("Delete");
