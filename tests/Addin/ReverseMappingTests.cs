@@ -98,6 +98,22 @@ namespace Tests.Addin
             Assert.Equal("CategoryID", config.SelectSingleNode("//class[@name='Product']/field[@name='category']/extension[@key='jdbc-ref' and @value='categoryID']/extension/extension[@key='jdbc-column-name']/@value").Value);
         }
 
+        [Fact]
+        public void TablesLeftUnmappedInTheSavedOptionsStayUnmappedWhenTheOptionsAreLoadedAgain()
+        {
+            // The options the main form saves in reversemapping.config, with tables not reverse mapped.
+            FileInfo file = new FileInfo(Path.Combine(Path.GetTempPath(), "reversemapping-" + Guid.NewGuid().ToString("N") + ".config"));
+            TeldaTor.DataObjects.tools.workbench.classgeneration.Settings saved = new TeldaTor.DataObjects.tools.workbench.classgeneration.Settings();
+            saved.mapTables = false;
+            TeldaTor.DataObjects.tools.workbench.classgeneration.SettingsHelper.saveSettings(file, saved);
+
+            // The next run loads them into its settings as the model loader does.
+            TeldaTor.DataObjects.tools.workbench.classgeneration.Settings loaded = new TeldaTor.DataObjects.tools.workbench.classgeneration.Settings();
+            loaded.CopyTo(TeldaTor.DataObjects.tools.workbench.classgeneration.SettingsHelper.parse(file));
+
+            Assert.False(loaded.mapTables);
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
