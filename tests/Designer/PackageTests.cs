@@ -94,6 +94,29 @@ namespace Tests.Designer
         }
 
         [Fact]
+        public void InheritanceLinksTwoInterfacesAddedByThePackagesCommandSet()
+        {
+            string file = CopyShopModel();
+            Dte dte = new Dte(Path.GetTempPath());
+            IVsPackage package = LoadPackage(dte);
+            DiagramDocView docView = Open(dte, file);
+            CommandID addInterface = (CommandID)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("AddInterfaceCommandId").GetValue(null);
+            MenuCommand command = ((IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService))).FindCommand(addInterface);
+            command.Invoke();
+            command.Invoke();
+            Interface[] interfaces = ((DomainModel)docView.DocData.RootElement).Types.OfType<Interface>().ToArray();
+            Assert.Equal(2, interfaces.Length);
+
+            using (Microsoft.VisualStudio.Modeling.Transaction transaction = docView.DocData.Store.TransactionManager.BeginTransaction("inherit"))
+            {
+                ConnectGeneralization.Connect(interfaces[0], interfaces[1]);
+                transaction.Commit();
+            }
+
+            Assert.Same(interfaces[0], Inheritance.GetLinkToBaseType(interfaces[1]).BaseType);
+        }
+
+        [Fact]
         public void ValidateCommandPrintsTheModelsErrorsFromTheErrorList()
         {
             // The sample's classes have no identity members.
