@@ -121,6 +121,28 @@ namespace Tests.Extensibility
         }
 
         [Fact]
+        public void NextOnTheFirstStepOfASlotOfMultipleStepsShowsTheSecondStepOfThatSlot()
+        {
+            string folder = Samples.CopyOfShop();
+            Step first = new Step(1, true);
+            Step second = new Step(2, true);
+            Step after = new Step(0, true);
+            DswWorkflowHost host = Host(folder);
+            using (InteractiveWorkflow workflow = Workflow(Slot(AddInMultiplicity.Multiple, second, first), Slot(AddInMultiplicity.Single, after)))
+            {
+                workflow.Run(host, new FinishEngine());
+                Assert.Same(first, host.CurrentView);
+
+                host.Next();
+                RunDispatcher(() => host.CurrentView != first, 5000);
+                Assert.Equal(1, first.Finishes);
+                Assert.Same(second, host.CurrentView);
+                Assert.True(host.CanNavigateForward);
+            }
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void SolutionModelIsBuiltFromTheSolutionAndAnAddedFileIsSavedToTheProject()
         {
             string folder = Samples.CopyOfShop();
