@@ -12,6 +12,9 @@ namespace Tests.Addin
         private const string InstallKey = @"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0";
         private const string ProgIdKey = @"HKEY_CLASSES_ROOT\OpenAccessAddin80\CLSID";
         private const string AddinGuid = "{0A8083C0-70CB-44E3-AF55-04CFCA5341B5}";
+        private const string VisualStudioKey = @"HKEY_LOCAL_MACHINE\Software\Microsoft\VisualStudio\12.0";
+        private const string MenusKey = VisualStudioKey + @"\Menus";
+        private const string CommonPackageGuid = "{d4f5086c-54b9-4b07-bd22-af72d5b9228f}";
 
         [Fact]
         public void InstallWritesTheAddinFilesAndTheComRegistrationAndUninstallRemovesTheRegistration()
@@ -45,6 +48,46 @@ namespace Tests.Addin
             }
             finally
             {
+                if (installed != null)
+                    Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
+            }
+        }
+
+        [Fact]
+        public void UninstallKeepsAnotherPackagesEntryInVisualStudiosSharedMenusKey()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + @"\";
+            System.Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", dir + "registry");
+            Directory.CreateDirectory(dir + @"sdk\");
+            Directory.CreateDirectory(dir + @"bin\");
+            Directory.CreateDirectory(dir + @"AddIn");
+            Directory.CreateDirectory(dir + @"VisualStudio\Common7\IDE");
+            object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
+            object visualStudio = Registry.GetValue(VisualStudioKey, "InstallDir", null);
+            Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
+            Registry.SetValue(VisualStudioKey, "InstallDir", dir + @"VisualStudio\Common7\IDE\");
+            AddinMsiInstallerTask task = new AddinMsiInstallerTask();
+            task.Context = new InstallContext();
+            try
+            {
+                task.Install(new Hashtable());
+                Assert.Equal(", 1000, 1", Registry.GetValue(MenusKey, CommonPackageGuid, null));
+                // another product's package has its menus registered in the same key
+                Registry.SetValue(MenusKey, "{C0FFEE00-0000-4000-8000-000000000001}", ", 1000, 3");
+
+                task.Uninstall(new Hashtable());
+                Assert.Null(Registry.GetValue(MenusKey, CommonPackageGuid, null));
+                Assert.Equal(", 1000, 3", Registry.GetValue(MenusKey, "{C0FFEE00-0000-4000-8000-000000000001}", null));
+            }
+            finally
+            {
+                Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\VisualStudio\12.0\Menus", true)?.DeleteValue("{C0FFEE00-0000-4000-8000-000000000001}", false);
+                if (visualStudio != null)
+                    Registry.SetValue(VisualStudioKey, "InstallDir", visualStudio);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\VisualStudio\12.0", true)?.DeleteValue("InstallDir", false);
                 if (installed != null)
                     Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
                 else
