@@ -113,6 +113,23 @@ namespace Tests.CodeGeneration
             Assert.Empty(new CSharpCodeProvider().CompileAssemblyFromSource(new CompilerParameters(new[] { "System.Core.dll", typeof(OpenAccessContext).Assembly.Location }), code).Errors);
         }
 
+        [Fact]
+        public void TheDefaultTemplateWritesTheNewItemOfAModelFileThatNoProjectLists()
+        {
+            string folder = Samples.CopyOfShop();
+            // A copy of the model beside the project's, which the project does not list.
+            string rlinq = Path.Combine(folder, "Shop", "Copy.rlinq");
+            File.Copy(Path.Combine(folder, "Shop", "Shop.rlinq"), rlinq);
+            string template = File.ReadAllText("../../../../product/dsl2010/CodeGenerationTemplates/CSharp/DefaultTemplateCS.tt");
+            var host = new TextTemplatingHost((System.IServiceProvider)new Dte(folder).Proxy) { TemplateFile = rlinq };
+            host.CreateSession();
+            host.Session["newItemFullName"] = Path.Combine(folder, "Shop", "Copy.cs");
+            string code = new TemplatingEngine().ProcessTemplate(template.Replace("$ModelFile$", rlinq), host);
+
+            Assert.Contains("public partial class ShopModel : OpenAccessContext", code);
+            Assert.Equal(code, File.ReadAllText(Path.Combine(folder, "Shop", "Copy.cs")));
+        }
+
         private class LoadedPackage : IDataPackage
         {
             public IDslServiceLocator DslPackageServiceLocator { get { return null; } }
