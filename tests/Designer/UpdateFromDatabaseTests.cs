@@ -177,5 +177,26 @@ namespace Tests.Designer
                 MariaDb.Run("DROP DATABASE IF EXISTS `" + database + "`");
             }
         }
+
+        [Fact]
+        public void TheModelsConnectionIsFoundInAppConfigBehindAConnectionThatNamesNoProvider()
+        {
+            // The sample's App.config with a connection that names no provider (as machine.config's LocalSqlServer) before the model's.
+            string folder = Samples.CopyOfShop();
+            string config = Path.Combine(folder, "Shop", "App.config");
+            File.WriteAllText(config, File.ReadAllText(config).Replace("<connectionStrings>", "<connectionStrings>\n    <add name=\"LocalSqlServer\" connectionString=\"data source=.\\SQLEXPRESS;Integrated Security=SSPI\" />"));
+            Dte dte = new Dte(folder);
+            IVsPackage package = PackageTests.LoadPackage(dte);
+            Project project = dte.SolutionObject.ProjectList.First();
+            ModelSettings settings = new ModelSettings { AppConfigConnectionPropertyName = "ShopConnection" };
+            settings.BackendConfigurationSettings.BackendConfiguration.ProviderName = "Npgsql";
+
+            // What the update wizard asks before its pages: does the project's config hold the model's connection?
+            bool found = (bool)Tooling.GetType("Telerik.Data.Dsl.DslPackage.DomainModelHelper").GetMethod("ValidateConnectionSettings", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { settings, project, new ConnectionManager((IServiceProvider)package) });
+
+            Assert.True(found);
+            Assert.Equal("Host=localhost;Database=shop;Username=shop", settings.AppConfigConnectionString, ignoreCase: true);
+        }
     }
 }
