@@ -27,5 +27,24 @@ namespace Tests.DataServices
             Assert.False(entities[1].HasErrors);
             Assert.True(entities[1].Generate);
         }
+
+        [Fact]
+        public void AClassMappedToAViewGetsNoMethodsThatAlterDataOnceTheEngineHasValidatedIt()
+        {
+            var factory = Telerik.OpenAccess.Converters.Common.OpenAccessEntityFactory.Instance;
+            MetaPersistentType summary = factory.CreateMetaPersistentType("ProductSummary", "Shop", null);
+            MetaPrimitiveMember id = factory.CreateMetaPrimitiveMember("id", "Id", factory.CreateMetaPrimitiveType(typeof(int)));
+            id.IsIdentity = true;
+            summary.Members.Add(id);
+            summary.Table = new Telerik.OpenAccess.Metadata.Relational.MetaView { Name = "ProductSummary" };
+            var entity = new Entity(summary, new List<Property>());
+
+            // As the service page validates its entities before it generates.
+            new Astoria1ServiceGenerationEngine().ValidateEntities(new[] { entity });
+
+            Assert.False(entity.HasErrors);
+            Assert.True(entity.Generate);
+            Assert.Equal(new[] { false, false, false }, new[] { entity.Insert, entity.Update, entity.Delete });
+        }
     }
 }
