@@ -50,5 +50,17 @@ namespace Tests.Converters
             view.Filter();
             Assert.False(model.SelectDeselectAllFlag);
         }
+
+        [Fact]
+        public void AFolderChosenBeforeTheDbmlIsPickedIsKept()
+        {
+            var model = new SettingsViewModel(new FilteredGridView());
+            model.DestinationPath = @"C:\Proj\Model";
+
+            model.SelectedFileForConversion = new L2SUpdateItem { FullPath = @"C:\Proj\Data\Northwind.dbml", FileName = "Northwind.dbml" };
+
+            Assert.Equal(@"C:\Proj\Model", model.DestinationPath);
+            Assert.Equal("Northwind", model.RlinqFileName);
+        }
     }
 }

@@ -156,6 +156,20 @@ namespace Tests.Profiler
         }
 
         [Fact]
+        public void AnAlertOnALinqEventListsTheSqlEventsThatItIssued()
+        {
+            UseSettings(null, WithRules(Rule("RuntimeExceptionRule", 1, 1)), Path.Combine(NewFolder(), "profiler.config"));
+            var failed = new LinqEventEntry { ErrorMessage = "failed" };
+            SqlEventEntry select = Sql("SELECT 1");
+            failed.SqlEvents.Add(select);
+
+            IEventAlert alert = new RuntimeExceptionRule().AnalyzeLinqEvent(failed);
+
+            Assert.Same(select, Assert.Single(alert.SqlEvents));
+            Assert.Same(select, Assert.Single(failed.SqlEvents));
+        }
+
+        [Fact]
         public void RulesWithoutSettingsStayDisabled()
         {
             UseSettings(null, new ProfilerConfiguration(), Path.Combine(NewFolder(), "profiler.config"));
