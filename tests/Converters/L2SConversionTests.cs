@@ -3,11 +3,14 @@ using System.Data.Linq;
 using System.Data.Linq.Mapping;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Microsoft.VisualStudio.Modeling;
 using Microsoft.VisualStudio.Modeling.Diagrams;
 using Telerik.Data.Dsl;
 using Telerik.OpenAccess.Converters.Common;
 using Telerik.OpenAccess.L2SConverter.Engine;
+using Telerik.OpenAccess.L2SConverter.UI;
+using Telerik.OpenAccess.L2SConverter.UI.ViewModels;
 using Telerik.OpenAccess.Metadata;
 using VisualStudioStandIn;
 using Xunit;
@@ -87,6 +90,27 @@ namespace Tests.Converters
             Assert.Equal("Category", toCategory.Association.Target.Name);
             Assert.Equal("Products", toCategory.GetOppositeMember().PropertyName);
             Assert.Equal("CategoryId", Assert.Single(toCategory.Association.GetSourceRelationalKeys()).Name);
+        }
+
+        [Fact]
+        public void OnlyTheDbmlsTableWithoutAPrimaryKeyIsOfferedAsAView()
+        {
+            // the rows of the wizard's Select Views list, built from the .dbml (a keyless table added to the two keyed ones)
+            string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".dbml");
+            File.WriteAllText(file, Dbml.Replace("</Database>", @"  <Table Name=""dbo.ProductTotals"" Member=""ProductTotals"">
+    <Type Name=""ProductTotal"">
+      <Column Name=""Total"" Type=""System.Int32"" DbType=""Int NOT NULL"" CanBeNull=""false"" />
+    </Type>
+  </Table>
+</Database>"));
+            var builder = new L2SWizardSettingsBuilder(null, null);
+
+            var rows = (List<SchemaViewEntity>)typeof(L2SWizardSettingsBuilder).GetMethod("BuildSchemaViews", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(builder, new object[] { file, Telerik.OpenAccess.L2SConverter.Engine.Dbml.DbmlMetadataWorker.TryLoadDbml(file) });
+
+            Assert.Equal(new[] { "dbo.Category", "dbo.Product", "dbo.ProductTotals" }, rows.Select(r => r.Name).OrderBy(n => n));
+            Assert.Equal(new[] { "dbo.ProductTotals" }, rows.Where(r => r.IsView).Select(r => r.Name));
+            File.Delete(file);
         }
 
         [Fact]
