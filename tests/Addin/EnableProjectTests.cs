@@ -5,6 +5,8 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using EnvDTE;
+using Microsoft.VisualStudio.Data.Framework;
+using Microsoft.VisualStudio.Data.Services;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 using Xunit;
@@ -73,6 +75,76 @@ namespace Tests.Addin
             string project = File.ReadAllText(projectFile);
             Assert.Contains("OpenAccess_ConfigFile=\"App.config\"", project);
             Assert.Contains("OpenAccess_ConnectionId=\"ShopConnection\"", project);
+        }
+
+        [Fact]
+        public void EnablingWithAStandardConnectionStringAddsItBesideAnEntryThatNamesNoProvider()
+        {
+            string folder = Samples.CopyOfShop();
+            // A plain project whose App.config already holds a connection string without a provider
+            // name, and the old menu switched on for the solution.
+            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<(\\w+) Include=\"Shop.rlinq[^>]*>.*?</\\1>", "", RegexOptions.Singleline));
+            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"), "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <connectionStrings>\n" +
+                "    <add name=\"LegacyConnection\" connectionString=\"Server=localhost;Database=legacy\" />\n  </connectionStrings>\n</configuration>\n");
+            string solutionFile = Path.Combine(folder, "Shop.sln");
+            File.WriteAllText(solutionFile, File.ReadAllText(solutionFile).Replace("\nGlobal\n",
+                "\nGlobal\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\n"));
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
+            // The database's connection in Server Explorer.
+            ((IVsDataExplorerConnectionManager)dte.GetService(typeof(IVsDataExplorerConnectionManager))).AddConnection("ShopData", DataConnectionServices.MySqlConnectorProvider, MariaDb.ConnectionString("shop"), false);
+            dte.SolutionObject.Open(solutionFile);
+
+            // The modal wizard: standard connection strings chosen, Server Explorer's connection
+            // picked with its backend, the connection named, each page left by Next and the last by Finish; any other
+            // form shown (an error) is noted and dismissed.
+            List<string> others = new List<string>();
+            Form wizard = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null)
+                    return;
+                if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
+                {
+                    others.Add(form.Text);
+                    form.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                wizard = form;
+                TextBox connectionId = form.Controls.Find("textBoxConnectionId", true).OfType<TextBox>().FirstOrDefault(t => t.Visible);
+                if (connectionId != null)
+                {
+                    RadioButton standard = (RadioButton)form.Controls.Find("radioButtonConnectionStrings", true)[0];
+                    if (!standard.Checked)
+                        standard.PerformClick();
+                    ComboBox connections = (ComboBox)form.Controls.Find("dataSourceComboBox", true)[0];
+                    if (connections.SelectedIndex < 0 && connections.Items.Count > 0)
+                        connections.SelectedIndex = 0;
+                    ComboBox backend = (ComboBox)form.Controls.Find("comboBoxDBBackend", true)[0];
+                    backend.SelectedIndex = backend.Items.IndexOf("MySql");
+                    connectionId.Text = "ShopConnection";
+                }
+                Button[] buttons = All(form).OfType<Button>().ToArray();
+                Button next = buttons.First(b => b.Text == "&Next >");
+                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Enable_Project_to_use_ORM", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            dte.SolutionObject.SaveAll();
+            timer.Dispose();
+            start.Dispose();
+
+            Assert.Empty(others);
+            string config = File.ReadAllText(Path.Combine(folder, "Shop", "App.config"));
+            Assert.Contains("<add name=\"ShopConnection\"", config);
+            Assert.Contains("providerName=\"MySqlConnector\"", config);
+            Assert.Contains("<add name=\"LegacyConnection\"", config);
+            Assert.DoesNotContain("providerName=\"\"", config);
         }
 
         [Fact]
