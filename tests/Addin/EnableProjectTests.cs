@@ -29,23 +29,9 @@ namespace Tests.Addin
             Dte dte = start.Dte;
             dte.SolutionObject.Open(solutionFile);
 
-            // The wizard is modal: Config is ticked, the connection named, each page left by Next and
-            // the last by Finish; any other form shown (an error) is noted and dismissed.
-            List<string> others = new List<string>();
-            Form wizard = null;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
+            // Config is ticked and the connection named on the wizard's pages.
+            List<string> others = RunEnableProjectWizard(start, form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
-                if (form == null)
-                    return;
-                if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
-                {
-                    others.Add(form.Text);
-                    form.DialogResult = DialogResult.Cancel;
-                    return;
-                }
-                wizard = form;
                 foreach (CheckBox config in All(form).OfType<CheckBox>().Where(c => c.Text == "Config" && c.Visible))
                     config.Checked = true;
                 TextBox connectionId = form.Controls.Find("textBoxConnectionId", true).OfType<TextBox>().FirstOrDefault(t => t.Visible);
@@ -54,17 +40,7 @@ namespace Tests.Addin
                     connectionId.Text = "ShopConnection";
                     form.Controls.Find("textBoxDataBaseName", true)[0].Text = "shop";
                 }
-                Button[] buttons = All(form).OfType<Button>().ToArray();
-                Button next = buttons.First(b => b.Text == "&Next >");
-                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
-            };
-            timer.Start();
-            object varIn = null, varOut = null;
-            bool handled = false;
-            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Enable_Project_to_use_ORM", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            // Visual Studio's Save All, as closing the solution with a yes does.
-            dte.SolutionObject.SaveAll();
-            timer.Dispose();
+            });
             start.Dispose();
 
             Assert.Empty(others);
@@ -96,24 +72,10 @@ namespace Tests.Addin
             ((IVsDataExplorerConnectionManager)dte.GetService(typeof(IVsDataExplorerConnectionManager))).AddConnection("ShopData", DataConnectionServices.MySqlConnectorProvider, MariaDb.ConnectionString("shop"), false);
             dte.SolutionObject.Open(solutionFile);
 
-            // The modal wizard: standard connection strings chosen, Server Explorer's connection
-            // picked with its backend, the connection named, each page left by Next and the last by Finish; any other
-            // form shown (an error) is noted and dismissed.
-            List<string> others = new List<string>();
-            Form wizard = null;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
+            // Standard connection strings chosen, Server Explorer's connection picked with its backend
+            // and the connection named on the wizard's pages.
+            List<string> others = RunEnableProjectWizard(start, form =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
-                if (form == null)
-                    return;
-                if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
-                {
-                    others.Add(form.Text);
-                    form.DialogResult = DialogResult.Cancel;
-                    return;
-                }
-                wizard = form;
                 TextBox connectionId = form.Controls.Find("textBoxConnectionId", true).OfType<TextBox>().FirstOrDefault(t => t.Visible);
                 if (connectionId != null)
                 {
@@ -127,16 +89,7 @@ namespace Tests.Addin
                     backend.SelectedIndex = backend.Items.IndexOf("MySql");
                     connectionId.Text = "ShopConnection";
                 }
-                Button[] buttons = All(form).OfType<Button>().ToArray();
-                Button next = buttons.First(b => b.Text == "&Next >");
-                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
-            };
-            timer.Start();
-            object varIn = null, varOut = null;
-            bool handled = false;
-            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Enable_Project_to_use_ORM", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            dte.SolutionObject.SaveAll();
-            timer.Dispose();
+            });
             start.Dispose();
 
             Assert.Empty(others);
@@ -198,6 +151,42 @@ namespace Tests.Addin
             // The wizard builds the project.
             System.Type helper = System.Reflection.Assembly.Load(File.ReadAllBytes(Path.Combine(folder, "Shop", "bin", "Debug", "Shop.dll"))).GetType("Shop.ShedContainer");
             Assert.True(typeof(Telerik.OpenAccess.Util.IObjectContainerProvider).IsAssignableFrom(helper));
+        }
+
+        /// <summary>
+        /// Runs the add-in's Enable Project command. Its wizard is modal: each page is filled by
+        /// fillPage and left by Next, the last by Finish; any other form shown (an error) is noted
+        /// and dismissed. Then Visual Studio's Save All, as closing the solution with a yes does.
+        /// </summary>
+        private static List<string> RunEnableProjectWizard(NewStart start, Action<Form> fillPage)
+        {
+            List<string> others = new List<string>();
+            Form wizard = null;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                if (form == null)
+                    return;
+                if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
+                {
+                    others.Add(form.Text);
+                    form.DialogResult = DialogResult.Cancel;
+                    return;
+                }
+                wizard = form;
+                fillPage(form);
+                Button[] buttons = All(form).OfType<Button>().ToArray();
+                Button next = buttons.First(b => b.Text == "&Next >");
+                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Enable_Project_to_use_ORM", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            start.Dte.SolutionObject.SaveAll();
+            timer.Dispose();
+            return others;
         }
 
         private static IEnumerable<Control> All(Control parent)
