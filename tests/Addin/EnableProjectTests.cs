@@ -155,8 +155,8 @@ namespace Tests.Addin
 
         /// <summary>
         /// Runs the add-in's Enable Project command. Its wizard is modal: each page is filled by
-        /// fillPage and left by Next, the last by Finish; any other form shown (an error) is noted
-        /// and dismissed. Then Visual Studio's Save All, as closing the solution with a yes does.
+        /// fillPage and left by Next, the last by Finish; any other modal form shown (an error) is
+        /// noted and dismissed, while a tool window left open by an earlier command is not. Then Visual Studio's Save All, as closing the solution with a yes does.
         /// </summary>
         private static List<string> RunEnableProjectWizard(NewStart start, Action<Form> fillPage)
         {
@@ -165,7 +165,7 @@ namespace Tests.Addin
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (sender, e) =>
             {
-                Form form = Application.OpenForms.Cast<Form>().LastOrDefault();
+                Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal);
                 if (form == null)
                     return;
                 if (wizard != null && form != wizard || wizard == null && !form.Text.Contains("Enable Project Wizard"))
