@@ -693,9 +693,14 @@ namespace Telerik.OpenAccess.DSW
                 // With no subscriber the confirmation returns null, and the existing file is then
                 // kept unchanged, so nothing is replaced without an explicit answer.
                 var e = this.OnReplaceFileConfirmation(alreadyExistingFile.FullPath, parentItem.Name);
-                if (e == null || e.GenerationCancelled)
+                if (e == null)
                 {
                     return alreadyExistingFile;
+                }
+
+                if (e.GenerationCancelled)
+                {
+                    return null;
                 }
 
                 // If neither cancelled nor confirmed, the existing file is returned untouched;
@@ -732,9 +737,14 @@ namespace Telerik.OpenAccess.DSW
             if (alreadyExistingFile != null)
             {
                 var e = this.OnReplaceFileConfirmation(alreadyExistingFile.FullPath, project.Name);
-                if (e == null || e.GenerationCancelled)
+                if (e == null)
                 {
                     return alreadyExistingFile;
+                }
+
+                if (e.GenerationCancelled)
+                {
+                    return null;
                 }
 
                 if (e.ReplaceConfirmed)
