@@ -242,11 +242,12 @@ namespace Telerik.OpenAccess.DSW
         /// </summary>
         protected virtual void updateItemsWorker_DoWork(object sender, DoWorkEventArgs e)
         {
+            var worker = sender as IBackgroundWorkerWrapper ?? updateItemsWorker;
             var solution = e.Argument as ISolution;
             if (solution == null)
                 return;
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -257,7 +258,7 @@ namespace Telerik.OpenAccess.DSW
             var solutionItem = solution.ToItem();
             AttachEvent(solutionItem);
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -265,9 +266,9 @@ namespace Telerik.OpenAccess.DSW
 
             // The search text and flag are captured once into FilterSettings, so the whole tree is
             // filtered with one consistent set of values.
-            PopulateSolutionItems(e, solutionItem, solution.SolutionItems, new FilterSettings { SearchString = SearchString, ShowOnlyChangedItems = ShowOnlyChangedItems });
+            PopulateSolutionItems(e, worker, solutionItem, solution.SolutionItems, new FilterSettings { SearchString = SearchString, ShowOnlyChangedItems = ShowOnlyChangedItems });
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -278,7 +279,7 @@ namespace Telerik.OpenAccess.DSW
             if (solutionItem.Items.Count > 0)
                 solutionItems.Add(solutionItem);
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -305,12 +306,12 @@ namespace Telerik.OpenAccess.DSW
         /// Walks solution folders and projects recursively; a folder or project is added only if it
         /// ends up with at least one child, so filtering prunes empty branches.
         /// </summary>
-        protected virtual void PopulateSolutionItems(DoWorkEventArgs e, Item parentItem, IEnumerable<ISolutionItem> solutionItems, FilterSettings settings)
+        protected virtual void PopulateSolutionItems(DoWorkEventArgs e, IBackgroundWorkerWrapper worker, Item parentItem, IEnumerable<ISolutionItem> solutionItems, FilterSettings settings)
         {
             if (solutionItems == null)
                 return;
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -318,7 +319,7 @@ namespace Telerik.OpenAccess.DSW
 
             foreach (var solutionItem in solutionItems)
             {
-                if (updateItemsWorker.CancellationPending)
+                if (worker.CancellationPending)
                 {
                     e.Cancel = true;
                     return;
@@ -329,7 +330,7 @@ namespace Telerik.OpenAccess.DSW
                     var viewItem = solutionItem.ToItem();
                     AttachEvent(viewItem);
 
-                    if (updateItemsWorker.CancellationPending)
+                    if (worker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
@@ -345,7 +346,7 @@ namespace Telerik.OpenAccess.DSW
 
                         foreach (var projectReference in project.ProjectReferences)
                         {
-                            if (updateItemsWorker.CancellationPending)
+                            if (worker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
@@ -359,7 +360,7 @@ namespace Telerik.OpenAccess.DSW
                             }
                         }
 
-                        if (updateItemsWorker.CancellationPending)
+                        if (worker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
@@ -368,13 +369,13 @@ namespace Telerik.OpenAccess.DSW
                         if (references.Items.Count > 0)
                             viewItem.Items.Add(references);
 
-                        if (updateItemsWorker.CancellationPending)
+                        if (worker.CancellationPending)
                         {
                             e.Cancel = true;
                             return;
                         }
 
-                        PopulateProjectItems(e, viewItem, project.ProjectItems, settings);
+                        PopulateProjectItems(e, worker, viewItem, project.ProjectItems, settings);
 
                         if (viewItem.Items.Count > 0)
                             parentItem.Items.Add(viewItem);
@@ -384,21 +385,21 @@ namespace Telerik.OpenAccess.DSW
                         var itemFolder = solutionItem as ISolutionDirectory;
                         if (itemFolder != null)
                         {
-                            if (updateItemsWorker.CancellationPending)
+                            if (worker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
                             }
 
-                            PopulateSolutionItems(e, viewItem, itemFolder.SolutionItems, settings);
+                            PopulateSolutionItems(e, worker, viewItem, itemFolder.SolutionItems, settings);
 
-                            if (updateItemsWorker.CancellationPending)
+                            if (worker.CancellationPending)
                             {
                                 e.Cancel = true;
                                 return;
                             }
 
-                            PopulateProjectItems(e, viewItem, itemFolder.ProjectFiles, settings);
+                            PopulateProjectItems(e, worker, viewItem, itemFolder.ProjectFiles, settings);
 
                             if (viewItem.Items.Count > 0)
                                 parentItem.Items.Add(viewItem);
@@ -412,12 +413,12 @@ namespace Telerik.OpenAccess.DSW
         /// A project item is kept if it matches the filter itself or if any of its descendants
         /// does, so parents of matching files stay visible.
         /// </summary>
-        protected virtual void PopulateProjectItems(DoWorkEventArgs e, Item parentItem, IEnumerable<IProjectItem> projectItems, FilterSettings settings)
+        protected virtual void PopulateProjectItems(DoWorkEventArgs e, IBackgroundWorkerWrapper worker, Item parentItem, IEnumerable<IProjectItem> projectItems, FilterSettings settings)
         {
             if (projectItems == null)
                 return;
 
-            if (updateItemsWorker.CancellationPending)
+            if (worker.CancellationPending)
             {
                 e.Cancel = true;
                 return;
@@ -425,7 +426,7 @@ namespace Telerik.OpenAccess.DSW
 
             foreach (var projectItem in projectItems)
             {
-                if (updateItemsWorker.CancellationPending)
+                if (worker.CancellationPending)
                 {
                     e.Cancel = true;
                     return;
@@ -436,15 +437,15 @@ namespace Telerik.OpenAccess.DSW
                     var viewItem = projectItem.ToItem();
                     AttachEvent(viewItem);
 
-                    if (updateItemsWorker.CancellationPending)
+                    if (worker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
                     }
 
-                    PopulateProjectItems(e, viewItem, projectItem.ProjectItems, settings);
+                    PopulateProjectItems(e, worker, viewItem, projectItem.ProjectItems, settings);
 
-                    if (updateItemsWorker.CancellationPending)
+                    if (worker.CancellationPending)
                     {
                         e.Cancel = true;
                         return;
