@@ -210,6 +210,11 @@ namespace Telerik.OpenAccess.EFConverter.Engine.Edmx.CSMapping
                 (string)entitySetMappingElement.Attribute("Name"),
                 CreateEntityTypeMappings(entitySetMappingElement.Elements(this.csDefaultNamespace + "EntityTypeMapping")));
 
+            entitySetMapping.EntityTypeMappings.ForEach(t =>
+            {
+                t.Parent = entitySetMapping;
+            });
+
             return entitySetMapping;
         }
 
