@@ -81,7 +81,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as AssemblyDirective);
+            return this.Equals(objectInstance as AssemblyDirective);
         }
 
         #endregion
