@@ -79,7 +79,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as ConfigReference);
+            return this.Equals(objectInstance as ConfigReference);
         }
         #endregion
 
