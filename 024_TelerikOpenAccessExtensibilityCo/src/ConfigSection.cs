@@ -107,7 +107,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as ConfigSection);
+            return this.Equals(objectInstance as ConfigSection);
         }
         #endregion
 
