@@ -75,7 +75,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as ExtensionParameter);
+            return this.Equals(objectInstance as ExtensionParameter);
         }
         #endregion
 
