@@ -71,26 +71,28 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
 
         /// <summary>
-        /// Each part is weighted into one number: 3.5 gives 3*1000 + 5*100 = 3500 and 4.0 gives
-        /// 4000, so 4.0 &gt; 3.5. IsClientProfile is not part of this number.
+        /// Parts are compared in order: Major, then Minor, Build and Revision, so 4.0 &gt; 3.5.
+        /// IsClientProfile is not part of this comparison.
         /// </summary>
         public static Boolean operator >(FrameworkVersion version1, FrameworkVersion version2)
         {
-            Int32 current = version1.Major * 1000 + version1.Minor * 100 + version1.Build * 10 + version1.Revision;
-            Int32 target = version2.Major * 1000 + version2.Minor * 100 + version2.Build * 10 + version2.Revision;
-            Boolean result = current > target;
+            Int32 current = version1.Major.CompareTo(version2.Major);
+            if (current == 0) current = version1.Minor.CompareTo(version2.Minor);
+            if (current == 0) current = version1.Build.CompareTo(version2.Build);
+            if (current == 0) current = version1.Revision.CompareTo(version2.Revision);
+            Boolean result = current > 0;
             return result;
         }
 
         public static Boolean operator >=(FrameworkVersion version1, FrameworkVersion version2)
         {
-            return version1 > version2 || version1 == version2;
+            return !(version1 < version2);
         }
 
         public static Boolean operator <(FrameworkVersion version1, FrameworkVersion version2)
         {
-            // Less-than means neither greater nor equal, so it uses the same weighted numbers.
-            return !(version1 > version2) && !(version1 == version2);
+            // Less-than is greater-than with the operands swapped, so it uses the same ordering.
+            return version2 > version1;
         }
 
         public static Boolean operator <=(FrameworkVersion version1, FrameworkVersion version2)
