@@ -203,7 +203,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as HttpHandler);
+            return this.Equals(objectInstance as HttpHandler);
         }
         #endregion
 
