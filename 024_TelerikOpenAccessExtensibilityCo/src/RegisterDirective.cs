@@ -127,7 +127,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as RegisterDirective);
+            return this.Equals(objectInstance as RegisterDirective);
         }
         #endregion
 
