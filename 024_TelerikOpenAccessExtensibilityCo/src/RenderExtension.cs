@@ -129,7 +129,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
 
         public override bool Equals(object objectInstance)
         {
-            return base.Equals(objectInstance as RenderExtension);
+            return this.Equals(objectInstance as RenderExtension);
         }
         #endregion
 
