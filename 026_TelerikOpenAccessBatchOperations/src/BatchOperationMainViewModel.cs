@@ -135,11 +135,15 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
             {
                 this.OnPropertyChanged("Title");
                 this.MetadataViewModel.CurrentDisplayMode = this.SearchViewModel.SearchDisplayMode;
-                // While a search is running the view is refreshed by its completion handler, so a
-                // new search is not started here.
+                // While a search is running a rerun is queued, so the completion handler refreshes
+                // the view for the new mode.
                 if (!this.backgroundWorker.IsBusy)
                 {
                     this.ExecuteSearchForOptions("PropertyOptions");
+                }
+                else
+                {
+                    this.RunWorkerAgain = true;
                 }
 
                 this.PopulateRefactoringActions();
@@ -252,7 +256,7 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
             var canExecuteOperation = true;
             var newResult = this.RunValidation(clonedContainer, true);
 
-            var resultAreAdded = this.CompareValidationResults(newResult, this.actualValidationResult);
+            var resultAreAdded = newResult != null && this.actualValidationResult != null && this.CompareValidationResults(newResult, this.actualValidationResult);
             if (resultAreAdded)
             {
                 if (this.showValidationResultAction != null)
