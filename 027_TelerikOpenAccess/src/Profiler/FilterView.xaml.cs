@@ -50,10 +50,10 @@ namespace Telerik.OpenAccess.Profiler
             CultureInfo c = new CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID);
             DateTimeFormatInfo f = new DateTimeFormatInfo();
             // A brand-new DateTimeFormatInfo carries invariant defaults, and only these two
-            // patterns are overridden. The ShortTimePattern "hh" is a 12-hour clock with no AM/PM
-            // marker.
+            // patterns are overridden. The ShortTimePattern "HH" is a 24-hour clock, so no AM/PM
+            // marker is needed.
             f.LongDatePattern = "dddd, MMMM dd, yyyy";
-            f.ShortTimePattern = "hh:mm:ss";
+            f.ShortTimePattern = "HH:mm:ss";
             c.DateTimeFormat = f;
 
             // picker comes from an as cast with no null check, so this throws if the handler is
