@@ -109,6 +109,12 @@ namespace Telerik.OpenAccess.Profiler
                     // StackTraceFrames is derived from the selected LINQ event, so it must be
                     // re-announced whenever that selection changes.
                     OnPropertyChanged(nameof(StackTraceFrames));
+                    // A SQL event picked under another LINQ event no longer applies; one of this
+                    // event's own, picked in its child grid, stays.
+                    if (selectedLinqEventEntry == null || !selectedLinqEventEntry.SqlEvents.Contains(selectedSqlEventEntry))
+                    {
+                        SelectedSqlEventEntry = null;
+                    }
                     // Selecting a LINQ event resets the SQL details to its first SQL event,
                     // replacing any SQL event chosen earlier.
                     linqDetailsViewModel.SetLinqEventEntry(selectedLinqEventEntry);
