@@ -560,8 +560,7 @@ namespace Telerik.OpenAccess.Profiler
                 return;
             }
 
-            // IsBusy is cleared only on success. If loading throws, it stays true after the error
-            // message is shown.
+            // IsBusy is cleared on success, and also after the error message if loading throws.
             this.IsBusy = true;
 
             // A folder source and an online source exclude each other. Setting one clears the
@@ -596,6 +595,7 @@ namespace Telerik.OpenAccess.Profiler
                 var exceptionMessage = string.Format("An exception of type {0} has occurred.", ex.GetType().ToString()); ;
                 var innerMessage = ErrorHelper.GetInnerExceptionMessage(ex);
                 ErrorHelper.ShowCustomMessage(exceptionMessage, innerMessage, this.View as Window);
+                this.IsBusy = false;
             }
         }
 
