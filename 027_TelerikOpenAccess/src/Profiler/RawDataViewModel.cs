@@ -53,7 +53,7 @@ namespace Telerik.OpenAccess.Profiler
                 Thread.Sleep(500);
             }
 
-            traceEvents = new RadObservableCollection<ITraceEvent>();
+            TraceEvents = new RadObservableCollection<ITraceEvent>();
             // The queue is copied under its own lock so the snapshot does not interleave with any
             // writer still holding that lock.
             lock (logEventAdapter.Queue) {
