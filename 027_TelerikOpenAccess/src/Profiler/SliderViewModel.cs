@@ -232,6 +232,7 @@ namespace Telerik.OpenAccess.Profiler
                 if (this.ZoomRangeStart != 0 && this.AbsoluteEndTime > this.ZoomRangeEndTime) {
                     var slideTimeSpan = this.AbsoluteEndTime - this.ZoomRangeEndTime;
                     this.ZoomRangeStartTime += slideTimeSpan;
+                    this.ZoomRangeStart = this.GetZoomPercentageFromTimestamp(this.ZoomRangeStartTime);
                 }
                 this.ZoomRangeEndTime = this.AbsoluteEndTime;
             }
