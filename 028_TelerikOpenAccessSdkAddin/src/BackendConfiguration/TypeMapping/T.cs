@@ -58,6 +58,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.BackendConfiguration.TypeMapping
         {
             isEditing = false;
             mdValue = null;
+            comboBox.Bounds = Rectangle.Empty;
             // Handlers are detached on every exit path. Edit attaches them again, so leaving them
             // attached would stack duplicate subscriptions.
             comboBox.SelectedIndexChanged -= new EventHandler(ComboBoxSelectedIndexChanged);
@@ -84,7 +85,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.BackendConfiguration.TypeMapping
                 // text in lower case instead of the literal word "Default".
                 if (comboBox.Text.ToUpper() == TypeMapping.DefaultValue.ToUpper())
                 {
-                    comboBox.Text = mdValue.getDefText().ToLower();  
+                    comboBox.Text = (mdValue.getDefText() ?? "").ToLower();  
                 }
                 mdValue.setText(comboBox.Text);  
                 SetColumnValueAtRow(dataSource, rowNum, mdValue);
@@ -145,7 +146,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.BackendConfiguration.TypeMapping
                 // rebuilt first so that the default text is sure to be an item that can be
                 // selected.
                 PopulateComboBox();
-                comboBox.SelectedItem = mdValue.getDefText().ToLower();  
+                comboBox.SelectedItem = (mdValue.getDefText() ?? "").ToLower();  
             }
 
             base.ColumnStartedEditing(comboBox);
