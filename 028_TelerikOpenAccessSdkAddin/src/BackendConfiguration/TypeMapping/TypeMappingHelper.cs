@@ -131,7 +131,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.BackendConfiguration.TypeMapping
 						i++;
 						if (endClsName < 0)
 						{
-							namespaces[i] = className;
+							int closeIndx = className.IndexOf(']');
+							namespaces[i] = closeIndx < 0 ? className : className.Substring(0, closeIndx);
 						}
 						else
 						{
