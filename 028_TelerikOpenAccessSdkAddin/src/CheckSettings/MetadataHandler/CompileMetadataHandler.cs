@@ -45,6 +45,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings.MetadataHandler
 				metadata.MdProject = MdProjectHelper.GetMdProject(project);
 				BuildOutput bo = new BuildOutput((EnvDTE._DTE)project.DteProject.DTE);
 				bo.ClearErrorList();
+				mdErrorsList = new ArrayList();
 				try
 				{
 					metadata.MdProject.compileMetaData(false, false);
