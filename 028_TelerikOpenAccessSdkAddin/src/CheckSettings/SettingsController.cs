@@ -48,7 +48,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
 
             bool result = projectController.check();
             // Fix is enabled only when check() reported fixable problems, i.e. returned false.
-            logViewer.EnableFix(result);
+            logViewer.EnableFix(!result);
             if (result)
             {
                 Logger.logStep("Summary: No problems detected.");
