@@ -33,9 +33,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Config
                     XmlNode connectionsNode = XmlHelper.GetXmlElement(rootNode, "connections", create, false);
                     if (connectionsNode != null)
                     {
-                        // The last argument before the flags is the literal "id", not
-                        // connectionId, so the new entry is not keyed by the requested id.
-                        element = (XmlElement)XmlHelper.GetXmlElementById(connectionsNode, "connection", "id", create, false);
+                        // The last argument before the flags is connectionId, so the new
+                        // entry is keyed by the requested id.
+                        element = (XmlElement)XmlHelper.GetXmlElementById(connectionsNode, "connection", connectionId, create, false);
                     }
                 }
             }
