@@ -207,7 +207,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
         {
             if (BuildAction != vsBuildAction.vsBuildActionClean) {
                 this.project = this.theAddin.Solution.GetProject(ProjectName);
-                this.useIntegration = GetProjectUseIntegration(project);
+                this.useIntegration = project != null && GetProjectUseIntegration(project);
 
                 if (this.useIntegration) {
                     this.enhanceProject = project.IsEnhancingTrue();
