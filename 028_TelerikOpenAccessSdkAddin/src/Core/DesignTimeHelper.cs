@@ -377,7 +377,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
                                     Type queryableType = pi.PropertyType;
                                     // Each IQueryable<T> property on a context yields a
                                     // description of T. A T that is also persistent in an enhanced
-                                    // assembly is described twice.
+                                    // assembly is described twice; CreateTypes keeps the first.
                                     if (queryableType.IsGenericType && queryableType.GetGenericTypeDefinition().Name.StartsWith("IQueryable"))
                                     {
                                         queryableType = queryableType.GetGenericArguments()[0];
@@ -539,6 +539,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
             {
                 TypeDescription td = (TypeDescription)descriptions[i];
                 string name = td.Name;
+                if (name2description.Contains(name))
+                    continue;
                 name2description[name] = td;
                 TypeBuilder tb = module.DefineType(name);
                 CustomAttributeBuilder attr = new CustomAttributeBuilder(ctorPersistent, new object[0]);
@@ -813,8 +815,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
                     Type t = ClassForName(itemTypeName);
                     if (t == null)
                     {
-                        // An unresolved item type leaves the IL without a Ret, and CreateType will
-                        // fail for this type.
+                        // An unresolved item type yields an empty list.
+                        getp.Emit(OpCodes.Pop);
+                        getp.Emit(OpCodes.Ret);
                         return;
                     }
                     this.CreateDummyValue(t, getp, propName);
