@@ -559,7 +559,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
 			// The OABPE marker is stripped before the placeholders are substituted. When the
 			// project references System.Web the comment sign before it goes too, enabling the
 			// marked lines; otherwise only the marker is removed and the lines stay commented.
-			if (parms.GenerateOCP == true)
+			if (parms.GenerateOCP == true && addedProjectItem != null)
 			{
 				UncommentMethod(project, addedProjectItem, "OABPE ", "System.Web");
 			}
@@ -882,10 +882,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
 				while(element != null && attrValue != null)
 				{
 					// Only named elements come through the indexer, but NextSibling may return a
-					// comment or whitespace node, and this cast then throws.
-					XmlElement child = (XmlElement)element;
+					// comment or whitespace node, which is skipped.
+					XmlElement child = element as XmlElement;
 					XmlAttribute attr = null;
-					if((attr = child.Attributes[attrKey]) != null)
+					if(child != null && (attr = child.Attributes[attrKey]) != null)
 					{
 						if(attrValue == null || attr.Value == attrValue)
 						{
@@ -894,7 +894,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
 					}
 					// Siblings are not filtered by name, so a later element of another name
 					// carrying the same attribute value also matches.
-					element = child.NextSibling;
+					element = element.NextSibling;
 				}
 				if(element == null)
 				{
