@@ -662,7 +662,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Design
 				bool newWizard = IsObjectContainerProvider(val);
 
 				textBoxNamedSet.Enabled = newWizard;
-				groupBoxRequest.Enabled = newWizard;
+				groupBoxRequest.Enabled = newWizard && "Request".Equals(comboBoxResultType.SelectedItem);
 				
 				// The list is rebuilt only when the container state flips, so the current result
 				// method survives a switch between helpers of the same kind.
