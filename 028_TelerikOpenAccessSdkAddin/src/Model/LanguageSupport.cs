@@ -279,6 +279,11 @@ namespace  Telerik.OpenAccess.Sdk.Addin.Model
 							{
 								kind = CheckRecursively4CollectionType(bases);
 							}
+							if (kind == AddinDefs.ItemTypeKind.Invalid &&
+								codeType.Kind == vsCMElement.vsCMElementClass)
+							{
+								kind = CheckRecursively4CollectionType((codeType as CodeClass).ImplementedInterfaces);
+							}
 						}
 					}
 				}
@@ -302,7 +307,11 @@ namespace  Telerik.OpenAccess.Sdk.Addin.Model
 				if (baseElement.IsCodeType)
 				{
 					CodeType baseType = baseElement as CodeType;
-					kind = GetItemTypeKindFlat(baseType.FullName);
+					string baseName = baseType.FullName;
+					int argsIdx = baseName.IndexOfAny(new char[] { '<', '(' });
+					if (argsIdx >= 0)
+						baseName = baseName.Substring(0, argsIdx);
+					kind = GetItemTypeKindFlat(baseName);
 					if (kind == AddinDefs.ItemTypeKind.Invalid)
 					{
 						if (baseType.Kind == vsCMElement.vsCMElementClass ||
