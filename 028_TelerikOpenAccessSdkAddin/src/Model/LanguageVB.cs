@@ -34,7 +34,7 @@ namespace  Telerik.OpenAccess.Sdk.Addin.Model
 														 VBDecimalStr, VBDoubleStr, VBInt16Str, VBInt32Str,
 														 VBInt64Str, VBSingleStr, VBStringStr, SysDateTimeStr};
 
-		public static string[] vbComment = new string[2] {"/'", "REM "};
+		public static string[] vbComment = new string[2] {"'", "REM "};
 
 		public override string Language
 		{
