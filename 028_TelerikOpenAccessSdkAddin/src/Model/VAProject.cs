@@ -2251,7 +2251,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
             if (!String.IsNullOrEmpty(offlineurl))
             {
                 // e.g. http://localhost/WebApplication2/ => WebApplication2
-                var namehp = offlineurl.Substring(1, offlineurl.Length - 9);
+                var namehp = offlineurl.TrimEnd('/').Substring(offlineurl.TrimEnd('/').LastIndexOf('/') + 1);
 
                 // check wheter the webproj is in a subfolder.
                 var webProjcFullname = dteProject.Name;
