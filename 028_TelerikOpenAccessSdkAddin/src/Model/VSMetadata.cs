@@ -28,6 +28,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
             // Kind is captured once here. Assigning CodeElement later does not refresh it; only
             // the DteCodeElement setter does.
             kind = codeElement.DteCodeElement.Kind;
+            fullname = codeElement.DteCodeElement.FullName;
         }
 
         public VSMetadata(VAProject theProject, CodeElement theCodeElement)
@@ -71,7 +72,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
 
                 // Assigning null keeps the previous Kind rather than clearing it.
                 if (value != null)
+                {
                     this.kind = value.Kind;
+                    this.fullname = value.FullName;
+                }
             }
         }
 
@@ -497,6 +501,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
             {
                 for (int i = 0; i < newAttributes.Length; i++)
                 {
+                    attributes = this.GetAttributes(AttributeCategory.FetchField);
                     foreach (CodeAttribute2 cAttribute in attributes)
                     {
                         // Extract the fetch group name                        
