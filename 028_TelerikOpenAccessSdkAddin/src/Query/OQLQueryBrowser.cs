@@ -97,7 +97,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Query
                 IQuery oqlQuery = Scope.GetOqlQuery(query);
                 IQueryResult result = oqlQuery.Execute();
 
-                // An empty result leaves the grid's previous DataSource in place.
+                // An empty result clears the grid's previous DataSource.
+                grid.DataSource = null;
                 if (result.Count > 0)
                 {
                     object first = result[0];
