@@ -73,6 +73,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 		{
 			baseWizard.Enabled = false;
 			baseWizard.Capture = true;
+			try
+			{
 			initialized = false;
 			theWizard = baseWizard;
             // The parameter object is built once and kept across visits, so the class list is read
@@ -103,8 +105,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
             comboRootType.ValueMember = "Value";
             comboRootType.SelectedIndex = param.SelectedClassIndex;
 			initialized = true;
+			}
+			finally
+			{
 			baseWizard.Capture = false;
 			baseWizard.Enabled = true;
+			}
 		}
 		public void PageEntered()
 		{
