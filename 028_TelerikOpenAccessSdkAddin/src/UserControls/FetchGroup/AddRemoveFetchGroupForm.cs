@@ -29,6 +29,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 		private System.Windows.Forms.Button btnOK;
 		private System.Windows.Forms.Button btnCancel;
 		private IList fetchGroupList;
+		private Hashtable originalNames = new Hashtable();
 		/// <summary> 
 		/// Required designer variable.
 		/// </summary>
@@ -50,6 +51,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 			while(fetchGroups.MoveNext())
 			{
 				fetchGroupList.Add(fetchGroups.Current);
+				originalNames[fetchGroups.Current] = ((IMdFetchGroup)fetchGroups.Current).getName();
 			}
 
 			this.DataBindToGrid(mdClass);
@@ -377,6 +379,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
 		{			
+			// restore the names of the class's fetch groups renamed in the grid
+			foreach(DictionaryEntry entry in originalNames)
+			{
+				if(((IMdFetchGroup)entry.Key).getName() != (String)entry.Value)
+					((IMdFetchGroup)entry.Key).setName((String)entry.Value);
+			}
 			// remove the new fetch groups if any added to undo the canceled operation
 			IList removeFetchGroup = mdClass.getFetchGroupList();
 			IList finalList = new ArrayList();
