@@ -958,8 +958,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 					fetchGroups[i] = newGroup;
 					i++;			
 				}
-				((FetchPlan) this.comboBoxFetchPlans.SelectedItem).FetchGroups = fetchGroups;
-				((FetchPlan) this.comboBoxFetchPlans.SelectedItem).IsDirty = true;
+				if (this.comboBoxFetchPlans.SelectedItem != null) 
+				{
+					((FetchPlan) this.comboBoxFetchPlans.SelectedItem).FetchGroups = fetchGroups;
+					((FetchPlan) this.comboBoxFetchPlans.SelectedItem).IsDirty = true;
+				}
 				HighLightTreeNodes();
 				this.richTextBox1.Text = GetGeneratedCode();
 			}
@@ -1037,7 +1040,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 				}
 				else 
 				{
-					((FetchPlan) this.comboBoxFetchPlans.SelectedItem).Limit = Int32.Parse(this.textBoxMaxObjFetched.Text);
+					int limit;
+					if (Int32.TryParse(this.textBoxMaxObjFetched.Text, out limit)) 
+					{
+						((FetchPlan) this.comboBoxFetchPlans.SelectedItem).Limit = limit;
+					}
 				}
 				((FetchPlan) this.comboBoxFetchPlans.SelectedItem).IsDirty = true;
 				//If groups are added then only we show them in Generated code
@@ -1207,9 +1214,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 										{
 											foreach (object o in this.listBoxFGps.Items) 
 											{
-												// The Default entry has no '(' suffix, so it is
+												// Entries without a '(' suffix (Default, All) are
 												// skipped before the suffix is parsed.
-												if (o.ToString() != DefaultFG && o.ToString().Substring(0, o.ToString().LastIndexOf('(')).Trim().Equals(name))
+												if (o.ToString().IndexOf('(') != -1 && o.ToString().Substring(0, o.ToString().LastIndexOf('(')).Trim().Equals(name))
 												{
 													// A group with this name was already added for an
 													// earlier class. Its list entry is replaced by one
