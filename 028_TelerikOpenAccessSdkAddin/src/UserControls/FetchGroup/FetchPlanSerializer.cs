@@ -393,9 +393,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 					string prefix = "Cannot find file ";
 					
 					int index = message.IndexOf(prefix);
-					// Only a message that starts with this prefix is reported, with the file name
-					// after the prefix. Other failures return whatever item was obtained, which
-					// may be null.
+					// A message that starts with this prefix is reported with the file name after
+					// the prefix. Other failures are reported as they are and return whatever item
+					// was obtained, which may be null.
 					if (index==0)
 					{
 						string fileName = message.Substring(index+prefix.Length);
@@ -406,6 +406,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 							ExceptionHelper.HandleException(exception);
 							return null;
 						}
+					}
+					else
+					{
+						ExceptionHelper.HandleException(ex);
 					}
 					
 					
