@@ -319,7 +319,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
                 {
                     childNode.ForeColor = color;
                     if (childNode.Nodes.Count > 0)
-                        RepaintRefNodes(level++, numMaxDepth, childNode, color);
+                        RepaintRefNodes(level + 1, numMaxDepth, childNode, color);
                 }
             }
 
@@ -476,7 +476,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
                                                         selectedFetchGrp = fgp.ToString().ToLower();
                                                         SupportClass.Tokenizer tok = new SupportClass.Tokenizer(selectedFetchGrp, ".", false); //selection of a single node only
                                                         string subClassFG = tok.NextToken();
-                                                        if (subClassFG.Equals(childNode.Text))  //"savedvalue.equals(childnode.text)"
+                                                        if (subClassFG.Equals(childNode.Text.ToLower()))  //"savedvalue.equals(childnode.text)"
                                                         {
                                                             childNode.ForeColor = color;
                                                             nFgpList.Add(selectedFetchGrp.Substring(subClassFG.Length + 1)); //extracting next-next values
@@ -533,7 +533,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
                                                     selectedFetchGrp = fgp.ToString().ToLower();
                                                     SupportClass.Tokenizer tok = new SupportClass.Tokenizer(selectedFetchGrp, ".", false); //selection of a single node only
                                                     string subClassFG = tok.NextToken();
-                                                    if (subClassFG.Equals(childNode.Text))  //"savedvalue.equals(childnode.text)"
+                                                    if (subClassFG.Equals(childNode.Text.ToLower()))  //"savedvalue.equals(childnode.text)"
                                                     {
                                                         childNode.ForeColor = color;
                                                         nFgpList.Add(selectedFetchGrp.Substring(subClassFG.Length + 1)); //extracting next-next values
