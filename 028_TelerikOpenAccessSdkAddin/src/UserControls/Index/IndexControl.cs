@@ -193,8 +193,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Index
                 return false;
         }
         /// <summary>
-        /// The getters read from mdIndex, but the setters go through SetUnique/SetClustered, which
-        /// look up the index from the grid's current column. Returns false for a null index.
+        /// The getters read from mdIndex, and the setters go through SetUnique/SetClustered, which
+        /// write to the index held in the checkbox Tag. Returns false for a null index.
         /// </summary>
         private bool CreateControls(IMdIndex mdIndex)
         {
@@ -268,20 +268,18 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Index
         
 		private void SetUnique(IMdValue unique)
 		{
-			IndexFieldPropertyDescriptor currentPropertyDescriptor =GetSelectedFieldproperty();
-			if(currentPropertyDescriptor!=null)
+			IMdIndex mdIndex = this.chkUnique.Tag as IMdIndex;
+			if(mdIndex!=null)
 			{
-				IMdIndex mdIndex = currentPropertyDescriptor.getMdIndex();
 				mdIndex._setUnique(unique);
 			}
 		}
 
 		private void SetClustered(IMdValue clustered)
 		{
-			IndexFieldPropertyDescriptor currentPropertyDescriptor =GetSelectedFieldproperty();
-			if(currentPropertyDescriptor!=null)
+			IMdIndex mdIndex = this.chkCluster.Tag as IMdIndex;
+			if(mdIndex!=null)
 			{
-				IMdIndex mdIndex = currentPropertyDescriptor.getMdIndex();
 				mdIndex._setClustered(clustered);
 			}
 		}
@@ -496,6 +494,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Index
                 IMdIndex createdMdIndex = indexDialog.getCreatedIndex();
                 if(createdMdIndex != null)
                 {
+                   this.DisposeControls();
                    this.CreateControls(createdMdIndex);
                     
                 }
