@@ -725,13 +725,13 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.ItemTypeDialog
 		}
 
 	    /// <summary>
-	    /// Puts the dialog's predefined type into the box. FindString is a case-insensitive prefix
-	    /// match on item text, so a full name selects directly. Otherwise the name is treated as a
+	    /// Puts the dialog's predefined type into the box. FindStringExact is a case-insensitive
+	    /// match on the whole item text, so a full name selects directly. Otherwise the name is treated as a
 	    /// short name: "Order" matches an item "Shop.Order" by its ".Order" ending.
 	    /// </summary>
 	    private void checkIndex(ComboBox box,  string matchString)
 	    {
-            int index=box.FindString(matchString);
+            int index=box.FindStringExact(matchString);
 			
 	        if (index !=-1)
             {
