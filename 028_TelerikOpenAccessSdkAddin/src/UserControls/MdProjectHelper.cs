@@ -313,8 +313,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 			}
 			catch (OpenAccessException e)
 			{
-                // Only OpenAccess exceptions are reported. Other exceptions are swallowed by the
-                // catch below, so the caller never sees a compile failure.
+                // Only OpenAccess exceptions are reported here. Other exceptions are passed on to
+                // the caller by the catch below.
                 output.WriteMessageList(metadata.MdProject.getCompileMetaDataWarnings(), false);
 
                 System.Collections.ArrayList aExceptionList = new System.Collections.ArrayList();
@@ -338,6 +338,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
 			catch (Exception e)
 			{
 				GC.KeepAlive(e);
+				throw;
 			}
 			finally
 			{
