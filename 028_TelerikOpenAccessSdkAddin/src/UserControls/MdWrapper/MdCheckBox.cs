@@ -124,11 +124,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
 				IMdValue mdValue = getMdValue();
 				bool mdBoolean;
 				if (mdValue.getText() != null) {
-					// Unlike Init, this comparison is case-sensitive, so "True" is loaded as
-					// checked but is not seen as trueString here.
-					mdBoolean = mdValue.getText() == trueString;
+					// As in Init, this comparison ignores case, so "True" is seen as trueString.
+					mdBoolean = EqualsIgnoreCase(mdValue.getText(), trueString);
 				} else {
-					mdBoolean = mdValue.getDefText() == trueString;
+					mdBoolean = EqualsIgnoreCase(mdValue.getDefText(), trueString);
 				}
 				// True when the box disagrees with the stored value once inverse is applied. For
 				// example, checked, not inverted and stored false gives true XOR true, which is a
