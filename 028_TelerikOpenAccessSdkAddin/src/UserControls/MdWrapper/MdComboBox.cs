@@ -69,6 +69,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
 
         public void Update()
         {
+            textChangedEventCounter++;
+            try
+            {
             if (getMdValue != null)
             {
                 IMdValue mdValue = getMdValue();
@@ -112,6 +115,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.MdWrapper
                 {
                     comboBox.Text = mdValue.getDefText();
                 }
+            }
+            }
+            finally
+            {
+                textChangedEventCounter--;
             }
 
             // The flag keeps repeated Update calls from attaching the handlers a second time.
