@@ -311,7 +311,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
                     // identity it moves into id, the id-class argument, so the attribute keeps its
                     // identity settings while its version field is written as "".
                     string id = "";
-                    string version = this.IdentityField;
+                    string version = getShortName(this.IdentityField);
                     // The internal-pk placeholder means no explicit id field.
                     if (version == IDFIELD_DEFAULT)
                     {
@@ -319,7 +319,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls
                     }
                     if (this.IdentityType.Equals(MDStatics.IDENTITY_COMPOSITEFIELD))
                     {
-                        id = version;
+                        id = this.IdentityField;
                         version = "";
                     }
                     metadata.WritePersistentAttribute(true, version, id, "");
