@@ -133,6 +133,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls {
         }
 
         private void checkBoxPersistent_CheckedChanged(object sender, EventArgs e) {
+            if (!executeEvent)
+                return;
+
             DataGridViewSelectedRowCollection rows = this.dataGridViewPC.SelectedRows;
             foreach (DataGridViewRow row in rows) {
                 PersistentElement pe = row.DataBoundItem as PersistentElement;
