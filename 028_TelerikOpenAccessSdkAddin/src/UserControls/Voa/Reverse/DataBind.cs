@@ -113,11 +113,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse
 					return;
 				GenClass genClass = classNode.getGenClass();
 				Sdk.IDEMetaData.IMdValue packageValue = genClass._getPackageValue();
-				// For VB the project namespace is prefixed only when both parts are non-empty. For
-				// example, "App" and "Model" give "App.Model". Otherwise the value is stored as
-				// given, even when null or empty.
+				// For VB the project namespace is prefixed only when both parts are non-empty and the
+				// value is not it and does not already start with it. For example, "App" and "Model"
+				// give "App.Model". Otherwise the value is stored as given, even when null or empty.
 				if (properties.Lang == "vb" && !String.IsNullOrEmpty(value) &&
-					!String.IsNullOrEmpty(properties.Namespace))
+					!String.IsNullOrEmpty(properties.Namespace) && value != properties.Namespace &&
+					!value.StartsWith(properties.Namespace + ".", StringComparison.Ordinal))
 				{
 					packageValue.setText(properties.Namespace + "." + value);
 				}
