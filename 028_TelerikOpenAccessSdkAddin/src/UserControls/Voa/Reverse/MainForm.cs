@@ -481,8 +481,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse
                 // Generates the classes
                 if (generator.GenerateClasses()) {
                     addSettingsFile = true;
-                    if (project != null)
-                        success = generator.UpdateProjectItems();
+                    success = (project == null) || generator.UpdateProjectItems();
                     // After class generation succeeds, the actions of the current model become the
                     // new initial set.
                     properties.InitialClasses = ReverseEngineering.GetActions(model);
