@@ -367,6 +367,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse {
 			} else if (tag is ProcedureNode) {
 				parent = this.procedureRoot;
 			}
+			if (classNode is TreeLevel2 && ((TreeLevel2)classNode).IsView) {
+				parent = this.viewRoot;
+			}
 			TreeNodeCollection nodes = parent.Nodes;
 			if (classNode != null) {
 				TreeNode classNodeInTree = null;
