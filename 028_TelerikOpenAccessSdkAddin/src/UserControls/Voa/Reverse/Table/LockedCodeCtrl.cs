@@ -112,7 +112,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Table
 					int i = richTextBoxCode.Text.IndexOf(startOfLockedCode);
 					// Without the marker, the highlighting starts at the top of the text.
 					if (i < 0) {i = 0;}
-					int line = this.richTextBoxCode.GetLineFromCharIndex(i); // get starting line from char
+					int line = this.richTextBoxCode.Text.Substring(0, i).Split('\n').Length - 1; // get starting line from char
 					string[] lines = this.richTextBoxCode.Lines;
 					int count = 0;
 					IList errors = (IList) treeLevel2.GetErrors();
