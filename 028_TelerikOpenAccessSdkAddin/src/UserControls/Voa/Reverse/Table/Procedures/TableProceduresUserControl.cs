@@ -300,12 +300,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Table.Procedures
                     RelationalProcedureParameter retval = procedureMapping.GetMappedParameter(requiredParameter);
                     if (retval == null)
                     {
-                        // An unmapped parameter shows empty text rather than null.
-                        return String.Empty;
+                        // An unmapped parameter returns null, so the cell shows no value.
+                        return null;
                     }
                     else
                     {
-                        return retval.Name + " : " + retval.sqlType;
+                        return retval;
                     }
                 }
             }
