@@ -314,7 +314,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Table
                     int length = 0;
 
                     System.Collections.IList errors = (System.Collections.IList)treeLevel2.GetErrors();
-                    for (int line = errorMarkerLine; line < errors.Count + 1; line++)
+                    for (int line = errorMarkerLine; line < errorMarkerLine + errors.Count + 1 && line < lines.Length; line++)
                     {
                         // The +1 counts the single line-feed the control keeps between lines, so
                         // the length lines up with character indexes.
