@@ -132,6 +132,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
             {
                 // Reset on each run so a result from an earlier call does not carry over.
                 needToChooseSchemaSet = false;
+                exception = null;
 
                 model = new TreeGenModel(url, props.Props);
                 model.setLanguage(props.Lang);
