@@ -70,6 +70,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserOutput
 
         public void ClearTaskList()
         {
+            if (taskItems == null)
+                return;
             foreach (EnvDTE.TaskItem taskItem in taskItems)
             {
                 try
@@ -438,7 +440,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserOutput
                     }
                     if (!string.IsNullOrEmpty(msg))
                     {
-                        if (tpriority == EnvDTE.vsTaskPriority.vsTaskPriorityMedium)
+                        if (tpriority == EnvDTE.vsTaskPriority.vsTaskPriorityHigh)
                         {
                             iErrorCount++;
                         }
@@ -451,7 +453,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserOutput
                 }
                 // The error list is activated whenever the list is non-empty, even if every entry
                 // was skipped.
-                errorListWindow.Activate();
+                if (errorListWindow != null)
+                    errorListWindow.Activate();
             }
             return iErrorCount;
         }
