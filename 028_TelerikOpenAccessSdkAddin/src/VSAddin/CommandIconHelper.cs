@@ -43,7 +43,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             // The output is always 16×16 at 24 bpp with no alpha. A larger source is cropped to
             // its top-left corner, and a smaller one is padded with the guessed background.
             Bitmap littleImage = new Bitmap(16, 16, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
-            Color guessedTransparentColor = GuessTransparentColor(bigImage);
+            Color guessedTransparentColor = Color.FromArgb(255, GuessTransparentColor(bigImage));
             for (int x = 0; x < littleImage.Width; x++)
             {
                 for (int y = 0; y < littleImage.Height; y++)
