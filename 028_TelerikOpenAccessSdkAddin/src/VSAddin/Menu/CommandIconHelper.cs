@@ -60,7 +60,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu
             Bitmap newBitmap = new Bitmap(16, 16, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             // We have to do this, as Icon.ToBitmap don't keep the transparent parts.
-            Color bitmapTransparentColor = GuessTransparentColor(bitmap);
+            Color bitmapTransparentColor = Color.FromArgb(255, GuessTransparentColor(bitmap));
 
             for (int x = 0; x < newBitmap.Width; x++)
             {
