@@ -68,9 +68,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.VersionInfo
         {
             if (curKey.Length == addinKey.Length)
             {
-                // The index is a byte, so keys longer than 255 bytes make it wrap back to 0 and
-                // the loop never ends. Public keys are usually longer than that.
-                for (byte i = 0; i < curKey.Length; i++)
+                // The index is an int, so keys of any length are compared in full.
+                for (int i = 0; i < curKey.Length; i++)
                 {
                     if (curKey[i] != addinKey[i])
                         return false;
@@ -94,9 +93,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.VersionInfo
 			string fullpath = assembly.Location;
 			AssemblyName an = assembly.GetName();
 			string assname = an.Name;
-			// The search is case-insensitive and takes the first place the name appears in the
-			// full path. A folder named like the assembly is matched before the file name itself.
-			int j = fullpath.ToUpper(CultureInfo.InvariantCulture).IndexOf(assname.
+			// The search is case-insensitive and takes the last place the name appears in the
+			// full path, so the file name itself is matched rather than a folder named like the assembly.
+			int j = fullpath.ToUpper(CultureInfo.InvariantCulture).LastIndexOf(assname.
 				ToUpper(CultureInfo.InvariantCulture),StringComparison.InvariantCulture);
 			if ( j > 0 )
 			{
