@@ -79,6 +79,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
               // Sort list
 				persclasses.Sort(new PersistentTypeNameComparer());
           }
+          else
+          {
+            persclasses = DesignHelper.BuildKeyDataList(null);
+          }
       }
       catch (Exception exc)
       {
@@ -175,8 +179,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             foreach (
 		    object obj in persclasses)
             {
-              DictionaryEntry current = (DictionaryEntry) obj;
-              if (current.Key.Equals(toSelect.FullName))
+              DictionaryEntry current = obj is DictionaryEntry ? (DictionaryEntry) obj : new DictionaryEntry();
+              if (Equals(current.Key, toSelect.FullName))
               {
                 selectedClassIndex = pos;
                 break;
