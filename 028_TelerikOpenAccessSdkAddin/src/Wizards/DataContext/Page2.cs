@@ -493,6 +493,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
     private System.Windows.Forms.Label labelWhichObjectContextprovider;
     
     private bool isContextProviderWizard;
+    private bool usesWebServices;
 
     FormParameter param;
     private System.Windows.Forms.TextBox textBoxCreateNew;
@@ -666,6 +667,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
 				public override void InitializeParam(WizardBase baseWizard)
 				{
 					base.InitializeParam(baseWizard);
+					if (theWizard == null)
+					{
+						return;
+					}
 
 					baseWizard.Enabled = false;
 					baseWizard.Capture = true;
@@ -691,6 +696,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
 							// The container option is unavailable when web services are involved.
 							if (theWizard.IsWebService || (bool) theWizard.Context["UsesWebServices"])
 							{
+								this.usesWebServices = true;
 								this.checkBoxUseContainer.Enabled = false;
 							}
 
@@ -759,7 +765,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
 				/// </summary>
 				private void ActivateControls()
 				{
-					this.checkBoxUseContainer.Enabled = this.radioButtonCreate.Checked;
+					this.checkBoxUseContainer.Enabled = this.radioButtonCreate.Checked && !this.usesWebServices;
 					this.textBoxCreateNew.Enabled = this.radioButtonCreate.Checked;
 					this.comboBoxHelperTypes.Enabled = this.radioButtonUse.Checked;
 				}
