@@ -79,7 +79,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             if (openedWindow != null)
             {
                 // Saves and activates only when the designer is not mid-transaction.
-                if (!designerHost.InTransaction)
+                if (designerHost == null || !designerHost.InTransaction)
                 {
                     openedWindow.Document.Save(openedWindow.Document.FullName);
                     openedWindow.Activate();
