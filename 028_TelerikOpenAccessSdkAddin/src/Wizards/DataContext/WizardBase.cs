@@ -107,7 +107,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             {
                 if (this.ActiveProject != null)
                 {
-                    this.ActiveProject.IsWebProject();
+                    return this.ActiveProject.IsWebProject();
                 }
                 return false;
             }
@@ -119,7 +119,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             {
                 if (this.ActiveProject != null)
                 {
-                    this.ActiveProject.IsWebServiceProject();
+                    return this.ActiveProject.IsWebServiceProject();
                 }
                 return false;
             }
@@ -131,7 +131,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             {
                 if (this.ActiveProject != null)
                 {
-                    this.ActiveProject.IsEnabled();
+                    return this.ActiveProject.IsEnabled();
                 }
                 return false;
             }
