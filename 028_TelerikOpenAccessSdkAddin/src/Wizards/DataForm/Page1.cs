@@ -306,7 +306,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
                                                                                                 designerName);
                     // Only the first nested item that the designer template brings in is removed.
                     if (designerItem.ProjectItems.Count > 0) {
-                        designerItem.ProjectItems.Item(0).Delete();
+                        designerItem.ProjectItems.Item(1).Delete();
                     }
                     this.addedProjectDesignerItem = designerItem;
                 }
