@@ -279,7 +279,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm {
         }
 
         private void ActivateControls() {
-            checkBoxUseContainer.Enabled = radioButtonCreate.Checked;
+            checkBoxUseContainer.Enabled = radioButtonCreate.Checked && (theWizard == null || !(theWizard.IsWebservice || theWizard.usesWebservices));
             textBoxCreateNew.Enabled = radioButtonCreate.Checked;
             comboBoxHelperTypes.Enabled = radioButtonUse.Checked;
         }
