@@ -67,5 +67,40 @@ namespace Tests.DataServices
             Assert.Contains("System.Data.Services", csproj);
             Directory.Delete(folder, true);
         }
+
+        [Fact]
+        public void CancellingTheReplacementOfAnExistingFileStopsTheGeneration()
+        {
+            string folder = Samples.CopyOfShop();
+            var model = new MetadataContainer("Shop");
+            var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
+            product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
+            model.PersistentTypes.Add(product);
+            var engine = new TestEngine { Product = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "product")) };
+            engine.SetCodeGenerationHelper((ICodeGenerationHelper)Activator.CreateInstance(typeof(ExtensibilityManager).Assembly.GetType("Telerik.OpenAccess.Extensibility.CodeGenerationHelper")));
+
+            Dte dte = new Dte(folder);
+            using (VsSolutionModelService service = new VsSolutionModelService((IServiceProvider)dte.Proxy))
+            {
+                ISolution solution = service.GetSolution();
+                IProject project = solution.GetAllProjects<VsProject>().Single();
+                var settings = new ServiceGenerationSettings
+                {
+                    Solution = solution,
+                    SelectedContext = new Context { MetadataContainer = model, ContextInfo = new ContextClassInfo { Name = "ShopModel", FullName = "Shop.ShopModel" } },
+                    DataAccessLayerProject = project,
+                    WebOutputProject = project,
+                    CodeBehindProject = project,
+                    ServiceName = "ShopService"
+                };
+                settings.SelectedEntities.Add(new Entity(product, product.Members.Select(m => new Property(m, m.MemberType.FullName)).ToList()));
+                Assert.True(engine.GenerateService(settings));
+
+                // the second run finds ShopService.svc in place and the user cancels
+                engine.ReplaceFileConfirmation += (s, e) => e.GenerationCancelled = true;
+                Assert.False(engine.GenerateService(settings));
+            }
+            Directory.Delete(folder, true);
+        }
     }
 }
