@@ -106,7 +106,9 @@ namespace Telerik.OpenAccess.Profiler
 				}
 			}
 
-			changedDataControl.SelectedItems.Add (selectedItem);
+			if (selectedItem != null) {
+				changedDataControl.SelectedItems.Add (selectedItem);
+			}
 
 			// A child selection also selects its master row, which keeps master and detail in
 			// step.
