@@ -127,6 +127,10 @@ namespace Telerik.OpenAccess.Profiler {
 				if (selectedAlert != value) {
 					selectedAlert = value;
 					OnPropertyChanged("SelectedAlert");
+					// A SQL event picked under another alert no longer applies.
+					if (selectedAlert == null || !selectedAlert.SqlEvents.Contains(selectedSqlEventEntry)) {
+						SelectedSqlEventEntry = null;
+					}
 					// Kept in step here so the details pane follows the selection without its own
 					// binding.
 					detailsViewModel.SetAlert(selectedAlert);
