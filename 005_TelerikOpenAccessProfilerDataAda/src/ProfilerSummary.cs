@@ -56,7 +56,7 @@ namespace Telerik.OpenAccess.ProfilerDataAdapter
 
             foreach (var summaryEntry in summaryEntries)
             {
-                sb.AppendLine(string.Format("Database opened: {0:dddd, MMMM dd, yyyy hh:mm:ss}", summaryEntry.DatabaseOpened));
+                sb.AppendLine(string.Format("Database opened: {0:dddd, MMMM dd, yyyy HH:mm:ss}", summaryEntry.DatabaseOpened));
                 sb.AppendLine(string.Format("Connection id: {0}", summaryEntry.ConnectionString));
                 sb.AppendLine(string.Format("Number of metrics: {0}", summaryEntry.NumberOfMetrics));
                 sb.AppendLine(string.Format("Number of events: {0}", summaryEntry.NumberOfEvents));
