@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Collections;
 using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.IO;
@@ -83,6 +84,37 @@ namespace Tests.Addin
             Assert.Equal("Shop.Product", provider.BaseType.FullName);
             Assert.Equal(ObjectProvider.ResultMethodType.Request, provider.ResultMethod);
             Assert.Equal("Shop.BarnService.ObjectContainerService.GetProducts", provider.RequestName);
+        }
+
+        [Fact]
+        public void APersistentClassThatAContextAlsoQueriesIsDescribedOnce()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "binding-" + Guid.NewGuid().ToString("N"));
+            string name = Path.GetFileName(folder);
+            Directory.CreateDirectory(Path.Combine(folder, "Shop", "bin", "Debug"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"), "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>" + name + "</AssemblyName><OutputPath>bin\\Debug\\</OutputPath></PropertyGroup>" +
+                "<ItemGroup><Compile Include=\"Product.cs\" /></ItemGroup><ProjectExtensions><VisualStudio><UserProperties OpenAccess_Enhancing=\"True\" /></VisualStudio></ProjectExtensions></Project>");
+            // An enhanced output whose context offers its persistent class as a queryable property.
+            CompilerParameters options = new CompilerParameters(new[] { typeof(PersistentAttribute).Assembly.Location, "System.Core.dll" }, Path.Combine(folder, "Shop", "bin", "Debug", name + ".dll"));
+            CompilerResults built = new CSharpCodeProvider().CompileAssemblyFromSource(options,
+                "[assembly: Telerik.OpenAccess.RT.EnhancedEx]\nnamespace Shop\n{\n    [Telerik.OpenAccess.Persistent]\n    public class Product\n    {\n        public string Name { get; set; }\n    }\n\n" +
+                "    public class ShopContext : Telerik.OpenAccess.OpenAccessContextBase\n    {\n        public ShopContext() : base(null, null, null) { }\n\n        public System.Linq.IQueryable<Product> Products { get { return null; } }\n    }\n}\n");
+            Assert.Empty(built.Errors);
+            NewStart start = new NewStart();
+            IDictionary types;
+            try
+            {
+                start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+                types = (IDictionary)typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.Core.DesignTimeHelper").GetMethod("GetProxyTypes").Invoke(null, null);
+            }
+            finally
+            {
+                start.Dispose();
+            }
+
+            Assert.Contains("Shop.Product", types.Keys.Cast<string>());
         }
     }
 }
