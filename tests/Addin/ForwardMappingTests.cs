@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
+using Telerik.OpenAccess.Sdk.IDEMetaData;
 using Telerik.OpenAccess.Sdk.Addin.VSAddin;
 using VisualStudioStandIn;
 using Xunit;
@@ -61,6 +63,67 @@ namespace Tests.Addin
             dte.SolutionObject.Close(true);
             start.Dispose();
             Assert.Matches("<field name=\"name\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column\">\\s*<extension vendor-name=\"valvirel\" key=\"jdbc-column-name\" value=\"product_name\" />", File.ReadAllText(Path.Combine(folder, "Shop", "App.config")));
+        }
+
+        [Fact]
+        public void CancellingTheFetchGroupDialogPutsBackAGroupNameChangedInItsGrid()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "forward-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Store"));
+            File.WriteAllText(Path.Combine(folder, "Store.sln"),
+                "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Store\", \"Store\\Store.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
+            File.WriteAllText(Path.Combine(folder, "Store", "Store.csproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Store</AssemblyName><TargetFrameworkVersion>v4.0</TargetFrameworkVersion></PropertyGroup>" +
+                "<ItemGroup><Reference Include=\"System\" /><Reference Include=\"Telerik.OpenAccess\" /><Compile Include=\"Product.cs\" /><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" OpenAccess_Enhancing=\"False\" OpenAccess_UpdateDatabase=\"False\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(folder, "Store", "Product.cs"),
+                "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent]\n    public class Product\n    {\n        private int id;\n        [FetchField(\"detail\")]\n        private string name;\n        [FetchField(\"extra\")]\n        private string note;\n    }\n}\n");
+            File.WriteAllText(Path.Combine(folder, "Store", "App.config"),
+                "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <configSections>\n    <section name=\"openaccess\" type=\"Telerik.OpenAccess.Config.ConfigSectionHandler, Telerik.OpenAccess.Config\" requirePermission=\"false\" />\n  </configSections>\n" +
+                "  <openaccess>\n    <references />\n    <connections>\n      <connection id=\"ShopConnection\">\n        <connectionString>valvirel:mysql:Server=localhost;Database=shop</connectionString>\n        <backendconfigurationname>mysqlConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "    <backendconfigurations>\n      <backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\"><mappingname>mysqlMapping</mappingname></backendconfiguration>\n    </backendconfigurations>\n    <mappings current=\"mysqlMapping\">\n      <mapping id=\"mysqlMapping\" />\n    </mappings>\n  </openaccess>\n</configuration>\n");
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
+            dte.SolutionObject.Open(Path.Combine(folder, "Store.sln"));
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Forward_Mapping__Classes_to_Tables", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            Control view = (Control)dte.Windows.Item("{9516231A-7B33-46c6-A50B-D8AF1BA3300A}").Object;
+            TreeView tree = (TreeView)view.Controls.Find("classTreeView", true).First(c => c is TreeView);
+            tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Persistent").Nodes[0];
+            Control groupsPage = view.Controls.Find("fetchGroupCtrl", true).Single();
+            ((TabControl)groupsPage.Parent.Parent).SelectedTab = (TabPage)groupsPage.Parent;
+
+            // In the Add/Remove dialog the first group is renamed in its grid, then Cancel is pressed.
+            Exception thrown = null;
+            bool seen = false;
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "AddRemoveFetchGroupForm");
+                if (dialog == null)
+                    return;
+                timer.Stop();
+                seen = true;
+                object row = ((System.Collections.IList)dialog.GetType().GetField("bindingList", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dialog))[0];
+                row.GetType().GetProperty("FetchGroups").SetValue(row, "renamed");
+                try { dialog.Controls.Find("btnCancel", true).OfType<Button>().Single().PerformClick(); }
+                catch (Exception ex) { thrown = ex; dialog.Close(); }
+            };
+            timer.Start();
+            groupsPage.Controls.Find("btnAddRemove", true).OfType<Button>().Single().PerformClick();
+            timer.Dispose();
+            IMdClass mdClass = (IMdClass)groupsPage.GetType().GetField("mdClass", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(groupsPage);
+            string[] names = mdClass.getFetchGroupList().Cast<IMdFetchGroup>().Select(g => g.getName()).OrderBy(n => n).ToArray();
+            dte.SolutionObject.Close(true);
+            Array custom = new object[0];
+            start.Addin.OnDisconnection(global::Extensibility.ext_DisconnectMode.ext_dm_HostShutdown, ref custom);
+            start.Dispose();
+
+            Assert.True(seen);
+            Assert.Null(thrown);
+            Assert.Equal(new[] { "detail", "extra" }, names);
         }
     }
 }
