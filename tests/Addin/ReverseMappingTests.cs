@@ -114,6 +114,71 @@ namespace Tests.Addin
             Assert.False(loaded.mapTables);
         }
 
+        [Fact]
+        public void ANamespaceEnteredAsTheGridShowsItIsMappedAsEnteredInAVisualBasicProject()
+        {
+            string database = "reverse_vb_test";
+            MariaDb.Run("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50))");
+            string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(folder, "Shop"));
+            File.WriteAllText(Path.Combine(folder, "Shop.sln"),
+                "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Shop\", \"Shop\\Shop.vbproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
+            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.vbproj"),
+                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><RootNamespace>Shop</RootNamespace></PropertyGroup>" +
+                "<ItemGroup><None Include=\"App.config\" /></ItemGroup>" +
+                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>");
+            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
+                "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + MariaDb.Server + "</servername>" +
+                "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
+                "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
+            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
+            NewStart start = new NewStart();
+            start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+
+            // As in the first test; the class's namespace cell, showing the root namespace, gets
+            // ".Model" appended before the classes are generated.
+            MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
+            HashSet<Form> activated = new HashSet<Form>();
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (sender, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated).ToArray())
+                {
+                    if (form.GetType().Name == "OptionsForm")
+                        form.DialogResult = DialogResult.OK;
+                    else if (form.GetType().Name == "ConfirmationForm")
+                        form.DialogResult = DialogResult.Yes;
+                    else if (activated.Add(form))
+                    {
+                        form.BeginInvoke((Action)(() =>
+                        {
+                            onActivated.Invoke(form, new object[] { EventArgs.Empty });
+                            if (form.GetType().Name == "MainForm" && !form.IsDisposed)
+                            {
+                                DataGridViewCell cell = Descendants(form).OfType<DataGridView>().First().Rows[0].Cells["namespaceNameDataGridViewTextBoxColumn"];
+                                cell.Value = cell.Value + ".Model";
+                                Descendants(form).OfType<Button>().First(b => b.Name == "buttonGenerate").PerformClick();
+                                form.Close();
+                            }
+                        }));
+                    }
+                }
+            };
+            timer.Start();
+            object varIn = null, varOut = null;
+            bool handled = false;
+            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Reverse_Mapping__Tables_to_Classes", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
+            timer.Dispose();
+            start.Dte.SolutionObject.Close(true);
+            start.Dispose();
+
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(folder, "Shop", "App.config"));
+            Assert.Equal(new[] { "Shop.Model" }, config.SelectNodes("//mapping/namespace/@name").Cast<XmlNode>().Select(n => n.Value));
+        }
+
         private static IEnumerable<Control> Descendants(Control control)
         {
             return control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
