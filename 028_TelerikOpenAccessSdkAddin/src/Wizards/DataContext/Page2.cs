@@ -310,7 +310,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
       // Removes the first item that the template nests under the designer file.
       if ( newProjectItem.ProjectItems.Count > 0 )
       {
-        newProjectItem.ProjectItems.Item(0).Delete();
+        newProjectItem.ProjectItems.Item(1).Delete();
         }
       this.addedProjectDesignerItem = newProjectItem;
 
