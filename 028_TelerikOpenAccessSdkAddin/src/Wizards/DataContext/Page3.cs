@@ -123,6 +123,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
         public override void InitializeParam(WizardBase baseWizard)
         {
             base.InitializeParam (baseWizard);
+            if (theWizard == null)
+            {
+                return;
+            }
             initialized = false;
             baseWizard.Enabled = false;
             baseWizard.Capture = true;
