@@ -177,7 +177,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 			}
 
 			// The document is only saved when no designer transaction is open.
-			if ((lastWindow != null) && !formDesigner.InTransaction)
+			if ((lastWindow != null) && (formDesigner == null || !formDesigner.InTransaction))
 			{
 				lastWindow.Document.Save(lastWindow.Document.FullName);
 				lastWindow.Activate();
