@@ -21,66 +21,12 @@ namespace Tests.Addin
             string database = "reverse_test";
             MariaDb.Run("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50), Notes LONGTEXT);"
                 + " CREATE TABLE " + database + ".product (ProductID INT PRIMARY KEY, Name VARCHAR(50), Price DECIMAL(10,2), CategoryID INT, FOREIGN KEY (CategoryID) REFERENCES " + database + ".category (CategoryID))");
-            string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Path.Combine(folder, "Shop"));
-            File.WriteAllText(Path.Combine(folder, "Shop.sln"),
-                "Project(\"{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}\") = \"Shop\", \"Shop\\Shop.csproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
-                "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
-            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.csproj"),
-                "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><RootNamespace>Shop</RootNamespace></PropertyGroup>" +
-                "<ItemGroup><None Include=\"App.config\" /></ItemGroup>" +
-                "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>");
-            File.WriteAllText(Path.Combine(folder, "Shop", "App.config"),
-                "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + MariaDb.Server + "</servername>" +
-                "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
-                "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
-            // The class generator's templates are below the install folder that the setup registers
-            // (in a registry of the test's own).
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
-            Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
-            NewStart start = new NewStart();
-            start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
-
-            // No window manager activates the windows (forms with a handle; a designer's root form has
-            // none): each is activated once, as it would be, the schema choice is taken as offered,
-            // the main form's list is read once loaded and its classes generated.
-            MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
-            HashSet<Form> activated = new HashSet<Form>();
             string[] tables = null;
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (sender, e) =>
+            string folder = ReverseMap(database, "{FAE04EC0-301F-11D3-BF4B-00C04F79EFBC}", "Shop.csproj", form =>
             {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated).ToArray())
-                {
-                    if (form.GetType().Name == "OptionsForm")
-                        form.DialogResult = DialogResult.OK;
-                    else if (form.GetType().Name == "ConfirmationForm")
-                        form.DialogResult = DialogResult.Yes;
-                    else if (activated.Add(form))
-                    {
-                        // A form is activated after the tick, as the main form loads the schema
-                        // then, in the progress form's modal loop.
-                        form.BeginInvoke((Action)(() =>
-                        {
-                            onActivated.Invoke(form, new object[] { EventArgs.Empty });
-                            if (form.GetType().Name == "MainForm" && !form.IsDisposed)
-                            {
-                                DataGridView grid = Descendants(form).OfType<DataGridView>().First();
-                                tables = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
-                                Descendants(form).OfType<Button>().First(b => b.Name == "buttonGenerate").PerformClick();
-                                form.Close();
-                            }
-                        }));
-                    }
-                }
-            };
-            timer.Start();
-            object varIn = null, varOut = null;
-            bool handled = false;
-            ((IDTCommandTarget)start.Addin).Exec(typeof(OpenAccessAddin80).FullName + ".Reverse_Mapping__Tables_to_Classes", vsCommandExecOption.vsCommandExecOptionDoDefault, ref varIn, ref varOut, ref handled);
-            timer.Dispose();
-            start.Dte.SolutionObject.Close(true);
-            start.Dispose();
+                DataGridView grid = Descendants(form).OfType<DataGridView>().First();
+                tables = grid.Rows.Cast<DataGridViewRow>().Select(r => (string)r.Cells[1].Value).ToArray();
+            });
 
             Assert.Equal(new[] { database + ".category", database + ".product" }, tables);
             // The generated classes build, the product with its category's reference.
@@ -119,12 +65,29 @@ namespace Tests.Addin
         {
             string database = "reverse_vb_test";
             MariaDb.Run("DROP DATABASE IF EXISTS " + database + "; CREATE DATABASE " + database + "; CREATE TABLE " + database + ".category (CategoryID INT PRIMARY KEY, Title VARCHAR(50))");
+            // The class's namespace cell, showing the root namespace, gets ".Model" appended before
+            // the classes are generated.
+            string folder = ReverseMap(database, "{F184B08F-C81C-45F6-A57F-5ABD9991F28F}", "Shop.vbproj", form =>
+            {
+                DataGridViewCell cell = Descendants(form).OfType<DataGridView>().First().Rows[0].Cells["namespaceNameDataGridViewTextBoxColumn"];
+                cell.Value = cell.Value + ".Model";
+            });
+
+            XmlDocument config = new XmlDocument();
+            config.Load(Path.Combine(folder, "Shop", "App.config"));
+            Assert.Equal(new[] { "Shop.Model" }, config.SelectNodes("//mapping/namespace/@name").Cast<XmlNode>().Select(n => n.Value));
+        }
+
+        // Runs the reverse mapping on a solution of one Shop project (of the given type and file)
+        // whose config connects to the database; returns the solution's folder.
+        private static string ReverseMap(string database, string projectType, string projectFile, Action<Form> atMainForm)
+        {
             string folder = Path.Combine(Path.GetTempPath(), "reverse-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(folder, "Shop"));
             File.WriteAllText(Path.Combine(folder, "Shop.sln"),
-                "Project(\"{F184B08F-C81C-45F6-A57F-5ABD9991F28F}\") = \"Shop\", \"Shop\\Shop.vbproj\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
+                "Project(\"" + projectType + "\") = \"Shop\", \"Shop\\" + projectFile + "\", \"{6B1C4D2E-3F7A-4E55-9A11-2C7D5E8F9A01}\"\nEndProject\n" +
                 "Global\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\nEndGlobal\n");
-            File.WriteAllText(Path.Combine(folder, "Shop", "Shop.vbproj"),
+            File.WriteAllText(Path.Combine(folder, "Shop", projectFile),
                 "<Project xmlns=\"http://schemas.microsoft.com/developer/msbuild/2003\"><PropertyGroup><AssemblyName>Shop</AssemblyName><RootNamespace>Shop</RootNamespace></PropertyGroup>" +
                 "<ItemGroup><None Include=\"App.config\" /></ItemGroup>" +
                 "<ProjectExtensions><VisualStudio><UserProperties OpenAccess_ConfigFile=\"App.config\" OpenAccess_ConnectionId=\"ShopConnection\" /></VisualStudio></ProjectExtensions></Project>");
@@ -132,13 +95,16 @@ namespace Tests.Addin
                 "<configuration><openaccess><connections><connection id=\"ShopConnection\"><databasename>" + database + "</databasename><servername>" + MariaDb.Server + "</servername>" +
                 "<user>tooling</user><password>tooling</password><backendconfigurationname>mysqlConfiguration</backendconfigurationname></connection></connections>" +
                 "<backendconfigurations><backendconfiguration id=\"mysqlConfiguration\" backend=\"mysql\" /></backendconfigurations></openaccess></configuration>");
+            // The class generator's templates are below the install folder that the setup registers
+            // (in a registry of the test's own).
             Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(folder, "registry"));
             Microsoft.Win32.Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Telerik\OpenAccess\5.0", "OPENACCESSINSTALLDIR", Path.GetFullPath("../../../../product"));
             NewStart start = new NewStart();
             start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
 
-            // As in the first test; the class's namespace cell, showing the root namespace, gets
-            // ".Model" appended before the classes are generated.
+            // No window manager activates the windows (forms with a handle; a designer's root form has
+            // none): each is activated once, as it would be, the schema choice is taken as offered,
+            // the main form is handed to atMainForm once loaded and its classes generated.
             MethodInfo onActivated = typeof(Form).GetMethod("OnActivated", BindingFlags.NonPublic | BindingFlags.Instance);
             HashSet<Form> activated = new HashSet<Form>();
             Timer timer = new Timer { Interval = 200 };
@@ -152,13 +118,14 @@ namespace Tests.Addin
                         form.DialogResult = DialogResult.Yes;
                     else if (activated.Add(form))
                     {
+                        // A form is activated after the tick, as the main form loads the schema
+                        // then, in the progress form's modal loop.
                         form.BeginInvoke((Action)(() =>
                         {
                             onActivated.Invoke(form, new object[] { EventArgs.Empty });
                             if (form.GetType().Name == "MainForm" && !form.IsDisposed)
                             {
-                                DataGridViewCell cell = Descendants(form).OfType<DataGridView>().First().Rows[0].Cells["namespaceNameDataGridViewTextBoxColumn"];
-                                cell.Value = cell.Value + ".Model";
+                                atMainForm(form);
                                 Descendants(form).OfType<Button>().First(b => b.Name == "buttonGenerate").PerformClick();
                                 form.Close();
                             }
@@ -173,10 +140,7 @@ namespace Tests.Addin
             timer.Dispose();
             start.Dte.SolutionObject.Close(true);
             start.Dispose();
-
-            XmlDocument config = new XmlDocument();
-            config.Load(Path.Combine(folder, "Shop", "App.config"));
-            Assert.Equal(new[] { "Shop.Model" }, config.SelectNodes("//mapping/namespace/@name").Cast<XmlNode>().Select(n => n.Value));
+            return folder;
         }
 
         private static IEnumerable<Control> Descendants(Control control)
