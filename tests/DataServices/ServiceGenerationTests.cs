@@ -28,34 +28,13 @@ namespace Tests.DataServices
         public void DataServiceEngineWritesItsTemplatesOutputIntoTheProject()
         {
             string folder = Samples.CopyOfShop();
-            var model = new MetadataContainer("Shop");
-            var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
-            product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
-            model.PersistentTypes.Add(product);
-            var engine = new TestEngine { Product = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "product")) };
-            // the helper the extensibility manager registers (internal to the tooling assembly)
-            engine.SetCodeGenerationHelper((ICodeGenerationHelper)Activator.CreateInstance(typeof(ExtensibilityManager).Assembly.GetType("Telerik.OpenAccess.Extensibility.CodeGenerationHelper")));
-            Exception failure = null;
-            engine.GenerationFailed += (s, e) => failure = e.Error;
-
-            Dte dte = new Dte(folder);
-            using (VsSolutionModelService service = new VsSolutionModelService((IServiceProvider)dte.Proxy))
+            GenerateForProduct(folder, (engine, settings, service) =>
             {
-                ISolution solution = service.GetSolution();
-                IProject project = solution.GetAllProjects<VsProject>().Single();
-                var settings = new ServiceGenerationSettings
-                {
-                    Solution = solution,
-                    SelectedContext = new Context { MetadataContainer = model, ContextInfo = new ContextClassInfo { Name = "ShopModel", FullName = "Shop.ShopModel" } },
-                    DataAccessLayerProject = project,
-                    WebOutputProject = project,
-                    CodeBehindProject = project,
-                    ServiceName = "ShopService"
-                };
-                settings.SelectedEntities.Add(new Entity(product, product.Members.Select(m => new Property(m, m.MemberType.FullName)).ToList()));
+                Exception failure = null;
+                engine.GenerationFailed += (s, e) => failure = e.Error;
                 Assert.True(engine.GenerateService(settings), failure == null ? null : failure.ToString());
-                service.SaveSolution(solution);
-            }
+                service.SaveSolution(settings.Solution);
+            });
 
             string shop = Path.Combine(folder, "Shop");
             Assert.Contains("Service=\"Shop.ShopService\"", File.ReadAllText(Path.Combine(shop, "ShopService.svc")));
@@ -72,11 +51,27 @@ namespace Tests.DataServices
         public void CancellingTheReplacementOfAnExistingFileStopsTheGeneration()
         {
             string folder = Samples.CopyOfShop();
+            GenerateForProduct(folder, (engine, settings, service) =>
+            {
+                Assert.True(engine.GenerateService(settings));
+
+                // the second run finds ShopService.svc in place and the user cancels
+                engine.ReplaceFileConfirmation += (s, e) => e.GenerationCancelled = true;
+                Assert.False(engine.GenerateService(settings));
+            });
+            Directory.Delete(folder, true);
+        }
+
+        // A model of one Product class, served as ShopService by the Shop project of the copy in
+        // folder: generate runs the engine on these settings while the solution service is open.
+        private static void GenerateForProduct(string folder, Action<TestEngine, ServiceGenerationSettings, VsSolutionModelService> generate)
+        {
             var model = new MetadataContainer("Shop");
             var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
             product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
             model.PersistentTypes.Add(product);
             var engine = new TestEngine { Product = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "product")) };
+            // the helper the extensibility manager registers (internal to the tooling assembly)
             engine.SetCodeGenerationHelper((ICodeGenerationHelper)Activator.CreateInstance(typeof(ExtensibilityManager).Assembly.GetType("Telerik.OpenAccess.Extensibility.CodeGenerationHelper")));
 
             Dte dte = new Dte(folder);
@@ -94,13 +89,8 @@ namespace Tests.DataServices
                     ServiceName = "ShopService"
                 };
                 settings.SelectedEntities.Add(new Entity(product, product.Members.Select(m => new Property(m, m.MemberType.FullName)).ToList()));
-                Assert.True(engine.GenerateService(settings));
-
-                // the second run finds ShopService.svc in place and the user cancels
-                engine.ReplaceFileConfirmation += (s, e) => e.GenerationCancelled = true;
-                Assert.False(engine.GenerateService(settings));
+                generate(engine, settings, service);
             }
-            Directory.Delete(folder, true);
         }
     }
 }
