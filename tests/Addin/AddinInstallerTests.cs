@@ -19,12 +19,7 @@ namespace Tests.Addin
         [Fact]
         public void InstallWritesTheAddinFilesAndTheComRegistrationAndUninstallRemovesTheRegistration()
         {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + @"\";
-            // Mono keeps the registry in files; the install's keys go below the test folder.
-            System.Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", dir + "registry");
-            Directory.CreateDirectory(dir + @"sdk\");
-            Directory.CreateDirectory(dir + @"bin\");
-            Directory.CreateDirectory(dir + @"AddIn");
+            string dir = NewInstallFolder();
             string file = dir + @"AddIn\Telerik.OpenAccess.2013.AddIn";
             File.WriteAllText(file, "<LoadBehavior>0</LoadBehavior>");
             // The install folder the other tests registered is given back (or none left registered): this one has no designer files.
@@ -58,11 +53,7 @@ namespace Tests.Addin
         [Fact]
         public void UninstallKeepsAnotherPackagesEntryInVisualStudiosSharedMenusKey()
         {
-            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + @"\";
-            System.Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", dir + "registry");
-            Directory.CreateDirectory(dir + @"sdk\");
-            Directory.CreateDirectory(dir + @"bin\");
-            Directory.CreateDirectory(dir + @"AddIn");
+            string dir = NewInstallFolder();
             Directory.CreateDirectory(dir + @"VisualStudio\Common7\IDE");
             object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
             object visualStudio = Registry.GetValue(VisualStudioKey, "InstallDir", null);
@@ -93,6 +84,17 @@ namespace Tests.Addin
                 else
                     Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
             }
+        }
+
+        private static string NewInstallFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()) + @"\";
+            // Mono keeps the registry in files; the install's keys go below the test folder.
+            System.Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", dir + "registry");
+            Directory.CreateDirectory(dir + @"sdk\");
+            Directory.CreateDirectory(dir + @"bin\");
+            Directory.CreateDirectory(dir + @"AddIn");
+            return dir;
         }
     }
 }
