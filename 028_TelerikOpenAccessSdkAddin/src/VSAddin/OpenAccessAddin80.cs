@@ -186,7 +186,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             try
             {
                 // After a UI setup pass Init never ran, so Deinit is skipped for that mode.
-                bool flag = disconnectMode != ext_DisconnectMode.ext_dm_UISetupComplete;
+                bool initRan = disconnectMode != ext_DisconnectMode.ext_dm_UISetupComplete;
                 switch (disconnectMode)
                 {
                     case ext_DisconnectMode.ext_dm_HostShutdown:
@@ -215,7 +215,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                             this.RemoveResolveHelper();
                         }
                 }
-                if (flag)
+                if (initRan)
                     this.Deinit();
                 ToolWindowManager.Deinit();
                 WalkThroughMain.DeInit();
@@ -491,30 +491,30 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             string text;
             try
             {
-                string str = "OpenAccess";
+                string category = "OpenAccess";
                 // This is the IUnknown interface identifier, the interface requested from
                 // QueryService.
-                Guid guid1 = new Guid("00000000-0000-0000-C000-000000000046");
-                Guid guid2 = typeof(IToolboxService).GUID;
+                Guid iidIUnknown = new Guid("00000000-0000-0000-C000-000000000046");
+                Guid toolboxServiceGuid = typeof(IToolboxService).GUID;
                 IntPtr punk = IntPtr.Zero;
                 try
                 {
-                    int num = ((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)OpenAccessAddin80.theDTE).QueryService(ref guid2, ref guid1, out punk);
-                    IToolboxService objectForIunknown = (IToolboxService)Marshal.GetObjectForIUnknown(punk);
+                    int hresult = ((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)OpenAccessAddin80.theDTE).QueryService(ref toolboxServiceGuid, ref iidIUnknown, out punk);
+                    IToolboxService toolboxService = (IToolboxService)Marshal.GetObjectForIUnknown(punk);
                     Type type1 = typeof(ObjectView);
                     System.Drawing.Design.ToolboxItem toolboxItem1 = System.Drawing.Design.ToolboxService.GetToolboxItem(type1);
-                    objectForIunknown.AddToolboxItem(toolboxItem1, str);
+                    toolboxService.AddToolboxItem(toolboxItem1, category);
                     Type type2 = typeof(ObjectProvider);
                     System.Drawing.Design.ToolboxItem toolboxItem2 = System.Drawing.Design.ToolboxService.GetToolboxItem(type2);
-                    objectForIunknown.AddToolboxItem(toolboxItem2, str);
+                    toolboxService.AddToolboxItem(toolboxItem2, category);
                     Type type3 = typeof(OpenAccessDataSource);
                     System.Drawing.Design.ToolboxItem toolboxItem3 = System.Drawing.Design.ToolboxService.GetToolboxItem(type3);
-                    objectForIunknown.AddToolboxItem(toolboxItem3, str);
+                    toolboxService.AddToolboxItem(toolboxItem3, category);
                     // Frees the items gathered by GetToolboxItem once they have been added.
                     System.Drawing.Design.ToolboxService.UnloadToolboxItems();
                     // The result is checked only after the adds; a failed query normally throws
                     // first and lands in the catch below.
-                    if (num != 0)
+                    if (hresult != 0)
                     {
                         MyMessageBox.UnexpectedError("Can not load ToolBox service", (Exception)null);
                         text = "Failed to add components of Telerik Data Access to the Toolbox";
@@ -787,12 +787,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 
             public VSHelpHelper()
             {
-                Guid guid1 = new Guid("00000000-0000-0000-C000-000000000046");
-                Guid guid2 = new Guid("{4a791148-19e4-11d3-b86b-00c04f79f802}");
+                Guid iidIUnknown = new Guid("00000000-0000-0000-C000-000000000046");
+                Guid helpServiceGuid = new Guid("{4a791148-19e4-11d3-b86b-00c04f79f802}");
                 IntPtr punk = IntPtr.Zero;
                 Microsoft.VisualStudio.OLE.Interop.IServiceProvider theDte = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)OpenAccessAddin80.GetDTE();
-                Guid guid3 = guid2;
-                Guid guid4 = guid1;
+                Guid guid3 = helpServiceGuid;
+                Guid guid4 = iidIUnknown;
                 // The result is ignored; a failed query surfaces as an exception from
                 // GetObjectForIUnknown.
                 int num = (int)theDte.QueryService(ref guid3, ref guid4, out punk);
