@@ -205,7 +205,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                         }
                         catch (Exception ex)
                         {
-                            Trace.WriteLine(">Telerik OnDisconnection throws:" + (object)ex);
+                            Trace.WriteLine(">Telerik OnDisconnection throws:" + ex);
                             // Rethrown to the outer handler, which puts the text on the status
                             // bar; the finally still unhooks the resolver first.
                             throw;
@@ -258,7 +258,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 
         internal BuildEventHandlerBase CreateBuildEventHandler(_DTE _applicationObject, BuildOutput _buildOutput)
         {
-            return (BuildEventHandlerBase)new BuildEventHandler(_applicationObject, _buildOutput);
+            return new BuildEventHandler(_applicationObject, _buildOutput);
         }
 
         public string GetInstallationDir()
@@ -311,11 +311,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             this.extender = new OpenAccessExtenderProvider();
             // Each handle slot must stay paired with its registration, because RemoveExtender
             // unregisters by index.
-            this.providerHandle[0] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{4EF9F003-DE95-4d60-96B0-212979F2A857}", "OpenAccessExtender80", (IExtenderProvider)this.extender, (string)null);
-            this.providerHandle[1] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{E0FDC879-C32A-4751-A3D3-0B3824BD575F}", "OpenAccessExtender80", (IExtenderProvider)this.extender, (string)null);
-            this.providerHandle[2] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{E6FDF86C-F3D1-11D4-8576-0002A516ECE8}", "OpenAccessExtender80", (IExtenderProvider)this.extender, (string)null);
-            this.providerHandle[3] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{EE8299CB-19B6-4f20-ABEA-E1FD9A33B683}", "OpenAccessExtender80", (IExtenderProvider)this.extender, (string)null);
-            this.providerHandle[4] = this.ApplicationObject.ObjectExtenders.RegisterExtenderProvider("{E24C65DC-7377-472B-9ABA-BC803B73C61A}", "OpenAccessExtender80", (IExtenderProvider)this.extender, (string)null);
+            this.providerHandle[0] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{4EF9F003-DE95-4d60-96B0-212979F2A857}", "OpenAccessExtender80", this.extender, null);
+            this.providerHandle[1] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{E0FDC879-C32A-4751-A3D3-0B3824BD575F}", "OpenAccessExtender80", this.extender, null);
+            this.providerHandle[2] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{E6FDF86C-F3D1-11D4-8576-0002A516ECE8}", "OpenAccessExtender80", this.extender, null);
+            this.providerHandle[3] = this.applicationObject.ObjectExtenders.RegisterExtenderProvider("{EE8299CB-19B6-4f20-ABEA-E1FD9A33B683}", "OpenAccessExtender80", this.extender, null);
+            this.providerHandle[4] = this.ApplicationObject.ObjectExtenders.RegisterExtenderProvider("{E24C65DC-7377-472B-9ABA-BC803B73C61A}", "OpenAccessExtender80", this.extender, null);
         }
 
         private void RemoveExtender()
@@ -327,7 +327,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 // Reset after every pass, so a second call to RemoveExtender does nothing.
                 this.providerHandle[index] = 0;
             }
-            this.extender = (OpenAccessExtenderProvider)null;
+            this.extender = null;
         }
 
         private void AddResolveHelper()
@@ -345,7 +345,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             if (this.resolveEventHandler == null)
                 return;
             AppDomain.CurrentDomain.AssemblyResolve -= this.resolveEventHandler;
-            this.resolveEventHandler = (ResolveEventHandler)null;
+            this.resolveEventHandler = null;
         }
 
         internal void OnSolutionClosed()
@@ -441,20 +441,20 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                     ((_dispBuildEvents_Event)this.buildEvents).OnBuildProjConfigBegin -= this.buildProjConfigBeginEventHandler;
                 if (this.buildProjConfigDoneEventHandler != null)
                     ((_dispBuildEvents_Event)this.buildEvents).OnBuildProjConfigDone -= this.buildProjConfigDoneEventHandler;
-                this.buildBeginHandler = (_dispBuildEvents_OnBuildBeginEventHandler)null;
-                this.buildDoneHandler = (_dispBuildEvents_OnBuildDoneEventHandler)null;
-                this.buildProjConfigBeginEventHandler = (_dispBuildEvents_OnBuildProjConfigBeginEventHandler)null;
-                this.buildProjConfigDoneEventHandler = (_dispBuildEvents_OnBuildProjConfigDoneEventHandler)null;
-                this.buildEventHandler = (BuildEventHandlerBase)null;
-                this.buildEvents = (BuildEvents)null;
+                this.buildBeginHandler = null;
+                this.buildDoneHandler = null;
+                this.buildProjConfigBeginEventHandler = null;
+                this.buildProjConfigDoneEventHandler = null;
+                this.buildEventHandler = null;
+                this.buildEvents = null;
             }
             if (this.buildOutput != null)
             {
                 // The shared output is only cleared when it belongs to this instance.
                 if ((object)OpenAccessAddin80.staticBuildOutput == (object)this.buildOutput)
-                    OpenAccessAddin80.staticBuildOutput = (BuildOutput)null;
+                    OpenAccessAddin80.staticBuildOutput = null;
                 this.buildOutput.Deinit();
-                this.buildOutput = (BuildOutput)null;
+                this.buildOutput = null;
             }
             if (this.solutionEvents != null)
             {
@@ -470,7 +470,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 {
                     MyMessageBox.UnexpectedError(ex.ToString(), ex);
                 }
-                this.solutionEvents = (SolutionEventsSink)null;
+                this.solutionEvents = null;
             }
         }
 
@@ -485,7 +485,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             // false so it is tried again.
             if (OpenAccessAddin80.itemsAdded)
                 return;
-            object windows = this.ApplicationObject.Windows.Item((object)"{B1E99781-AB81-11D0-B683-00AA00A3EE26}").Object;
+            object windows = this.ApplicationObject.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}").Object;
             if (windows == null)
                 return;
             string text;
@@ -501,22 +501,16 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 {
                     int hresult = ((Microsoft.VisualStudio.OLE.Interop.IServiceProvider)OpenAccessAddin80.theDTE).QueryService(ref toolboxServiceGuid, ref iidIUnknown, out punk);
                     IToolboxService toolboxService = (IToolboxService)Marshal.GetObjectForIUnknown(punk);
-                    Type type1 = typeof(ObjectView);
-                    System.Drawing.Design.ToolboxItem toolboxItem1 = System.Drawing.Design.ToolboxService.GetToolboxItem(type1);
-                    toolboxService.AddToolboxItem(toolboxItem1, category);
-                    Type type2 = typeof(ObjectProvider);
-                    System.Drawing.Design.ToolboxItem toolboxItem2 = System.Drawing.Design.ToolboxService.GetToolboxItem(type2);
-                    toolboxService.AddToolboxItem(toolboxItem2, category);
-                    Type type3 = typeof(OpenAccessDataSource);
-                    System.Drawing.Design.ToolboxItem toolboxItem3 = System.Drawing.Design.ToolboxService.GetToolboxItem(type3);
-                    toolboxService.AddToolboxItem(toolboxItem3, category);
+                    toolboxService.AddToolboxItem(System.Drawing.Design.ToolboxService.GetToolboxItem(typeof(ObjectView)), category);
+                    toolboxService.AddToolboxItem(System.Drawing.Design.ToolboxService.GetToolboxItem(typeof(ObjectProvider)), category);
+                    toolboxService.AddToolboxItem(System.Drawing.Design.ToolboxService.GetToolboxItem(typeof(OpenAccessDataSource)), category);
                     // Frees the items gathered by GetToolboxItem once they have been added.
                     System.Drawing.Design.ToolboxService.UnloadToolboxItems();
                     // The result is checked only after the adds; a failed query normally throws
                     // first and lands in the catch below.
                     if (hresult != 0)
                     {
-                        MyMessageBox.UnexpectedError("Can not load ToolBox service", (Exception)null);
+                        MyMessageBox.UnexpectedError("Can not load ToolBox service", null);
                         text = "Failed to add components of Telerik Data Access to the Toolbox";
                     }
                     else
@@ -542,18 +536,18 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
 
         protected void RemoveToolboxComponents()
         {
-            object windows = this.ApplicationObject.Windows.Item((object)"{B1E99781-AB81-11D0-B683-00AA00A3EE26}").Object;
+            object windows = this.ApplicationObject.Windows.Item("{B1E99781-AB81-11D0-B683-00AA00A3EE26}").Object;
             if (windows == null)
                 return;
             try
             {
                 ToolBox toolBox = (ToolBox)windows;
-                ToolBoxTab toolBoxTab = (ToolBoxTab)null;
+                ToolBoxTab toolBoxTab = null;
                 ToolBoxTabs toolBoxTabs = toolBox.ToolBoxTabs;
                 try
                 {
                     // Item throws when the tab is missing, which is treated as nothing to remove.
-                    toolBoxTab = toolBoxTabs.Item((object)"OpenAccess");
+                    toolBoxTab = toolBoxTabs.Item("OpenAccess");
                 }
                 catch (Exception ex)
                 {
@@ -577,8 +571,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 // Cleared even when no tab existed, so the next solution open adds the items
                 // again.
                 OpenAccessAddin80.itemsAdded = false;
-                string text = "Telerik Data Access Controls removed from Toolbox";
-                this.ApplicationObject.StatusBar.Text = text;
+                this.ApplicationObject.StatusBar.Text = "Telerik Data Access Controls removed from Toolbox";
             }
             catch (Exception ex)
             {
@@ -590,7 +583,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             vsCommandStatus vsCommandStatus = vsCommandStatus.vsCommandStatusInvisible;
             try
             {
-                UIHierarchy uiHierarchy = (UIHierarchy)this.ApplicationObject.Windows.Item((object)"{3AE79031-E1BC-11D0-8F78-00A0C9110057}").Object;
+                UIHierarchy uiHierarchy = (UIHierarchy)this.ApplicationObject.Windows.Item("{3AE79031-E1BC-11D0-8F78-00A0C9110057}").Object;
                 // Enabled only for exactly one selected item with an attached object; any failure
                 // leaves it invisible.
                 if (uiHierarchy.SelectedItems != null && ((ICollection)uiHierarchy.SelectedItems).Count == 1)
@@ -616,7 +609,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
         {
             if (this.theSolution != null)
                 return this.theSolution.GetActiveProject();
-            return (VAProject)null;
+            return null;
         }
 
         public virtual string GetProjectExtenderPropertyFullname(string propertyName)
@@ -791,11 +784,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 Guid helpServiceGuid = new Guid("{4a791148-19e4-11d3-b86b-00c04f79f802}");
                 IntPtr punk = IntPtr.Zero;
                 Microsoft.VisualStudio.OLE.Interop.IServiceProvider theDte = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)OpenAccessAddin80.GetDTE();
-                Guid guid3 = helpServiceGuid;
-                Guid guid4 = iidIUnknown;
                 // The result is ignored; a failed query surfaces as an exception from
                 // GetObjectForIUnknown.
-                int num = (int)theDte.QueryService(ref guid3, ref guid4, out punk);
+                theDte.QueryService(ref helpServiceGuid, ref iidIUnknown, out punk);
                 this.helpService = (Microsoft.VisualStudio.VSHelp.Help)Marshal.GetObjectForIUnknown(punk);
                 // The runtime wrapper holds its own reference, so the raw one can be released
                 // right away.
