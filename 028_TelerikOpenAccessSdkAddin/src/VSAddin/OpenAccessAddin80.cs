@@ -508,7 +508,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                     System.Drawing.Design.ToolboxService.UnloadToolboxItems();
                     // The result is checked only after the adds; a failed query normally throws
                     // first and lands in the catch below.
-                    if (hresult != 0)
+                    if (hresult != VSConstants.S_OK)
                     {
                         MyMessageBox.UnexpectedError("Can not load ToolBox service", null);
                         text = "Failed to add components of Telerik Data Access to the Toolbox";
