@@ -215,13 +215,13 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
                 IDictionaryEnumerator iterator = lastTimestamps.GetEnumerator();
                 while (iterator.MoveNext())
                 {
-                    object obj = currentTimestamps[iterator.Key];
-                    if (obj == null)
+                    object currentTime = currentTimestamps[iterator.Key];
+                    if (currentTime == null)
                     {
                         changesFound = true;
                         break;
                     }
-                    if (!((DateTime)obj).Equals((DateTime)iterator.Value))
+                    if (!((DateTime)currentTime).Equals((DateTime)iterator.Value))
                     {
                         changesFound = true;
                         break;

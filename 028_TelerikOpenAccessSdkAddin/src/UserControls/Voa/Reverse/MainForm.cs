@@ -568,8 +568,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse
             // choice.
             if (loader.NeedToChooseSchemaSet) {
                 OptionsForm form = new OptionsForm(properties, settings);
-                DialogResult result2 = form.ShowDialog();
-                if (result2 != DialogResult.OK) {
+                DialogResult result = form.ShowDialog();
+                if (result != DialogResult.OK) {
                     return false;
                 }
 
