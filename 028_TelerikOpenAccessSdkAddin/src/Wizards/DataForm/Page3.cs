@@ -551,8 +551,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 			// as the raw condition, which has no placeholder left to replace.
 			try
 			{
-				object obj = ((DictionaryEntry)comboPersClass.SelectedItem).Value;
-				Type type = (Type) obj;
+				Type type = (Type) ((DictionaryEntry)comboPersClass.SelectedItem).Value;
 				string typeName = type.Name;
 				string no_origQuery = initialQuery.Replace("%AliasName%",typeName);
 				if (param.WhereCondition.Equals(no_origQuery))
@@ -807,8 +806,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm
 						{
 							try
 							{
-								object obj = ((DictionaryEntry)comboPersClass.SelectedItem).Value;
-								Type type = (Type) obj;
+								Type type = (Type) ((DictionaryEntry)comboPersClass.SelectedItem).Value;
 								string typeName = type.Name;
 								// Each class change rebuilds the query from the template, which
 								// replaces any edits typed since the last change.
