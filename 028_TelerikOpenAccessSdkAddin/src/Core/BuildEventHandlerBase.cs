@@ -334,13 +334,13 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
         }
         private int GetProjectVerboseMode(VAProject project)
         {
-            string value1 = project.GetProjectExtenderProperty("EnhancementOutputLevel");
+            string propertyValue = project.GetProjectExtenderProperty("EnhancementOutputLevel");
             int value = 0;
 
-            if (value1 != null && value1 != "") {
+            if (propertyValue != null && propertyValue != "") {
                 // Int32.Parse throws on a non-numeric value; unlike GetProjectUseIntegration, this
                 // method does not catch it.
-                value = Int32.Parse(value1);
+                value = Int32.Parse(propertyValue);
             }
 
             return value;
@@ -352,10 +352,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.Core
 
             // Integration is the inverse of UseMSBuild: when MSBuild does the work, the add-in
             // stays out of the way. A missing or unparseable value keeps integration on.
-            string value1 = project.GetProjectExtenderProperty("UseMSBuild");
-            if (value1 != null && !value1.Equals("")){
+            string propertyValue = project.GetProjectExtenderProperty("UseMSBuild");
+            if (propertyValue != null && !propertyValue.Equals("")){
                 try {
-                    value = !Boolean.Parse(value1);
+                    value = !Boolean.Parse(propertyValue);
                 } catch {}
             }
             return value;
