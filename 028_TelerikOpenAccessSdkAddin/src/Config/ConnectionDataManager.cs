@@ -70,7 +70,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Config
 					string configFileName = project.GetFullyQualifiedConfigFileName();
                     // Null assembly and provider mean the configuration comes from the file alone,
                     // filtered to the project's connection id.
-                    ConfigManager configMgr = new ConfigManager(configFileName, includeReferences, (Assembly)null, (AssemblyProvider)null, connectionId);
+                    ConfigManager configMgr = new ConfigManager(configFileName, includeReferences, null, null, connectionId);
                     connData = configMgr.GetConnectionData(null, null, partial);
 				}
 				catch (OpenAccessException oaex)

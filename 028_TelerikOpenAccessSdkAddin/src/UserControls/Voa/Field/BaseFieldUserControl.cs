@@ -175,7 +175,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Field
                         // Checked gives null, which drops the attribute; unchecked gives "false".
                         bool useAttr = !(newBool == defaultBool);
                         AddinDefs.AttributeCategory attributeCategory = AddinDefs.AttributeCategory.DEFAULT_FETCH_GROUP;
-                        string value = useAttr == false ? (string)null : newBool ? "true" : "false";
+                        string value = useAttr == false ? null : newBool ? "true" : "false";
                         bool changed = metadata.UpdateAttribute(attributeCategory, value);
                         // When the metadata rejects the change, the box is flipped back. The flag
                         // is set during the flip so it does not re-enter this handler.

@@ -297,7 +297,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
         internal static GenField CreateRefField(GenClass clazz)
         {
             // The new field is named "ref1" ("ref" is a reserved word) and starts with no column.
-            GenField gf = new GenField(clazz, "ref", (RelationalColumn)null);
+            GenField gf = new GenField(clazz, "ref", null);
             gf.setAction(GenField.ACTION_CREATE_REF_BY_COLUMN);
             return gf;
         }
