@@ -13,10 +13,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
         /// </summary>
         internal void Engage()
         {
-            this.buildOutput = new BuildOutput((_DTE)this.applicationObject);
+            this.buildOutput = new BuildOutput(this.applicationObject);
             OpenAccessAddin80.staticBuildOutput = this.buildOutput;
             this.buildEvents = this.applicationObject.Events.BuildEvents;
-            this.buildEventHandler = this.CreateBuildEventHandler((_DTE)this.applicationObject, this.buildOutput);
+            this.buildEventHandler = this.CreateBuildEventHandler(this.applicationObject, this.buildOutput);
             this.buildBeginHandler = new _dispBuildEvents_OnBuildBeginEventHandler(this.buildEventHandler.OnBuildBegin);
             this.buildDoneHandler = new _dispBuildEvents_OnBuildDoneEventHandler(this.buildEventHandler.OnBuildDone);
             this.buildProjConfigBeginEventHandler = new _dispBuildEvents_OnBuildProjConfigBeginEventHandler(this.buildEventHandler.OnBuildProjConfigBegin);

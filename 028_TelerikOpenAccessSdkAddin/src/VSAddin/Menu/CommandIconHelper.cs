@@ -125,7 +125,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu
         /// </summary>
         private static StdPicture CreatePictureDisp(Image image)
         {
-            return (StdPicture)(object)ImageConverter.GetIPictureDispFromImage(image);
+            return (StdPicture)ImageConverter.GetIPictureDispFromImage(image);
         }
 
         /// <summary>
