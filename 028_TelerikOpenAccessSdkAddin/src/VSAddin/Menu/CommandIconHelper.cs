@@ -27,20 +27,20 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin.Menu
             // Samples the four corners and returns the first color shared by two neighbours in the
             // order top-left/top-right, top-right/bottom-left, bottom-left/bottom-right; the
             // bitmap must be at least 1x1 or GetPixel throws.
-            Color c1 = bitmap.GetPixel(0, 0);
-            Color c2 = bitmap.GetPixel(bitmap.Width - 1, 0);
-            Color c3 = bitmap.GetPixel(0, bitmap.Height - 1);
-            Color c4 = bitmap.GetPixel(bitmap.Width - 1, bitmap.Height - 1);
+            Color topleft = bitmap.GetPixel(0, 0);
+            Color topright = bitmap.GetPixel(bitmap.Width - 1, 0);
+            Color bottomleft = bitmap.GetPixel(0, bitmap.Height - 1);
+            Color bottomright = bitmap.GetPixel(bitmap.Width - 1, bitmap.Height - 1);
 
-            if (c1 == c2) 
-                return c1;
-            if (c2 == c3) 
-                return c2;
-            if (c3 == c4) 
-                return c3;
+            if (topleft == topright) 
+                return topleft;
+            if (topright == bottomleft) 
+                return topright;
+            if (bottomleft == bottomright) 
+                return bottomleft;
 
             // We couldn't find an obvious one..
-            return c4;
+            return bottomright;
         }
 
         /// <summary>
