@@ -58,7 +58,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
         {
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;
 
-            vsCommandStatus status = (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+            vsCommandStatus status = vsCommandStatus.vsCommandStatusSupported;
 
             //IDE is opened but no solution is open
             if (adIn.Solution == null)
@@ -135,13 +135,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
         {
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;
 
-            vsCommandStatus status = (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+            vsCommandStatus status = vsCommandStatus.vsCommandStatusSupported;
 
             if (adIn.Solution != null && adIn.Solution.DteSolution != null && adIn.Solution.DteSolution.IsOpen)
             {
                 // Same flag union as the |= used elsewhere, written through int.
-                int x = (int)status | (int)vsCommandStatus.vsCommandStatusEnabled;
-                status = (vsCommandStatus)x;
+                status = (vsCommandStatus)((int)status | (int)vsCommandStatus.vsCommandStatusEnabled);
                 return status;
             }
             return status;
@@ -189,7 +188,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;
 
             vsCommandStatus status =
-                (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+                vsCommandStatus.vsCommandStatusSupported;
 
             VAProject activeProject = adIn.getCurrentProject();
             // Enabled only for a current project that is a supported type and already enabled;
@@ -206,7 +205,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;
 
             vsCommandStatus status =
-                (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+                vsCommandStatus.vsCommandStatusSupported;
 
             VAProject activeProject = adIn.getCurrentProject();
             if (activeProject != null && activeProject.IsSupportedProjectType() && activeProject.IsEnabled())
@@ -740,7 +739,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;	
 
             vsCommandStatus status =
-                (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+                vsCommandStatus.vsCommandStatusSupported;
 
             VAProject activeProject = adIn.getCurrentProject();
             // Unlike the supported-type check, this one does not require the project to be enabled
@@ -757,7 +756,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
             OpenAccessAddin80 adIn = (OpenAccessAddin80)entry.Tag;
 
             vsCommandStatus status =
-                (vsCommandStatus)vsCommandStatus.vsCommandStatusSupported;
+                vsCommandStatus.vsCommandStatusSupported;
 
             VAProject activeProject = adIn.getCurrentProject();
             if (activeProject != null && activeProject.IsSupportedProjectType())
