@@ -295,7 +295,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
                                 attributes.Add(codeAttribute);
                             }
                         }
-                        return (IEnumerable)attributes;
+                        return attributes;
                     }
                     attributeElements = ((CodeClass)codeElement).Attributes;
                     break;
@@ -313,7 +313,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Model
                                 attributes.Add(codeAttribute);
                             }
                         }
-                        return (IEnumerable)attributes;
+                        return attributes;
                     }
                     attributeElements = ((CodeStruct)codeElement).Attributes;
                     break;
