@@ -588,9 +588,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.VSAddin
                 // leaves it invisible.
                 if (uiHierarchy.SelectedItems != null && ((ICollection)uiHierarchy.SelectedItems).Count == 1)
                 {
-                    foreach (object obj in (ICollection)uiHierarchy.SelectedItems)
+                    foreach (object selectedItem in (ICollection)uiHierarchy.SelectedItems)
                     {
-                        UIHierarchyItem uiHierarchyItem = (UIHierarchyItem)obj;
+                        UIHierarchyItem uiHierarchyItem = (UIHierarchyItem)selectedItem;
                         if (uiHierarchyItem.IsSelected && uiHierarchyItem.Object != null)
                         {
                             vsCommandStatus = vsCommandStatus.vsCommandStatusSupported | vsCommandStatus.vsCommandStatusEnabled;
