@@ -279,7 +279,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
             char inputChar;
             String strText = textBoxFpName.Text;
             inputChar = (char)e.KeyValue; // get character
-            if ((e.KeyCode == Keys.Back) || (e.KeyValue == 189))
+            if ((e.KeyCode == Keys.Back) || (e.KeyValue == (int)Keys.OemMinus))
             {
                 nonNumPressed = false; // allow backspace for error correction
             }

@@ -952,7 +952,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
 					// both a and A.
 					char enteredChar = (char)e.KeyValue;
 
-					if(e.KeyCode == System.Windows.Forms.Keys.Back || e.KeyValue == 189)
+					if(e.KeyCode == System.Windows.Forms.Keys.Back || e.KeyValue == (int)System.Windows.Forms.Keys.OemMinus)
 					{
 						nonNumPressed = false;
 					}

@@ -435,7 +435,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataForm {
             nonNumPressed = true;
             string strText = textBoxCreateNew.Text;
             char c = (Char)e.KeyValue;
-            if (e.KeyCode == Keys.Back || e.KeyValue == 189)
+            if (e.KeyCode == Keys.Back || e.KeyValue == (int)Keys.OemMinus)
                 nonNumPressed = false;
             if (System.Text.RegularExpressions.Regex.IsMatch(strText + c.ToString(), @"^[a-zA-Z]+[A-Za-z0-9_]*$")) {
                 nonNumPressed = false;
