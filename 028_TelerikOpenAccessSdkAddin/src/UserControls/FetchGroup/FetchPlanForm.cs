@@ -1200,8 +1200,8 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 							if(cmeta != null)
 							{
 								//get all fetch groups defined for this class
-								ArrayList tmp = FetchPlanBrowser.GetFetchGroups(cmeta);
-								foreach(FetchGroupMetaData fgmd in tmp)
+								ArrayList fetchGroups = FetchPlanBrowser.GetFetchGroups(cmeta);
+								foreach(FetchGroupMetaData fgmd in fetchGroups)
 								{
 									string name = fgmd.Name;
 									object removeObject = null;

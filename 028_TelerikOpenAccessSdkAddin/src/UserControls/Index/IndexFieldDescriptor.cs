@@ -76,9 +76,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Index
 		public override object GetValue(object component)
 		{
 			IndexFieldDescriptor fielDescriptor = (IndexFieldDescriptor)component;
-			string tmp2 = fielDescriptor.getMdField().getName();
+			string fieldName = fielDescriptor.getMdField().getName();
 
-			return mdIndex._isIndexField(tmp2);
+			return mdIndex._isIndexField(fieldName);
 		}
 
 		public override void SetValue(object component, object value)
