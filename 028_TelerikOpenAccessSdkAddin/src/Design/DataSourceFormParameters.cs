@@ -121,12 +121,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.Design
         internal Parameter[] GetFilterParametersArray()
         {
             int count = whereParameters.Count;
-            Parameter[] array = new Parameter[count];
+            Parameter[] filterParameters = new Parameter[count];
             for (int i = 0; i < count; i++)
             {
-                array[i] = (Parameter)whereParameters[i];
+                filterParameters[i] = (Parameter)whereParameters[i];
             }
-            return array;
+            return filterParameters;
         }
         #endregion
     }
