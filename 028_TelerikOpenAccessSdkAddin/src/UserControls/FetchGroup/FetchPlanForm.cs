@@ -668,18 +668,18 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 				fieldTreeView.ResetTree((int)numericUpDownMaxDepth.Value);
 
 				ClassMetaData cmd = FetchPlanBrowser.GetClassMetaData(this.comboBoxPersistentClasses.SelectedItem.ToString());
-				foreach (object obj in this.listBoxFGps.Items)
+				foreach (object item in this.listBoxFGps.Items)
 				{
-					string objString = obj.ToString();
-					if (objString.IndexOf('(') != -1) 
+					string groupName = item.ToString();
+					if (groupName.IndexOf('(') != -1) 
 					{
 						// List entries for user groups carry a " (Class,...)" suffix. Everything
 						// from the last '(' is cut off, so "Detail (Order,Customer)" becomes
 						// "Detail". Entries without '(' (Default, All) are used as they are.
-						objString = obj.ToString().Substring(0, obj.ToString().LastIndexOf('(')).Trim();
+						groupName = item.ToString().Substring(0, item.ToString().LastIndexOf('(')).Trim();
 					}
 					// "All" colors only the direct children of the root node.
-					if (objString.Equals(AllFG))
+					if (groupName.Equals(AllFG))
 					{
 						TreeNode baseNode = treeViewbaseTreeView.Nodes[0];
 							foreach (TreeNode node in baseNode.Nodes)
@@ -702,7 +702,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 					else
 					{
 						// Group names are passed on in lower case.
-						fgShowListAllGreen.Add(objString.ToLower());
+						fgShowListAllGreen.Add(groupName.ToLower());
 					}
 				}
 				if (fgShowListAllGreen.Count > 0) 
@@ -978,9 +978,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
 			string fgText1 = "objectScope.FetchPlan.Clear()" + eol;			
 			string fgText2 = null;
 
-			foreach (object obj in this.listBoxFGps.Items) 
+			foreach (object item in this.listBoxFGps.Items) 
 			{
-				string newfetchgroup = obj.ToString(); 
+				string newfetchgroup = item.ToString(); 
 				if (newfetchgroup.IndexOf('(') != -1)
 				{ 
 					// Entries with a class suffix are user-defined groups and are emitted as

@@ -350,10 +350,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
                                 // Collects the group names this field's entries ask for on the
                                 // next class, without duplicates.
                                 ArrayList fgpList = UpdateFGpListWithNextFGp(cmd, fgps, childNode);
-                                foreach (Object obj in fgpList) //to highlight savedfp values of the same node when previous node's child fg is clicked
+                                foreach (Object fetchGroupName in fgpList) //to highlight savedfp values of the same node when previous node's child fg is clicked
                                 {
-                                    if (!dfgList.Contains(obj))
-                                        dfgList.Add(obj);
+                                    if (!dfgList.Contains(fetchGroupName))
+                                        dfgList.Add(fetchGroupName);
                                 }
                                 childNode.ForeColor = color;
                             }
@@ -369,10 +369,10 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.FetchGroup
                                 if (FetchPlanBrowser.isFetchField(bCmd, childNode.Text.ToString(), fgp.ToString()))
                                 {
                                     ArrayList fgpList = UpdateFGpListWithNextFGp(bCmd, fgps, childNode);
-                                    foreach (Object obj in fgpList) //to highlight savedfp values of the same node when previous node's child fg is clicked
+                                    foreach (Object fetchGroupName in fgpList) //to highlight savedfp values of the same node when previous node's child fg is clicked
                                     {
-                                        if (!dfgList.Contains(obj))
-                                            dfgList.Add(obj);
+                                        if (!dfgList.Contains(fetchGroupName))
+                                            dfgList.Add(fetchGroupName);
                                     }
                                     childNode.ForeColor = color;
                                 }
