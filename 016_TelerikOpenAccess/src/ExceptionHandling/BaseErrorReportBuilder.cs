@@ -14,15 +14,15 @@ namespace Telerik.OpenAccess.ExceptionHandling
 		/// </summary>
 		public virtual ErrorReport GetErrorReport(Exception ex)
 		{
-			ErrorReport r = new ErrorReport();
+			ErrorReport report = new ErrorReport();
 
-			r.ApplicationInformation = ApplicationInfoUtility.GetCurrentApplicationInformation();
-			r.EnvironmentInformation = EnviromentInfoUtility.GetCurrentEnvironmentInformation();
-			r.CurrentProcessInformation = CurrentProcessInfoUtility.GetCurrentProcessInformation();
+			report.ApplicationInformation = ApplicationInfoUtility.GetCurrentApplicationInformation();
+			report.EnvironmentInformation = EnviromentInfoUtility.GetCurrentEnvironmentInformation();
+			report.CurrentProcessInformation = CurrentProcessInfoUtility.GetCurrentProcessInformation();
 			
-			r.ExceptionInformation = ObjectInfoUtility.GetObjectInformation(ex);
+			report.ExceptionInformation = ObjectInfoUtility.GetObjectInformation(ex);
 
-			return r;
+			return report;
 		}
 
 		#endregion

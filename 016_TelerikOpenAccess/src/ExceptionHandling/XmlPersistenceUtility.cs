@@ -31,8 +31,8 @@ namespace Telerik.OpenAccess.ExceptionHandling
             using (StreamWriter sw = new StreamWriter(aFileName))
             {
                 // The runtime type is used, so derived objects serialize with their own members.
-                XmlSerializer x = new XmlSerializer(aToBeSerialized.GetType());
-                x.Serialize(sw, aToBeSerialized);
+                XmlSerializer serializer = new XmlSerializer(aToBeSerialized.GetType());
+                serializer.Serialize(sw, aToBeSerialized);
             }
         }
 
@@ -55,8 +55,8 @@ namespace Telerik.OpenAccess.ExceptionHandling
                 using (StreamReader sr = new StreamReader(aFileName))
                 using (XmlReader reader = XmlReader.Create(sr, CreateSafeReaderSettings()))
                 {
-                    XmlSerializer x = new XmlSerializer(aTypeOfDeserializedObject);
-                    return x.Deserialize(reader);
+                    XmlSerializer serializer = new XmlSerializer(aTypeOfDeserializedObject);
+                    return serializer.Deserialize(reader);
                 }
             }
 
@@ -78,8 +78,8 @@ namespace Telerik.OpenAccess.ExceptionHandling
             using (MemoryStream memoryStream = new MemoryStream())
             using (XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, Encoding.UTF8))
             {
-                XmlSerializer x = new XmlSerializer(aToBeSerialized.GetType());
-                x.Serialize(xmlWriter, aToBeSerialized);
+                XmlSerializer serializer = new XmlSerializer(aToBeSerialized.GetType());
+                serializer.Serialize(xmlWriter, aToBeSerialized);
                 // Bytes are read after serialization; the writer is still open, so any unflushed
                 // output may not be in the array yet.
                 return UTF8ByteArrayToString(memoryStream.ToArray());
@@ -99,8 +99,8 @@ namespace Telerik.OpenAccess.ExceptionHandling
             using (XmlTextWriter xmlWriter = new XmlTextWriter(memoryStream, new UTF8Encoding(false)))
             using (XmlReader reader = XmlReader.Create(memoryStream, CreateSafeReaderSettings()))
             {
-                XmlSerializer x = new XmlSerializer(aTypeOfDeserializedObject);
-                return x.Deserialize(reader);
+                XmlSerializer serializer = new XmlSerializer(aTypeOfDeserializedObject);
+                return serializer.Deserialize(reader);
             }
         }
 

@@ -143,9 +143,9 @@ namespace Telerik.OpenAccess.Common.UI
             return typeSet.Where(criteria);
         }
 
-        internal static bool TypeIsFromOpenAccessAssembly(Type type2)
+        internal static bool TypeIsFromOpenAccessAssembly(Type type)
         {
-            string assemblyName = type2.Assembly.GetName().Name;
+            string assemblyName = type.Assembly.GetName().Name;
 
             bool isOpenAccess35Beta = "Telerik.OpenAccess.35.Extensions".Equals(assemblyName);
             bool isOpenAccess40Extensions = "Telerik.OpenAccess.40.Extensions".Equals(assemblyName);

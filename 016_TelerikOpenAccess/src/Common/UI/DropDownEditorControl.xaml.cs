@@ -78,21 +78,21 @@ namespace Telerik.OpenAccess.Common.UI
 
         private static void OnSelectedValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            DropDownEditorControl c = d as DropDownEditorControl; 
-            if (c == null)
+            DropDownEditorControl control = d as DropDownEditorControl; 
+            if (control == null)
             {
                 return;
             }
 
-            var command = c.SelectionChangedCommand;
+            var command = control.SelectionChangedCommand;
             // Runs only while editing, so values pushed in by bindings during display never
             // execute the command.
-            if (command != null && c.IsEditorShown())
+            if (command != null && control.IsEditorShown())
             {
                 TreeViewItem owner = null; 
                 // Walks visual ancestors up to the nearest TreeViewItem. The command gets that
                 // item's DataContext, and nothing runs if no such item exists.
-                for (DependencyObject current = c; current != null; current = VisualTreeHelper.GetParent(current))
+                for (DependencyObject current = control; current != null; current = VisualTreeHelper.GetParent(current))
                 {
                     owner = current as TreeViewItem; 
                     if (owner != null)

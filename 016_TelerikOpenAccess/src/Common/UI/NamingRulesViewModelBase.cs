@@ -552,8 +552,8 @@ namespace Telerik.OpenAccess.Common.UI
             // A fixed tail is appended so the prefix is judged as the start of a name; an empty
             // prefix gives just "Suffix" and passes. Example: "1x" gives "1xSuffix", which cannot
             // start an identifier.
-            string temp = this.PrefixToAdd + "Suffix";
-            bool result = Utils.IsValidIdentifier(temp, Language);
+            string sampleName = this.PrefixToAdd + "Suffix";
+            bool result = Utils.IsValidIdentifier(sampleName, Language);
             if (!result)
             {
                 this.errorMessage = "The prefix is invalid.";
@@ -570,8 +570,8 @@ namespace Telerik.OpenAccess.Common.UI
             }
             // A fixed lead is prepended so the suffix is judged as the end of a name; digits pass
             // here, e.g. "2" gives "prefix2".
-            string temp = "prefix" + this.SuffixToAdd;
-            bool result = Utils.IsValidIdentifier(temp, Language);
+            string sampleName = "prefix" + this.SuffixToAdd;
+            bool result = Utils.IsValidIdentifier(sampleName, Language);
             if (!result)
             {
                 this.errorMessage = "The suffix is invalid.";

@@ -20,12 +20,12 @@ namespace Telerik.OpenAccess.Common.UI
                 return comparer;
             }
             
-            // Both casts assume tree nodes. A non-node argument of rank 0 would make x1 or y1 null
+            // Both casts assume tree nodes. A non-node argument of rank 0 would make xNode or yNode null
             // here.
-            MetaItemTreeNode x1 = x as MetaItemTreeNode;
-            MetaItemTreeNode y1 = y as MetaItemTreeNode;
+            MetaItemTreeNode xNode = x as MetaItemTreeNode;
+            MetaItemTreeNode yNode = y as MetaItemTreeNode;
 
-            return x1.Name.CompareTo(y1.Name);
+            return xNode.Name.CompareTo(yNode.Name);
         }
 
         /// <summary>

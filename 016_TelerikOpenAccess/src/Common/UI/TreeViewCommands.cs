@@ -76,20 +76,20 @@ namespace Telerik.OpenAccess.Common.UI
            DependencyPropertyChangedEventArgs e)
         {
 
-            var c = target as Control;
+            var control = target as Control;
 
-            if (c != null)
+            if (control != null)
             {
                 // The handler is added only when the value goes from null to a command and removed
                 // only on the reverse. Swapping one command for another keeps exactly one
                 // subscription, and the handler reads the current command when the event fires.
                 if ((e.NewValue != null) && (e.OldValue == null))
                 {
-                    c.MouseDoubleClick += MouseDoubleClick;
+                    control.MouseDoubleClick += MouseDoubleClick;
                 }
                 else if ((e.NewValue == null) && (e.OldValue != null))
                 {
-                    c.MouseDoubleClick -= MouseDoubleClick;
+                    control.MouseDoubleClick -= MouseDoubleClick;
                 }
             }
         }
@@ -127,19 +127,19 @@ namespace Telerik.OpenAccess.Common.UI
             DependencyPropertyChangedEventArgs e)
         {
 
-            var c = target as Control;
+            var control = target as Control;
 
-            if (c != null)
+            if (control != null)
             {
                 // Same subscription rule as double click: one KeyDown handler per control however
                 // often the command is replaced.
                 if ((e.NewValue != null) && (e.OldValue == null))
                 {
-                    c.KeyDown += SpaceBarPressed;
+                    control.KeyDown += SpaceBarPressed;
                 }
                 else if ((e.NewValue == null) && (e.OldValue != null))
                 {
-                    c.KeyDown -= SpaceBarPressed;
+                    control.KeyDown -= SpaceBarPressed;
                 }
             }
         }
@@ -183,17 +183,17 @@ namespace Telerik.OpenAccess.Common.UI
             DependencyPropertyChangedEventArgs e)
         {
 
-            var c = target as Control;
+            var control = target as Control;
 
-            if (c != null)
+            if (control != null)
             {
                 if ((e.NewValue != null) && (e.OldValue == null))
                 {
-                    c.KeyDown += EnterPressed;
+                    control.KeyDown += EnterPressed;
                 }
                 else if ((e.NewValue == null) && (e.OldValue != null))
                 {
-                    c.KeyDown -= EnterPressed;
+                    control.KeyDown -= EnterPressed;
                 }
             }
         }

@@ -572,17 +572,17 @@ namespace Telerik.OpenAccess.Common.UI
                 throw new ArgumentNullException("parameterClause", "The parameterClause cannot be null!");
             }
 
-            var params1 = parameterClause.Split(new string[] { ",", }, StringSplitOptions.RemoveEmptyEntries);
-            var params2 = params1.Where(pc => !string.IsNullOrEmpty(pc.Trim()))
+            var parameters = parameterClause.Split(new string[] { ",", }, StringSplitOptions.RemoveEmptyEntries);
+            var nonEmptyParameters = parameters.Where(pc => !string.IsNullOrEmpty(pc.Trim()))
                 .ToArray();
 
             StringBuilder sb = new StringBuilder();
-            int count = params2.Length;
+            int count = nonEmptyParameters.Length;
             for (int i = 0; i < count; i++)
             {
-                sb.Append(params2[i].Trim());
+                sb.Append(nonEmptyParameters[i].Trim());
                 //only when it's not the last element will be added a single comma.
-                if (i != params2.Length - 1)
+                if (i != nonEmptyParameters.Length - 1)
                 {
                     sb.Append(", ");
                 }
