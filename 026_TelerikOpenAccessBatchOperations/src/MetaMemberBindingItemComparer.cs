@@ -92,16 +92,16 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
 
             // Rows of another type, or null, give a null here and are ordered before real binding
             // items.
-            MetaMemberBindingItem x1 = x as MetaMemberBindingItem;
-            MetaMemberBindingItem y1 = y as MetaMemberBindingItem;
+            MetaMemberBindingItem xItem = x as MetaMemberBindingItem;
+            MetaMemberBindingItem yItem = y as MetaMemberBindingItem;
 
-            if (x1 == null)
+            if (xItem == null)
                 return -1;
-            if (y1 == null)
+            if (yItem == null)
                 return 1;
 
             // With direction -1, for example, a result of 1 from the column function becomes -1.
-            return compareFunc(x1, y1) * direction;
+            return compareFunc(xItem, yItem) * direction;
         }
 
         #endregion

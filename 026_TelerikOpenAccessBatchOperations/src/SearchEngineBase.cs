@@ -86,7 +86,7 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
       bool checkToRemove = true;
       IEnumerable<IFilter> filters = this.GetFilters();
       LinkedListNode<MetaItem> iterator = metaItems.First;
-      LinkedListNode<MetaItem> temp = null;
+      LinkedListNode<MetaItem> currentNode = null;
       while (iterator != null)
       {
         // With no filters every item is kept and the list returns unchanged.
@@ -121,7 +121,7 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
           }
         }
 
-        temp = iterator;
+        currentNode = iterator;
         // Advance before removing, since a removed node no longer links to its successor.
         iterator = iterator.Next;
         // Items no filter applies to are removed too, so a class-only criterion hides all unmapped
@@ -131,7 +131,7 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
           continue;
         }
 
-        metaItems.Remove(temp);
+        metaItems.Remove(currentNode);
       }
 
       return metaItems;

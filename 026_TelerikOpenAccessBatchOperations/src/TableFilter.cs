@@ -27,9 +27,9 @@ namespace Telerik.OpenAccess.BatchOperationsDialog
         public override bool Filter(MetaItem item)
         {
             // A non-table item reaches the predicate as null, so the predicate must handle null.
-            MetaTable t = item as MetaTable;
+            MetaTable table = item as MetaTable;
 
-            return this.filterAction.Invoke(t);
+            return this.filterAction.Invoke(table);
         }
     }
 }
