@@ -47,18 +47,18 @@ namespace Telerik.OpenAccess.Profiler
             
             // A fresh culture is built from the current LCID, so the formats set below do not
             // alter CurrentCulture itself.
-            CultureInfo c = new CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID);
-            DateTimeFormatInfo f = new DateTimeFormatInfo();
+            CultureInfo culture = new CultureInfo(System.Globalization.CultureInfo.CurrentCulture.LCID);
+            DateTimeFormatInfo formatInfo = new DateTimeFormatInfo();
             // A brand-new DateTimeFormatInfo carries invariant defaults, and only these two
             // patterns are overridden. The ShortTimePattern "HH" is a 24-hour clock, so no AM/PM
             // marker is needed.
-            f.LongDatePattern = "dddd, MMMM dd, yyyy";
-            f.ShortTimePattern = "HH:mm:ss";
-            c.DateTimeFormat = f;
+            formatInfo.LongDatePattern = "dddd, MMMM dd, yyyy";
+            formatInfo.ShortTimePattern = "HH:mm:ss";
+            culture.DateTimeFormat = formatInfo;
 
             // picker comes from an as cast with no null check, so this throws if the handler is
             // attached to anything else.
-            picker.Culture = c;
+            picker.Culture = culture;
         }
     }
 }
