@@ -20,7 +20,7 @@ namespace Telerik.OpenAccess.Common.UI
         {
             this.resolutionAction = resolutionAction;
             this.boolOptionText = boolOptionText;
-            if ((object) this.resolutionAction != null)
+            if (this.resolutionAction != null)
             {
                 // Set before enabling; while the option is disabled the getter reads false, and
                 // that is what gets written back.
@@ -33,7 +33,7 @@ namespace Telerik.OpenAccess.Common.UI
         {
             base.UpdateResolutionActionSettings();
 
-            if ((object) this.resolutionAction != null)
+            if (this.resolutionAction != null)
             {
                 resolutionAction.BoolValue = BoolOptionValue;
             }
@@ -50,7 +50,7 @@ namespace Telerik.OpenAccess.Common.UI
 
         private void UpdateBoolOptionEnabled()
         {
-            this.BoolOptionEnabled = (object)resolutionAction != null ? resolutionAction.EnableSelection : false;
+            this.BoolOptionEnabled = resolutionAction != null ? resolutionAction.EnableSelection : false;
         }
 
         public override string BoolOptionText

@@ -24,7 +24,7 @@ namespace Telerik.OpenAccess.Common.UI
         {
             this.resolutionAction = resolutionAction;
             this.CaptionText = captionText;
-            if ((object) this.resolutionAction != null)
+            if (this.resolutionAction != null)
             {
                 this.Value = this.resolutionAction.IntValue;
             }
@@ -32,7 +32,7 @@ namespace Telerik.OpenAccess.Common.UI
 
         public override void UpdateResolutionActionSettings()
         {
-            if ((object) resolutionAction != null)
+            if (resolutionAction != null)
             {
                 this.resolutionAction.IntValue = Value;
             }

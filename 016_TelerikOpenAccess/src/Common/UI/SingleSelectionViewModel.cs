@@ -27,7 +27,7 @@ namespace Telerik.OpenAccess.Common.UI
             this.resolutionAction = resolutionAction;
 
             this.CaptionText = captionText;
-            if ((object) this.resolutionAction != null)
+            if (this.resolutionAction != null)
             {
                 this.AvailableItems = resolutionAction.AvailableItems;
                 // Items are set before the selection, so the bound combo box already holds the

@@ -756,7 +756,7 @@ namespace Telerik.OpenAccess.Common.UI
             }
 
             // ProjectItem file names are indexed from 1, so index 1 is the item's first file.
-            return configItem.get_FileNames((short)1);
+            return configItem.get_FileNames(1);
         }
 
         /// <summary>
