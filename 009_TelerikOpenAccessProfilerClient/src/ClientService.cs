@@ -131,7 +131,7 @@ namespace Telerik.OpenAccess.ProfilerClient
                 TransactionProtocol = TransactionProtocol.OleTransactions,
                 HostNameComparisonMode = HostNameComparisonMode.StrongWildcard,
                 ListenBacklog = 10,
-                MaxBufferPoolSize = ((long) 10524288),
+                MaxBufferPoolSize = 10524288,
                 MaxBufferSize = 1065536,
                 MaxConnections = 10,
                 MaxReceivedMessageSize = long.MaxValue
