@@ -1102,7 +1102,7 @@ namespace Telerik.OpenAccess.Common.UI
         public static object GetDocData(IServiceProvider site, string documentPath)
         {
             uint dummyDocCookie;
-            return GetDocData(site, documentPath, (_VSRDTFLAGS)0, out dummyDocCookie);
+            return GetDocData(site, documentPath, _VSRDTFLAGS.RDT_NoLock, out dummyDocCookie);
         }
 
         public static object GetDocData(IServiceProvider site, string documentPath, _VSRDTFLAGS lockFlags,
