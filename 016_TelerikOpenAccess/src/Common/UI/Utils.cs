@@ -1237,20 +1237,20 @@ namespace Telerik.OpenAccess.Common.UI
             // A null text is sent as an empty string of length zero, so the buffer ends up
             // cleared.
             int length = text == null ? 0 : text.Length;
-            IntPtr intPtr = IntPtr.Zero;
+            IntPtr textPointer = IntPtr.Zero;
             try
             {
-                intPtr = Marshal.StringToCoTaskMemAuto(text);
-                ErrorHandler.ThrowOnFailure(vsTextLines.ReplaceLines(0, 0, lineCount, lastLineLength, intPtr, length,
+                textPointer = Marshal.StringToCoTaskMemAuto(text);
+                ErrorHandler.ThrowOnFailure(vsTextLines.ReplaceLines(0, 0, lineCount, lastLineLength, textPointer, length,
                                                                      null));
             }
             finally
             {
                 // The unmanaged copy of the text must be freed even when ReplaceLines throws. It
                 // stays Zero if the allocation itself failed.
-                if (intPtr != IntPtr.Zero)
+                if (textPointer != IntPtr.Zero)
                 {
-                    Marshal.FreeCoTaskMem(intPtr);
+                    Marshal.FreeCoTaskMem(textPointer);
                 }
             }
         }
