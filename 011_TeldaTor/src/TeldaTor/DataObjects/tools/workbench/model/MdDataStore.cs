@@ -119,27 +119,27 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             add
             {
-                MdDsTypeChangedListenerDelegate delegate2;
-                MdDsTypeChangedListenerDelegate delegate3 = dsTypeChangedDelegate;
+                MdDsTypeChangedListenerDelegate expected;
+                MdDsTypeChangedListenerDelegate current = dsTypeChangedDelegate;
                 do
                 {
-                    delegate2 = delegate3;
-                    MdDsTypeChangedListenerDelegate delegate4 = (MdDsTypeChangedListenerDelegate)Delegate.Combine(delegate2, value);
-                    delegate3 = Interlocked.CompareExchange<MdDsTypeChangedListenerDelegate>(ref dsTypeChangedDelegate, delegate4, delegate2);
+                    expected = current;
+                    MdDsTypeChangedListenerDelegate updated = (MdDsTypeChangedListenerDelegate)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<MdDsTypeChangedListenerDelegate>(ref dsTypeChangedDelegate, updated, expected);
                 }
-                while ((object)delegate3 != (object)delegate2);
+                while ((object)current != (object)expected);
             }
             remove
             {
-                MdDsTypeChangedListenerDelegate delegate2;
-                MdDsTypeChangedListenerDelegate delegate3 = dsTypeChangedDelegate;
+                MdDsTypeChangedListenerDelegate expected;
+                MdDsTypeChangedListenerDelegate current = dsTypeChangedDelegate;
                 do
                 {
-                    delegate2 = delegate3;
-                    MdDsTypeChangedListenerDelegate delegate4 = (MdDsTypeChangedListenerDelegate)Delegate.Remove(delegate2, value);
-                    delegate3 = Interlocked.CompareExchange<MdDsTypeChangedListenerDelegate>(ref dsTypeChangedDelegate, delegate4, delegate2);
+                    expected = current;
+                    MdDsTypeChangedListenerDelegate updated = (MdDsTypeChangedListenerDelegate)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<MdDsTypeChangedListenerDelegate>(ref dsTypeChangedDelegate, updated, expected);
                 }
-                while ((object)delegate3 != (object)delegate2);
+                while ((object)current != (object)expected);
             }
         }
 
@@ -318,10 +318,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             {
                 throw new NotSupportedException(jdbcNameGenerator);
             }
-            RelationalNameGenerator generator2 = sqlDriver == null ? new DefaultRelationalNameGenerator() : sqlDriver.createJdbcNameGenerator();
+            RelationalNameGenerator generator = sqlDriver == null ? new DefaultRelationalNameGenerator() : sqlDriver.createJdbcNameGenerator();
             try
             {
-                jdbcNameGeneratorProps.setBean(generator2);
+                jdbcNameGeneratorProps.setBean(generator);
             }
             catch (Exception exception)
             {
@@ -331,11 +331,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         private MdValue createBoolMdValue(string text, string def)
         {
-            MdValue value2 = new MdValue(text);
-            value2.setDefText(def);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setOnlyFromPickList(false);
-            return value2;
+            MdValue v = new MdValue(text);
+            v.setDefText(def);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setOnlyFromPickList(false);
+            return v;
         }
 
         public virtual void classAnalyzed( MdClass c)
@@ -570,11 +570,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcClassId()
         {
-            MdValue value2 = new MdValue(jdbcClassId);
-            value2.setPickList(PickLists.JDBC_CLASS_ID);
-            value2.setDefText("{hash}");
+            MdValue v = new MdValue(jdbcClassId);
+            v.setPickList(PickLists.JDBC_CLASS_ID);
+            v.setDefText("{hash}");
 
-            return value2;
+            return v;
         }
 
         /// <summary>
@@ -584,33 +584,33 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             if (o is DesigntimeClass)
             {
-                DesigntimeClass class2 = (DesigntimeClass)o;
-                return class2.getName();
+                DesigntimeClass designtimeClass = (DesigntimeClass)o;
+                return designtimeClass.getName();
             }
             if (o is CMWClass)
             {
-                CMWClass class3 = (CMWClass)o;
-                if (class3.isArray())
+                CMWClass cmwClass = (CMWClass)o;
+                if (cmwClass.isArray())
                 {
-                    return class3.getComponentType().getName() + "[]";
+                    return cmwClass.getComponentType().getName() + "[]";
                 }
-                return class3.getName();
+                return cmwClass.getName();
             }
-            CMWClass class4 = (CMWClass)o;
-            if (class4.isArray())
+            CMWClass other = (CMWClass)o;
+            if (other.isArray())
             {
-                return class4.getComponentType().getName() + "[]";
+                return other.getComponentType().getName() + "[]";
             }
-            return class4.getName();
+            return other.getName();
         }
 
         public virtual MdValue getJdbcDisablePsPool()
         {
-            MdValue value2 = new MdValue(this.jdbcDisablePsPool);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_FALSE);
+            MdValue v = new MdValue(this.jdbcDisablePsPool);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_FALSE);
 
-            return value2;
+            return v;
         }
 
         public virtual string getMaxActive()
@@ -720,10 +720,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 nameFromURL = SqlDriver.getNameFromURL(url);
                 driverFromURL = SqlDriver.getDriverFromURL(url);
             }
-            bool flag = this.isVds();
+            bool vds = this.isVds();
             // Driver, SQL, batching, name generator and migration settings apply only to non-VDS
             // stores.
-            if (!flag)
+            if (!vds)
             {
                 p.add("Telerik.OpenAccess.RT.option.ConnectionDriverName", forWorkbench ? this.getDriver() : this.getDriverT(), driverFromURL);
                 p.add("valvirel.initSql", forWorkbench ? this.getInitSQL() : this.getInitSQLT());
@@ -739,7 +739,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             p.add("valvirel.properties", forWorkbench ? this.getPropertiesEncoded() : this.getPropertiesTEncoded());
             // For a VDS store the default db name is fixed; otherwise it is whatever the URL
             // implies.
-            p.add("valvirel.db", forWorkbench ? this.getDb() : this.getDbT(), flag ? "valvirel" : nameFromURL);
+            p.add("valvirel.db", forWorkbench ? this.getDb() : this.getDbT(), vds ? "valvirel" : nameFromURL);
             p.add("valvirel.maxActive", forWorkbench ? this.getMaxActive() : this.getMaxActiveT(), 10);
             p.add("valvirel.maxIdle", forWorkbench ? this.getMaxIdle() : this.getMaxIdleT(), 10);
             p.add("valvirel.minIdle", forWorkbench ? this.getMinIdle() : this.getMinIdleT(), 2);
@@ -750,7 +750,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             p.add("valvirel.testOnException", forWorkbench ? this.getTestOnException() : this.testOnExceptionT, this.getBooleanString(true));
             p.add("valvirel.testWhenIdle", forWorkbench ? this.getTestWhenIdle() : this.testWhenIdleT, true);
             // The default here depends on the store kind: true for VDS, false otherwise.
-            p.add("valvirel.validateMappingOnStartup", forWorkbench ? MDStatics.DOM_FALSE : this.checkSchemaOnStartupT, this.getBooleanString(flag));
+            p.add("valvirel.validateMappingOnStartup", forWorkbench ? MDStatics.DOM_FALSE : this.checkSchemaOnStartupT, this.getBooleanString(vds));
             p.add("valvirel.retryIntervalMs", forWorkbench ? this.getRetryIntervalMs() : this.retryIntervalMsT, 1000);
             p.add("valvirel.retryCount", forWorkbench ? this.getRetryCount() : this.retryCountT, 30);
             p.add("valvirel.psCacheMax", forWorkbench ? this.getPsCacheMax() : this.psCacheMaxT, 0);
@@ -884,23 +884,23 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         private string getClassAndProps( PropertySet p, string property, MdPropertySet props)
         {
             props.clear();
-            string property2 = getProperty(p, property);
+            string className = getProperty(p, property);
             Hashtable values = props.getValues();
             IEnumerator enumerator = props.getDefaultValues().Keys.GetEnumerator();
             while (enumerator.MoveNext())
             {
                 object po = enumerator.Current;
-                string str3 = getProperty(p, property + "." + po);
-                if (str3 != null)
+                string subValue = getProperty(p, property + "." + po);
+                if (subValue != null)
                 {
-                    values[po] = str3;
+                    values[po] = subValue;
                 }
             }
-            if (!MdUtils.isStringNotEmpty(property2))
+            if (!MdUtils.isStringNotEmpty(className))
             {
                 return null;
             }
-            return property2;
+            return className;
         }
 
         /// <summary>
@@ -1203,10 +1203,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getMaxConAgeT()
         {
-            MdValue value2 = new MdValue(this.maxConAgeT);
-            value2.setDefText(1000.ToString());
+            MdValue v = new MdValue(this.maxConAgeT);
+            v.setDefText(1000.ToString());
 
-            return value2;
+            return v;
         }
 
         public virtual void setMaxConAgeT( MdValue v)
@@ -1393,9 +1393,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getRetryIntervalMsT()
         {
-            MdValue value2 = new MdValue(this.retryIntervalMsT);
-            value2.setDefText("1000");
-            return value2;
+            MdValue v = new MdValue(this.retryIntervalMsT);
+            v.setDefText("1000");
+            return v;
         }
 
         public virtual void setRetryIntervalMsT( MdValue v)
@@ -1411,9 +1411,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getRetryCountT()
         {
-            MdValue value2 = new MdValue(this.retryCountT);
-            value2.setDefText("10");
-            return value2;
+            MdValue v = new MdValue(this.retryCountT);
+            v.setDefText("10");
+            return v;
         }
 
         public virtual void setRetryCountT( MdValue v)
@@ -1445,9 +1445,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getTestIntervalT()
         {
-            MdValue value2 = new MdValue(this.testIntervalT);
-            value2.setDefText("120");
-            return value2;
+            MdValue v = new MdValue(this.testIntervalT);
+            v.setDefText("120");
+            return v;
         }
 
         public virtual void setTestIntervalT( MdValue v)
@@ -1463,9 +1463,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getConTimeoutT()
         {
-            MdValue value2 = new MdValue(this.conTimeoutT);
-            value2.setDefText("120");
-            return value2;
+            MdValue v = new MdValue(this.conTimeoutT);
+            v.setDefText("120");
+            return v;
         }
 
         public virtual void setConTimeoutT( MdValue v)
@@ -1485,11 +1485,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcOptimisticLocking()
         {
-            MdValue value2 = new MdValue(this.jdbcOptimisticLocking);
-            value2.setPickList(PickLists.JDBC_OPTIMISTIC_LOCKING);
-            value2.setDefText(MDStatics.DOM_VERSION);
+            MdValue v = new MdValue(this.jdbcOptimisticLocking);
+            v.setPickList(PickLists.JDBC_OPTIMISTIC_LOCKING);
+            v.setDefText(MDStatics.DOM_VERSION);
 
-            return value2;
+            return v;
         }
 
         public virtual void setJdbcOptimisticLocking( MdValue v)
@@ -1499,11 +1499,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getIsolationLevel()
         {
-            MdValue value2 = new MdValue(isolationLevel);
-            value2.setPickList(PickLists.ISOLATION_LEVEL);
-            value2.setDefText("READ_COMMITTED");
+            MdValue v = new MdValue(isolationLevel);
+            v.setPickList(PickLists.ISOLATION_LEVEL);
+            v.setDefText("READ_COMMITTED");
 
-            return value2;
+            return v;
         }
 
         public virtual void setIsolationLevel( MdValue v)
@@ -1523,11 +1523,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getReadOnly()
         {
-            MdValue value2 = new MdValue(this.readOnly);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_FALSE);
+            MdValue v = new MdValue(this.readOnly);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_FALSE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setReadOnly( MdValue v)
@@ -1546,11 +1546,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getCacheStrategy()
         {
-            MdValue value2 = new MdValue(this.cacheStrategy);
-            value2.setPickList(PickLists.CACHE_STRATEGY);
-            value2.setDefText("yes");
+            MdValue v = new MdValue(this.cacheStrategy);
+            v.setPickList(PickLists.CACHE_STRATEGY);
+            v.setDefText("yes");
 
-            return value2;
+            return v;
         }
 
         public virtual void setCacheStrategy( MdValue v)
@@ -1569,11 +1569,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcInheritance()
         {
-            MdValue value2 = new MdValue(this.jdbcInheritance);
-            value2.setPickList(PickLists.JDBC_INHERITANCE);
-            value2.setDefText("flat");
+            MdValue v = new MdValue(this.jdbcInheritance);
+            v.setPickList(PickLists.JDBC_INHERITANCE);
+            v.setDefText("flat");
 
-            return value2;
+            return v;
         }
 
         public virtual void setJdbcInheritance( MdValue v)
@@ -1597,11 +1597,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcKeyGenerator()
         {
-            MdValue value2 = new MdValue(this.jdbcKeyGenerator);
-            value2.setPickList(PickLists.JDBC_KEY_GENERATOR);
-            value2.setDefText("HIGHLOW");
-            value2.setOnlyFromPickList(false);
-            return value2;
+            MdValue v = new MdValue(this.jdbcKeyGenerator);
+            v.setPickList(PickLists.JDBC_KEY_GENERATOR);
+            v.setDefText("HIGHLOW");
+            v.setOnlyFromPickList(false);
+            return v;
         }
 
         public virtual void setJdbcKeyGenerator( MdValue v)
@@ -1612,11 +1612,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcNameGenerator()
         {
-            MdClassNameValue value2 = new MdClassNameValue(this.jdbcNameGenerator);
-            value2.setOnlyFromPickList(false);
-            value2.setDefText(typeof(DefaultRelationalNameGenerator).FullName);
-            value2.setInvalid(this.jdbcNameGeneratorProps.getBean() == null);
-            return value2;
+            MdClassNameValue v = new MdClassNameValue(this.jdbcNameGenerator);
+            v.setOnlyFromPickList(false);
+            v.setDefText(typeof(DefaultRelationalNameGenerator).FullName);
+            v.setInvalid(this.jdbcNameGeneratorProps.getBean() == null);
+            return v;
         }
 
         public virtual void setJdbcNameGenerator( MdValue v)
@@ -1636,11 +1636,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcDoNotCreateTable()
         {
-            MdValue value2 = new MdValue(this.jdbcDoNotCreateTable);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_FALSE);
+            MdValue v = new MdValue(this.jdbcDoNotCreateTable);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_FALSE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setJdbcDoNotCreateTable( MdValue v)
@@ -1668,11 +1668,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getRefsInDefaultFetchGroup()
         {
-            MdValue value2 = new MdValue(this.refsInDefaultFetchGroup);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_TRUE);
+            MdValue v = new MdValue(this.refsInDefaultFetchGroup);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_TRUE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setRefsInDefaultFetchGroup( MdValue v)
@@ -1690,11 +1690,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getManagedOneToMany()
         {
-            MdValue value2 = new MdValue(this.managedOneToMany);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_TRUE);
+            MdValue v = new MdValue(this.managedOneToMany);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_TRUE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setManagedOneToMany( MdValue v)
@@ -1709,11 +1709,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getManagedManyToMany()
         {
-            MdValue value2 = new MdValue(this.managedManyToMany);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_FALSE);
+            MdValue v = new MdValue(this.managedManyToMany);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_FALSE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setManagedManyToMany( MdValue v)
@@ -1723,11 +1723,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getJdbcDisableStatementBatching()
         {
-            MdValue value2 = new MdValue(this.jdbcStatementBatchingEnabled);
-            value2.setPickList(PickLists.BOOLEAN);
-            value2.setDefText(MDStatics.DOM_FALSE);
+            MdValue v = new MdValue(this.jdbcStatementBatchingEnabled);
+            v.setPickList(PickLists.BOOLEAN);
+            v.setDefText(MDStatics.DOM_FALSE);
 
-            return value2;
+            return v;
         }
 
         public virtual void setJdbcDisableStatementBatching( MdValue v)
@@ -1747,11 +1747,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual MdValue getSelectedDB()
         {
-            MdValue value2 = new MdValue(this.selectedDB);
-            value2.setPickList(PickLists.DB);
-            value2.setDefText("all");
+            MdValue v = new MdValue(this.selectedDB);
+            v.setPickList(PickLists.DB);
+            v.setDefText("all");
 
-            return value2;
+            return v;
         }
 
         /// <summary>
@@ -1777,8 +1777,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             // missed.
             for (int i = this.classes.Count - 1; i >= 0; i--)
             {
-                MdClass class2 = (MdClass)this.classes[i];
-                class2.selectedDBChanged(this.selectedDB);
+                MdClass mdClass = (MdClass)this.classes[i];
+                mdClass.selectedDBChanged(this.selectedDB);
             }
         }
 
@@ -1789,11 +1789,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         public virtual void syncFields()
         {
             this.fields.Clear();
-            int num = this.classes.Count;
-            for (int i = 0; i < num; i++)
+            int classCount = this.classes.Count;
+            for (int i = 0; i < classCount; i++)
             {
-                MdClass class2 = (MdClass)this.classes[i];
-                ICollection list = class2.getFieldList();
+                MdClass mdClass = (MdClass)this.classes[i];
+                ICollection list = mdClass.getFieldList();
                 this.fields.AddRange(list);
             }
         }
@@ -1819,8 +1819,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             IList allClasses = this.project.getAllClasses();
             this.classes.Clear();
-            int num = allClasses.Count;
-            for (int i = 0; i < num; i++)
+            int classCount = allClasses.Count;
+            for (int i = 0; i < classCount; i++)
             {
                 MdClass item = (MdClass)allClasses[i];
                 item.setMdDataStore(this);
@@ -1867,11 +1867,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             int jdbcType = this.toJdbcType(col.getTypeStr());
             if (jdbcType != 0)
             {
-                MdRelationalTypeMapping.Key key2 = new MdRelationalTypeMapping.Key(jdbcType, db);
-                MdRelationalTypeMapping mapping2 = (MdRelationalTypeMapping)this.typeMappingMap[key2];
-                if (mapping2 != null)
+                MdRelationalTypeMapping.Key typeKey = new MdRelationalTypeMapping.Key(jdbcType, db);
+                MdRelationalTypeMapping typeMapping = (MdRelationalTypeMapping)this.typeMappingMap[typeKey];
+                if (typeMapping != null)
                 {
-                    col.setDef(new MdColumn.SimpleDefaults(mapping == null ? null : mapping.getJdbcTypeStr(), mapping2.getSqlTypeStr(), mapping2.getLengthStr(), mapping2.getScaleStr(), mapping2.getNullsStr(), mapping2.getConverterStr()));
+                    col.setDef(new MdColumn.SimpleDefaults(mapping == null ? null : mapping.getJdbcTypeStr(), typeMapping.getSqlTypeStr(), typeMapping.getLengthStr(), typeMapping.getScaleStr(), typeMapping.getNullsStr(), typeMapping.getConverterStr()));
                 }
                 else
                 {
@@ -1932,8 +1932,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             this.updateSqlDriver();
             for (int i = this.classes.Count - 1; i >= 0; i--)
             {
-                MdClass class2 = (MdClass)this.classes[i];
-                class2.selectedDBChanged(this.selectedDB);
+                MdClass mdClass = (MdClass)this.classes[i];
+                mdClass.selectedDBChanged(this.selectedDB);
             }
             try
             {
@@ -2193,14 +2193,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             this.javaTypeMappingMap = new Hashtable();
             string attrs = null;
-            int num = 100;
-            for (int i = 0; i < num; i++)
+            int maxEntries = 100;
+            for (int i = 0; i < maxEntries; i++)
             {
                 attrs = getProperty(p, "valvirel.jdbcJavaType." + i);
                 if (attrs != null)
                 {
-                    bool flag = attrs.IndexOf('|') >= 0;
-                    StringListParser parser = flag ? new StringListParser(attrs, '|') : new StringListParser(attrs, ',');
+                    StringListParser parser = attrs.IndexOf('|') >= 0 ? new StringListParser(attrs, '|') : new StringListParser(attrs, ',');
                     MdRelationalDotnetTypeMapping mapping = new MdRelationalDotnetTypeMapping(this);
                     mapping.read(parser);
                     this.javaTypeMappingMap[mapping.getKey()] = mapping;
@@ -2215,15 +2214,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         private void loadTypeMappings( PropertySet p)
         {
             this.typeMappingMap = new Hashtable();
-            int num = 100;
+            int maxEntries = 100;
             string attrs = null;
-            for (int i = 0; i < num; i++)
+            for (int i = 0; i < maxEntries; i++)
             {
                 attrs = getProperty(p, "valvirel.jdbcType." + i);
                 if (attrs != null)
                 {
-                    bool flag = attrs.IndexOf('|') >= 0;
-                    StringListParser parser = flag ? new StringListParser(attrs, '|') : new StringListParser(attrs, ',');
+                    StringListParser parser = attrs.IndexOf('|') >= 0 ? new StringListParser(attrs, '|') : new StringListParser(attrs, ',');
                     MdRelationalTypeMapping mapping = new MdRelationalTypeMapping(this);
                     mapping.read(parser);
                     this.typeMappingMap[mapping.getKey()] = mapping;
@@ -2265,13 +2263,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             int count = list.Count;
             if (count != 0)
             {
-                StringList list2 = new StringList();
+                StringList line = new StringList();
                 for (int i = 0; i < count; i++)
                 {
-                    MdRelationalDotnetTypeMapping mapping2 = (MdRelationalDotnetTypeMapping)list[i];
-                    list2.reset();
-                    mapping2.write(list2);
-                    p.add("valvirel.jdbcJavaType." + i, list2.ToString());
+                    MdRelationalDotnetTypeMapping mapping = (MdRelationalDotnetTypeMapping)list[i];
+                    line.reset();
+                    mapping.write(line);
+                    p.add("valvirel.jdbcJavaType." + i, line.ToString());
                 }
             }
         }
@@ -2283,7 +2281,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         private void saveSCOMappings( PropertySaver p)
         {
             int count = this.scoMappings.Count;
-            int num3 = 0;
+            int index = 0;
             for (int i = 0; i < count; i++)
             {
                 MdSCOMapping mapping = (MdSCOMapping)this.scoMappings[i];
@@ -2292,8 +2290,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     StringList list = new StringList();
                     list.append(mapping.getScoClassName());
                     list.append(mapping.getFactoryClassNameStr());
-                    p.add("valvirel.scoFactoryMapping." + num3, list.ToString());
-                    num3++;
+                    p.add("valvirel.scoFactoryMapping." + index, list.ToString());
+                    index++;
                 }
             }
         }
@@ -2325,17 +2323,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
             for (int i = 0; i < count; i++)
             {
-                MdRelationalTypeMapping mapping2 = (MdRelationalTypeMapping)list[i];
-                mapping2.write(newChild);
+                MdRelationalTypeMapping typeMapping = (MdRelationalTypeMapping)list[i];
+                typeMapping.write(newChild);
             }
             list.Clear();
-            IEnumerator enumerator2 = this.javaTypeMappingMap.Values.GetEnumerator();
-            while (enumerator2.MoveNext())
+            IEnumerator javaEnumerator = this.javaTypeMappingMap.Values.GetEnumerator();
+            while (javaEnumerator.MoveNext())
             {
-                MdRelationalDotnetTypeMapping current2 = (MdRelationalDotnetTypeMapping)enumerator2.Current;
-                if (!current2.isEmpty())
+                MdRelationalDotnetTypeMapping javaCurrent = (MdRelationalDotnetTypeMapping)javaEnumerator.Current;
+                if (!javaCurrent.isEmpty())
                 {
-                    list.Add(current2);
+                    list.Add(javaCurrent);
                 }
             }
             list.Sort();
@@ -2349,8 +2347,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 }
                 for (int j = 0; j < count; j++)
                 {
-                    MdRelationalDotnetTypeMapping mapping3 = (MdRelationalDotnetTypeMapping)list[j];
-                    mapping3.write(newChild);
+                    MdRelationalDotnetTypeMapping javaMapping = (MdRelationalDotnetTypeMapping)list[j];
+                    javaMapping.write(newChild);
                 }
             }
         }
@@ -2371,13 +2369,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             int count = list.Count;
             if (count != 0)
             {
-                StringList list2 = new StringList();
+                StringList line = new StringList();
                 for (int i = 0; i < count; i++)
                 {
-                    MdRelationalTypeMapping mapping2 = (MdRelationalTypeMapping)list[i];
-                    list2.reset();
-                    mapping2.write(list2);
-                    p.add("valvirel.jdbcType." + i, list2.ToString());
+                    MdRelationalTypeMapping mapping = (MdRelationalTypeMapping)list[i];
+                    line.reset();
+                    mapping.write(line);
+                    p.add("valvirel.jdbcType." + i, line.ToString());
                 }
             }
         }
