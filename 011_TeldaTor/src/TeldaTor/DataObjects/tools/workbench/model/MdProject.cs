@@ -239,7 +239,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			if (dirty != dirtyParam)
 			{
 				dirty = dirtyParam;
-				fireProjectEvent(1);
+				fireProjectEvent(MdProjectEvent.ID_DIRTY_FLAG);
 			}
 
 			if (!dirtyParam)
@@ -256,7 +256,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 		public virtual void  metaDataChanged(object event_sender, MdChangeEvent e)
 		{
-			fireProjectEvent(3);
+			fireProjectEvent(MdProjectEvent.ID_DATA_STORE_CHANGED);
 		}
 
 		public virtual System.Collections.IDictionary getTokenProps()
@@ -824,12 +824,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		{
 			switch (id)
 			{
-				case 3:
+				case MdProjectEvent.ID_DATA_STORE_CHANGED:
 					databaseUpToDate = false;
 					metaDataUpToDate = false;
 					break;
 				
-				case 1:
+				case MdProjectEvent.ID_DIRTY_FLAG:
 					metaDataUpToDate = false;
 					break;
 			}
@@ -964,7 +964,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			System.Collections.ArrayList children = new System.Collections.ArrayList();
 			children.Add(mdClassOrInterface);
-			fireProjectEvent(7, children);
+			fireProjectEvent(MdProjectEvent.ID_CLASSES_REMOVED, children);
 			syncAllClassesAndInterfaces();
 			return true;
 		}
@@ -1647,7 +1647,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			// Ticks divided by 10000 give milliseconds.
 			int elapsed = (int) ((DateTime.UtcNow.Ticks - startTime) / 10000);
 			logger.info("Engine started in " + elapsed + " ms");
-            fireProjectEvent(4);
+            fireProjectEvent(MdProjectEvent.ID_ENGINE_STARTED);
 		}
 		
 		public virtual void  stopEngine()
@@ -1657,7 +1657,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				((TeldaTor.PersistenceManagerFactory) pmf).close("Shutdown pmf server.");
 				logger.info("Engine stopped");
 				pmf = null;
-                fireProjectEvent(5);
+                fireProjectEvent(MdProjectEvent.ID_ENGINE_STOPPED);
 			}
 		}
 		
@@ -1739,12 +1739,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
 		public virtual void  jdoFileChanged()
 		{
-			fireProjectEvent(1);
+			fireProjectEvent(MdProjectEvent.ID_DIRTY_FLAG);
 		}
 
 		public virtual void  jdoQueryFileChanged()
 		{
-			fireProjectEvent(1);
+			fireProjectEvent(MdProjectEvent.ID_DIRTY_FLAG);
 		}
 		
 		public virtual bool getUseCache()
@@ -2544,7 +2544,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				if (project.databaseMetaData != null)
 					project.databaseUpToDate = true;
 				MdClass.setDatabaseMetaData(project.databaseMetaData);
-				project.fireProjectEvent(6);
+				project.fireProjectEvent(MdProjectEvent.ID_PARSED_DATABASE);
 			}
 		}
 
@@ -2571,7 +2571,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					ClassMetaData cmd = project.modelMetaData == null ? null : project.modelMetaData.getClassMetaData(mdc.getQName());
 					mdc.setClassMetaData(cmd, true);
 				}
-				project.fireProjectEvent(2);
+				project.fireProjectEvent(MdProjectEvent.ID_PARSED_META_DATA);
 			}
 		}
 	}

@@ -50,25 +50,25 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             switch (id)
             {
-                case 1:
+                case ID_DIRTY_FLAG:
                     return "ID_DIRTY_FLAG";
 
-                case 2:
+                case ID_PARSED_META_DATA:
                     return "ID_PARSED_META_DATA";
 
-                case 3:
+                case ID_DATA_STORE_CHANGED:
                     return "ID_DATA_STORE_CHANGED";
 
-                case 4:
+                case ID_ENGINE_STARTED:
                     return "ID_ENGINE_STARTED";
 
-                case 5:
+                case ID_ENGINE_STOPPED:
                     return "ID_ENGINE_STOPPED";
 
-                case 6:
+                case ID_PARSED_DATABASE:
                     return "ID_PARSED_DATABASE";
 
-                case 7:
+                case ID_CLASSES_REMOVED:
                     return "ID_CLASSES_REMOVED";
             }
             return ("UNKNOWN(" + id + ")");

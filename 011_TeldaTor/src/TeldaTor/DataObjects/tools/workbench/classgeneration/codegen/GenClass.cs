@@ -1430,7 +1430,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             errors.Clear();
             // Validation applies only when the tree action is 1; otherwise the errors are just
             // cleared.
-            if (treeLevel2.getAction() != 1)
+            if (treeLevel2.getAction() != TreeLevel2.ACTION_CLASS)
                 return;
             validatePk();
             foreach (GenField field in fields)
@@ -1445,7 +1445,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
         /// </summary>
         private void validatePk()
         {
-            if (treeLevel2.getAction() != 1)
+            if (treeLevel2.getAction() != TreeLevel2.ACTION_CLASS)
                 return;
             IList pks = getPkFields();
             if (pks.Count == 0)

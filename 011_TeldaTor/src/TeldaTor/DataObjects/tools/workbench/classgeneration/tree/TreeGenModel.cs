@@ -612,7 +612,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 							var field = new GenField(genClass,
 								WorkbenchUtils.camel(destClass.getName()), null);
 							field.setGenType(destClass);
-							field.setAction(2);
+							field.setAction(GenField.ACTION_REFERENCE_FIELD);
 							linkfieldsCols(cons.srcCols, destClass, field, null);
 						}
 					}
@@ -640,7 +640,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
                         var field = new GenField(genClass,
                             WorkbenchUtils.camel(destClass.getName()), null);
                         field.setGenType(destClass);
-                        field.setAction(2);
+                        field.setAction(GenField.ACTION_REFERENCE_FIELD);
                         linkfieldsCols(cons.srcCols, destClass, field, null);
                     }
                 }
@@ -1531,7 +1531,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 							var field = new GenField(genClass,
 								WorkbenchUtils.camel(destClass.getName()), null);
 							field.setGenType(destClass);
-							field.setAction(2);
+							field.setAction(GenField.ACTION_REFERENCE_FIELD);
 							linkfieldsCols(cons.srcCols, destClass, field, null);
 						}
 					}

@@ -333,7 +333,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 				// the same field and its settings.
 				linkField = new GenField(this, "link");
 				linkField.setGenType(new GenListType(linkField, new GenDefaultType(typeof (System.Object))));
-				linkField.setAction(4);
+				linkField.setAction(GenField.ACTION_LIST_FIELD);
 			}
 			
 			return linkField;
@@ -346,7 +346,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 			{
 				mapField = new GenField(this, "map");
 				mapField.setGenType(new GenMapType(mapField));
-				mapField.setAction(6);
+				mapField.setAction(GenField.ACTION_MAP_FIELD);
 			}
 			
 			return mapField;
@@ -1014,7 +1014,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 									{
 										newField = new GenField(genClass, WorkbenchUtils.camel(referencedClass.getName()), null);
 										newField.setGenType(referencedClass);
-										newField.setAction(2);
+										newField.setAction(GenField.ACTION_REFERENCE_FIELD);
 										for (int j = 0; j < cnst.srcCols.Length; j++)
 										{
 											// Each source column is resolved to the primary key

@@ -50,10 +50,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.merge
 					return "class " + mergedTreeLevel2.getGenClass().getName();
 				
 				// Actions above GENERATE mark join tables, not generated classes.
-				case 2: 
+				case TreeLevel2.MAP_LINK: 
 					return "Join table for a collection";
 				
-				case 3: 
+				case TreeLevel2.MAP_MAP: 
 					return "Join table for a map";
 				
 				default: 

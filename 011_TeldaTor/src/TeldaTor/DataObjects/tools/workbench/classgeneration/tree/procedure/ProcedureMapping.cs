@@ -160,7 +160,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
 
                 // Actions 2 and 3 relabel the three operations as ADD, REMOVE and CLEAR. This
                 // matches the element names GetElement uses when the action is not 1.
-                if (action == 2 || action == 3)
+                if (action == TreeLevel2.ACTION_LINK || action == TreeLevel2.ACTION_MAP)
                 {
                     switch (this.operation)
                     {
@@ -361,13 +361,13 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                 case Operation.INSERT:
                     // Action 1 uses the insert, update and delete element names. Any other action
                     // uses add, remove and clear.
-                    elementName = action == 1 ? MDStatics.DOM_INSERT : MDStatics.DOM_ADD;
+                    elementName = action == TreeLevel2.ACTION_CLASS ? MDStatics.DOM_INSERT : MDStatics.DOM_ADD;
                     break;
                 case Operation.UPDATE:
-                    elementName = action == 1 ? MDStatics.DOM_UPDATE : MDStatics.DOM_REMOVE;
+                    elementName = action == TreeLevel2.ACTION_CLASS ? MDStatics.DOM_UPDATE : MDStatics.DOM_REMOVE;
                     break;
                 case Operation.DELETE:
-                    elementName = action == 1 ? MDStatics.DOM_DELETE : MDStatics.DOM_CLEAR;
+                    elementName = action == TreeLevel2.ACTION_CLASS ? MDStatics.DOM_DELETE : MDStatics.DOM_CLEAR;
                     break;
             }
             Element operationElement = new Element(elementName);
@@ -403,7 +403,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
 
                 // Old-value parameters for optimistic concurrency are written only for action 1
                 // and only for UPDATE.
-                if (action != 1)
+                if (action != TreeLevel2.ACTION_CLASS)
                 {
                     return operationElement;
                 }

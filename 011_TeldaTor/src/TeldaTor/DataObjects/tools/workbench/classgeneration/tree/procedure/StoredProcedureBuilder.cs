@@ -32,10 +32,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
         {
             RelationalProcedure rp = null;
             int action = classNode.getAction();
-            if (action != 0)
+            if (action != TreeLevel2.ACTION_IGNORE)
             {
                 RelationalTable table = classNode.TableNode.Table;
-                if (action == 1)
+                if (action == TreeLevel2.ACTION_CLASS)
                 {
                     String sqlProcedureName = nameGenerator.generateProcedureName(classNode.getText(),
                                                                           table.getCanonicName(), 'd');
@@ -67,7 +67,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                     // no interface is generated on those paths.
                     RelationalColumn[] pkColsToDelete = table.pk;
                     // Action 2 uses the link field. Every other value above 1 uses the map field.
-                    GenField field = action == 2 ? classNode.getLinkField() : classNode.getMapField();
+                    GenField field = action == TreeLevel2.ACTION_LINK ? classNode.getLinkField() : classNode.getMapField();
                     GenClass genClass = field.getGenClass();
                     if (genClass != null)
                     {
@@ -97,7 +97,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
         {
             RelationalProcedure rp = null; 
             int action = classNode.getAction();
-            if (action != 0)
+            if (action != TreeLevel2.ACTION_IGNORE)
             {            
                 RelationalTable table = classNode.TableNode.Table;
                 String sqlProcedureName = nameGenerator.generateProcedureName(classNode.getText(), table.getCanonicName(), 'i');
@@ -106,7 +106,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                 // This is the node's own list. The Remove calls below take items out of it before
                 // it is replaced.
                 List<RelationalColumn> colsToInsert = classNode.MappedColumns;
-                if (action == 1)
+                if (action == TreeLevel2.ACTION_CLASS)
                 {
                     theClass = new RelationalClass(sqlDriver);
                     theClass.table = table;
@@ -164,13 +164,13 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
         {
             RelationalProcedure relationalProcedure = null;
             int action = classNode.getAction();
-            if (action != 0)
+            if (action != TreeLevel2.ACTION_IGNORE)
             {
                 char procedureType = 'u';
                 RelationalTable table = classNode.TableNode.Table;
                 List<RelationalColumn> colsToUpdate = new List<RelationalColumn>();
 
-                if ((action == 2) || (action == 3))
+                if ((action == TreeLevel2.ACTION_LINK) || (action == TreeLevel2.ACTION_MAP))
                 {
                     // Setting the type to 'r' here changes both the generated procedure name and
                     // the interface passed to GenerateProcedureInterface.
@@ -183,7 +183,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                 relationalProcedure = new RelationalProcedure(sqlProcedureName, string.Empty, sqlDriver, false);
                 RelationalClass rc = null;
 
-                if (classNode.getAction() == 1)
+                if (classNode.getAction() == TreeLevel2.ACTION_CLASS)
                 {
                     // As in the insert builder, the node's own MappedColumns list loses the
                     // columns that fields claim.
