@@ -181,13 +181,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				display.setLenght();
 			}
-			ArrayList list2 = new ArrayList();
-			foreach (FieldDisplay display2 in list)
+			ArrayList names = new ArrayList();
+			foreach (FieldDisplay display in list)
 			{
-				list2.Add(display2.ToString());
+				names.Add(display.ToString());
 			}
-			list2.Sort();
-			return list2;
+			names.Sort();
+			return names;
 		}
 
 		public virtual IList getAllColumnNamesForDisplay(string tableName)
@@ -220,8 +220,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				return false;
 			}
 			tableName = tableName.ToLowerInvariant();
-			Object obj2 = classToTable[tableName];
-			if (obj2 == null)
+			if (classToTable[tableName] == null)
 			{
 				return false;
 			}
@@ -255,16 +254,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					display.setLenght();
 				}
 			}
-			var list2 = new ArrayList();
-			foreach (FieldDisplay display2 in list)
+			var names = new ArrayList();
+			foreach (FieldDisplay display in list)
 			{
-				if (display2.getMapping() == null || EqualsIgnoreCase(display2.getName(), columnName))
+				if (display.getMapping() == null || EqualsIgnoreCase(display.getName(), columnName))
 				{
-					list2.Add(display2.ToString());
+					names.Add(display.ToString());
 				}
 			}
-			list2.Sort();
-			return list2;
+			names.Sort();
+			return names;
 		}
 
 		/// <summary>
@@ -430,13 +429,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				// Padding is the widest entry's length minus this one's, plus four spaces. With a
 				// widest length of 12 and this entry at 7, that gives 9 spaces, which lines the
 				// trailing text up across entries.
-				int num = (Math.Max(BIGGEST_LENGHT, this.getLenght()) - this.getLenght()) + 4;
-				char[] array = new char[num];
-				for (int i = 0; i < array.Length; i++)
+				char[] spaces = new char[(Math.Max(BIGGEST_LENGHT, this.getLenght()) - this.getLenght()) + 4];
+				for (int i = 0; i < spaces.Length; i++)
 				{
-					array[i] = ' ';
+					spaces[i] = ' ';
 				}
-				return new string(array);
+				return new string(spaces);
 			}
 
 			/// <summary>
@@ -462,8 +460,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					// A name under java.util keeps its last two segments, so "java.util.List"
 					// becomes "util.List". Other dotted names keep only the text after the last
 					// dot, so "a.b.C" becomes "C".
-					int num2 = comment.Substring(0, comment.LastIndexOf('.')).LastIndexOf('.');
-					return comment.Substring(num2 + 1, comment.Length - (num2 + 1));
+					int secondLastDot = comment.Substring(0, comment.LastIndexOf('.')).LastIndexOf('.');
+					return comment.Substring(secondLastDot + 1, comment.Length - (secondLastDot + 1));
 				}
 				if (comment.LastIndexOf('.') != -1)
 				{

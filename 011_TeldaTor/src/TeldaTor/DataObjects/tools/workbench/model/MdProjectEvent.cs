@@ -78,8 +78,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             // A null source or arg is concatenated as an empty string, so ToString never fails on
             // a missing payload.
-            object[] objArray1 = new object[] { "MdProjectEvent ", toIdString(this.flags), " ", this.source, " arg ", this.arg };
-            return string.Concat(objArray1);
+            return string.Concat(new object[] { "MdProjectEvent ", toIdString(this.flags), " ", this.source, " arg ", this.arg });
         }
     }
 }

@@ -38,8 +38,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             Hashtable hashtable = new Hashtable();
             for (int i = 0; i < count; i++)
             {
-                Prop prop1 = (Prop)this.propertyList[i];
-                hashtable[prop1.pd.Name] = prop1.def;
+                Prop prop = (Prop)this.propertyList[i];
+                hashtable[prop.pd.Name] = prop.def;
             }
             return hashtable;
         }
@@ -95,12 +95,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                             this.updatePickList(p, properties[i]);
                             try
                             {
-                                object obj2 = properties[i].GetValue(bean, null);
-                                if (obj2 != null)
+                                object beanValue = properties[i].GetValue(bean, null);
+                                if (beanValue != null)
                                 {
                                     // The current bean value, as text, becomes the default shown
                                     // for the property.
-                                    p.setDef(obj2.ToString());
+                                    p.setDef(beanValue.ToString());
                                 }
                             }
                             catch (Exception exception)
@@ -131,13 +131,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 length = this.propertyList.Count;
                 for (int j = 0; j < length; j++)
                 {
-                    Prop prop2 = (Prop)this.propertyList[j];
-                    string str2 = prop2.getValueStr();
-                    if (MdUtils.isStringNotEmpty(str2))
+                    Prop p = (Prop)this.propertyList[j];
+                    string valueStr = p.getValueStr();
+                    if (MdUtils.isStringNotEmpty(valueStr))
                     {
                         try
                         {
-                            prop2.setValueStr(str2);
+                            p.setValueStr(valueStr);
                         }
                         catch (Exception exception3)
                         {
@@ -158,24 +158,24 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
             else if (propertyType == typeof(string))
             {
-                string str = Prop.GetDescription(pd);
-                if (str != null)
+                string description = Prop.GetDescription(pd);
+                if (description != null)
                 {
                     // A description ending in a brace list, e.g. "Mode {a,b,c}", yields the
                     // choices a, b, c, and the description is cut to "Mode ". Without both braces
                     // in that order the description is left as is.
-                    int num = str.LastIndexOf('{');
-                    int num2 = str.LastIndexOf('}');
-                    if ((num >= 0) && (num < num2))
+                    int openBrace = description.LastIndexOf('{');
+                    int closeBrace = description.LastIndexOf('}');
+                    if ((openBrace >= 0) && (openBrace < closeBrace))
                     {
                         ArrayList list = new ArrayList();
-                        SupportClass.Tokenizer tokenizer = new SupportClass.Tokenizer(str.Substring(num + 1, num2 - (num + 1)), ",", false);
+                        SupportClass.Tokenizer tokenizer = new SupportClass.Tokenizer(description.Substring(openBrace + 1, closeBrace - (openBrace + 1)), ",", false);
                         while (tokenizer.HasMoreTokens()) 
                         {
                             list.Add(tokenizer.NextToken());
                         }
                         p.setPickList(list);
-                        p.setDescription(str.Substring(0, num));
+                        p.setDescription(description.Substring(0, openBrace));
                     }
                 }
             }
@@ -241,11 +241,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
             public virtual MdValue getValue()
             {
-                MdValue value1 = new MdValue(this.getValueStr());
-                value1.setPickList(this.pickList);
-                value1.setDefText(this.def);
-                value1.setReadOnly(this.readOnly);
-                return value1;
+                MdValue v = new MdValue(this.getValueStr());
+                v.setPickList(this.pickList);
+                v.setDefText(this.def);
+                v.setReadOnly(this.readOnly);
+                return v;
             }
 
             public virtual string getValueStr()
@@ -302,10 +302,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
             public virtual void setValueStr(string s)
             {
-                object obj2;
+                object value;
                 if (s == null)
                 {
-                    obj2 = null;
+                    value = null;
                 }
                 else
                 {
@@ -318,24 +318,24 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     Type propertyType = this.pd.PropertyType;
                     if (propertyType == typeof(string))
                     {
-                        obj2 = s;
+                        value = s;
                     }
                     else if (propertyType == typeof(int))
                     {
                         // int.Parse and bool.Parse throw on text like "abc" or "yes"; callers in
                         // setBean log such failures, while setValue passes them to its caller.
-                        obj2 = int.Parse(s);
+                        value = int.Parse(s);
                     }
                     else
                     {
                         // Any type other than string or int is taken to be bool, which holds
                         // because setBean only admits those three types.
-                        obj2 = bool.Parse(s);
+                        value = bool.Parse(s);
                     }
                 }
                 // A null for an int or bool property makes the reflective setter throw, since
                 // value types cannot take null.
-                this.pd.SetValue(this.propSet.bean,obj2, null );
+                this.pd.SetValue(this.propSet.bean,value, null );
             }
         }
     }

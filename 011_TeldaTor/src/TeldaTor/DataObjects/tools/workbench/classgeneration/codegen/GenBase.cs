@@ -174,12 +174,12 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
                     // than this field.
                     col.length = 0;
                 }
-                RelationalTypeMapping mapping2;
-                if (sqlDriver != null && sqlDriver.CreateOpenAccessTypeMapping().TryGetValue(col.jdbcType, out mapping2))
+                RelationalTypeMapping driverMapping;
+                if (sqlDriver != null && sqlDriver.CreateOpenAccessTypeMapping().TryGetValue(col.jdbcType, out driverMapping))
                 {
                     // Scale is forced when it differs from the driver default or is missing, so a
                     // null scale is written as an empty string.
-                    if (mapping2.Scale != dataColumn.ResolvedScale || dataColumn.ResolvedScale == null)
+                    if (driverMapping.Scale != dataColumn.ResolvedScale || dataColumn.ResolvedScale == null)
                     {
                         forceScale = true;
                     }

@@ -54,24 +54,24 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
             add
             {
                 EventHandler current = this.mappingChanged;
-                EventHandler d;
+                EventHandler expected;
                 do
                 {
-                    d = current;
-                    EventHandler value2 = (EventHandler)System.Delegate.Combine(d, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.mappingChanged, value2, d);
-                } while (current != d);
+                    expected = current;
+                    EventHandler updated = (EventHandler)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.mappingChanged, updated, expected);
+                } while (current != expected);
             }
             remove
             {
                 EventHandler current = this.mappingChanged;
-                EventHandler d;
+                EventHandler expected;
                 do
                 {
-                    d = current;
-                    EventHandler value2 = (EventHandler)System.Delegate.Remove(d, value);
-                    current = System.Threading.Interlocked.CompareExchange(ref this.mappingChanged, value2, d);
-                } while (current != d);
+                    expected = current;
+                    EventHandler updated = (EventHandler)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref this.mappingChanged, updated, expected);
+                } while (current != expected);
             }
         }
 
@@ -154,7 +154,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
         {
             get
             {
-                string str = this.operation.ToString();
+                string mode = this.operation.ToString();
 
                 int action = treeLevel2.getAction();
 
@@ -165,17 +165,17 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                     switch (this.operation)
                     {
                         case Operation.INSERT:
-                            str = "ADD";
+                            mode = "ADD";
                             break;
                         case Operation.UPDATE:
-                            str = "REMOVE";
+                            mode = "REMOVE";
                             break;
                         case Operation.DELETE:
-                            str = "CLEAR";
+                            mode = "CLEAR";
                             break;
                     }
                 }
-                return str;
+                return mode;
             }
         }
 
