@@ -641,10 +641,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 					for (int j = 0; j < relConstraint.srcCols.Length; j++)
 					{
 						RelationalColumn colItem = relConstraint.srcCols[j];
-						Element col2 = new Element("column");
-						constraint.addContent(col2);
+						Element columnElement = new Element("column");
+						constraint.addContent(columnElement);
 						
-						col2.setAttribute("name", colItem.name);
+						columnElement.setAttribute("name", colItem.name);
 					}
 				}
 			}
@@ -661,11 +661,11 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 					index.setAttribute("clustered", Convert.ToString(relIndex.Clustered));
 					for (int j = 0; j < relIndex.ColumnsMapping.Length; j++)
 					{
-						RelationalColumn column3 = relIndex.ColumnsMapping[j].Column;
-						Element col4 = new Element("column");
-						index.addContent(col4);
+						RelationalColumn indexColumn = relIndex.ColumnsMapping[j].Column;
+						Element columnElement = new Element("column");
+						index.addContent(columnElement);
 						
-						col4.setAttribute("name", column3.name);
+						columnElement.setAttribute("name", indexColumn.name);
 					}
 				}
 			}
@@ -979,8 +979,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 						for (count = 0; count < cnst.srcCols.Length; count++)
 						{
 							RelationalColumn col = cnst.srcCols[count];
-							RelationalColumn col2 = this.TableNode.getJdbcColumn(col.name);
-							if (col2 == null)
+							RelationalColumn tableColumn = this.TableNode.getJdbcColumn(col.name);
+							if (tableColumn == null)
 							{
 								break;
 							}
@@ -988,8 +988,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 							{
 								// Source columns found are flagged as foreign keys even when the
 								// constraint is later skipped because another column is missing.
-								col2.foreignKey = true;
-								cols.Add(col2);
+								tableColumn.foreignKey = true;
+								cols.Add(tableColumn);
 							}
 						}
 						
