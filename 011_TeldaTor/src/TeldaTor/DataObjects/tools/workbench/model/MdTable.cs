@@ -76,7 +76,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				refs.Add(ref_Renamed);
 				GraphTable t = ref_Renamed.getDestTable();
-				if ((System.Object) t is MdTable)
+				if (t is MdTable)
 				{
 					((MdTable) t).targetRefs.Add(ref_Renamed);
 				}

@@ -912,7 +912,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             if (keyType != null)
             {
                 MdElement e = XmlUtils.findOrCreateExtension(element, XmlUtils.TAG_JDBC_LINK_MAP_KEY);
-                TeldaTor.Relational.metadata.RelationalMapField mapField = (TeldaTor.Relational.metadata.RelationalMapField)(object)relationalField;
+                TeldaTor.Relational.metadata.RelationalMapField mapField = (TeldaTor.Relational.metadata.RelationalMapField)relationalField;
                 if (owner != null)
                 {
                     keyCls = owner.findClass(keyType);
@@ -1260,7 +1260,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// </summary>
         protected internal override void findFieldMetaData(TeldaTor.metadata.ClassMetaData classMetaData)
         {
-            TeldaTor.Relational.metadata.RelationalClass relationalClass = (TeldaTor.Relational.metadata.RelationalClass)(object)classMetaData.storeClass;
+            TeldaTor.Relational.metadata.RelationalClass relationalClass = (TeldaTor.Relational.metadata.RelationalClass)classMetaData.storeClass;
             if (relationalClass == null)
             {
                 fmd = null;
