@@ -638,9 +638,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextFetchGroup()
 		{
 			MdValue val2 = new MdValue(getNextFetchGroup());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
@@ -664,9 +662,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextKeyFetchGroup()
 		{
 			MdValue val2 = new MdValue(getNextKeyFetchGroup());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
@@ -690,9 +686,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextFetchDepth()
 		{
 			MdValue val2 = new MdValue(getNextFetchDepth());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
@@ -716,9 +710,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextKeyFetchDepth()
 		{
 			MdValue val2 = new MdValue(getNextKeyFetchDepth());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
@@ -741,9 +733,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getPath()
 		{
 			MdValue val2 = new MdValue(getPath());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
@@ -783,9 +773,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getKeyPath()
 		{
 			MdValue val2 = new MdValue(getKeyPath());
-			String file_Name = getName();
-			bool tbool = checkForSimpleField(file_Name);
-			if (tbool)
+			if (checkForSimpleField(getName()))
 			{
 				val2.setReadOnly(true);
 			}
