@@ -273,10 +273,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
             this.fetchGroupList.Clear();
             {
-                System.Collections.IEnumerator tempEnumerator2 = extensions.GetEnumerator();
-                while (tempEnumerator2.MoveNext())
+                System.Collections.IEnumerator extIter = extensions.GetEnumerator();
+                while (extIter.MoveNext())
                 {
-                    MdElement fgelement = (MdElement) tempEnumerator2.Current;
+                    MdElement fgelement = (MdElement) extIter.Current;
                     this.fetchGroupList.Add(new MdFetchGroup(this, fgelement));
                 }
                 // Fires once the fetch groups are rebuilt, before the index list is rebuilt, so
@@ -290,13 +290,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     this.constraintDep = new MdConstraintDep(e);
                 }
             }
-            IList extensions_2_ = XmlUtils.findExtensions(this.element, MDStatics.DOM_INDEX_EXT);
+            IList indexExtensions = XmlUtils.findExtensions(this.element, MDStatics.DOM_INDEX_EXT);
             this.indexList.Clear();
             {
-                System.Collections.IEnumerator tempEnumerator3 = extensions_2_.GetEnumerator();
-                while (tempEnumerator3.MoveNext())
+                System.Collections.IEnumerator indexIter = indexExtensions.GetEnumerator();
+                while (indexIter.MoveNext())
                 {
-                    MdElement e = (MdElement) tempEnumerator3.Current;
+                    MdElement e = (MdElement) indexIter.Current;
                     this.indexList.Add(new MdIndex(this, e));
                 }
                 fireMdClassChangeEvent();
@@ -338,10 +338,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     {
                         System.Collections.IList children = this.element.getChildren(MDStatics.DOM_QUERY);
 
-                        System.Collections.IEnumerator tempEnumerator3_1 = children.GetEnumerator();
-                        while (tempEnumerator3_1.MoveNext())
+                        System.Collections.IEnumerator queryIter = children.GetEnumerator();
+                        while (queryIter.MoveNext())
                         {
-                            MdElement qryElement = (MdElement) tempEnumerator3_1.Current;
+                            MdElement qryElement = (MdElement) queryIter.Current;
                             MdQuery mdQuery = new MdQuery(mdProject, this, qryElement);
                             this.queryList.Add(mdQuery);
                         }
@@ -1069,10 +1069,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             System.Collections.ArrayList list = new System.Collections.ArrayList(fieldList.Count * 2);
             list.AddRange(fieldList);
             {
-                System.Collections.IEnumerator tempEnumerator = ((System.Collections.ArrayList)fakeFields).GetEnumerator();
-                while (tempEnumerator.MoveNext())
+                System.Collections.IEnumerator fakeIter = ((System.Collections.ArrayList)fakeFields).GetEnumerator();
+                while (fakeIter.MoveNext())
                 {
-                    MdField field = (MdField) tempEnumerator.Current;
+                    MdField field = (MdField) fakeIter.Current;
                     try
                     {
                         MdField fake = field.getInverseField();
@@ -1188,12 +1188,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             IList fglist;
             fglist = getFetchGroupList();
-            System.Collections.IEnumerator tempEnumerator2;
-            tempEnumerator2 = fglist.GetEnumerator();
-            while (tempEnumerator2.MoveNext())
+            System.Collections.IEnumerator fgIter;
+            fgIter = fglist.GetEnumerator();
+            while (fgIter.MoveNext())
             {
                 MdFetchGroup fg;
-                fg = (MdFetchGroup) tempEnumerator2.Current;
+                fg = (MdFetchGroup) fgIter.Current;
                 MdFetchGroupField fgf;
                 fgf = fg.findField(f.getName());
                 if (fgf != null)
@@ -2238,14 +2238,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// <summary>Return a list of fetch group names</summary>
         public virtual System.Collections.IList getFetchGroupNameList()
         {
-            int tempVar;
-            tempVar = fetchGroupList.Count;
             System.Collections.IList nameList;
-            nameList = new System.Collections.ArrayList(tempVar);
+            nameList = new System.Collections.ArrayList(fetchGroupList.Count);
             int i;
-            int tempVar2;
-            tempVar2 = fetchGroupList.Count;
-            for (i = 0; i < tempVar2; i++)
+            int count;
+            count = fetchGroupList.Count;
+            for (i = 0; i < count; i++)
             {
                 MdFetchGroup fg;
                 fg = (MdFetchGroup) fetchGroupList[i];
@@ -2418,12 +2416,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             if (getPcSuperclassStr() == null && getJdbcTableNameStr() == null)
                 setJdbcTableName(new MdValue(getDefTableName()));
             {
-                System.Collections.IEnumerator tempEnumerator2;
-                tempEnumerator2 = fieldList.GetEnumerator();
-                while (tempEnumerator2.MoveNext())
+                System.Collections.IEnumerator fieldIter;
+                fieldIter = fieldList.GetEnumerator();
+                while (fieldIter.MoveNext())
                 {
                     MdField field;
-                    field = (MdField) tempEnumerator2.Current;
+                    field = (MdField) fieldIter.Current;
                     field.writeMappingsToMetaData();
                 }
             }
@@ -2588,12 +2586,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 }
             }
             {
-                System.Collections.IEnumerator tempEnumerator2;
-                tempEnumerator2 = ((System.Collections.ArrayList)fakeFields).GetEnumerator();
-                while (tempEnumerator2.MoveNext())
+                System.Collections.IEnumerator fakeIter;
+                fakeIter = ((System.Collections.ArrayList)fakeFields).GetEnumerator();
+                while (fakeIter.MoveNext())
                 {
                     MdField fakeField;
-                    fakeField = (MdField) tempEnumerator2.Current;
+                    fakeField = (MdField) fakeIter.Current;
                     MdField field;
                     field = fakeField.getInverseField();
                     // The fake inverse field is moved to this class so its columns go into this
@@ -2606,18 +2604,18 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         }
 
         // Get a list (ArrayList) of the Breadth-first MdClass's that don't form a new table
-        private void addFlatSubclassesBreadthFirst(System.Collections.ArrayList base_Renamed)
+        private void addFlatSubclassesBreadthFirst(System.Collections.ArrayList result)
         {
             IList subs;
             subs = getFlatSubclasses();
-            base_Renamed.AddRange(subs);
-            System.Collections.IEnumerator tempEnumerator2;
-            tempEnumerator2 = subs.GetEnumerator();
-            while (tempEnumerator2.MoveNext())
+            result.AddRange(subs);
+            System.Collections.IEnumerator subIter;
+            subIter = subs.GetEnumerator();
+            while (subIter.MoveNext())
             {
                 MdClass sub;
-                sub = (MdClass) tempEnumerator2.Current;
-                sub.addFlatSubclassesBreadthFirst(base_Renamed);
+                sub = (MdClass) subIter.Current;
+                sub.addFlatSubclassesBreadthFirst(result);
             }
         }
 
@@ -2781,12 +2779,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 tables.Add(table);
             }
             {
-                System.Collections.IEnumerator tempEnumerator2;
-                tempEnumerator2 = getFieldsIncEmbAndFake().GetEnumerator();
-                while (tempEnumerator2.MoveNext())
+                System.Collections.IEnumerator fieldIter;
+                fieldIter = getFieldsIncEmbAndFake().GetEnumerator();
+                while (fieldIter.MoveNext())
                 {
                     MdField field;
-                    field = (MdField) tempEnumerator2.Current;
+                    field = (MdField) fieldIter.Current;
                     table = field.getLinkTable();
                     if (table != null)
                     {
@@ -3048,12 +3046,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             IList keyFieldList;
             keyFieldList = new ArrayList();
             {
-                System.Collections.IEnumerator tempEnumerator2;
-                tempEnumerator2 = fieldList.GetEnumerator();
-                while (tempEnumerator2.MoveNext())
+                System.Collections.IEnumerator fieldIter;
+                fieldIter = fieldList.GetEnumerator();
+                while (fieldIter.MoveNext())
                 {
                     MdField mdField;
-                    mdField = (MdField)tempEnumerator2.Current;
+                    mdField = (MdField)fieldIter.Current;
                     if (mdField.getCategory() != MdField.DATASTORE_PK)
                     {
                         System.String s;
@@ -3133,14 +3131,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             System.Collections.IList originalList;
             originalList = getFieldList();
-            int tempVar;
-            tempVar = originalList.Count;
             System.Collections.IList actualList;
-            actualList = new System.Collections.ArrayList(tempVar);
+            actualList = new System.Collections.ArrayList(originalList.Count);
             int i;
-            int tempVar2;
-            tempVar2 = originalList.Count;
-            for (i = 0; i < tempVar2; i++)
+            int count;
+            count = originalList.Count;
+            for (i = 0; i < count; i++)
             {
                 MdField field;
                 field = (MdField) originalList[i];
@@ -3248,10 +3244,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 treeFieldList.Add(targetList);
                 global::SupportClass.ICollectionSupport.AddAll(treeFieldList, fieldList);
 
-                var tempEnumerator = targetList.GetEnumerator();
-                while (tempEnumerator.MoveNext())
+                var targetIter = targetList.GetEnumerator();
+                while (targetIter.MoveNext())
                 {
-                    MdField nField = (MdField)tempEnumerator.Current;
+                    MdField nField = (MdField)targetIter.Current;
                     addFieldImp(nField);
                 }
 
@@ -3259,12 +3255,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 pPlList = new ArrayList(pFlSz);
 
                 {
-                    System.Collections.IEnumerator tempEnumerator2;
-                    tempEnumerator2 = fieldList.GetEnumerator();
-                    while (tempEnumerator2.MoveNext())
+                    System.Collections.IEnumerator fieldIter;
+                    fieldIter = fieldList.GetEnumerator();
+                    while (fieldIter.MoveNext())
                     {
                         MdField field;
-                        field = (MdField) tempEnumerator2.Current;
+                        field = (MdField) fieldIter.Current;
                         if (field.isPrimaryKeyField())
                         {
                             if (!(field is MdSpecialField))
@@ -3306,10 +3302,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 var listElementFetchGroup = this.element.getChildren(MDStatics.DOM_FETCHGROUP);
                 if (listElementFetchGroup != null)
                 {
-                    System.Collections.IEnumerator tempEnumerator2 = listElementFetchGroup.GetEnumerator();
-                    while (tempEnumerator2.MoveNext())
+                    System.Collections.IEnumerator fgIter = listElementFetchGroup.GetEnumerator();
+                    while (fgIter.MoveNext())
                     {
-                        var rootElement = (MdElement)tempEnumerator2.Current;
+                        var rootElement = (MdElement)fgIter.Current;
                         var rootElementName = rootElement.getAttributeValue(MDStatics.DOM_NAME);
                         if (rootElementName != null)
                         {
