@@ -763,15 +763,15 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             // reads them back with the same numbers through getPrefix, so the numbers must match
             // on both sides.
             string base_Renamed = "valvirel.ext.";
-            this.save(p, base_Renamed, 120, this.jdbcOptimisticLocking, MDStatics.DOM_VERSION);
+            this.save(p, base_Renamed, MDStatics.OPTIMISTIC_LOCKING_EXT, this.jdbcOptimisticLocking, MDStatics.DOM_VERSION);
             this.save(p, base_Renamed, 3, this.readOnly, MDStatics.DOM_FALSE);
-            this.save(p, base_Renamed, 12, this.cacheStrategy, "yes");
-            this.save(p, base_Renamed, 139, this.jdbcInheritance, "flat");
-            this.save(p, base_Renamed, 135, this.jdbcClassId, "{hash}");
+            this.save(p, base_Renamed, MDStatics.CACHE_STRATEGY_EXT, this.cacheStrategy, "yes");
+            this.save(p, base_Renamed, MDStatics.JDBC_INH_EXT, this.jdbcInheritance, "flat");
+            this.save(p, base_Renamed, MDStatics.JDBC_CLASS_ID_EXT, this.jdbcClassId, "{hash}");
 
-            this.save(p, base_Renamed, 115, this.jdbcKeyGenerator, this.jdbcKeyGeneratorProps.getValues(), this.jdbcKeyGeneratorProps.getDefaultValues());
-            this.save(p, base_Renamed, 141, this.jdbcDoNotCreateTable, MDStatics.DOM_FALSE);
-            this.save(p, base_Renamed, 13, this.refsInDefaultFetchGroup, MDStatics.DOM_TRUE);
+            this.save(p, base_Renamed, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGenerator, this.jdbcKeyGeneratorProps.getValues(), this.jdbcKeyGeneratorProps.getDefaultValues());
+            this.save(p, base_Renamed, MDStatics.JDBC_CREATE_TABLE_EXT, this.jdbcDoNotCreateTable, MDStatics.DOM_FALSE);
+            this.save(p, base_Renamed, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT, this.refsInDefaultFetchGroup, MDStatics.DOM_TRUE);
             this.save(p, base_Renamed, 14, this.createOIDAtMakePersistent, null);
             p.add("valvirel.managedOneToMany", this.managedOneToMany, false);
             p.add("valvirel.managedManyToMany", this.managedManyToMany, false);
@@ -830,11 +830,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             this.jdbcStatementBatchingEnabled = getProperty(p, "valvirel.StatementBatchingEnabled");
             this.jdbcDisablePsPool = getProperty(p, "valvirel.jdbcDisablePsCache");
             string base_Renamed = "valvirel.ext.";
-            this.jdbcOptimisticLocking = this.getPrefix(p, base_Renamed, 120);
+            this.jdbcOptimisticLocking = this.getPrefix(p, base_Renamed, MDStatics.OPTIMISTIC_LOCKING_EXT);
             this.readOnly = this.getPrefix(p, base_Renamed, 3);
-            this.cacheStrategy = this.getPrefix(p, base_Renamed, 12);
-            this.jdbcInheritance = this.getPrefix(p, base_Renamed, 139);
-            this.jdbcClassId = this.getPrefix(p, base_Renamed, 135);
+            this.cacheStrategy = this.getPrefix(p, base_Renamed, MDStatics.CACHE_STRATEGY_EXT);
+            this.jdbcInheritance = this.getPrefix(p, base_Renamed, MDStatics.JDBC_INH_EXT);
+            this.jdbcClassId = this.getPrefix(p, base_Renamed, MDStatics.JDBC_CLASS_ID_EXT);
             // Older files stored "no class id" as a separate boolean property. It is mapped onto
             // the "{no}" value that getInheritanceNoClassIdBool checks, and only when the newer
             // property is absent.
@@ -846,14 +846,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     this.jdbcClassId = "{no}";
                 }
             }
-            this.jdbcDoNotCreateTable = this.getPrefix(p, base_Renamed, 141);
-            this.refsInDefaultFetchGroup = this.getPrefix(p, base_Renamed, 13);
+            this.jdbcDoNotCreateTable = this.getPrefix(p, base_Renamed, MDStatics.JDBC_CREATE_TABLE_EXT);
+            this.refsInDefaultFetchGroup = this.getPrefix(p, base_Renamed, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT);
             this.createOIDAtMakePersistent = this.getPrefix(p, base_Renamed, 14);
             this.managedOneToMany = getProperty(p, "valvirel.managedOneToMany");
             this.managedManyToMany = getProperty(p, "valvirel.managedManyToMany");
             // Loading the generator props clears and refills the property sets in place, so the
             // beans they wrap keep their identity.
-            this.jdbcKeyGenerator = this.getClassAndProps(p, base_Renamed, 115, this.jdbcKeyGeneratorProps);
+            this.jdbcKeyGenerator = this.getClassAndProps(p, base_Renamed, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGeneratorProps);
             this.jdbcNameGenerator = this.getClassAndProps(p, "valvirel.jdbcNamegen", this.jdbcNameGeneratorProps);
             // Only the property values matter for migration control; the class name it returns is
             // not used.
