@@ -762,17 +762,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             // Extension settings are saved under this prefix plus the extension's key string; load
             // reads them back with the same numbers through getPrefix, so the numbers must match
             // on both sides.
-            string base_Renamed = "valvirel.ext.";
-            this.save(p, base_Renamed, MDStatics.OPTIMISTIC_LOCKING_EXT, this.jdbcOptimisticLocking, MDStatics.DOM_VERSION);
-            this.save(p, base_Renamed, 3, this.readOnly, MDStatics.DOM_FALSE);
-            this.save(p, base_Renamed, MDStatics.CACHE_STRATEGY_EXT, this.cacheStrategy, "yes");
-            this.save(p, base_Renamed, MDStatics.JDBC_INH_EXT, this.jdbcInheritance, "flat");
-            this.save(p, base_Renamed, MDStatics.JDBC_CLASS_ID_EXT, this.jdbcClassId, "{hash}");
+            string prefix = "valvirel.ext.";
+            this.save(p, prefix, MDStatics.OPTIMISTIC_LOCKING_EXT, this.jdbcOptimisticLocking, MDStatics.DOM_VERSION);
+            this.save(p, prefix, 3, this.readOnly, MDStatics.DOM_FALSE);
+            this.save(p, prefix, MDStatics.CACHE_STRATEGY_EXT, this.cacheStrategy, "yes");
+            this.save(p, prefix, MDStatics.JDBC_INH_EXT, this.jdbcInheritance, "flat");
+            this.save(p, prefix, MDStatics.JDBC_CLASS_ID_EXT, this.jdbcClassId, "{hash}");
 
-            this.save(p, base_Renamed, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGenerator, this.jdbcKeyGeneratorProps.getValues(), this.jdbcKeyGeneratorProps.getDefaultValues());
-            this.save(p, base_Renamed, MDStatics.JDBC_CREATE_TABLE_EXT, this.jdbcDoNotCreateTable, MDStatics.DOM_FALSE);
-            this.save(p, base_Renamed, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT, this.refsInDefaultFetchGroup, MDStatics.DOM_TRUE);
-            this.save(p, base_Renamed, 14, this.createOIDAtMakePersistent, null);
+            this.save(p, prefix, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGenerator, this.jdbcKeyGeneratorProps.getValues(), this.jdbcKeyGeneratorProps.getDefaultValues());
+            this.save(p, prefix, MDStatics.JDBC_CREATE_TABLE_EXT, this.jdbcDoNotCreateTable, MDStatics.DOM_FALSE);
+            this.save(p, prefix, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT, this.refsInDefaultFetchGroup, MDStatics.DOM_TRUE);
+            this.save(p, prefix, 14, this.createOIDAtMakePersistent, null);
             p.add("valvirel.managedOneToMany", this.managedOneToMany, false);
             p.add("valvirel.managedManyToMany", this.managedManyToMany, false);
             if (!forWorkbench)
@@ -781,14 +781,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
         }
 
-        private void save(PropertySaver p, string base_Renamed, int ext, string value_Renamed, string def)
+        private void save(PropertySaver p, string prefix, int ext, string value, string def)
         {
-            p.add(base_Renamed + DataObjectsExtension.toKeyString(ext), value_Renamed, def);
+            p.add(prefix + DataObjectsExtension.toKeyString(ext), value, def);
         }
 
-        private void save(PropertySaver p, string base_Renamed, int ext, string cname, Hashtable props, IDictionary defaults)
+        private void save(PropertySaver p, string prefix, int ext, string cname, Hashtable props, IDictionary defaults)
         {
-            p.add(base_Renamed + DataObjectsExtension.toKeyString(ext), cname, props, defaults);
+            p.add(prefix + DataObjectsExtension.toKeyString(ext), cname, props, defaults);
         }
 
         /// <summary>
@@ -829,31 +829,31 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             this.isolationLevel = getProperty(p, "valvirel.isolationLevel");
             this.jdbcStatementBatchingEnabled = getProperty(p, "valvirel.StatementBatchingEnabled");
             this.jdbcDisablePsPool = getProperty(p, "valvirel.jdbcDisablePsCache");
-            string base_Renamed = "valvirel.ext.";
-            this.jdbcOptimisticLocking = this.getPrefix(p, base_Renamed, MDStatics.OPTIMISTIC_LOCKING_EXT);
-            this.readOnly = this.getPrefix(p, base_Renamed, 3);
-            this.cacheStrategy = this.getPrefix(p, base_Renamed, MDStatics.CACHE_STRATEGY_EXT);
-            this.jdbcInheritance = this.getPrefix(p, base_Renamed, MDStatics.JDBC_INH_EXT);
-            this.jdbcClassId = this.getPrefix(p, base_Renamed, MDStatics.JDBC_CLASS_ID_EXT);
+            string prefix = "valvirel.ext.";
+            this.jdbcOptimisticLocking = this.getPrefix(p, prefix, MDStatics.OPTIMISTIC_LOCKING_EXT);
+            this.readOnly = this.getPrefix(p, prefix, 3);
+            this.cacheStrategy = this.getPrefix(p, prefix, MDStatics.CACHE_STRATEGY_EXT);
+            this.jdbcInheritance = this.getPrefix(p, prefix, MDStatics.JDBC_INH_EXT);
+            this.jdbcClassId = this.getPrefix(p, prefix, MDStatics.JDBC_CLASS_ID_EXT);
             // Older files stored "no class id" as a separate boolean property. It is mapped onto
             // the "{no}" value that getInheritanceNoClassIdBool checks, and only when the newer
             // property is absent.
             if (this.jdbcClassId == null)
             {
-                string noClassId = getProperty(p, base_Renamed + "jdbc-inheritance-no-classid");
+                string noClassId = getProperty(p, prefix + "jdbc-inheritance-no-classid");
                 if (MDStatics.DOM_TRUE.Equals(noClassId))
                 {
                     this.jdbcClassId = "{no}";
                 }
             }
-            this.jdbcDoNotCreateTable = this.getPrefix(p, base_Renamed, MDStatics.JDBC_CREATE_TABLE_EXT);
-            this.refsInDefaultFetchGroup = this.getPrefix(p, base_Renamed, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT);
-            this.createOIDAtMakePersistent = this.getPrefix(p, base_Renamed, 14);
+            this.jdbcDoNotCreateTable = this.getPrefix(p, prefix, MDStatics.JDBC_CREATE_TABLE_EXT);
+            this.refsInDefaultFetchGroup = this.getPrefix(p, prefix, MDStatics.REFS_IN_DEFAULT_FETCH_GROUP_EXT);
+            this.createOIDAtMakePersistent = this.getPrefix(p, prefix, 14);
             this.managedOneToMany = getProperty(p, "valvirel.managedOneToMany");
             this.managedManyToMany = getProperty(p, "valvirel.managedManyToMany");
             // Loading the generator props clears and refills the property sets in place, so the
             // beans they wrap keep their identity.
-            this.jdbcKeyGenerator = this.getClassAndProps(p, base_Renamed, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGeneratorProps);
+            this.jdbcKeyGenerator = this.getClassAndProps(p, prefix, MDStatics.KEY_GENERATOR_EXT, this.jdbcKeyGeneratorProps);
             this.jdbcNameGenerator = this.getClassAndProps(p, "valvirel.jdbcNamegen", this.jdbcNameGeneratorProps);
             // Only the property values matter for migration control; the class name it returns is
             // not used.
@@ -870,9 +870,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             return MDStatics.DOM_TRUE;
         }
 
-        private string getClassAndProps( PropertySet p, string base_Renamed, int ext, MdPropertySet props)
+        private string getClassAndProps( PropertySet p, string prefix, int ext, MdPropertySet props)
         {
-            return this.getClassAndProps(p, base_Renamed + DataObjectsExtension.toKeyString(ext), props);
+            return this.getClassAndProps(p, prefix + DataObjectsExtension.toKeyString(ext), props);
         }
 
         /// <summary>

@@ -44,11 +44,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     {
                         if (propSaver.values.Contains(key))
                         {
-                            String value_Renamed = (String)propSaver.values[key];
-                            if (value_Renamed == null)
+                            String value = (String)propSaver.values[key];
+                            if (value == null)
                                 return line;
                             return
-                            propSaver.saveConvert(key, true) + "=" + propSaver.saveConvert(value_Renamed, false);
+                            propSaver.saveConvert(key, true) + "=" + propSaver.saveConvert(value, false);
                         }
                         else if (propSaver.mode == PROP_FILL_MODE_VERBOSE)
                         {
@@ -118,20 +118,20 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				this.filterTokens = filterTokens;
 			}
 			
-			private System.String filter(System.String value_Renamed)
+			private System.String filter(System.String value)
 			{
-				if (filterTokens != null && value_Renamed != null)
+				if (filterTokens != null && value != null)
 				{
-					if (value_Renamed.StartsWith("@", StringComparison.Ordinal) && value_Renamed.EndsWith("@", StringComparison.Ordinal))
+					if (value.StartsWith("@", StringComparison.Ordinal) && value.EndsWith("@", StringComparison.Ordinal))
 					{
-					String filtervalue = ClassDiagram.getProperty(filterTokens, value_Renamed.Substring(1, (value_Renamed.Length - 2) - (1)));
+					String filtervalue = ClassDiagram.getProperty(filterTokens, value.Substring(1, (value.Length - 2) - (1)));
 					if (filtervalue != null)
 					{
-						value_Renamed = filtervalue;
+						value = filtervalue;
 					}
 					}
 				}
-				return value_Renamed;
+				return value;
 			}
 			
 			/// <summary> Adds a property</summary>

@@ -92,12 +92,12 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             return ele;
         }
 
-        internal virtual Element createExtElement(Element parent, string key, string value_Renamed)
+        internal virtual Element createExtElement(Element parent, string key, string value)
         {
             Element ele = new Element(MDStatics.DOM_EXTENSION);
             parent.addContent(ele);
             ele.setAttribute(MDStatics.DOM_KEY, key);
-            ele.setAttribute(MDStatics.DOM_VALUE, value_Renamed);
+            ele.setAttribute(MDStatics.DOM_VALUE, value);
             return ele;
         }
 
