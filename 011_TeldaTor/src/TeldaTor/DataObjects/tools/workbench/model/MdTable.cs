@@ -108,7 +108,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			if (element == null)
 				return "<no element>";
 
-			return XmlUtils.getExtension(element, 126);
+			return XmlUtils.getExtension(element, TeldaTor.metadata.MDStatics.JDBC_TABLE_NAME_EXT);
 		}	
 		public virtual void  setTableNameStr(System.String s)
 		{
@@ -201,7 +201,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			if (element == null)
 				return null;
 
-			return XmlUtils.getExtension(element, 141);
+			return XmlUtils.getExtension(element, TeldaTor.metadata.MDStatics.JDBC_CREATE_TABLE_EXT);
 		}
 		
 		public virtual MdValue getJdbcDoNotCreateTable()

@@ -598,7 +598,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         {
             // db-specific overrides might be specified for the column already.
             MdElement col = null;
-            IList cols = findExtensions(container, 104);
+            IList cols = findExtensions(container, TeldaTor.metadata.MDStatics.JDBC_COLUMN_EXT);
             if (cols != null)
             {
                 Element nonSpecific = null;
