@@ -318,7 +318,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				int category=f.getCategory();
                 // Category 9 is skipped when the grid row name equals the bare field name; such
                 // fields are added only through their '#' rows.
-                if (category == 9 || findField(f.getName()) != null)
+                if (category == MdStatics.CATEGORY_MAP || findField(f.getName()) != null)
 					return ;
 				MdFetchGroupField fgField = new MdFetchGroupField(this, f.getName());
 				addField(fgField);
@@ -358,7 +358,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			// Non-category-9 fields are removed whole, while category 9 loses only the side named
 			// by the grid row.
-			if (f.getCategory()!=9)
+			if (f.getCategory()!=MdStatics.CATEGORY_MAP)
 			{
 				removeField(fgField);
 			}else if(gridNameForMap.IndexOf("#key")!=-1)

@@ -2227,14 +2227,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					switch (field.getCategory())
 					{
 						
-						case 7:
+						case MdStatics.CATEGORY_COLLECTION:
 							if (field.getElementTypeStr() == null)
 							{
 								l.Add(field);
 							}
 							break;
 						
-						case 9:
+						case MdStatics.CATEGORY_MAP:
 							if (field.getElementTypeStr() == null || field.getKeyTypeStr() == null)
 							{
                                 l.Add(field);

@@ -459,7 +459,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 							// Only a column whose jdbcType is 4 may serve as the list ordering
 							// index. Any other leftover column stops this table from being treated
 							// as a link table.
-							if (additionalIndexColumn.jdbcType != 4)		// exit if column is not numeric
+							if (additionalIndexColumn.jdbcType != JdbcTypes.INTEGER)		// exit if column is not numeric
 								continue;
 						}
 						int ownerIndex = 0;
@@ -1388,7 +1388,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 						if (cols.Count == 1)					// count (columns minus FK columns) is 1 -> extra index field for ordering of list is generated
 						{
 							additionalIndexColumn = (RelationalColumn)cols[0];
-							if (additionalIndexColumn.jdbcType != 4)		// exit if column is not numeric
+							if (additionalIndexColumn.jdbcType != JdbcTypes.INTEGER)		// exit if column is not numeric
 								continue;
 						}
 						int ownerIndex = 0;
