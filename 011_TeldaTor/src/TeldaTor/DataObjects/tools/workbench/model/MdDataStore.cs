@@ -301,9 +301,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 {
                     jdbcMigrationControlProps.setBean(jdbcMigrationControl);
                 }
-                catch (Exception exception2)
+                catch (Exception exception)
                 {
-                    project.getLogger().error(exception2);
+                    project.getLogger().error(exception);
                 }
             }
         }
@@ -2010,9 +2010,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                 this.javaTypeMappings.Add(this.getJavaTypeMapping(name, this.selectedDB));
                             }
                         }
-                        catch (Exception exception2)
+                        catch (Exception exception)
                         {
-                            this.project.getLogger().error(exception2);
+                            this.project.getLogger().error(exception);
                         }
                         // The keys are copied into a set first because getJavaTypeMapping inside
                         // the loop above may have added entries to javaTypeMappingMap, and the
@@ -2038,12 +2038,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                         }
                         this.javaTypeMappings.Sort();
                     }
-                    catch (Exception exception3)
+                    catch (Exception exception)
                     {
                         // On any failure the cached driver is dropped, so the next call retries
                         // instead of treating the half-built state as current.
                         this.sqlDriver = null;
-                        this.project.getLogger().error(exception3);
+                        this.project.getLogger().error(exception);
                     }
                     // Runs even after a failure, so the name generator falls back to
                     // DefaultRelationalNameGenerator whenever sqlDriver is null.

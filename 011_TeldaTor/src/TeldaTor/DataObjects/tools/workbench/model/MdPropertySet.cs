@@ -118,9 +118,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                     p.setValueStr(valueStr);
                                 }
                             }
-                            catch (Exception exception2)
+                            catch (Exception exception)
                             {
-                                this.error(exception2);
+                                this.error(exception);
                             }
                         }
                     }
@@ -139,9 +139,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                         {
                             p.setValueStr(valueStr);
                         }
-                        catch (Exception exception3)
+                        catch (Exception exception)
                         {
-                            this.project.getLogger().error(exception3);
+                            this.project.getLogger().error(exception);
                         }
                     }
                 }
