@@ -112,9 +112,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				display.setLenght();
 			}
 			ArrayList list = new ArrayList();
-			foreach (FieldDisplay display2 in values)
+			foreach (FieldDisplay display in values)
 			{
-				list.Add(display2.ToString());
+				list.Add(display.ToString());
 			}
 			list.Sort();
 			return list;
@@ -149,11 +149,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 
 			ArrayList list = new ArrayList();
-			foreach (FieldDisplay display2 in values)
+			foreach (FieldDisplay display in values)
 			{
-				if (display2.getMapping() == null || EqualsIgnoreCase(display2.getName(), tableName))
+				if (display.getMapping() == null || EqualsIgnoreCase(display.getName(), tableName))
 				{
-					list.Add(display2.ToString());
+					list.Add(display.ToString());
 				}
 			}
 			list.Sort();

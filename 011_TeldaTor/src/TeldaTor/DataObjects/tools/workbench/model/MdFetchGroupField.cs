@@ -637,16 +637,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// </summary>
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextFetchGroup()
 		{
-			MdValue val2 = new MdValue(getNextFetchGroup());
+			MdValue v = new MdValue(getNextFetchGroup());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			return val2;
+			return v;
 		}
 		
 		public virtual void  _setNextFetchGroup(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v)
@@ -661,16 +661,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextKeyFetchGroup()
 		{
-			MdValue val2 = new MdValue(getNextKeyFetchGroup());
+			MdValue v = new MdValue(getNextKeyFetchGroup());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			return val2;
+			return v;
 		}
 		
 		public virtual void  _setNextKeyFetchGroup(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v)
@@ -685,17 +685,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextFetchDepth()
 		{
-			MdValue val2 = new MdValue(getNextFetchDepth());
+			MdValue v = new MdValue(getNextFetchDepth());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			val2.setDefText("");
-			return val2;
+			v.setDefText("");
+			return v;
 		}
 		
 		public virtual void  _setNextFetchDepth(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v)
@@ -709,16 +709,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getNextKeyFetchDepth()
 		{
-			MdValue val2 = new MdValue(getNextKeyFetchDepth());
+			MdValue v = new MdValue(getNextKeyFetchDepth());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			return val2;
+			return v;
 		}
 		
 		public virtual void  _setNextKeyFetchDepth(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v)
@@ -732,16 +732,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getPath()
 		{
-			MdValue val2 = new MdValue(getPath());
+			MdValue v = new MdValue(getPath());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			return val2;
+			return v;
 		}
 		
 		public virtual void  _setPath(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v, bool isMapField)
@@ -772,16 +772,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		public virtual Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue _getKeyPath()
 		{
-			MdValue val2 = new MdValue(getKeyPath());
+			MdValue v = new MdValue(getKeyPath());
 			if (checkForSimpleField(getName()))
 			{
-				val2.setReadOnly(true);
+				v.setReadOnly(true);
 			}
 			else
 			{
-				val2.setReadOnly(false);
+				v.setReadOnly(false);
 			}
-			return val2;
+			return v;
 		}
 		
 		public virtual void  _setKeyPath(Telerik.OpenAccess.Sdk.IDEMetaData.IMdValue v)

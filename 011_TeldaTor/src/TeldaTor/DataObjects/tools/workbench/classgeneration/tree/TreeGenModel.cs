@@ -968,26 +968,26 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 						}
 					}
 
-					foreach (TreeLevel2 treeNode2 in nodeToElement.Keys)
+					foreach (TreeLevel2 level2 in nodeToElement.Keys)
 					{
-						Element nodeElement = (Element)nodeToElement[treeNode2];
+						Element nodeElement = (Element)nodeToElement[level2];
 						Element classNode = nodeElement.getChild(TeldaTor.metadata.MDStatics.DOM_CLASS);
 						if (classNode != null)
 						{
-							treeNode2.setAction(TreeLevel2.MAP_CLASS);
-							treeNode2.getGenClass().loadSimpleFromElement(classNode, nameToClass);
+							level2.setAction(TreeLevel2.MAP_CLASS);
+							level2.getGenClass().loadSimpleFromElement(classNode, nameToClass);
 						}
 					}
 
 					// References are loaded after all simple fields, so the target classes already
 					// have their fields when links resolve.
-					foreach (TreeLevel2 treeNode2 in nodeToElement.Keys)
+					foreach (TreeLevel2 level2 in nodeToElement.Keys)
 					{
-						Element nodeElement = (Element)nodeToElement[treeNode2];
+						Element nodeElement = (Element)nodeToElement[level2];
 						Element classNode = nodeElement.getChild(TeldaTor.metadata.MDStatics.DOM_CLASS);
 						if (classNode != null)
 						{
-							GenClass genClass = treeNode2.getGenClass();
+							GenClass genClass = level2.getGenClass();
 							genClass.loadRefsFromElement(classNode, nameToClass);
 							genClass.calculateSharedCols();
 						}
@@ -997,8 +997,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 							if (fieldElement != null)
 							{
 								int n = int.Parse(nodeElement.getAttributeValue("type"));
-								treeNode2.setAction(n);
-								GenField genField = treeNode2.getGenField();
+								level2.setAction(n);
+								GenField genField = level2.getGenField();
 								string mapName = fieldElement.getAttributeValue("owner");
 								if (mapName != null)
 								{
@@ -1016,22 +1016,22 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 						}
 					}
 
-					foreach (TreeLevel2 treeNode2 in nodeToElement.Keys)
+					foreach (TreeLevel2 level2 in nodeToElement.Keys)
 					{
-						Element nodeElement = (Element)nodeToElement[treeNode2];
+						Element nodeElement = (Element)nodeToElement[level2];
 						string lock_Renamed = nodeElement.getAttributeValue("locked");
 						// Locks are applied last, so the loading above is not blocked by locked
 						// nodes.
-						treeNode2.setLocked(lock_Renamed != null && bool.Parse(lock_Renamed));
+						level2.setLocked(lock_Renamed != null && bool.Parse(lock_Renamed));
 					}
 					
 					tableRootNode.sortNodes();
 
                     procedureRootNode.loadFromElement(treeNode);
 
-                    foreach (TreeLevel2 treeNode2 in nodeToElement.Keys)
+                    foreach (TreeLevel2 level2 in nodeToElement.Keys)
                     {
-                        treeNode2.LoadProcedureMappings(nodeToElement[treeNode2] as Element);
+                        level2.LoadProcedureMappings(nodeToElement[level2] as Element);
                     }
                     return true;
 				}

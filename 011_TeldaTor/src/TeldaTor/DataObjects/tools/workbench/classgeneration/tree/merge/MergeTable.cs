@@ -114,10 +114,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.merge
 			for (i = 0; i < srcCols.Length; i++)
 			{
 				RelationalColumn currCol = srcCols[i];
-				System.Collections.IEnumerator enum2 = children.GetEnumerator();
-				while (enum2.MoveNext())
+				System.Collections.IEnumerator childIter = children.GetEnumerator();
+				while (childIter.MoveNext())
 				{
-					MergeItem item = (MergeItem) enum2.Current;
+					MergeItem item = (MergeItem) childIter.Current;
 					if ((item as MergeColumn) != null && ((MergeColumn) item).getColumnName().Equals(currCol.name))
 					{
 						cols.Add(item);
