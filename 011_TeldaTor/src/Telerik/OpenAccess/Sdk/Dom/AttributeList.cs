@@ -310,9 +310,9 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			}
 		}
 
-		internal virtual object get_Renamed(string name, Namespace namespace_Renamed)
+		internal virtual object get_Renamed(string name, Namespace ns)
 		{
-			int index = indexOf(name, namespace_Renamed);
+			int index = indexOf(name, ns);
 			if (index < 0)
 			{
 				return null;
@@ -320,7 +320,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			return elementData[index];
 		}
 
-		internal virtual int indexOf(string name, Namespace namespace_Renamed)
+		internal virtual int indexOf(string name, Namespace ns)
 		{
 			if (elementData != null)
 			{
@@ -329,7 +329,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 					Attribute attribute = (Attribute) elementData[i];
 					// Names compare case-sensitively; namespaces use their own Equals. Returns -1
 					// when the attribute is absent or the array is null.
-					if (attribute.getName().Equals(name) && attribute.getNamespace().Equals(namespace_Renamed))
+					if (attribute.getName().Equals(name) && attribute.getNamespace().Equals(ns))
 					{
 						return i;
 					}
@@ -359,9 +359,9 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			return oldValue;
 		}
 
-		internal virtual bool remove(string name, Namespace namespace_Renamed)
+		internal virtual bool remove(string name, Namespace ns)
 		{
-			int index = indexOf(name, namespace_Renamed);
+			int index = indexOf(name, ns);
 			if (index < 0)
 			{
 				return false;
@@ -422,8 +422,8 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		{
 			int index = - 1;
 			string name = attribute.getName();
-			Namespace namespace_Renamed = attribute.getNamespace();
-			index = indexOf(name, namespace_Renamed);
+			Namespace ns = attribute.getNamespace();
+			index = indexOf(name, ns);
 			return index;
 		}
 

@@ -71,16 +71,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				while (it.MoveNext())
 				{
 					System.Collections.DictionaryEntry entry = (System.Collections.DictionaryEntry) it.Current;
-					System.Object value_Renamed = entry.Value;
-					if (value_Renamed is ClassInfo)
+					System.Object info = entry.Value;
+					if (info is ClassInfo)
 					{
-						value_Renamed = new ClassInfo(this, (ClassInfo) value_Renamed);
+						info = new ClassInfo(this, (ClassInfo) info);
 					}
 					else
 					{
-						value_Renamed = new TableInfo(this, (TableInfo) value_Renamed);
+						info = new TableInfo(this, (TableInfo) info);
 					}
-					infoMap[entry.Key] = value_Renamed;
+					infoMap[entry.Key] = info;
 				}
 			}
 		}
@@ -281,14 +281,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// </summary>
 		internal static int getInt(System.Collections.IDictionary p, System.String s, int def)
 		{
-			System.String val_Renamed = getProperty(p, s);
-			if (val_Renamed == null)
+			System.String value = getProperty(p, s);
+			if (value == null)
 			{
 				return def;
 			}
 			try
 			{
-				return System.Int32.Parse(val_Renamed);
+				return System.Int32.Parse(value);
 			}
 			catch (System.FormatException)
 			{
@@ -383,7 +383,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		{
 			// Only string keys name classes, since table keys are GraphTable objects. Names the
 			// project no longer knows are skipped.
-			SupportClass.HashSetSupport set_Renamed = new SupportClass.HashSetSupport();
+			SupportClass.HashSetSupport classes = new SupportClass.HashSetSupport();
             System.Collections.IEnumerator it = (new SupportClass.HashSetSupport(infoMap.Keys)).GetEnumerator();
 			while (it.MoveNext())
 			{
@@ -393,11 +393,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					MdClass cls = project.findClass((System.String) o);
 					if (cls != null)
 					{
-						set_Renamed.Add(cls);
+						classes.Add(cls);
 					}
 				}
 			}
-			return set_Renamed;
+			return classes;
 		}
 		
 		private void  makeDirty()

@@ -237,10 +237,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			public virtual MdValue getValue()
 			{
-				MdValue value_Renamed = new MdValue(getValueStr());
-				value_Renamed.setPickList(pickList);
-				value_Renamed.setDefText(def);
-				return value_Renamed;
+				MdValue v = new MdValue(getValueStr());
+				v.setPickList(pickList);
+				v.setDefText(def);
+				return v;
 			}
 			
 			public virtual void  setValue(MdValue v)

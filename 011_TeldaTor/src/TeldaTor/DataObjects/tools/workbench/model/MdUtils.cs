@@ -186,16 +186,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					// error.
 					break;
 				}
-				System.String value_Renamed;
+				System.String value;
 				try
 				{
-					value_Renamed = t.NextToken(";").Substring(1);
+					value = t.NextToken(";").Substring(1);
 				}
 				catch (ArgumentOutOfRangeException)
 				{
 					throw new DataObjectsFatalUserException("Expected semicolon delimited property=value pairs: '" + ps + "'");
 				}
-				props[key] = value_Renamed;
+				props[key] = value;
 			}
 		}
 		

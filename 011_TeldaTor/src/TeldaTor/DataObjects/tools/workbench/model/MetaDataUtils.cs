@@ -116,13 +116,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// </summary>
 		public virtual bool isPersistableOnlyUsingExternalization(CMWClass type, System.Collections.IDictionary classMap)
 		{
-			bool value_Renamed = externalizedTypes.Contains(type);
-			if (value_Renamed)
+			bool wasExternalized = externalizedTypes.Contains(type);
+			if (wasExternalized)
 			{
 				externalizedTypes.Remove(type);
 			}
 			bool temp = !isPersistentType(type, classMap);
-			if (value_Renamed)
+			if (wasExternalized)
 			{
 				externalizedTypes.Add(type);
 			}

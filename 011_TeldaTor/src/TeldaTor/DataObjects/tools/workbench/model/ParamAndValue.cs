@@ -18,7 +18,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			/// </summary>
 			private readonly MdQuery mdQuery;
 			private String declaration;
-			private Object value_Renamed;
+			private Object value;
 			
 			public ParamAndValue(MdQuery mdQuery)
 			{
@@ -55,18 +55,18 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			
 			public virtual void  setValue(Object value_Renamed)
 			{
-				this.value_Renamed = value_Renamed;
+				this.value = value_Renamed;
 				mdQuery.redoParams();
 			}
 			
 			public virtual void  setPrivateValue(Object value_Renamed)
 			{
-				this.value_Renamed = value_Renamed;
+				this.value = value_Renamed;
 			}
 			
 			public virtual Object getValue()
 			{
-				return value_Renamed;
+				return value;
 			}
 			
 			/// <summary>
@@ -138,7 +138,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				{
 					String name = getStringName();
 					Telerik.OpenAccess.Sdk.CodeModelWrapper.CMWClass cls = getCls();
-					String strvalue = (String) value_Renamed;
+					String strvalue = (String) value;
 					int typeCode = MDStaticUtils.toTypeCode(cls);
 					switch (typeCode)
 					{
@@ -147,60 +147,60 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 						// declaration.
 						case 1:
 						case 9: 
-							return "Boolean " + name + (value_Renamed == null?" = null;\n":" = new Boolean(" + strvalue.Trim() + ");\n");
+							return "Boolean " + name + (value == null?" = null;\n":" = new Boolean(" + strvalue.Trim() + ");\n");
 						
 						case 2:
 						case 10: 
-							return "Byte " + name + (value_Renamed == null?" = null;\n":" = new Byte(" + strvalue.Trim() + ");\n");
+							return "Byte " + name + (value == null?" = null;\n":" = new Byte(" + strvalue.Trim() + ");\n");
 						
 						case 3:
 						case 11: 
-							return "Short " + name + (value_Renamed == null?" = null;\n":" = new Short(" + strvalue.Trim() + ");\n");
+							return "Short " + name + (value == null?" = null;\n":" = new Short(" + strvalue.Trim() + ");\n");
 						
 						case 8:
 						case 16: 
 							// Only the first character of the untrimmed value is used, so an empty
 							// string throws.
-							return "Character " + name + (value_Renamed == null?" = null;\n":" = new Character('" + strvalue.ToCharArray()[0] + "');\n");
+							return "Character " + name + (value == null?" = null;\n":" = new Character('" + strvalue.ToCharArray()[0] + "');\n");
 						
 						case 4:
 						case 12: 
-							return "Integer " + name + (value_Renamed == null?" = null;\n":" = new Integer(" + strvalue.Trim() + ");\n");
+							return "Integer " + name + (value == null?" = null;\n":" = new Integer(" + strvalue.Trim() + ");\n");
 						
 						case 5:
 						case 13: 
-							return "Long " + name + (value_Renamed == null?" = null;\n":" = new Long(" + strvalue.Trim() + ");\n");
+							return "Long " + name + (value == null?" = null;\n":" = new Long(" + strvalue.Trim() + ");\n");
 						
 						case 6:
 						case 14: 
-							return "Float " + name + (value_Renamed == null?" = null;\n":" = new Float(" + strvalue.Trim() + ");\n");
+							return "Float " + name + (value == null?" = null;\n":" = new Float(" + strvalue.Trim() + ");\n");
 						
 						case 7:
 						case 15: 
-							return "Double " + name + (value_Renamed == null?" = null;\n":" = new Double(" + strvalue.Trim() + ");\n");
+							return "Double " + name + (value == null?" = null;\n":" = new Double(" + strvalue.Trim() + ");\n");
 						
 						case 17: 
 							// The value goes between the quotes as is, without trimming.
-							return "String " + name + (value_Renamed == null?" = null;\n":" = \"" + strvalue + "\";\n");
+							return "String " + name + (value == null?" = null;\n":" = \"" + strvalue + "\";\n");
 						
 						case 20: 
 							// The date is parsed when the emitted code runs, using the given
 							// pattern, not here.
-							return "Date " + name + (value_Renamed == null?" = null;\n":" = new java.text.SimpleDateFormat(\"" + dateFormat + "\").parse(\"" + strvalue.Trim() + "\");\n");
+							return "Date " + name + (value == null?" = null;\n":" = new java.text.SimpleDateFormat(\"" + dateFormat + "\").parse(\"" + strvalue.Trim() + "\");\n");
 						
 						case 19: 
-							return "BigInteger " + name + (value_Renamed == null?" = null;\n":" = new BigInteger(\"" + strvalue.Trim() + "\");\n");
+							return "BigInteger " + name + (value == null?" = null;\n":" = new BigInteger(\"" + strvalue.Trim() + "\");\n");
 						
 						case 18: 
-							return "BigDecimal " + name + (value_Renamed == null?" = null;\n":" = new BigDecimal(" + strvalue.Trim() + ");\n");
+							return "BigDecimal " + name + (value == null?" = null;\n":" = new BigDecimal(" + strvalue.Trim() + ");\n");
 						
 						case 21: 
-							return "Locale " + name + (value_Renamed == null?" = null;\n":toLocaleString(strvalue.Trim()));
+							return "Locale " + name + (value == null?" = null;\n":toLocaleString(strvalue.Trim()));
 						
 						default: 
 							// Any other type is treated as a persistent object looked up by id. A
 							// null value keeps the declaration as written.
-							return value_Renamed == null?declaration + " = null;\n":getOIDString(strvalue.Trim());
+							return value == null?declaration + " = null;\n":getOIDString(strvalue.Trim());
 						
 					}
 				}

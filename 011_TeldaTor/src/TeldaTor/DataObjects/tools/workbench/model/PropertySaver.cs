@@ -456,7 +456,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
                             while (true)
                             {
-                                System.String line, key, value_Renamed;
+                                System.String line, key;
                                 line = br.ReadLine();
                                 if (line == null)
                                     break;
@@ -576,7 +576,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                         if (aChar == 'u')
                         {
                             // Read the xxxx
-                            int value_Renamed = 0;
+                            int value = 0;
                             for (int i = 0; i < 4; i++)
                             {
                                 aChar = theString[x++];
@@ -595,7 +595,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                     case '9':
                                         // Each digit shifts the value by four bits, so "00e9"
                                         // gives 0xE9, which is 233.
-                                        value_Renamed = (value_Renamed << 4) + aChar - '0';
+                                        value = (value << 4) + aChar - '0';
                                         break;
 
                                     case 'a':
@@ -604,7 +604,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                     case 'd':
                                     case 'e':
                                     case 'f':
-                                        value_Renamed = (value_Renamed << 4) + 10 + aChar - 'a';
+                                        value = (value << 4) + 10 + aChar - 'a';
                                         break;
 
                                     case 'A':
@@ -613,7 +613,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                     case 'D':
                                     case 'E':
                                     case 'F':
-                                        value_Renamed = (value_Renamed << 4) + 10 + aChar - 'A';
+                                        value = (value << 4) + 10 + aChar - 'A';
                                         break;
 
                                     default:
@@ -621,7 +621,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                                 }
 
                             }
-                            outBuffer.Append((char)value_Renamed);
+                            outBuffer.Append((char)value);
                         }
                         else
                         {

@@ -607,14 +607,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 while (it.MoveNext())
                 {
                     Element e = (Element)it.Current;
-                    System.String value_Renamed = e.getAttributeValue(TeldaTor.metadata.MDStatics.DOM_VALUE);
+                    System.String value = e.getAttributeValue(TeldaTor.metadata.MDStatics.DOM_VALUE);
                     // A column extension with no value applies to every database; its value
                     // otherwise names one database.
-                    if (value_Renamed == null)
+                    if (value == null)
                     {
                         nonSpecific = e;
                     }
-                    else if (selectedDB != null && value_Renamed.Equals(selectedDB))
+                    else if (selectedDB != null && value.Equals(selectedDB))
                     {
                         specific = e;
                         break;

@@ -861,7 +861,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         bool addKeyTable;
         bool addValueTable;
         int key;
-        int value_Renamed;	// key and value may be 0 (none), 1 (ref), 2 (col)
+        int value;	// key and value may be 0 (none), 1 (ref), 2 (col)
         const int NONE = 0;
         const int REF = 1;
         const int COL = 2;
@@ -962,7 +962,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 {
                     valueCol.init(ds, e, relationalField == null ? null : relationalField.valueColumns == null ? null : relationalField.valueColumns[0], this, this);
                     addCol(valueCol);
-                    value_Renamed = COL;
+                    value = COL;
                 }
                 else
                 {
@@ -992,12 +992,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     refValue.init(e, this, valueCls, yuki, ds, pkg, relationalField == null ? null : relationalField.valueColumns);
                     refValue.addColsToTable(this);
                     addRef(refValue);
-                    value_Renamed = REF;
+                    value = REF;
                 }
             }
             else
             {
-                value_Renamed = NONE;
+                value = NONE;
             }
         }
 
@@ -1047,11 +1047,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 refKey.writeMappingsToMetaData();
             }
 
-            if (value_Renamed == COL)
+            if (value == COL)
             {
                 valueCol.writeNameToMetaData();
             }
-            else if (value_Renamed == REF)
+            else if (value == REF)
             {
                 refValue.writeMappingsToMetaData();
             }
@@ -1143,7 +1143,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             {
                 hTable[sequenceCol.getName() + " - sequenceCol"] = sequenceCol;
             }
-            if (value_Renamed == COL && valueCol.getName().getDefText() != null && !hTable.ContainsValue(valueCol.getName()))
+            if (value == COL && valueCol.getName().getDefText() != null && !hTable.ContainsValue(valueCol.getName()))
             {
                 hTable[valueCol.getName() + " - valueCol"] = valueCol;
             }

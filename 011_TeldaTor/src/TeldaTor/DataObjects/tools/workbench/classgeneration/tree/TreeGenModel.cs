@@ -1019,10 +1019,10 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 					foreach (TreeLevel2 level2 in nodeToElement.Keys)
 					{
 						Element nodeElement = (Element)nodeToElement[level2];
-						string lock_Renamed = nodeElement.getAttributeValue("locked");
+						string locked = nodeElement.getAttributeValue("locked");
 						// Locks are applied last, so the loading above is not blocked by locked
 						// nodes.
-						level2.setLocked(lock_Renamed != null && bool.Parse(lock_Renamed));
+						level2.setLocked(locked != null && bool.Parse(locked));
 					}
 					
 					tableRootNode.sortNodes();
