@@ -350,7 +350,7 @@ namespace Telerik.Data.Dsl.DslPackage
 		private string GetCodeGenFilePathFromInputFile(string inputFileName)
 		{
 			var defaultExt = this.GetDefaultExtension();
-			int num;
+			int numericSuffix;
 			// An excluded item ends in ".exclude", possibly preceded by a numeric suffix; both are
 			// stripped before the language extension is applied.
 			if (Path.GetExtension(inputFileName).Equals(excludeExtension, StringComparison.CurrentCultureIgnoreCase))
@@ -359,7 +359,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				string ext = Path.GetExtension(oldPath);
 				// Example: "Model.rlinq.2.exclude" has the numeric extension ".2", which is cut
 				// off as well.
-				if (!string.IsNullOrEmpty(ext) && int.TryParse(ext.Substring(1), NumberStyles.Any, CultureInfo.CurrentCulture, out num))
+				if (!string.IsNullOrEmpty(ext) && int.TryParse(ext.Substring(1), NumberStyles.Any, CultureInfo.CurrentCulture, out numericSuffix))
 				{
 					oldPath = inputFileName.Substring(0, oldPath.LastIndexOf(ext, StringComparison.CurrentCultureIgnoreCase));
 				}

@@ -800,9 +800,9 @@ namespace Telerik.Data.Dsl.DslPackage
         {
             if (SelectedItems == null) yield break;
 
-            foreach (var obj in SelectedItems)
+            foreach (var selectedItem in SelectedItems)
             {
-                if (obj is T) yield return obj as T;
+                if (selectedItem is T) yield return selectedItem as T;
             }
 
             yield break;

@@ -586,8 +586,8 @@ namespace Telerik.Data.Dsl.DslPackage {
 		public static bool IsDiagramSelected(IServiceProvider provider) {
 			SingleDiagramDocView diagramView = GetDiagramDocView(provider);
 			if (diagramView != null && diagramView.SelectionCount == 1) {
-				foreach (object obj in diagramView.GetSelectedComponents()) {
-					return obj is Diagram;
+				foreach (object component in diagramView.GetSelectedComponents()) {
+					return component is Diagram;
 				}
 			}
 			return false;
@@ -615,9 +615,9 @@ namespace Telerik.Data.Dsl.DslPackage {
 		public static ModelElement GetSelectedElement(IServiceProvider provider) {
 			ModelingDocView docView = GetModelingDocView(provider);
 			if (docView != null && docView.SelectionCount == 1) {
-				foreach (object obj in docView.GetSelectedComponents()) {
-					ShapeElement shape = obj as ShapeElement;
-					ModelElement modelElement = obj as ModelElement;
+				foreach (object component in docView.GetSelectedComponents()) {
+					ShapeElement shape = component as ShapeElement;
+					ModelElement modelElement = component as ModelElement;
 					if (shape != null) {
 						return shape.ModelElement;
 					}
@@ -640,8 +640,8 @@ namespace Telerik.Data.Dsl.DslPackage {
 			}
 			SingleDiagramDocView diagramView = GetDiagramDocView(provider);
 			if (diagramView != null && diagramView.SelectionCount == 1) {
-				foreach (object obj in diagramView.GetSelectedComponents()) {
-					ShapeElement shape = obj as ShapeElement;
+				foreach (object component in diagramView.GetSelectedComponents()) {
+					ShapeElement shape = component as ShapeElement;
 					if (shape != null) {
 						return shape;
 					}
@@ -659,9 +659,9 @@ namespace Telerik.Data.Dsl.DslPackage {
 			ModelingDocView docView = GetModelingDocView(provider);
 			if (docView != null && docView.SelectionCount > 0) {
 				IList<object> selectedElements = new List<object>(docView.SelectionCount);
-				foreach (object obj in docView.GetSelectedComponents()) {
-					ShapeElement shape = obj as ShapeElement;
-					ModelElement modelElement = obj as ModelElement;
+				foreach (object component in docView.GetSelectedComponents()) {
+					ShapeElement shape = component as ShapeElement;
+					ModelElement modelElement = component as ModelElement;
 					if (shape != null) {
 						selectedElements.Add(shape.ModelElement);
 					}

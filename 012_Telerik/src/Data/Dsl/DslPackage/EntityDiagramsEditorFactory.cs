@@ -195,15 +195,15 @@ namespace Telerik.Data.Dsl.DslPackage
 
         int IVsEditorFactoryNotify.NotifyItemAdded(uint grfEFN, IVsHierarchy pHier, uint itemid, string pszMkDocument)
         {
-            object obj2;
+            object extObject;
             // The property must yield an EnvDTE ProjectItem. A failing HRESULT is passed back
             // unchanged, and any other object type returns -1.
-            int property = pHier.GetProperty(itemid, -2027, out obj2);
-            if (property < 0)
+            int hr = pHier.GetProperty(itemid, -2027, out extObject);
+            if (hr < 0)
             {
-                return property;
+                return hr;
             }
-            ProjectItem item = obj2 as ProjectItem;
+            ProjectItem item = extObject as ProjectItem;
             if (item == null)
             {
                 return -1;

@@ -333,15 +333,15 @@ namespace Telerik.Data.Dsl.DslPackage
 			// has attribute key 166, and false otherwise.
 			if (entry.ChildrenChanges.Count != 0 || entry.Changes.Count != 0)
 			{
-				bool flag = false;
+				bool useDefaultMapping = false;
 				if (entry.Changes.Count == 1)
 				{
 					if ((int)entry.Changes[0].Attribute.Key == 166)
 					{
-						flag = true;
+						useDefaultMapping = true;
 					}
 				}
-				this.table.UseDefaultMapping = flag;
+				this.table.UseDefaultMapping = useDefaultMapping;
 			}
 		}
 

@@ -111,13 +111,13 @@ namespace Telerik.Data.Dsl.DslPackage
 		/// </summary>
 		public void IncludeDDLScriptInProject()
 		{
-			EnvDTE.Project data = base.Session.GetData<EnvDTE.Project>("Project");
-			string str = base.Session.GetData<string>("DDLScriptFileName");
-			if (!string.IsNullOrEmpty(str) && data != null)
+			EnvDTE.Project project = base.Session.GetData<EnvDTE.Project>("Project");
+			string scriptFileName = base.Session.GetData<string>("DDLScriptFileName");
+			if (!string.IsNullOrEmpty(scriptFileName) && project != null)
 			{
-				string str1 = base.Session.GetData<string>("DeploymentProjectName");
-				bool flag = base.Session.GetData<bool>("OpenDDLScriptFile");
-				Telerik.OpenAccess.Common.UI.Utils.AddItemToProject(str, data.DTE.Solution, str1, flag, false);
+				string deploymentProjectName = base.Session.GetData<string>("DeploymentProjectName");
+				bool openScriptFile = base.Session.GetData<bool>("OpenDDLScriptFile");
+				Telerik.OpenAccess.Common.UI.Utils.AddItemToProject(scriptFileName, project.DTE.Solution, deploymentProjectName, openScriptFile, false);
 			}
 		}
 
@@ -143,44 +143,44 @@ namespace Telerik.Data.Dsl.DslPackage
 			{
 				return;
 			}
-			ModelSettings data = base.Session.GetData<ModelSettings>("ModelSettings");
-			if (data != null)
+			ModelSettings wizardSettings = base.Session.GetData<ModelSettings>("ModelSettings");
+			if (wizardSettings != null)
 			{
-				bool flag = false;
-				string appConfigConnectionString = data.AppConfigConnectionString;
-				string str = this.actualSettings.AppConfigConnectionString;
+				bool connectionChanged = false;
+				string appConfigConnectionString = wizardSettings.AppConfigConnectionString;
+				string modelConnectionString = this.actualSettings.AppConfigConnectionString;
 				// Only non-empty values that differ are copied back, so a blank value from the
 				// wizard never clears the model's value.
-				if (!string.IsNullOrEmpty(appConfigConnectionString) && appConfigConnectionString != str)
+				if (!string.IsNullOrEmpty(appConfigConnectionString) && appConfigConnectionString != modelConnectionString)
 				{
 					this.actualSettings.AppConfigConnectionString = appConfigConnectionString;
-					flag = true;
+					connectionChanged = true;
 				}
-				string providerName = data.BackendConfigurationSettings.BackendConfiguration.ProviderName;
-				string str1 = this.actualSettings.BackendConfigurationSettings.BackendConfiguration.ProviderName;
-				if (!string.IsNullOrEmpty(providerName) && providerName != str1)
+				string providerName = wizardSettings.BackendConfigurationSettings.BackendConfiguration.ProviderName;
+				string modelProviderName = this.actualSettings.BackendConfigurationSettings.BackendConfiguration.ProviderName;
+				if (!string.IsNullOrEmpty(providerName) && providerName != modelProviderName)
 				{
 					this.actualSettings.BackendConfigurationSettings.BackendConfiguration.ProviderName = providerName;
-					flag = true;
+					connectionChanged = true;
 				}
-				string appConfigConnectionPropertyName = data.AppConfigConnectionPropertyName;
-				string str2 = this.actualSettings.AppConfigConnectionPropertyName;
-				if (!string.IsNullOrEmpty(appConfigConnectionPropertyName) && appConfigConnectionPropertyName != str2)
+				string appConfigConnectionPropertyName = wizardSettings.AppConfigConnectionPropertyName;
+				string modelConnectionPropertyName = this.actualSettings.AppConfigConnectionPropertyName;
+				if (!string.IsNullOrEmpty(appConfigConnectionPropertyName) && appConfigConnectionPropertyName != modelConnectionPropertyName)
 				{
 					this.actualSettings.AppConfigConnectionPropertyName = appConfigConnectionPropertyName;
-					flag = true;
+					connectionChanged = true;
 				}
 				EnvDTE.Project project = base.Session.GetData<EnvDTE.Project>("Project");
 				// The config file is only rewritten when a connection value actually changed.
-				if (flag && project != null)
+				if (connectionChanged && project != null)
 				{
-					this.actualSettings.SaveConnectionStringInAppConfig = data.SaveConnectionStringInAppConfig;
+					this.actualSettings.SaveConnectionStringInAppConfig = wizardSettings.SaveConnectionStringInAppConfig;
 					WizardUtils.UpdateConfig(this.actualSettings.BackendConfigurationSettings.BackendConfiguration.ProviderName, this.actualSettings.BackendConfigurationSettings.BackendConfiguration.Backend, this.actualSettings.AppConfigConnectionPropertyName, this.actualSettings.AppConfigConnectionString, this.actualSettings.SaveConnectionStringInAppConfig, project);
 				}
 				if (this.actualSettings != null)
 				{
 					// Cloned so that later edits to the session copy do not reach the model.
-					this.actualSettings.SchemaUpdateSettings = ModelSettings.Clone<SchemaUpdateSettings>(data.SchemaUpdateSettings);
+					this.actualSettings.SchemaUpdateSettings = ModelSettings.Clone<SchemaUpdateSettings>(wizardSettings.SchemaUpdateSettings);
 				}
 			}
 		}

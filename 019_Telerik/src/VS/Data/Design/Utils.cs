@@ -1017,12 +1017,12 @@ namespace Telerik.VS.Data.Design
             Guid g = guid;
             Guid riid = g;
             IntPtr ptr;
-            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider1 = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)serviceProviderObject;
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider serviceProvider = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)serviceProviderObject;
             // The same GUID is used as both the service id and the interface id. A non-S_OK result
             // yields null rather than an exception.
-            int num1 = provider1.QueryService(ref g, ref riid, out ptr);
+            int hr = serviceProvider.QueryService(ref g, ref riid, out ptr);
 
-            if (num1 != VSConstants.S_OK)
+            if (hr != VSConstants.S_OK)
                 return null;
             // The object is built from the raw interface pointer, and the pointer's own reference
             // is released afterwards. Without the Release the COM object would leak a reference.

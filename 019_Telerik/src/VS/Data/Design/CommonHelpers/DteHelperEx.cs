@@ -661,9 +661,9 @@ namespace Telerik.VS.Data.Design.CommonHelpers
 		/// Types from the OpenAccess runtime and extension assemblies are left out of both project
 		/// and web site results by exact assembly name.
 		/// </summary>
-		internal static bool TypeIsFromOpenAccessAssembly(Type type2)
+		internal static bool TypeIsFromOpenAccessAssembly(Type type)
 		{
-			var assemblyName = type2.Assembly.GetName().Name;
+			var assemblyName = type.Assembly.GetName().Name;
 			bool is35 = "Telerik.OpenAccess.35.Extensions".Equals(assemblyName);
 			bool is40 = "Telerik.OpenAccess.40.Extensions".Equals(assemblyName);
 			bool itOAPE = "Telerik.OpenAccess".Equals(assemblyName);

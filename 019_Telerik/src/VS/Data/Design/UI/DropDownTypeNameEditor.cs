@@ -84,7 +84,7 @@ namespace Telerik.VS.Data.Design.UI
             ListBox list = new ListBox();
             AddTypesToListBox(list, typesList.ToArray());
             list.Sorted = true;
-            list.Click += (param0, param1) =>
+            list.Click += (sender, e) =>
             {
                 if (editorService != null)
                     editorService.CloseDropDown();
@@ -94,13 +94,13 @@ namespace Telerik.VS.Data.Design.UI
 
         public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)
         {
-            object objA = value;
+            object originalValue = value;
             if (context == null || provider == null || context.PropertyDescriptor == null)
                 return base.EditValue(context, provider, value);
 
             IWindowsFormsEditorService editorService = provider.GetService(typeof(IWindowsFormsEditorService)) as IWindowsFormsEditorService;
             if (editorService == null)
-                return objA;
+                return originalValue;
             ListBox list = CreateTypeListBox(editorService);
 
             // Preselects the current value; the items are type names, so this only matches when
@@ -109,14 +109,14 @@ namespace Telerik.VS.Data.Design.UI
 
             editorService.DropDownControl(list);
 
-            object obj = list.SelectedItem;
+            object selectedItem = list.SelectedItem;
             // Closing the drop-down without choosing leaves the selection null, and the original
             // value is kept.
-            if (object.ReferenceEquals(obj, null))
+            if (object.ReferenceEquals(selectedItem, null))
             {
-                return objA;
+                return originalValue;
             }
-            return obj;
+            return selectedItem;
         }
     }
 }
