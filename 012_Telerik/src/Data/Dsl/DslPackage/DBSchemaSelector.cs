@@ -145,8 +145,7 @@ namespace Telerik.Data.Dsl.DslPackage
 					// Precision and Size are both filled from the column length in
 					// GetParametersFromResultSet, so the tooltip shows the same number twice, e.g.
 					// a length of 50 gives "Max Length 50" and "Precision 50".
-					string str = string.Format("{0}\nMax Length {1}\nPrecision {2}\nScale {3}", new object[] { this.SqlType, this.Size, this.Precision, this.Scale });
-					this.sqlTypeDescription = new TooltipData("SQL Type", str);
+					this.sqlTypeDescription = new TooltipData("SQL Type", string.Format("{0}\nMax Length {1}\nPrecision {2}\nScale {3}", new object[] { this.SqlType, this.Size, this.Precision, this.Scale }));
 				}
 				return this.sqlTypeDescription;
 			}

@@ -415,9 +415,7 @@ namespace Telerik.Data.Dsl.DslPackage
 			{
 				return string.Empty;
 			}
-			int num = fullName.LastIndexOf("\\") + 1;
-			string str = fullName.Remove(num);
-			return str;
+			return fullName.Remove(fullName.LastIndexOf("\\") + 1);
 		}
 
 		internal void OnFileNamingChanged()
@@ -467,8 +465,7 @@ namespace Telerik.Data.Dsl.DslPackage
 			else if (System.IO.Directory.Exists(schemaUpdateSetting.DeploymentDirectory))
 			{
 				string projectRootPath = UpdateDatabaseUtils.GetProjectRootPath(this.Project);
-				string str = PathHelper.RelativePathTo(projectRootPath, schemaUpdateSetting.DeploymentDirectory);
-				schemaUpdateSetting.DeploymentDirectory = str;
+				schemaUpdateSetting.DeploymentDirectory = PathHelper.RelativePathTo(projectRootPath, schemaUpdateSetting.DeploymentDirectory);
 			}
 			// Loaded values are treated as valid until ValidateProperty checks them again.
 			this.isPrefixValid = true;
@@ -536,8 +533,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				deploymentFolder = string.Empty;
 			}
 			string projectRootPath = UpdateDatabaseUtils.GetProjectRootPath(this.Project);
-			string str = System.IO.Path.Combine(projectRootPath, deploymentFolder);
-			if (!System.IO.Directory.Exists(str))
+			if (!System.IO.Directory.Exists(System.IO.Path.Combine(projectRootPath, deploymentFolder)))
 			{
 				this.errorMessage = "The specified folder does not exist.";
 				return false;

@@ -88,8 +88,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				modelSetting.ApplyModelSettings(actualSettings);
 				base.Session.SetData<ModelSettings>("ModelSettings", modelSetting);
 				IConnectionManager connectionManager = new ConnectionManager(ServiceLocator.ServiceProvider);
-				bool flag = DomainModelHelper.ValidateConnectionSettings(modelSetting, project, connectionManager);
-				if (!flag)
+				if (!DomainModelHelper.ValidateConnectionSettings(modelSetting, project, connectionManager))
 				{
 					ViewModelRegistration<SetupDatabaseConnectionViewModel> viewModelRegistration = new ViewModelRegistration<SetupDatabaseConnectionViewModel>();
 					viewModelRegistrations.Add(viewModelRegistration);

@@ -1436,8 +1436,7 @@ namespace Telerik.VS.Data.Design
 	
             // Matching is lower-cased with the current culture. Empty, null and unknown vendor
             // strings all map to MsSql.
-            string str = backendString.ToLower();
-            switch(str)
+            switch(backendString.ToLower())
             {
                 case "oracle":
                     return Backend.Oracle;
