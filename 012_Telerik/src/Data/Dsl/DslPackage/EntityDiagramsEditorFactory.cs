@@ -198,7 +198,7 @@ namespace Telerik.Data.Dsl.DslPackage
             object extObject;
             // The property must yield an EnvDTE ProjectItem. A failing HRESULT is passed back
             // unchanged, and any other object type returns -1.
-            int hr = pHier.GetProperty(itemid, -2027, out extObject);
+            int hr = pHier.GetProperty(itemid, (int)__VSHPROPID.VSHPROPID_ExtObject, out extObject);
             if (hr < 0)
             {
                 return hr;
