@@ -172,10 +172,8 @@ namespace Telerik.VS.Data.Design
 
         protected static void ThrowAbort()
         {
-            // 0x80004004 is the COM HRESULT E_ABORT; turning it into an exception ends the wizard
-            // run.
-            int result = unchecked((int)0x80004004);
-            System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(result);
+            // The COM HRESULT E_ABORT, turned into an exception, ends the wizard run.
+            System.Runtime.InteropServices.Marshal.ThrowExceptionForHR(Microsoft.VisualStudio.VSConstants.E_ABORT);
         }
         #endregion
     }

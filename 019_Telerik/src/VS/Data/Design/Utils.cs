@@ -727,9 +727,8 @@ namespace Telerik.VS.Data.Design
             project = null;
             if (slnMgr != null)
             {
-                // The flags value 27 is passed through to the solution enumerator unchanged. The
-                // empty GUID means no project-type filter.
-                slnMgr.GetProjectEnum(27, ref empty, out enumerator);
+                // The empty GUID means no project-type filter.
+                slnMgr.GetProjectEnum((uint)__VSENUMPROJFLAGS.EPF_ALLPROJECTS, ref empty, out enumerator);
                 if (enumerator != null)
                 {
                     enumerator.Reset();
