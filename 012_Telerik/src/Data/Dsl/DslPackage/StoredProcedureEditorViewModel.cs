@@ -1362,8 +1362,8 @@ namespace Telerik.Data.Dsl.DslPackage
             // The name is the procedure name plus the result-set name; for example, procedure
             // "GetOrders" with set "Result1" gives "GetOrdersResult1" before uniqueness is
             // applied.
-            string name1 = resultSet != null ? resultSet.ResultSetName : string.Empty;
-            string name = currentStoredProcedure.Name + name1;
+            string resultSetName = resultSet != null ? resultSet.ResultSetName : string.Empty;
+            string name = currentStoredProcedure.Name + resultSetName;
 
             string uniqueName = GenerateUniqueNameForShape(name, domainModel.DomainMethodReturnShapes);
             // Spaces are removed after the uniqueness check, so the stripped name is not checked
