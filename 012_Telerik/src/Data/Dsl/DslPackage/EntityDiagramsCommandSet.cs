@@ -2621,8 +2621,7 @@ namespace Telerik.Data.Dsl.DslPackage
                     return currentCompartment;
                 }
                 //selected diagram item
-                DiagramItem diagramItem = diagramClientView.Selection.PrimaryItem;
-                DiagramItem selectedDiagramItem = diagramItem;
+                DiagramItem selectedDiagramItem = diagramClientView.Selection.PrimaryItem;
 
                 //selected shape
                 CompartmentShape compartmentShape = selectedDiagramItem.Shape as CompartmentShape;

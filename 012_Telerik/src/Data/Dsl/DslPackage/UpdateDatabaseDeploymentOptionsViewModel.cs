@@ -241,12 +241,11 @@ namespace Telerik.Data.Dsl.DslPackage
 			{
 				if (this.browseProjectFolderCommand == null)
 				{
-					UpdateDatabaseDeploymentOptionsViewModel updateDatabaseDeploymentOptionsViewModel = this;
 					// The command argument is ignored; the action always receives null.
 					Action<object> action = new Action<object>((object x) => {
 						this.BrowseProjectFolderAction(null);
 					});
-					updateDatabaseDeploymentOptionsViewModel.browseProjectFolderCommand = new RelayCommand(action, (string)null);
+					this.browseProjectFolderCommand = new RelayCommand(action, (string)null);
 				}
 				return this.browseProjectFolderCommand;
 			}

@@ -44,10 +44,8 @@ namespace Telerik.Data.Dsl.DslPackage
 			if (this.viewModelRegistrations == null)
 			{
 				this.viewModelRegistrations = new List<IViewModelRegistration>();
-				ViewModelRegistration<UpdateDatabaseSetupViewModel> viewModelRegistration = new ViewModelRegistration<UpdateDatabaseSetupViewModel>();
-				this.viewModelRegistrations.Add(viewModelRegistration);
-				ViewModelRegistration<UpdateDatabaseSummaryViewModel> viewModelRegistration1 = new ViewModelRegistration<UpdateDatabaseSummaryViewModel>();
-				this.viewModelRegistrations.Add(viewModelRegistration1);
+				this.viewModelRegistrations.Add(new ViewModelRegistration<UpdateDatabaseSetupViewModel>());
+				this.viewModelRegistrations.Add(new ViewModelRegistration<UpdateDatabaseSummaryViewModel>());
 			}
 			return this.viewModelRegistrations;
 		}
@@ -90,8 +88,7 @@ namespace Telerik.Data.Dsl.DslPackage
 				IConnectionManager connectionManager = new ConnectionManager(ServiceLocator.ServiceProvider);
 				if (!DomainModelHelper.ValidateConnectionSettings(modelSetting, project, connectionManager))
 				{
-					ViewModelRegistration<SetupDatabaseConnectionViewModel> viewModelRegistration = new ViewModelRegistration<SetupDatabaseConnectionViewModel>();
-					viewModelRegistrations.Add(viewModelRegistration);
+					viewModelRegistrations.Add(new ViewModelRegistration<SetupDatabaseConnectionViewModel>());
 				}
 			}
 			// Cascade delete is recalculated on the metadata before any page reads it.
