@@ -75,7 +75,7 @@ namespace Telerik.Data.Dsl.DslPackage
 
 		public UpdateDatabaseSetupViewModel() // line 138
 			:
-			this((Telerik.OpenAccess.Common.UI.IUpdateDatabaseSetupView)new Telerik.OpenAccess.Common.UI.UpdateDatabaseSetupView()) // line 139
+			this(new Telerik.OpenAccess.Common.UI.UpdateDatabaseSetupView()) // line 139
 		{ // line 141
 		} // line 142
 
