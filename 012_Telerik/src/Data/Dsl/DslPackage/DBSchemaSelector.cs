@@ -240,7 +240,7 @@ namespace Telerik.Data.Dsl.DslPackage
 			{
 				throw new InvalidOperationException("The data table is not initialized");
 			}
-			List<StoredProcedureParameterResultShape> list = new List<StoredProcedureParameterResultShape>();
+			List<StoredProcedureParameterResultShape> shapes = new List<StoredProcedureParameterResultShape>();
 			foreach (MetaResultSetColumn column in this.resultSet.Columns)
 			{
 				if (string.IsNullOrEmpty(column.Name))
@@ -276,9 +276,9 @@ namespace Telerik.Data.Dsl.DslPackage
 						}
 					}
 				}
-				list.Add(storedProcedureParameterResultShape);
+				shapes.Add(storedProcedureParameterResultShape);
 			}
-			return list;
+			return shapes;
 		}
 	}
 
