@@ -35,29 +35,29 @@ namespace Telerik.OpenAccess.Extensibility
             // value. The other three accessors follow the same pattern.
             add
             {
-                PropertyChangingEventHandler handler2;
+                PropertyChangingEventHandler snapshot;
                 PropertyChangingEventHandler original = this.changingEvent;
                 do
                 {
-                    handler2 = original;
-                    PropertyChangingEventHandler handler3 = (PropertyChangingEventHandler)Delegate.Combine(handler2, value);
+                    snapshot = original;
+                    PropertyChangingEventHandler combined = (PropertyChangingEventHandler)Delegate.Combine(snapshot, value);
                     // CompareExchange returns what was in the field. A value other than the
                     // snapshot means another thread changed it in between.
-                    original = System.Threading.Interlocked.CompareExchange(ref this.changingEvent, handler3, handler2);
+                    original = System.Threading.Interlocked.CompareExchange(ref this.changingEvent, combined, snapshot);
                 }
-                while (original != handler2);
+                while (original != snapshot);
             }
             remove
             {
-                PropertyChangingEventHandler handler2;
+                PropertyChangingEventHandler snapshot;
                 PropertyChangingEventHandler original = this.changingEvent;
                 do
                 {
-                    handler2 = original;
-                    PropertyChangingEventHandler handler3 = (PropertyChangingEventHandler)Delegate.Remove(handler2, value);
-                    original = System.Threading.Interlocked.CompareExchange(ref this.changingEvent, handler3, handler2);
+                    snapshot = original;
+                    PropertyChangingEventHandler reduced = (PropertyChangingEventHandler)Delegate.Remove(snapshot, value);
+                    original = System.Threading.Interlocked.CompareExchange(ref this.changingEvent, reduced, snapshot);
                 }
-                while (original != handler2);
+                while (original != snapshot);
             }
         }
 
@@ -68,27 +68,27 @@ namespace Telerik.OpenAccess.Extensibility
         {
             add
             {
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler snapshot;
                 PropertyChangedEventHandler original = this.changedEvent;
                 do
                 {
-                    handler2 = original;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Combine(handler2, value);
-                    original = System.Threading.Interlocked.CompareExchange(ref this.changedEvent, handler3, handler2);
+                    snapshot = original;
+                    PropertyChangedEventHandler combined = (PropertyChangedEventHandler)Delegate.Combine(snapshot, value);
+                    original = System.Threading.Interlocked.CompareExchange(ref this.changedEvent, combined, snapshot);
                 }
-                while (original != handler2);
+                while (original != snapshot);
             }
             remove
             {
-                PropertyChangedEventHandler handler2;
+                PropertyChangedEventHandler snapshot;
                 PropertyChangedEventHandler original = this.changedEvent;
                 do
                 {
-                    handler2 = original;
-                    PropertyChangedEventHandler handler3 = (PropertyChangedEventHandler)Delegate.Remove(handler2, value);
-                    original = System.Threading.Interlocked.CompareExchange(ref this.changedEvent, handler3, handler2);
+                    snapshot = original;
+                    PropertyChangedEventHandler reduced = (PropertyChangedEventHandler)Delegate.Remove(snapshot, value);
+                    original = System.Threading.Interlocked.CompareExchange(ref this.changedEvent, reduced, snapshot);
                 }
-                while (original != handler2);
+                while (original != snapshot);
             }
         }
 
