@@ -310,7 +310,7 @@ namespace Telerik.OpenAccess.Extensibility
             }
 
             // the parameter is of the form: 'filepath|$targetframeworkversion$=version'
-            ((_Solution)solution).AddFromTemplate(localTemplateName + "|$targetframeworkversion$=" + frameworkVersion, projectRootPath, projectName, false);
+            solution.AddFromTemplate(localTemplateName + "|$targetframeworkversion$=" + frameworkVersion, projectRootPath, projectName, false);
 
             // find the project via its name; project name should be unique in the solution
             Project addedProject = null;

@@ -628,7 +628,7 @@ namespace Telerik.OpenAccess.Extensibility
         /// <returns>The collection of instances ('New' is called on types) of types which derive from the given type.</returns>
         public static List<T> GetInstances<T>(this Assembly assembly)
         {
-            if (assembly == (Assembly)null)
+            if (assembly == null)
             {
                 throw new ArgumentNullException("assembly", "The given parameter cannot be null.");
             }

@@ -668,7 +668,7 @@ namespace Telerik.OpenAccess.Extensibility
 				string namespaceUri = configSectionNode.NamespaceURI;
 				foreach (ConfigSection configSection in configSections)
 				{
-					XmlElement element = (XmlElement)document.CreateElement("section", namespaceUri);
+					XmlElement element = document.CreateElement("section", namespaceUri);
 					if (!string.IsNullOrEmpty(configSection.Name))
 					{
 						element.SetAttribute("name", configSection.Name);
@@ -725,7 +725,7 @@ namespace Telerik.OpenAccess.Extensibility
 				string namespaceUri = renderExtensionsNode.NamespaceURI;
 				foreach (RenderExtension renderExtension in renderExtensions)
 				{
-					XmlElement element = (XmlElement)document.CreateElement("Extension", namespaceUri);
+					XmlElement element = document.CreateElement("Extension", namespaceUri);
 					if (!string.IsNullOrEmpty(renderExtension.Name))
 					{
 						element.SetAttribute("name", renderExtension.Name);
@@ -747,10 +747,10 @@ namespace Telerik.OpenAccess.Extensibility
 					// parameters; an empty Parameters element is never created.
 					if (renderExtension.ExtensionParameters.Count > 0)
 					{
-						XmlElement extensionParametersElement = (XmlElement)document.CreateElement("Parameters", namespaceUri);
+						XmlElement extensionParametersElement = document.CreateElement("Parameters", namespaceUri);
 						foreach (ExtensionParameter extensionParameter in renderExtension.ExtensionParameters)
 						{
-							XmlElement parameterElement = (XmlElement)document.CreateElement("Parameter", namespaceUri);
+							XmlElement parameterElement = document.CreateElement("Parameter", namespaceUri);
 							if (!string.IsNullOrEmpty(extensionParameter.Name))
 							{
 								parameterElement.SetAttribute("name", extensionParameter.Name);
@@ -859,7 +859,7 @@ namespace Telerik.OpenAccess.Extensibility
 				string namespaceUri = serviceNode.NamespaceURI;
 				foreach (ServiceSection serviceSection in serviceSections)
 				{
-					XmlElement serviceElement = (XmlElement)document.CreateElement("service", namespaceUri);
+					XmlElement serviceElement = document.CreateElement("service", namespaceUri);
 					serviceElement.SetAttributeValue("name", serviceSection.Name);
 					serviceElement.SetAttributeValue("behaviorConfiguration", serviceSection.BehaviorConfiguration);
 
@@ -898,7 +898,7 @@ namespace Telerik.OpenAccess.Extensibility
 			string namespaceUri = containerNode.NamespaceURI;
 			foreach (EndPointSection endPointSection in endPointSections)
 			{
-				XmlElement endPointElement = (XmlElement)document.CreateElement("endpoint", namespaceUri);
+				XmlElement endPointElement = document.CreateElement("endpoint", namespaceUri);
 				endPointElement.SetAttributeValue("name", endPointSection.Name);
 				endPointElement.SetAttributeValue("address", endPointSection.Address);
 				endPointElement.SetAttributeValue("binding", endPointSection.Binding);
@@ -956,7 +956,7 @@ namespace Telerik.OpenAccess.Extensibility
 				string behaviorNamespaceUri = behaviorNode.NamespaceURI;
 				foreach (BehaviorSection behaviorSection in behaviorSections)
 				{
-					XmlElement behaviorElement = (XmlElement)document.CreateElement("behavior", behaviorNamespaceUri);
+					XmlElement behaviorElement = document.CreateElement("behavior", behaviorNamespaceUri);
 
 					string behaviorElementNamespaceUri = behaviorElement.NamespaceURI;
 					behaviorElement.SetAttributeValue("name", behaviorSection.Name);

@@ -161,7 +161,7 @@ namespace Telerik.OpenAccess.Extensibility
                 // The solution directory, when set, takes precedence over the project and parent
                 // paths.
                 if (SolutionDirectory != null)
-                    return PathUtility.Instance.Combine(PathUtility.Instance.GetSafeDirectoryName(((ISolutionItem)SolutionDirectory).FullPath), Name);
+                    return PathUtility.Instance.Combine(PathUtility.Instance.GetSafeDirectoryName(SolutionDirectory.FullPath), Name);
                 return base.FullPath;
             }
         }

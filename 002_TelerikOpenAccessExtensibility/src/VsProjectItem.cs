@@ -57,7 +57,7 @@ namespace Telerik.OpenAccess.Extensibility
                 // Precedence is the owning project's directory, then the parent item's directory.
                 // With neither, the bare name is returned.
                 if (Project != null)
-                    return PathUtility.Instance.Combine(PathUtility.Instance.GetSafeDirectoryName(((ISolutionItem)Project).FullPath), Name);
+                    return PathUtility.Instance.Combine(PathUtility.Instance.GetSafeDirectoryName(Project.FullPath), Name);
                 if (ParentItem != null)
                     return PathUtility.Instance.Combine(PathUtility.Instance.GetSafeDirectoryName(ParentItem.FullPath), Name);
 
