@@ -50,7 +50,7 @@ namespace Telerik.OpenAccess.Web.Design
             configurationViewModels = CreateConfigurationViewModels();
             foreach (IPartViewModel viewModel in ConfigurationViewModels)
             {
-                ((INotifyPropertyChanged)viewModel).PropertyChanged += ConfigurationViewModel_PropertyChanged;
+                viewModel.PropertyChanged += ConfigurationViewModel_PropertyChanged;
             }
         }
 
@@ -61,7 +61,7 @@ namespace Telerik.OpenAccess.Web.Design
             // Finish no longer rebuild the preview.
             foreach (IPartViewModel viewModel in ConfigurationViewModels)
             {
-                ((INotifyPropertyChanged)viewModel).PropertyChanged -= ConfigurationViewModel_PropertyChanged;
+                viewModel.PropertyChanged -= ConfigurationViewModel_PropertyChanged;
 
                 viewModel.Finish();
             }
@@ -72,7 +72,7 @@ namespace Telerik.OpenAccess.Web.Design
         {
             foreach (IPartViewModel viewModel in ConfigurationViewModels)
             {
-                ((INotifyPropertyChanged)viewModel).PropertyChanged -= ConfigurationViewModel_PropertyChanged;
+                viewModel.PropertyChanged -= ConfigurationViewModel_PropertyChanged;
 
                 viewModel.Cancel();
             }

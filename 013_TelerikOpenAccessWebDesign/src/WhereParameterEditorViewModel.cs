@@ -370,7 +370,7 @@ namespace Telerik.OpenAccess.Web.Design {
             }
             // The parameter is named after the member, with a numeric suffix if needed to stay
             // unique. The expression below refers to the parameter by that final name.
-            var parameterItem = this.GetParameter(whereMemberItem.Name, whereMemberItem.Type) as Parameter;
+            var parameterItem = this.GetParameter(whereMemberItem.Name, whereMemberItem.Type);
             if (parameterItem == null) {
                 return null;
             }
