@@ -353,12 +353,12 @@ namespace Telerik.OpenAccess.EFConverter.Engine
                 Engine.EFMetadataService.Instance.TryGetSchema(entitySet),
                 Engine.EFMetadataService.Instance.TryGetFullName(entitySet),
                 false,
-                (string)null,
                 null,
                 null,
                 null,
                 null,
-                (string)null);
+                null,
+                null);
 
                 // avoid duplicate tables 
                 this.OAMetaModel.Tables.Add(oaTable);

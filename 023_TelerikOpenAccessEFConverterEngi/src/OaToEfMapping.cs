@@ -242,13 +242,13 @@ namespace Telerik.OpenAccess.EFConverter.Engine
 			CheckKey(metaPrimitiveMember);
 			// Keyed as MetaMember so GetEdmProperty(MetaMember) can read entries stored under a
 			// primitive member.
-			if (oaPrimitiveTypeMapping.ContainsKey((MetaMember)metaPrimitiveMember) == true)
+			if (oaPrimitiveTypeMapping.ContainsKey(metaPrimitiveMember) == true)
 			{
 				return;
 			}
 
 			oaPrimitiveTypeMapping.Add(
-				(MetaMember)metaPrimitiveMember, 
+				metaPrimitiveMember, 
 				new OaPrimitiveMemberMetadata(
 				edmProperty,
 				entityType));	
@@ -257,11 +257,11 @@ namespace Telerik.OpenAccess.EFConverter.Engine
 		public EntityType GetEntityType(MetaPrimitiveMember metaPrimitiveMember)
 		{
 			CheckKey(metaPrimitiveMember);
-			if (oaPrimitiveTypeMapping.ContainsKey((MetaMember)metaPrimitiveMember) == false)
+			if (oaPrimitiveTypeMapping.ContainsKey(metaPrimitiveMember) == false)
 			{
 				return null;
 			}
-			return oaPrimitiveTypeMapping[(MetaMember)metaPrimitiveMember].EntityType;
+			return oaPrimitiveTypeMapping[metaPrimitiveMember].EntityType;
 		}
 
 		public EdmProperty GetEdmProperty(MetaMember metaMember)
