@@ -44,7 +44,7 @@ namespace Telerik.Windows.Controls.GridView
                 // are rebound. An ElementName binding resolves through a name scope, so it is
                 // replaced with one whose Source is this control, copying converter, path, mode,
                 // validation and format settings from the old binding.
-                var be = (group as DependencyObject).ReadLocalValue(ColumnGroupDescriptor.ColumnProperty) as BindingExpression;
+                var be = group.ReadLocalValue(ColumnGroupDescriptor.ColumnProperty) as BindingExpression;
                 if (be != null && be.ParentBinding != null && be.ParentBinding.ElementName == this.Name)
                 {
                     BindingOperations.SetBinding(group, ColumnGroupDescriptor.ColumnProperty, this.GetBindingForColumnDescriptor(be));
@@ -53,7 +53,7 @@ namespace Telerik.Windows.Controls.GridView
 
             foreach (var sort in this.SortDescriptors.OfType<ColumnSortDescriptor>())
             {
-                var be = (sort as DependencyObject).ReadLocalValue(ColumnSortDescriptor.ColumnProperty) as BindingExpression;
+                var be = sort.ReadLocalValue(ColumnSortDescriptor.ColumnProperty) as BindingExpression;
                 if (be != null && be.ParentBinding != null && be.ParentBinding.ElementName == this.Name)
                 {
                     BindingOperations.SetBinding(sort, ColumnSortDescriptor.ColumnProperty, this.GetBindingForColumnDescriptor(be));
