@@ -153,9 +153,7 @@ namespace Telerik.Windows.Automation.Peers
         /// </returns>
         protected override List<AutomationPeer> GetChildrenCore()
         {
-             List<AutomationPeer> children = base.GetChildrenCore();
-
-             return children;
+             return base.GetChildrenCore();
         }
 
         protected override string GetHelpTextCore()
