@@ -14,8 +14,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		public byte[] LoadFile(string projectFilePath)
 		{
-			byte[] content = PathUtility.Instance.GetFileContentBytes(projectFilePath);
-			return content;
+			return PathUtility.Instance.GetFileContentBytes(projectFilePath);
 		}
 
 		public void SaveFile(string projectFilePath, byte[] content)

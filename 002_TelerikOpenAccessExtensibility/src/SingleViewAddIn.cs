@@ -14,8 +14,7 @@ namespace Telerik.OpenAccess.Extensibility
         protected sealed override List<IViewModel> CreateViewModels()
         {
             IViewModel viewModel = this.CreateViewModel();
-            List<IViewModel> viewModels = new List<IViewModel>() { viewModel };
-            return viewModels;
+            return new List<IViewModel>() { viewModel };
         }
 
         protected abstract IViewModel CreateViewModel();

@@ -30,8 +30,7 @@ namespace Telerik.OpenAccess.Extensibility
             // The connection description written by the native call is not used; only the returned
             // flag matters.
             int descr = 0;
-            bool connectivityState = InternetGetConnectedState(out descr, 0);
-            return connectivityState;
+            return InternetGetConnectedState(out descr, 0);
         }
 
         /// <summary>

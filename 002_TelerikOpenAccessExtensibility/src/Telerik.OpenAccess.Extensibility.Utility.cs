@@ -478,8 +478,7 @@ namespace Telerik.OpenAccess.Extensibility
             string artificialFileName = PathUtility.Instance.GetFileNameWithoutExtension(sourceFileName) + guidUniquePart + PathUtility.Instance.GetExtension(sourceFileName);
 
             // Copy the file from the given directory in the temp directory.
-            string artificialFilePath = PathUtility.Instance.CopyFile(sourceFileName, fileDirectory, artificialFileName, true);
-            return artificialFilePath;
+            return PathUtility.Instance.CopyFile(sourceFileName, fileDirectory, artificialFileName, true);
         }
     }
 }

@@ -15,9 +15,7 @@ namespace Telerik.OpenAccess.Extensibility
 		public string LoadFile(string projectFilePath)
 		{
 			Encoding encoding = EncodingUtility.GetEncoding(projectFilePath);
-			string content = PathUtility.Instance.GetFileContentString(projectFilePath, encoding);
-			
-			return content;
+			return PathUtility.Instance.GetFileContentString(projectFilePath, encoding);
 		}
 
 		public void SaveFile(string projectFilePath, string content)

@@ -9,8 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
 		{
-			VsCodeFile projectItem = new VsCodeFile(dteProjectItem.Name);
-			return projectItem;
+			return new VsCodeFile(dteProjectItem.Name);
 		}
 	}
 }

@@ -10,8 +10,7 @@ namespace Telerik.OpenAccess.Extensibility
 			// name is treated as an unknown file.
 			if (dteProjectItem.Name.ToLowerInvariant() == "web.config" || dteProjectItem.Name.ToLowerInvariant() == "app.config")
 			{
-				VsConfigFile projectItem = new VsConfigFile(dteProjectItem.Name);
-				return projectItem;
+				return new VsConfigFile(dteProjectItem.Name);
 			}
 			else
 			{

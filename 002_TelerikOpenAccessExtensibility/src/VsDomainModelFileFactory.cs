@@ -9,9 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
 		{
-			VsDomainModelFile projectItem = new VsDomainModelFile(dteProjectItem.Name);
-			
-			return projectItem;
+			return new VsDomainModelFile(dteProjectItem.Name);
 		}
 	}
 }

@@ -9,8 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectItem DoCreateProjectItem(ProjectItem dteProjectItem)
 		{
-			VsProjectDirectory projectDirectory = new VsProjectDirectory(dteProjectItem.Name);
-			return projectDirectory;
+			return new VsProjectDirectory(dteProjectItem.Name);
 		}
 
 		/// <summary>

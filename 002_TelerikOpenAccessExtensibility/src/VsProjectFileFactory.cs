@@ -15,9 +15,7 @@ namespace Telerik.OpenAccess.Extensibility
 		/// </summary>
 		public VsProjectFile Create(ProjectItem dteProjectItem)
 		{
-			VsProjectFile projectItem = DoCreate(dteProjectItem);
-			
-			return projectItem;
+			return DoCreate(dteProjectItem);
 		}
 		#endregion
 

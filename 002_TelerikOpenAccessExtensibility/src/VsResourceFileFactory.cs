@@ -9,8 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
 		{
-			VsResourceFile projectItem = new VsResourceFile(dteProjectItem.Name);
-			return projectItem;
+			return new VsResourceFile(dteProjectItem.Name);
 		}
 	}
 }

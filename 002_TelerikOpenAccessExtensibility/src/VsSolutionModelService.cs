@@ -140,8 +140,7 @@ namespace Telerik.OpenAccess.Extensibility
             // until the build ends. LastBuildInfo counts the projects that failed, so 0 means
             // success.
             this.dteSolution.SolutionBuild.BuildProject(this.dteSolution.SolutionBuild.ActiveConfiguration.Name, projectUniqueName, true);
-            bool succeeded = this.dteSolution.SolutionBuild.LastBuildInfo == 0;
-            return succeeded;
+            return this.dteSolution.SolutionBuild.LastBuildInfo == 0;
         }
 
         #region Type Retrieval

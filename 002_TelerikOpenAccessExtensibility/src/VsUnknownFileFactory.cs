@@ -9,8 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
 		{
-			VsUnknownFile projectItem = new VsUnknownFile(dteProjectItem.Name);
-			return projectItem;
+			return new VsUnknownFile(dteProjectItem.Name);
 		}
 	}
 }

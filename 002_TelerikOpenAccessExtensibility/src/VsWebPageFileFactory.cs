@@ -9,8 +9,7 @@ namespace Telerik.OpenAccess.Extensibility
 	{
 		protected override VsProjectFile DoCreate(ProjectItem dteProjectItem)
 		{
-			VsWebPageFile projectItem = new VsWebPageFile(dteProjectItem.Name);
-			return projectItem;
+			return new VsWebPageFile(dteProjectItem.Name);
 		}	
 	}
 }
