@@ -1168,9 +1168,7 @@ namespace Telerik.OpenAccess.L2SConverter.Engine
 			}
 
 			OAMetaModel.StoredProcedures.Add(newProcedure);
-			var actionMapping = OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, new List<MetaParameterMapping>());
-
-			return actionMapping;
+			return OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, new List<MetaParameterMapping>());
 		}
 		/// <summary>
 		/// Every column is passed as a new value. Each non-key column also gets an extra old-value
@@ -1200,9 +1198,7 @@ namespace Telerik.OpenAccess.L2SConverter.Engine
 			}
 
 			OAMetaModel.StoredProcedures.Add(newProcedure);
-			var actionMapping = OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, oldValueMappings);
-
-			return actionMapping;
+			return OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, oldValueMappings);
 		}
 		/// <summary>
 		/// Parameters come from the primary-key columns only. When the table has no key, the result
@@ -1230,9 +1226,7 @@ namespace Telerik.OpenAccess.L2SConverter.Engine
 			}
 
 			OAMetaModel.StoredProcedures.Add(newProcedure);
-			var actionMapping = OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, new List<MetaParameterMapping>());
-
-			return actionMapping;
+			return OpenAccessEntityFactory.Instance.CreateMetaStoredProcedureMapping(newProcedure, parameterMappings, new List<MetaParameterMapping>());
 		}
 
 		/// <summary>
