@@ -449,8 +449,7 @@ namespace Telerik.OpenAccess.Web.Design
             }
 
             List<OpenAccessLinqDataSourceAggregateFunctions> validAggregates = OpenAccessLinqDataSourceProjection.GetValidAggregates(this.SelectedProjectionMember.Type);
-            bool isValid = validAggregates.Contains(function);
-            return isValid;
+            return validAggregates.Contains(function);
         }
         #endregion
 

@@ -191,8 +191,7 @@ namespace Telerik.OpenAccess.Web.Design
 
         public OpenAccessLinqDataSourceDesignerDataSourceView CreateView()
         {
-            OpenAccessLinqDataSourceDesignerDataSourceView schema = new OpenAccessLinqDataSourceDesignerDataSourceView(owner);
-            return schema;
+            return new OpenAccessLinqDataSourceDesignerDataSourceView(owner);
         }
           
 
@@ -238,8 +237,7 @@ namespace Telerik.OpenAccess.Web.Design
             {
                 // The context is built through a constructor that takes a single string. The
                 // string is never used to reach a database at design time.
-                OpenAccessContext context = (OpenAccessContext)Activator.CreateInstance(contextType, "FakeConnectionString");
-                return context;
+                return (OpenAccessContext)Activator.CreateInstance(contextType, "FakeConnectionString");
             }
             catch
             {
@@ -468,8 +466,7 @@ namespace Telerik.OpenAccess.Web.Design
             // as the entity type.
             if (entitySetType.IsGenericType && typeof(IQueryable).IsAssignableFrom(entitySetType))
             {
-                Type entityType = entitySetType.GetGenericArguments()[0];
-                return entityType;
+                return entitySetType.GetGenericArguments()[0];
             }
 
             return null;

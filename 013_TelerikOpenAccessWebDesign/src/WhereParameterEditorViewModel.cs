@@ -380,9 +380,7 @@ namespace Telerik.OpenAccess.Web.Design {
             var parameterName = parameterItem.Name;
 
             var expression = new OpenAccessLinqDataSourceWhereExpression(memberName, operatorName, parameterName);
-            var expressionItem = this.CreateWhereExpressionItem(expression, parameterItem);
-
-            return expressionItem;
+            return this.CreateWhereExpressionItem(expression, parameterItem);
         }
 
         /// <summary>
