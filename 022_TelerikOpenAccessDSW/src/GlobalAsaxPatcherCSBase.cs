@@ -61,9 +61,7 @@ namespace Telerik.OpenAccess.DSW
 
             // If no closing brace is found, bodyEnd stays 0 and the length comes out negative, so
             // Substring throws.
-            var applicationStartMethodBody = content.Substring(startIndex, bodyEnd - startIndex);
-         
-            return applicationStartMethodBody;
+            return content.Substring(startIndex, bodyEnd - startIndex);
         }
     }
 }

@@ -31,9 +31,7 @@ namespace Telerik.OpenAccess.DSW
 
             int endSubIndex = content.IndexOf("End Sub", startIndex, StringComparison.OrdinalIgnoreCase);
             // When "End Sub" is missing, IndexOf returns -1 and Substring throws.
-            var applicationStartMethodBody = content.Substring(startIndex, endSubIndex - startIndex);
-         
-            return applicationStartMethodBody;
+            return content.Substring(startIndex, endSubIndex - startIndex);
         }
     }
 }

@@ -103,8 +103,7 @@ namespace Telerik.OpenAccess.DSW
         private bool GenerateDtoCodeFile(ServiceGenerationSettings settings, string templateName, IProject destinationProject, string destinationFileName)
         {
             string content = this.GetDtoTemplateContent(templateName, destinationProject.Language);
-            bool result = this.GenerateCodeFile(destinationProject, destinationFileName, content);
-            return result;
+            return this.GenerateCodeFile(destinationProject, destinationFileName, content);
         }
 
         #endregion

@@ -947,8 +947,7 @@ namespace Telerik.OpenAccess.DSW
                 Title = string.Format("Downloading {0} NuGet package", packageName) ,
             };
 
-            var result = dialogService.ShowDialog(dialogSettings);
-            return result;
+            return dialogService.ShowDialog(dialogSettings);
         }
     }
 }

@@ -268,9 +268,7 @@ namespace Telerik.OpenAccess.DSW
 			this.CodeGenerationOptions[CodeGenerationArguments.ServiceName] = new PropertyData(curSName, curSName.GetType());
 
 			var fileName = respectiveCodeClass.Name + "DTO";
-			var result = this.GenerateCodeFile(settings, "ServiceStackDTOs.tt", this.DtoOutputProject, fileName);
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackDTOs.tt", this.DtoOutputProject, fileName);
 		}
 
 		private bool GenerateMessage(ServiceGenerationSettings settings, Entity entity, IEnumerable<CodeClass> codeClasses)
@@ -287,9 +285,7 @@ namespace Telerik.OpenAccess.DSW
             this.CodeGenerationOptions[CodeGenerationArguments.ServiceName] = new PropertyData(curSName, curSName.GetType());
 
 			var messageFileName = curSName + "Messages";
-			var result = this.GenerateCodeFile(settings, "ServiceStackMessages.tt", this.DtoOutputProject, messageFileName);
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackMessages.tt", this.DtoOutputProject, messageFileName);
 		}
 
         private bool GenerateServiceStackService(ServiceGenerationSettings settings, Entity entity, IEnumerable<CodeClass> codeClasses)
@@ -308,9 +304,7 @@ namespace Telerik.OpenAccess.DSW
 
             // The service file goes to the code-behind project but imports the DTO namespace set
             // above.
-            var result = this.GenerateCodeFile(settings, "ServiceStackService.tt", settings.CodeBehindProject, curSName);
-
-            return result;
+            return this.GenerateCodeFile(settings, "ServiceStackService.tt", settings.CodeBehindProject, curSName);
         }
 
 		private bool GenerateIQueryRequest(ServiceGenerationSettings settings)
@@ -318,9 +312,7 @@ namespace Telerik.OpenAccess.DSW
 			var ns = this.DtoOutputProject.DefaultNamespace;
 			this.CodeGenerationOptions["CodeFileNamespace"] = new PropertyData(ns, ns.GetType());
 
-			var result = this.GenerateCodeFile(settings, "ServiceStackIQueryRequest.tt", this.DtoOutputProject, "IQueryRequest");
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackIQueryRequest.tt", this.DtoOutputProject, "IQueryRequest");
 
 		}
 
@@ -329,9 +321,7 @@ namespace Telerik.OpenAccess.DSW
             var ns = settings.CodeBehindProject.DefaultNamespace;
         	this.CodeGenerationOptions["CodeFileNamespace"] = new PropertyData(ns, ns.GetType());
 
-			var result = this.GenerateCodeFile(settings, "ServiceStackBaseRepository.tt", settings.CodeBehindProject, "BaseRepository");
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackBaseRepository.tt", settings.CodeBehindProject, "BaseRepository");
         }
 
 	    private bool GenerateDynamicQueryInfo(ServiceGenerationSettings settings)
@@ -341,9 +331,7 @@ namespace Telerik.OpenAccess.DSW
 			var ns = settings.CodeBehindProject.DefaultNamespace;
 			this.CodeGenerationOptions["CodeFileNamespace"] = new PropertyData(ns, ns.GetType());
 
-			var result = this.GenerateCodeFile(settings, "ServiceStackDynamicQueryInfo.tt", settings.CodeBehindProject, "DynamicQueryInfo");
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackDynamicQueryInfo.tt", settings.CodeBehindProject, "DynamicQueryInfo");
 	    }
 
 		private bool GenerateEntitySpecificRepositories(ServiceGenerationSettings settings)
@@ -358,9 +346,7 @@ namespace Telerik.OpenAccess.DSW
 			var ns = settings.CodeBehindProject.DefaultNamespace;
 			this.CodeGenerationOptions["CodeFileNamespace"] = new PropertyData(ns, ns.GetType());
 
-			bool result = this.GenerateCodeFile(settings, "ServiceStackEntitySpecificRepositories.tt", settings.CodeBehindProject, "EntitySpecificRepositories");
-
-			return result;
+			return this.GenerateCodeFile(settings, "ServiceStackEntitySpecificRepositories.tt", settings.CodeBehindProject, "EntitySpecificRepositories");
 		}
 
 		private bool GenerateAppHost(ServiceGenerationSettings settings)
@@ -375,9 +361,7 @@ namespace Telerik.OpenAccess.DSW
             var serviceName = settings.ServiceName + "s";
             this.CodeGenerationOptions[CodeGenerationArguments.ServiceName] = new PropertyData(serviceName, serviceName.GetType());
 
-            var result = this.GenerateCodeFile(settings, "ServiceStackAppHost.tt", settings.WebOutputProject, "AppHost");
-
-			return result;
+            return this.GenerateCodeFile(settings, "ServiceStackAppHost.tt", settings.WebOutputProject, "AppHost");
         }
 
 		private string GetServiceFullName(ServiceGenerationSettings settings, string serviceName)
@@ -408,8 +392,7 @@ namespace Telerik.OpenAccess.DSW
 
             // This is null when the child item is not a VsCodeFile.
             VsCodeFile codeFile = globalAsaxCode as VsCodeFile;
-            bool result = this.PatchGlobalAsax(ref codeFile, serviceHost.Language);
-            return result;
+            return this.PatchGlobalAsax(ref codeFile, serviceHost.Language);
         }
 
         private bool PatchGlobalAsax(ref VsCodeFile globalAsaxCode, Language language)

@@ -196,8 +196,7 @@ namespace Telerik.OpenAccess.DSW
 
             // Generation counts as successful only if every file and the Global.asax patch
             // succeeded.
-            bool generationResult = isBaseApiControllerGenerated && isBaseRepositoryGenerated && isRepositoriesGenerated && isControllersGenerated && isRoutesFileGenerated && writeRoutingInLocalRoutesStringSuccess;
-            return generationResult;
+            return isBaseApiControllerGenerated && isBaseRepositoryGenerated && isRepositoriesGenerated && isControllersGenerated && isRoutesFileGenerated && writeRoutingInLocalRoutesStringSuccess;
         }
 
         private bool FindAndPatchGlobalAsax(IProject webProject)

@@ -146,9 +146,7 @@ namespace Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns
                 // A failure to build the metadata context is treated as "no mapped type", and the
                 // caller then skips the second name check.
                 var context = new OpenAccessContext("dummyConString", config, entity.PersistentType.MetaDataContainer);
-                var mappedType = context.GetPersistentType(entity.PersistentType.FullName);
-
-                return mappedType;
+                return context.GetPersistentType(entity.PersistentType.FullName);
             }
             catch (OpenAccessException)
             {

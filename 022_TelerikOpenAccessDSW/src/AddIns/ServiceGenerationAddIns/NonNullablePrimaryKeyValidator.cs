@@ -112,9 +112,7 @@ namespace Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns
             {
                 var context = new OpenAccessContext("dummyConString", config, entity.PersistentType.MetaDataContainer);
 
-                var mappedType = context.GetPersistentType(entity.PersistentType.FullName);
-
-                return mappedType;
+                return context.GetPersistentType(entity.PersistentType.FullName);
             }
             catch (OpenAccessException)
             {
