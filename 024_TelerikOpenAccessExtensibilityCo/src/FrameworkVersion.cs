@@ -80,8 +80,7 @@ namespace Telerik.OpenAccess.Extensibility.Contracts
             if (current == 0) current = version1.Minor.CompareTo(version2.Minor);
             if (current == 0) current = version1.Build.CompareTo(version2.Build);
             if (current == 0) current = version1.Revision.CompareTo(version2.Revision);
-            Boolean result = current > 0;
-            return result;
+            return current > 0;
         }
 
         public static Boolean operator >=(FrameworkVersion version1, FrameworkVersion version2)
