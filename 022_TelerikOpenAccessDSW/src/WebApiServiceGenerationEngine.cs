@@ -18,7 +18,7 @@ namespace Telerik.OpenAccess.DSW
         /// Backing field for RealConfiguration; assign through the property so the base
         /// Configuration stays in step.
         /// </summary>
-        private InstallNugetServiceConfiguration _readlCOnfiguration;
+        private InstallNugetServiceConfiguration _realConfiguration;
 
         public WebApiServiceGenerationEngine()
             : base()
@@ -42,13 +42,13 @@ namespace Telerik.OpenAccess.DSW
         {
             get
             {
-                return this._readlCOnfiguration;
+                return this._realConfiguration;
             }
             set
             {
                 // Configuration is set by an 'as' cast, so it becomes null whenever the assigned
                 // value is not a ServiceGenerationConfiguration.
-                this._readlCOnfiguration = value;
+                this._realConfiguration = value;
                 this.Configuration = value as ServiceGenerationConfiguration;
             }
         }
