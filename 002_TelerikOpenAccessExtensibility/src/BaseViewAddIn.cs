@@ -147,20 +147,17 @@ namespace Telerik.OpenAccess.Extensibility
                     return false;
                 }
 
-                bool validateRequiredFields = this.ValidateRequiredFields(currentViewModel);
-                if (!validateRequiredFields)
+                if (!this.ValidateRequiredFields(currentViewModel))
                 {
                     return false;
                 }
 
-                bool validated = this.ValidateData(currentViewModel);
-                if (!validated)
+                if (!this.ValidateData(currentViewModel))
                 {
                     return false;
                 }
 
-                bool saved = this.SaveData(currentViewModel);
-                if (!saved)
+                if (!this.SaveData(currentViewModel))
                 {
                     return false;
                 }
@@ -225,20 +222,17 @@ namespace Telerik.OpenAccess.Extensibility
                     return null;
                 }
 
-                bool validateRequiredFields = this.ValidateRequiredFields(currentViewModel);
-                if (!validateRequiredFields)
+                if (!this.ValidateRequiredFields(currentViewModel))
                 {
                     return null;
                 }
 
-                bool validated = this.ValidateData(currentViewModel);
-                if (!validated)
+                if (!this.ValidateData(currentViewModel))
                 {
                     return null;
                 }
 
-                bool saved = this.SaveData(currentViewModel);
-                if (!saved)
+                if (!this.SaveData(currentViewModel))
                 {
                     return null;
                 }
@@ -252,8 +246,7 @@ namespace Telerik.OpenAccess.Extensibility
 
                 // If the next view fails to initialize, the wizard stays on the current view, but
                 // the current view's data has already been saved.
-                bool initialized = this.InitializeView(nextViewModel);
-                if (!initialized)
+                if (!this.InitializeView(nextViewModel))
                 {
                     return null;
                 }
@@ -307,8 +300,7 @@ namespace Telerik.OpenAccess.Extensibility
             {
                 previousViewModel = this.ViewModels[index];
 
-                bool reseted = this.ResetData(previousViewModel);
-                if (!reseted)
+                if (!this.ResetData(previousViewModel))
                 {
                     return null;
                 }

@@ -48,9 +48,7 @@ namespace Telerik.OpenAccess.Extensibility
         {
             // The local connection state is checked first so no download is attempted when the
             // machine is offline.
-            bool checkEssentialCondition = this.CheckConnectivity();          
-
-            if (checkEssentialCondition == false)
+            if (this.CheckConnectivity() == false)
             {
                 return false;
             }
