@@ -28,8 +28,7 @@ namespace Telerik.OpenAccess.DSW
 				return false;
 			}
 
-			bool result = this.GenerateServiceCodeBehindFile(serviceFile, settings, "Astoria1DataService.tt", settings.ServiceName);
-			if (!result)
+			if (!this.GenerateServiceCodeBehindFile(serviceFile, settings, "Astoria1DataService.tt", settings.ServiceName))
 			{
 				return false;
 			}

@@ -92,8 +92,7 @@ namespace Telerik.OpenAccess.DSW
 				return false;
 			}
 
-			bool result = this.GenerateServiceCodeBehindFile(serviceFile, settings, "Astoria2DataService.tt", settings.ServiceName);
-			if (!result)
+			if (!this.GenerateServiceCodeBehindFile(serviceFile, settings, "Astoria2DataService.tt", settings.ServiceName))
 			{
 				return false;
 			}
