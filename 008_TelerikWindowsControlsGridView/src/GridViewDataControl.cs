@@ -773,25 +773,25 @@ namespace Telerik.Windows.Controls.GridView
 				// Add and remove retry with Interlocked.CompareExchange until no other thread has
 				// changed the field between the read and the swap, so concurrent subscriptions are
 				// not lost.
-				EventHandler<GridViewAddingNewEventArgs> current = this.hw;
+				EventHandler<GridViewAddingNewEventArgs> current = this.addingNewDataItem;
 				EventHandler<GridViewAddingNewEventArgs> original;
 				do
 				{
 					original = current;
 					EventHandler<GridViewAddingNewEventArgs> combined = (EventHandler<GridViewAddingNewEventArgs>)Delegate.Combine(original, value);
-					current = System.Threading.Interlocked.CompareExchange(ref this.hw, combined, original);
+					current = System.Threading.Interlocked.CompareExchange(ref this.addingNewDataItem, combined, original);
 				}
 				while (current != original);
 			}
 			remove
 			{
-				EventHandler<GridViewAddingNewEventArgs> current = this.hw;
+				EventHandler<GridViewAddingNewEventArgs> current = this.addingNewDataItem;
 				EventHandler<GridViewAddingNewEventArgs> original;
 				do
 				{
 					original = current;
 					EventHandler<GridViewAddingNewEventArgs> reduced = (EventHandler<GridViewAddingNewEventArgs>)Delegate.Remove(original, value);
-					current = System.Threading.Interlocked.CompareExchange(ref this.hw, reduced, original);
+					current = System.Threading.Interlocked.CompareExchange(ref this.addingNewDataItem, reduced, original);
 				}
 				while (current != original);
 			}
@@ -805,9 +805,9 @@ namespace Telerik.Windows.Controls.GridView
 		{
 			// The field is read twice, once for the null check and once for the call. A removal on
 			// another thread in between could leave it null at the call.
-			if (this.hw != null)
+			if (this.addingNewDataItem != null)
 			{
-				this.hw(this, e);
+				this.addingNewDataItem(this, e);
 			}
 		}
 
@@ -1091,25 +1091,25 @@ namespace Telerik.Windows.Controls.GridView
 			add
 			{
 				// This uses the same lock-free compare-and-swap pattern as AddingNewDataItem.
-				EventHandler<RowLoadedEventArgs> current = this.hx;
+				EventHandler<RowLoadedEventArgs> current = this.rowLoaded;
 				EventHandler<RowLoadedEventArgs> original;
 				do
 				{
 					original = current;
 					EventHandler<RowLoadedEventArgs> combined = (EventHandler<RowLoadedEventArgs>)Delegate.Combine(original, value);
-					current = System.Threading.Interlocked.CompareExchange(ref this.hx, combined, original);
+					current = System.Threading.Interlocked.CompareExchange(ref this.rowLoaded, combined, original);
 				}
 				while (current != original);
 			}
 			remove
 			{
-				EventHandler<RowLoadedEventArgs> current = this.hx;
+				EventHandler<RowLoadedEventArgs> current = this.rowLoaded;
 				EventHandler<RowLoadedEventArgs> original;
 				do
 				{
 					original = current;
 					EventHandler<RowLoadedEventArgs> reduced = (EventHandler<RowLoadedEventArgs>)Delegate.Remove(original, value);
-					current = System.Threading.Interlocked.CompareExchange(ref this.hx, reduced, original);
+					current = System.Threading.Interlocked.CompareExchange(ref this.rowLoaded, reduced, original);
 				}
 				while (current != original);
 			}
@@ -1117,9 +1117,9 @@ namespace Telerik.Windows.Controls.GridView
 
 		internal void OnRowLoaded(RowLoadedEventArgs e)
 		{
-			if (this.hx != null)
+			if (this.rowLoaded != null)
 			{
-				this.hx(this, e);
+				this.rowLoaded(this, e);
 			}
 		}
         #endregion

@@ -65,8 +65,8 @@ namespace Telerik.Windows.Controls.GridView
         public static readonly DependencyProperty SelectedItemProperty = DependencyProperty.Register(
             "SelectedItem", typeof(object), typeof(GridViewDataControl), new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
 
-        private EventHandler<GridViewAddingNewEventArgs> hw;
-        private EventHandler<RowLoadedEventArgs> hx;
+        private EventHandler<GridViewAddingNewEventArgs> addingNewDataItem;
+        private EventHandler<RowLoadedEventArgs> rowLoaded;
         private ObservableCollection<IControlPanelItem> controlPanelItems;
         private DetailsProvider rowDetailsProvider;
         private DispatcherTimer propertyChangedCheckerTimer;
