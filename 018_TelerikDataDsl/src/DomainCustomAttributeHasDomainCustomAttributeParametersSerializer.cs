@@ -711,8 +711,8 @@ namespace Telerik.Data.Dsl
             {
                 throw new ArgumentNullException("element");
             }
-            DomainCustomAttributeHasDomainCustomAttributeParameters obj = element as DomainCustomAttributeHasDomainCustomAttributeParameters;
-            return obj.Id.ToString("D", CultureInfo.CurrentCulture);
+            DomainCustomAttributeHasDomainCustomAttributeParameters relationship = element as DomainCustomAttributeHasDomainCustomAttributeParameters;
+            return relationship.Id.ToString("D", CultureInfo.CurrentCulture);
         }
         /// <summary>
         /// Gets the moniker qualifier.

@@ -89,53 +89,53 @@ namespace Telerik.Data.Dsl
 			DomainCustomAttributeParameter domainCustomAttributeParameter = element as DomainCustomAttributeParameter;
 			if (!serializationContext.Result.Failed)
 			{
-				string text = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "name");
+				string attribNameString = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "name");
 				// An absent attribute leaves the property unchanged. A value that cannot be
 				// converted is reported as ignored instead of failing the load.
-				if (text != null)
+				if (attribNameString != null)
 				{
-					string pValue = null;
-					if (SerializationUtilities.TryGetValue(serializationContext, text, out pValue))
+					string valueOfName = null;
+					if (SerializationUtilities.TryGetValue(serializationContext, attribNameString, out valueOfName))
 					{
-						domainCustomAttributeParameter.Name = pValue;
+						domainCustomAttributeParameter.Name = valueOfName;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "name", typeof(string), text);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "name", typeof(string), attribNameString);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string text2 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "value");
-				if (text2 != null)
+				string attribValueString = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "value");
+				if (attribValueString != null)
 				{
-					string pValue2 = null;
-					if (SerializationUtilities.TryGetValue(serializationContext, text2, out pValue2))
+					string valueOfValue = null;
+					if (SerializationUtilities.TryGetValue(serializationContext, attribValueString, out valueOfValue))
 					{
-						domainCustomAttributeParameter.Value = pValue2;
+						domainCustomAttributeParameter.Value = valueOfValue;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "value", typeof(string), text2);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "value", typeof(string), attribValueString);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string text3 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "isConstructor");
-				if (text3 != null)
+				string attribIsConstructorString = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "isConstructor");
+				if (attribIsConstructorString != null)
 				{
-					bool pValue3 = false;
+					bool valueOfIsConstructor = false;
 					// Only text that converts to a bool is applied. Anything else keeps the
 					// current value and is reported as ignored.
-					if (SerializationUtilities.TryGetValue(serializationContext, text3, out pValue3))
+					if (SerializationUtilities.TryGetValue(serializationContext, attribIsConstructorString, out valueOfIsConstructor))
 					{
-						domainCustomAttributeParameter.IsConstructor = pValue3;
+						domainCustomAttributeParameter.IsConstructor = valueOfIsConstructor;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "isConstructor", typeof(bool), text3);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "isConstructor", typeof(bool), attribIsConstructorString);
 					}
 				}
 			}
@@ -302,23 +302,23 @@ namespace Telerik.Data.Dsl
 		}
 		protected override Moniker CreateMonikerInstance(SerializationContext serializationContext, XmlReader reader, ModelElement sourceRolePlayer, Guid relDomainClassId, Partition partition)
 		{
-			string text = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, sourceRolePlayer, reader, MonikerAttributeName);
+			string monikerAttributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, sourceRolePlayer, reader, MonikerAttributeName);
 			// An empty Id is reported as a missing moniker rather than an invalid Guid, and null
 			// is returned so the reference stays unresolved.
-			if (string.IsNullOrEmpty(text))
+			if (string.IsNullOrEmpty(monikerAttributeValue))
 			{
 				EntityDiagramsSerializationBehaviorSerializationMessages.MissingMoniker(serializationContext, reader, MonikerAttributeName);
 				return null;
 			}
 			try
 			{
-				Guid guid = new Guid(text);
+				Guid guid = new Guid(monikerAttributeValue);
 				// The Id is parsed and re-emitted in "D" form, so different spellings of the same
 				// Guid produce one moniker key. For example, "{0A1B...}" and "0a1b..." both become
 				// lowercase hyphenated text without braces. This matches what
 				// CalculateQualifiedName writes.
-				text = guid.ToString("D", CultureInfo.CurrentCulture);
-				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(text, relDomainClassId, DomainCustomAttributeParameter.DomainClassId, partition.Store), partition.Store);
+				monikerAttributeValue = guid.ToString("D", CultureInfo.CurrentCulture);
+				Moniker moniker = new Moniker(new global::Microsoft.VisualStudio.Modeling.MonikerKey(monikerAttributeValue, relDomainClassId, DomainCustomAttributeParameter.DomainClassId, partition.Store), partition.Store);
 				// Location, line and column let an unresolved reference be reported at its
 				// position in the source file.
 				moniker.Location = serializationContext.Location;
@@ -332,12 +332,12 @@ namespace Telerik.Data.Dsl
 			}
 			catch (FormatException)
 			{
-				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, MonikerAttributeName, typeof(Guid), text);
+				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, MonikerAttributeName, typeof(Guid), monikerAttributeValue);
 				return null;
 			}
 			catch (OverflowException)
 			{
-				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, MonikerAttributeName, typeof(Guid), text);
+				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, MonikerAttributeName, typeof(Guid), monikerAttributeValue);
 				return null;
 			}
 		}
@@ -386,9 +386,9 @@ namespace Telerik.Data.Dsl
 			}
 			// The moniker written out is the element's Id in "D" form, which is the same text
 			// CreateMonikerInstance rebuilds as the key when reading.
-			string text = CalculateQualifiedName(serializationContext.Directory, element);
+			string fullMonikerValue = CalculateQualifiedName(serializationContext.Directory, element);
 			writer.WriteStartElement(MonikerTagName);
-			EntityDiagramsSerializationHelper.Instance.WriteAttributeString(serializationContext, element, writer, MonikerAttributeName, text);
+			EntityDiagramsSerializationHelper.Instance.WriteAttributeString(serializationContext, element, writer, MonikerAttributeName, fullMonikerValue);
 			writer.WriteEndElement();
 		}
 		public override void Write(SerializationContext serializationContext, ModelElement element, XmlWriter writer, RootElementSettings rootElementSettings)

@@ -682,7 +682,7 @@ namespace Telerik.Data.Dsl
 
 		private System.ComponentModel.PropertyDescriptorCollection FilterProperties(System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection)
 		{
-			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> list = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
+			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> filteredDescriptors = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
 			foreach (global::System.ComponentModel.PropertyDescriptor propertyDescriptor in propertyDescriptorCollection)
 			{
 				// Drops Type and Namespace from the comment's property grid; names are matched
@@ -691,9 +691,9 @@ namespace Telerik.Data.Dsl
 				{
 					continue;
 				}
-				list.Add(propertyDescriptor);
+				filteredDescriptors.Add(propertyDescriptor);
 			}
-			return new System.ComponentModel.PropertyDescriptorCollection(list.ToArray());
+			return new System.ComponentModel.PropertyDescriptorCollection(filteredDescriptors.ToArray());
 		}
 
 		#endregion
@@ -762,7 +762,7 @@ namespace Telerik.Data.Dsl
 
 		private System.ComponentModel.PropertyDescriptorCollection FilterProperties(System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection)
 		{
-			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> list = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
+			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> filteredDescriptors = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
 			foreach (global::System.ComponentModel.PropertyDescriptor propertyDescriptor in propertyDescriptorCollection)
 			{
 				// Drops BaseType and Type from the class's property grid.
@@ -770,9 +770,9 @@ namespace Telerik.Data.Dsl
 				{
 					continue;
 				}
-				list.Add(propertyDescriptor);
+				filteredDescriptors.Add(propertyDescriptor);
 			}
-			return new System.ComponentModel.PropertyDescriptorCollection(list.ToArray());
+			return new System.ComponentModel.PropertyDescriptorCollection(filteredDescriptors.ToArray());
 		}
 
 		#endregion
@@ -881,7 +881,7 @@ namespace Telerik.Data.Dsl
 
 		private System.ComponentModel.PropertyDescriptorCollection FilterProperties(System.ComponentModel.PropertyDescriptorCollection propertyDescriptorCollection)
 		{
-			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> list = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
+			global::System.Collections.Generic.List<global::System.ComponentModel.PropertyDescriptor> filteredDescriptors = new global::System.Collections.Generic.List<System.ComponentModel.PropertyDescriptor>();
 			foreach (global::System.ComponentModel.PropertyDescriptor propertyDescriptor in propertyDescriptorCollection)
 			{
 				// Drops Type and BaseType from the container's property grid.
@@ -889,9 +889,9 @@ namespace Telerik.Data.Dsl
 				{
 					continue;
 				}
-				list.Add(propertyDescriptor);
+				filteredDescriptors.Add(propertyDescriptor);
 			}
-			return new System.ComponentModel.PropertyDescriptorCollection(list.ToArray());
+			return new System.ComponentModel.PropertyDescriptorCollection(filteredDescriptors.ToArray());
 		}
 
 		#endregion

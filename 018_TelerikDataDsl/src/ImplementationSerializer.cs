@@ -264,7 +264,7 @@ namespace Telerik.Data.Dsl
 		/// <returns>The new Implementation instance.</returns>
 		private ModelElement InternalTryCreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition, bool derivedTypesOnly)
 		{
-			ModelElement obj = null;
+			ModelElement result = null;
 			if(!serializationContext.Result.Failed && !reader.EOF && reader.NodeType == XmlNodeType.Element)
 			{
 				string elementName = reader.LocalName;
@@ -273,7 +273,7 @@ namespace Telerik.Data.Dsl
 				// derived-class table.
 				if(!derivedTypesOnly && string.Compare(elementName, XmlTagName, StringComparison.CurrentCulture) == 0)
 				{
-					obj = CreateInstance(serializationContext, reader, partition);
+					result = CreateInstance(serializationContext, reader, partition);
 				}
 				else
 				{
@@ -285,7 +285,7 @@ namespace Telerik.Data.Dsl
 					}
 
 					DomainClassInfo derivedClass = null;
-					// An unknown tag leaves obj null, and the caller treats null as "not mine"
+					// An unknown tag leaves result null, and the caller treats null as "not mine"
 					// rather than as an error.
 					if(derivedClasses.TryGetValue(elementName, out derivedClass) && derivedClass != null)
 					{
@@ -293,11 +293,11 @@ namespace Telerik.Data.Dsl
 						// class. It calls CreateInstance on that serializer so the derived class's
 						// own construction is used.
 						var derivedClassSerializer = serializationContext.Directory.GetSerializer(derivedClass.Id) as ImplementationSerializer;
-						obj = derivedClassSerializer.CreateInstance(serializationContext, reader, partition);
+						result = derivedClassSerializer.CreateInstance(serializationContext, reader, partition);
 					}
 				}
 			}
-			return obj;
+			return result;
 		}
 
 		/// <summary>

@@ -91,13 +91,13 @@ namespace Telerik.Data.Dsl
             }
             // Ordering is by integer hash, not by name text. Keys whose combined hashes match are
             // ordered, and judged equal, by DomainElementId alone.
-            int num = this.GetHashCode().CompareTo(other.GetHashCode());
-            if (num == 0)
+            int comparison = this.GetHashCode().CompareTo(other.GetHashCode());
+            if (comparison == 0)
             {
-                num = this.DomainElementId.CompareTo(other.DomainElementId);
+                comparison = this.DomainElementId.CompareTo(other.DomainElementId);
             }
 
-            return num;
+            return comparison;
         }
 
         public bool Equals(MonikerKey monikerKey)

@@ -432,18 +432,18 @@ namespace Telerik.Data.Dsl
 				else
 				{
 					// Processing sub-element as full-form relationship.  
-					DomainClassXmlSerializer objSerializer = serializationContext.Directory.GetSerializer(DomainCustomAttribute.DomainClassId);
+					DomainClassXmlSerializer attributeSerializer = serializationContext.Directory.GetSerializer(DomainCustomAttribute.DomainClassId);
 					// Fallback for a bare DomainCustomAttribute written with no relationship
 					// wrapper; it is still accepted, but a message is recorded first.
-					DomainCustomAttribute obj = objSerializer.TryCreateInstance(serializationContext, reader, element.Partition) as DomainCustomAttribute;
-					if (obj != null)
+					DomainCustomAttribute newChild = attributeSerializer.TryCreateInstance(serializationContext, reader, element.Partition) as DomainCustomAttribute;
+					if (newChild != null)
 					{
 						EntityDiagramsSerializationBehaviorSerializationMessages.ExpectingFullFormRelationship(serializationContext, reader, typeof(PropertyBaseHasDomainCustomAttributes));
 						// Adding it to the collection creates the embedding link implicitly,
 						// before the attribute's own content is read.
-						element.DomainCustomAttributes.Add(obj);
-						DomainClassXmlSerializer serializer2 = serializationContext.Directory.GetSerializer(obj.GetDomainClass().Id);
-						serializer2.Read(serializationContext, obj, reader);
+						element.DomainCustomAttributes.Add(newChild);
+						DomainClassXmlSerializer childSerializer = serializationContext.Directory.GetSerializer(newChild.GetDomainClass().Id);
+						childSerializer.Read(serializationContext, newChild, reader);
 					}
 					else
 					{
