@@ -75,11 +75,11 @@ namespace Telerik.OpenAccess.CodeGeneration
         /// </summary>
         internal List<CodeNamespaceImport> GetDeclaration() {
             // Imports come out in insertion order.
-            List<CodeNamespaceImport> list = new List<CodeNamespaceImport>(namespaces.Count);
+            List<CodeNamespaceImport> imports = new List<CodeNamespaceImport>(namespaces.Count);
             for (int i = 0; i < namespaces.Count; i++) {
-                list.Add(new CodeNamespaceImport(namespaces[i]));
+                imports.Add(new CodeNamespaceImport(namespaces[i]));
             }
-            return list;
+            return imports;
         }
 
 
