@@ -183,7 +183,7 @@ namespace Telerik.Data.Dsl {
 			foreach (Telerik.Data.Dsl.ClassHasImplementedProperties link in links) {
 				// The loop visits all links of the class, so the cost grows with the number of
 				// properties the class has.
-				if (target.Equals((object)link.ImplementedProperty)) {
+				if (target.Equals(link.ImplementedProperty)) {
 					returnCollection.Add(link);
 				}
 			}
@@ -198,7 +198,7 @@ namespace Telerik.Data.Dsl {
 		internal static Telerik.Data.Dsl.ClassHasImplementedProperties GetLink(Telerik.Data.Dsl.DomainClass source, Telerik.Data.Dsl.ImplementedProperty target) {
 			System.Collections.Generic.IList<Telerik.Data.Dsl.ClassHasImplementedProperties> links = Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetElementLinks<Telerik.Data.Dsl.ClassHasImplementedProperties>(source, Telerik.Data.Dsl.ClassHasImplementedProperties.DomainClassDomainRoleId);
 			foreach (Telerik.Data.Dsl.ClassHasImplementedProperties link in links) {
-				if (target.Equals((object)link.ImplementedProperty)) {
+				if (target.Equals(link.ImplementedProperty)) {
 					return link;
 				}
 			}

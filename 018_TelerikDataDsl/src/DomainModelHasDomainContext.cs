@@ -207,7 +207,7 @@ namespace Telerik.Data.Dsl {
 			foreach (Telerik.Data.Dsl.DomainModelHasDomainContext link in links) {
 				// Comparison is by Equals on the target, so a null target throws here. Only links
 				// whose container matches are kept.
-				if (target.Equals((object)link.DomainContainer)) {
+				if (target.Equals(link.DomainContainer)) {
 					returnCollection.Add(link);
 				}
 			}
@@ -221,7 +221,7 @@ namespace Telerik.Data.Dsl {
 		public static Telerik.Data.Dsl.DomainModelHasDomainContext GetLink(Telerik.Data.Dsl.DomainModel source, Telerik.Data.Dsl.DomainContainer target) {
 			System.Collections.Generic.IList<Telerik.Data.Dsl.DomainModelHasDomainContext> links = Microsoft.VisualStudio.Modeling.DomainRoleInfo.GetElementLinks<Telerik.Data.Dsl.DomainModelHasDomainContext>(source, Telerik.Data.Dsl.DomainModelHasDomainContext.DomainModelDomainRoleId);
 			foreach (Telerik.Data.Dsl.DomainModelHasDomainContext link in links) {
-				if (target.Equals((object)link.DomainContainer)) {
+				if (target.Equals(link.DomainContainer)) {
 					return link;
 				}
 			}

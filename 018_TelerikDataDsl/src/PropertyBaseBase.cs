@@ -912,7 +912,7 @@ namespace Telerik.Data.Dsl
                 // Every link between this element and the attribute is deleted, not only the first
                 // one. The cast goes through object because this base class cannot be converted to
                 // the derived PropertyBase type directly.
-                foreach (var link in PropertyBaseHasDomainCustomAttributes.GetLinks((PropertyBase)(object)this, domainCustomAttribute))
+                foreach (var link in PropertyBaseHasDomainCustomAttributes.GetLinks((PropertyBase)this, domainCustomAttribute))
                 {
                     // Both role ids are passed so the delete is carried out on both ends of the
                     // link.
