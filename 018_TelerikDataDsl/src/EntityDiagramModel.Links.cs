@@ -68,7 +68,7 @@ namespace Telerik.Data.Dsl {
 		/// <summary>
 		/// Source role DomainModel.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole((global::Microsoft.VisualStudio.Modeling.DomainRoleOrder)0, PropertyName="DomainMethodReturnShapes", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainModel.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName="DomainMethodReturnShapes", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainModel.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.PropagateCopyToLinkAndOppositeRolePlayer, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainModel.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainModel.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("1ce8aee5-0225-456b-a650-cd1a61c29f82")]
@@ -129,7 +129,7 @@ namespace Telerik.Data.Dsl {
 		/// <summary>
 		/// Target role DomainMethodReturnShape.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole((global::Microsoft.VisualStudio.Modeling.DomainRoleOrder)1, PropertyName="DomainModel", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainMethodReturnShape.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete=true)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DomainModel", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainMethodReturnShape.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One, PropagatesDelete=true)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainMethodReturnShape.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Telerik.Data.Dsl.DomainModelHasDomainMethodReturnShapes/DomainMethodReturnShape.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("131df339-6b12-4768-a4b0-20e1314f5516")]
@@ -310,7 +310,7 @@ namespace Telerik.Data.Dsl {
 		/// <summary>
 		/// Source role DomainMethod.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole((global::Microsoft.VisualStudio.Modeling.DomainRoleOrder)0, PropertyName="DomainMethodReturnShape", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethod.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Source, PropertyName="DomainMethodReturnShape", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethod.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.One)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethod.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethod.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("66f2e327-be77-4697-a17d-7a9e2f722bbb")]
@@ -355,7 +355,7 @@ namespace Telerik.Data.Dsl {
 		/// <summary>
 		/// Target role DomainMethodReturnShape.
 		/// </summary>
-		[global::Microsoft.VisualStudio.Modeling.DomainRole((global::Microsoft.VisualStudio.Modeling.DomainRoleOrder)1, PropertyName="DomainMethods", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethodReturnShape.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
+		[global::Microsoft.VisualStudio.Modeling.DomainRole(global::Microsoft.VisualStudio.Modeling.DomainRoleOrder.Target, PropertyName="DomainMethods", PropertyDisplayNameKey="Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethodReturnShape.PropertyDisplayName", PropagatesCopy=global::Microsoft.VisualStudio.Modeling.PropagatesCopyOption.DoNotPropagateCopy, Multiplicity=global::Microsoft.VisualStudio.Modeling.Multiplicity.ZeroMany)]
 		[global::Microsoft.VisualStudio.Modeling.Design.DescriptionResource(@"Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethodReturnShape.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.Design.DisplayNameResource(@"Telerik.Data.Dsl.DomainMethodReferencesDomainMethodReturnShape/DomainMethodReturnShape.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), @"Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[global::Microsoft.VisualStudio.Modeling.DomainObjectId("c3185ab6-1d1b-4848-9234-156a3f168109")]

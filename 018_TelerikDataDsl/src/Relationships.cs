@@ -81,7 +81,7 @@ namespace Telerik.Data.Dsl
 		/// <summary>
 		/// Gets or sets the Operation role.
 		/// </summary>
-		[DomainRole((DomainRoleOrder)0, PropertyName = "Parameters", PropertyDisplayNameKey = "Telerik.Data.Dsl.OperationHasParameters/Operation.PropertyDisplayName", PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName = "Parameters", PropertyDisplayNameKey = "Telerik.Data.Dsl.OperationHasParameters/Operation.PropertyDisplayName", PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.ZeroMany)]
 		[DslDesign::DisplayNameResource("Telerik.Data.Dsl.OperationHasParameters/Operation.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DslDesign::DescriptionResource("Telerik.Data.Dsl.OperationHasParameters/Operation.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("d2f9e54f-5793-427f-9fe3-2b0bf83ae6a8")]
@@ -158,7 +158,7 @@ namespace Telerik.Data.Dsl
 		/// </summary>
 		[DslDesign::DisplayNameResource("Telerik.Data.Dsl.OperationHasParameters/Parameter.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DslDesign::DescriptionResource("Telerik.Data.Dsl.OperationHasParameters/Parameter.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
-		[DomainRole((DomainRoleOrder)1, PropertyName = "Operation", PropertyDisplayNameKey = "Telerik.Data.Dsl.OperationHasParameters/Parameter.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.One)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName = "Operation", PropertyDisplayNameKey = "Telerik.Data.Dsl.OperationHasParameters/Parameter.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.One)]
 		[DomainObjectId("91d49471-bd4b-4fcc-8bd4-4a016c8c2602")]
 		public virtual MetaParameter Parameter
 		{
@@ -390,7 +390,7 @@ namespace Telerik.Data.Dsl
 		/// </summary>
 		[DslDesign::DisplayNameResource("Telerik.Data.Dsl.MetadataContainerHasProperties/DomainContainer.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DslDesign::DescriptionResource("Telerik.Data.Dsl.MetadataContainerHasProperties/DomainContainer.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
-		[DomainRole((DomainRoleOrder)0, PropertyName = "EntitySets", PropertyDisplayNameKey = "Telerik.Data.Dsl.MetadataContainerHasProperties/DomainContainer.PropertyDisplayName", PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.ZeroMany)]
+		[DomainRole(DomainRoleOrder.Source, PropertyName = "EntitySets", PropertyDisplayNameKey = "Telerik.Data.Dsl.MetadataContainerHasProperties/DomainContainer.PropertyDisplayName", PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.ZeroMany)]
 		[DomainObjectId("e8f75654-1cc9-4fef-b77f-3c1906913748")]
 		public virtual DomainContainer DomainContainer
 		{
@@ -463,7 +463,7 @@ namespace Telerik.Data.Dsl
 		/// <summary>
 		/// Gets or sets the EntitySetProperty role.
 		/// </summary>
-		[DomainRole((DomainRoleOrder)1, PropertyName = "DomainContext", PropertyDisplayNameKey = "Telerik.Data.Dsl.MetadataContainerHasProperties/EntitySetProperty.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.One)]
+		[DomainRole(DomainRoleOrder.Target, PropertyName = "DomainContext", PropertyDisplayNameKey = "Telerik.Data.Dsl.MetadataContainerHasProperties/EntitySetProperty.PropertyDisplayName", PropagatesDelete = true, PropagatesCopy = PropagatesCopyOption.DoNotPropagateCopy, Multiplicity = DslModeling::Multiplicity.One)]
 		[DslDesign::DisplayNameResource("Telerik.Data.Dsl.MetadataContainerHasProperties/EntitySetProperty.DisplayName", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DslDesign::DescriptionResource("Telerik.Data.Dsl.MetadataContainerHasProperties/EntitySetProperty.Description", typeof(global::Telerik.Data.Dsl.EntityDiagramsDomainModel), "Telerik.Data.Dsl.GeneratedCode.DomainModelResx")]
 		[DomainObjectId("f6a100b7-89cc-4f61-b778-170ebbb7b327")]
