@@ -306,13 +306,13 @@ namespace Telerik.Data.Dsl
 		{
 			// The Id attribute becomes the new element's Guid, so references written as this Guid
 			// resolve to the loaded shape.
-			string domainClass = reader.GetAttribute("Id");
+			string idString = reader.GetAttribute("Id");
 			try
 			{
 				Guid id;
 				// A missing or empty Id gets a fresh Guid and a warning, so the shape still loads,
 				// though monikers written with an old Id will not find it.
-				if (String.IsNullOrEmpty(domainClass))
+				if (String.IsNullOrEmpty(idString))
 				{
 					id = Guid.NewGuid();
 					EntityDiagramsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, id);
@@ -321,7 +321,7 @@ namespace Telerik.Data.Dsl
 				{
 					// Throws FormatException or OverflowException for text that is not a Guid;
 					// those are caught below and reported.
-					id = new Guid(domainClass);
+					id = new Guid(idString);
 				}
 				return new ClassShape(partition,
 					new PropertyAssignment(ElementFactory.IdPropertyAssignment, id)
@@ -331,17 +331,17 @@ namespace Telerik.Data.Dsl
 			catch (ArgumentNullException)
 			{
 				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(
-					serializationContext, reader, "Id", typeof(Guid), domainClass);
+					serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			catch (FormatException)
 			{
 				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(
-					serializationContext, reader, "Id", typeof(Guid), domainClass);
+					serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			catch (OverflowException)
 			{
 				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(
-					serializationContext, reader, "Id", typeof(Guid), domainClass);
+					serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			// Reached only after an invalid Id was reported; null means no element was created.
 			return null;

@@ -191,14 +191,14 @@ namespace Telerik.Data.Dsl
 		}
 		protected override ModelElement CreateInstance(SerializationContext serializationContext, XmlReader reader, Partition partition)
 		{
-			string attribute = reader.GetAttribute("Id");
+			string idString = reader.GetAttribute("Id");
 			try
 			{
 				Guid guid;
 				// A missing or empty Id still creates the element, with a fresh Guid, and only a
 				// warning is logged. References written elsewhere to the old identity will then
 				// not resolve to it.
-				if (string.IsNullOrEmpty(attribute))
+				if (string.IsNullOrEmpty(idString))
 				{
 					guid = Guid.NewGuid();
 					EntityDiagramsSerializationBehaviorSerializationMessages.MissingId(serializationContext, reader, guid);
@@ -207,7 +207,7 @@ namespace Telerik.Data.Dsl
 				{
 					// A malformed Id lands in the FormatException handler, so the element is not
 					// created and null is returned after the invalid value is reported.
-					guid = new Guid(attribute);
+					guid = new Guid(idString);
 				}
 				return new DomainCustomAttributeParameter(partition, new PropertyAssignment[]
 				{
@@ -216,15 +216,15 @@ namespace Telerik.Data.Dsl
 			}
 			catch (ArgumentNullException)
 			{
-				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), attribute);
+				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			catch (FormatException)
 			{
-				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), attribute);
+				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			catch (OverflowException)
 			{
-				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), attribute);
+				EntityDiagramsSerializationBehaviorSerializationMessages.InvalidPropertyValue(serializationContext, reader, "Id", typeof(Guid), idString);
 			}
 			return null;
 		}
@@ -237,21 +237,21 @@ namespace Telerik.Data.Dsl
 			IList<DomainClassInfo> allDescendants = domainClass.AllDescendants;
 			if (allDescendants != null)
 			{
-				foreach (DomainClassInfo current in allDescendants)
+				foreach (DomainClassInfo descendant in allDescendants)
 				{
-					Type implementationClass = current.ImplementationClass;
+					Type implementationClass = descendant.ImplementationClass;
 					// Abstract classes are never instantiated from XML, so they get no tag entry.
 					// The moniker table below keeps them, since a reference may name an element
 					// through an abstract type.
 					if (!implementationClass.IsAbstract)
 					{
-						DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(current.Id);
+						DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(descendant.Id);
 						if (serializer != null)
 						{
 							string xmlTagName = serializer.XmlTagName;
 							if (!string.IsNullOrEmpty(xmlTagName))
 							{
-								derivedClasses.Add(xmlTagName, current);
+								derivedClasses.Add(xmlTagName, descendant);
 							}
 						}
 					}
@@ -348,15 +348,15 @@ namespace Telerik.Data.Dsl
 			IList<DomainClassInfo> allDescendants = domainClass.AllDescendants;
 			if (allDescendants != null)
 			{
-				foreach (DomainClassInfo current in allDescendants)
+				foreach (DomainClassInfo descendant in allDescendants)
 				{
-					DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(current.Id);
+					DomainClassXmlSerializer serializer = serializationContext.Directory.GetSerializer(descendant.Id);
 					if (serializer != null)
 					{
 						string monikerTagName = serializer.MonikerTagName;
 						if (!string.IsNullOrEmpty(monikerTagName))
 						{
-							derivedClassMonikers.Add(monikerTagName, current);
+							derivedClassMonikers.Add(monikerTagName, descendant);
 						}
 					}
 				}
