@@ -581,13 +581,12 @@ namespace Telerik.Data.Dsl
 					// created.
 					Id = new System.Guid(id);
 				}
-				Microsoft.VisualStudio.Modeling.Partition param1 = partition;
 				// Both role players start as placeholders. The target is filled in later from the
 				// moniker in ReadTargetRolePlayer. The source is not set anywhere in this class.
-				Microsoft.VisualStudio.Modeling.RoleAssignment[] param2 = new Microsoft.VisualStudio.Modeling.RoleAssignment[] {Microsoft.VisualStudio.Modeling.RoleAssignment.CreatePlaceholderRoleAssignment(Telerik.Data.Dsl.Association.SourceDomainRoleId), 
-					Microsoft.VisualStudio.Modeling.RoleAssignment.CreatePlaceholderRoleAssignment(Telerik.Data.Dsl.Association.TargetDomainRoleId)};
-				Microsoft.VisualStudio.Modeling.PropertyAssignment[] param3 = new Microsoft.VisualStudio.Modeling.PropertyAssignment[] {new Microsoft.VisualStudio.Modeling.PropertyAssignment(Microsoft.VisualStudio.Modeling.ElementFactory.IdPropertyAssignment, Id)};
-				return new Telerik.Data.Dsl.Association(param1, param2, param3);
+				return new Telerik.Data.Dsl.Association(partition,
+					new Microsoft.VisualStudio.Modeling.RoleAssignment[] {Microsoft.VisualStudio.Modeling.RoleAssignment.CreatePlaceholderRoleAssignment(Telerik.Data.Dsl.Association.SourceDomainRoleId), 
+					Microsoft.VisualStudio.Modeling.RoleAssignment.CreatePlaceholderRoleAssignment(Telerik.Data.Dsl.Association.TargetDomainRoleId)},
+					new Microsoft.VisualStudio.Modeling.PropertyAssignment[] {new Microsoft.VisualStudio.Modeling.PropertyAssignment(Microsoft.VisualStudio.Modeling.ElementFactory.IdPropertyAssignment, Id)});
 			}
 			catch (System.ArgumentNullException)
 			{
