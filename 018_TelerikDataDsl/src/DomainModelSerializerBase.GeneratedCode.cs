@@ -1397,19 +1397,19 @@ namespace Telerik.Data.Dsl
 			if (!serializationContext.Result.Failed)
 			{
 				MetadataContainer value = element.OpenAccessMetadata;
-				string value1 = SerializationUtilities.GetString<MetadataContainer>(serializationContext, value);
+				string serializedValue = SerializationUtilities.GetString<MetadataContainer>(serializationContext, value);
 				if (!serializationContext.Result.Failed)
 				{
-					EntityDiagramsSerializationHelper.Instance.WriteElementString(serializationContext, element, writer, "orm", value1);
+					EntityDiagramsSerializationHelper.Instance.WriteElementString(serializationContext, element, writer, "orm", serializedValue);
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
 				ModelSettings value = element.Settings;
-				string value1 = SerializationUtilities.GetString<ModelSettings>(serializationContext, value);
+				string serializedValue = SerializationUtilities.GetString<ModelSettings>(serializationContext, value);
 				if (!serializationContext.Result.Failed)
 				{
-					EntityDiagramsSerializationHelper.Instance.WriteElementString(serializationContext, element, writer, "ModelSettings", value1);
+					EntityDiagramsSerializationHelper.Instance.WriteElementString(serializationContext, element, writer, "ModelSettings", serializedValue);
 				}
 			}
 		}
