@@ -172,13 +172,13 @@ namespace Telerik.Data.Dsl
                     while( parent1 != null )
                     {
                         //check against ancestors of shape2
-                        ShapeElement parent255 = parent2;
-                        while( ( parent1 != parent255 ) && ( parent255 != null ) )
+                        ShapeElement ancestorOfShape2 = parent2;
+                        while( ( parent1 != ancestorOfShape2 ) && ( ancestorOfShape2 != null ) )
                         {
-                            parent255 = parent255.ParentShape;
+                            ancestorOfShape2 = ancestorOfShape2.ParentShape;
                         }
 
-                        if( parent1 == parent255 )
+                        if( parent1 == ancestorOfShape2 )
                         {
                             break;
                         }

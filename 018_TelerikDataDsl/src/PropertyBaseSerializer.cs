@@ -175,8 +175,8 @@ namespace Telerik.Data.Dsl
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue1 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "kind");
-				if (attributeValue1 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "kind");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Enumeration type.
@@ -184,81 +184,81 @@ namespace Telerik.Data.Dsl
 					// The enum is parsed from its name as written by
 					// SerializationUtilities.GetString, so renaming a PropertyKind member breaks
 					// files saved with the old name.
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue1, out kindValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out kindValueResolved))
 					{
 						instanceOfPropertyBase.Kind = kindValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "kind", typeof(PropertyKind), attributeValue1);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "kind", typeof(PropertyKind), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue2 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "loadBehavior");
-				if (attributeValue2 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "loadBehavior");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Enumeration type.
 					LoadBehavior loadBehaviorValueResolved;
 					// LoadBehavior is also stored by member name; a value that no longer matches a
 					// member is reported and ignored.
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue2, out loadBehaviorValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out loadBehaviorValueResolved))
 					{
 						instanceOfPropertyBase.LoadBehavior = loadBehaviorValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "loadBehavior", typeof(LoadBehavior), attributeValue2);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "loadBehavior", typeof(LoadBehavior), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue3 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "hasGetter");
-				if (attributeValue3 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "hasGetter");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Boolean type.
 					bool hasGetterValueResolved;
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue3, out hasGetterValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out hasGetterValueResolved))
 					{
 						instanceOfPropertyBase.HasGetter = hasGetterValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "hasGetter", typeof(bool), attributeValue3);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "hasGetter", typeof(bool), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue4 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "hasSetter");
-				if (attributeValue4 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "hasSetter");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Boolean type.
 					bool hasSetterValueResolved;
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue4, out hasSetterValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out hasSetterValueResolved))
 					{
 						instanceOfPropertyBase.HasSetter = hasSetterValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "hasSetter", typeof(bool), attributeValue4);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "hasSetter", typeof(bool), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue5 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "isNavigable");
-				if (attributeValue5 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "isNavigable");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Boolean type.
 					bool isNavigableValueResolved;
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue5, out isNavigableValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out isNavigableValueResolved))
 					{
 						// IsNavigable is set through its DomainPropertyInfo, not a property
 						// setter, unlike the other properties read here.
@@ -268,83 +268,83 @@ namespace Telerik.Data.Dsl
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "isNavigable", typeof(bool), attributeValue5);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "isNavigable", typeof(bool), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue6 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "identity");
-				if (attributeValue6 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "identity");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having Boolean type.
 					bool identityValueResolved;
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue6, out identityValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out identityValueResolved))
 					{
 						instanceOfPropertyBase.Identity = identityValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "identity", typeof(bool), attributeValue6);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "identity", typeof(bool), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue7 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "fieldName");
-				if (attributeValue7 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "fieldName");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having String type.
 					string fieldNameValueResolved;
 					// For strings TryGetValue is still used so that every attribute goes through
 					// one path; an empty attribute value is still assigned.
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue7, out fieldNameValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out fieldNameValueResolved))
 					{
 						instanceOfPropertyBase.FieldName = fieldNameValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "fieldName", typeof(string), attributeValue7);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "fieldName", typeof(string), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue8 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "defaultValue");
-				if (attributeValue8 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "defaultValue");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having String type.
 					string defaultValueValueResolved;
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue8, out defaultValueValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out defaultValueValueResolved))
 					{
 						instanceOfPropertyBase.DefaultValue = defaultValueValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "defaultValue", typeof(string), attributeValue8);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "defaultValue", typeof(string), attributeValue);
 					}
 				}
 			}
 			if (!serializationContext.Result.Failed)
 			{
-				string attributeValue9 = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "attributes");
-				if (attributeValue9 != null)
+				string attributeValue = EntityDiagramsSerializationHelper.Instance.ReadAttribute(serializationContext, element, reader, "attributes");
+				if (attributeValue != null)
 				{
 					
 					// Deserializing property having String type.
 					string attributesValueResolved;
 					// The "attributes" XML attribute is plain text on the element and has no link
 					// to the domainCustomAttributes child elements read in ReadElements.
-					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue9, out attributesValueResolved))
+					if (SerializationUtilities.TryGetValue(serializationContext, attributeValue, out attributesValueResolved))
 					{
 						instanceOfPropertyBase.Attributes = attributesValueResolved;
 					}
 					else
 					{
-						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "attributes", typeof(string), attributeValue9);
+						EntityDiagramsSerializationBehaviorSerializationMessages.IgnoredPropertyValue(serializationContext, reader, "attributes", typeof(string), attributeValue);
 					}
 				}
 			}
