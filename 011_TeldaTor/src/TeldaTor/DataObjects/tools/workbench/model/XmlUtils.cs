@@ -31,11 +31,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             // still counts as empty.
             return e.getAttributes().Count == 0 && e.getChildren().Count == 0;
         }
-        public static bool isEmpty(System.String value_Renamed)
+        public static bool isEmpty(System.String value)
         {
             // Null, "" and whitespace-only strings such as "  " all count as empty, and the
             // setters treat them as a request to remove.
-            return value_Renamed == null || value_Renamed.Trim().Length == 0;
+            return value == null || value.Trim().Length == 0;
         }
         /// <summary>
         /// Walks up virtual parents until it reaches an element attached to a document; if none is
@@ -58,17 +58,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
         }
 
-        public static MdElement findExtension(Element base_Renamed, int key)
+        public static MdElement findExtension(Element element, int key)
         {
-            return findExtension(base_Renamed, TeldaTor.metadata.parser.DataObjectsExtension.toKeyString(key));
+            return findExtension(element, TeldaTor.metadata.parser.DataObjectsExtension.toKeyString(key));
         }
 
-        public static MdElement findExtension(Element base_Renamed, System.String key)
+        public static MdElement findExtension(Element element, System.String key)
         {
             // Only extensions whose vendor name passes isOurVendorName are matched; an entry with
             // the right key but another vendor, or no vendor, is skipped. The first match in
             // document order wins.
-            IList extensions = base_Renamed.getChildren(TeldaTor.metadata.MDStatics.DOM_EXTENSION);
+            IList extensions = element.getChildren(TeldaTor.metadata.MDStatics.DOM_EXTENSION);
             IEnumerator it = extensions.GetEnumerator();
             while (it.MoveNext())
             {
@@ -86,24 +86,24 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             return null;
         }
 
-        public static MdElement findOrCreateExtension(MdElement base_Renamed, int key)
+        public static MdElement findOrCreateExtension(MdElement element, int key)
         {
             // A newly created extension is returned detached; the caller has to add it to the base
             // element before it shows up in the XML.
-            MdElement ext = findExtension(base_Renamed, key);
+            MdElement ext = findExtension(element, key);
             if (ext == null)
             {
-                ext = createExtension(key, base_Renamed);
+                ext = createExtension(key, element);
             }
             return ext;
         }
 
-        public static MdElement findOrCreateExtension(MdElement base_Renamed, System.String key)
+        public static MdElement findOrCreateExtension(MdElement element, System.String key)
         {
-            MdElement ext = findExtension(base_Renamed, key);
+            MdElement ext = findExtension(element, key);
             if (ext == null)
             {
-                ext = createExtension(key, base_Renamed);
+                ext = createExtension(key, element);
             }
             return ext;
         }
@@ -112,10 +112,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// Returns every matching extension in document order, and an empty list when none match,
         /// never null.
         /// </summary>
-        public static IList findExtensions(Element base_Renamed, int key)
+        public static IList findExtensions(Element element, int key)
         {
             System.String keyString = TeldaTor.metadata.parser.DataObjectsExtension.toKeyString(key);
-            IList extensions = base_Renamed.getChildren(TeldaTor.metadata.MDStatics.DOM_EXTENSION);
+            IList extensions = element.getChildren(TeldaTor.metadata.MDStatics.DOM_EXTENSION);
             IList results = new System.Collections.ArrayList();
             IEnumerator it = extensions.GetEnumerator();
             while (it.MoveNext())
@@ -149,32 +149,32 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             return ext;
         }
 
-        public static MdElement createExtension(int key, System.String value_Renamed, MdElement virtualParent)
+        public static MdElement createExtension(int key, System.String value, MdElement virtualParent)
         {
-            return createExtension(key, value_Renamed, virtualParent, false);
+            return createExtension(key, value, virtualParent, false);
         }
         /// <summary>
         /// emptyIfExtValue is stored on the element only; this class never reads it.
         /// </summary>
-        public static MdElement createExtension(int key, System.String value_Renamed, MdElement virtualParent, bool emptyIfExtValue)
+        public static MdElement createExtension(int key, System.String value, MdElement virtualParent, bool emptyIfExtValue)
         {
             MdElement ext = createExtension(key, virtualParent);
             ext.setEmptyIfExtValue(emptyIfExtValue);
-            ext.setAttribute(TeldaTor.metadata.MDStatics.DOM_VALUE, value_Renamed);
+            ext.setAttribute(TeldaTor.metadata.MDStatics.DOM_VALUE, value);
             return ext;
         }
 
-        public static System.String getExtension(Element base_Renamed, int key)
+        public static System.String getExtension(Element element, int key)
         {
-            Element temp = findExtension(base_Renamed, key);
+            Element temp = findExtension(element, key);
             if (temp == null)
                 return null;
             return temp.getAttributeValue(TeldaTor.metadata.MDStatics.DOM_VALUE);
         }
 
-        public static System.String getExtension(Element base_Renamed, int key, int key2)
+        public static System.String getExtension(Element element, int key, int key2)
         {
-            Element temp = findExtension(base_Renamed, key);
+            Element temp = findExtension(element, key);
             if (temp == null)
                 return null;
             temp = findExtension(temp, key2);
@@ -187,13 +187,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// An empty value removes the extension and a non-empty value creates or updates it. When
         /// nothing exists to remove, it returns early and the document is not marked dirty.
         /// </summary>
-        public static void setExtension(MdElement base_Renamed, int key, System.String value_Renamed)
+        public static void setExtension(MdElement element, int key, System.String value)
         {
-            Element ext = findExtension(base_Renamed, key);
-            if (isEmpty(value_Renamed))
+            Element ext = findExtension(element, key);
+            if (isEmpty(value))
             {
                 if (ext != null)
-                    base_Renamed.removeContent(ext);
+                    element.removeContent(ext);
                 else
                     return;
             }
@@ -201,13 +201,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             {
                 if (ext == null)
                 {
-                    ext = createExtension(key, base_Renamed);
-                    base_Renamed.addContent(ext);
+                    ext = createExtension(key, element);
+                    element.addContent(ext);
                 }
 
-                ext.setAttribute(TeldaTor.metadata.MDStatics.DOM_VALUE, value_Renamed);
+                ext.setAttribute(TeldaTor.metadata.MDStatics.DOM_VALUE, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
         public static System.String toString(Element e)
@@ -222,18 +222,18 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// Two-level form: the key2 value lives in an extension nested inside the key extension. On
         /// delete, the outer extension is removed too once isEmpty reports it holds nothing more.
         /// </summary>
-        public static void setExtension(MdElement base_Renamed, int key, int key2, System.String value_Renamed)
+        public static void setExtension(MdElement element, int key, int key2, System.String value)
         {
-            MdElement ext = findExtension(base_Renamed, key);
-            if (isEmpty(value_Renamed))
+            MdElement ext = findExtension(element, key);
+            if (isEmpty(value))
             {
                 // delete the value only.
                 if (ext != null)
                 {
-                    setExtension(ext, key2, value_Renamed);
+                    setExtension(ext, key2, value);
                     if (isEmpty(ext))
                     {
-                        base_Renamed.removeContent(ext);
+                        element.removeContent(ext);
                     }
                 }
             }
@@ -241,32 +241,32 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             {
                 if (ext == null)
                 {
-                    ext = createExtension(key, base_Renamed);
-                    base_Renamed.addContent(ext);
+                    ext = createExtension(key, element);
+                    element.addContent(ext);
                 }
 
-                setExtension(ext, key2, value_Renamed);
+                setExtension(ext, key2, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static void setAttribute(MdElement base_Renamed, System.String name, System.String value_Renamed)
+        public static void setAttribute(MdElement element, System.String name, System.String value)
         {
-            if (isEmpty(value_Renamed))
+            if (isEmpty(value))
             {
                 // delete the value
-                base_Renamed.removeAttribute(name);
+                element.removeAttribute(name);
             }
             else
             {
-                base_Renamed.setAttribute(name, value_Renamed);
+                element.setAttribute(name, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static void removeExtensions(MdElement base_Renamed, int key)
+        public static void removeExtensions(MdElement element, int key)
         {
-            IList extensions = findExtensions(base_Renamed, key);
+            IList extensions = findExtensions(element, key);
             if (extensions == null || extensions.Count == 0)
                 return;
 
@@ -274,9 +274,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             // so the order does not strictly matter.
             for (int i = extensions.Count - 1; i >= 0; i--)
             {
-                base_Renamed.removeContent((Element)extensions[i]);
+                element.removeContent((Element)extensions[i]);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
         /// <summary>
@@ -297,9 +297,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             makeDirty(root);
         }
 
-        public static System.String getAttribute(Element base_Renamed, System.String nested, System.String name)
+        public static System.String getAttribute(Element element, System.String nested, System.String name)
         {
-            Element descendent = base_Renamed.getChild(nested);
+            Element descendent = element.getChild(nested);
             if (descendent == null)
             {
                 return null;
@@ -311,13 +311,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// A missing nested element is created only for a non-empty value. After removing an
         /// attribute, the nested element is dropped when it has no attributes and no children left.
         /// </summary>
-        public static void setAttribute(MdElement base_Renamed,
+        public static void setAttribute(MdElement element,
                                         System.String nested,
                                         System.String name,
-                                        System.String value_Renamed)
+                                        System.String value)
         {
-            bool emptyValue = isEmpty(value_Renamed);
-            Element descendent = base_Renamed.getChild(nested);
+            bool emptyValue = isEmpty(value);
+            Element descendent = element.getChild(nested);
             if (descendent == null)
             {
                 if (emptyValue)
@@ -325,7 +325,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     return;
                 }
                 descendent = new MdElement(nested);
-                base_Renamed.addContent(descendent);
+                element.addContent(descendent);
             }
             if (emptyValue)
             {
@@ -333,22 +333,22 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 descendent.removeAttribute(name);
                 if (isEmpty(descendent))
                 {
-                    base_Renamed.removeContent(descendent);
+                    element.removeContent(descendent);
                 }
             }
             else
             {
-                descendent.setAttribute(name, value_Renamed);
+                descendent.setAttribute(name, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static void setText(MdElement base_Renamed,
+        public static void setText(MdElement element,
                                    System.String nested,
-                                   System.String value_Renamed)
+                                   System.String value)
         {
-            bool emptyValue = isEmpty(value_Renamed);
-            Element descendent = base_Renamed.getChild(nested);
+            bool emptyValue = isEmpty(value);
+            Element descendent = element.getChild(nested);
             if (descendent == null)
             {
                 if (emptyValue)
@@ -356,7 +356,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                     return;
                 }
                 descendent = new MdElement(nested);
-                base_Renamed.addContent(descendent);
+                element.addContent(descendent);
             }
             if (emptyValue)
             {
@@ -364,22 +364,22 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 descendent.setText(null);
                 if (isEmpty(descendent))
                 {
-                    base_Renamed.removeContent(descendent);
+                    element.removeContent(descendent);
                 }
             }
             else
             {
                 // setContent replaces everything in the nested element with a single CDATA
                 // section, so any earlier text or child elements are lost.
-                descendent.setContent(new Telerik.OpenAccess.Sdk.Dom.CDATA(value_Renamed));
+                descendent.setContent(new Telerik.OpenAccess.Sdk.Dom.CDATA(value));
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static System.String getText(MdElement base_Renamed,
+        public static System.String getText(MdElement element,
                                             System.String nested)
         {
-            Element descendent = base_Renamed.getChild(nested);
+            Element descendent = element.getChild(nested);
             if (descendent != null)
             {
                 return descendent.getText();
@@ -391,24 +391,24 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// At most one comment remains afterwards: existing comments are always removed first, then
         /// the new one is added. An empty value only removes.
         /// </summary>
-        public static void setComment(MdElement base_Renamed,
+        public static void setComment(MdElement element,
                                       System.String comment)
         {
             bool emptyValue = isEmpty(comment);
             if (emptyValue)
             {
-                removeComments(base_Renamed);
-                makeDirty(base_Renamed);
+                removeComments(element);
+                makeDirty(element);
                 return;
             }
-            removeComments(base_Renamed);
-            ((Element)base_Renamed).addContent(new Comment(comment));
-            makeDirty(base_Renamed);
+            removeComments(element);
+            ((Element)element).addContent(new Comment(comment));
+            makeDirty(element);
         }
 
-        public static void removeComments(MdElement base_Renamed)
+        public static void removeComments(MdElement element)
         {
-            ((Element)base_Renamed).removeContent(new AnonymousClassFilter());
+            ((Element)element).removeContent(new AnonymousClassFilter());
         }
 
         private class AnonymousClassFilter : Telerik.OpenAccess.Sdk.Dom.filter.Filter
@@ -423,13 +423,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             }
         }
 
-        public static System.String getComment(MdElement base_Renamed)
+        public static System.String getComment(MdElement element)
         {
-            if (base_Renamed != null)
+            if (element != null)
             {
                 // Several comments are joined with "\n"; a whitespace-only result is returned as
                 // null.
-                IList comments = base_Renamed.getContent(new AnonymousClassFilter1());
+                IList comments = element.getContent(new AnonymousClassFilter1());
                 System.Text.StringBuilder sb = new System.Text.StringBuilder();
                 IEnumerator it = comments.GetEnumerator();
                 bool first = true;
@@ -464,9 +464,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 return false;
             }
         }
-        public static System.String getExtension(Element base_Renamed, System.String nested, int key)
+        public static System.String getExtension(Element element, System.String nested, int key)
         {
-            Element descendent = base_Renamed.getChild(nested);
+            Element descendent = element.getChild(nested);
             if (descendent == null)
             {
                 return null;
@@ -474,20 +474,20 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             return getExtension(descendent, key);
         }
 
-        public static void setExtension(MdElement base_Renamed, System.String nested, int key, System.String value_Renamed)
+        public static void setExtension(MdElement element, System.String nested, int key, System.String value)
         {
             // The cast assumes the nested child is an MdElement. Deleting the value also removes
             // the nested element once it has nothing left in it.
-            MdElement descendent = (MdElement)base_Renamed.getChild(nested);
-            if (isEmpty(value_Renamed))
+            MdElement descendent = (MdElement)element.getChild(nested);
+            if (isEmpty(value))
             {
                 // delete the value only.
                 if (descendent != null)
                 {
-                    setExtension(descendent, key, value_Renamed);
+                    setExtension(descendent, key, value);
                     if (isEmpty(descendent))
                     {
-                        base_Renamed.removeContent(descendent);
+                        element.removeContent(descendent);
                     }
                 }
             }
@@ -496,17 +496,17 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 if (descendent == null)
                 {
                     descendent = new MdElement(nested);
-                    base_Renamed.addContent(descendent);
+                    element.addContent(descendent);
                 }
 
-                setExtension(descendent, key, value_Renamed);
+                setExtension(descendent, key, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static System.String getExtension(Element base_Renamed, System.String nested, int key, int key2)
+        public static System.String getExtension(Element element, System.String nested, int key, int key2)
         {
-            Element descendent = base_Renamed.getChild(nested);
+            Element descendent = element.getChild(nested);
             if (descendent == null)
             {
                 return null;
@@ -518,9 +518,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// Here nested is an extension key rather than an element name, giving three levels of
         /// extensions.
         /// </summary>
-        public static System.String getExtension(Element base_Renamed, int nested, int key, int key2)
+        public static System.String getExtension(Element element, int nested, int key, int key2)
         {
-            Element ext = findExtension(base_Renamed, nested);
+            Element ext = findExtension(element, nested);
             if (ext == null)
             {
                 return null;
@@ -528,18 +528,18 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             return getExtension(ext, key, key2);
         }
 
-        public static void setExtension(MdElement base_Renamed, System.String nested, int key, int key2, System.String value_Renamed)
+        public static void setExtension(MdElement element, System.String nested, int key, int key2, System.String value)
         {
-            MdElement descendent = (MdElement)base_Renamed.getChild(nested);
-            if (isEmpty(value_Renamed))
+            MdElement descendent = (MdElement)element.getChild(nested);
+            if (isEmpty(value))
             {
                 // delete the value only.
                 if (descendent != null)
                 {
-                    setExtension(descendent, key, key2, value_Renamed);
+                    setExtension(descendent, key, key2, value);
                     if (isEmpty(descendent))
                     {
-                        base_Renamed.removeContent(descendent);
+                        element.removeContent(descendent);
                     }
                 }
             }
@@ -548,26 +548,26 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 if (descendent == null)
                 {
                     descendent = new MdElement(nested);
-                    base_Renamed.addContent(descendent);
+                    element.addContent(descendent);
                 }
 
-                setExtension(descendent, key, key2, value_Renamed);
+                setExtension(descendent, key, key2, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
-        public static void setExtension(MdElement base_Renamed, int key, int key2, int key3, System.String value_Renamed)
+        public static void setExtension(MdElement element, int key, int key2, int key3, System.String value)
         {
-            MdElement ext = findExtension(base_Renamed, key);
-            if (isEmpty(value_Renamed))
+            MdElement ext = findExtension(element, key);
+            if (isEmpty(value))
             {
                 // delete the value only.
                 if (ext != null)
                 {
-                    setExtension(ext, key2, key3, value_Renamed);
+                    setExtension(ext, key2, key3, value);
                     if (isEmpty(ext))
                     {
-                        base_Renamed.removeContent(ext);
+                        element.removeContent(ext);
                     }
                 }
             }
@@ -575,13 +575,13 @@ namespace TeldaTor.DataObjects.tools.workbench.model
             {
                 if (ext == null)
                 {
-                    ext = createExtension(key, base_Renamed);
-                    base_Renamed.addContent(ext);
+                    ext = createExtension(key, element);
+                    element.addContent(ext);
                 }
 
-                setExtension(ext, key2, key3, value_Renamed);
+                setExtension(ext, key2, key3, value);
             }
-            makeDirty(base_Renamed);
+            makeDirty(element);
         }
 
         public static MdColumn findCol(MdElement container, System.String selectedDB)
