@@ -137,21 +137,21 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			/// <summary> Adds a property</summary>
 			/// <param name="property">Property key
 			/// </param>
-			/// <param name="value_Renamed">Property value which may be null.
+			/// <param name="value">Property value which may be null.
 			/// </param>
 			/// <param name="defaultValue">Property default value which value is saved if the property's value
 			/// is null. Null is treated like an empty string.
 			/// </param>
 			
-			public virtual void  add(System.String property, System.String value_Renamed, System.String defaultValue)
+			public virtual void  add(System.String property, System.String value, System.String defaultValue)
 			{
-				if (value_Renamed == null)
+				if (value == null)
 				{
-					value_Renamed = defaultValue;
+					value = defaultValue;
 				}
 				if (mode != PROP_FILL_MODE_VERBOSE)
 				{
-					if (defaultValue != null && defaultValue.Equals(value_Renamed))
+					if (defaultValue != null && defaultValue.Equals(value))
 					{
 						if (mode == PROP_FILL_MODE_MIN)
 						{
@@ -167,7 +167,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 						}
 					}
 				}
-				add(property, value_Renamed);
+				add(property, value);
 			}
 
             /// <summary> Removes a property from the saver object.</summary>
@@ -267,11 +267,11 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			/// </summary>
 			/// <seealso cref="#add(String,String,String)">
 			/// </seealso>
-			public virtual void  add(System.String property, System.String value_Renamed, int defaultValue)
+			public virtual void  add(System.String property, System.String value, int defaultValue)
 			{
 				// A default of 10 is compared as the string "10".
 				System.String defaultValueStr = System.Convert.ToString(defaultValue);
-				add(property, value_Renamed, defaultValueStr);
+				add(property, value, defaultValueStr);
 			}
 			
 			/// <summary> Adds and saves a property ignoring the property value if it is equal to the default
@@ -279,25 +279,25 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			/// </summary>
 			/// <seealso cref="#add(String,String,String)">
 			/// </seealso>
-			public virtual void  add(System.String property, System.String value_Renamed, bool defaultValue)
+			public virtual void  add(System.String property, System.String value, bool defaultValue)
 			{
 				System.String defaultValueStr = defaultValue?"true":"false";
-				add(property, value_Renamed, defaultValueStr);
+				add(property, value, defaultValueStr);
 			}
 			
 			/// <summary> Adds a property</summary>
 			/// <param name="property">Property key
 			/// </param>
-			/// <param name="value_Renamed">Property value which may be null. May be ignored if
+			/// <param name="value">Property value which may be null. May be ignored if
 			/// <code>mode</code> is not <code>PROP_FILL_MODE_KEEP</code>.
 			/// </param>
-			public virtual void  add(System.String property, System.String value_Renamed)
+			public virtual void  add(System.String property, System.String value)
 			{
 				// For a null value, MIN deletes the key and its lines. KEEP ignores it unless the
 				// key exists, in which case it stores "". VERBOSE stores "".
 				if (mode != PROP_FILL_MODE_VERBOSE)
 				{
-					if (value_Renamed == null)
+					if (value == null)
 					{
 						if (mode == PROP_FILL_MODE_MIN)
 						{
@@ -314,21 +314,21 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 						}
 					}
 				}
-				setProperty(property, filter(value_Renamed));
+				setProperty(property, filter(value));
 			}
 			
 			/// <summary> Adds a property</summary>
 			/// <param name="property">Property key
 			/// </param>
-			/// <param name="value_Renamed">Property value.
+			/// <param name="value">Property value.
 			/// </param>
 			/// <param name="defaultValue">Default value.
 			/// </param>
-			public virtual void  add(System.String property, bool value_Renamed, bool defaultValue)
+			public virtual void  add(System.String property, bool value, bool defaultValue)
 			{
 				// The default check is made here. The string overload then always stores, since
 				// the string passed on is never null.
-				if (value_Renamed == defaultValue)
+				if (value == defaultValue)
 				{
 					if (mode == PROP_FILL_MODE_MIN)
 					{
@@ -344,14 +344,14 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 						}
 					}
 				}
-				add(property, value_Renamed?"true":"false");
+				add(property, value?"true":"false");
 			}
 			
 			/// <summary> @see #add(String,String)</summary>
-			public virtual void  add(System.String property, int value_Renamed)
+			public virtual void  add(System.String property, int value)
 			{
 				// There is no default, so the value is always stored.
-				add(property, System.Convert.ToString(value_Renamed));
+				add(property, System.Convert.ToString(value));
 			}
 			
 			
@@ -717,7 +717,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 return (char)hexDigit[(nibble & 0xF)];
             }
 
-            public virtual void setProperty(System.String key, System.String value_Renamed)
+            public virtual void setProperty(System.String key, System.String value)
             {
                 // A null key is ignored and a null value is stored as "". A new key appends a
                 // keyed line at the end. A known key keeps its line, so its position in the file
@@ -726,9 +726,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 {
                     if (key != null)
                     {
-                        if (value_Renamed == null)
+                        if (value == null)
                         {
-                            value_Renamed = "";
+                            value = "";
                         }
 
                         if (!values.ContainsKey(key))
@@ -738,12 +738,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                             newLine.key = key;
                         }
 
-                        values[key] = value_Renamed;
+                        values[key] = value;
                     }
                 }
             }
 
-            public virtual void store(System.IO.Stream out_Renamed)
+            public virtual void store(System.IO.Stream stream)
             {
                 // Writes the lines in order. A line rejected by MdUtils.isStringNotEmpty only sets
                 // a flag, and one blank line is written before the next real line. Runs of blank
@@ -754,7 +754,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
                 {
                     lock (this)
                     {
-                        writer = new System.IO.StreamWriter(new System.IO.StreamWriter(out_Renamed, System.Text.Encoding.GetEncoding(Encoding)).BaseStream, new System.IO.StreamWriter(out_Renamed, System.Text.Encoding.GetEncoding(Encoding)).Encoding);
+                        writer = new System.IO.StreamWriter(new System.IO.StreamWriter(stream, System.Text.Encoding.GetEncoding(Encoding)).BaseStream, new System.IO.StreamWriter(stream, System.Text.Encoding.GetEncoding(Encoding)).Encoding);
                         try
                         {
                             bool lastLineWasEmpty = false;
