@@ -153,23 +153,23 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		}
 		
 		/// <summary>
-		/// Writes the diagram under keys prefixed with base. For example, with base "d" the keys
+		/// Writes the diagram under keys that start with prefix. For example, with prefix "d" the keys
 		/// are d.name, d.legend, d.general, d.class, d.field, d.class.count, d.class0, d.class1 and
 		/// so on.
 		/// </summary>
-		public virtual void save(PropertySaver p, System.String base_Renamed)
+		public virtual void save(PropertySaver p, System.String prefix)
 		{
 			// Pending load lines must be resolved first. Otherwise infoMap would still be empty
 			// after a load, and saving would write zero classes.
 			finishLoad();
 			
-			p.add(base_Renamed + ".name", settings.getName());
+			p.add(prefix + ".name", settings.getName());
 			StringList l = new StringList();
 			l.append(legendX);
 			l.append(legendY);
-			p.add(base_Renamed + ".legend", l.ToString());
+			p.add(prefix + ".legend", l.ToString());
 			
-			settings.save(p, base_Renamed);
+			settings.save(p, prefix);
 			
 			
 			// Items are sorted by their own CompareTo, which uses the ordinal name. They are not
@@ -181,7 +181,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			infos.Sort();
 			int classCount = infos.Count;
-			p.add(base_Renamed + ".class.count", classCount);
+			p.add(prefix + ".class.count", classCount);
 			for (int b = 0; b < classCount; b++)
 			{
 				ClassInfo ci = (ClassInfo) infos[b];
@@ -190,7 +190,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				ci.save(l);
 				// Each entry holds the qualified name followed by x and y, for example
 				// "a.B,10,20". The list separator comes from StringList.
-				p.add(base_Renamed + ".class" + b, l.ToString());
+				p.add(prefix + ".class" + b, l.ToString());
 			}
 		}
 		
@@ -198,19 +198,19 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// Reads only the name, legend and settings right away. Class entries are kept as raw lines
 		/// until finishLoad resolves them against the project.
 		/// </summary>
-		public virtual void load(System.Collections.IDictionary p, System.String base_Renamed)
+		public virtual void load(System.Collections.IDictionary p, System.String prefix)
 		{
-			settings.setName(getProperty(p, base_Renamed + ".name"));
-			System.String pp = getProperty(p, base_Renamed + ".legend");
+			settings.setName(getProperty(p, prefix + ".name"));
+			System.String pp = getProperty(p, prefix + ".legend");
 			// A missing legend entry puts the legend at 0,0.
 			StringListParser lp = new StringListParser(pp == null?"0,0":pp);
 			legendX = lp.nextInt();
 			legendY = lp.nextInt();
 			
-			settings.load(p, base_Renamed);
+			settings.load(p, prefix);
 			
 			infoMap.Clear();
-			System.String classKey = base_Renamed + ".class";
+			System.String classKey = prefix + ".class";
 			// If the count is missing or not an integer, indices 0 to 49 are probed. Missing
 			// entries are skipped without leaving a gap.
 			int classCount = getInt(p, classKey + ".count", 50);
@@ -913,22 +913,22 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			
 			/// <summary>
-			/// Keys are base + "." + general, class or field.
+			/// Keys are prefix + "." + general, class or field.
 			/// </summary>
-			public virtual void  save(PropertySaver p, System.String base_Renamed)
+			public virtual void  save(PropertySaver p, System.String prefix)
 			{
-				base_Renamed += ".";
-				p.add(base_Renamed + KEY_GENERAL, encodeGeneral());
-				p.add(base_Renamed + KEY_CLASS, encodeClass());
-				p.add(base_Renamed + KEY_FIELD, encodeField());
+				prefix += ".";
+				p.add(prefix + KEY_GENERAL, encodeGeneral());
+				p.add(prefix + KEY_CLASS, encodeClass());
+				p.add(prefix + KEY_FIELD, encodeField());
 			}
 
-			public virtual void  load(System.Collections.IDictionary p, System.String base_Renamed)
+			public virtual void  load(System.Collections.IDictionary p, System.String prefix)
 			{
-				base_Renamed += ".";
-				decodeGeneral(getProperty(p, base_Renamed + KEY_GENERAL));
-				decodeClass(getProperty(p, base_Renamed + KEY_CLASS));
-				decodeField(getProperty(p, base_Renamed + KEY_FIELD));
+				prefix += ".";
+				decodeGeneral(getProperty(p, prefix + KEY_GENERAL));
+				decodeClass(getProperty(p, prefix + KEY_CLASS));
+				decodeField(getProperty(p, prefix + KEY_FIELD));
 			}
 			
 			/// <summary>

@@ -146,18 +146,18 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		
 		private const string LEGEND = ".legend";
 		
-		public virtual void  save(PropertySaver p, string base_Renamed)
+		public virtual void  save(PropertySaver p, string prefix)
 		{
 			// Pending loaded lines must be turned into ClassInfo entries first, or a save right
 			// after load would write an empty class list.
 			finishLoad();
-			p.add(base_Renamed + ".name", settings.getName());
+			p.add(prefix + ".name", settings.getName());
 			StringList l = new StringList();
 			l.append(legendX);
 			l.append(legendY);
-			p.add(base_Renamed + LEGEND, l.ToString());
+			p.add(prefix + LEGEND, l.ToString());
 			
-			settings.save(p, base_Renamed);
+			settings.save(p, prefix);
 			
 			// Only class entries are saved; table entries are left out.
 			System.Collections.ArrayList sorted = new System.Collections.ArrayList();
@@ -170,16 +170,16 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			sorted.Sort();
 			int n = sorted.Count;
 			
-			// Writes keys such as "base.class.count" and "base.class0", "base.class1"; each line
+			// Writes keys such as "prefix.class.count" and "prefix.class0", "prefix.class1"; each line
 			// is the qualified name followed by the x and y from Info.save.
-			p.add(base_Renamed + ".class.count", n);
+			p.add(prefix + ".class.count", n);
 			for (int i = 0; i < n; i++)
 			{
 				ClassInfo i2 = (ClassInfo) sorted[i];
 				l.reset();
 				l.append(i2.getMdClass().getQName());
 				i2.save(l);
-				p.add(base_Renamed + ".class" + i, l.ToString());
+				p.add(prefix + ".class" + i, l.ToString());
 			}
 		}
 
@@ -187,20 +187,20 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// Only stores the class lines; they are resolved into ClassInfo entries later by
 		/// finishLoad, which needs project.findClass.
 		/// </summary>
-		public virtual void  load(System.Collections.IDictionary p, string base_Renamed)
+		public virtual void  load(System.Collections.IDictionary p, string prefix)
 		{
-			settings.setName(getProperty(p,base_Renamed + ".name"));
-			string legend = getProperty(p, base_Renamed + LEGEND);
+			settings.setName(getProperty(p,prefix + ".name"));
+			string legend = getProperty(p, prefix + LEGEND);
 			// A missing legend key puts the legend at 0,0 instead of the field defaults 600,460.
 			StringListParser pp = new StringListParser(legend == null?"0,0":legend);
 			legendX = pp.nextInt();
 			legendY = pp.nextInt();
 			
-			settings.load(p, base_Renamed);
+			settings.load(p, prefix);
 			
 			infoMap.Clear();
 			
-			string nbase = base_Renamed + ".class";
+			string nbase = prefix + ".class";
 			int i;
 			// Without a count key up to 50 class lines are read; missing line keys are skipped,
 			// not treated as an end.
@@ -789,20 +789,20 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			private const string KEY_CLASS = "class";
 			private const string KEY_FIELD = "field";
 			
-			public virtual void  save(PropertySaver p, string base_Renamed)
+			public virtual void  save(PropertySaver p, string prefix)
 			{
-				base_Renamed += ".";
-				p.add(base_Renamed + KEY_GENERAL, encodeGeneral());
-				p.add(base_Renamed + KEY_CLASS, encodeClass());
-				p.add(base_Renamed + KEY_FIELD, encodeField());
+				prefix += ".";
+				p.add(prefix + KEY_GENERAL, encodeGeneral());
+				p.add(prefix + KEY_CLASS, encodeClass());
+				p.add(prefix + KEY_FIELD, encodeField());
 			}
 
-			public virtual void  load(System.Collections.IDictionary p, string base_Renamed)
+			public virtual void  load(System.Collections.IDictionary p, string prefix)
 			{
-				base_Renamed += ".";
-				decodeGeneral(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, base_Renamed + KEY_GENERAL));
-				decodeClass(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, base_Renamed + KEY_CLASS));
-				decodeField(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, base_Renamed + KEY_FIELD));
+				prefix += ".";
+				decodeGeneral(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, prefix + KEY_GENERAL));
+				decodeClass(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, prefix + KEY_CLASS));
+				decodeField(global::TeldaTor.DataObjects.tools.workbench.model.ClassDiagram.getProperty(p, prefix + KEY_FIELD));
 			}
 			
 			public virtual string getName()
