@@ -285,44 +285,44 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		/// Creates an attribute with the given name, value and namespace.
 		/// </summary>
 		/// <param name="name">is the name of the attribute.</param>
-		/// <param name="value_Renamed">The value of the attribute.</param>
-		/// <param name="namespace_Renamed">The namespace of the attribute.</param>
+		/// <param name="value">The value of the attribute.</param>
+		/// <param name="ns">The namespace of the attribute.</param>
 		/// <throws>  IllegalNameException when the given name is illegal </throws>
 		/// <throws>  IllegalDataException when the given value is illegal </throws>
-		public Attribute(string name, string value_Renamed, Namespace namespace_Renamed)
+		public Attribute(string name, string value, Namespace ns)
 		{
 			// The name is set first because setValue puts it in its error message. A failing check
 			// throws before the instance is returned.
 			setName(name);
-			setValue(value_Renamed);
-			setNamespace(namespace_Renamed);
+			setValue(value);
+			setNamespace(ns);
 		}
 
 		/// <summary>
 		/// Creates an attribute with the given name, value, type and namespace.
 		/// </summary>
 		/// <param name="name">is the name of the attribute.</param>
-		/// <param name="value_Renamed">The value of the attribute.</param>
+		/// <param name="value">The value of the attribute.</param>
 		/// <param name="type">The type of attribute.</param>
-		/// <param name="namespace_Renamed">The namespace of the attribute.</param>
+		/// <param name="ns">The namespace of the attribute.</param>
 		/// <throws>  IllegalNameException when the given name is illegal </throws>
 		/// <throws>  IllegalDataException when the given value or type is illegal </throws>
-		public Attribute(string name, string value_Renamed, int type, Namespace namespace_Renamed)
+		public Attribute(string name, string value, int type, Namespace ns)
 		{
 			setName(name);
-			setValue(value_Renamed);
+			setValue(value);
 			// The type is checked before the namespace. setAttributeType accepts only 0 to
 			// ENUMERATED_TYPE.
 			setAttributeType(type);
-			setNamespace(namespace_Renamed);
+			setNamespace(ns);
 		}
 
 		/// <summary>
 		/// Creates an attribute of undeclared type without a namespace.
 		/// </summary>
 		/// <param name="name">is the name of the attribute.</param>
-		/// <param name="value_Renamed">The value of the attribute.</param>
-		public Attribute(string name, string value_Renamed) : this(name, value_Renamed, UNDECLARED_TYPE, Namespace.NO_NAMESPACE)
+		/// <param name="value">The value of the attribute.</param>
+		public Attribute(string name, string value) : this(name, value, UNDECLARED_TYPE, Namespace.NO_NAMESPACE)
 		{
 		}
 
@@ -330,9 +330,9 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		/// Creates an attribute of the given type without a namespace.
 		/// </summary>
 		/// <param name="name">is the name of the attribute.</param>
-		/// <param name="value_Renamed">The value of the attribute.</param>
+		/// <param name="value">The value of the attribute.</param>
 		/// <param name="type">The type of attribute.</param>
-		public Attribute(string name, string value_Renamed, int type) : this(name, value_Renamed, type, Namespace.NO_NAMESPACE)
+		public Attribute(string name, string value, int type) : this(name, value, type, Namespace.NO_NAMESPACE)
 		{
 		}
 
@@ -473,7 +473,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		/// This sets the namespace of this attribute.
 		/// 
 		/// </summary>
-		/// <param name="namespace">namespace of this attribute, or <code>null</code>
+		/// <param name="ns">namespace of this attribute, or <code>null</code>
 		/// </param>
 		/// <returns>  the Attribute on which the method was called (e.g. "this")
 		/// </returns>
@@ -481,25 +481,25 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		/// <summary> <p>
 		/// This method sets the namespace of an Attribute.
 		/// </summary>
-		/// <param name="namespace">The Namespace to place into this Attribut.
+		/// <param name="ns">The Namespace to place into this Attribut.
 		/// </param>
 		/// <returns>   This which the method was called.
 		///
 		/// </returns>
-		public virtual Attribute setNamespace(Namespace namespace_Renamed)
+		public virtual Attribute setNamespace(Namespace ns)
 		{
-			if (namespace_Renamed == null)
+			if (ns == null)
 			{
 				// Null means no namespace.
-				namespace_Renamed = Namespace.NO_NAMESPACE;
+				ns = Namespace.NO_NAMESPACE;
 			}
 			// Compared by reference against the single NO_NAMESPACE instance. In XML an unprefixed
 			// attribute is never in a namespace, so any other namespace must carry a prefix.
-			if ((object)namespace_Renamed != (object)Namespace.NO_NAMESPACE && namespace_Renamed.Prefix.Equals(""))
+			if ((object)ns != (object)Namespace.NO_NAMESPACE && ns.Prefix.Equals(""))
 			{
 				throw new IllegalNameException("", "attribute namespace", "An attribute namespace without a prefix can only be the NO_NAMESPACE namespace");
 			}
-			this.namespace_Renamed = namespace_Renamed;
+			this.namespace_Renamed = ns;
 			return this;
 		}
 
@@ -653,24 +653,24 @@ namespace Telerik.OpenAccess.Sdk.Dom
 
 		// Serialization methods
 
-		public virtual void GetObjectData(SerializationInfo out_Renamed, StreamingContext context)
+		public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
 			// Parent is not written, and the namespace is flattened to prefix and URI.
-			out_Renamed.AddValue("name", name);
-			out_Renamed.AddValue("value", value_Renamed);
-			out_Renamed.AddValue("type", type);
-			out_Renamed.AddValue("prefix", namespace_Renamed.Prefix);
-			out_Renamed.AddValue("uri", namespace_Renamed.URI);
+			info.AddValue("name", name);
+			info.AddValue("value", value_Renamed);
+			info.AddValue("type", type);
+			info.AddValue("prefix", namespace_Renamed.Prefix);
+			info.AddValue("uri", namespace_Renamed.URI);
 		}
 
-		protected Attribute(SerializationInfo in_Renamed, StreamingContext context)
+		protected Attribute(SerializationInfo info, StreamingContext context)
 		{
 			// Fields are assigned directly, so the stored name and value are not verified again.
 			// Namespace.getNamespace rebuilds the namespace from the stored prefix and URI.
-			name = in_Renamed.GetString("name");
-			value_Renamed = in_Renamed.GetString("value");
-			type = in_Renamed.GetInt32("type");
-			namespace_Renamed = Namespace.getNamespace(in_Renamed.GetString("prefix"), in_Renamed.GetString("uri"));
+			name = info.GetString("name");
+			value_Renamed = info.GetString("value");
+			type = info.GetInt32("type");
+			namespace_Renamed = Namespace.getNamespace(info.GetString("prefix"), info.GetString("uri"));
 		}
 	}
 }

@@ -27,10 +27,10 @@ namespace Telerik.OpenAccess.Sdk.Dom
 		{
 		}
 
-		public Element(string name, Namespace namespace_Renamed)
+		public Element(string name, Namespace ns)
 		{
 			setName(name);
-			this.namespace_Renamed = namespace_Renamed ?? Namespace.NO_NAMESPACE;
+			this.namespace_Renamed = ns ?? Namespace.NO_NAMESPACE;
 		}
 
 		public virtual string getName()
