@@ -70,16 +70,16 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns> 
-        public static string extractSingleIdField(string value_Renamed)
+        public static string extractSingleIdField(string value)
         {
             // Shorter input cannot contain the key, so it is rejected before the lowercase copy is
             // made.
-            if (value_Renamed == null || value_Renamed.Length < APP_ID_FIELD.Length)
+            if (value == null || value.Length < APP_ID_FIELD.Length)
                 return null;
             // Searching a lowercased copy makes the key match case-insensitive. ToLower keeps the
             // string length here, so indexes found in the copy are used on the original, and the
             // result keeps its original casing.
-            string ctemp = value_Renamed.ToLower();
+            string ctemp = value.ToLower();
             int index = ctemp.IndexOf(APP_ID_FIELD, StringComparison.Ordinal);
             if (index == -1)
                 return null;
@@ -96,7 +96,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
             int ind2 = ctemp.IndexOf('\"', index + 1);
             if (index == -1 || ind2 == -1)
                 return null;
-            string temp = value_Renamed.Substring(index + 1, ind2 - (index + 1)).Trim();
+            string temp = value.Substring(index + 1, ind2 - (index + 1)).Trim();
             // Now remove the namespace prefix (if any).
             //
             index = temp.LastIndexOf('.');
@@ -111,12 +111,12 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static string extractVersionField(string value_Renamed)
+        public static string extractVersionField(string value)
         {
-            if (value_Renamed == null || value_Renamed.Length < VERSION_FIELD.Length)
+            if (value == null || value.Length < VERSION_FIELD.Length)
                 return null;
 
-            string ctemp = value_Renamed.ToLower();
+            string ctemp = value.ToLower();
             int index = ctemp.IndexOf(VERSION_FIELD, StringComparison.Ordinal);
             if (index == -1)
                 return null;
@@ -130,7 +130,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
             if (index == -1 || ind2 == -1)
                 return null;
 
-            string temp = value_Renamed.Substring(index + 1, ind2 - (index + 1)).Trim();
+            string temp = value.Substring(index + 1, ind2 - (index + 1)).Trim();
 
             return temp;
         }
@@ -141,11 +141,11 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
         /// </summary>
         /// <param name="value"></param>
         /// <returns></returns>
-        public static string extractFetchGroup(string value_Renamed)
+        public static string extractFetchGroup(string value)
         {
-            if (value_Renamed == null)
+            if (value == null)
                 return null;
-            string ctemp = value_Renamed.ToLower();
+            string ctemp = value.ToLower();
 
             // Extract the string between quotations marks
             int index = ctemp.IndexOf('\"');
@@ -156,7 +156,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
             if (ind2 == -1)
                 return null;
 
-            string temp = value_Renamed.Substring(index + 1, ind2 - (index + 1)).Trim();
+            string temp = value.Substring(index + 1, ind2 - (index + 1)).Trim();
 
             return temp;
         }
@@ -166,16 +166,16 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
         /// works indirectly with attributes: extracts it from the query,
         /// since the query is set as the value of an attribute.
         /// </summary>
-        /// <param name="value"></param>
+        /// <param name="attributeValue"></param>
         /// <returns></returns>    
-        public static string extractPartialAppIdClassName(CMWClass cls, string value_Renamed)
+        public static string extractPartialAppIdClassName(CMWClass cls, string attributeValue)
         {
             // Returns null for text too short to hold the shortest key, "identity".
-            if (value_Renamed == null || value_Renamed.Length < APP_ID.Length)
+            if (attributeValue == null || attributeValue.Length < APP_ID.Length)
                 return null;
             // Lets try to extract an SingleId, if we can the loosen.
 
-            string idField = Utils.extractSingleIdField(value_Renamed);
+            string idField = Utils.extractSingleIdField(attributeValue);
             // A single identity field takes priority. If it is named but not declared on the
             // class, the result is null and the key search is skipped.
             if (idField != null)
@@ -193,7 +193,7 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
             string retVal = null;
 
             // Split into entries on the form expression:expression
-            string[] entries = value_Renamed.Split(',');
+            string[] entries = attributeValue.Split(',');
 
             // Languages other than C# also split on ':', as used for VB named attribute arguments
             // (Key:=Value). C# uses only '=' and spaces.
