@@ -72,9 +72,9 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration
 			return this.partial;
 		}
 		
-		public virtual void setPartial(bool value_Renamed)
+		public virtual void setPartial(bool value)
 		{
-			this.partial=value_Renamed;
+			this.partial=value;
         }
 	}
 }

@@ -233,12 +233,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         /// <summary>
         /// Returns null when nothing changed, and clears the dirty flag after output.
         /// </summary>
-        public virtual System.Xml.XmlElement save(System.Xml.XmlDocument xmlDoc, System.String namespace_Renamed)
+        public virtual System.Xml.XmlElement save(System.Xml.XmlDocument xmlDoc, System.String namespaceName)
         {
             if (!isDirty())
                 return null;
 
-            Telerik.OpenAccess.Sdk.Dom.output.DotNetDOMOutputter jdomOutputter = new Telerik.OpenAccess.Sdk.Dom.output.DotNetDOMOutputter(namespace_Renamed);
+            Telerik.OpenAccess.Sdk.Dom.output.DotNetDOMOutputter jdomOutputter = new Telerik.OpenAccess.Sdk.Dom.output.DotNetDOMOutputter(namespaceName);
             System.Xml.XmlElement retRoot = jdomOutputter.output(doc, xmlDoc);
             setDirty(false);
             return retRoot;

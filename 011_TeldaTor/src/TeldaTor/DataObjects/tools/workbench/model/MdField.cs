@@ -2795,9 +2795,9 @@ namespace TeldaTor.DataObjects.tools.workbench.model {
 		/// Setting a name marks that embedded field and clears the flag on all others. A name that
 		/// matches nothing clears every flag.
 		/// </summary>
-		public virtual void  setNullIndicatorField(MdValue value_Renamed)
+		public virtual void  setNullIndicatorField(MdValue value)
 		{
-            String fName = value_Renamed.getText();
+            String fName = value.getText();
 			if (embeddedFields != null)
 			{
 				System.Collections.IEnumerator it = embeddedFields.GetEnumerator();

@@ -70,15 +70,15 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// Also registers the link on the destination table's target list, but only when that table
 		/// is an MdTable; other graph tables never see incoming links.
 		/// </summary>
-		public virtual void  addRef(GraphColumnRef ref_Renamed)
+		public virtual void  addRef(GraphColumnRef columnRef)
 		{
-			if (ref_Renamed != null)
+			if (columnRef != null)
 			{
-				refs.Add(ref_Renamed);
-				GraphTable t = ref_Renamed.getDestTable();
+				refs.Add(columnRef);
+				GraphTable t = columnRef.getDestTable();
 				if (t is MdTable)
 				{
-					((MdTable) t).targetRefs.Add(ref_Renamed);
+					((MdTable) t).targetRefs.Add(columnRef);
 				}
 			}
 		}

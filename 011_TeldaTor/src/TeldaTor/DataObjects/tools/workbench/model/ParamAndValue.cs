@@ -53,15 +53,15 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 				return declaration;
 			}
 			
-			public virtual void  setValue(Object value_Renamed)
+			public virtual void  setValue(Object value)
 			{
-				this.value = value_Renamed;
+				this.value = value;
 				mdQuery.redoParams();
 			}
 			
-			public virtual void  setPrivateValue(Object value_Renamed)
+			public virtual void  setPrivateValue(Object value)
 			{
-				this.value = value_Renamed;
+				this.value = value;
 			}
 			
 			public virtual Object getValue()

@@ -700,9 +700,9 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 			return language;
 		}
 		
-		public virtual void  setLanguage(String value_Renamed)
+		public virtual void  setLanguage(String value)
 		{
-			language = value_Renamed;
+			language = value;
 		}
 		
 		public virtual bool getPartialClasses()
@@ -715,9 +715,9 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 			return templateRoot;
 		}
 		
-		public virtual void  setTemplateRoot(String value_Renamed)
+		public virtual void  setTemplateRoot(String value)
 		{
-			templateRoot = value_Renamed;
+			templateRoot = value;
 		}
 		
 		public virtual String getTemplateDir()

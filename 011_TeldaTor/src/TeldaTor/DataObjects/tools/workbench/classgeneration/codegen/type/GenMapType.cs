@@ -58,9 +58,9 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen.type
 		}
         
         
-        public virtual void  setValue(GenType value_Renamed)
+        public virtual void  setValue(GenType value)
 		{
-			this.value_Renamed = value_Renamed;
+			this.value_Renamed = value;
 			getGenField().generate();
             // Checks the primary key of the key type, not the value type.
             this.checkClassPk(key);
