@@ -22,7 +22,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
         protected internal System.Drawing.Color defaultColor;
         protected internal System.Drawing.Color color = System.Drawing.Color.Blue;
         protected internal bool readOnly;
-        private bool saveValue_Renamed_Field = true;
+        private bool shouldSaveValue = true;
         /// <summary>
         /// Shared "not applicable" sentinel, shown grey and read-only. CompareTo checks for it by
         /// reference, so copies holding "-" do not count as NA.
@@ -263,12 +263,12 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 
         public virtual void setSaveValue(bool saveValue)
         {
-            this.saveValue_Renamed_Field = saveValue;
+            this.shouldSaveValue = saveValue;
         }
 
         public virtual bool saveValue()
         {
-            return this.saveValue_Renamed_Field;
+            return this.shouldSaveValue;
         }
 
         /// <summary>
