@@ -40,7 +40,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 
 			// Goes through the object overload, which rejects a duplicate at another index.
 			set{
-				this.set_Renamed(index,value);
+				this.set(index,value);
 
 			}
 			
@@ -96,7 +96,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 				else
 				{
 					//let set handle handle correctly dealing with duplicates
-					set_Renamed(duplicateIndex, attribute);
+					set(duplicateIndex, attribute);
 					return duplicateIndex;
 				}
 			}
@@ -310,7 +310,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			}
 		}
 
-		internal virtual object get_Renamed(string name, Namespace ns)
+		internal virtual object get(string name, Namespace ns)
 		{
 			int index = indexOf(name, ns);
 			if (index < 0)
@@ -370,7 +370,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			return true;
 		}
 
-		public virtual object set_Renamed(int index, object obj)
+		public virtual object set(int index, object obj)
 		{
 			if (obj is Attribute)
 			{
@@ -382,7 +382,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 					// Unlike add(), insist that caller remove old dup first:
 					throw new IllegalAddException("Cannot set duplicate attribute");
 				}
-				return set_Renamed(index, attribute);
+				return set(index, attribute);
 			}
 			else if (obj == null)
 			{
@@ -394,7 +394,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 			}
 		}
 
-		internal object set_Renamed(int index, Attribute attribute)
+		internal object set(int index, Attribute attribute)
 		{
 			// No duplicate check here; the caller must have done it. All checks come before the
 			// swap, so a failure leaves the old attribute attached.

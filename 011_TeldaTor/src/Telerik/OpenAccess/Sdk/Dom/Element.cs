@@ -286,7 +286,7 @@ namespace Telerik.OpenAccess.Sdk.Dom
 
 		public virtual Attribute getAttribute(string name)
 		{
-			return (Attribute) getAttributeList().get_Renamed(name, Namespace.NO_NAMESPACE);
+			return (Attribute) getAttributeList().get(name, Namespace.NO_NAMESPACE);
 		}
 
 		public virtual string getAttributeValue(string name)

@@ -79,7 +79,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			if (fields==null)
 			{
 				resizeRefCols(1);
-				refCols[0].init(srcStore,container,get_Renamed(relationalCols,0),srcTable,this);
+				refCols[0].init(srcStore,container,get(relationalCols,0),srcTable,this);
 				return; // key generator
 			}
 
@@ -108,7 +108,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 					jdbcRef = XmlUtils.createExtension(XmlUtils.ref_NAME,name,container,true);
 				}
 
-				refCols[i].init(srcStore,jdbcRef,get_Renamed(relationalCols,i),srcTable,this);
+				refCols[i].init(srcStore,jdbcRef,get(relationalCols,i),srcTable,this);
 				refCols[i].setHelp("Foreign key reference for "+fields[i].getShortQName());
 
 				reslist.Add(jdbcRef);
@@ -137,7 +137,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		/// <param name="cols"></param>
 		/// <param name="i"></param>
 		/// <returns>RelationalColumn</returns>
-		private static RelationalColumn get_Renamed(RelationalColumn[] cols,int i)
+		private static RelationalColumn get(RelationalColumn[] cols,int i)
 		{
 			// A missing or short column array gives null for that column instead of throwing.
 			if (cols==null || i>=cols.Length)
@@ -154,7 +154,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		{
 			// initialize class_id-col
 
-			classIdCol.init(srcStore,XmlUtils.findOrCreateExtension(container,XmlUtils.class_id_NAME),get_Renamed(relationalCols,0),srcTable,this);
+			classIdCol.init(srcStore,XmlUtils.findOrCreateExtension(container,XmlUtils.class_id_NAME),get(relationalCols,0),srcTable,this);
 			classIdCol.setHelp("Identifier for type of referenced instance");
 
 			refExts = new System.Collections.ArrayList(XmlUtils.findExtensions(container,XmlUtils.ref_NAME));
