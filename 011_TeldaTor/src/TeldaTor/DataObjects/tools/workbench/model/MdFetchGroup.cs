@@ -316,7 +316,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			if (f.getName().Equals(gridNameForMap))
 			{
 				int category=f.getCategory();
-                // Category 9 is skipped when the grid row name equals the bare field name; such
+                // A CATEGORY_MAP field is skipped when the grid row name equals the bare field name; such
                 // fields are added only through their '#' rows.
                 if (category == MdStatics.CATEGORY_MAP || findField(f.getName()) != null)
 					return ;
@@ -356,7 +356,7 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			{
 				return ;
 			}
-			// Non-category-9 fields are removed whole, while category 9 loses only the side named
+			// Fields other than CATEGORY_MAP are removed whole, while a map loses only the side named
 			// by the grid row.
 			if (f.getCategory()!=MdStatics.CATEGORY_MAP)
 			{

@@ -1428,7 +1428,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
         public virtual void validate()
         {
             errors.Clear();
-            // Validation applies only when the tree action is 1; otherwise the errors are just
+            // Validation applies only when the tree action is ACTION_CLASS; otherwise the errors are just
             // cleared.
             if (treeLevel2.getAction() != TreeLevel2.ACTION_CLASS)
                 return;

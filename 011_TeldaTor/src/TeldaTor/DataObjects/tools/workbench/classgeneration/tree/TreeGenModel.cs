@@ -456,7 +456,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree
 						if (cols.Count == 1)					// count (columns minus FK columns) is 1 -> extra index field for ordering of list is generated
 						{
 							additionalIndexColumn = (RelationalColumn)cols[0];
-							// Only a column whose jdbcType is 4 may serve as the list ordering
+							// Only a column whose jdbcType is INTEGER may serve as the list ordering
 							// index. Any other leftover column stops this table from being treated
 							// as a link table.
 							if (additionalIndexColumn.jdbcType != JdbcTypes.INTEGER)		// exit if column is not numeric

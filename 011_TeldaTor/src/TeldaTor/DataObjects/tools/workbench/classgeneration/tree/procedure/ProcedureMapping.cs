@@ -158,8 +158,8 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
 
                 int action = treeLevel2.getAction();
 
-                // Actions 2 and 3 relabel the three operations as ADD, REMOVE and CLEAR. This
-                // matches the element names GetElement uses when the action is not 1.
+                // ACTION_LINK and ACTION_MAP relabel the three operations as ADD, REMOVE and CLEAR. This
+                // matches the element names GetElement uses when the action is not ACTION_CLASS.
                 if (action == TreeLevel2.ACTION_LINK || action == TreeLevel2.ACTION_MAP)
                 {
                     switch (this.operation)
@@ -359,7 +359,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
             switch (this.operation)
             {
                 case Operation.INSERT:
-                    // Action 1 uses the insert, update and delete element names. Any other action
+                    // ACTION_CLASS uses the insert, update and delete element names. Any other action
                     // uses add, remove and clear.
                     elementName = action == TreeLevel2.ACTION_CLASS ? MDStatics.DOM_INSERT : MDStatics.DOM_ADD;
                     break;
@@ -401,7 +401,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                     operationElement.addContent(parameterElement);
                 }
 
-                // Old-value parameters for optimistic concurrency are written only for action 1
+                // Old-value parameters for optimistic concurrency are written only for ACTION_CLASS
                 // and only for UPDATE.
                 if (action != TreeLevel2.ACTION_CLASS)
                 {

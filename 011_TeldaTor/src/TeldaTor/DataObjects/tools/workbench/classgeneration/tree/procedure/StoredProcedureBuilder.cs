@@ -66,7 +66,7 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.tree.procedure
                     // This stays at the table's own key only on paths where genClass is null, and
                     // no interface is generated on those paths.
                     RelationalColumn[] pkColsToDelete = table.pk;
-                    // Action 2 uses the link field. Every other value above 1 uses the map field.
+                    // ACTION_LINK uses the link field. Every other action but ACTION_CLASS uses the map field.
                     GenField field = action == TreeLevel2.ACTION_LINK ? classNode.getLinkField() : classNode.getMapField();
                     GenClass genClass = field.getGenClass();
                     if (genClass != null)
