@@ -13,6 +13,7 @@ namespace Tests.Addin
         private const string ProgIdKey = @"HKEY_CLASSES_ROOT\OpenAccessAddin80\CLSID";
         private const string AddinGuid = "{0A8083C0-70CB-44E3-AF55-04CFCA5341B5}";
         private const string VisualStudioKey = @"HKEY_LOCAL_MACHINE\Software\Microsoft\VisualStudio\12.0";
+        private const string VisualStudio11Key = @"HKEY_LOCAL_MACHINE\Software\Microsoft\VisualStudio\11.0";
         private const string MenusKey = VisualStudioKey + @"\Menus";
         private const string CommonPackageGuid = "{d4f5086c-54b9-4b07-bd22-af72d5b9228f}";
 
@@ -79,6 +80,64 @@ namespace Tests.Addin
                     Registry.SetValue(VisualStudioKey, "InstallDir", visualStudio);
                 else
                     Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\VisualStudio\12.0", true)?.DeleteValue("InstallDir", false);
+                if (installed != null)
+                    Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
+            }
+        }
+
+        [Fact]
+        public void UninstallTurnsOffTheAddinDescriptorsThatInstallWrote()
+        {
+            string dir = NewInstallFolder();
+            object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
+            Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
+            AddinMsiInstallerTask task = new AddinMsiInstallerTask();
+            task.Context = new InstallContext();
+            try
+            {
+                task.Install(new Hashtable());
+                task.Uninstall(new Hashtable());
+
+                // The IDE loads no add-in from a descriptor with LoadBehavior 0.
+                Assert.Contains("<LoadBehavior>0</LoadBehavior>", File.ReadAllText(dir + @"AddIn\Telerik.OpenAccess.2013.AddIn"));
+            }
+            finally
+            {
+                if (installed != null)
+                    Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
+            }
+        }
+
+        [Fact]
+        public void InstallOnVisualStudio2012OpensAModelFileWithItsDevenv()
+        {
+            string dir = NewInstallFolder();
+            Directory.CreateDirectory(dir + @"dsl2012\");
+            Directory.CreateDirectory(dir + @"VisualStudio11\Common7\IDE");
+            object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
+            object visualStudio = Registry.GetValue(VisualStudio11Key, "InstallDir", null);
+            Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
+            Registry.SetValue(VisualStudio11Key, "InstallDir", dir + @"VisualStudio11\Common7\IDE\");
+            AddinMsiInstallerTask task = new AddinMsiInstallerTask();
+            task.Context = new InstallContext();
+            try
+            {
+                task.Install(new Hashtable());
+
+                Assert.Equal("\"" + dir + @"VisualStudio11\Common7\IDE\devenv.exe"" /dde ""%1""", Registry.GetValue(@"HKEY_CLASSES_ROOT\.rlinq.1.0\shell\Open\Command", "", null));
+                Assert.Equal("Open(\"%1\")", Registry.GetValue(@"HKEY_CLASSES_ROOT\.rlinq.1.0\shell\Open\ddeexec", "", null));
+            }
+            finally
+            {
+                task.Uninstall(new Hashtable());
+                if (visualStudio != null)
+                    Registry.SetValue(VisualStudio11Key, "InstallDir", visualStudio);
+                else
+                    Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\VisualStudio\11.0", true)?.DeleteValue("InstallDir", false);
                 if (installed != null)
                     Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
                 else

@@ -92,6 +92,11 @@ namespace Telerik.OpenAccess.AddinInstaller
                 RegistryKeyHandling handling = new RegistryKeyHandling(paths);
                 handling.Init();
                 handling.RemoveKeys();
+
+                // As the check form's uninstall does, the descriptors stay but are rewritten with
+                // LoadBehavior 0, so the IDE no longer loads the removed add-in.
+                AddinFile af = new AddinFile(paths);
+                af.CreateOrPatchAllFileDisabled();
             }
             catch (Exception ex)
             {
