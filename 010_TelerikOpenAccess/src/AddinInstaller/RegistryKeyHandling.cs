@@ -112,8 +112,8 @@ namespace Telerik.OpenAccess.AddinInstaller
 
                         packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\DefaultIcon", "", RegistryValueKind.String, inst.DslDirectory + @"\Telerik.OpenAccess.Dsl.DslPackage.11.dll,0"));
 
-                        packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\Command", "", RegistryValueKind.String, @"&quot;" + inst.RegistryRoot + @"\devenv.exe&quot; /dde &quot;%1&quot;"));
-                        packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\ddeexec", "", RegistryValueKind.String, @"Open(&quot;%1&quot;)"));
+                        packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\Command", "", RegistryValueKind.String, @"""" + inst.VisualStudioDirectory + @"\devenv.exe"" /dde ""%1"""));
+                        packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\ddeexec", "", RegistryValueKind.String, @"Open(""%1"")"));
                         packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\ddeexec\Application", "", RegistryValueKind.String, @"VisualStudio.11.0"));
                         packagekeys.Add(new OpenAccessRegistryKey(Registry.ClassesRoot + @"\.rlinq.1.0\shell\Open\ddeexec\Topic", "", RegistryValueKind.String, @"system"));
                     }      
