@@ -148,6 +148,18 @@ namespace Tests.Designer
         }
 
         [Fact]
+        public void TheNavigationNamingPreviewAddsThePrefixOnceTheReferenceIsNamedByTheForeignKey()
+        {
+            // The wizard's navigation naming rules, the prefix typed while both modes name by class.
+            NamingRulesNavigationViewModel page = new NamingRulesNavigationViewModel(StandIn.Of<INamingRulesView>(new AnsweredView()), NamingRulesType.NavigationProperty);
+            page.PrefixToAdd = "Ref";
+
+            page.SelectedNavigationReferenceMode = ReferenceNavigationMode.ForeignKeyProperty;
+
+            Assert.StartsWith("Ref", page.ExamplePropertyTextAfter);
+        }
+
+        [Fact]
         public void AnEmptiedModelNameLeavesTheBackendAndModelPageInvalidWithItsMessage()
         {
             // The wizard's Backend and Model page, opened on the new model's settings.

@@ -488,12 +488,12 @@ namespace Telerik.OpenAccess.Common.UI
 
         internal override void OnNamingStrategyPropertyChanged(string propertyName)
         {
+            // The enable state is recomputed on every change because it depends on the two
+            // navigation modes; it goes first, as the rules below carry it.
+            IsPrefixSuffixEnabled = GetIsPrefixSuffixEnabled;
             // Settings are rebuilt from the current state before the strategy is created,
             // otherwise the preview would use the previous rules.
             namingSettings.NavigationPropertyRules = GetNamingRules();
-            // The enable state is recomputed on every change because it depends on the two
-            // navigation modes.
-            IsPrefixSuffixEnabled = GetIsPrefixSuffixEnabled;
             ApplyNamingRulesOnExampleTexts();
             OnPropertyChanged(propertyName);
         }
