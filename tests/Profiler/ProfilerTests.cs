@@ -7,6 +7,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using TeldaTor.storagemanager.logging;
 using Telerik.OpenAccess.Diagnostics;
+using Telerik.OpenAccess.Profiler;
 using Telerik.OpenAccess.ProfilerDataAdapter;
 using Telerik.OpenAccess.ProfilerDataAdapter.Adapter;
 using Xunit;
@@ -86,6 +87,18 @@ namespace Tests.Profiler
             string saved = Path.Combine(dir, "saved");
             adapter.SaveTempFilesTo(saved);
             Assert.Equal(File.ReadAllBytes(Path.Combine(dir, "run.oametrics")), File.ReadAllBytes(saved + ".oametrics"));
+        }
+
+        [Fact]
+        public void AFolderWhoseLogHoldsNoEventsLoadsAsAnEmptyList()
+        {
+            string dir = NewFolder();
+            File.WriteAllBytes(Path.Combine(dir, "run" + DataAdapter<ITraceEvent>.LogFileExtension), new byte[0]);
+            var rawData = new RawDataViewModel(VisualStudioStandIn.StandIn.Of<IRawDataView>(new Tests.Designer.AnsweredView()));
+
+            rawData.LoadDataFromDirectory(new DirectoryInfo(dir));
+
+            Assert.Empty(rawData.TraceEvents);
         }
 
         [Fact]

@@ -60,9 +60,13 @@ namespace Telerik.OpenAccess.Profiler
                 TraceEvents.AddRange(logEventAdapter.Queue);
             }
 
+            // A log without events leaves the list empty, with no ids to count.
+            if (TraceEvents.Count == 0) {
+                return;
+            }
+
             // Counts gaps in the id sequence: each event whose id is not the previous id plus one
-            // adds one hole. Example: ids 5, 6, 9, 10 give start 4 and one hole. First() and
-            // Last() throw when no events were loaded.
+            // adds one hole. Example: ids 5, 6, 9, 10 give start 4 and one hole.
             int oldId = 0;
             int counter=0;
             int start = oldId = TraceEvents.First().EventId-1;
