@@ -703,7 +703,9 @@ namespace Telerik.Windows.Controls
                 {
                     // A move removes the items from the source before it inserts them at the
                     // target. When both are the same collection, the drop index is used after the
-                    // removal has shifted the items.
+                    // removal has shifted the items. An item whose type the target collection does
+                    // not take stays in the source, as the insert would skip it once removed.
+                    draggedItems = (draggedItems != null) ? draggedItems.Where(item => IsAcceptedByDropTarget(dropTarget, dropPosition, item)).ToList() : null;
                     RemoveDraggedItemsFromDragSource(sourceTree, draggedItems);
                     AddDraggedItemsToDropTarget(dropTarget, dropPosition, draggedItems);
                 }
@@ -750,6 +752,20 @@ namespace Telerik.Windows.Controls
                         }
                     }
                 }
+            }
+
+            /// <summary>
+            /// Whether the collection a drop inserts into can hold the item: one typed as an
+            /// IList&lt;T&gt; takes only T's, any other collection takes every item.
+            /// </summary>
+            private static bool IsAcceptedByDropTarget(ItemsControl dropTarget, DropPosition dropPosition, object item)
+            {
+                RadTreeViewItem dropTreeViewItem = dropTarget as RadTreeViewItem;
+                RadTreeView dropTree = dropTarget as RadTreeView;
+                IList dropCollection = (dropTreeViewItem != null) ? RadTreeView.GetDropTargetCollection(dropTreeViewItem, dropPosition)
+                    : (dropTree != null) ? RadTreeView.GetDropTargetCollection(dropTree, dropPosition) : null;
+                Type listType = (dropCollection != null) ? dropCollection.GetType().GetInterfaces().FirstOrDefault(i => i.IsGenericType && i.GetGenericTypeDefinition() == typeof(IList<>)) : null;
+                return listType == null || listType.GetGenericArguments()[0].IsInstanceOfType(item);
             }
 
             private static void AddDraggedItemsToDropTarget(ItemsControl dropTarget, DropPosition dropPosition, IEnumerable<object> draggedItems)
