@@ -29,7 +29,8 @@ namespace Telerik.OpenAccess.AddinInstaller
         }
 
         /// <summary>
-        /// Rollback reuses Uninstall to remove whatever Install may have partly written.
+        /// Rollback reuses Uninstall to remove whatever Install may have partly written (the add-in
+        /// descriptors are turned off instead).
         /// </summary>
         public override void Rollback(IDictionary savedState)
         {
