@@ -651,17 +651,14 @@ namespace Telerik.OpenAccess.Sdk.Addin.CheckSettings
                                         logText = "The <reference> entry for assembly '" + assemblyName.Value + "' is present in the project's config file, but corresponding assmebly reference for '" +
                                             assemblyName.Value + "' is missing.";
 
-                                        // In Simple mode the warning is logged but CheckStatus is
-                                        // not set to FoundIssues, so this case does not mark the
-                                        // check as failed in that mode.
                                         if (logger.LoggerMode == LogMode.Simple)
                                             logger.logWarning(logText);
                                         else
                                         {
                                             logMsg = new LogMessage(Severity.Error, logText, vaProj.DteProject.Name, refVal, "Assembly reference missing", comments);
                                             returnVal.Add(logMsg);
-                                            refVal.CheckStatus = CheckStatus.FoundIssues;
                                         }
+                                        refVal.CheckStatus = CheckStatus.FoundIssues;
 
                                     }
                                     else
