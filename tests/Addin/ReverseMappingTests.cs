@@ -78,6 +78,26 @@ namespace Tests.Addin
             Assert.Equal(new[] { "Shop.Model" }, config.SelectNodes("//mapping/namespace/@name").Cast<XmlNode>().Select(n => n.Value));
         }
 
+        [Fact]
+        public void TheDatabaseListGivesEachDatabaseTheSchemasReadThroughAConnectionToIt()
+        {
+            MariaDb.Run("CREATE DATABASE IF NOT EXISTS proxies_a; CREATE DATABASE IF NOT EXISTS proxies_b");
+            Assembly addin = typeof(OpenAccessAddin80).Assembly;
+            Type propertiesType = addin.GetType("Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.ReverseProperties");
+            object properties = Activator.CreateInstance(propertiesType, true);
+            propertiesType.GetField("Url").SetValue(properties, "valvirel:mysql:Server=" + MariaDb.Server + ";Database=proxies_a;User Id=tooling;Password=tooling");
+            propertiesType.GetField("Base").SetValue(properties, "proxies_a");
+            TeldaTor.DataObjects.tools.workbench.classgeneration.Settings settings = new TeldaTor.DataObjects.tools.workbench.classgeneration.Settings();
+            Type loaderType = addin.GetType("Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility.ModelLoader");
+            object loader = Activator.CreateInstance(loaderType, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance, null, new[] { properties, settings }, null);
+
+            loaderType.GetMethod("GetDatabaseList", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(loader, null);
+
+            // The other database's own schema is its default, not one more of its schemas.
+            Assert.Contains("'proxies_b'.'(default)'", settings.allSchemata);
+            Assert.DoesNotContain("'proxies_b'.'proxies_b'", settings.allSchemata);
+        }
+
         // Runs the reverse mapping on a solution of one Shop project (of the given type and file)
         // whose config connects to the database; returns the solution's folder.
         private static string ReverseMap(string database, string projectType, string projectFile, Action<Form> atMainForm)

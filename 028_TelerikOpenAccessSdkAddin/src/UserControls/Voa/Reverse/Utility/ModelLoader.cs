@@ -284,8 +284,12 @@ namespace Telerik.OpenAccess.Sdk.Addin.UserControls.Voa.Reverse.Utility
                 string db = databases[j];
                 try
                 {
-                    // A failure for one database is ignored, so that database adds no entries.
-                    List<string> list = genModel.getSchemata(props.User, props.Password, props.Props);
+                    // A failure for one database is ignored, so that database adds no entries. Its
+                    // schemas are read through a connection to it: the URL with its database name.
+                    int prefix = url.IndexOf(':', TeldaTor.common.Utils.URL_PREFIX.Length) + 1;
+                    System.Data.Common.DbConnectionStringBuilder dbUrl = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = url.Substring(prefix) };
+                    dbUrl[dbUrl.ContainsKey("Initial Catalog") ? "Initial Catalog" : "Database"] = db;
+                    List<string> list = new TreeGenModel(url.Substring(0, prefix) + dbUrl.ConnectionString, props.Props).getSchemata(props.User, props.Password, props.Props);
 
                     // Schemas of other databases are written as 'db'.'schema'; schemas of the
                     // current database (props.Base) are left unqualified.
