@@ -229,13 +229,13 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
     }
     
     /// <summary>
-    /// Reading this property calls InitObjectProvider, which also resets UsePrivateScope to true
-    /// and ResultType to its default. The same holds for WhereCondition.
+    /// Reading this property while it is null calls InitObjectProvider, which also resets
+    /// UsePrivateScope to true and ResultType to its default. The same holds for WhereCondition.
     /// </summary>
     public string SelectStatement
     {
         get { 
-            InitObjectProvider(); 
+            if (selectStatement == null) InitObjectProvider(); 
             return selectStatement; 
         }
         set { selectStatement = value; }
@@ -244,7 +244,7 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
    public string WhereCondition
    {
        get { 
-           InitObjectProvider(); 
+           if (whereCondition == null) InitObjectProvider(); 
            return whereCondition; 
        }
        set { whereCondition = value; }
