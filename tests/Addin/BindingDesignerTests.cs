@@ -116,5 +116,45 @@ namespace Tests.Addin
 
             Assert.Contains("Shop.Product", types.Keys.Cast<string>());
         }
+
+        [Fact]
+        public void ReadingTheQueryTextKeepsTheScopeAndResultTypeSet()
+        {
+            Type parameterType = typeof(OpenAccessAddin80).Assembly.GetType("Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext.FormParameter");
+            object parameters = Activator.CreateInstance(parameterType, true);
+            parameterType.GetProperty("UsePrivateScope").SetValue(parameters, false);
+            parameterType.GetProperty("ResultType").SetValue(parameters, "Query");
+
+            Assert.Equal("SELECT * FROM %AliasName%Extent AS x", parameterType.GetProperty("SelectStatement").GetValue(parameters));
+            Assert.Equal(false, parameterType.GetProperty("UsePrivateScope").GetValue(parameters));
+            Assert.Equal("Query", parameterType.GetProperty("ResultType").GetValue(parameters));
+        }
+
+        [Fact]
+        public void TheContextWizardsHelperPageOffersToCreateAHelperInAProjectWithoutWebServices()
+        {
+            string folder = Samples.CopyOfShop();
+            NewStart start = new NewStart();
+            RadioButton create;
+            try
+            {
+                start.Dte.SolutionObject.Open(Path.Combine(folder, "Shop.sln"));
+                System.Reflection.Assembly addin = typeof(OpenAccessAddin80).Assembly;
+                InsideVSNet.WizardLibrary.WizardLibrary wizard = (InsideVSNet.WizardLibrary.WizardLibrary)Activator.CreateInstance(addin.GetType("Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext.Wizard"), true);
+                Type pageType = addin.GetType("Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext.Page2");
+                object page = Activator.CreateInstance(pageType, true);
+                pageType.GetMethod("Initialize").Invoke(page, new object[] { wizard });
+
+                pageType.GetMethod("InitializeParam").Invoke(page, new object[] { wizard });
+                create = (RadioButton)((Control)page).Controls.Find("radioButtonCreate", false)[0];
+            }
+            finally
+            {
+                start.Dispose();
+            }
+
+            // No helper exists yet, so creating one is chosen.
+            Assert.True(create.Checked);
+        }
     }
 }

@@ -41,9 +41,9 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
                 page2 = (Page2)getPage(null, 1);
                 if (page2.CreateNewHelper)
                 {
-                    // Without "UseContainer" in the context, unboxing throws and no helper file is
-                    // written. A missing WebReferenceName is passed as null.
-                    ProjectEnabler.GenerateHelperFile(base.ActiveProject, page2.HelperTypeName, (bool)this.Context["UseContainer"], (string)this.Context["WebReferenceName"]);
+                    // A missing "UseContainer" (no web services) counts as false. A missing
+                    // WebReferenceName is passed as null.
+                    ProjectEnabler.GenerateHelperFile(base.ActiveProject, page2.HelperTypeName, (bool)(this.Context["UseContainer"] ?? false), (string)this.Context["WebReferenceName"]);
                 }
             }
             catch (Exception)

@@ -689,12 +689,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
 						{
 							VAProject project = theWizard.ActiveProject;
 
-							// Context must hold bools under "UseContainer" and "UsesWebServices".
-							// A missing value throws, the exception is swallowed, and the rest of
-							// the setup is skipped.
-							this.checkBoxUseContainer.Checked = (bool)theWizard.Context["UseContainer"];
+							// "UseContainer" and "UsesWebServices" are only in the context when
+							// the project has web services; a missing one counts as false.
+							this.checkBoxUseContainer.Checked = (bool)(theWizard.Context["UseContainer"] ?? false);
 							// The container option is unavailable when web services are involved.
-							if (theWizard.IsWebService || (bool) theWizard.Context["UsesWebServices"])
+							if (theWizard.IsWebService || (bool)(theWizard.Context["UsesWebServices"] ?? false))
 							{
 								this.usesWebServices = true;
 								this.checkBoxUseContainer.Enabled = false;

@@ -66,11 +66,11 @@ namespace Telerik.OpenAccess.Sdk.Addin.Wizards.DataContext
             try
             {
                 Page3 page3 = (Page3)getPage(null, 1);                
-                // A null page2 throws here. A missing "UseContainer" entry throws on unboxing.
-                // Either way no helper is generated, and the exception is swallowed.
+                // A null page2 throws here, no helper is generated, and the exception is
+                // swallowed. A missing "UseContainer" entry (no web services) counts as false.
                 if (page2.CreateNewHelper)
                 {
-                    ProjectEnabler.GenerateHelperFile(base.ActiveProject, page2.HelperTypeName, (bool)this.Context["UseContainer"], (string)this.Context["WebReferenceName"]);
+                    ProjectEnabler.GenerateHelperFile(base.ActiveProject, page2.HelperTypeName, (bool)(this.Context["UseContainer"] ?? false), (string)this.Context["WebReferenceName"]);
                 }
             }
             catch (Exception)
