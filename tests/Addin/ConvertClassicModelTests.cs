@@ -107,5 +107,17 @@ namespace Tests.Addin
             Assert.Contains("Name=\"tbl_product\"", model);
             Assert.Contains("Name=\"product_name\"", model);
         }
+
+        [Fact]
+        public void ABackendConfigurationBesidesTheMigratedOneIsKeptInTheConfig()
+        {
+            string project;
+            // The given text closes the sample's backend configuration and opens a second one.
+            Convert("<maxActive>30</maxActive></backendconfiguration>\n      <backendconfiguration id=\"reportConfiguration\" backend=\"mssql\"><maxActive>5</maxActive>", "", out project);
+            string config = File.ReadAllText(Path.Combine(project, "App.config"));
+            Assert.Contains("<backendconfiguration id=\"reportConfiguration\" backend=\"mssql\">", config);
+            Assert.Contains("<maxActive>5</maxActive>", config);
+            Assert.Contains("<add name=\"ShopConnection\"", config);
+        }
     }
 }

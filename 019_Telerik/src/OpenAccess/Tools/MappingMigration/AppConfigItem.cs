@@ -66,7 +66,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
         {
             StringBuilder description = new StringBuilder(base.GetDescription());
 
-            string postPendix = "\n\n- The 'openaccess' section will be removed from the configuration file. \n" +
+            string postPendix = "\n\n- The 'openaccess' section will be removed from the configuration file, unless it declares more than one backend configuration. \n" +
                 "\n- All the connection strings will be saved as part of the configuration.\n\n";
 
             description.Append(postPendix);
@@ -86,8 +86,11 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             // The node is found again in the stored document, so changes made to it by earlier
             // update items are kept.
             XmlNode openaccessNode = document.SelectSingleNode(openAccessNodeXPath, UpdateContext.ConfigFileManager);
+            // Only the first backend configuration is migrated, so a section that declares more is
+            // kept, with its declaration, and the others are not lost.
+            bool keepSection = document.SelectNodes(backendNodeXPath, UpdateContext.ConfigFileManager).Count > 1;
 
-            if (openaccessNode != null && openaccessNode.ParentNode != null)
+            if (openaccessNode != null && openaccessNode.ParentNode != null && !keepSection)
             {
                 XmlNode configurationNode = openaccessNode.ParentNode;
 
@@ -99,7 +102,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             // This query passes no namespace manager, so the declaration is only found when
             // configSections is not in a namespace.
             XmlNode configSectionNode = document.SelectSingleNode(openAccessSectionXPath);
-            if (configSectionNode != null)
+            if (configSectionNode != null && !keepSection)
             {
                 XmlNode configSectionsNode = configSectionNode.ParentNode;
                 configSectionsNode.RemoveChild(configSectionNode);
