@@ -30,5 +30,16 @@ namespace Tests.Converters
             Assert.Equal("Kind", discriminator.ColumnName);
             Assert.Equal("B", discriminator.Value);
         }
+
+        [Fact]
+        public void TheMappingAndItsContainerMappingLeadBackToTheCatalog()
+        {
+            var catalog = new CSMappingCatalog(XDocument.Parse(@"<Mapping Space=""C-S"" xmlns=""http://schemas.microsoft.com/ado/2008/09/mapping/cs"">
+  <EntityContainerMapping StorageEntityContainer=""ShopStore"" CdmEntityContainer=""ShopEntities"" />
+</Mapping>"));
+
+            Assert.Same(catalog, catalog.Mapping.Parent);
+            Assert.Same(catalog.Mapping, catalog.Mapping.EntityContainerMapping.Parent);
+        }
     }
 }

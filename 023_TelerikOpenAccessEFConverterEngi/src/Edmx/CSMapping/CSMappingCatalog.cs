@@ -117,6 +117,9 @@ namespace Telerik.OpenAccess.EFConverter.Engine.Edmx.CSMapping
             this.mapping = new CSMapping(
                 (string) this.csElement.Attribute("Space"),
                 CreateEntityContainerMapping(this.csElement.Element(this.csDefaultNamespace + "EntityContainerMapping")));
+
+            this.mapping.Parent = this;
+            this.mapping.EntityContainerMapping.Parent = this.mapping;
         }
 
         private CSEntityContainerMapping CreateEntityContainerMapping(XElement entityContainerMappingElement)
