@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Telerik.OpenAccess.DSW;
+using Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns;
 using Telerik.OpenAccess.Metadata;
 using Xunit;
 
@@ -45,6 +46,24 @@ namespace Tests.DataServices
             Assert.False(entity.HasErrors);
             Assert.True(entity.Generate);
             Assert.Equal(new[] { false, false, false }, new[] { entity.Insert, entity.Update, entity.Delete });
+        }
+
+        [Fact]
+        public void AMemberNotMappedToAColumnKeepsItsEntityOutOfTheService()
+        {
+            var factory = Telerik.OpenAccess.Converters.Common.OpenAccessEntityFactory.Instance;
+            var table = new Telerik.OpenAccess.Metadata.Relational.MetaTable("Product");
+            MetaPersistentType product = factory.CreateMetaPersistentType("Product", "Shop", table);
+            product.UseDefaultMapping = false;
+            MetaPrimitiveMember id = factory.CreateMetaPrimitiveMember("id", "Id", factory.CreateMetaPrimitiveType(typeof(int)));
+            id.Column = new Telerik.OpenAccess.Metadata.Relational.MetaColumn("id", table);
+            MetaPrimitiveMember name = factory.CreateMetaPrimitiveMember("name", "Name", factory.CreateMetaPrimitiveType(typeof(string)));
+            var entity = new Entity(product, new List<Property> { new Property(id, "System.Int32"), new Property(name, "System.String") });
+
+            new EntityTypeMappingValidator().Validate(new[] { entity });
+
+            Assert.Equal(string.Format(EntityTypeMappingValidator.MemberIsNotMappedToColumn, "Name"), entity.ValidationErrors.Single());
+            Assert.False(entity.Generate);
         }
     }
 }

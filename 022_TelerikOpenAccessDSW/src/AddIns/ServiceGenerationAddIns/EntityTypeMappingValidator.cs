@@ -2,6 +2,8 @@ namespace Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns
 {
     using System.Collections.Generic;
 
+    using Telerik.OpenAccess.Metadata;
+
     /// <summary>
     /// Validates that entities have clr type with the same name, that is mapped properly.
     /// </summary>
@@ -47,6 +49,16 @@ namespace Telerik.OpenAccess.DSW.AddIns.ServiceGenerationAddIns
                 if (!type.UseDefaultMapping && type.Table == null)
                 {
                     entity.AddValidationError(TypeIsNotMappedToTable);
+                }
+
+                // Its members are held to the same rule: each needs its column unless the type uses
+                // default mapping.
+                foreach (var property in entity.PrimitiveProperties)
+                {
+                    if (!type.UseDefaultMapping && ((MetaPrimitiveMember)property.PersistentMember).Column == null)
+                    {
+                        entity.AddValidationError(string.Format(MemberIsNotMappedToColumn, property.Name));
+                    }
                 }
             }
         }
