@@ -13,7 +13,7 @@ namespace Tests.Addin
     public class ConvertClassicModelTests
     {
         /// <summary>A classic reverse-mapped copy of the sample, its backend configuration and mappings as given, built and converted; the upgrade view's items.</summary>
-        private static string[] Convert(string backendConfiguration, string mappings, out string project)
+        private static string[] Convert(string backendConfiguration, string mappings, out string project, string backendConfigurationName = "backendConfiguration")
         {
             string folder = Samples.CopyOfShop();
             project = Path.Combine(folder, "Shop");
@@ -27,7 +27,7 @@ namespace Tests.Addin
                 "        public int Id { get { return id; } set { id = value; } }\n        public string Name { get { return name; } set { name = value; } }\n    }\n}\n");
             File.WriteAllText(Path.Combine(project, "App.config"),
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <openaccess xmlns=\"http://www.vendor.example/OpenAccess\">\n    <connections>\n      <connection id=\"ShopConnection\">\n" +
-                "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>backendConfiguration</backendconfigurationname>\n      </connection>\n    </connections>\n" +
+                "        <connectionString>Server=localhost;Database=shop;User Id=shop;Password=shop</connectionString>\n        <backendconfigurationname>" + backendConfigurationName + "</backendconfigurationname>\n      </connection>\n    </connections>\n" +
                 "    <backendconfigurations>\n      <backendconfiguration id=\"backendConfiguration\" backend=\"mssql\">" + backendConfiguration + "</backendconfiguration>\n    </backendconfigurations>" + mappings + "\n  </openaccess>\n</configuration>\n");
             File.WriteAllText(Path.Combine(project, "reversemapping.config"), "<reversemapping />");
             // The classic scope provider, known by its four methods.
@@ -118,6 +118,16 @@ namespace Tests.Addin
             Assert.Contains("<backendconfiguration id=\"reportConfiguration\" backend=\"mssql\">", config);
             Assert.Contains("<maxActive>5</maxActive>", config);
             Assert.Contains("<add name=\"ShopConnection\"", config);
+        }
+
+        [Fact]
+        public void TheModelTakesTheBackendConfigurationThatItsConnectionNames()
+        {
+            string project;
+            // The given text closes the sample's backend configuration and opens the one the connection names.
+            Convert("</backendconfiguration>\n      <backendconfiguration id=\"named\" backend=\"mssql\"><maxActive>5</maxActive>", "", out project, "named");
+            string model = File.ReadAllText(Path.Combine(project, "ShopConnection.rlinq"));
+            Assert.Contains("<MaxActiveConnections>5</MaxActiveConnections>", model);
         }
     }
 }

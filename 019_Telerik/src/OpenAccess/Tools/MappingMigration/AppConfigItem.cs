@@ -15,6 +15,7 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
         private const string openAccessSectionXPath = "//configSections/section[@name='openaccess']";
         private const string openAccessNodeXPath = "//oa:openaccess";
         public const string backendNodeXPath = "//oa:openaccess/oa:backendconfigurations/oa:backendconfiguration";
+        public const string namedBackendNodeXPath = backendNodeXPath + "[@id=//oa:openaccess/oa:connections/oa:connection[1]/oa:backendconfigurationname]";
 
         ConnectionsItem connections = null;
         XmlDocument document = null;
@@ -51,8 +52,9 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
                 updateItems.Add(connections);
             }
 
-            // Only the first backend configuration in the file is migrated.
-            XmlNode backendNode = document == null ? null : document.SelectSingleNode(backendNodeXPath, UpdateContext.ConfigFileManager);
+            // Only one backend configuration is migrated: the one the first connection names, else
+            // the first in the file.
+            XmlNode backendNode = document == null ? null : document.SelectSingleNode(namedBackendNodeXPath, UpdateContext.ConfigFileManager) ?? document.SelectSingleNode(backendNodeXPath, UpdateContext.ConfigFileManager);
             if (backendNode != null)
             {
                 BackendConfigItem backend = new BackendConfigItem(UpdateContext, backendNode);
@@ -86,8 +88,8 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
             // The node is found again in the stored document, so changes made to it by earlier
             // update items are kept.
             XmlNode openaccessNode = document.SelectSingleNode(openAccessNodeXPath, UpdateContext.ConfigFileManager);
-            // Only the first backend configuration is migrated, so a section that declares more is
-            // kept, with its declaration, and the others are not lost.
+            // Only one backend configuration is migrated, so a section that declares more is kept,
+            // with its declaration, and the others are not lost.
             bool keepSection = document.SelectNodes(backendNodeXPath, UpdateContext.ConfigFileManager).Count > 1;
 
             if (openaccessNode != null && openaccessNode.ParentNode != null && !keepSection)

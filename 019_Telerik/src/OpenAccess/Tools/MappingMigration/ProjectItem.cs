@@ -318,7 +318,8 @@ namespace Telerik.OpenAccess.Tools.MappingMigration
 			XmlDocument document = new XmlDocument();
 			document.Load(fullPath);
 
-			XmlNode node = document.SelectSingleNode("//oa:openaccess/oa:backendconfigurations/oa:backendconfiguration", UpdateContext.ConfigFileManager);
+			// The backend configuration that the first connection names, as the AppConfigItem migrates it.
+			XmlNode node = document.SelectSingleNode(AppConfigItem.namedBackendNodeXPath, UpdateContext.ConfigFileManager) ?? document.SelectSingleNode("//oa:openaccess/oa:backendconfigurations/oa:backendconfiguration", UpdateContext.ConfigFileManager);
 
             if (node != null)
 			{
