@@ -50,5 +50,50 @@ namespace Tests.Designer
             Assert.Same(customerId, part.ForeignKeyMember);
             Assert.Same(id, part.IdentityMember);
         }
+
+        /// <summary>
+        /// The conceptual page, shown for an existing join-table association, keeps the ends' stored names.
+        /// </summary>
+        [Fact]
+        public void ConceptualPageShowingAnExistingJoinTableAssociationKeepsItsStoredNames()
+        {
+            var model = new MetadataContainer("Shop");
+            var order = new MetaPersistentType { Name = "Order", Namespace = "Shop" };
+            var product = new MetaPersistentType { Name = "Product", Namespace = "Shop" };
+            order.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
+            product.Members.Add(new MetaPrimitiveMember("id", "Id", new MetaPrimitiveType(typeof(int))) { IsIdentity = true });
+            model.PersistentTypes.Add(order);
+            model.PersistentTypes.Add(product);
+            var lines = new MetaNavigationMember { Name = "lines", PropertyName = "Lines" };
+            var buyers = new MetaNavigationMember { Name = "buyers", PropertyName = "Buyers" };
+            var existing = new MetaJoinTableAssociation("OrderProduct", AssociationType.Association, order, product, lines, buyers, null, null, false, null);
+            model.Associations.Add(existing);
+            Store store = new Store(typeof(EntityDiagramsDomainModel));
+            DomainModel diagramModel;
+            using (Transaction transaction = store.TransactionManager.BeginTransaction("model"))
+            {
+                diagramModel = new DomainModel(store) { OpenAccessMetadata = model };
+                transaction.Commit();
+            }
+            var bridge = new DslBridge(diagramModel);
+            var data = new AssociationDataModel { Bridge = bridge, ExistingAssociation = existing };
+            var session = new StoreDataContainer();
+            session.SetData("AssociationDataModel", data);
+            session.SetData("DslBridge", bridge);
+
+            // The page already shows the two classes, as the dialog leaves it.
+            var page = new AssociationConceptualViewModel(new ConceptualView()) { Bridge = bridge, TargetPersistentType = product };
+            page.SourcePersistentType = order;
+            page.Activate(session);
+
+            Assert.True(page.IsJoinTableAssociation);
+            Assert.Equal("Lines", page.SourcePropertyName);
+            Assert.Equal("Buyers", page.TargetPropertyName);
+        }
+
+        private class ConceptualView : Telerik.OpenAccess.Common.UI.IAssociationConceptualView
+        {
+            public object DataContext { get; set; }
+        }
     }
 }

@@ -552,9 +552,10 @@ namespace Telerik.Data.Dsl.DslPackage
             this.CreateSourceMember = associationDataModel.CreateSourceMember;
             this.CreateTargetMember = associationDataModel.CreateTargetMember;
             // Applied after the names, so the names generated on this change are only kept when
-            // the user-modified flags are clear.
-            this.IsJoinTableAssociation = associationDataModel.IsJoinTableAssociation;
+            // the user-modified flags are clear. The existing association is set first, so an
+            // edited association keeps its stored names.
             this.ExistingAssociation = associationDataModel.ExistingAssociation;
+            this.IsJoinTableAssociation = associationDataModel.IsJoinTableAssociation;
 
             // Must follow the type setters, because they rebuild DataGridItems that this fills.
             UpdateSelectedMembers(associationDataModel.SourceMembers, associationDataModel.TargetMembers);
