@@ -56,7 +56,7 @@ namespace Telerik.Data.Dsl.DslPackage
 		/// not decimal 90 through 97.
 		/// </summary>
 		public static readonly CommandID AddEntityCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x81);
-		public static readonly CommandID AddDiagramCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x86);
+		public static readonly CommandID AddDiagramCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x83);
 		public static readonly CommandID AddCollectionCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x84);
 		public static readonly CommandID AddEnumCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x85);
 		public static readonly CommandID AddServiceCommandId = new CommandID(new System.Guid(Constants.EntityDiagramsCommandSetId), 0x86);
