@@ -84,10 +84,11 @@ namespace Telerik.OpenAccess.Extensibility
                 // The counter is advanced only here, after registration, so IDs stay unique within
                 // this instance. Duplicate IDs would make the dictionary Add throw.
                 this.commandIdNumber++;
-                foreach (ICommandGroup subCommands in commands.Groups)
-                {
-                    TraverseTree(subCommands);
-                }
+            }
+
+            foreach (ICommandGroup subCommands in commands.Groups)
+            {
+                TraverseTree(subCommands);
             }
         }
 
