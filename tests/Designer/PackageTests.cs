@@ -117,6 +117,14 @@ namespace Tests.Designer
         }
 
         [Fact]
+        public void AddDiagramAndAddServiceAreTwoCommandsOfTheCommandSet()
+        {
+            Type constants = Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants");
+
+            Assert.NotEqual(constants.GetField("AddDiagramCommandId").GetValue(null), constants.GetField("AddServiceCommandId").GetValue(null));
+        }
+
+        [Fact]
         public void ValidateCommandPrintsTheModelsErrorsFromTheErrorList()
         {
             // The sample's classes have no identity members.
@@ -199,6 +207,53 @@ namespace Tests.Designer
 
             Assert.Equal("Show selection of Shop.rlinq", command.Text);
             Assert.Contains("plug-in: Shop.rlinq in " + Path.Combine(shop, "Shop"), printed.ToString());
+        }
+
+        [Fact]
+        public void PluginSubGroupsCommandsGetOneMenuCommandEachAsTheirGroupsCommandsDo()
+        {
+            // A plug-in whose group holds two commands and a sub-group of one, and whose second group
+            // holds only a sub-group of one; each command's menu item is captioned with its name.
+            string plugin = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".cs");
+            File.WriteAllText(plugin, @"using System.Collections.Generic;
+using System.ComponentModel.Composition;
+using System.ComponentModel.Design;
+using Telerik.OpenAccess.Extensibility;
+using Telerik.OpenAccess.Extensibility.Contracts;
+[Export(typeof(IOpenAccessAddin))]
+public class Groups : IOpenAccessAddin
+{
+    public void Initialize(IServiceContainer serviceContainer) { }
+    private static ICommandGroup Group(string name, ICommandGroup sub, params string[] commands)
+    {
+        CommandGroup group = new CommandGroup() { Name = name };
+        foreach (string command in commands)
+        {
+            ExtensibilityCommand made = new ExtensibilityCommand(command, command, command, 0);
+            made.QueryStatus = parameters => new CommandStatus() { Caption = command, Enabled = true, Visible = true };
+            group.Commands.Add(made);
+        }
+        if (sub != null)
+        {
+            group.Groups.Add(sub);
+        }
+        return group;
+    }
+    public IList<ICommandGroup> GetCommands(ContextLevels level)
+    {
+        return new List<ICommandGroup>() { Group(""Top"", Group(""Sub"", null, ""C""), ""A"", ""B""), Group(""Empty"", Group(""Inner"", null, ""D"")) };
+    }
+}");
+            string shop = Samples.CopyOfShop();
+            IVsPackage package = LoadPackage(new Dte(shop), plugin);
+            IMenuCommandService menus = (IMenuCommandService)((IServiceProvider)package).GetService(typeof(IMenuCommandService));
+            Guid group = (Guid)Tooling.GetType("Telerik.Data.Dsl.DslPackage.Constants").GetField("guidEntityDiagramsCommandSet").GetValue(null);
+            string[] captions = Enumerable.Range(0x0900, 64).Select(id => menus.FindCommand(new CommandID(group, id)) as OleMenuCommand)
+                .Where(c => c != null && c.OleStatus != 0).Select(c => c.Text).ToArray();
+
+            int each = captions.Count(c => c == "A");
+            Assert.NotEqual(0, each);
+            Assert.Equal(new[] { each, each, each, each }, new[] { "A", "B", "C", "D" }.Select(n => captions.Count(c => c == n)));
         }
     }
 }
