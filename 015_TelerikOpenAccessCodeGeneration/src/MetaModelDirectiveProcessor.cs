@@ -171,6 +171,14 @@ namespace Telerik.OpenAccess.CodeGeneration
                         new CodePrimitiveExpression(fileName));
                     CodeExpressionStatement statement = new CodeExpressionStatement(loadDocMethod);
 
+                    // The model is read from the loaded document's "orm" element.
+                    CodeStatement assignModelStatement = new CodeAssignStatement(
+                        model,
+                        new CodeMethodInvokeExpression(
+                            new CodePropertyReferenceExpression(new CodeTypeReferenceExpression(typeof(Telerik.OpenAccess.Metadata.MetadataXmlSerializer)), "Instance"),
+                            "DeserializeFromReader",
+                            new CodeObjectCreateExpression(typeof(XmlNodeReader), new CodeMethodInvokeExpression(field, "SelectSingleNode", new CodePrimitiveExpression("//*[local-name()='orm']")))));
+
                     // typeof(...).Name gives the short names ITextTemplatingEngineHost and
                     // IServiceProvider. The casts resolve only through the namespaces imported
                     // into the generated class.
@@ -178,7 +186,8 @@ namespace Telerik.OpenAccess.CodeGeneration
                     CodeStatement assignServiceStatement = this.InitializeParamFieldStatement(this.GetServiceProviderField().Name, "provider", typeof(IServiceProvider).Name);
 
                     // The order of these statements matters. Host and provider fields are set
-                    // first, and the document field is created before Load is called on it.
+                    // first, the document field is created before Load is called on it, and the
+                    // model is read from it after the load.
                     CodeGeneratorOptions compilerOptions = GetCompilerOptions();
                     using (var writer = new StringWriter(codeBuffer, CultureInfo.InvariantCulture))
                     {
@@ -186,6 +195,7 @@ namespace Telerik.OpenAccess.CodeGeneration
                         languageProvider.GenerateCodeFromStatement(assignServiceStatement, writer, compilerOptions);
                         languageProvider.GenerateCodeFromStatement(assignCustomFieldStatement, writer, compilerOptions);
                         languageProvider.GenerateCodeFromStatement(statement, writer, compilerOptions);
+                        languageProvider.GenerateCodeFromStatement(assignModelStatement, writer, compilerOptions);
                     }
                 }
             }
