@@ -101,6 +101,46 @@ namespace Tests.Addin
         }
 
         [Fact]
+        public void AConnectionStringTheConfigCannotTakeIsReportedAndTheProjectIsNotEnabled()
+        {
+            string folder = Samples.CopyOfShop();
+            // A plain project, and the old menu switched on for the solution.
+            string projectFile = Path.Combine(folder, "Shop", "Shop.csproj");
+            File.WriteAllText(projectFile, Regex.Replace(File.ReadAllText(projectFile), "<(\\w+) Include=\"Shop.rlinq[^>]*>.*?</\\1>", "", RegexOptions.Singleline));
+            string solutionFile = Path.Combine(folder, "Shop.sln");
+            File.WriteAllText(solutionFile, File.ReadAllText(solutionFile).Replace("\nGlobal\n",
+                "\nGlobal\n\tGlobalSection(ExtensibilityGlobals) = postSolution\n\t\tOpenAccess.Options.ShowOldMenu = True\n\tEndGlobalSection\n"));
+            NewStart start = new NewStart();
+            Dte dte = start.Dte;
+            ((IVsDataExplorerConnectionManager)dte.GetService(typeof(IVsDataExplorerConnectionManager))).AddConnection("ShopData", DataConnectionServices.MySqlConnectorProvider, MariaDb.ConnectionString("shop"), false);
+            dte.SolutionObject.Open(solutionFile);
+
+            // PostgreSQL's connection string typed by hand, its last key without a value.
+            List<string> others = RunEnableProjectWizard(start, form =>
+            {
+                TextBox connectionId = form.Controls.Find("textBoxConnectionId", true).OfType<TextBox>().FirstOrDefault(t => t.Visible);
+                if (connectionId != null)
+                {
+                    RadioButton standard = (RadioButton)form.Controls.Find("radioButtonConnectionStrings", true)[0];
+                    if (!standard.Checked)
+                        standard.PerformClick();
+                    ComboBox connections = (ComboBox)form.Controls.Find("dataSourceComboBox", true)[0];
+                    if (connections.SelectedIndex < 0 && connections.Items.Count > 0)
+                        connections.SelectedIndex = 0;
+                    ComboBox backend = (ComboBox)form.Controls.Find("comboBoxDBBackend", true)[0];
+                    backend.SelectedIndex = backend.Items.IndexOf("PostgreSQL");
+                    form.Controls.Find("textBoxConnectionString", true)[0].Text = "Host=localhost;Database";
+                    connectionId.Text = "StoreConnection";
+                }
+            });
+            start.Dispose();
+
+            // The wizard shows the error, and the project is not enabled.
+            Assert.NotEmpty(others);
+            Assert.DoesNotContain("OpenAccess_ConnectionId", File.ReadAllText(projectFile));
+        }
+
+        [Fact]
         public void AddingAContextProviderWithTheContainerBoxTickedAddsAHelperThatBuildsAndImplementsIObjectContainerProvider()
         {
             string folder = Samples.CopyOfShop();
@@ -178,7 +218,8 @@ namespace Tests.Addin
                 fillPage(form);
                 Button[] buttons = All(form).OfType<Button>().ToArray();
                 Button next = buttons.First(b => b.Text == "&Next >");
-                (next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick();
+                // Clicked after the tick, so that the timer ticks again while a dialog the click shows is open.
+                form.BeginInvoke((Action)(next.Enabled ? next : buttons.First(b => b.Text == "&Finish")).PerformClick);
             };
             timer.Start();
             object varIn = null, varOut = null;

@@ -159,14 +159,15 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
             {
                 throw new ArgumentNullException("project");
             }
-            // All failures are swallowed, so the caller never learns whether the entry was
-            // written. A null project still throws because it is checked outside the try.
+            // A failure is passed on to the caller, which shows it instead of going on as if the
+            // entry was written.
             try
             {
                 AddConnectionString(project, settings.ConnectionName, settings.AppConfigConnectionString, settings.DesignTimeConnectionString, settings.RuntimeProviderInvariantName, settings.VSApplicationType);
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
@@ -182,6 +183,7 @@ namespace Telerik.OpenAccess.Sdk.Design.Wizards
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
