@@ -156,10 +156,14 @@ namespace TeldaTor.DataObjects.tools.workbench.classgeneration.codegen
             int countDown = this.fields.Count;
             foreach (TypeField tf in this.fields)
             {
-                sb.Append(' ', numIndent).Append("i = s.IndexOf($HYPHEN, p)$EOL\r\n");
+                // The separator is sought past a Guid's own hyphens and past a value's first
+                // character (a number's minus sign); a string may be empty, so its search starts at p.
+                string skip = tf.type == typeof(Guid) || tf.type == typeof(Guid?) ? " + 36" : tf.type == typeof(string) || tf.type == typeof(Object) ? "" : " + 1";
+                sb.Append(' ', numIndent).Append("i = s.IndexOf($HYPHEN, p").Append(skip).Append(")$EOL\r\n");
                 sb.Append(' ', numIndent).Append("$(UNDERSCORE)").Append(tf.name);
-                // The last field reads to the end of the string and does not move p. Values that
-                // contain a hyphen can therefore only be placed last.
+                // The last field reads to the end of the string and does not move p. Other values
+                // that contain a hyphen (a string, a date in some cultures) can therefore only be
+                // placed last.
                 bool hasNext = 0 != --countDown;
                 sb.Append(" = ").Append(getConverterStr(tf.type, hasNext)).Append("$EOL\r\n");
                 if (hasNext)
