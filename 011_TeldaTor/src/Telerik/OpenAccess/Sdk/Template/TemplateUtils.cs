@@ -67,7 +67,7 @@ namespace Telerik.OpenAccess.Sdk.Template
 			MemoryStream outputStream = new MemoryStream();
 			string templateFile = getTemplateFile(templateDir, templateDescr);
 
-            TemplateUtils.templateMerge(templateDir + "/" + templateFile, templateDir, data, outputStream);
+            TemplateUtils.templateMerge(templateFile, templateDir, data, outputStream);
 			
             // Closing the writer also closes outputStream, but MemoryStream.ToArray still returns
             // the buffer after close.
@@ -188,7 +188,7 @@ namespace Telerik.OpenAccess.Sdk.Template
 		}
 		
 		/// <summary>
-		/// Only the name of the first .vm file found anywhere under templateDir is returned;
+		/// Only the path of the first .vm file found anywhere under templateDir is returned;
 		/// templateDescr is used only in the error message.
 		/// </summary>
 		private static string getTemplateFile(string templateDir, string templateDescr)
@@ -206,7 +206,7 @@ namespace Telerik.OpenAccess.Sdk.Template
 				throw new IOException("No '.vm' files found in '" + templateDirInfo.FullName + "' for " + templateDescr + ".");
 			}
 
-			return vmTemplates[0].Name;
+			return vmTemplates[0].FullName;
 		}
 	}
 }
