@@ -50,6 +50,12 @@ namespace Tests.Workbench
         }
 
         [Fact]
+        public void AnIntegerValueBeyondTheIntRangeIsInvalid()
+        {
+            Assert.False(new MdValueInt("3000000000").isValid());
+        }
+
+        [Fact]
         public void DataStoreRefusesAnUnknownKeyGenerator()
         {
             MdDataStore store = new MdDataStore(new MdProject(new ListLogger(), null), "main");

@@ -9,7 +9,8 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 		}
 		
 		/// <summary>
-		/// An empty value (null) counts as valid. Only Int32 parse format errors make it invalid.
+		/// An empty value (null) counts as valid. Text that is not an Int32, in form or in range,
+		/// is invalid.
 		/// </summary>
 		public override bool isValid()
 		{
@@ -22,7 +23,10 @@ namespace TeldaTor.DataObjects.tools.workbench.model
 			}
 			catch (System.FormatException)
 			{
-				// Overflowing numbers raise OverflowException, which is not caught here.
+				return false;
+			}
+			catch (System.OverflowException)
+			{
 				return false;
 			}
 		}
