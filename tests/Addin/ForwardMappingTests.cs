@@ -42,6 +42,18 @@ namespace Tests.Addin
         }
 
         [Fact]
+        public void ADesignTimeConstructorTakingAClassIsGivenItsCompiledType()
+        {
+            Telerik.OpenAccess.Reflect.Class attribute = Telerik.OpenAccess.Sdk.CodeModelWrapper.DesigntimeClass.forName(typeof(System.Runtime.InteropServices.ComDefaultInterfaceAttribute).FullName, false);
+            Telerik.OpenAccess.Reflect.Class type = Telerik.OpenAccess.Sdk.CodeModelWrapper.DesigntimeClass.forName(typeof(Type).FullName, false);
+            Telerik.OpenAccess.Reflect.Class disposable = Telerik.OpenAccess.Sdk.CodeModelWrapper.DesigntimeClass.forName(typeof(IDisposable).FullName, false);
+
+            object made = ((Telerik.OpenAccess.Sdk.CodeModelWrapper.DesigntimeConstructor)attribute.getConstructor(new[] { type })).newInstance(new object[] { disposable });
+
+            Assert.Equal(typeof(IDisposable), ((System.Runtime.InteropServices.ComDefaultInterfaceAttribute)made).Value);
+        }
+
+        [Fact]
         public void TheMappingWindowListsTheProjectsPersistentClassWithItsFieldsAndMapsAPlainFieldsColumnUnderTheField()
         {
             Control view = OpenMappingWindow("Shop", "using Telerik.OpenAccess;\nnamespace Shop\n{\n    [Persistent]\n    public class Product\n    {\n        private int id;\n        private string name;\n        private Helper helper;\n    }\n\n    public class Helper\n    {\n    }\n}\n", out NewStart start, out string folder);

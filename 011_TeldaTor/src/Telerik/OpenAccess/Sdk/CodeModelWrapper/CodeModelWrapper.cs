@@ -34,8 +34,8 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
         }
 
         /// <summary>
-        /// Arguments that are DesigntimeClass wrappers are turned into the System.Type of their
-        /// compiled class before the call. A wrapper without a compiled type raises
+        /// Class arguments, which DesigntimeConstructor hands on as CMWClass, are turned into the
+        /// System.Type of their compiled class before the call. A wrapper without a compiled type raises
         /// ArgumentException. A null args array is passed through unchanged.
         /// </summary>
         public object newInstance(object[] args)
@@ -49,9 +49,9 @@ namespace Telerik.OpenAccess.Sdk.CodeModelWrapper
                     args = new object[old_args.Length];
                     for(int i = 0; i < old_args.Length; ++i)
                     {
-                        if ( old_args[i] is DesigntimeClass)
+                        if ( old_args[i] is CMWClass)
                         {
-                            Type convtype = ((DesigntimeClass)old_args[i]).del.getClassBehind().ToType();
+                            Type convtype = ((CMWClass)old_args[i]).getClassBehind().ToType();
                             if ( convtype == null )
                                 throw new ArgumentException();
 
