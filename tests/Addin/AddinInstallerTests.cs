@@ -18,7 +18,7 @@ namespace Tests.Addin
         private const string CommonPackageGuid = "{d4f5086c-54b9-4b07-bd22-af72d5b9228f}";
 
         [Fact]
-        public void InstallWritesTheAddinFilesAndTheComRegistrationAndUninstallRemovesTheRegistration()
+        public void InstallWritesTheAddinFilesAndTheComRegistrationAndUninstallRemovesTheRegistrationAndTurnsTheAddinOff()
         {
             string dir = NewInstallFolder();
             string file = dir + @"AddIn\Telerik.OpenAccess.2013.AddIn";
@@ -41,6 +41,8 @@ namespace Tests.Addin
 
                 task.Uninstall(new Hashtable());
                 Assert.Null(Registry.GetValue(ProgIdKey, "", null));
+                // The IDE loads no add-in from a descriptor with LoadBehavior 0.
+                Assert.Contains("<LoadBehavior>0</LoadBehavior>", File.ReadAllText(file));
             }
             finally
             {
@@ -80,31 +82,6 @@ namespace Tests.Addin
                     Registry.SetValue(VisualStudioKey, "InstallDir", visualStudio);
                 else
                     Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\VisualStudio\12.0", true)?.DeleteValue("InstallDir", false);
-                if (installed != null)
-                    Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
-                else
-                    Registry.LocalMachine.OpenSubKey(@"Software\Telerik\OpenAccess\5.0", true)?.DeleteValue("OPENACCESSINSTALLDIR", false);
-            }
-        }
-
-        [Fact]
-        public void UninstallTurnsOffTheAddinDescriptorsThatInstallWrote()
-        {
-            string dir = NewInstallFolder();
-            object installed = Registry.GetValue(InstallKey, "OPENACCESSINSTALLDIR", null);
-            Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", dir);
-            AddinMsiInstallerTask task = new AddinMsiInstallerTask();
-            task.Context = new InstallContext();
-            try
-            {
-                task.Install(new Hashtable());
-                task.Uninstall(new Hashtable());
-
-                // The IDE loads no add-in from a descriptor with LoadBehavior 0.
-                Assert.Contains("<LoadBehavior>0</LoadBehavior>", File.ReadAllText(dir + @"AddIn\Telerik.OpenAccess.2013.AddIn"));
-            }
-            finally
-            {
                 if (installed != null)
                     Registry.SetValue(InstallKey, "OPENACCESSINSTALLDIR", installed);
                 else
